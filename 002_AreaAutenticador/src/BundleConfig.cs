@@ -1,0 +1,97 @@
+using System.Web;
+using System.Web.Optimization;
+using System;
+using System.Configuration;
+
+namespace Area.Autenticador {
+	public class BundleConfig {
+		// For more information on bundling, visit http://go.microsoft.com/fwlink/?LinkId=254725
+		public static void RegisterBundles(BundleCollection bundles) {
+			RegisterBundlesControle(bundles, false);
+		}
+
+		/// <summary>
+		/// Builds every script and style bundle. When local is true the "/Autenticador" folder is
+		/// left out of the paths, so files are looked up straight under ~/Scripts and ~/Content.
+		/// </summary>
+		public static void RegisterBundlesControle(BundleCollection bundles, bool local = false) {
+			string s = ConfigurationManager.AppSettings["habililitarOtimizacao"];
+
+			// A missing or blank setting turns optimizations off. A value that is not "true" or
+			// "false" makes Convert.ToBoolean throw at startup.
+			BundleTable.EnableOptimizations = !string.IsNullOrWhiteSpace(s) ? Convert.ToBoolean(s) : false;
+
+			const string cDIRETORIO = "/Autenticador";
+
+			var c = local ? "" : cDIRETORIO;
+
+			bundles.Add(new ScriptBundle("~/bundles/Autenticador/start_autenticador")
+							.Include(
+								"~/Scripts" + c + "/Autenticador/*.js",
+								"~/Scripts" + c + "/start_autenticador.js",
+								"~/Scripts" + c + "/ViewModel.js"
+							)
+				);
+
+			bundles.Add(new ScriptBundle("~/bundles/Autenticador/jsenvironment")
+					   .Include("~/Scripts" + c + "/env.js")
+			);
+
+			// These paths always use the Autenticador folder, whatever the local flag says.
+			bundles.Add(new ScriptBundle("~/bundles/Autenticador/AddVinculo")
+						.Include(
+							"~/Scripts/Autenticador/AddVinculo.js",
+							"~/Scripts/Autenticador/jquery-2.1.0.min.js",
+							"~/Scripts/Autenticador/jquery-ui-1.10.4.min.js"
+						)
+			);
+
+			bundles.Add(new ScriptBundle("~/bundles/Autenticador/knockout")
+						   .Include(
+			   "~/Scripts" + c + "/knockout-2.1.0.js",
+			   "~/Scripts" + c + "/knockout.mapping-latest.js",
+			   "~/Scripts" + c + "/knockout-bootstrap.js"));
+
+			// This reuses the virtual path of the knockout bundle added just above, so only one of
+			// the two definitions is served.
+			bundles.Add(new ScriptBundle("~/bundles/Autenticador/knockout")
+					   .Include(
+						"~/Scripts" + c + "/knockout-2.1.0",
+						"~/Scripts/Autenticador/knockout-2.1.0.debug.js",
+						"~/Scripts" + c + "/knockout.mapping-latest.js",
+						"~/Scripts/Autenticador/knockout.mapping-latest.debug.js",
+						"~/Scripts" + c + "/knockout-bootstrap.js"));
+
+			// {version} matches the versioned jQuery UI file name, so an upgrade does not need a
+			// change here.
+			bundles.Add(new ScriptBundle("~/bundles/Autenticador/jqueryui")
+						.Include("~/Scripts" + c + "/jquery-ui-{version}.js"));
+
+			bundles.Add(new ScriptBundle("~/bundles/Autenticador/jquery")
+						.Include("~/Scripts" + c + "/jquery-{version}.js"));
+
+			bundles.Add(new ScriptBundle("~/bundles/Autenticador/bootstrap").Include("~/Scripts" + c + "/bootstrap.js"));
+
+			bundles.Add(new StyleBundle("~/Content/Autenticador/bonsai").Include(
+				"~/Content" + c + "/jquery.bonsai.css"));
+
+			bundles.Add(new StyleBundle("~/Content/Autenticador/autenticador").Include(
+				"~/Content" + c + "/autenticador.css"));
+
+			bundles.Add(new StyleBundle("~/Content/Autenticador/bootstrap").Include(
+				"~/Content" + c + "/bootstrap.css"));
+
+			bundles.Add(new ScriptBundle("~/bundles/Autenticador/util")
+						.Include(
+							"~/Scripts" + c + "/kmetro.js",
+							"~/Scripts/Autenticador/jquery.bonsai.js",
+							"~/Scripts" + c + "/jquery.qubit.js"
+						)
+			);
+
+			bundles.Add(new ScriptBundle("~/bundles/Autenticador/Perspectivas")
+							.Include("~/Scripts" + c + "/Perspectivas/*.js")
+				);
+		}
+	}
+}

@@ -1,0 +1,25 @@
+using System.Web.Mvc;
+using System.Web.Routing;
+using System.Web.Http;
+using System.Web.Optimization;
+using System.Web.Http.WebHost;
+
+namespace Area.Autenticador
+{
+	public class MvcApplication : System.Web.HttpApplication
+	{
+		/// <summary>
+		/// Web API routes are registered before the MVC routes, so api/ URLs are not taken by the
+		/// catch-all MVC pattern.
+		/// </summary>
+		protected void Application_Start()
+		{
+			AreaRegistration.RegisterAllAreas();
+			WebApiConfig.Register(GlobalConfiguration.Configuration);
+
+			FilterConfig.RegisterGlobalFilters(GlobalFilters.Filters);
+			RouteConfig.RegisterRoutes(RouteTable.Routes);
+			BundleConfig.RegisterBundles(BundleTable.Bundles);
+		}
+	}
+}

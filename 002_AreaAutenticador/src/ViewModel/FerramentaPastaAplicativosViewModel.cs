@@ -1,0 +1,18 @@
+using Area.Comum.Enumeradores;
+using Area.Comum.MetodosExtensao;
+
+namespace Area.Autenticador.ViewModel
+{
+	public class FerramentaPastaAplicativosViewModel
+	{
+		public string Template { get { return "pasta-aplicativos-tpl"; } set { string s = value; } }
+
+		public string ViewModelKnockout { get { return "FerramentaPastaAplicativos"; } set { string s = value; } }
+
+		public string FerramentaId { get { return IdentificadoresFerramentas.PASTAS_APLICATIVOS.GetDescricao(); } set { string s = value; } }
+
+		public string Nome { get { return "Pastas"; } }
+
+
+	}
+}

@@ -1,0 +1,20 @@
+using System.Web;
+using Microsoft.Practices.Unity;
+using Dominio.Comum.Alarmes.Task;
+using Dominio.Comum.Alarmes.Contrato.Aplicacao;
+
+namespace Area.Comum.Ioc
+{
+    public class ContainerAplicacao
+    {
+        public static IUnityContainer ConfigurarContainer(IUnityContainer containerAtual)
+        {
+            //inicializar threads
+            var alarmesServico = containerAtual.Resolve<IAlarmesConsultaServico>();
+            TaskRecycleCacheHelperAlarmeEvento.CreateInstance(alarmesServico);
+
+
+            return containerAtual;
+        }
+    }
+}

@@ -1,0 +1,8 @@
+namespace Area.Operacao.Models
+{
+    public class VeiculoModel
+    {
+        public int Codigo { get; set; }
+        public string Identificador { get; set; }
+    }
+}

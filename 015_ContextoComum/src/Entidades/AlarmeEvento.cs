@@ -1,0 +1,31 @@
+namespace Contexto.Comum.Entidades
+{
+    /// <summary>
+    /// No mapping class for AlarmeEvento is among these files. CodigoAlarme and Alarme are
+    /// nullable, but CodigoEvento is not.
+    /// </summary>
+    public class AlarmeEvento
+    {
+        public int Codigo { get; set; }
+
+        public int? CodigoAlarme { get; set; }
+
+        public int CodigoEvento { get; set; }
+
+        public int? Alarme { get; set; }
+
+        public string Observacao { get; set; }
+
+        public int CodigoTipoUsuario { get; set; }
+
+        public string DescricaoUsuario { get; set; }
+
+        public string Alertar { get; set; }
+
+        public string AtivarTelemetria { get; set; }
+
+        public string NotificarRastGeral { get; set; }
+
+        public string NotificarRastSetores { get; set; }
+    }
+}

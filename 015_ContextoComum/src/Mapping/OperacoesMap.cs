@@ -1,0 +1,41 @@
+using Contexto.Comum.Entidades;
+using System.ComponentModel.DataAnnotations.Schema;
+using System.Data.Entity.ModelConfiguration;
+
+namespace Contexto.Comum.Mapping
+{
+    public class OperacoesMap : EntityTypeConfiguration<Operacoes>
+    {
+        public OperacoesMap()
+        {
+            this.HasKey(t => t.Codigo);
+
+            this.Property(t => t.Codigo)
+                .HasDatabaseGeneratedOption(DatabaseGeneratedOption.Identity);
+
+            // Apagado is one required fixed-length character and cannot be null or longer than
+            // one.
+            this.Property(t => t.Apagado)
+                .IsRequired()
+                .IsFixedLength()
+                .HasMaxLength(1);
+
+            this.ToTable("OPERACOES", "Firebird");
+            this.Property(t => t.Codigo).HasColumnName("CODIGO");
+            this.Property(t => t.CodigoEmpresa).HasColumnName("CODIGOEMPRESA");
+            this.Property(t => t.Descricao).HasColumnName("DESCRICAO");
+            this.Property(t => t.Apagado).HasColumnName("APAGADO");
+            this.Property(t => t.BusAberturaPortaRfid).HasColumnName("BUS_ABERTURA_PORTA_RFID");
+            // FusoHorarioVerao and FusoHorarioOficial hold two separate time-zone settings for
+            // each operation.
+            this.Property(t => t.FusoHorarioVerao).HasColumnName("FUSOHORARIO_VERAO");
+            this.Property(t => t.FusoHorarioOficial).HasColumnName("FUSOHORARIO_OFICIAL");
+            // The daylight-saving start and end properties map to columns named
+            // HORARIOVERAO_SERVIDOR_INICIO and HORARIOVERAO_SERVIDOR_FIM, which differ from the
+            // property names.
+            this.Property(t => t.HoraInicioVerao).HasColumnName("HORARIOVERAO_SERVIDOR_INICIO");
+            this.Property(t => t.HoraFimVerao).HasColumnName("HORARIOVERAO_SERVIDOR_FIM");
+            this.Property(t => t.Cor).HasColumnName("COR");
+        }
+    }
+}

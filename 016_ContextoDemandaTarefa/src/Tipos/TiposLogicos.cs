@@ -1,0 +1,12 @@
+namespace Contexto.DemandaTarefa.Tipos
+{
+    /// <summary>
+    /// Stores a boolean as 0 or 1, so the numbers must stay fixed.
+    /// </summary>
+    public enum TiposLogicos
+    {
+        False = 0,
+
+        True = 1
+    }
+}

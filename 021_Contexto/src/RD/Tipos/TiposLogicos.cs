@@ -1,0 +1,21 @@
+using System.Diagnostics.CodeAnalysis;
+
+namespace Contexto.RD.Tipos
+{
+    /// <summary>
+    /// Tipos lógicos de verdadeiro e falso representados numericamente.
+    /// </summary>
+    [SuppressMessage("Microsoft.MSInternal", "CA904:DeclareTypesInMicrosoftOrSystemNamespace", Justification = "<Pendente>")]
+    public enum TiposLogicos
+    {
+        /// <summary>
+        /// Valor to tipo lógico = false
+        /// </summary>
+        False = 0,
+
+        /// <summary>
+        /// Valor to tipo lógico = true
+        /// </summary>
+        True = 1
+    }
+}

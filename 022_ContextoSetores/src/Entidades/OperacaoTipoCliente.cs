@@ -1,0 +1,16 @@
+namespace Contexto.Setores.Entidades
+{
+    /// <summary>
+    /// Link between an operation and a client type.
+    /// </summary>
+    public class OperacaoTipoCliente
+    {
+        public int Codigo { get; set; }
+
+        public int CodigoTiposClientes { get; set; }
+
+        public int CodigoOperacoes { get; set; }
+
+        public string Referenciavel { get; set; }
+    }
+}

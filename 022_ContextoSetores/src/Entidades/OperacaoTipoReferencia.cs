@@ -1,0 +1,16 @@
+namespace Contexto.Setores.Entidades
+{
+    /// <summary>
+    /// Link between an operation and a reference type.
+    /// </summary>
+    public class OperacaoTipoReferencia
+    {
+        public int Codigo { get; set; }
+
+        public int CodigoTipoReferencias { get; set; }
+
+        public int CodigoOperacoes { get; set; }
+
+        public string Referenciavel { get; set; }
+    }
+}

@@ -1,0 +1,17 @@
+using Contexto.Setores.Entidades;
+using InfraEstrutura.Geral.Mensagens;
+using System.ComponentModel;
+
+namespace Contexto.Setores.Tipos
+{
+    public enum TipoContestacaoSetor
+    {
+        /// <summary>
+        /// Values start at 1, so an unset zero matches no contest type.
+        /// </summary>
+        [Description("Por ponto.")]
+        Ponto = 1,
+        [Description("Por pacman.")]
+        Pacman = 2
+    }
+}

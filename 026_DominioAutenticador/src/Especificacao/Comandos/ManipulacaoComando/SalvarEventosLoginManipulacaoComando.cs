@@ -1,0 +1,84 @@
+using Contexto.Comum.DB;
+using Contexto.Comum.Entidades;
+using Contexto.Comum.Tipos;
+using Dominio.Autenticador.Enumeradores;
+using System.Transactions;
+using InfraEstrutura;
+using InfraEstrutura.Geral;
+using InfraEstrutura.Geral.CQRS.Dominio;
+using InfraEstrutura.Geral.Dominio.Contexto;
+using InfraEstrutura.Utils;
+using System;
+using System.Linq;
+
+namespace Dominio.Autenticador.Especificacao.Comandos.ManipulacaoComando
+{
+	[ActiveClassUnityCommandHandler]
+    public class SalvarEventosLoginManipulacaoComando : IManipuladorComando<SalvarEventosLoginComando>, IDisposable
+    {
+        private IContextoComandoDominio<ContextoComum> _contexto;
+
+        private object sync = new object();
+
+        public SalvarEventosLoginManipulacaoComando(IContextoComandoDominio<ContextoComum> contexto)
+        {
+            _contexto = contexto;
+        }
+
+        public object Executar(SalvarEventosLoginComando comandos)
+        {
+            lock (sync)
+            {
+                try
+                {
+                    var repositorio = new RepositorioComandoDominio<EventoLogin, ContextoComum>(_contexto);
+
+	                if (comandos != null && comandos.Comandos != null && comandos.Comandos.Any())
+	                {
+						comandos.Comandos.ForEach(c =>
+						{
+							if (c.CodigoUsuario !=0)
+							{
+								var eventoLogin = new EventoLogin
+								{
+									CodigoUsuario = c.CodigoUsuario,
+									Url = c.Url,
+									DataEvento = c.DataEvento,
+									Sumarizado = 0
+								};
+
+								repositorio.Adicionar(eventoLogin);
+							}
+						});
+	                }
+
+	                repositorio.SaveChanges();
+                    return new RespostaComando
+                    {
+                        MensagemSucesso = XMLResourceReader.ReadXML(EMensagensRetornoEventosLogin.EventoLoginSalvarSucesso),
+                        Sucesso = true
+                    };
+                }
+                catch (Exception ex)
+                {
+                    Logger.Error(ex);
+                    return new RespostaComando
+                    {
+                        Sucesso = false,
+                        MensagemErro = XMLResourceReader.ReadXML(EMensagensRetornoEventosLogin.EventoLoginSalvarFalha)
+                    };
+                }
+            }
+        }
+
+        #region Métodos IDisposable
+
+        public void Dispose()
+        {
+            if (_contexto != null)
+                _contexto.Dispose();
+        }
+
+        #endregion
+    }
+}

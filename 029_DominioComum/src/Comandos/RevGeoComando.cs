@@ -1,0 +1,22 @@
+using Dominio.Comum.ObjetoValor;
+using InfraEstrutura.Geral;
+
+namespace Dominio.Comum.Comandos
+{
+    /// <summary>
+    /// Carries a coordinate pair and its resolved Endereco to RevGeoManipuladorComando.
+    /// </summary>
+    public class RevGeoComando : Comando
+    {
+        public RevGeoComando(double lat, double lng, Endereco end)
+        {
+            Longitude = lat;
+            Latitude = lng;
+            Endereco = end;
+        }
+
+        public double Longitude { get; set; }
+        public double Latitude { get; set; }
+        public Endereco Endereco { get; set; }
+    }
+}

@@ -1,0 +1,223 @@
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.Linq;
+using System.Net.Http;
+using Contexto.Controle.Entidades.TabelasVerticais;
+using Contexto.Controle.Entidades.TebelasConfiguracao;
+using Dominio.Controle;
+using Dominio.Controle.ObjetoValor;
+using Dominio.Geral.Especificacoes;
+using Contexto.Controle.Entidades;
+
+namespace Dominio.Controle.Especificacao
+{
+    /// <summary>
+    /// Factory of query filters. Lookups by company, table or macro skip rows marked deleted, with
+    /// Apagado equal to "F" for the string flags or 0 for messages and alerts; lookups by primary
+    /// code and by link do not.
+    /// </summary>
+    public class ControleEspecificacao
+    {
+        public static IEspecificacao<ConfiguracaoApp> CarregarAplicacaoPorCodigo(int codigoApp)
+        {
+            IEspecificacao<ConfiguracaoApp> repositorio = new EspecificacaoDireta<ConfiguracaoApp>(s => s.Codigo == codigoApp);
+            return repositorio;
+        }
+
+        /// <summary>
+        /// Unlike CarregarEntidadePorEmpresa, this does not filter on Apagado, so deleted rows are
+        /// returned too.
+        /// </summary>
+        public static IEspecificacao<ConfiguracaoApp> CarregarAplicacoesPorEmpresa(int codigoEmpresa) => new EspecificacaoDireta<ConfiguracaoApp>(s => s.CodigoEmpresa == codigoEmpresa);
+
+        public static IEspecificacao<TabelaVertical> CarregarEntidadePorEmpresa(int codigoEmpresa)
+        {
+            // Only tables not marked deleted (Apagado == "F") for the given company.
+            IEspecificacao<TabelaVertical> repositorio = new EspecificacaoDireta<TabelaVertical>(s => s.CodigoEmpresa == codigoEmpresa && s.Apagado == "F");
+            return repositorio;
+        }
+
+        public static IEspecificacao<TabelaVerticalCampo> CarregarCamposPorCodigoTabela(int codigoTabela)
+        {
+            IEspecificacao<TabelaVerticalCampo> repositorio = new EspecificacaoDireta<TabelaVerticalCampo>(s => s.CodigoTabela == codigoTabela && s.Apagado == "F");
+            return repositorio;
+        }
+
+        public static IEspecificacao<ConfiguracaoAppTabela> CarregarAlicaocaoPorConfigAppTabela(int codigoConfigAppTabela)
+        {
+            IEspecificacao<ConfiguracaoAppTabela> repositorio = new EspecificacaoDireta<ConfiguracaoAppTabela>(s => s.Codigo == codigoConfigAppTabela);
+            return repositorio;
+        }
+
+        /// <summary>
+        /// The list is captured by the filter and evaluated when the filter is applied, so changes
+        /// made to it before that time affect the result. An empty list matches nothing.
+        /// </summary>
+        public static IEspecificacao<TabelaVerticalCampo> CarregarCamposPorCodigoCampos(IEnumerable<int> enumerable)
+        {
+            IEspecificacao<TabelaVerticalCampo> repositorio = new EspecificacaoDireta<TabelaVerticalCampo>(s => enumerable.Contains(s.Codigo) && s.Apagado == "F");
+            return repositorio;
+        }
+
+        public static IEspecificacao<VinculacaoTabela> CarregarVinculacaoTebelaPorCodigo(int codigoVinculacaoTabela)
+        {
+            IEspecificacao<VinculacaoTabela> repositorio = new EspecificacaoDireta<VinculacaoTabela>(s => s.Codigo == codigoVinculacaoTabela);
+            return repositorio;
+        }
+
+        /// <summary>
+        /// This overload does not filter on Apagado, so deleted fields are returned too, unlike the
+        /// int overload.
+        /// </summary>
+        public static IEspecificacao<TabelaVerticalCampo> CarregarCamposPorCodigoTabela(List<int> codigoTabela)
+        {
+            IEspecificacao<TabelaVerticalCampo> repositorio = new EspecificacaoDireta<TabelaVerticalCampo>(s => codigoTabela.Contains(s.CodigoTabela));
+            return repositorio;
+        }
+
+        /// <summary>
+        /// Same rule as the single-code lookup, but for several codes; an empty list matches
+        /// nothing.
+        /// </summary>
+        public static IEspecificacao<VinculacaoTabela> CarregarVinculacaoTebelaPorCodigo(List<int> codigoVinculacaoTabela)
+        {
+            IEspecificacao<VinculacaoTabela> repositorio = new EspecificacaoDireta<VinculacaoTabela>(s => codigoVinculacaoTabela.Contains(s.Codigo));
+            return repositorio;
+        }
+
+        public static IEspecificacao<Contexto.Controle.Entidades.TabelasConfiguracao.ConfiguracaoAppScript> CarregarScriptsPorCodigoApp(int codigoApp)
+        {
+            IEspecificacao<Contexto.Controle.Entidades.TabelasConfiguracao.ConfiguracaoAppScript> repositorio = new EspecificacaoDireta<Contexto.Controle.Entidades.TabelasConfiguracao.ConfiguracaoAppScript>(s => s.CodigoConfiguracaoApp == codigoApp);
+            return repositorio;
+        }
+
+
+        /// <summary>
+        /// Despite the parameter name, the value is compared with CodigoConfiguracaoApp, so it
+        /// selects all tables of one application.
+        /// </summary>
+        public static IEspecificacao<ConfiguracaoAppTabela> CarregarTabelasVerticaisPorAppTabela(int codigoConfigAppTabela)
+        {
+            IEspecificacao<ConfiguracaoAppTabela> repositorio = new EspecificacaoDireta<ConfiguracaoAppTabela>(s => s.CodigoConfiguracaoApp == codigoConfigAppTabela);
+            return repositorio;
+        }
+
+        public static IEspecificacao<ConfiguracaoAppTabelaCampo> CarregarCamposPorTabela(int codigoTabela)
+        {
+            IEspecificacao<ConfiguracaoAppTabelaCampo> repositorio = new EspecificacaoDireta<ConfiguracaoAppTabelaCampo>(s => s.CodigoConfiguracaoAppTabela == codigoTabela);
+            return repositorio;
+        }
+
+        public static IEspecificacao<ConfiguracaoAppVinculacao> CarregarConfiguracaoVinculacaoPorAplicacao(int codigoApp)
+        {
+            IEspecificacao<ConfiguracaoAppVinculacao> repositorio = new EspecificacaoDireta<ConfiguracaoAppVinculacao>(s => s.CodigoConfiguracaoApp == codigoApp);
+            return repositorio;
+        }
+
+        public static IEspecificacao<ConfiguracaoAppVinculacaoCampo> CarregarCamposPorVinculacao(int codigoVinculacao)
+        {
+            IEspecificacao<ConfiguracaoAppVinculacaoCampo> repositorio = new EspecificacaoDireta<ConfiguracaoAppVinculacaoCampo>(a => a.CodigoConfiguracaoAppVinculacao == codigoVinculacao);
+            return repositorio;
+        }
+
+        public static IEspecificacao<ConfiguracaoAppVinculacao> CarregarAlicaocaoPorConfigAppVinculacao(int codigoConfigAppVinculacao)
+        {
+            IEspecificacao<ConfiguracaoAppVinculacao> repositorio = new EspecificacaoDireta<ConfiguracaoAppVinculacao>(s => s.Codigo == codigoConfigAppVinculacao);
+            return repositorio;
+        }
+
+        /// <summary>
+        /// Matches a single vertical table linked to one application; both conditions must hold.
+        /// </summary>
+        public static IEspecificacao<ConfiguracaoAppTabela> CarregarAlicaocaoPorConfigAppTabelaVertical(int codigoTabela, int codigoAplicacao)
+        {
+            IEspecificacao<ConfiguracaoAppTabela> repositorio = new EspecificacaoDireta<ConfiguracaoAppTabela>(s => s.CodigoTabelaVertical == codigoTabela && s.CodigoConfiguracaoApp == codigoAplicacao);
+            return repositorio;
+        }
+        /// <summary>
+        /// Here Apagado is numeric, so the value 0 marks a row that is not deleted.
+        /// </summary>
+        public static IEspecificacao<AssistenteOpMensagens> CarregarMensagensRapidas(int codigoEmpresa)
+        {
+            IEspecificacao<AssistenteOpMensagens> repositorio = new EspecificacaoDireta<AssistenteOpMensagens>(m => m.Apagado == 0 && m.CodigoEmpresa == codigoEmpresa);
+            return repositorio;
+        }
+
+        public static IEspecificacao<AssistenteOpAlertas> CarregarAlertas(int codigoEmpresa)
+        {
+            IEspecificacao<AssistenteOpAlertas> repositorio = new EspecificacaoDireta<AssistenteOpAlertas>(m => m.Apagado == 0 && m.CodigoEmpresa == codigoEmpresa);
+            return repositorio;
+        }
+
+        /// <summary>
+        /// Rows holding the key field of the table, used to build the code map of the lookup.
+        /// </summary>
+        public static IEspecificacao<TabelaVerticalRepositorio> CarregarCodigosPorEmpresaTabelaCampoChave(int codigoTabela, int codigoCampoChave)
+        {
+            IEspecificacao<TabelaVerticalRepositorio> repositorio = new EspecificacaoDireta<TabelaVerticalRepositorio>(s => s.Apagado.Equals("F") && s.CodigoTabela == codigoTabela && s.CodigoCampo == codigoCampoChave);
+            return repositorio;
+        }
+
+        /// <summary>
+        /// Rows of any of the requested return fields; an empty array matches nothing.
+        /// </summary>
+        public static IEspecificacao<TabelaVerticalRepositorio> CarregarDescricaoPorEmpresaTabelaCampoChave(int codigoTabela, int[] codigoCampoRetorno)
+        {
+            IEspecificacao<TabelaVerticalRepositorio> repositorio = new EspecificacaoDireta<TabelaVerticalRepositorio>(s => s.Apagado.Equals("F") && s.CodigoTabela == codigoTabela && codigoCampoRetorno.Contains(s.CodigoCampo));
+            return repositorio;
+        }
+
+        /// <summary>
+        /// Leaves out the operations whose codes are in opsEmUso. An empty list excludes none; a
+        /// null list fails when the filter runs.
+        /// </summary>
+        public static IEspecificacao<Operacoes> CarregarOperacoes(int codigoEmpresa, List<int> opsEmUso)
+        {
+            IEspecificacao<Operacoes> repositorio = new EspecificacaoDireta<Operacoes>(o => o.Apagado.Equals("F") && o.CodigoEmpresa == codigoEmpresa && !opsEmUso.Contains(o.Codigo));
+            return repositorio;
+        }
+
+        public static IEspecificacao<Macros> CarregarMacros(int codigoOperacao)
+        {
+            IEspecificacao<Macros> repositorio = new EspecificacaoDireta<Macros>(m => m.Apagado.Equals("F") && m.CodigoOperacao == codigoOperacao);
+            return repositorio;
+        }
+
+        public static IEspecificacao<AssistenteOpConfigAplicacao> CarregarConfiguracaoAplicacao(int codigoConfiguracao)
+        {
+            IEspecificacao<AssistenteOpConfigAplicacao> repositorio =
+            new EspecificacaoDireta<AssistenteOpConfigAplicacao>(a => a.CodigoConfig == codigoConfiguracao);
+            return repositorio;
+        }
+
+
+        public static IEspecificacao<AssistenteOpConfigAppConfig> CarregarConfigAppConfig(int codigo)
+        {
+            IEspecificacao<AssistenteOpConfigAppConfig> repositorio = new EspecificacaoDireta<AssistenteOpConfigAppConfig>(a => a.CodigoOpAssistApp == codigo);
+            return repositorio;
+        }
+
+        public static IEspecificacao<MacroArvore> CarregarMacroArvore(int codigoMacro)
+        {
+            IEspecificacao<MacroArvore> repositorio = new EspecificacaoDireta<MacroArvore>(m => m.CodigoMacro == codigoMacro  && m.Apagado.Equals("F"));
+            return repositorio;
+        }
+
+        /// <summary>
+        /// Does not filter on Apagado, so deleted tree nodes that are asked for by code are
+        /// returned too.
+        /// </summary>
+        public static IEspecificacao<MacroArvore> CarregarMacroArvoreCodigos(IEnumerable<int> listaCodigos)
+        {
+            IEspecificacao<MacroArvore> repositorio = new EspecificacaoDireta<MacroArvore>(m => listaCodigos.Contains(m.Codigo));
+            return repositorio;
+        }
+
+        public static IEspecificacao<AssistenteOpConfigMacro> CarregarConfiguracaoMacro(int codigoConfiguracao)
+        {
+            IEspecificacao<AssistenteOpConfigMacro> repositorio = new EspecificacaoDireta<AssistenteOpConfigMacro>(m => m.CodigoCodigoConfig == codigoConfiguracao);
+            return repositorio;
+        }
+    }
+}

@@ -1,0 +1,26 @@
+using System;
+
+namespace Dominio.Motoristas.Especificacao
+{
+    public static class GerarChaveCache
+    {
+        #region Constantes
+
+        private static string _chaveMotoristasTabelaVertical = "MOT_TAB_VER_{0}";
+
+        #endregion 
+
+        #region Métodos públicos
+
+        /// <summary>
+        /// Builds the cache key for a company's vertical driver table, so each company gets its own
+        /// entry; company 42 gives "MOT_TAB_VER_42".
+        /// </summary>
+        public static string GetKeyMotoristasTabelaVertical(int codigoEmpresa)
+        {
+            return String.Format(_chaveMotoristasTabelaVertical, codigoEmpresa);
+        }
+
+        #endregion
+    }
+}

@@ -1,0 +1,21 @@
+namespace Dominio.Operacao.Enumeradores
+{
+    public enum FiltroStatusAlarmes
+    {
+        ComAlarmes = 0,
+
+        /// <summary>
+        /// Only the first two members are shifts; Validos = 3 equals SemAlarmes | Pendentes, so do
+        /// not combine these as flags.
+        /// </summary>
+        SemAlarmes = 1<<0,
+
+        Pendentes = 1<<1,
+
+        Validos = 3,
+
+        Invalidos = 4,
+
+        Todos = 5
+    }
+}

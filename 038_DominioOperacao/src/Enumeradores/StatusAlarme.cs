@@ -1,0 +1,19 @@
+namespace Dominio.Operacao.Enumeradores
+{
+    /// <summary>
+    /// Each value is the ASCII code of a letter, so a stored one-character status maps directly; a
+    /// new member needs its own letter.
+    /// </summary>
+    public enum StatusAlarme : byte
+    {
+        Pendente = (byte)'P',
+
+        Finalizado = (byte)'F',
+
+        Abonado = (byte)'A',
+
+        Invalido = (byte)'I',
+
+        Tratamento = (byte)'T'
+    }
+}

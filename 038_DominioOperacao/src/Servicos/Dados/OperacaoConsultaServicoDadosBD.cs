@@ -1,0 +1,1299 @@
+using Aplicacao.Geral;
+using AutoMapper;
+using Contexto.Operacao.DB;
+using Contexto.Operacao.Entidades;
+using Dominio.Geral.Especificacoes;
+using Dominio.Operacao.Especificacao;
+using Dominio.Operacao.Enumeradores;
+using Dominio.Operacao.ObjetoValor;
+using Dominio.Operacao.ObjetoValor.Cortex;
+using Dominio.Operacao.ObjetoValor.Cortex.Enum;
+using Dominio.Operacao.Query;
+using InfraEstrutura;
+using InfraEstrutura.Dapper;
+using InfraEstrutura.Geral.Dominio.Contexto;
+using System;
+using System.Collections.Generic;
+using System.Configuration;
+using System.Data.Entity;
+using System.Linq;
+using System.Linq.Expressions;
+using System.Text;
+using System.Web.Http.OData.Query;
+
+namespace Dominio.Operacao.Servicos.Dados
+{
+    /// <summary>
+    /// Read-side data service for the operations console. It mixes Entity Framework queries through
+    /// _servicoBD with raw SQL through Dapper.
+    /// </summary>
+    public class OperacaoConsultaServicoDadosBD : Contratos.Dados.IOperacaoConsultaServicoDados, IDisposable
+    {
+        private readonly IConsultaEntidadesDominioServico<ContextoOperacao> _servicoBD;
+        private readonly IRepositoryDapper _repositoryDapper;
+
+        /// <summary>
+        /// These maps go into the static AutoMapper configuration, which is shared by all instances
+        /// and threads.
+        /// </summary>
+        public OperacaoConsultaServicoDadosBD(IConsultaEntidadesDominioServico<ContextoOperacao> servicoBD, IRepositoryDapper repositoryDapper)
+        {
+            _servicoBD = servicoBD;
+            _repositoryDapper = repositoryDapper;
+            Mapper.CreateMap<Contexto.Operacao.Entidades.LinhaTabela, ObjetoValor.FcvOP>();
+            Mapper.CreateMap<Contexto.Operacao.Entidades.LinhaTabela, ObjetoValor.Fcv>();
+            Mapper.CreateMap<Contexto.Operacao.Entidades.LinhaTerminalPontoOnibus, ObjetoValor.PontoOnibusTR>();
+            Mapper.CreateMap<Operacoes, Contexto.Comum.Entidades.Operacoes>();
+        }
+
+        public void Dispose()
+        {
+            Dispose(true);
+            GC.SuppressFinalize(this);
+        }
+
+        protected virtual void Dispose(bool disposing)
+        {
+            // The domain service is disposed only on explicit Dispose, never from the finalizer.
+            // The Dapper repository is not disposed by this class.
+            if (disposing) _servicoBD.Dispose();
+        }
+
+        ~OperacaoConsultaServicoDadosBD()
+        {
+            Dispose(false);
+        }
+
+        /// <summary>
+        /// Ordering is deferred, so the query runs when the caller enumerates it and needs the
+        /// context still open.
+        /// </summary>
+        public IEnumerable<Contexto.Operacao.Entidades.RastreamentoHistorico> CarregarHistoricoPorData(int codigoVeiculo, DateTime dataHoraInicio, DateTime dataHoraFim)
+        {
+            var especificacao = OperacaoDetalhesEspecificacao.CarregarHistoricoPorData(codigoVeiculo, dataHoraInicio, dataHoraFim);
+            var rastreamentoHistorico = _servicoBD.CarregarPorEspecificacoes(especificacao).OrderBy(rh => rh.DataHora);
+            return rastreamentoHistorico;
+        }
+
+        /// <summary>
+        /// Takes the newest quantidade records and then puts them back in ascending order. Example:
+        /// with quantidade 3 and records at 10:00, 10:05, 10:10 and 10:15, the result is 10:05,
+        /// 10:10, 10:15.
+        /// </summary>
+        public IEnumerable<Contexto.Operacao.Entidades.RastreamentoHistorico> CarregarUltimosHistoricosPorQuantidade(int codigoVeiculo, int quantidade)
+        {
+            var rastreamentos = _servicoBD.CarregarTodos<RastreamentoHistorico>().AsQueryable();
+            var rastreamento = rastreamentos.Where(v => v.CodigoVeiculo == codigoVeiculo).OrderByDescending(v => v.DataHora).Take(quantidade);
+            return rastreamento.OrderBy(rh => rh.DataHora);
+        }
+
+        /// <summary>
+        /// Returns up to numeroRegistros tracking rows before the alarm and up to numeroRegistros
+        /// from it onward, in time order.
+        /// </summary>
+        public IEnumerable<Contexto.Operacao.Entidades.RastreamentoHistorico> CarregarHistoricoAlarmePorQuantidade(int codigoVeiculo, DateTime dataHoraAlarme, int quantidadeDias, int numeroRegistros)
+        {
+            var rastreamentos = _servicoBD.CarregarTodos<RastreamentoHistorico>().AsQueryable();
+            // The window covers both sides of the alarm, inclusive at both ends. Example: an alarm
+            // on the 10th with quantidadeDias 2 covers the 8th to the 12th.
+            var dt1 = dataHoraAlarme.AddDays(-quantidadeDias);
+            var dt2 = dataHoraAlarme.AddDays(quantidadeDias);
+            // Only the code, time and vehicle are fetched, and ToList makes every later filter run
+            // in memory against this small projection.
+            var rastreamentosTemp = rastreamentos.Where(v => v.CodigoVeiculo == codigoVeiculo && (v.DataHora >= dt1 && v.DataHora <= dt2)).
+                Select(rh => new
+                {
+                    Codigo = rh.Codigo,
+                    DataHora = rh.DataHora,
+                    CodigoVeiculo = rh.CodigoVeiculo
+                }).ToList();
+
+            // Anchor for the window: the Codigo of the last projected row at or before the alarm
+            // time. Because this is LastOrDefault on an int, 0 means no such row was found.
+            var index =
+                rastreamentosTemp.Where(v => v.DataHora.Value <= dataHoraAlarme && v.CodigoVeiculo == codigoVeiculo)
+                    .Select(rh => rh.Codigo)
+                    .LastOrDefault();
+
+            // No anchor in the first window, so the search widens to twice the days on each side.
+            // Example: 2 days becomes 4 days before and after the alarm.
+            if (index == 0)
+            {
+                dt1 = dataHoraAlarme.AddDays(-quantidadeDias * 2);
+                dt2 = dataHoraAlarme.AddDays(quantidadeDias * 2);
+
+                rastreamentosTemp = rastreamentos.Where(v => v.CodigoVeiculo == codigoVeiculo && (v.DataHora >= dt1 && v.DataHora <= dt2)).
+                Select(rh => new
+                {
+                    Codigo = rh.Codigo,
+                    DataHora = rh.DataHora,
+                    CodigoVeiculo = rh.CodigoVeiculo
+                }).ToList();
+                // Last() throws InvalidOperationException when the widened window also has no row
+                // at or before the alarm.
+                index =
+                rastreamentosTemp.Where(v => v.DataHora.Value <= dataHoraAlarme && v.CodigoVeiculo == codigoVeiculo)
+                        .Select(rh => rh.Codigo)
+                        .Last();
+            }
+
+            // Codigo order is used as record order here. This takes up to numeroRegistros codes
+            // below the anchor, nearest first.
+            var rastreamentosAntes = rastreamentosTemp.Where(v => v.Codigo < index).OrderByDescending(v => v.Codigo).Take(numeroRegistros).Select(v => v.Codigo).ToList();
+            // Takes up to numeroRegistros codes from the anchor upward, and the anchor itself
+            // counts. Example: with numeroRegistros 5, at most 10 codes are returned, 5 before
+            // plus the anchor and 4 after.
+            var rastreamentosDepois = rastreamentosTemp.Where(v => v.Codigo >= index).OrderBy(v => v.Codigo).Take(numeroRegistros).Select(v => v.Codigo).ToList();
+            var listCod = rastreamentosAntes.Concat(rastreamentosDepois).ToList();
+
+            // Full rows are loaded again only for the chosen codes. The in-memory list becomes an
+            // IN filter.
+            var temp = rastreamentos.Where(rh => listCod.Contains(rh.Codigo)).ToList();
+            return temp.OrderBy(rh => rh.DataHora);
+        }
+
+        /// <summary>
+        /// Counts trips with a realized end time that are not cancelled, on one date, for vehicles
+        /// the user can see in the company. A null or MinValue date means today.
+        /// </summary>
+        public int QuantidadeLinhasFinalizadasPorFiltroUsuario(int codigoUsuario, int codigoEmpresa, DateTime? dataExecucao)
+        {
+            //// Verifica se a data de execução foi informada
+            if ((dataExecucao == null) || (dataExecucao == DateTime.MinValue)) dataExecucao = DateTime.Now;
+
+            // The date is formatted as yyyy-MM-dd, so only its date part matters. DISTINCT is
+            // needed because a trip joined to several vehicles or view rows would otherwise be
+            // counted more than once.
+            var query = string.Format(@"SELECT COUNT (DISTINCT LT.CODIGO)
+                        FROM LINHAS_TABELAS LT
+                        JOIN LINHAS_TABELAS_VEICULOS LTV ON LT.CODIGO = LTV.CODIGO_LINHA_TABELA
+                        JOIN VIEW_VEICULOS_USUARIO VVU ON LTV.CODIGO_VEICULO = VVU.CODIGO
+                        JOIN VEICULOS V ON LTV.CODIGO_VEICULO = V.CODIGO
+                        WHERE LT.DATA_HORA_FIM_REALIZADO IS NOT NULL
+                          AND VVU.CODIGO_USUARIO = {0}
+                          AND V.CODIGOEMPRESA = {1}
+                          AND LT.DATA_EXECUCAO = '{2:yyyy-MM-dd}'
+                          AND LT.CANCELADO = 'F'", codigoUsuario, codigoEmpresa, dataExecucao);
+
+            var resultado = _repositoryDapper.GetOne<int>(query);
+
+            return resultado;
+        }
+
+        /// <summary>
+        /// Counts trips with TROCA = 'F' on the date for the user's vehicles in the company, with
+        /// no filter on trip progress. A null or MinValue date means today.
+        /// </summary>
+        public int QuantidadePlanejadasPorFiltroUsuario(int codigoUsuario, int codigoEmpresa, DateTime? dataExecucao)
+        {
+            //// Verifica se a data de execução foi informada
+            if ((dataExecucao == null) || (dataExecucao == DateTime.MinValue)) dataExecucao = DateTime.Now;
+
+            var query = string.Format(@"SELECT COUNT (DISTINCT E.CODIGO)
+                            FROM LINHAS_TABELAS E
+			                INNER JOIN LINHAS_TABELAS_VEICULOS F ON E.CODIGO = F.CODIGO_LINHA_TABELA
+			                INNER JOIN VIEW_VEICULOS_USUARIO H ON F.CODIGO_VEICULO = H.CODIGO
+			                INNER JOIN VEICULOS  J ON F.CODIGO_VEICULO = J.CODIGO
+			                WHERE E.DATA_EXECUCAO = '{0:yyyy-MM-dd}' AND E.TROCA = 'F' AND 
+                                H.CODIGO_USUARIO = {1} AND J.CODIGOEMPRESA = {2}", dataExecucao, codigoUsuario, codigoEmpresa);
+
+            var resultado = _repositoryDapper.GetOne<int>(query);
+
+            return resultado;
+        }
+
+        /// <summary>
+        /// Counts distinct swapped trips (TROCA = 'T') on the date for the user's vehicles in the
+        /// company. It is the union of two selections, so each trip is counted once.
+        /// </summary>
+        public int QuantidadeTrocasPorFiltroUsuario(int codigoUsuario, int codigoEmpresa, DateTime? dataExecucao)
+        {
+            //// Verifica se a data de execução foi informada
+            if ((dataExecucao == null) || (dataExecucao == DateTime.MinValue)) dataExecucao = DateTime.Now;
+
+            // Placeholders {0} and {4} use only the date part, while {3} compares
+            // HORA_PREVISTA_SAIDA against the full timestamp. So the time of day in dataExecucao,
+            // or of DateTime.Now when no date is given, changes which rows match the first SELECT.
+            // The inner join on LINHAS_TERMINAIS leaves out trips that have no terminals.
+            var query = string.Format(@"SELECT COUNT(DISTINCT CODIGO) FROM (
+	                            SELECT DISTINCT L.CODIGO
+	                            FROM LINHAS_TABELAS L
+		                        INNER JOIN LINHAS_TABELAS_VEICULOS LTV ON L.CODIGO = LTV.CODIGO_LINHA_TABELA
+	                            INNER JOIN VIEW_VEICULOS_USUARIO VEIUSU ON LTV.CODIGO_VEICULO = VEIUSU.CODIGO
+	                            INNER JOIN VEICULOS VEICULO ON LTV.CODIGO_VEICULO = VEICULO.CODIGO
+	                            INNER JOIN LINHAS_TERMINAIS LT ON L.CODIGO = LT.CODIGO_LINHAS_TABELAS
+	                            WHERE L.DATA_EXECUCAO = '{0:yyyy-MM-dd}' AND VEIUSU.CODIGO_USUARIO = {1}
+	                                AND VEICULO.CODIGOEMPRESA = {2} AND LT.HORA_PREVISTA_SAIDA <= '{3:yyyy-MM-dd HH:mm:ss}'
+	                                AND L.DATA_HORA_ATIVACAO IS NOT NULL AND L.DATA_HORA_FIM_REALIZADO IS NULL
+	                                AND L.TROCA ='T'
+	                            UNION
+	                            SELECT DISTINCT L.CODIGO
+	                            FROM LINHAS_TABELAS L
+	                            INNER JOIN LINHAS_TABELAS_VEICULOS LTV ON L.CODIGO = LTV.CODIGO_LINHA_TABELA
+	                            INNER JOIN VIEW_VEICULOS_USUARIO VEIUSU ON LTV.CODIGO_VEICULO = VEIUSU.CODIGO
+	                            INNER JOIN VEICULOS VEICULO ON LTV.CODIGO_VEICULO = VEICULO.CODIGO
+	                            INNER JOIN LINHAS_TERMINAIS LT ON L.CODIGO = LT.CODIGO_LINHAS_TABELAS
+	                            WHERE L.DATA_EXECUCAO = '{4:yyyy-MM-dd}' AND VEIUSU.CODIGO_USUARIO = {5}
+	                                AND VEICULO.CODIGOEMPRESA = {6} AND L.TROCA ='T')", dataExecucao, codigoUsuario, codigoEmpresa, dataExecucao, dataExecucao, codigoUsuario, codigoEmpresa);
+
+            var resultado = _repositoryDapper.GetOne<int>(query);
+
+            return resultado;
+        }
+
+        /// <summary>
+        /// Returns one page of finished FCVs with their alarms. The total in the result is the
+        /// count before paging.
+        /// </summary>
+        public ListaPaginada<Fcv> CarregarLinhasTabelasPorDataFinalizacao(FiltroUsuario filtro, int indice, int quantidade, int codigoEmpresa)
+        {
+            var linhasTabelas = _servicoBD.CarregarTodos<LinhaTabela>().AsQueryable().AsNoTracking();
+            var veiculosAlarmes = _servicoBD.CarregarTodos<VeiculoAlarme>().AsQueryable().AsNoTracking();
+            var linhasTerminaisBD = _servicoBD.CarregarTodos<LinhaTerminal>().AsQueryable().AsNoTracking();
+            var linhasTabelasVeiculos = _servicoBD.CarregarTodos<LinhaTabelaVeiculo>().AsQueryable().AsNoTracking();
+            var linhasMotoristas = _servicoBD.CarregarTodos<LinhaMotorista>().AsQueryable().AsNoTracking();
+            var veiculosBD = _servicoBD.CarregarTodos<Veiculo>().AsQueryable().AsNoTracking();
+            var veiculosUsuarioBD = _servicoBD.CarregarTodos<VeiculosUsuario>().AsQueryable().AsNoTracking();
+
+            //// Carrega a lista de Operações habilitadas para o Usuário
+            var operacoesPermitidas =
+                veiculosUsuarioBD.Where(o => o.CodigoUsuario == filtro.CodigoUsuario)
+                    .Select(o => o.CodigoOperacao)
+                    .Distinct()
+                    .ToList();
+
+            //// Carrega do banco de dados os códigos dos registros de acordo com os filtros informador na tela
+            var codigosTerminais = OperacaoDetalhesEspecificacao.PrimeiroCorteLinhasTabelasPorFiltroUsuario(
+                filtro,
+                linhasTabelas,
+                veiculosAlarmes,
+                linhasTerminaisBD,
+                linhasTabelasVeiculos,
+                linhasMotoristas,
+                veiculosUsuarioBD,
+                veiculosBD,
+                codigoEmpresa);
+
+            var listaFcv = new List<ObjetoValor.Fcv>();
+
+            var quantidadeTotal = codigosTerminais.Count();
+
+            // indice is zero-based. Example: indice 2 with quantidade 20 skips 40 and takes 20.
+            var itensFcv = codigosTerminais.Skip(indice * quantidade).Take(quantidade).ToList();
+
+            ListaPaginada<ObjetoValor.Fcv> resposta;
+            //// Busca os registro de FCV paginado de acordo com a quantidade informada na tela
+            var espLinhasTabelas = OperacaoEspecificacao.CarregarFinalizadosPorCodigoLinhaTabela(itensFcv);
+            // A null specification yields an empty page that still carries the full total.
+            if (espLinhasTabelas != null)
+            {
+                // The page is ordered by realized end time, not by the order of itensFcv.
+                var lista = _servicoBD.CarregarPorEspecificacoes(espLinhasTabelas, lt => lt.Terminais, lt => lt.LinhasTabelasVeiculos).OrderBy(lt => lt.DataHoraFimRealizado).AsQueryable().ToList();
+
+                //// Carrega os alarmes de acordo os Ids das fcvs e monta na propriedade VeiculosAlarmes da Fcv
+                var alarmes = veiculosAlarmes.Where(va => va.CodigoLinha.HasValue &&
+                            itensFcv.Contains(va.CodigoLinha.Value) &&
+                            (!va.TerminalOcorrencia.CodigoOperacao.HasValue ||
+                             va.TerminalOcorrencia.CodigoOperacao.Value == 0 ||
+                             (va.TerminalOcorrencia.CodigoOperacao.HasValue &&
+                              operacoesPermitidas.Contains(va.TerminalOcorrencia.CodigoOperacao.Value)))).Include(va => va.AlarmesEventos.TipoUsuario).Include(va => va.TerminalOcorrencia);
+
+
+                // A missing key gives false. A value that is not a boolean throws FormatException.
+                var clienteBus = Convert.ToBoolean(ConfigurationManager.AppSettings["ClienteBus"]);
+
+                // When true, alarms are loaded in one query and split per FCV in memory. Each FCV
+                // gets its own new list, so the parallel writes never share a target. Otherwise
+                // each FCV runs its own alarm query.
+                if (clienteBus)
+                {
+                    var listaAlarmes = alarmes.ToList();
+                    lista.AsParallel().ForAll(lt => lt.VeiculosAlarmes = listaAlarmes.Where(va => va.CodigoLinha.Value == lt.Codigo).ToList());
+                }
+                else
+                    lista.ForEach(lt => lt.VeiculosAlarmes = alarmes.Where(va => va.CodigoLinha.Value == lt.Codigo).ToList());
+
+                // When the user has a line restriction, alarms whose occurrence terminal has no
+                // line are kept. The others are kept only if their line is in the user's list.
+                if ((filtro.LinhasUsuario != null) && (filtro.LinhasUsuario.Any()))
+                    lista.AsParallel().ForAll(lt => lt.VeiculosAlarmes = lt.VeiculosAlarmes.Where(va => (va.TerminalOcorrencia.CodigoLinha.HasValue == false) || (va.TerminalOcorrencia.CodigoLinha.HasValue && filtro.LinhasUsuario.Contains(va.TerminalOcorrencia.CodigoLinha.Value))).ToList());
+
+                resposta = new ListaPaginada<Fcv>(lista.MapearListaPara<Fcv>().ToList(), quantidadeTotal);
+            }
+            else
+            {
+                resposta = new ListaPaginada<Fcv>(listaFcv, quantidadeTotal);
+            }
+            return resposta;
+        }
+
+        public Contexto.Operacao.Entidades.ContadorAlarmes CarregarContadorAlarmesPorFcvEUsuario(int codigoFcv, int codigoUsuario)
+        {
+            var linhasTabelas = _servicoBD.CarregarTodos<LinhaTabela>().AsQueryable();
+            var veiculosAlarmes = _servicoBD.CarregarTodos<VeiculoAlarme>().AsQueryable();
+            var linhasTerminaisBD = _servicoBD.CarregarTodos<LinhaTerminal>().AsQueryable();
+            var veiculosUsuarioBD = _servicoBD.CarregarTodos<VeiculosUsuario>().AsQueryable();
+            //// Carrega do banco de dados os códigos dos registros de acordo com os filtros informador na tela
+            return OperacaoDetalhesEspecificacao.CarregarContadoresDeAlarmes(linhasTabelas, veiculosAlarmes, linhasTerminaisBD, veiculosUsuarioBD, codigoFcv, codigoUsuario);
+        }
+
+        public IEnumerable<Dominio.Operacao.ObjetoValor.FcvOP> CarregarTodasFCVs()
+        {
+            return _servicoBD.CarregarTodos<ObjetoValor.FcvOP>();
+        }
+
+        public ObjetoValor.FcvOP CarregarFCV(int codigoFCV)
+        {
+            return _servicoBD.CarregarPorCodigo<ObjetoValor.FcvOP>(codigoFCV);
+        }
+
+        /// <summary>
+        /// Returns alarms of the given FCVs except status 'D' and those not marked Estornado 'F'.
+        /// An empty code list returns an empty list.
+        /// </summary>
+        public IEnumerable<Contexto.Operacao.Entidades.VeiculoAlarme> CarregarAlarmesPorFCVs(List<int> codigoFCV)
+        {
+            var veiculoAlarmes = _servicoBD.CarregarTodos<VeiculoAlarme>().AsQueryable().AsNoTracking();
+            var alarmes = veiculoAlarmes.Include(x => x.AlarmesEventos.TipoUsuario).Where(va => codigoFCV.Contains(va.CodigoLinha.Value) && va.Status != "D" && va.Estornado == "F").ToList();
+
+            if (alarmes != null && alarmes.Any())
+            {
+                // The rows are untracked, so clearing the navigations changes only the returned
+                // objects.
+                foreach (var a in alarmes)
+                {
+                    a.VeiculoPrincipal = null;
+                    a.AlarmesEventos = null;
+                }
+            }
+
+            return alarmes;
+        }
+
+        public IEnumerable<Contexto.Operacao.Entidades.VeiculoAlarme> CarregarAlarmesPorFCV(int codigoFCV)
+        {
+            var veiculoAlarmes = _servicoBD.CarregarTodos<VeiculoAlarme>().AsQueryable();
+            var alarmes = veiculoAlarmes.Include(x => x.AlarmesEventos.TipoUsuario).Where(va => va.CodigoLinha.Value == codigoFCV && va.Status != "D" && va.Estornado == "F");
+
+            if (alarmes != null && alarmes.Count() > 0)
+            {
+                foreach (var a in alarmes)
+                {
+                    a.VeiculoPrincipal = null;
+                    a.AlarmesEventos = null;
+                }
+            }
+
+            return alarmes;
+        }
+
+        public IEnumerable<Dominio.Operacao.ObjetoValor.FcvOP> CarregarConjuntoFCVs(string codigosFCVs)
+        {
+            var especificacao = OperacaoEspecificacao.CarregarConjuntoFCVs(codigosFCVs);
+            var linhasTabelasBase = _servicoBD.CarregarPorEspecificacoes(especificacao);
+            var fcvs = linhasTabelasBase.ToList().MapearListaPara<ObjetoValor.FcvOP>();
+
+            return fcvs;
+        }
+
+        /// <summary>
+        /// The alarm collection is cleared on each returned vehicle. An empty code list returns an
+        /// empty list.
+        /// </summary>
+        public IEnumerable<Contexto.Operacao.Entidades.Veiculo> CarregarVeiculos(List<int> codigosVeiculo)
+        {
+            var veiculos = _servicoBD.CarregarTodos<Contexto.Operacao.Entidades.Veiculo>().AsQueryable().AsNoTracking().Where(x => codigosVeiculo.Contains(x.Codigo)).ToList();
+            veiculos?.ForEach(veiculo => {
+                if (veiculo != null)
+                    veiculo.VeiculosAlarmes = null;
+            });
+
+            return veiculos;
+        }
+
+        /// <summary>
+        /// Returns null when no vehicle matches. Otherwise the alarm collection is cleared.
+        /// </summary>
+        public Contexto.Operacao.Entidades.Veiculo CarregarVeiculo(int codigoVeiculo)
+        {
+            var especificacao = OperacaoEspecificacao.CarregarVeiculoPorCodigo(codigoVeiculo);
+            var veiculo = _servicoBD.CarregarPorEspecificacoes(especificacao).FirstOrDefault();
+            if (veiculo != null)
+                veiculo.VeiculosAlarmes = null;
+
+            return veiculo;
+        }
+
+        public IEnumerable<Contexto.Operacao.Entidades.Veiculo> CarregarTodosVeiculos(int codigoEmpresa)
+        {
+            var especificacao = OperacaoEspecificacao.VeiculosAtivos(codigoEmpresa);
+            return _servicoBD.CarregarPorEspecificacoes(especificacao);
+        }
+
+        public IEnumerable<Contexto.Operacao.Entidades.TipoVeiculo> CarregarTodosTiposVeiculos(int codigoEmpresa)
+        {
+            var especificacao = OperacaoEspecificacao.TiposVeiculosAtivos(codigoEmpresa);
+            return _servicoBD.CarregarPorEspecificacoes(especificacao);
+        }
+
+        public IEnumerable<Contexto.Operacao.Entidades.LinhaEnlace> CarregarLinhasEnlacesPorCodigoLinha(int codigoLinha)
+        {
+            var especificacao = OperacaoEspecificacao.CarregarLinhasEnlacesPorCodigoLinha(codigoLinha);
+            return _servicoBD.CarregarPorEspecificacoes(especificacao).ToList();
+        }
+
+        public IEnumerable<Contexto.Operacao.Entidades.ServicoEventos> CarregarServicosEventosSinoticoTerminais(int campoLinha, int campoServico)
+        {
+            var especificacao = OperacaoEspecificacao.CarregarServicosEventosSinoticoTerminaisPorCampoLinhaServico(campoLinha, campoServico);
+            return _servicoBD.CarregarPorEspecificacoes(especificacao).ToList();
+        }
+
+        public IEnumerable<FcvOP> CarregarTodasFCVsAtivasInativas()
+        {
+            var especificacao = OperacaoEspecificacao.CarregarFcvsAtivasInativas();
+            return _servicoBD.CarregarPorEspecificacoes(especificacao);
+        }
+
+        /// <summary>
+        /// first is the page size and skip is the offset. Example: first 50 with skip 100 returns
+        /// items 101 to 150 of the specification's sequence.
+        /// </summary>
+        public IEnumerable<FcvOP> CarregarTodasFCVsAtivasInativas(int first, int skip)
+        {
+            var especificacao = OperacaoEspecificacao.CarregarFcvsAtivasInativas();
+            return _servicoBD.CarregarPorEspecificacoes(especificacao).Skip(skip).Take(first);
+        }
+
+        public IEnumerable<Contexto.Operacao.Entidades.Linha> CarregarLinhas(List<int> codigosLinha)
+        {
+            var especificacao = OperacaoEspecificacao.CarregarLinhas(codigosLinha);
+            var linhas = _servicoBD.CarregarPorEspecificacoes(especificacao);
+            return linhas;
+        }
+
+        public IEnumerable<Contexto.Operacao.Entidades.Operacoes> CarregarOperacoesPorCodigo(List<int> codigosOperacoes)
+        {
+            var especificacao = OperacaoEspecificacao.CarregarOperacoesPorCodigos(codigosOperacoes);
+            var linhas = _servicoBD.CarregarPorEspecificacoes(especificacao);
+            return linhas;
+        }
+
+        public IEnumerable<Contexto.Operacao.Entidades.LinhaTerminalPontoOnibus> CarregarBatidasRFIDS(int codigoTerminal, int codigoPontoOnibus)
+        {
+            var especificacao = OperacaoEspecificacao.CarregarPontosPorCodigoTerminalEPontoOnibus(codigoTerminal, codigoPontoOnibus);
+            var lista = _servicoBD.CarregarPorEspecificacoes(especificacao, t => t.RFIDs);
+            return lista;
+        }
+
+        public IEnumerable<ObjetoValor.LinhaTerminalPontoOnibusOP> CarregarBatidasRFIDSPorFCV(int codigoPontoOnibus, int codigoFCV)
+        {
+            var linhasTerminaisBD = _servicoBD.CarregarTodos<LinhaTerminal>().AsQueryable();
+            var linhasTabelasBD = _servicoBD.CarregarTodos<LinhaTabela>().AsQueryable();
+            var pontosOnibusBD = _servicoBD.CarregarTodos<LinhaTerminalPontoOnibus>().AsQueryable();
+            var query = OperacaoDetalhesEspecificacao.CarregarPontosPorCodigo(codigoPontoOnibus, codigoFCV, linhasTabelasBD, pontosOnibusBD, linhasTerminaisBD);
+
+            return query;
+        }
+
+        public IEnumerable<LinhaTerminalPontoOnibusRFID> CarregarBatidasRFIDSPorTerminal(int codigoTerminal)
+        {
+            var especificacao = OperacaoDetalhesEspecificacao.CarregarBatidasRFIDPorTerminal(codigoTerminal);
+            var lista = _servicoBD.CarregarPorEspecificacoes(especificacao);
+            return lista;
+        }
+
+        /// <summary>
+        /// Returns the latest time strictly before dataMaxima for the vehicle, or dataMaxima itself
+        /// when there is none.
+        /// </summary>
+        public DateTime BuscarDataRegistroInferior(int codigoVeiculo, DateTime dataMaxima)
+        {
+            var rastreamento = _servicoBD.CarregarTodos<RastreamentoHistorico>().AsQueryable();
+            var rastreamentoHistorico = rastreamento.Where(rh => rh.DataHora < dataMaxima && rh.CodigoVeiculo == codigoVeiculo).OrderByDescending(rh => rh.DataHora).FirstOrDefault();
+            return rastreamentoHistorico != null ? rastreamentoHistorico.DataHora.Value : dataMaxima;
+        }
+
+        public IEnumerable<UsuarioLinhas> CarregarLinhasPorUsuario(int codigoUsuario, int codigoVinculacao)
+        {
+            var especificacao = OperacaoEspecificacao.CarregarLinhasPorUsuario(codigoUsuario, codigoVinculacao);
+            var linhasUsuario = _servicoBD.CarregarPorEspecificacoes(especificacao);
+            return linhasUsuario;
+        }
+
+        public IEnumerable<Contexto.Operacao.Entidades.LinhaMotorista> CarregarMotoristas(int codigoFcv)
+        {
+            var especificacao = OperacaoEspecificacao.CarregarMotoristas(codigoFcv);
+            var motoristas = _servicoBD.CarregarPorEspecificacoes(especificacao);
+            return motoristas;
+        }
+
+        /// <summary>
+        /// All drivers of the listed FCVs are loaded in one query.
+        /// </summary>
+        public IEnumerable<Contexto.Operacao.Entidades.LinhaMotorista> CarregarMotoristasFcvs(List<int> codigoFcv)
+        {
+            var linhasMotoristas = _servicoBD.CarregarTodos<LinhaMotorista>().AsQueryable().AsNoTracking().Where(x => codigoFcv.Contains(x.CodigoLinhasTabela)).ToList();
+            return linhasMotoristas;
+        }
+
+        public IEnumerable<Contexto.Operacao.Entidades.LinhaCobrador> CarregarCobradores(int codigoFcv)
+        {
+            var especificacao = OperacaoEspecificacao.CarregarCobradores(codigoFcv);
+            var cobradores = _servicoBD.CarregarPorEspecificacoes(especificacao);
+            return cobradores;
+        }
+
+        /// <summary>
+        /// All conductors of the listed FCVs are loaded in one query.
+        /// </summary>
+        public IEnumerable<Contexto.Operacao.Entidades.LinhaCobrador> CarregarCobradoresFcvs(List<int> codigoFcv)
+        {
+            var linhasCobradores = _servicoBD.CarregarTodos<LinhaCobrador>().AsQueryable().AsNoTracking().Where(x => codigoFcv.Contains(x.CodigoLinhasTabela)).ToList();
+            return linhasCobradores;
+        }
+
+        /// <summary>
+        /// The OData options are applied with forms, coordinates, line and operation included.
+        /// </summary>
+        public IEnumerable<Contexto.Operacao.Entidades.LinhaTerminal> CarregarLinhasTerminaisFormas(ODataQueryOptions queryOptions)
+        {
+            var linhasTerminais = _servicoBD.CarregarPorODataQuery<LinhaTerminal>
+                                (queryOptions,
+                                t => t.LinhasTerminaisFormas,
+                                t => t.LinhasTerminaisFormas.Select(s => s.Forma),
+                                t => t.LinhasTerminaisFormas.Select(s => s.Forma.Coordenadas),
+                                t => t.Linha,
+                                t => t.Operacao);
+
+            return linhasTerminais;
+        }
+
+        /// <summary>
+        /// codigosLinhas is a comma-separated list of integers. Example: "12,45" gives 12 and 45.
+        /// Null returns an empty list.
+        /// </summary>
+        public IEnumerable<LinhaEnlace> CarregarLinhasEnlacesComEnlacesItinerariosList(string codigosLinhas)
+        {
+            try
+            {
+                if (codigosLinhas == null)
+                    return new List<LinhaEnlace>();
+
+                // Any entry that is not a number throws here. The catch below turns that, like any
+                // other error, into an empty list.
+                var codigos = codigosLinhas.Split(',')?.Select(s => Convert.ToInt32(s))?.ToList();
+
+                var linhasEnlaces = _servicoBD.CarregarTodos<LinhaEnlace>().AsQueryable().AsNoTracking().Where(w => codigos.Contains(w.CodigoLinha.Value) && w.Apagado == "F").ToList();
+
+                var codigosEnlaces = linhasEnlaces.Select(s => s.Codigo).ToList();
+
+                var linhasEnlacesItinerarios = _servicoBD.CarregarTodos<LinhaEnlaceItinerario>().AsQueryable().AsNoTracking().Where(w => codigosEnlaces.Contains(w.CodigoEnlace)).ToList();
+
+                var enlacesDesvios = _servicoBD.CarregarTodos<EnlaceDesvio>().AsQueryable().AsNoTracking().Where(w => codigosEnlaces.Contains(w.CodigoEnlace)).ToList();
+
+                // Detour points and the back-reference to the parent link are set only when at
+                // least one point exists.
+                if (enlacesDesvios != null && enlacesDesvios.Any())
+                {
+                    var codigosDesvios = enlacesDesvios.Select(s => s.Codigo).ToList();
+
+                    var pontos = _servicoBD.CarregarTodos<EnlaceDesvioPonto>().AsQueryable().AsNoTracking().Where(w => codigosDesvios.Contains(w.CodigoDesvio)).ToList();
+                    if (pontos != null && pontos.Any())
+                        enlacesDesvios.Each(e => { e.Pontos = pontos.Where(w => w.CodigoDesvio == e.Codigo).ToList(); e.LinhaEnlace = linhasEnlaces.FirstOrDefault(f => f.Codigo == e.CodigoEnlace); });
+                }
+
+                // Children are attached in memory from one query per table instead of through
+                // Include.
+                linhasEnlaces.Each(e => { e.LinhasEnlacesItinerarios = linhasEnlacesItinerarios.Where(w => w.CodigoEnlace == e.Codigo).ToList(); e.EnlacesDesvios = enlacesDesvios.Where(w => w.CodigoEnlace == e.Codigo).ToList(); });
+
+                return linhasEnlaces;
+            }
+            catch (Exception ex)
+            {
+                Logger.Error(ex);
+                return new List<LinhaEnlace>();
+            }
+        }
+
+        public Contexto.Operacao.Entidades.LinhaTabela CarregarLinhasTabelasComRelacionamentos(int codigoFcv)
+        {
+            // Dapper multi-mapping splits each row at every CODIGO column into four objects. Each
+            // row yields a LinhaTabela with a single terminal.
+            var linhas = _repositoryDapper.GetList<LinhaTabela, LinhaTerminal, Linha, Operacoes>(Query.Queries.ConsultaFCV(codigoFcv),
+               (linhaTabela, linhaTerminal, linha, operacao) =>
+               {
+                   linhaTerminal.Linha = linha;
+                   linhaTerminal.Operacao = operacao;
+                   linhaTabela.Terminais = new List<LinhaTerminal>() { linhaTerminal };
+                   return linhaTabela;
+               }, null, "CODIGO");
+
+            // Rows of the same FCV are merged back into one LinhaTabela holding all of its
+            // terminals.
+            var linhasTabelaBaseQuery = linhas.GroupBy(x => x.Codigo).Select(lt =>
+            {
+                var linhaTabela = lt.FirstOrDefault();
+                linhaTabela.Terminais = lt.SelectMany(t => t.Terminais).ToList();
+                return linhaTabela;
+            });
+            // An FCV code that returns no rows leaves fcv null, and the next line throws
+            // NullReferenceException.
+            var fcv = linhasTabelaBaseQuery.FirstOrDefault();
+            // Terminals are replaced by fully loaded rows, with their Linha and Operacao attached
+            // again.
+            fcv.Terminais = PreencheTerminaisFCV(fcv.Terminais);
+
+            fcv.LinhasTerminaisOrigem = _repositoryDapper.GetList<LinhaTerminal>(Query.Queries.ConsultaTerminaisLinhaTabelaOrigem(fcv.Codigo))?.ToList();
+
+            fcv.LinhasTabelasVeiculos = _servicoBD.CarregarTodos<LinhaTabelaVeiculo>(x => x.Veiculo).AsQueryable().Where(x => x.CodigoLinhaTabela == fcv.Codigo).ToList();
+
+            fcv.VeiculosAlarmes = _servicoBD.CarregarTodos<VeiculoAlarme>(x => x.AlarmesEventos.TipoUsuario, x => x.TerminalOcorrencia, x => x.LinhasTabelas.Terminais).AsQueryable().Where(x => x.CodigoLinha == fcv.Codigo).ToList();
+
+            // This loads every non-deleted operation, not only the ones this FCV uses.
+            fcv.Operacoes = _servicoBD.CarregarTodos<Operacoes>().AsQueryable().Where(x => x.Apagado == "F").ToList();
+
+            if (fcv.CodigoLinha.HasValue)
+                fcv.Linhas = _servicoBD.CarregarPorCodigo<Linha>(fcv.CodigoLinha.Value);
+
+            // A missing ClienteBus key converts to false. Text that is not a boolean throws
+            // FormatException.
+            var clienteBus = Convert.ToBoolean(ConfigurationManager.AppSettings["ClienteBus"]);
+
+            if (!clienteBus)
+            {
+                // OrderByDescending on a bool puts terminals with a realized arrival first. Those
+                // are ordered by realized arrival, and the rest by planned arrival. The speed loop
+                // below relies on this order to pick the previous terminal.
+                fcv.Terminais = fcv.Terminais.OrderByDescending(n => n.ChegadaRealizada.HasValue).ThenBy(x => x.ChegadaRealizada).ThenBy(x => x.ChegadaPrevista).ToList();
+
+                for (var i = 0; i < fcv.Terminais.ToList().Count; i++)
+                {
+                    // Average speed is filled only for terminals after the first that have no
+                    // speed yet and where both this odometer and the previous one are set.
+                    if (i > 0 && fcv.Terminais.ToList()[i].VelocidadeMedia.GetValueOrDefault() == 0 && fcv.Terminais.ToList()[i].Hodometro != null && fcv.Terminais.ToList()[i - 1].Hodometro != null)
+                    {
+                        // A missing realized arrival or departure makes .Value throw. The error is
+                        // logged and the speed is set to 0 instead of stopping the load.
+                        try
+                        {
+                            // Example: odometer 1215 minus 1200 is 15, and a departure at 10:00
+                            // with arrival at 10:30 is 0.5 h, giving 30 per hour. Convert.ToInt32
+                            // rounds halves to even, so 30.5 becomes 30.
+                            var distanciaPercorrida = fcv.Terminais.ToList()[i].Hodometro - fcv.Terminais.ToList()[i - 1].Hodometro;
+                            var intervaloTempo = fcv.Terminais.ToList()[i].ChegadaRealizada.Value - fcv.Terminais.ToList()[i - 1].SaidaRealizada.Value;
+                            // A distance or interval of zero or less gives speed 0. This also
+                            // avoids dividing by a zero interval.
+                            fcv.Terminais.ToList()[i].VelocidadeMedia = distanciaPercorrida > 0 && intervaloTempo.TotalSeconds > 0 ? Convert.ToInt32(distanciaPercorrida / intervaloTempo.TotalHours) : 0;
+                        }
+                        catch (Exception ex)
+                        {
+                            Logger.Error(ex);
+                            fcv.Terminais.ToList()[i].VelocidadeMedia = 0;
+                        }
+                    }
+                }
+            }
+
+            var tupleOrigem = new List<DtoGaragem>();
+
+            var ids = fcv?.LinhasTerminaisOrigem?.Select(s => s.Codigo);
+            if (ids != null && ids.Any())
+            {
+                // ids are integer codes from loaded terminals joined into an IN list. The query
+                // runs only when there is at least one.
+                var query = "SELECT CODIGO_LINHAS_TABELAS as CodigoFCV, CODIGO as CodigoTerminal, GARAGEM FROM LINHAS_TERMINAIS WHERE CODIGO in (" + string.Join(",", ids) + ")";
+                tupleOrigem = _repositoryDapper.GetList<DtoGaragem>(query).ToList();
+            }
+
+            fcv?.LinhasTerminaisOrigem?.Each(t => t.Garagem = tupleOrigem?.FirstOrDefault(g => g.CodigoTerminal == fcv.Codigo && g.CodigoTerminal == t.Codigo)?.Garagem);
+
+            return fcv;
+        }
+
+        /// <summary>
+        /// Reloads each terminal by code and attaches Linha and Operacao from two batch queries.
+        /// There are three queries in total, whatever the number of terminals. Order and duplicates
+        /// follow the input.
+        /// </summary>
+        private ICollection<LinhaTerminal> PreencheTerminaisFCV(ICollection<LinhaTerminal> fcvTerminais)
+        {
+            var codigosLinhas = fcvTerminais.Where(x => x.Linha != null).Select(x => x.Linha.Codigo).Distinct().ToList();
+            var linhas = _repositoryDapper.GetList<Linha>(Query.Queries.ConsultaLinhas(codigosLinhas));
+
+            var codigoOperacoes = fcvTerminais.Where(x => x.Operacao != null).Select(x => x.Operacao.Codigo).Distinct().ToList();
+            var operacoes = _repositoryDapper.GetList<Operacoes>(Query.Queries.ConsultaOperacoes(codigoOperacoes));
+
+            var codigoTerminal = fcvTerminais.Select(x => x.Codigo).Distinct().ToList();
+            var terminais = _repositoryDapper.GetList<LinhaTerminal>(Query.Queries.ConsultaLinhasTerminais(codigoTerminal));
+            var listaTerminais = new List<LinhaTerminal>();
+
+            fcvTerminais.ToList().ForEach(terminal =>
+            {
+                // The codes are read before the variable is reassigned below, because the
+                // replacement row does not carry the Linha and Operacao objects.
+                var codigoLinha = terminal.Linha?.Codigo;
+                var codigoOperacao = terminal.Operacao?.Codigo;
+
+                // A code missing from the terminal query leaves terminal null, and the next line
+                // throws.
+                terminal = terminais.FirstOrDefault(x => terminal.Codigo == x.Codigo);
+                terminal.Linha = linhas.FirstOrDefault(x => x.Codigo == codigoLinha);
+                terminal.Operacao = operacoes.FirstOrDefault(x => x.Codigo == codigoOperacao);
+
+                listaTerminais.Add(terminal);
+            });
+            return listaTerminais;
+        }
+
+        public IEnumerable<VeiculoAlarme> CarregarVeiculosAlarmesComTerminal(ODataQueryOptions queryOptions)
+        {
+            var veiculosAlarmes = _servicoBD.CarregarPorODataQuery<VeiculoAlarme>(queryOptions);
+
+            var empresas = _servicoBD.CarregarTodos<Contexto.Operacao.Entidades.Empresa>().AsQueryable();
+
+            var veiculos = _servicoBD.CarregarTodos<Contexto.Operacao.Entidades.Veiculo>().AsQueryable();
+            var terminalOcorrencia = _servicoBD.CarregarTodos<Contexto.Operacao.Entidades.LinhaTerminal>().AsQueryable();
+            var veiculosAlarmesInfDin = _servicoBD.CarregarTodos<Contexto.Operacao.Entidades.VeiculoAlarmeInfDin>().AsQueryable();
+            var linhaTerminalForma = _servicoBD.CarregarTodos<Contexto.Operacao.Entidades.LinhaTerminalForma>().AsQueryable();
+
+            // Inner joins on company and vehicle drop alarms that have no match in either. The
+            // projection copies every field and attaches Empresa and VeiculoPrincipal.
+            veiculosAlarmes = (from va in veiculosAlarmes
+                               join e in empresas on va.CodigoEmpresa equals e.Codigo
+                               select new
+                               {
+                                   va,
+                                   e
+                               })
+                            .Join(veiculos, a => a.va.CodigoVeiculo, v => v.Codigo,
+                                    (a, v) => new Contexto.Operacao.Entidades.VeiculoAlarme
+                                    {
+                                        AguardoHistorico = a.va.AguardoHistorico,
+                                        AlarmesEventos = a.va.AlarmesEventos,
+                                        Bairro = a.va.Bairro,
+                                        Cidade = a.va.Cidade,
+                                        Codigo = a.va.Codigo,
+                                        CodigoAlarmeEvento = a.va.CodigoAlarmeEvento,
+                                        CodigoAlarmeOrigem = a.va.CodigoAlarmeOrigem,
+                                        CodigoAlarmePai = a.va.CodigoAlarmePai,
+                                        CodigoAlarmesJustificativas = a.va.CodigoAlarmesJustificativas,
+                                        CodigoAVL = a.va.CodigoAVL,
+                                        CodigoDispositivo = a.va.CodigoDispositivo,
+                                        CodigoEmpresa = a.va.CodigoEmpresa,
+                                        CodigoInconformPacMan = a.va.CodigoInconformPacMan,
+                                        CodigoJustificativaInvalidacao = a.va.CodigoJustificativaInvalidacao,
+                                        CodigoJustificativaTabVertical = a.va.CodigoJustificativaTabVertical,
+                                        CodigoLinha = a.va.CodigoLinha,
+                                        CodigoOperacao = a.va.CodigoOperacao,
+                                        CodigoOS = a.va.CodigoOS,
+                                        CodigoRegistroTerminal = a.va.CodigoRegistroTerminal,
+                                        CodigoRegistroTerminalOcorrenc = a.va.CodigoRegistroTerminalOcorrenc,
+                                        CodigoSetorCumprimento = a.va.CodigoSetorCumprimento,
+                                        CodigoUsuario = a.va.CodigoUsuario,
+                                        CodigoVeiculo = a.va.CodigoVeiculo,
+                                        DataHoraAlarme = a.va.DataHoraAlarme,
+                                        DataHoraFim = a.va.DataHoraFim,
+                                        DataHoraInsercao = a.va.DataHoraInsercao,
+                                        DataHoraTermino = a.va.DataHoraTermino,
+                                        Direcao = a.va.Direcao,
+                                        Empresa = a.e,
+                                        Endereco = a.va.Endereco,
+                                        Estornado = a.va.Estornado,
+                                        EventoRelacaoDataHora = a.va.EventoRelacaoDataHora,
+                                        EventoRelacaoLatitude = a.va.EventoRelacaoLatitude,
+                                        EventoRelacaoLongitude = a.va.EventoRelacaoLongitude,
+                                        EventoRelacaoOS = a.va.EventoRelacaoOS,
+                                        Hodometro1 = a.va.Hodometro1,
+                                        Hodometro2 = a.va.Hodometro2,
+                                        Horimetro = a.va.Horimetro,
+                                        IdentificadorDispositivoEvento = a.va.IdentificadorDispositivoEvento,
+                                        Latitude = a.va.Latitude,
+                                        LinhasTabelas = a.va.LinhasTabelas,
+                                        Longitude = a.va.Longitude,
+                                        Mensagem = a.va.Mensagem,
+                                        Motorista = a.va.Motorista,
+                                        NivelAcesso = a.va.NivelAcesso,
+                                        Observacao = a.va.Observacao,
+                                        Parametros = a.va.Parametros,
+                                        Processado = a.va.Processado,
+                                        RegraOrigem = a.va.RegraOrigem,
+                                        SinalGPS = a.va.SinalGPS,
+                                        Status = a.va.Status,
+                                        TerminalOcorrencia = a.va.TerminalOcorrencia,
+                                        TipoAtraso = a.va.TipoAtraso,
+                                        UF = a.va.UF,
+                                        VeiculoPrincipal = v,
+                                        VeiculosAlarmesInfDin = a.va.VeiculosAlarmesInfDin,
+                                        Velocidade = a.va.Velocidade
+                                    })
+                            .ToList();
+
+            //// Adiciona as informações de parametros dinamicos de cada alarme
+            veiculosAlarmes.AsParallel().ForAll(item =>
+            {
+                // Each alarm runs its own queries for dynamic info, terminal and forms.
+                item.VeiculosAlarmesInfDin = veiculosAlarmesInfDin.Where(v => v.CodigoVeiculosAlarmes == item.Codigo).ToList();
+
+                var terminalOcorrenciaQuery = terminalOcorrencia.Where(t => t.Codigo == item.CodigoRegistroTerminalOcorrenc);
+
+                // TerminalOcorrencia is replaced only when a matching terminal exists. Otherwise
+                // the projected value stays.
+                if (terminalOcorrenciaQuery.Any())
+                {
+                    item.TerminalOcorrencia = terminalOcorrenciaQuery.FirstOrDefault();
+                    item.TerminalOcorrencia.LinhasTerminaisFormas = linhaTerminalForma.Where(l => l.CodigoTerminal == item.TerminalOcorrencia.Codigo).ToList();
+                }
+
+                item.TerminalOcorrencia.LinhasTerminaisFormas.AsParallel().ForAll(formaTerminal =>
+                {
+                    // FIRST (2) limits the read to two rows, and only the first is used.
+                    var query = $@"SELECT FIRST (2) 
+""B"".""CODIGO"" AS ""CODIGO"", 
+""B"".""COR"" AS ""COR"", 
+""B"".""TIPO"" AS ""TIPO"", 
+""B"".""CENTRO_LATITUDE"" AS ""CENTRO_LATITUDE"", 
+""B"".""CENTRO_LONGITUDE"" AS ""CENTRO_LONGITUDE"", 
+""B"".""RAIO"" AS ""RAIO"", 
+""B"".""APAGADO"" AS ""APAGADO"", 
+""B"".""CODIGOEMPRESA"" AS ""CODIGOEMPRESA"", 
+""B"".""DESCRICAO"" AS ""DESCRICAO"", 
+""B"".""IDENTIFICADOR"" AS ""IDENTIFICADOR"", 
+""B"".""REF_LATITUDE"" AS ""REF_LATITUDE"", 
+""B"".""REF_LONGITUDE"" AS ""REF_LONGITUDE"", 
+""B"".""CODIGO_FORMA_ORIGEM"" AS ""CODIGO_FORMA_ORIGEM"", 
+""B"".""STATUS_FORMA"" AS ""STATUS_FORMA"", 
+""B"".""DATA_FINALIZACAO"" AS ""DATA_FINALIZACAO""
+FROM ""FORMAS"" AS ""B""
+WHERE ""B"".""CODIGO"" = {formaTerminal.CodigoForma}";
+
+                    formaTerminal.Forma = _repositoryDapper.GetList<Forma>(query).AsQueryable().AsNoTracking().FirstOrDefault();
+                    var query2 = $@"SELECT 
+""B"".""CODIGO"" AS ""CODIGO"", 
+""B"".""CODIGOFORMA"" AS ""CODIGOFORMA"", 
+""B"".""LATITUDE"" AS ""LATITUDE"", 
+""B"".""LONGITUDE"" AS ""LONGITUDE"", 
+""B"".""SEQUENCIA"" AS ""SEQUENCIA""
+FROM ""FORMAS_COORDENADAS"" AS ""B""
+WHERE ""B"".""CODIGOFORMA"" = {formaTerminal.CodigoForma}";
+
+                    // A form code with no row leaves Forma null, and this assignment throws.
+                    formaTerminal.Forma.Coordenadas = _repositoryDapper.GetList<FormaCoordenada>(query2).AsQueryable().AsNoTracking().ToList();
+                });
+            });
+
+            return veiculosAlarmes;
+        }
+
+        public IEnumerable<VeiculoAlarme> CarregarVeiculosAlarmesSemTerminal(ODataQueryOptions queryOptions)
+        {
+            var veiculosAlarmes = _servicoBD.CarregarPorODataQuery<VeiculoAlarme>
+                (queryOptions,
+                t => t.Empresa,
+                t => t.VeiculosAlarmesInfDin,
+                t => t.VeiculoPrincipal
+                );
+
+            return veiculosAlarmes;
+        }
+
+        public IEnumerable<VeiculoAlarmeInfDin> CarregarVeiculosAlarmesInfDinPorCodigo(int codigoVeiculoAlarme)
+        {
+            var veiculosAlarmesInfDin = _servicoBD.CarregarTodos<VeiculoAlarmeInfDin>().AsQueryable();
+            return veiculosAlarmesInfDin.Where(r => r.CodigoVeiculosAlarmes.Value == codigoVeiculoAlarme);
+        }
+
+        /// <summary>
+        /// Returns true when any of the codes has a convocation link. An empty sequence returns
+        /// false. A non-numeric code throws FormatException, which is not caught here.
+        /// </summary>
+        public bool ExisteConvocacaoParaAlarme(IEnumerable<string> codigos)
+        {
+            var alarmeConvocado = _servicoBD.CarregarTodos<VinculoConvocacaoAlarme>().AsQueryable().AsNoTracking();
+            var codigosINT = new List<int>();
+            codigos.Each(e => codigosINT.Add(Convert.ToInt32(e)));
+            return alarmeConvocado.Any(a => codigosINT.Contains(a.CodigoAlarme));
+        }
+
+        public IEnumerable<LinhaEntidade> CarregarLinhasEntidades(IList<string> linhasEGruposDictonary)
+        {
+            var resultado = new List<LinhaEntidade>();
+
+            // Select is deferred, so parsing errors surface when the specification enumerates
+            // these sequences.
+            var ids1 = linhasEGruposDictonary.Select(x => int.Parse(x.Split(';')[0])).AsEnumerable();
+            var ids2 = linhasEGruposDictonary.Select(x => int.Parse(x.Split(';')[1])).AsEnumerable();
+            var especificacao = OperacaoEspecificacao.CarregarLinhasEntidadesPorLinhaEGrupoEntidade(ids1, ids2);
+
+            resultado.AddRange(_servicoBD.CarregarPorEspecificacoes(especificacao));
+            return resultado;
+        }
+
+        public IList<Contexto.Operacao.Entidades.VeiculoAlarme> CarregarVeiculosAlarmesPorLinhaTabela(int codigoLinhaTabela, int nivelAcesso)
+        {
+            var especificacao = OperacaoEspecificacao.CarregarPorLinhaTabela(codigoLinhaTabela, nivelAcesso);
+            var veiculosAlarmes = _servicoBD.CarregarPorEspecificacoes(especificacao, t => t.TerminalOcorrencia).ToList();
+
+            return veiculosAlarmes;
+        }
+
+        public IEnumerable<Contexto.Operacao.Entidades.EnlaceDesvio> CarregarEnlacesDesviosPorEnlaces(List<int> codigosEnlaces)
+        {
+            var especificacao = OperacaoEspecificacao.CarregarEnlacesDesviosPorEnlaces(codigosEnlaces);
+            return _servicoBD.CarregarPorEspecificacoes(especificacao,
+                t => t.Pontos);
+        }
+
+        public IList<Contexto.Operacao.Entidades.LinhaTabela> CarregarLinhasTabelasComAlarmes(ODataQueryOptions queryOptions)
+        {
+            var parametrosResult = _servicoBD.CarregarPorODataQuery<LinhaTabela>(queryOptions,
+                t => t.VeiculosAlarmes.Select(va => va.AlarmesEventos.TipoUsuario),
+                t => t.VeiculosAlarmes.Select(v => v.TerminalOcorrencia),
+                t => t.LinhasTabelasVeiculos.Select(v => v.Veiculo)
+                );
+
+            return parametrosResult.ToList();
+        }
+
+        /// <summary>
+        /// Retorna todas as operações cadastradas
+        /// </summary>
+        public IEnumerable<Contexto.Comum.Entidades.Operacoes> CarregarOperacoes()
+        {
+            var especificacao = OperacaoEspecificacao.CarregarOperacoes();
+            var acoes = _servicoBD.CarregarPorEspecificacoes(especificacao);
+            return acoes.MapearListaPara<Contexto.Comum.Entidades.Operacoes>();
+        }
+
+        /// <summary>
+        /// Builds a JSON-like text by hand: one object keyed by each item's DDATA, each value
+        /// holding three quoted string fields. Values are written as they are, with no escaping.
+        /// </summary>
+        private string FormatarResponseAPICortex(IEnumerable<IPOSINF> posinf)
+        {
+            string campo1, campo2, campo3;
+            // The three field labels are chosen from the first item's SOLICITACAO alone and used
+            // for every item. An empty sequence makes FirstOrDefault return null, and this line
+            // throws.
+            if (posinf.FirstOrDefault().SOLICITACAO == EnumSolicitacao.POS.Descricao())
+            {
+                campo1 = "latitude";
+                campo2 = "longitude";
+                campo3 = "velocidade";
+            }
+            else
+            {
+                campo1 = "motorista";
+                campo2 = "cobrador";
+                campo3 = "linha";
+            }
+            var stringBuilder = new StringBuilder();
+            stringBuilder.Append("{");
+            foreach (var item in posinf)
+            {
+                stringBuilder.Append('\"');
+                stringBuilder.Append(item.DDATA);
+                stringBuilder.Append('\"');
+                stringBuilder.Append(':');
+                stringBuilder.Append('{');
+                stringBuilder.Append('\"');
+                stringBuilder.Append(campo1);
+                stringBuilder.Append('\"');
+                stringBuilder.Append(':');
+                stringBuilder.Append('\"');
+                stringBuilder.Append(item.CAMPO1);
+                stringBuilder.Append('\"');
+                stringBuilder.Append(',');
+                stringBuilder.Append('\"');
+                stringBuilder.Append(campo2);
+                stringBuilder.Append('\"');
+                stringBuilder.Append(':');
+                stringBuilder.Append('\"');
+                stringBuilder.Append(item.CAMPO2);
+                stringBuilder.Append('\"');
+                stringBuilder.Append(',');
+                stringBuilder.Append('\"');
+                stringBuilder.Append(campo3);
+                stringBuilder.Append('\"');
+                stringBuilder.Append(':');
+                stringBuilder.Append('\"');
+                stringBuilder.Append(item.CAMPO3);
+                stringBuilder.Append('\"');
+                stringBuilder.Append("}");
+            }
+            stringBuilder.Append("}");
+            var jsonString = stringBuilder.ToString();
+            // Entries are appended with no separator between them. This replacement adds the comma
+            // wherever a closing brace is directly followed by a quote and a 'D', so it only joins
+            // entries whose keys start with 'D'. Example: {"D1":{...}"D2":{...}} becomes
+            // {"D1":{...},"D2":{...}}.
+            jsonString = jsonString.Replace("}\"D", "},\"D");
+
+            return jsonString;
+        }
+
+        public IEnumerable<Contexto.Operacao.Entidades.LinhaEnlace> CarregarLinhasEnlacesETerminais(int codigoLinha)
+        {
+            var especificacao = OperacaoEspecificacao.CarregarPlanejamentoPorCodigoLinha(codigoLinha);
+            return _servicoBD.CarregarPorEspecificacoes(especificacao,
+                t => t.LinhasEnlacesItinerarios,
+                t => t.EnlacesDesvios,
+                t => t.EnlacesDesvios.Select(ed => ed.Pontos),
+                t => t.Linha,
+                t => t.Linha.LinhasFormas,
+                t => t.Linha.LinhasFormas.Select(f => f.Forma),
+                t => t.Linha.LinhasFormas.Select(f => f.Forma.Coordenadas));
+        }
+
+        /// <summary>
+        /// Justifications and invalidation justifications are loaded in one query and split by
+        /// vinculation code. A kind with no configuration is logged as an alert and returned as an
+        /// empty list.
+        /// </summary>
+        public ListaJustificativas CarregarJustificativas(string regraOrigem, int codigoEmpresa)
+        {
+            var codigos = new List<int>();
+
+            var just = CarregarConfiguracaoVinculacao(codigoEmpresa, InfraEstrutura.Enumeradores.Vinculacoes.Justificativas);
+
+            if (just != null)
+                codigos.Add(just.CodigoVinculacaoTabelas);
+            else
+                Logger.Info("Não existe configuração para Justificativas no Sinótico de Veículos", TipoInfoLogger.Alerta);
+
+            var justInval = CarregarConfiguracaoVinculacao(codigoEmpresa, InfraEstrutura.Enumeradores.Vinculacoes.JustificativasInvalidadas);
+
+            if (justInval != null)
+                codigos.Add(justInval.CodigoVinculacaoTabelas);
+            else
+                Logger.Info("Não existe configuração para Justificativas Inválidas no Sinótico de Veículos", TipoInfoLogger.Alerta);
+
+            var especificacao = OperacaoDetalhesEspecificacao.CarregarPorCodigoVinculacaoJustificativaRegraOrigem(regraOrigem, codigos);
+            var justRegraOrigem = _servicoBD.CarregarPorEspecificacoes(especificacao).ToList();
+
+            return new ListaJustificativas()
+            {
+                Justificativas = just == null ? new List<Justificativas>() : justRegraOrigem?.Where(j => j.CodigoVinculacao == just.CodigoVinculacaoTabelas)?.ToList(),
+                JustificativasInvalidacao = justInval == null ? new List<Justificativas>() : justRegraOrigem?.Where(j => j.CodigoVinculacao == justInval.CodigoVinculacaoTabelas)?.ToList()
+            };
+        }
+
+        /// <summary>
+        /// Returns null when the company has no Operacao app configuration, or when no vinculation
+        /// has the identifier.
+        /// </summary>
+        private Contexto.Operacao.Entidades.ConfiguracaoAppVinculacao CarregarConfiguracaoVinculacao(int codigoEmpresa, InfraEstrutura.Enumeradores.Vinculacoes nomeVinculacao)
+        {
+            var config = _servicoBD.CarregarTodos<Contexto.Operacao.Entidades.ConfiguracaoApp>(x => x.ConfiguracaoAppVinculacao)
+                .FirstOrDefault(x => x.NomeAplicativo.Equals(InfraEstrutura.Enumeradores.MnmonicoAplicacao.Operacao.Descricao()) && x.CodigoEmpresa == codigoEmpresa);
+
+            if (config != null)
+            {
+                var configVinc = config.ConfiguracaoAppVinculacao.FirstOrDefault(x => x.Identificador.Equals(nomeVinculacao.Descricao()));
+                return configVinc;
+            }
+
+            return null;
+        }
+
+        /// <summary>
+        /// Returns null when the alarm has no event.
+        /// </summary>
+        public AlarmeEvento CarregarAlarmeEvento(int codigoVeiculoAlarme)
+        {
+            var alarmeEvento = _servicoBD.CarregarTodos<AlarmeEvento>().AsQueryable().Include(x => x.TipoUsuario).Where(x => x.VeiculosAlarmes.Any(y => y.Codigo == codigoVeiculoAlarme));
+            return alarmeEvento.FirstOrDefault();
+        }
+
+        public TerminalTrocaOP CarregarTerminalTrocaPorFCV(int fcv)
+        {
+            var query = @"
+            SELECT 
+	            LTV.IDENTIFICADOR_VEICULO || ' - ' || LT.IDENTIFICADOR_LINHA || '/'|| LT.IDENTIFICADOR_TABELA || '/' || LT.IDENTIFICADOR_JORNADA || ' - ' || LT.DESCRICAO_LINHA AS TituloLinha
+            FROM LINHAS_TABELAS LT
+	        INNER JOIN LINHAS_TABELAS_VEICULOS LTV ON LTV.CODIGO_LINHA_TABELA = LT.CODIGO     
+            WHERE LT.CODIGO = {0}";
+            query = string.Format(query, fcv.ToString());
+            var terminal = _repositoryDapper.GetList<TerminalTrocaOP>(query);
+            // For form types 1 or 2 the position is the first coordinate row, and for type 3 it is
+            // the centre columns. Type 4 is left out. The subquery keeps one terminal per
+            // description, the one with the highest code.
+            var queryTerminal = @"
+            SELECT 
+	            lt.CODIGO AS Codigo,
+                lt.DESCRICAO_TERMINAL AS Descricao,
+                CASE 
+                    WHEN f.TIPO = 1 OR f.TIPO = 2 THEN (SELECT LATITUDE FROM FORMAS_COORDENADAS WHERE CODIGOFORMA = f.CODIGO ROWS 1)
+                    WHEN f.TIPO = 3 THEN f.CENTRO_LATITUDE
+                    ELSE null
+                END AS Latitude,
+                CASE 
+                    WHEN f.TIPO = 1 OR f.TIPO = 2 THEN (SELECT LONGITUDE FROM FORMAS_COORDENADAS WHERE CODIGOFORMA = f.CODIGO ROWS 1)
+                    WHEN f.TIPO = 3 THEN f.CENTRO_LONGITUDE
+                    ELSE null 
+                END AS Longitude,
+                lt.Garagem
+            FROM LINHAS_TERMINAIS lt
+                INNER JOIN TAB_VERT_REP_FORMAS tvrf ON tvrf.CODIGO_GRUPO = lt.CODIGO_GRUPO_ENTIDADE AND tvrf.APAGADO = 'F'
+	            INNER JOIN FORMAS f ON f.CODIGO = tvrf.CODIGO_FORMA
+            WHERE LT.CODIGO_LINHAS_TABELAS = {0}
+            AND LT.CODIGO IN (
+	            SELECT DISTINCT MAX(LT.CODIGO)
+	            FROM LINHAS_TERMINAIS lt
+	                INNER JOIN TAB_VERT_REP_FORMAS tvrf ON tvrf.CODIGO_GRUPO = lt.CODIGO_GRUPO_ENTIDADE AND tvrf.APAGADO = 'F'
+	                INNER JOIN FORMAS f ON f.CODIGO = tvrf.CODIGO_FORMA     
+	            WHERE LT.CODIGO_LINHAS_TABELAS = {0}
+	            GROUP BY LT.DESCRICAO_TERMINAL
+            )
+            AND f.TIPO != 4";
+
+            queryTerminal = string.Format(queryTerminal, fcv.ToString());
+
+            var dadosTerminal = _repositoryDapper.GetList<TerminalTrocaOPDados>(queryTerminal);
+
+            // When no vehicle row matches the FCV, FirstOrDefault returns null and this line
+            // throws.
+            terminal.FirstOrDefault().DadosTerminalTroca = dadosTerminal.ToList();
+            return terminal.FirstOrDefault();
+
+        }
+
+        public HistoricoExecucaoFCVQuery CarregarHistoricoExecucaoFCV(int fcv)
+        {
+            var historicoExecucaoFCVQuery = _repositoryDapper.GetOne<HistoricoExecucaoFCVQuery>(InfraEstrutura.Dapper.QueryDapper.HistoricoExecucaoFcv.CarregarLinhaTabela(fcv));
+            var terminaisFCV = _repositoryDapper.GetList<HistoricoExecucaoFCVTerminalQuery>(InfraEstrutura.Dapper.QueryDapper.HistoricoExecucaoFcv.CarregarLinhaTerminal(fcv));
+
+            if (historicoExecucaoFCVQuery != null)
+            {
+                historicoExecucaoFCVQuery.Terminais = terminaisFCV.AsEnumerable();
+
+                #region [FormasCordenadas]
+                var formasCoordenadas = new Dictionary<int, IEnumerable<HistoricoExecucaoFCVFormaCoordernadaQuery>>();
+                // Coordinates are fetched only for terminals with TipoForma 1. They are cached by
+                // form code, so a form shared by several terminals is queried once.
+                historicoExecucaoFCVQuery.Terminais.Where(x => x.TipoForma == 1).ToList().ForEach(terminal =>
+                {
+                    IEnumerable<HistoricoExecucaoFCVFormaCoordernadaQuery> formaCoordenadaTemp;
+                    if (!formasCoordenadas.TryGetValue(terminal.CodigoForma, out formaCoordenadaTemp))
+                    {
+                        formaCoordenadaTemp = _repositoryDapper.GetList<HistoricoExecucaoFCVFormaCoordernadaQuery>(InfraEstrutura.Dapper.QueryDapper.HistoricoExecucaoFcv.CarregarFormasCoordenadas(terminal.CodigoForma));
+                        formasCoordenadas.Add(terminal.CodigoForma, formaCoordenadaTemp);
+                    }
+                    terminal.FormasCoordernadas = formaCoordenadaTemp;
+                }); 
+                #endregion
+
+                // The route is loaded only when at least two terminals have an arrival or a
+                // departure. It reads CodigoVeiculo, Chegada and Saida with .Value, which throws
+                // if any is null.
+                if (historicoExecucaoFCVQuery.Terminais.Count(x => x.Chegada != null || x.Saida != null) >= 2)
+                    historicoExecucaoFCVQuery.Rastreamentos = _repositoryDapper.GetList<HistoricoExecucaoFCVRastreamentoQuery>(InfraEstrutura.Dapper.QueryDapper.HistoricoExecucaoFcv.CarregarRestreamentoHistorico(historicoExecucaoFCVQuery.CodigoVeiculo.Value, historicoExecucaoFCVQuery.Chegada.Value, historicoExecucaoFCVQuery.Saida.Value));
+
+                if (historicoExecucaoFCVQuery.CodigosLinhas.Any())
+                {
+                    historicoExecucaoFCVQuery.CodigosLinhas.ToList().ForEach(codigoLinha =>
+                    {
+                        // Null line codes are skipped.
+                        if (codigoLinha != null)
+                        {
+                            var enlacesCoordernadas = new HistoricoExecucaoFCVEnlancesQuery()
+                            {
+                                CodigoLinha = codigoLinha.Value,
+                            };
+                            enlacesCoordernadas.Coordenadas = _repositoryDapper.GetList<HistoricoExecucaoFCVEnlancesLatLongQuery>(InfraEstrutura.Dapper.QueryDapper.HistoricoExecucaoFcv.CarregarLinhasEnlaces(enlacesCoordernadas.CodigoLinha));
+                            historicoExecucaoFCVQuery.Enlaces.Add(enlacesCoordernadas);
+                        }
+                    });
+                }
+            }
+
+            return historicoExecucaoFCVQuery;
+        }
+
+        /// <summary>
+        /// Any error is logged and returns an empty list.
+        /// </summary>
+        public IEnumerable<int> CarregarEventoLinha()
+        {
+            try
+            {
+                var codigos = _repositoryDapper.GetList<int>("SELECT CODIGO FROM CONTROLE_LINHA");
+
+                return codigos.ToList();
+            }
+            catch (Exception ex)
+            {
+                Logger.Error(ex);
+                return new List<int>();
+            }
+        }
+
+        /// <summary>
+        /// Returns true when the statement runs, even if no row was deleted, and false after
+        /// logging an error.
+        /// </summary>
+        public bool RemoverFcvsControle(int fcv)
+        {
+            try
+            {
+                _repositoryDapper.Execute($"DELETE FROM CONTROLE_LINHA WHERE CODIGO = {fcv}");
+                Logger.Info($"Removido da tabela CONTROLE_LINHA {fcv}");
+
+                return true;
+            }
+            catch (Exception ex)
+            {
+                Logger.Error(ex);
+
+                return false;
+            }
+        }
+
+        /// <summary>
+        /// Returns active, non-deleted links of the line that have a start of validity and start or
+        /// end at the given entity group.
+        /// </summary>
+        public IEnumerable<Contexto.Operacao.Entidades.LinhaEnlace> CarregarItinerarioEnlaces(int codigoLinha, int codigoGrupoEntidade)
+        {
+            var query = $@"SELECT LE.CODIGO, LEI.CODIGO, LEI.LATITUDE, LEI.LONGITUDE
+                         FROM LINHAS_ENLACES LE
+                         JOIN LINHAS_ENLACES_ITINERARIOS LEI ON LEI.CODIGOENLACE = LE.CODIGO
+                         WHERE LE.CODIGOLINHA = {codigoLinha}
+                           AND LE.APAGADO = 'F'
+                           AND LE.ATIVO = 'T'
+                           AND (LE.CODIGOGRUPOENTIDADEINI = {codigoGrupoEntidade} OR LE.CODIGOGRUPOENTIDADEFIM = {codigoGrupoEntidade})
+                           AND LE.VIGENCIA_DE IS NOT NULL";
+
+            // The split is on the second CODIGO column. The first belongs to the link and the
+            // second starts the itinerary point.
+            var resultado = _repositoryDapper.GetList<LinhaEnlace, LinhaEnlaceItinerario>(query, (enlace, itinerario) =>
+            {
+                enlace.LinhasEnlacesItinerarios = new List<LinhaEnlaceItinerario>() { itinerario };
+
+                return enlace;
+            }, null, "CODIGO");
+
+            // Rows are regrouped per link, merging their itinerary points. This runs only when the
+            // caller enumerates the result.
+            var enlaces = resultado.GroupBy(x => x.Codigo).Select(x =>
+            {
+                var enlace = x.FirstOrDefault();
+                enlace.LinhasEnlacesItinerarios = x.SelectMany(y => y.LinhasEnlacesItinerarios).ToList();
+
+                return enlace;
+            });
+
+            return enlaces;
+        }
+
+        /// <summary>
+        /// Returns the distinct group codes of terminals to ignore, or null only when the
+        /// repository returns null.
+        /// </summary>
+        public List<int> CarregarTerminaisExclusao()
+        {
+            var query = "SELECT DISTINCT CODIGO_GRUPO_TERMINAL FROM TERMINAIS_IGNORAR;";
+            var codigos = _repositoryDapper.GetList<int>(query);
+            return codigos != null ? codigos.ToList() : null;
+        }
+    }
+}

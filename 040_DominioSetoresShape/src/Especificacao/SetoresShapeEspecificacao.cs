@@ -1,0 +1,83 @@
+using Contexto.SetoresShape.Entidades;
+using Dominio.Geral.Especificacoes;
+using System;
+
+namespace Dominio.SetoresShape.Especificacao
+{
+    /// <summary>
+    /// Query predicates for the repository. Active rows are the ones whose deleted or removed flag
+    /// equals "F".
+    /// </summary>
+    public class SetoresShapeEspecificacao
+    {
+        #region Atributos
+
+        #endregion
+
+        public static IEspecificacao<Setor> CarregarTodosSetores()
+        {
+            IEspecificacao<Setor> espc = new EspecificacaoDireta<Setor>(s => s.Apagado.Equals("F"));
+            return espc;
+        }
+
+        public static IEspecificacao<SetorAreaCoordenada> CarregarCoordenadaPorArea(int p)
+        {
+            IEspecificacao<SetorAreaCoordenada> espc = new EspecificacaoDireta<SetorAreaCoordenada>(sr => sr.CodigoArea == p);
+            return espc;
+        }
+
+        /// <summary>
+        /// Same filter as CarregarConfiguracaoUsuario, but this one takes the company code first.
+        /// </summary>
+        public static IEspecificacao<UsuarioConfiguracao> CarregarUsuarioConfiguracaoMarkers(int codigoEmpresa, int codigoUsuario)
+        {
+            IEspecificacao<UsuarioConfiguracao> espc = new EspecificacaoDireta<UsuarioConfiguracao>(x => x.CodigoUsuario == codigoUsuario && x.CodigoEmpresa == codigoEmpresa);
+            return espc;
+        }
+
+        public static IEspecificacao<UsuarioConfiguracao> CarregarConfiguracaoEmpresa(int codigoEmpresa)
+        {
+            // The company-wide setting is the row with no user code. Rows for individual users of
+            // the same company do not match.
+            IEspecificacao<UsuarioConfiguracao> espc = new EspecificacaoDireta<UsuarioConfiguracao>(x => x.CodigoEmpresa == codigoEmpresa && x.CodigoUsuario == null);
+            return espc;
+        }
+        /// <summary>
+        /// This one takes the user code first and the company code second. Swapping the arguments
+        /// matches a different row without any error.
+        /// </summary>
+        public static IEspecificacao<UsuarioConfiguracao> CarregarConfiguracaoUsuario(int codigoUsuario, int codigoEmpresa)
+        {
+            IEspecificacao<UsuarioConfiguracao> espc = new EspecificacaoDireta<UsuarioConfiguracao>(c => c.CodigoUsuario == codigoUsuario && c.CodigoEmpresa == codigoEmpresa);
+            return espc;
+        }
+
+        public static IEspecificacao<TipoVeiculo> CarregarTipoVeiculoPorCodigo(int codigoTipo)
+        {
+            IEspecificacao<TipoVeiculo> espc = new EspecificacaoDireta<TipoVeiculo>(tv => tv.Codigo == codigoTipo && tv.Apagado == "F");
+            return espc;
+        }
+
+        public static IEspecificacao<Veiculo> CarregarVeiculoPorCodigo(int codigoVeiculo)
+        {
+            IEspecificacao<Veiculo> espc = new EspecificacaoDireta<Veiculo>(v => v.Codigo == codigoVeiculo);
+            return espc;
+        }
+        public static IEspecificacao<RastreamentoHistorico> CarregarHistoricoPorData(int codigoVeiculo, DateTime dataInicio, DateTime dataFim)
+        {
+            // Both ends of the date range are inclusive.
+            return new EspecificacaoDireta<RastreamentoHistorico>(lt => lt.CodigoVeiculo.Equals(codigoVeiculo) && lt.DataHora >= dataInicio && lt.DataHora <= dataFim);
+        }
+
+        public static IEspecificacao<VeiculoDispositivo> CarregarVeiculosDispositivos()
+        {
+            return new EspecificacaoDireta<VeiculoDispositivo>(vd => vd.Removido.Equals("F"));
+        }
+
+        public static IEspecificacao<Dispositivos> CarregarDispositivos()
+        {
+            // Only devices with CodigoTipoDispositivo equal to 1 are returned.
+            return new EspecificacaoDireta<Dispositivos>(d => d.Apagado.Equals("F") && d.CodigoTipoDispositivo == 1);
+        }
+    }
+}

@@ -1,0 +1,23 @@
+namespace Dominio.Veiculos.Enumeradores
+{
+    /// <summary>
+    /// Condição para busca adicional de históricos veiculares.
+    /// </summary>
+    public enum CondicaoBuscaHistorico
+    {
+        /// <summary>
+        /// Posteriores à data de busca informada.
+        /// </summary>
+        Posterior = 1,
+
+        /// <summary>
+        /// Anteriores à data de busca informada.
+        /// </summary>
+        Anterior = 2,
+
+        /// <summary>
+        /// Completo, todos os históricos em todos os dias.
+        /// </summary>
+        Completo = 3
+    }
+}

@@ -1,0 +1,14 @@
+namespace Dominio.Veiculos.ObjetoValor
+{
+    using System;
+
+    [Serializable]
+    public class Coordenada
+    {
+        public double? Latitude { get; set; }
+
+        public double? Longitude { get; set; }
+
+        public int? Sequencia { get; set; }
+    }
+}

@@ -1,0 +1,243 @@
+using Contexto.Comum.Entidades;
+using Contexto.VeiculosGenerico.Entidades;
+using Dominio.Comum.ObjetoValor;
+using Dominio.VeiculosGenerico.ObjetoValor;
+using Dominio.VeiculosGenerico.Contratos.Dados;
+using Dominio.VeiculosGenerico.Enumeradores;
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Web.Http.OData.Query;
+
+namespace Dominio.VeiculosGenerico.Servicos.Dados
+{
+    /// <summary>
+    /// Holds no state besides the wrapped service. Every member except
+    /// CarregarAlarmesTelemetriaPorVeiculo passes its arguments and result through unchanged.
+    /// </summary>
+    public class VeiculosGenericoConsultaServicoDadosCache : IVeiculosGenericoConsultaServicoDados, IDisposable
+    {
+        /// <summary>
+        /// This class never disposes the wrapped service. Whoever created the service still owns
+        /// it.
+        /// </summary>
+        private readonly IVeiculosGenericoConsultaServicoDados _servico;
+ 
+        public VeiculosGenericoConsultaServicoDadosCache(IVeiculosGenericoConsultaServicoDados servico)
+        {
+            _servico = servico;
+        }
+
+        public void Dispose()
+        {
+            Dispose(true);
+            // After an explicit Dispose, this stops the finalizer from calling Dispose(false)
+            // again.
+            GC.SuppressFinalize(this);
+        }
+
+        /// <summary>
+        /// Releases nothing here. Subclasses override it to free their own resources. disposing is
+        /// false when called from the finalizer, and managed objects must not be touched then.
+        /// </summary>
+        protected virtual void Dispose(bool disposing)
+        {
+           
+        }
+      
+        ~VeiculosGenericoConsultaServicoDadosCache()
+        {
+            Dispose(false);
+        }
+
+        /// <summary>
+        /// Swaps each alarm's Motorista from the driver's registration number (Matricula) to the
+        /// driver's Nome. It changes the alarm objects in place and returns the same sequence. The
+        /// names stay only if enumerating alarmes again yields the same objects, as a list does. A
+        /// deferred query would run again and return fresh objects.
+        /// </summary>
+        public IEnumerable<AlarmeTelemetria> CarregarAlarmesTelemetriaPorVeiculo(int codigoVeiculo, List<string> status)
+        {
+            var alarmes = _servico.CarregarAlarmesTelemetriaPorVeiculo(codigoVeiculo, status);
+
+            // The drivers are loaded even when the alarm load returned null or nothing.
+            var motoristas = _servico.CarregarMotoristas(codigoVeiculo);
+
+            // If either load returns null, the alarms come back unchanged, which may mean null.
+            if (motoristas != null && alarmes != null)
+            {
+                // Motorista must not be null here, or Equals throws. Empty values are skipped
+                // because no driver can match them. The alarms are split across threads, but each
+                // alarm is written by one worker only, and motoristas is only read.
+                alarmes
+                    .Where(va => !va.Motorista.Equals(""))
+                    .AsParallel()
+                    .ForAll(va =>
+                    {
+                        // When two drivers share a Matricula, the first one wins. A driver with a
+                        // null Matricula makes Equals throw. An alarm with no matching driver
+                        // keeps its registration number.
+                        var motorista = motoristas.FirstOrDefault(r => r.Matricula.Equals(va.Motorista));
+                        if (motorista != null)
+                            va.Motorista = motorista.Nome;
+                    });
+            }
+            return alarmes;
+        }
+
+        public IEnumerable<VeiculoItemGrid> CarregarVeiculosParaGrid()
+        {
+            var retorno = _servico.CarregarVeiculosParaGrid();
+            return retorno;
+        }
+
+        public IEnumerable<VeiculoPeriodico> CarregarUltimosPeriodicos()
+        {
+            var retorno = _servico.CarregarUltimosPeriodicos();
+            return retorno;
+        }
+
+
+        public VeiculoItemGrid CarregarVeiculoComPeriodicos(int codigoVeiculo)
+        {
+            var retorno = _servico.CarregarVeiculoComPeriodicos(codigoVeiculo);
+            return retorno;
+        }
+
+
+        public IEnumerable<VeiculoATelemetriaMotorista> CarregarVeiculosAlarmesTelemetriaPorParametro(int codigoVeiculo, DateTime dtAte, int diasAnteriores, List<string> list)
+        {
+            return _servico.CarregarVeiculosAlarmesTelemetriaPorParametro(codigoVeiculo, dtAte, diasAnteriores, list);
+        }
+
+        public IEnumerable<VeiculoAlarmeRastreamentoGeral> CarregarAlarmesVeiculosRastreamentoGeral(FiltroUsuarioVeiculo filtro)
+        {
+            return _servico.CarregarAlarmesVeiculosRastreamentoGeral(filtro);
+        }
+
+        /// <summary>
+        /// first and skip go through as given. Paging and their valid ranges are up to the wrapped
+        /// service.
+        /// </summary>
+        public IEnumerable<VeiculoATelemetriaMotorista> CarregarVeiculosAlarmesTelemetriaPaginado(int codigoVeiculo, List<int> codigosOperacoes, List<string> alarmesSelecionados, List<string> status, DateTime? dataHora, bool? maiorQue, int first, int skip)
+        {
+            return _servico.CarregarVeiculosAlarmesTelemetriaPaginado(codigoVeiculo, codigosOperacoes, alarmesSelecionados, status, dataHora, maiorQue, first, skip);
+        }
+
+        public IEnumerable<AlarmeEvento> CarregarAlarmesTelemetria()
+        {
+            return _servico.CarregarAlarmesTelemetria();
+        }
+
+        public IEnumerable<VeiculoATelemetriaMotorista> CarregarVeiculosAlarmesTelemetria(ODataQueryOptions queryOptions)
+        {
+            return _servico.CarregarVeiculosAlarmesTelemetria(queryOptions);
+        }
+
+        public IEnumerable<VeiculoOperacaoRealizada> CarregarOperacoesVeiculos()
+        {
+            return _servico.CarregarOperacoesVeiculos();
+        }
+
+        public IEnumerable<VeiculoAlarmeResumo> CarregarAlarmesPendentesVeiculos()
+        {
+            return _servico.CarregarAlarmesPendentesVeiculos();
+        }
+
+        public IEnumerable<VeiculoAlarmeResumo> CarregarAlarmesPendentesVeiculos(List<int> codigosOperacoes)
+        {
+            return _servico.CarregarAlarmesPendentesVeiculos(codigosOperacoes);
+        }
+
+        public IEnumerable<OperacaoVeiculoAlarmePendentes> CarregarVeiculosOperacoesAlarmesPendentes()
+        {
+            return _servico.CarregarVeiculosOperacoesAlarmesPendentes();
+        }
+
+        public IEnumerable<OperacaoVinculadaVeiculo> CarregarOperacoesVinculadasVeiculos()
+        {
+            return _servico.CarregarOperacoesVinculadasVeiculos();
+        }
+
+        public IEnumerable<UltimaDataAlarmeVeiculo> CarregarUltimasDatasAlarmesVeiculos(List<int> codigosAlarmes)
+        {
+            return _servico.CarregarUltimasDatasAlarmesVeiculos(codigosAlarmes);
+        }
+
+        public Referencias CarregarReferenciasPorCodigoOperacao(int codigoOperacao)
+        {
+            return _servico.CarregarReferenciasPorCodigoOperacao(codigoOperacao);
+        }
+
+        public Sensores CarregarSensoresPorEmpresa(int codigoEmpresa)
+        {
+            return _servico.CarregarSensoresPorEmpresa(codigoEmpresa);
+        }
+
+        public IEnumerable<VeiculoManutencao> CarregarManutencaoVeiculo(List<int> codigosVeiculos)
+        {
+            return _servico.CarregarManutencaoVeiculo(codigosVeiculos);
+        }
+
+        public ListaJustificativas CarregarJustificativas(string regraOrigem, int codigoEmpresa)
+        {
+            return _servico.CarregarJustificativas(regraOrigem, codigoEmpresa);
+        }
+
+        public IEnumerable<Setor> CarregarSetoresComCoordenadas(string valor, int codigoUsuario)
+        {
+            return _servico.CarregarSetoresComCoordenadas(valor, codigoUsuario);
+        }
+
+        public IEnumerable<Setor> CarregarSetoresUsuario(int codigoUsuario)
+        {
+            return _servico.CarregarSetoresUsuario(codigoUsuario);
+        }
+
+        public IEnumerable<MacroSetor> CarregarMacroSetores(int codigoEmpresa)
+        {
+            return _servico.CarregarMacroSetores(codigoEmpresa);
+        }
+
+        public IEnumerable<MacroSetorCoordenada> CarregarCoordenadasMacroSetor(int codigoMacroSetor)
+        {
+            return _servico.CarregarCoordenadasMacroSetor(codigoMacroSetor);
+        }
+
+        public IEnumerable<SetorArea> CarregarAreasSetor(int codigoSetor)
+        {
+            return _servico.CarregarAreasSetor(codigoSetor);
+        }
+
+        public IEnumerable<ReferenciaForma> ConsultaReferencias(string valor, int codigoEmpresa)
+        {
+            return _servico.ConsultaReferencias(valor, codigoEmpresa);
+        }
+
+
+        public IEnumerable<Passagens> CarregarPassagens(ConsultaPassagem consultaPassagem)
+        {
+            return _servico.CarregarPassagens(consultaPassagem);
+        }
+
+        public DetalhesPassagem CarregarDetalhesPassagens(int codigoVeiculo, DateTime dataInicio, DateTime dataFim)
+        {
+            return _servico.CarregarDetalhesPassagens(codigoVeiculo, dataInicio, dataFim);
+        }
+
+        public PermissoesControlePassagem CarregarPermissoesControlePassagemTipoUsuario(int codigoTipoUsuario)
+        {
+            return _servico.CarregarPermissoesControlePassagemTipoUsuario(codigoTipoUsuario);
+        }
+
+        public TipoReferenciaForma CarregarTipoReferenciaFormaPorCodigoDoTipo(int codigoTipoReferencia, TipoReferencia tipoReferencia)
+        {
+            return _servico.CarregarTipoReferenciaFormaPorCodigoDoTipo(codigoTipoReferencia, tipoReferencia);
+        }
+
+        public DateTime BuscarDataRegistroInferior(int codigoVeiculo, DateTime dataMaxima)
+        {
+            return _servico.BuscarDataRegistroInferior(codigoVeiculo, dataMaxima);
+        }
+    }
+}

@@ -1,0 +1,12 @@
+using Microsoft.Practices.Unity;
+
+namespace Area.Controle.Ioc
+{
+    public class ContainerAplicacao
+    {
+        public static IUnityContainer ConfigurarContainer(IUnityContainer containerAtual)
+        {
+            return containerAtual;
+        }
+    }
+}

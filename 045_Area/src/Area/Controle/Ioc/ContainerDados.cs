@@ -1,0 +1,12 @@
+using Microsoft.Practices.Unity;
+
+namespace Area.Controle.Ioc
+{
+    public class ContainerDados
+    {
+        public static IUnityContainer ConfigurarContainer(IUnityContainer containerAtual)
+        {
+            return containerAtual;
+        }
+    }
+}

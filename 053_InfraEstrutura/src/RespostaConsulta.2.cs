@@ -1,0 +1,25 @@
+namespace InfraEstrutura
+{
+    public class RespostaConsulta<T> : RespostaConsulta
+        where T : class, new()
+    {
+        public RespostaConsulta()
+        {
+        }
+
+        public T Data { get; set; }
+
+        /// <summary>
+        /// Supplying only the data marks the query successful.
+        /// </summary>
+        public RespostaConsulta(T data) : base(true)
+        {
+            this.Data = data;
+        }
+
+        public RespostaConsulta(bool sucess, T data, string mensagem) : base(sucess, mensagem)
+        {
+            this.Data = data;
+        }
+    }
+}

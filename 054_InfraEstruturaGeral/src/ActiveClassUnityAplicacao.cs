@@ -1,0 +1,29 @@
+using System;
+using Microsoft.Practices.Unity;
+
+namespace InfraEstrutura.Geral
+{
+    /// <summary>
+    /// Marks a class for Unity registration; the default lifetime is hierarchical, one instance per
+    /// child container.
+    /// </summary>
+    [AttributeUsage(AttributeTargets.Class, AllowMultiple = false, Inherited = true)]
+    public sealed class ActiveClassUnityAplicacao : Attribute
+    {
+        public ContainerControlledLifetimeManager ContainerControlled { get; set; }
+
+        public ActiveClassUnityAplicacao()
+        {
+            ContainerControlled = new HierarchicalLifetimeManager();
+        }
+
+        /// <summary>
+        /// Lets a class pick another container-controlled lifetime manager in place of the
+        /// hierarchical default.
+        /// </summary>
+        public ActiveClassUnityAplicacao(ContainerControlledLifetimeManager ContainerControlled)
+        {
+            this.ContainerControlled = ContainerControlled;
+        }
+    }
+}

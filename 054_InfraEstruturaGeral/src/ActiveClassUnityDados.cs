@@ -1,0 +1,28 @@
+using System;
+using Microsoft.Practices.Unity;
+
+namespace InfraEstrutura.Geral
+{
+    /// <summary>
+    /// Marks a data class for Unity registration, defaulting to a hierarchical (per child
+    /// container) lifetime.
+    /// </summary>
+    [AttributeUsage(AttributeTargets.Class, AllowMultiple = false, Inherited = true)]
+    public sealed class ActiveClassUnityDados : Attribute
+    {
+        public ContainerControlledLifetimeManager ContainerControlled { get; set; }
+
+        public ActiveClassUnityDados()
+        {
+            ContainerControlled = new HierarchicalLifetimeManager();
+        }
+
+        /// <summary>
+        /// Overrides the default hierarchical lifetime with the given container-controlled manager.
+        /// </summary>
+        public ActiveClassUnityDados(ContainerControlledLifetimeManager ContainerControlled)
+        {
+            this.ContainerControlled = ContainerControlled;
+        }
+    }
+}

@@ -1,0 +1,59 @@
+using InfraEstrutura.Geral.Dominio.Contexto;
+using System;
+using System.Transactions;
+
+namespace InfraEstrutura.Geral.CQRS
+{
+    /// <summary>
+    /// Opens a TransactionScope when built. Commit saves the context and then completes the scope;
+    /// Dispose without Commit rolls it back.
+    /// </summary>
+    public class ContextoTransacao<TContexto> : IContextoTransacao where TContexto : class
+    {
+        TransactionScope _transacao = null;
+        IContextoComando _contexto = null;
+
+        IContextoComandoDominio<TContexto> _contextoDominio = null;
+
+        public ContextoTransacao(IContextoComando contexto, IsolationLevel nivelIsolamento = IsolationLevel.Serializable)
+        {
+            TransactionOptions opcoes = new TransactionOptions();
+            opcoes.IsolationLevel = nivelIsolamento;            
+            // Required joins an ambient transaction if one exists, otherwise it starts a new one.
+            // The default isolation is Serializable.
+            _transacao = new TransactionScope(TransactionScopeOption.Required, opcoes);
+            _contexto = contexto;
+        }
+
+        public ContextoTransacao(IContextoComandoDominio<TContexto> contexto, IsolationLevel nivelIsolamento = IsolationLevel.Serializable)
+        {
+            TransactionOptions opcoes = new TransactionOptions();
+            opcoes.IsolationLevel = nivelIsolamento;            
+            _transacao = new TransactionScope(TransactionScopeOption.Required, opcoes);
+
+            _contextoDominio = contexto;
+        }
+
+        public void Commit()
+        {
+            if (_contexto != null) {
+                _contexto.Commit(false);
+            }
+            else {
+                // The domain context is used when the plain command context was not given; exactly
+                // one of the two is set by the constructor.
+                _contextoDominio.Commit(false);
+            }
+            
+            // Complete is called only after the context commit succeeds; if the commit throws, the
+            // scope is disposed uncompleted and rolls back.
+            _transacao.Complete();
+        }
+        
+        public void Dispose()
+        {
+            _transacao.Dispose();
+            _contexto = null;            
+        }
+    }
+}

@@ -1,0 +1,53 @@
+using System;
+using System.Transactions;
+
+namespace InfraEstrutura.Geral
+{
+    /// <summary>
+    /// Opens an ambient TransactionScope on construction; work done through the context before
+    /// Dispose joins it.
+    /// </summary>
+    public class ContextoTransacao : IContextoTransacao, IDisposable
+    {
+        private readonly TransactionScope _transacao = null;
+        private IContexto _contexto = null;
+
+        /// <summary>
+        /// Serializable is the default isolation, the strictest level, so concurrent readers and
+        /// writers may block each other.
+        /// </summary>
+        public ContextoTransacao(
+                IContexto contexto,
+                IsolationLevel nivelIsolamento = IsolationLevel.Serializable
+            )
+        {
+            var options = new TransactionOptions
+            {
+                IsolationLevel = nivelIsolamento
+            };
+            // Required joins an existing ambient transaction instead of starting a new one, and an
+            // outer scope must then use a compatible isolation level.
+            _transacao = new TransactionScope(TransactionScopeOption.Required, options);
+            _contexto = contexto;
+        }
+
+        /// <summary>
+        /// The context is flushed first so its writes fall inside the scope; Complete only marks
+        /// the scope, and the commit happens at Dispose.
+        /// </summary>
+        public void Commit()
+        {
+            _contexto.Commit(false);
+            _transacao.Complete();
+        }
+
+        /// <summary>
+        /// Disposing without a prior Commit rolls the transaction back.
+        /// </summary>
+        public void Dispose()
+        {
+            _transacao.Dispose();
+            _contexto = null;
+        }
+    }
+}
