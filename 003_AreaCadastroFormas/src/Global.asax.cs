@@ -1,6 +1,6 @@
 using Area.CadastroFormas.Ioc;
 using InfraEstrutura.Ioc;
-using Microsoft.Practices.Unity;
+using Unity;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Serialization;
 using System.Configuration;

@@ -13,7 +13,7 @@ using InfraEstrutura.Ioc;
 using System.Web.Http.Dependencies;
 using System.Web.Http.OData.Extensions;
 using System.Web.Mvc;
-using Microsoft.Practices.Unity;
+using Unity;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Serialization;
 

@@ -38,7 +38,7 @@ namespace Area.EditorRD
         /// </summary>
         private void ConfigureApi(HttpConfiguration config)
         {
-            Microsoft.Practices.Unity.IUnityContainer container = InfraEstrutura.Ioc.AreaContainer.ConfigurarContainer();
+            Unity.IUnityContainer container = InfraEstrutura.Ioc.AreaContainer.ConfigurarContainer();
             // Returns the container it receives, so this adds no registrations.
             ContainerAplicacao.ConfigurarContainer(container);
 

@@ -1,5 +1,6 @@
 using System;
-using Microsoft.Practices.Unity;
+using Unity;
+using Unity.Lifetime;
 
 namespace InfraEstrutura.Geral
 {
@@ -10,7 +11,7 @@ namespace InfraEstrutura.Geral
     [AttributeUsage(AttributeTargets.Class, AllowMultiple = false, Inherited = true)]
     public sealed class ActiveClassUnityAplicacao : Attribute
     {
-        public ContainerControlledLifetimeManager ContainerControlled { get; set; }
+        public SynchronizedLifetimeManager ContainerControlled { get; set; }
 
         public ActiveClassUnityAplicacao()
         {

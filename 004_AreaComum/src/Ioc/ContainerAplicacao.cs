@@ -1,5 +1,5 @@
 using System.Web;
-using Microsoft.Practices.Unity;
+using Unity;
 using Dominio.Comum.Alarmes.Task;
 using Dominio.Comum.Alarmes.Contrato.Aplicacao;
 

@@ -1,5 +1,5 @@
 using System.Web;
-using Microsoft.Practices.Unity;
+using Unity;
 using Dominio.Comum.Contratos.Dados;
 using Dominio.Comum.Tasks;
 using Contexto.Comum.Mapeamentos;

@@ -21,7 +21,7 @@ using InfraEstrutura;
 using InfraEstrutura.Acesso;
 using InfraEstrutura.Geral;
 using Microsoft.AspNet.SignalR.Infrastructure;
-using Microsoft.Practices.Unity;
+using Unity;
 using System;
 using System.Collections.Generic;
 using System.Configuration;

@@ -2,7 +2,7 @@ using InfraEstrutura;
 using InfraEstrutura.Ioc;
 using InfraEstrutura.Acesso;
 
-using Microsoft.Practices.Unity;
+using Unity;
 
 using Dominio.DemandaTarefa.Contratos.Aplicacao;
 using Dominio.DemandaTarefa.Tasks;

@@ -4,7 +4,7 @@ using Dominio.DemandaTarefa.Contratos.Rest;
 using Dominio.DemandaTarefa.Eventos;
 using Dominio.DemandaTarefa.Tasks;
 using InfraEstrutura.Ioc;
-using Microsoft.Practices.Unity;
+using Unity;
 
 namespace Area.DemandaTarefa.Ioc
 {

@@ -17,7 +17,7 @@ using InfraEstrutura;
 using InfraEstrutura.Acesso;
 using Dalnolia.Infra.Log;
 using Dalnolia.Infra.Persistencia.Sql;
-using Microsoft.Practices.Unity;
+using Unity;
 using Newtonsoft.Json;
 using System;
 using System.Collections.Generic;

@@ -5,7 +5,7 @@ using Dominio.Operacao.Helpers;
 using Dominio.Operacao.Servicos.Dados;
 using InfraEstrutura.Geral;
 using Dalnolia.Infra.RabbitMQ.interfaces;
-using Microsoft.Practices.Unity;
+using Unity;
 using System.Linq;
 using System.Web.Http;
 

@@ -6,7 +6,7 @@ using System.Linq;
 using System.Web.Mvc;
 using System.Web.Security;
 using System.Dynamic;
-using Microsoft.Practices.Unity;
+using Unity;
 using System.Configuration;
 using System;
 using Dominio.Setores.Contratos.Aplicacao;

@@ -1,5 +1,5 @@
 using Dominio.Setores.Contratos.Aplicacao;
-using Microsoft.Practices.Unity;
+using Unity;
 using System.Web;
 
 using Dominio.Setores.Eventos;

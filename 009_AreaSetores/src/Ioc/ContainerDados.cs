@@ -1,5 +1,5 @@
 using Dominio.Setores.Contratos.Dados;
-using Microsoft.Practices.Unity;
+using Unity;
 using System.Threading;
 using System.Web;
 

@@ -2,7 +2,7 @@ using Dominio.VeiculosGenerico.Contratos.Aplicacao;
 using InfraEstrutura;
 using Dalnolia.Infra.RabbitMQ;
 using Dalnolia.Infra.RabbitMQ.interfaces;
-using Microsoft.Practices.Unity;
+using Unity;
 using Dominio.VeiculosGenerico.Tasks;
 
 namespace Area.VeiculosGenerico.Ioc

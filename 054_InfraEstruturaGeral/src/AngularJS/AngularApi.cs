@@ -1,4 +1,5 @@
-using Microsoft.Practices.Unity;
+using Unity;
+using Unity.Lifetime;
 using System;
 
 namespace InfraEstrutura.Geral.AngularJS
@@ -11,12 +12,12 @@ namespace InfraEstrutura.Geral.AngularJS
     [AttributeUsage(AttributeTargets.Class, AllowMultiple = false, Inherited = true)]
     public sealed class AngularApi : Attribute
     {
-        public ContainerControlledLifetimeManager ContainerControlled { get; set; }
+        public SynchronizedLifetimeManager ContainerControlled { get; set; }
 
         public AngularApi()
         {
             // Defaults to a hierarchical lifetime, one instance per child container, assignable
-            // here because it derives from ContainerControlledLifetimeManager.
+            // here because both derive from SynchronizedLifetimeManager.
             this.ContainerControlled = new HierarchicalLifetimeManager();
         }
         public AngularApi(ContainerControlledLifetimeManager ContainerControlled)

@@ -1,5 +1,6 @@
 using InfraEstrutura.Geral.Bootstrapper.Enumerador;
-using Microsoft.Practices.Unity;
+using Unity;
+using Unity.Lifetime;
 using Owin;
 using System;
 using System.Collections.Generic;

@@ -8,7 +8,7 @@ using System.Web.Http.Filters;
 using System.Web.Http.Routing;
 using System.Web.Mvc;
 using System.Web.Routing;
-using Microsoft.Practices.Unity;
+using Unity;
 using InfraEstrutura.Geral.CQRS.Interceptor;
 using Dominio.Controle.Contratos.Aplicacao;
 using InfraEstrutura.Ioc;

@@ -3,7 +3,7 @@ using Dominio.Veiculos.Contratos.Aplicacao;
 using Dominio.Veiculos.ObjetoValor.Delegates;
 using Dominio.Veiculos.ObjetoValor.Envelope.Response;
 using Dominio.Veiculos.Tasks;
-using Microsoft.Practices.Unity;
+using Unity;
 using System.Configuration;
 using System.Web;
 

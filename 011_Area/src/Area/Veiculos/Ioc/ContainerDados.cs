@@ -2,7 +2,7 @@ using Dominio.Veiculos.Contratos.Dados;
 using Dominio.Veiculos.Eventos;
 using Dominio.Veiculos.Tasks;
 using Dalnolia.Infra.RabbitMQ.interfaces;
-using Microsoft.Practices.Unity;
+using Unity;
 using System.Configuration;
 
 namespace Area.Veiculos.Ioc

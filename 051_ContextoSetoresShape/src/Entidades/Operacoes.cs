@@ -1,0 +1,10 @@
+namespace Contexto.SetoresShape.Entidades
+{
+    /// <summary>
+    /// Operation a technology is tied to through OperacaoTecnologia.
+    /// </summary>
+    public class Operacoes
+    {
+        public int Codigo { get; set; }
+    }
+}

@@ -1,0 +1,8 @@
+#!/usr/bin/env bash
+# Builds the solution and runs the tests under Mono; the xunit results go to TestResults/.
+set -euo pipefail
+cd "$(dirname "$0")"
+dotnet build Enterprise.sln -nologo -v q -clp:ErrorsOnly
+mkdir -p TestResults
+runner=$(ls -d "${NUGET_PACKAGES:-$HOME/.nuget/packages}"/xunit.runner.console/2.9.3/tools/net48/xunit.console.exe)
+MONO_IOMAP=all mono "$runner" tests/bin/Debug/Enterprise.Tests.dll -noshadow -xml TestResults/xunit.xml
