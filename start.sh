@@ -29,9 +29,32 @@ rm -rf "$site"
 mkdir -p "$site/bin" "$run/logs"
 cp 058_ServidorDados/src/Global.asax 058_ServidorDados/src/Web.config "$site/"
 cp -r 058_ServidorDados/src/Views "$site/"
-for saida in [0-9][0-9][0-9]_*/bin/Debug stubs/*/bin/Debug; do
-  [ -d "$saida" ] && cp -n "$saida"/*.dll "$site/bin/" 2>/dev/null || true
-done
+# a plugin goes to bin/ only when it and every part it references build whole (no left-out files)
+python3 - "$site/bin" <<'PY'
+import glob, os, re, shutil, sys
+partes = {}
+for projeto in glob.glob('[0-9][0-9][0-9]_*/*.csproj') + glob.glob('stubs/*/*.csproj'):
+    texto = open(projeto).read()
+    partes[os.path.normpath(projeto)] = (
+        re.search(r'<AssemblyName>(.*)</AssemblyName>', texto).group(1),
+        'Left out for now' in texto,
+        [os.path.normpath(os.path.join(os.path.dirname(projeto), r))
+         for r in re.findall(r'<ProjectReference Include="([^"]+)"', texto)])
+def inteira(projeto, vistos=()):
+    nome, faltam, refs = partes[projeto]
+    return not faltam and all(inteira(r, vistos + (projeto,)) for r in refs if r not in vistos)
+prontas = [p for p in partes if inteira(p)]
+for projeto in prontas:
+    for dll in glob.glob(os.path.join(os.path.dirname(projeto), 'bin/Debug/*.dll')):
+        destino = os.path.join(sys.argv[1], os.path.basename(dll))
+        if not os.path.exists(destino):
+            shutil.copy(dll, destino)
+# the host itself always goes, without the files it leaves out
+prontas.append(os.path.normpath('058_ServidorDados/ServidorDados.csproj'))
+for projeto in prontas:
+    propria = os.path.join(os.path.dirname(projeto), 'bin/Debug', partes[projeto][0] + '.dll')
+    shutil.copy(propria, sys.argv[1])
+PY
 
 cat > "$run/nginx.conf" <<NGINX
 worker_processes 1;
@@ -63,7 +86,7 @@ MONO_IOMAP=all nohup fastcgi-mono-server4 /applications=/:"$site" /socket=tcp:12
 echo $! > "$run/fastcgi.pid"
 nginx -c "$run/nginx.conf"
 for i in $(seq 1 60); do
-  curl -sf -o /dev/null -m 120 http://127.0.0.1:8080/ && break
-  sleep 2
+  (echo > /dev/tcp/127.0.0.1/9000) 2> /dev/null && break
+  sleep 1
 done
 echo "ServidorDados: http://127.0.0.1:8080/"

@@ -151,5 +151,18 @@ namespace InfraEstrutura
 		public void SetDbRedis(long db)
 		{
 		}
+
+		public void AdicionarMemoryCache<T>(string chave, T objeto) where T : class
+		{
+			lock (sync)
+				if (objeto != null)
+					_cache[chave] = objeto;
+		}
+
+		public T CarregarMemoryCache<T>(string chave) where T : class
+		{
+			lock (sync)
+				return (T)_cache[chave];
+		}
 	}
 }

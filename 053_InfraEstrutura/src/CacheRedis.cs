@@ -662,6 +662,31 @@ namespace InfraEstrutura
             }
         }
 
+        /// <summary>
+        /// Adiciona um objeto do tipo forte somente no cache de memória.
+        /// </summary>
+        /// <typeparam name="T">Tipo generico do objeto.</typeparam>
+        /// <param name="chave">Chave do objeto.</param>
+        /// <param name="objeto">Objeto.</param>
+        public void AdicionarMemoryCache<T>(string chave, T objeto) where T : class
+        {
+            lock (sync)
+            {
+                if (objeto != null)
+                    _memoryCache[chave] = objeto;
+            }
+        }
+
+        /// <summary>
+        /// Pega um objeto do tipo forte somente do cache de memória.
+        /// </summary>
+        /// <typeparam name="T">Tipo generico do objeto.</typeparam>
+        /// <param name="chave">Chave do objeto.</param>
+        public T CarregarMemoryCache<T>(string chave) where T : class
+        {
+            return (T)_memoryCache[chave];
+        }
+
         #endregion //METODOS
 
         public void Dispose()

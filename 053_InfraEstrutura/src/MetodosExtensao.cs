@@ -386,7 +386,7 @@ namespace InfraEstrutura {
         /// Matches the Description text exactly and case-sensitively. Members without the attribute
         /// are never matched by name, and no match throws ArgumentException.
         /// </summary>
-        public static Enum GetValueFromDescription(string description, Type type) {
+        public static Enum GetValueFromDescription(this string description, Type type) {
             foreach (FieldInfo field in type.GetFields()) {
                 DescriptionAttribute attribute = Attribute.GetCustomAttribute(field, typeof(DescriptionAttribute)) as DescriptionAttribute;
                 if (attribute != null) {
@@ -397,7 +397,7 @@ namespace InfraEstrutura {
             throw new ArgumentException("Not found. " + description, "description");
         }
 
-        public static T1 GetValueFromDescriptionEnum<T1>(string description) {
+        public static T1 GetValueFromDescriptionEnum<T1>(this string description) {
             Type type = typeof(T1);
             foreach (FieldInfo field in type.GetFields()) {
                 DescriptionAttribute attribute = Attribute.GetCustomAttribute(field, typeof(DescriptionAttribute)) as DescriptionAttribute;

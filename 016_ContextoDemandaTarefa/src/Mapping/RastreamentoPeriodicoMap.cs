@@ -78,6 +78,10 @@ namespace Contexto.DemandaTarefa.Mapping
             this.HasRequired(t => t.Veiculo)
                .WithMany(t => t.RastreamentoPeriodico)
                .HasForeignKey(d => d.CodigoVeiculo);
+
+            this.HasMany(t => t.VeiculoDispositivoPeriodico)
+               .WithRequired()
+               .HasForeignKey(d => d.CodigoUltimoPeriodico);
         }
     }
 }

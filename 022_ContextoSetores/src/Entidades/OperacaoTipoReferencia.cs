@@ -12,5 +12,9 @@ namespace Contexto.Setores.Entidades
         public int CodigoOperacoes { get; set; }
 
         public string Referenciavel { get; set; }
+
+        public virtual ReferenciaTipo ReferenciaTipo { get; set; }
+
+        public virtual Operacoes Operacao { get; set; }
     }
 }

@@ -14,6 +14,9 @@ namespace Contexto.Setores.Tipos
 		Finalizado = 2,
 
 		[Description("D")]
-		Deletado = 3
+		Deletado = 3,
+
+		[Description("F")]
+		Encerrado = Finalizado
 	}
 }

@@ -15,6 +15,18 @@ namespace Contexto.Setores.Tipos
         Homologado = 2,
 
         [Description("A")]
-        Alterado = 3
+        Alterado = 3,
+
+        /// <summary>
+        /// R - setor realizado conforme o processamento automático
+        /// </summary>
+        [Description("R")]
+        RealizadoConforme = 4,
+
+        /// <summary>
+        /// Setor encerrado na aprovação da contestação, o mesmo que homologado.
+        /// </summary>
+        [Description("H")]
+        Encerrada = Homologado
     }
 }

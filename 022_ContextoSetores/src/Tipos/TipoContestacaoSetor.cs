@@ -12,6 +12,21 @@ namespace Contexto.Setores.Tipos
         [Description("Por ponto.")]
         Ponto = 1,
         [Description("Por pacman.")]
-        Pacman = 2
+        Pacman = 2,
+
+        /// <summary>
+        /// A empresa permite escolher a contestação por ponto ou por pacman.
+        /// </summary>
+        [Description("Por ponto e por pacman.")]
+        PontoPacman = 3,
+
+        [Description("Por ponto.")]
+        Padrao = Ponto,
+
+        [Description("Por pacman.")]
+        ContestacaoPorPacman = Pacman,
+
+        [Description("Por ponto e por pacman.")]
+        PossibilitarSelecionarTipoContestacao = PontoPacman
     }
 }

@@ -16,6 +16,12 @@ namespace Contexto.Setores.Tipos
         [Description("Homologação da RD")]
         Homologacao = 4,
         [Description("Recuperação da RD original")]
-        RecuperarRdOriginal = 5
+        RecuperarRdOriginal = 5,
+
+        /// <summary>
+        /// RD criada pelo reprocessamento, o mesmo que a criação.
+        /// </summary>
+        [Description("Criação da RD")]
+        Normal = Criacao
     }
 }

@@ -15,6 +15,17 @@ namespace Contexto.Setores.Tipos
         /// <summary>
         /// Valor lógico verdadeiro
         /// </summary>
-        True = 1
+        True = 1,
+
+        /// <summary>
+        /// Outros nomes usados para os mesmos valores
+        /// </summary>
+        Falso = False,
+        Verdadeiro = True,
+        Nao = False,
+        Sim = True,
+        NAO = False,
+        SIM = True,
+        false_ = False
     }
 }

@@ -18,6 +18,11 @@ namespace Contexto.Setores.Tipos
         /// <summary>
         /// Tipo valor decimal
         /// </summary>
-        Float = 3
+        Float = 3,
+
+        /// <summary>
+        /// Tipo texto, o mesmo que String
+        /// </summary>
+        Texto = String
     }
 }

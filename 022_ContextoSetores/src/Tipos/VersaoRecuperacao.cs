@@ -5,6 +5,11 @@ namespace Contexto.Setores.Tipos
     /// </summary>
     public enum VersaoRecuperacao
     {
-        Inicial = 1
+        Inicial = 1,
+
+        /// <summary>
+        /// Passo de versão somado a cada atualização manual.
+        /// </summary>
+        Atualizado_Manual = Inicial
     }
 }

@@ -39,6 +39,9 @@ namespace Contexto.VeiculosGenerico.Mapping
             HasRequired(t => t.Tipo)
                 .WithMany(t => t.Veiculos)
                 .HasForeignKey(t => t.CodigoTipo);
+            HasMany(t => t.VeiculosUsuario)
+                .WithRequired()
+                .HasForeignKey(t => t.CodigoVeiculo);
 
         }
     }

@@ -114,6 +114,51 @@ namespace InfraEstrutura.ServidorDados
             }
         }
 
+        public IEnumerable<int> PaginarCarregamentoPorChaveDescendente<TEntidade, Propriedade>(IEspecificacao<TEntidade> especificacao, int pageIndex, int pageCount, System.Linq.Expressions.Expression<Func<TEntidade, Propriedade>> orderByExpression, System.Linq.Expressions.Expression<Func<TEntidade, int>> chaveExpression, params System.Linq.Expressions.Expression<Func<TEntidade, object>>[] inclusoes) where TEntidade : class
+        {
+            try
+            {
+                var repositorio = new Repositorio<TEntidade>(_contextoAtual);
+                return repositorio.PaginarCarregamentoPorChaveDescendente(especificacao, pageIndex, pageCount, orderByExpression, chaveExpression, inclusoes).ToList();
+            }
+            catch (Exception e)
+            {
+                Logger.Error(e);
+                return null;
+            }
+        }
+
+        public IEnumerable<int> PaginarCarregamentoPorChaveAscendente<TEntidade, Propriedade>(IEspecificacao<TEntidade> especificacao, int pageIndex, int pageCount, System.Linq.Expressions.Expression<Func<TEntidade, Propriedade>> orderByExpression, System.Linq.Expressions.Expression<Func<TEntidade, int>> chaveExpression, params System.Linq.Expressions.Expression<Func<TEntidade, object>>[] inclusoes) where TEntidade : class
+        {
+            try
+            {
+                var repositorio = new Repositorio<TEntidade>(_contextoAtual);
+                return repositorio.PaginarCarregamentoPorChaveAscendente(especificacao, pageIndex, pageCount, orderByExpression, chaveExpression, inclusoes).ToList();
+            }
+            catch (Exception e)
+            {
+                Logger.Error(e);
+                return null;
+            }
+        }
+
+        public IList<TEntidade> CarregarTabelaVerticalAgrupada<TEntidade>(int codigo, string separador = "|") where TEntidade : class
+        {
+            try
+            {
+                // Repositorio não tem esta consulta: ela vai direto ao conjunto do contexto, como no RepositorioLeitura.
+                string separadorSeguro = (separador ?? string.Empty).Replace("'", "''");
+                return _contextoAtual.CreateSet<TEntidade>()
+                    .SqlQuery(string.Format(SqlPadroes.SQL_SELECT_TABELA_VERTICAL, separadorSeguro, codigo))
+                    .ToList();
+            }
+            catch (Exception e)
+            {
+                Logger.Error(e);
+                return null;
+            }
+        }
+
         /// <summary>
         /// Disposes the context once and clears the field, so a second Dispose does nothing. Later
         /// loads would hand a null context to Repositorio.

@@ -17,6 +17,12 @@ namespace Contexto.RD.Tipos
         /// Identificador CD_SETOR.
         /// </summary>
         [Description("CD SETOR")]
-        Setor
+        Setor,
+
+        /// <summary>
+        /// Flag de status que seleciona o motorista (o mesmo identificador MOT).
+        /// </summary>
+        [Description("MOT")]
+        DadosSelecaoMotorista = Motorista
     }
 }

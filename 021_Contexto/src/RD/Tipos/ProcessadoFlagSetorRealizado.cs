@@ -29,6 +29,25 @@ namespace Contexto.RD.Tipos
         /// D
         /// </summary>
         [Description("D")]
-        Deletado = 4
+        Deletado = 4,
+
+        /// <summary>
+        /// Outros nomes: não processado é pendente, "S" é processado, reprocessar é reprocessando e
+        /// um setor sem rota não tem o que processar.
+        /// </summary>
+        [Description("P")]
+        NaoProcessado = Pendente,
+
+        [Description("P")]
+        Nao = Pendente,
+
+        [Description("T")]
+        S = Processado,
+
+        [Description("R")]
+        Reprocessar = Reprocessando,
+
+        [Description("T")]
+        SemRota = Processado
     }
 }

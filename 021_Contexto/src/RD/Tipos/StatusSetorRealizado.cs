@@ -23,6 +23,22 @@ namespace Contexto.RD.Tipos
         /// A
         /// </summary>
         [Description("A")]
-        Alterado = 3
+        Alterado = 3,
+
+        /// <summary>
+        /// R - RD automática recuperada
+        /// </summary>
+        [Description("R")]
+        R = 4,
+
+        /// <summary>
+        /// Outros nomes: a RD devolvida à correção volta a pendente e a conclusão manual é a
+        /// alteração.
+        /// </summary>
+        [Description("P")]
+        PendenteCorrecaoTarefaRdNaoRealizada = Pendente,
+
+        [Description("A")]
+        ConclusaoManual = Alterado
     }
 }

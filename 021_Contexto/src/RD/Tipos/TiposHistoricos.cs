@@ -47,6 +47,31 @@ namespace Contexto.RD.Tipos
         /// Histórico: Reprovação da RD
         /// </summary>
         [Description("Reprovação da RD")]
-        Reprovacao = 6
+        Reprovacao = 6,
+
+        /// <summary>
+        /// Finalização da RD.
+        /// </summary>
+        [Description("Finalização da RD")]
+        Finalizacao = 7,
+
+        /// <summary>
+        /// Outros nomes usados para os mesmos tipos: inclusão é a criação, alteração é a edição,
+        /// o direcionamento manual é a homologação e a alteração da validação é a reprovação.
+        /// </summary>
+        [Description("Criação da RD")]
+        Inclusao = Criacao,
+
+        [Description("Edição da RD")]
+        Alteracao = Edicao,
+
+        [Description("Recuperação da RD original")]
+        Recuperar = RecuperarRdOriginal,
+
+        [Description("Homologação da RD")]
+        DirecionadoManualRD = Homologacao,
+
+        [Description("Reprovação da RD")]
+        AlteracaoValidacaoRD = Reprovacao
     }
 }

@@ -16,6 +16,16 @@ namespace Contexto.RD.Tipos
         /// <summary>
         /// Valor to tipo lógico = true
         /// </summary>
-        True = 1
+        True = 1,
+
+        /// <summary>
+        /// Outros nomes usados para os mesmos valores
+        /// </summary>
+        F = False,
+        T = True,
+        Falso = False,
+        Verdadeiro = True,
+        Nao = False,
+        Sim = True
     }
 }

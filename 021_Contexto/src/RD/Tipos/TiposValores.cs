@@ -18,6 +18,11 @@ namespace Contexto.RD.Tipos
         /// <summary>
         /// Valor de campo do tipo float.
         /// </summary>
-        Float = 3
+        Float = 3,
+
+        /// <summary>
+        /// Valor escolhido de uma lista, gravado como texto.
+        /// </summary>
+        Lista = String
     }
 }

@@ -23,6 +23,18 @@ namespace Contexto.Setores.Tipos
         /// Campo
         /// </summary>
         [Description("C")]
-        Campo = 2
+        Campo = 2,
+
+        /// <summary>
+        /// Outros nomes: a função do setor manual, o valor válido e o campo de atividade.
+        /// </summary>
+        [Description("F")]
+        SetorManual = Funcao,
+
+        [Description("V")]
+        Valor = ValorValido,
+
+        [Description("C")]
+        MacroArvoreAtividade = Campo
     }
 }

@@ -7,8 +7,10 @@ using InfraEstrutura.Geral.CQRS.Dominio;
 using System.Web.Http.OData.Query;
 using System.Data.Entity;
 using System.Reflection;
+using Dominio.Geral.Utilitarios;
 using Dominio.Geral.Especificacoes;
 using InfraEstrutura.Geral.Dominio.Contexto;
+using Dominio.Geral.Entidades;
 
 namespace InfraEstrutura.Geral.CQRS.Dominio
 {

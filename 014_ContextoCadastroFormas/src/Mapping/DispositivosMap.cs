@@ -1,0 +1,38 @@
+using System.Data.Entity.ModelConfiguration;
+using System.ComponentModel.DataAnnotations.Schema;
+using Contexto.CadastroFormas.Entidades;
+
+namespace Contexto.CadastroFormas.Mapping
+{
+    public class DispositivosMap : EntityTypeConfiguration<Dispositivos>
+    {
+        public DispositivosMap()
+        {
+            // Primary Key
+            this.HasKey(t => t.Codigo);
+
+            // Properties
+            this.Property(t => t.Codigo)
+                .HasDatabaseGeneratedOption(DatabaseGeneratedOption.None);
+            this.Property(t => t.NumeroSerie)
+                .HasMaxLength(64);
+            this.Property(t => t.Apagado)
+                .IsRequired()
+                .IsFixedLength()
+                .HasMaxLength(1);
+            this.Property(t => t.StatusIgnicao)
+                .IsRequired()
+                .IsFixedLength()
+                .HasMaxLength(1);
+
+            // Table & Column Mappings
+            this.ToTable("DISPOSITIVOS", "Firebird");
+            this.Property(t => t.Codigo).HasColumnName("CODIGO");
+            this.Property(t => t.NumeroSerie).HasColumnName("NUMERO_SERIE");
+            this.Property(t => t.Apagado).HasColumnName("APAGADO");
+            this.Property(t => t.StatusIgnicao).HasColumnName("STATUS_IGNICAO");
+            this.Property(t => t.CodigoTipoDispositivo).HasColumnName("CODIGOTIPODISPOSITIVO");
+            this.Property(t => t.Conectado).HasColumnName("CONECTADO");
+        }
+    }
+}

@@ -1,0 +1,28 @@
+namespace Contexto.EditorLinhas.Entidades
+{
+    using System;
+    using System.Collections.Generic;
+
+    public class ConvocacaoMotorista
+    {
+        public int Codigo { get; set; }
+        public string NomeMotorista { get; set; }
+        public DateTime DataAbertura { get; set; }
+        public int NumeroOcorrencias { get; set; }
+        public string Status { get; set; }
+        public Nullable<DateTime> DataFechamento { get; set; }
+        public Nullable<DateTime> DataPrimeiraChamada { get; set; }
+        public Nullable<DateTime> DataSegundaChamada { get; set; }
+        public Nullable<DateTime> DataTerceiraChamada { get; set; }
+        public Nullable<DateTime> DataReferencia { get; set; }
+        public Nullable<DateTime> DataComparecimento { get; set; }
+        public string Observacao { get; set; }
+        public string ProvidenciaTomada { get; set; }
+        public int CodigoEmpresa { get; set; }
+        public string MatriculaMotorista { get; set; }
+        public string Finalizado { get; set; }
+
+        public virtual System.Collections.Generic.ICollection<VinculoConvocacaoAlarme> ListaConvocacoesAlarmes { get; set; }
+        public virtual System.Collections.Generic.ICollection<LogConvocacao> ListaLog { get; set; }
+    }
+}

@@ -1,0 +1,17 @@
+using System.ComponentModel.DataAnnotations.Schema;
+
+namespace Contexto.EditorLinhas.Entidades
+{
+    public class TabelaVerticalRepositorioForma
+    {
+        public int Codigo { get; set; }
+
+        public int CodigoForma { get; set; }
+
+        public int CodigoGrupo { get; set; }
+
+        public string Apagado { get; set; }                
+
+        public virtual Forma Forma { get; set; }
+    }
+}

@@ -1,0 +1,14 @@
+using System;
+
+namespace Contexto.EditorLinhas.Entidades
+{
+    [Serializable]
+    public class VeiculoDispositivoPeriodico
+    {
+        public int Codigo { get; set; }
+        public int CodigoVeiculoDispositivo { get; set; }
+        public int CodigoUltimoPeriodico { get; set; }
+        public virtual VeiculoDispositivo VeiculoDispositivo { get; set; }
+        public virtual RastreamentoPeriodico RastreamentoPeriodico { get; set; }
+    }
+}

@@ -1,0 +1,41 @@
+using System.ComponentModel.DataAnnotations.Schema;
+using System.Data.Entity.ModelConfiguration;
+using Contexto.EditorLinhas.Entidades;
+
+namespace Contexto.EditorLinhas.Mapping
+{
+    public class AlarmeEventoMap : EntityTypeConfiguration<AlarmeEvento>
+    {
+        public AlarmeEventoMap()
+        {
+            this.HasKey(t => t.Codigo);
+
+            this.Property(t => t.Codigo).HasDatabaseGeneratedOption(DatabaseGeneratedOption.Identity);
+            this.Property(t => t.DescricaoUsuario).HasMaxLength(3072);
+            this.Property(t => t.AtivarTelemetria).IsRequired().IsFixedLength().HasMaxLength(1);
+            this.Property(t => t.NotificarRastGeral).IsRequired().IsFixedLength().HasMaxLength(1);
+            this.Property(t => t.NotificarRastSetores).IsRequired().IsFixedLength().HasMaxLength(1);
+
+            this.ToTable("ALARMES_EVENTOS", "Firebird");
+            this.Property(t => t.Codigo).HasColumnName("CODIGO");
+            this.Property(t => t.CodigoAlarme).HasColumnName("CODIGOALARME");
+            this.Property(t => t.CodigoEvento).HasColumnName("CODIGOEVENTO");
+            this.Property(t => t.Alarme).HasColumnName("ALARME");
+            this.Property(t => t.Observacao).HasColumnName("OBSERVACAO");
+            this.Property(t => t.CodigoTipoUsuario).HasColumnName("CODIGOTIPOUSUARIO");
+            this.Property(t => t.DescricaoUsuario).HasColumnName("DESCRICAO_USUARIO");
+            this.Property(t => t.Alertar).HasColumnName("ALERTAR");
+            this.Property(t => t.AtivarTelemetria).HasColumnName("ATIVAR_TELEMETRIA");
+            this.Property(t => t.NotificarRastGeral).HasColumnName("NOTIFICAR_RAST_GERAL");
+            this.Property(t => t.NotificarRastSetores).HasColumnName("NOTIFICAR_RAST_SETORES");
+
+            this.HasRequired(t => t.DispositivosEventos)
+                .WithMany(t => t.AlarmesEventos)
+                .HasForeignKey(d => d.CodigoEvento);
+
+            this.HasRequired(t => t.ObjetoAlarme)
+                .WithMany(t => t.AlarmesEventos)
+                .HasForeignKey(d => d.CodigoAlarme);
+        }
+    }
+}

@@ -1,0 +1,44 @@
+using Contexto.EditorLinhas.Entidades;
+using System.Data.Entity.ModelConfiguration;
+using System.ComponentModel.DataAnnotations.Schema;
+
+namespace Contexto.EditorLinhas.Mapping
+{
+    public class FiltroUsuarioVeiculoMap : EntityTypeConfiguration<FiltroUsuarioVeiculo>
+    {
+        public FiltroUsuarioVeiculoMap()
+        {
+            this.HasKey(t => t.Codigo);
+
+            this.Property(t => t.Codigo).HasDatabaseGeneratedOption(DatabaseGeneratedOption.Identity);
+
+            this.Property(t => t.Operacoes);
+
+            this.Property(t => t.TiposAlarmesTelemetria);
+            this.Property(t => t.Veiculos);
+            this.Property(t => t.Dispositivos);
+
+            this.ToTable("FILTROS_USUARIOS_VEICULOS", "Firebird");
+            this.Property(t => t.Codigo).HasColumnName("CODIGO");
+            this.Property(t => t.CodigoUsuario).HasColumnName("CODIGO_USUARIO");
+            this.Property(t => t.Veiculos).HasColumnName("VEICULOS");
+            this.Property(t => t.Operacoes).HasColumnName("OPERACOES");
+            this.Property(t => t.Dispositivos).HasColumnName("DISPOSITIVOS");
+            this.Property(t => t.TiposAlarmesTelemetria).HasColumnName("TIPOS_ALARMES_TELEMETRIA");
+            this.Property(t => t.DataHora).HasColumnName("DATA_HORA");
+            this.Property(t => t.QtdDiasAnteriores).HasColumnName("QUANTIDADE_DIAS_ANTERIORES");
+            this.Property(t => t.StatusAlarme).HasColumnName("STATUS_ALARME");
+            this.Property(t => t.OperacoesCores).HasColumnName("OPERACOES_CORES");
+            this.Property(t => t.OperacoesCores).HasColumnName("OPERACOES_CORES");
+            this.Property(t => t.ZoomMarkers).HasColumnName("ZOOM_MARKERS");
+            this.Property(t => t.QtdMarkers).HasColumnName("QTD_MARKERS");
+            this.Property(t => t.ZoomClicar).HasColumnName("ZOOM_CLICAR");
+            this.Property(t => t.QtdDeslize).HasColumnName("QTD_DESLIZE");
+            this.Property(t => t.Linhas).HasColumnName("LINHAS");
+
+            this.HasRequired(t => t.Usuario)
+                .WithMany(t => t.FiltrosVeiculos)
+                .HasForeignKey(d => d.CodigoUsuario);
+        }
+    }
+}

@@ -1,0 +1,32 @@
+using System.Data.Entity.ModelConfiguration;
+using System.ComponentModel.DataAnnotations.Schema;
+using Contexto.EditorLinhas.Entidades;
+
+namespace Contexto.EditorLinhas.Mapping
+{
+    public class PeriodoMap : EntityTypeConfiguration<Periodo>
+    {
+        public PeriodoMap()
+        {
+            this.HasKey(t => t.Codigo);
+
+            this.Property(t => t.Codigo)
+                .HasDatabaseGeneratedOption(DatabaseGeneratedOption.None);
+            this.Property(t => t.Descricao)
+                .HasMaxLength(64);
+
+            this.ToTable("VIEW_PERIODOS", "Firebird");
+            this.Property(t => t.Codigo).HasColumnName("CODIGO");
+            this.Property(t => t.CodigoVeiculo).HasColumnName("CODIGOVEICULO");
+            this.Property(t => t.Descricao).HasColumnName("DESCRICAO");
+            this.Property(t => t.Inicio).HasColumnName("INICIO");
+            this.Property(t => t.Fim).HasColumnName("FIM");
+            this.Property(t => t.CodigoEmpresa).HasColumnName("CODIGOEMPRESA");
+            this.Property(t => t.CodigoOperacoes).HasColumnName("CODIGOOPERACOES");
+
+            this.HasRequired(t => t.Empresa)
+                .WithMany(t => t.Periodos)
+                .HasForeignKey(d => d.CodigoEmpresa);
+        }
+    }
+}

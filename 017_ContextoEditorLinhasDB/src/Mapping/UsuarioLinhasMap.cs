@@ -1,0 +1,20 @@
+using System.Data.Entity.ModelConfiguration;
+using Contexto.EditorLinhas.Entidades;
+
+namespace Contexto.EditorLinhas.Mapping
+{
+    public class UsuarioLinhasMap : EntityTypeConfiguration<UsuarioLinhas>
+    {
+        public UsuarioLinhasMap()
+        {
+            this.HasKey(t => t.Codigo);
+
+            this.ToTable("VIEW_USUARIO_LINHAS", "Firebird");
+            this.Property(t => t.Codigo).HasColumnName("CODIGO");
+            this.Property(t => t.CodigoUsuario).HasColumnName("CODIGO_USUARIO");
+            this.Property(t => t.CodigoLinha).HasColumnName("CODIGO_LINHA");
+            this.Property(t => t.IdentificadorLinha).HasColumnName("IDENTIFICADOR_LINHA");
+            this.Property(t => t.CodigoVinculacao).HasColumnName("CODIGO_VINCULACAO");
+        }
+    }
+}

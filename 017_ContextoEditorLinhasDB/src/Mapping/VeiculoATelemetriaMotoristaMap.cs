@@ -1,0 +1,27 @@
+using System.Data.Entity.ModelConfiguration;
+using System.ComponentModel.DataAnnotations.Schema;
+using Contexto.EditorLinhas.Entidades;
+
+namespace Contexto.EditorLinhas.Mapping
+{
+    public class VeiculoATelemetriaMotoristaMap : EntityTypeConfiguration<VeiculoATelemetriaMotorista>
+    {
+        public VeiculoATelemetriaMotoristaMap()
+        {
+            this.HasKey(t => t.CodigoAlarme);
+
+            this.Property(t => t.CodigoAlarme)
+                .HasDatabaseGeneratedOption(DatabaseGeneratedOption.Identity);
+
+            this.ToTable("VIEW_VA_TELEMETRIA_MOTORISTAS", "Firebird");
+            this.Property(t => t.CodigoAlarme).HasColumnName("CODIGOALARME");
+            this.Property(t => t.Status).HasColumnName("STATUS");
+            this.Property(t => t.DataHoraAlarme).HasColumnName("DATAHORA_ALARME");
+            this.Property(t => t.CodigoVeiculo).HasColumnName("CODIGO_VEICULO");
+            this.Property(t => t.DescricaoAlarme).HasColumnName("DESCRICAO_ALARME");
+            this.Property(t => t.IdentificadorTipo).HasColumnName("IDENTIFICADOR");
+            this.Property(t => t.Motorista).HasColumnName("MOTORISTA");
+            this.Property(t => t.CodigoOperacoes).HasColumnName("CODIGO_OPERACOES");
+        }
+    }
+}

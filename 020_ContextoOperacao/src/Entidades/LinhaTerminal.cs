@@ -1,0 +1,79 @@
+using System;
+using System.Collections.Generic;
+using System.ComponentModel.DataAnnotations.Schema;
+
+namespace Contexto.Operacao.Entidades
+{
+    [Serializable]
+    public partial class LinhaTerminal
+    {
+        public int Codigo { get; set; }
+        public int CodigoLinhasTabelas { get; set; }
+        public DateTime ChegadaPrevista { get; set; }
+        public DateTime SaidaPrevista { get; set; }
+        public DateTime? ChegadaRealizada { get; set; }
+        public DateTime? SaidaRealizada { get; set; }
+        public string ExcluidoOperador { get; set; }
+        public string DescricaoTerminal { get; set; }
+        public string TerminalVigente { get; set; }
+        public string IdentificadorTerminal { get; set; }
+        public string IdentificadorProximoTerminal { get; set; }
+        public int CodigoGrupoEntidade { get; set; }
+        public string IdentificadorItinerario { get; set; }
+        public string ChegadaAtrasada { get; set; }
+        public string ChegadaAdiantada { get; set; }
+        public string SaidaAtrasada { get; set; }
+        public string SaidaAdiantada { get; set; }
+        public string ChegadaAnulada { get; set; }
+        public string SaidaAnulada { get; set; }
+        public int? CodigoLinhaTabelaOrigem { get; set; }
+        public string ChegadaVeiculo { get; set; }
+        public string SaidaVeiculo { get; set; }
+        public string ChegadaReprocesso { get; set; }
+        public string SaidaReprocesso { get; set; }
+        public string ChegadaSuprimida { get; set; }
+        public string SaidaSuprimida { get; set; }
+        public string ChegadaQuebraPlanejamento { get; set; }
+        public string SaidaQuebraPlanejamento { get; set; }
+        public string ChegadaAtrasoOperacao { get; set; }
+        public string SaidaAtrasoOperacao { get; set; }
+        public int? CodigoLinha { get; set; }
+        public int? CodigoOperacao { get; set; }
+        public string TerminalAvulso { get; set; }
+        public string IdentificadorLinha { get; set; }
+        public string DescricaoLinha { get; set; }
+        public float? VelocidadeMedia { get; set; }
+        public int? Distancia { get; set; }
+        public int? Hodometro1 { get; set; }
+        public int? Hodometro2 { get; set; }
+        public int? Hodometro_Saida { get; set; }
+        public int? Hodometro_Sobra_Saida { get; set; }
+        public int? Horimetro { get; set; }
+        public int? CodigoVeiculoChegada { get; set; }
+        public int? CodigoVeiculoSaida { get; set; }
+        public string RelatorioKmPlanejada { get; set; }
+        public int? Consumo { get; set; }
+        public int? ConsumoAbsoluto { get; set; }
+        public int? ConsumoParcial { get; set; }
+        [NotMapped]
+        public string Garagem { get; set; }
+        [NotMapped]
+        public double? Hodometro
+        {
+            get
+            {
+                if (Hodometro1 == null && Hodometro2 == null)
+                    return null;
+                var sobra = (Hodometro2 ?? 0).ToString().PadLeft(3, '0').Substring(0, 3);
+                return (Hodometro1 ?? 0) + int.Parse(sobra) / 1000.0;
+            }
+        }
+
+        public virtual LinhaTabela LinhasTabelas { get; set; }
+        public virtual LinhaTabela LinhaTabelaOrigem { get; set; }
+        public virtual Linha Linha { get; set; }
+        public virtual Operacoes Operacao { get; set; }
+        public virtual ICollection<LinhaTerminalForma> LinhasTerminaisFormas { get; set; }
+        public virtual ICollection<VeiculoAlarme> VeiculosAlarmes { get; set; }
+    }
+}

@@ -1,0 +1,15 @@
+using System;
+
+namespace Contexto.Operacao.Entidades
+{
+    [Serializable]
+    public partial class LinhaTerminalPontoOnibusRFID
+    {
+        public int Codigo { get; set; }
+        public int? CodigoLinhaTerminal { get; set; }
+        public int CodigoLinhaTerminalPontoOnibus { get; set; }
+        public string RFID { get; set; }
+
+        public virtual LinhaTerminalPontoOnibus LinhaTerminalPontoOnibus { get; set; }
+    }
+}

@@ -1,0 +1,90 @@
+using System;
+using System.ComponentModel.DataAnnotations.Schema;
+
+namespace Contexto.RD.Entidades
+{
+    /// <summary>
+    /// Planned route of a sector.
+    /// </summary>
+    [Serializable]
+    public class SetorRota
+    {
+        #region Propriedades
+
+        /// <summary>
+        ///     Código da rota
+        /// </summary>
+        public int Codigo { get; set; }
+
+        /// <summary>
+        ///     Código do setor
+        /// </summary>
+        public int CodigoSetor { get; set; }
+
+        /// <summary>
+        ///     Descrição da rota
+        /// </summary>
+        public string Descricao { get; set; }
+
+        /// <summary>
+        ///     Descrição abreviada da rota
+        /// </summary>
+        public string Apelido { get; set; }
+
+        /// <summary>
+        ///     Cor da rota
+        /// </summary>
+        public int? Cor { get; set; }
+
+        /// <summary>
+        ///    Apagado
+        /// </summary>
+        public string Apagado { get; set; }
+
+        /// <summary>
+        /// Indica se a rota está ativa
+        /// </summary>
+        public string Ativo { get; set; }
+
+        /// <summary>
+        /// Sequence start, checksum and last point are stored as raw integers with no validation
+        /// here.
+        /// </summary>
+        public int? InicioSequencia { get; set; }
+        public int? Crc { get; set; }
+        public string ModoEdicao { get; set; }
+        public int? UltimoPonto { get; set; }
+        public DateTime? DataAtivacao { get; set; }
+
+        /// <summary>
+        /// Mostra se a rota foi processada ou não
+        /// </summary>
+        public string Processado { get; set; }
+
+        /// <summary>
+        ///     Indica se os pacmans do setor serão seletivos (Serão validados apenas os pacmans vinculados aos trechos) 
+        /// </summary>
+        public string PacmanSeletivo { get; set; }
+
+        public string Minerado { get; set; }
+
+        /// <summary>
+        /// Armazena a data de ativação da rota
+        /// </summary>
+        public DateTime? DataHoraUltAtivacao { get; set; }
+
+        /// <summary>
+        /// Armazena a data de desativação da rota
+        /// </summary>
+        public DateTime? DataHoraUltDesativacao { get; set; }
+
+        /// <summary>
+        ///     Distancia para buscar mais iniciais e ultimos veiculos
+        /// </summary>
+        [NotMapped]
+        public int Distancia { get; set; }
+
+        #endregion
+    }
+
+}

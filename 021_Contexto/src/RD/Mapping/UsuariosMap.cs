@@ -1,0 +1,67 @@
+using System.ComponentModel.DataAnnotations.Schema;
+using System.Data.Entity.ModelConfiguration;
+using Contexto.RD.Entidades;
+
+namespace Contexto.RD.Mapping
+{
+    /// <summary>
+    /// Maps the users to USUARIOS. IsRestrict is stored in BLOQUEIO_ACESSO.
+    /// </summary>
+    public class UsuariosMap : EntityTypeConfiguration<Usuario>
+    {
+        public UsuariosMap()
+        {
+            // Primary Key
+            this.HasKey(t => t.Codigo);
+
+            // Properties
+            this.Property(t => t.Codigo).HasDatabaseGeneratedOption(DatabaseGeneratedOption.Identity);
+            this.Property(t => t.Nome)
+                .HasMaxLength(250);
+            this.Property(t => t.Senha)
+                .HasMaxLength(128);
+            this.Property(t => t.Apagado)
+                .IsRequired()
+                .IsFixedLength()
+                .HasMaxLength(1);
+            this.Property(t => t.VisualizaMsgSetores)
+                .IsRequired()
+                .IsFixedLength()
+                .HasMaxLength(1);
+            this.Property(t => t.VisualizaMsgCHAT)
+                .IsRequired()
+                .IsFixedLength()
+                .HasMaxLength(1);
+            this.Property(t => t.VisualizaAlarmesVeiculos)
+                .IsRequired()
+                .IsFixedLength()
+                .HasMaxLength(1);
+            this.Property(t => t.Email)
+                .HasMaxLength(64);
+            this.Property(t => t.IsRestrict)
+                .IsRequired()
+                .IsFixedLength()
+                .HasMaxLength(1);
+
+            // Table & Column Mappings
+            this.ToTable("USUARIOS", "Firebird");
+            this.Property(t => t.Codigo).HasColumnName("CODIGO");
+            this.Property(t => t.Nome).HasColumnName("NOME");
+            this.Property(t => t.Senha).HasColumnName("SENHA");
+            this.Property(t => t.Apagado).HasColumnName("APAGADO");
+            this.Property(t => t.NivelAcesso).HasColumnName("NIVEL_ACESSO");
+            this.Property(t => t.CodigoEmpresa).HasColumnName("CODIGOEMPRESA");
+            this.Property(t => t.CodigoTipoUsuario).HasColumnName("CODIGOTIPOUSUARIO");
+            this.Property(t => t.VisualizaMsgSetores).HasColumnName("VISUALIZA_MSG_SETORES");
+            this.Property(t => t.VisualizaMsgCHAT).HasColumnName("VISUALIZA_MSG_CHAT");
+            this.Property(t => t.VisualizaAlarmesVeiculos).HasColumnName("VISUALIZA_ALARMES_VEICULOS");
+            this.Property(t => t.Email).HasColumnName("EMAIL");
+            this.Property(t => t.IsRestrict).HasColumnName("BLOQUEIO_ACESSO");
+
+            // Relationships
+            this.HasRequired(t => t.Empresa)
+                .WithMany(t => t.Usuarios)
+                .HasForeignKey(d => d.CodigoEmpresa);
+        }
+    }
+}

@@ -1,0 +1,25 @@
+using System;
+using System.Collections.Generic;
+
+namespace Contexto.Setores.Entidades
+{
+    /// <summary>
+    /// Dispositivo instalado em um veículo (VEICULOS_DISPOSITIVOS).
+    /// </summary>
+    [Serializable]
+    public class VeiculoDispositivo
+    {
+        public int Codigo { get; set; }
+        public int CodigoVeiculo { get; set; }
+        public int CodigoDispositivo { get; set; }
+        public string Descricao { get; set; }
+        public DateTime? DataHoraRemocao { get; set; }
+        public string Removido { get; set; }
+        public int? CodigoAvl { get; set; }
+        public DateTime DataHoraAtivacao { get; set; }
+
+        public virtual Veiculo Veiculo { get; set; }
+        public virtual Dispositivos Dispositivo { get; set; }
+        public virtual ICollection<VeiculoDispositivoPeriodico> VeiculoDispositivoPeriodico { get; set; }
+    }
+}

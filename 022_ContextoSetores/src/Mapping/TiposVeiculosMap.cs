@@ -1,0 +1,40 @@
+using System.ComponentModel.DataAnnotations.Schema;
+using System.Data.Entity.ModelConfiguration;
+using Contexto.Setores.Entidades;
+
+namespace Contexto.Setores.Mapping
+{
+    /// <summary>
+    /// Maps the vehicle types and their icons to TIPOS_VEICULOS.
+    /// </summary>
+    public class TiposVeiculosMap : EntityTypeConfiguration<TipoVeiculo>
+    {
+        public TiposVeiculosMap()
+        {
+            // Primary Key
+            this.HasKey(t => t.Codigo);
+
+            // Properties
+            this.Property(t => t.Codigo).HasDatabaseGeneratedOption(DatabaseGeneratedOption.Identity);
+            this.Property(t => t.Descricao)
+                .HasMaxLength(64);
+            this.Property(t => t.CodigoEmpresa)
+                .IsRequired();
+            this.Property(t => t.Apagado)
+                .IsRequired()
+                .IsFixedLength()
+                .HasMaxLength(1);
+
+            // Table & Column Mappings
+            this.ToTable("TIPOS_VEICULOS", "Firebird");
+            this.Property(t => t.Codigo).HasColumnName("CODIGO");
+            this.Property(t => t.Descricao).HasColumnName("DESCRICAO");
+            this.Property(t => t.Apagado).HasColumnName("APAGADO");
+            this.Property(t => t.CodigoEmpresa).HasColumnName("CODIGOEMPRESA");
+            this.Property(t => t.Icone).HasColumnName("ICONE");
+            this.Property(t => t.IconeDeslocamento).HasColumnName("ICONE_DESLOCAMENTO");
+            this.Property(t => t.IconeParado).HasColumnName("ICONE_PARADO");
+            this.Property(t => t.Categoria).HasColumnName("CATEGORIA");
+        }
+    }
+}

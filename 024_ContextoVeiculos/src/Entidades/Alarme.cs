@@ -1,0 +1,27 @@
+namespace Contexto.Veiculos.Entidades
+{
+    using System;
+    using System.Collections.Generic;
+
+    /// <summary>
+    /// Alarm profile for a company; events hang off AlarmesEventos.
+    /// </summary>
+    [Serializable()]
+    public class Alarme
+    {
+
+        public int Codigo { get; set; }
+        public string Descricao { get; set; }
+        public int CodigoEmpresa { get; set; }
+        public string Modelo { get; set; }
+        public string Apagado { get; set; }
+        public int CodigoTecnologia { get; set; }
+        /// <summary>
+        /// Nullable, so an alarm may have no operation assigned.
+        /// </summary>
+        public Nullable<int> CodigoOperacoes { get; set; }
+
+        public virtual System.Collections.Generic.ICollection<AlarmeEvento> AlarmesEventos { get; set; }
+        public virtual OperacaoTecnologia OperacaoTecnologia { get; set; }
+    }
+}

@@ -1,0 +1,26 @@
+using System;
+using System.Collections.Generic;
+
+namespace Contexto.Veiculos.Entidades
+{
+    /// <summary>
+    /// Apagado and Bloqueado are independent string flags. Guid is stored as a string.
+    /// </summary>
+    public class UsuarioAutenticador
+    {
+        public int Codigo { get; set; }
+        public string Nome { get; set; }
+        public string Login { get; set; }
+        public string Senha { get; set; }
+        public string Apagado { get; set; }        
+        public string Bloqueado { get; set; }
+        public string Supervisor { get; set; }
+        public string Guid { get; set; }
+
+        public virtual ICollection<UsuarioAplicativos> UsuarioAplicativos { get; set; }
+
+        public virtual ICollection<PastaAutenticador> PastasAutenticador { get; set; }
+
+        public virtual ICollection<VinculoUsuarios> VinculoUsuarios { get; set; }
+    }
+}

@@ -1,0 +1,14 @@
+using System;
+
+namespace Contexto.Veiculos.Entidades
+{
+    [Serializable]
+    public partial class UsuarioLinhas
+    {
+        public int Codigo { get; set; }
+        public int CodigoUsuario { get; set; }
+        public int CodigoLinha { get; set; }
+        public string IdentificadorLinha { get; set; }
+        public int CodigoVinculacao { get; set; }
+    }
+}

@@ -1,0 +1,28 @@
+using System.ComponentModel.DataAnnotations.Schema;
+using System.Data.Entity.ModelConfiguration;
+using Contexto.Veiculos.Entidades;
+
+namespace Contexto.Veiculos.Mapping
+{
+    public class VeiculoAlarmeInfDinMap : EntityTypeConfiguration<VeiculoAlarmeInfDin>
+    {
+        public VeiculoAlarmeInfDinMap()
+        {
+            HasKey(t => t.Codigo);
+            Property(t => t.Codigo).HasDatabaseGeneratedOption(DatabaseGeneratedOption.Identity);
+
+            ToTable("VEICULOS_ALARMES_INF_DIN", "Firebird");
+            Property(t => t.Codigo).HasColumnName("CODIGO");
+            Property(t => t.CodigoVeiculosAlarmes).HasColumnName("CODIGO_VEICULOS_ALARMES");
+            Property(t => t.Informacao).HasColumnName("INFORMACAO");
+
+            // One foreign key links the row both to the alarm and to its telemetry view.
+            HasOptional(t => t.VeiculosAlarmes)
+                .WithMany(t => t.VeiculosAlarmesInfDin)
+                .HasForeignKey(d => d.CodigoVeiculosAlarmes);
+            HasOptional(t => t.VeiculoAlarmeTelemetria)
+                .WithMany(t => t.InformacoesDinamicas)
+                .HasForeignKey(d => d.CodigoVeiculosAlarmes);
+        }
+    }
+}

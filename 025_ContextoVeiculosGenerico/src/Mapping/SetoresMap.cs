@@ -1,0 +1,44 @@
+using System.ComponentModel.DataAnnotations.Schema;
+using System.Data.Entity.ModelConfiguration;
+using Contexto.VeiculosGenerico.Entidades;
+
+namespace Contexto.VeiculosGenerico.Mapping
+{
+    public class SetoresMap : EntityTypeConfiguration<Setor>
+    {
+        public SetoresMap()
+        {
+            HasKey(t => t.Codigo);
+            Property(t => t.Codigo).HasDatabaseGeneratedOption(DatabaseGeneratedOption.Identity);
+            Property(t => t.Apagado).IsRequired().IsFixedLength().HasMaxLength(1);
+
+            ToTable("SETORES", "Firebird");
+            Property(t => t.Codigo).HasColumnName("CODIGO");
+            Property(t => t.CodigoMacroSetor).HasColumnName("CODIGOMACROSETOR");
+            Property(t => t.CodigoTipo).HasColumnName("CODIGOTIPO");
+            Property(t => t.Descricao).HasColumnName("DESCRICAO");
+            Property(t => t.Apelido).HasColumnName("APELIDO");
+            Property(t => t.Cor).HasColumnName("COR");
+            Property(t => t.Apagado).HasColumnName("APAGADO");
+            Property(t => t.Garagem).HasColumnName("GARAGEM");
+            Property(t => t.Frequencia).HasColumnName("FREQUENCIA");
+            Property(t => t.Turno).HasColumnName("TURNO");
+            Property(t => t.ChaveEstrangeira).HasColumnName("CHAVE_ESTRANGEIRA");
+            Property(t => t.VerificaPacman).HasColumnName("VERIFICA_PACMAN");
+            Property(t => t.Ativo).HasColumnName("ATIVO");
+            Property(t => t.VerificaInconformidade).HasColumnName("VERIFICA_INCONFORMIDADE");
+            Property(t => t.ToleranciaTipoMinimo).HasColumnName("TOLERANCIA_TPO_MIN");
+            Property(t => t.ToleranciaTipoMaximo).HasColumnName("TOLERANCIA_TPO_MAX");
+            Property(t => t.ToleranciaDistanciaMinima).HasColumnName("TOLERANCIA_DIST_MIN");
+            Property(t => t.ToleranciaDistanciaMaxima).HasColumnName("TOLERANCIA_DIST_MAX");
+            Property(t => t.CorTipoMin).HasColumnName("COR_TPO_MIN");
+            Property(t => t.CorTipoMax).HasColumnName("COR_TPO_MAX");
+            Property(t => t.CorDistanciaMinima).HasColumnName("COR_DIST_MIN");
+            Property(t => t.CorDistanciaMaxima).HasColumnName("COR_DIST_MAX");
+            Property(t => t.CentroLatitude).HasColumnName("CENTRO_LATITUDE");
+            Property(t => t.CentroLongitude).HasColumnName("CENTRO_LONGITUDE");
+            Property(t => t.Crc).HasColumnName("CRC");
+            Property(t => t.VerificaTrechoDesabilitado).HasColumnName("VERIFICA_TRECHO_DESABILITADO");
+        }
+    }
+}

@@ -1,0 +1,20 @@
+using System.ComponentModel.DataAnnotations.Schema;
+using System.Data.Entity.ModelConfiguration;
+using Contexto.VeiculosGenerico.Entidades;
+
+namespace Contexto.VeiculosGenerico.Mapping
+{
+    public class UsuariosGruposSetoresMap : EntityTypeConfiguration<UsuarioGrupoSetor>
+    {
+        public UsuariosGruposSetoresMap()
+        {
+            HasKey(t => t.Codigo);
+            Property(t => t.Codigo).HasDatabaseGeneratedOption(DatabaseGeneratedOption.Identity);
+
+            ToTable("USUARIOS_GRUPOS_SETOR", "Firebird");
+            Property(t => t.Codigo).HasColumnName("CODIGO");
+            Property(t => t.CodigoUsuario).HasColumnName("CODIGOUSUARIO");
+            Property(t => t.CodigoGrupo).HasColumnName("CODIGOGRUPO");
+        }
+    }
+}

@@ -1,0 +1,11 @@
+// Stand-in for Microsoft.Owin.Security (not served here): the data protection that SignalR uses
+// for its connection tokens.
+namespace Microsoft.Owin.Security.DataProtection
+{
+    public interface IDataProtector
+    {
+        byte[] Protect(byte[] userData);
+
+        byte[] Unprotect(byte[] protectedData);
+    }
+}
