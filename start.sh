@@ -1,6 +1,7 @@
 #!/usr/bin/env bash
-# Builds the solution, lays out the data server's site in run/ServidorDados and serves it on
-# http://127.0.0.1:8080 through fastcgi-mono-server4 behind nginx. "bash start.sh stop" stops it.
+# Builds the solution, starts the local servers (servidores.sh), lays out the data server's site in
+# run/ServidorDados and serves it on http://127.0.0.1:8080 through fastcgi-mono-server4 behind nginx.
+# "bash start.sh stop" stops the site.
 set -euo pipefail
 cd "$(dirname "$0")"
 raiz=$PWD
@@ -23,6 +24,7 @@ if [ -n "$faltam" ]; then
 fi
 
 dotnet build Enterprise.sln -nologo -v q -clp:ErrorsOnly
+bash servidores.sh
 
 site=$run/ServidorDados
 rm -rf "$site"

@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.ComponentModel.DataAnnotations.Schema;
 
 namespace Contexto.Veiculos.Entidades
 {
@@ -96,67 +95,6 @@ namespace Contexto.Veiculos.Entidades
         public float? VelocidadeMedia { get; set; }
 
         public int? Distancia { get; set; }
-
-        /// <summary>
-        /// NotMapped: this property is only a view over Hodometro1 and Hodometro2, which are the
-        /// persisted columns.
-        /// </summary>
-        [NotMapped]
-        public double? Hodometro
-        {
-            get
-            {
-                try
-                {
-                    if (Hodometro1 == null && Hodometro2 == null)
-                        return null;
-
-                    // The odometer is stored as two integers, the whole part in Hodometro1 and the
-                    // first three decimal digits in Hodometro2. For example, 1234 and 56 give
-                    // "1234,056", which is 1234.056.
-                    string hodometroConcatenado = (Hodometro1 == null ? 0 : (int)Hodometro1).ToString()
-                            + "," + (Hodometro2 == null ? 0 : (int)Hodometro2).ToString().PadLeft(3, '0').Substring(0, 3);
-
-                    // The parse uses the current culture, so the comma is read as the decimal
-                    // separator only where the culture uses a comma. Any parse failure falls to
-                    // the catch, which returns null.
-                    return Convert.ToDouble(hodometroConcatenado);
-                }
-                catch
-                {
-                    return null;
-                }
-            }
-            set
-            {
-                try
-                {
-                    if (value == null)
-                    {
-                        Hodometro1 = null;
-                        Hodometro2 = null;
-                    }
-                    else
-                    {
-                        // The split below looks for a comma in ToString(). Under a culture with a
-                        // dot separator, no comma is found and the whole string goes to
-                        // Convert.ToInt32.
-                        var s = value.Value.ToString();
-
-                        Hodometro1 = Convert.ToInt32(s.Contains(",") ? s.Substring(0, s.IndexOf(',')) : s);
-                        // The fraction is right-padded to three digits, so ",5" becomes 500 and
-                        // matches the getter's three-digit reading. If the fraction has more than
-                        // three digits, it keeps all of them.
-                        Hodometro2 = Convert.ToInt32(s.Contains(",") ? s.Substring(s.IndexOf(',') + 1).PadRight(3, '0') : 0.ToString());
-                    }
-                }
-                catch
-                {
-                    Hodometro1 = null;
-                    Hodometro2 = null;
-                }
-            }
-        }
 
         public int? Hodometro1 { get; set; }
 

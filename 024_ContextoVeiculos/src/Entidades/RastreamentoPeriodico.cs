@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using System.ComponentModel.DataAnnotations.Schema;
 
 namespace Contexto.Veiculos.Entidades
 {
@@ -43,57 +42,6 @@ namespace Contexto.Veiculos.Entidades
         public string Cidade { get; set; }
 
         public string UF { get; set; }
-
-        /// <summary>
-        /// Same two-column odometer encoding as LinhaTerminal.Hodometro. For example, 500 and 7
-        /// read as 500.007, and the conversions depend on the culture in the same way.
-        /// </summary>
-        [NotMapped]
-        public double? Hodometro
-        {
-            get
-            {
-                try
-                {
-                    if (Hodometro1 == null && Hodometro2 == null)
-                        return null;
-
-                    string hodometroConcatenado = (Hodometro1 == null ? 0 : (int)Hodometro1).ToString() 
-                            + "," + (Hodometro2 == null ? 0 : (int)Hodometro2).ToString().PadLeft(3, '0').Substring(0, 3);
-
-                    return Convert.ToDouble(hodometroConcatenado);
-                }
-                catch
-                {
-                    return null;
-                }
-            }
-            set
-            {
-                try
-                {
-                    if (value == null)
-                    {
-                        Hodometro1 = null;
-                        Hodometro2 = null;
-                    }
-                    else
-                    {
-                        var s = value.Value.ToString();
-
-                        Hodometro1 = Convert.ToInt32(s.Contains(",") ? s.Substring(0, s.IndexOf(',')) : s);
-                        // A fraction such as "25" is padded to "250" so the getter reads it back
-                        // as ,250.
-                        Hodometro2 = Convert.ToInt32(s.Contains(",") ? s.Substring(s.IndexOf(',') + 1).PadRight(3, '0') : 0.ToString());
-                    }
-                }
-                catch
-                {
-                    Hodometro1 = null;
-                    Hodometro2 = null;
-                }
-            }
-        }
 
         public int? Hodometro1 { get; set; }
 

@@ -60,44 +60,6 @@ namespace Contexto.Veiculos.Entidades
             return this.MemberwiseClone();
         }
 
-		/// <summary>
-		/// Same split odometer encoding as RastreamentoPeriodico. The getter joins whole,fraction
-		/// with a comma, cut to three digits, so 80 and 12 read as 80.012; it relies on a comma
-		/// decimal culture and returns null on failure.
-		/// </summary>
-		[NotMapped]
-		public Double? Hodometro
-		{
-			get
-			{
-				try { return (Hodometro1 == null && Hodometro2 == null) ? (Double?)null : Convert.ToDouble((Hodometro1 ?? 0) + "," + (Hodometro2 ?? 0).ToString().PadLeft(3, '0').Substring(0, 3)); }
-				catch { return null; }
-			}
-			set
-			{
-				try
-				{
-					if (value == null)
-					{
-						Hodometro1 = null;
-						Hodometro2 = null;
-					}
-					else
-					{
-						// 80.5 formats as "80,5" and stores 80 and 500. Without a comma the
-						// fraction is 0. On any failure both parts become null.
-						var obj = value.Value.ToString();
-						Hodometro1 = Convert.ToInt32(obj.Contains(",") ? obj.Substring(0, obj.IndexOf(',')) : obj);
-						Hodometro2 = Convert.ToInt32(obj.Contains(",") ? obj.Substring(obj.IndexOf(',') + 1).PadRight(3, '0') : (0).ToString());
-					}
-				}
-				catch
-				{
-					Hodometro1 = null;
-					Hodometro2 = null;
-				}
-			}
-		}
 		public Int32? Hodometro1 { get; set; }
 		public Int32? Hodometro2 { get; set; }
 		public Int32? Horimetro { get; set; }

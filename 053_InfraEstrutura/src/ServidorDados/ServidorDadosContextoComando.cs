@@ -57,8 +57,8 @@ namespace InfraEstrutura.ServidorDados
 
         public TEntity Attach<TEntity>(TEntity item) where TEntity : class
         {
-            //attach and set as unchanged
-            Entry<TEntity>(item).State = EntityState.Unchanged;
+            //attach as added, so SaveChanges inserts it (the repositories' Adicionar calls this)
+            Entry<TEntity>(item).State = EntityState.Added;
             return item;
         }
 

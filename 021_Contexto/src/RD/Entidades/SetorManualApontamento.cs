@@ -148,51 +148,35 @@ namespace Contexto.RD.Entidades
         [NotMapped]
         public double? Hodometro
         {
-            // Rebuilds the split odometer under the current culture. Example: 500 and 12 give
-            // "500,012", which is 500.012.
+            // Hodometro1 is the whole part and the first three digits of Hodometro2 are the
+            // thousandths. Example: 500 and 12 give 500.012.
             get
             {
-                try
-                {
-                    // Null only when both parts are missing.
-                    if (this.Hodometro1 == null && this.Hodometro2 == null)
-                        return null;
-
-                    return
-                        Convert.ToDouble($"{this.Hodometro1.GetValueOrDefault().ToString()},{this.Hodometro2.GetValueOrDefault().ToString().PadLeft(3, '0').Substring(0, 3)}");
-                }
-                catch
-                {
-                    // A parse failure returns null instead of throwing.
+                if (this.Hodometro1 == null && this.Hodometro2 == null)
                     return null;
-                }
+
+                var milesimos = this.Hodometro2.GetValueOrDefault();
+                while (milesimos > 999)
+                    milesimos /= 10;
+
+                return (this.Hodometro1.GetValueOrDefault() * 1000L + milesimos) / 1000d;
             }
 
-            // Under a culture with a dot decimal separator the comma split fails, and the catch
-            // clears both parts.
+            // Example: 7.25 stores 7 and 250; digits past the thousandths are dropped.
             set
             {
-                try
+                if (value == null)
                 {
-                    if (value == null)
-                    {
-                        this.Hodometro1 = null;
-                        this.Hodometro2 = null;
-                    }
-                    else
-                    {
-                        var hodometro = value.Value.ToString();
-
-                        this.Hodometro1 = Convert.ToInt32(hodometro.Contains(",") ? hodometro.Substring(0, hodometro.IndexOf(',')) : hodometro);
-                        // Fraction right-padded to three digits, so 7.25 stores 7 and 250.
-                        this.Hodometro2 = Convert.ToInt32(hodometro.Contains(",") ? hodometro.Substring(hodometro.IndexOf(',') + 1).PadRight(3, '0') : 0.ToString());
-                    }
-                }
-                catch
-                {
-                    // Keeps the two parts consistent on failure.
                     this.Hodometro1 = null;
                     this.Hodometro2 = null;
+                }
+                else
+                {
+                    var hodometro = (decimal)value.Value;
+                    var parteInteira = Math.Floor(hodometro);
+
+                    this.Hodometro1 = (int)parteInteira;
+                    this.Hodometro2 = (int)((hodometro - parteInteira) * 1000);
                 }
             }
         }

@@ -1,5 +1,4 @@
 using System;
-using System.ComponentModel.DataAnnotations.Schema;
 
 namespace Contexto.RD.Entidades
 {
@@ -18,58 +17,6 @@ namespace Contexto.RD.Entidades
         public Nullable<int> Latitude { get; set; }
         public Nullable<int> Longitude { get; set; }
         public Nullable<int> CodigoMacroArvore { get; set; }
-
-        /// <summary>
-        /// Same culture-dependent conversion as the position entity: Hodometro1 = 10 and Hodometro2
-        /// = 7 read as 10.007 under a comma-decimal culture.
-        /// </summary>
-        [NotMapped]
-        public double? Hodometro
-        {
-            get
-            {
-                try
-                {
-                    // Null only when both parts are null; a single missing part counts as zero.
-                    if (this.Hodometro1 == null && this.Hodometro2 == null)
-                        return null;
-
-                    return
-                        Convert.ToDouble($"{this.Hodometro1.GetValueOrDefault().ToString()},{this.Hodometro2.GetValueOrDefault().ToString().PadLeft(3, '0').Substring(0, 3)}");
-                }
-                catch
-                {
-                    return null;
-                }
-            }
-
-            set
-            {
-                try
-                {
-                    if (value == null)
-                    {
-                        this.Hodometro1 = null;
-                        this.Hodometro2 = null;
-                    }
-                    else
-                    {
-                        var hodometro = value.Value.ToString();
-
-                        // Integer part before the comma; with no comma the whole string is parsed.
-                        this.Hodometro1 = Convert.ToInt32(hodometro.Contains(",") ? hodometro.Substring(0, hodometro.IndexOf(',')) : hodometro);
-                        // Fraction padded right to three digits, so ",5" is stored as 500.
-                        this.Hodometro2 = Convert.ToInt32(hodometro.Contains(",") ? hodometro.Substring(hodometro.IndexOf(',') + 1).PadRight(3, '0') : 0.ToString());
-                    }
-                }
-                catch
-                {
-                    // Any failure clears both parts together.
-                    this.Hodometro1 = null;
-                    this.Hodometro2 = null;
-                }
-            }
-        }
 
         public Nullable<int> Horimetro { get; set; }
         public Nullable<int> Hodometro1 { get; set; }

@@ -5,8 +5,7 @@ using Contexto.RD.Entidades;
 namespace Contexto.RD.Mapping
 {
     /// <summary>
-    /// Maps the repository rows sent by the vehicles to TABELAS_REPOSITORIO. Hodometro is computed
-    /// from Hodometro1 and Hodometro2 and is not mapped.
+    /// Maps the repository rows sent by the vehicles to TABELAS_REPOSITORIO.
     /// </summary>
     public class TabelaRepositorioMap : EntityTypeConfiguration<TabelaRepositorio>
     {
