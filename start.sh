@@ -2,14 +2,96 @@
 # Builds the solution, starts the local servers (servidores.sh), lays out the data server's site in
 # run/ServidorDados and serves it on http://127.0.0.1:8080 through fastcgi-mono-server4 behind nginx.
 # "bash start.sh stop" stops the site.
+# "bash start.sh <Area>" (Autenticador, CadastroFormas, Controle, EditorRD, Setores or SetoresShape) starts, after
+# the data server, that area's own web application on http://127.0.0.1:808N; "bash start.sh <Area> stop" stops it.
 set -euo pipefail
 cd "$(dirname "$0")"
 raiz=$PWD
 run=$raiz/run
+if [ -n "${1:-}" ] && [ "$1" != stop ]; then
+  # area: port number, project, folder of its Global.asax, Web.config and Views
+  case "$1" in
+    Autenticador) n=1; projeto=002_AreaAutenticador/Area.Autenticador.csproj; fonte=002_AreaAutenticador/src ;;
+    CadastroFormas) n=2; projeto=003_AreaCadastroFormas/Area.CadastroFormas.csproj; fonte=003_AreaCadastroFormas/src ;;
+    Controle) n=3; projeto=045_Area/Area.Controle.csproj; fonte=045_Area/src/Area/Controle ;;
+    EditorRD) n=4; projeto=046_AreaEditorRD/Area.EditorRD.csproj; fonte=046_AreaEditorRD/src ;;
+    Setores) n=5; projeto=009_AreaSetores/Area.Setores.csproj; fonte=009_AreaSetores/src ;;
+    SetoresShape) n=6; projeto=010_AreaSetoresShape/Area.SetoresShape.csproj; fonte=010_AreaSetoresShape/src ;;
+    *) echo "área desconhecida: $1" >&2; exit 1 ;;
+  esac
+  area=$1
+  [ -f "$run/$area-nginx.pid" ] && kill "$(cat "$run/$area-nginx.pid")" 2>/dev/null || true
+  [ -f "$run/$area-fastcgi.pid" ] && kill "$(cat "$run/$area-fastcgi.pid")" 2>/dev/null || true
+  rm -f "$run/$area-nginx.pid" "$run/$area-fastcgi.pid"
+  [ "${2:-}" = stop ] && exit 0
+
+  dotnet build "$projeto" -nologo -v q -clp:ErrorsOnly
+  dotnet build stubs/EntityFramework.Firebird/EntityFramework.Firebird.csproj -nologo -v q -clp:ErrorsOnly
+  bash servidores.sh
+  site=$run/$area
+  rm -rf "$site"
+  mkdir -p "$site/bin" "$site/App_GlobalResources" "$run/logs" "$run/nginx-$area"
+  cp "$fonte/Global.asax" "$fonte/Web.config" "$site/"
+  cp -r "$fonte/Views" "$site/"
+  cp 002_AreaAutenticador/src/Resources/Autenticador.resx "$site/App_GlobalResources/"
+  # the area's DLL and every DLL it references, when it and every part it references build whole
+  python3 - "$projeto" "$site/bin" <<'PY'
+import glob, os, re, shutil, sys
+def partes(projeto, vistos):
+    if projeto not in vistos:
+        vistos.append(projeto)
+        for r in re.findall(r'<ProjectReference Include="([^"]+)"', open(projeto).read()):
+            partes(os.path.normpath(os.path.join(os.path.dirname(projeto), r)), vistos)
+    return vistos
+projetos = partes(os.path.normpath(sys.argv[1]), [])
+if any('Left out for now' in open(p).read() for p in projetos):
+    sys.exit(sys.argv[1] + ': it or a part it references does not build whole yet')
+for projeto in projetos + ['stubs/EntityFramework.Firebird/EntityFramework.Firebird.csproj']:
+    for dll in glob.glob(os.path.join(os.path.dirname(projeto), 'bin/Debug/*.dll')):
+        if not os.path.exists(os.path.join(sys.argv[2], os.path.basename(dll))):
+            shutil.copy(dll, sys.argv[2])
+PY
+  cat > "$run/nginx-$area.conf" <<NGINX
+worker_processes 1;
+pid $run/$area-nginx.pid;
+error_log $run/logs/nginx-$area-error.log;
+events { worker_connections 64; }
+http {
+  access_log $run/logs/nginx-$area-access.log;
+  client_body_temp_path $run/nginx-$area/body;
+  fastcgi_temp_path $run/nginx-$area/fastcgi;
+  proxy_temp_path $run/nginx-$area/proxy;
+  uwsgi_temp_path $run/nginx-$area/uwsgi;
+  scgi_temp_path $run/nginx-$area/scgi;
+  server {
+    listen 127.0.0.1:808$n;
+    root $site;
+    location / {
+      include /etc/nginx/fastcgi_params;
+      fastcgi_param SCRIPT_FILENAME \$document_root\$fastcgi_script_name;
+      fastcgi_param PATH_INFO "";
+      fastcgi_pass 127.0.0.1:900$n;
+    }
+  }
+}
+NGINX
+  MONO_IOMAP=all nohup fastcgi-mono-server4 /applications=/:"$site" /socket=tcp:127.0.0.1:900$n \
+    /logfile="$run/logs/fastcgi-$area.log" /loglevels=Standard > "$run/logs/fastcgi-$area.out" 2>&1 &
+  echo $! > "$run/$area-fastcgi.pid"
+  nginx -c "$run/nginx-$area.conf"
+  for i in $(seq 1 60); do
+    (echo > "/dev/tcp/127.0.0.1/900$n") 2> /dev/null && break
+    sleep 1
+  done
+  echo "$area: http://127.0.0.1:808$n/"
+  exit 0
+fi
 parar() {
   [ -f "$run/nginx.pid" ] && kill "$(cat "$run/nginx.pid")" 2>/dev/null || true
   [ -f "$run/fastcgi.pid" ] && kill "$(cat "$run/fastcgi.pid")" 2>/dev/null || true
-  rm -f "$run/nginx.pid" "$run/fastcgi.pid"
+  [ -f "$run/servidor-bus.pid" ] && kill "$(cat "$run/servidor-bus.pid")" 2>/dev/null || true
+  [ -f "$run/cyravan.pid" ] && kill "$(cat "$run/cyravan.pid")" 2>/dev/null || true
+  rm -f "$run/nginx.pid" "$run/fastcgi.pid" "$run/servidor-bus.pid" "$run/cyravan.pid"
 }
 parar
 [ "${1:-}" = stop ] && exit 0
@@ -28,9 +110,23 @@ bash servidores.sh
 
 site=$run/ServidorDados
 rm -rf "$site"
-mkdir -p "$site/bin" "$run/logs"
+mkdir -p "$site/bin" "$run/logs" "$run/arquivos/convocacoes" "$run/arquivos/logos"
+
+# stand-ins of the outside tracking servers: the Delphi bus (RemObjects) and the CyraVan line service (WCF)
+MONO_IOMAP=all nohup mono stubs/ServidorBusRemObjects/bin/Debug/ServidorBusRemObjects.exe http://127.0.0.1:10151/ \
+  > "$run/logs/servidor-bus.log" 2>&1 &
+echo $! > "$run/servidor-bus.pid"
+MONO_IOMAP=all nohup mono stubs/ServicoLinhasCyraVan/bin/Debug/ServicoLinhasCyraVan.exe http://127.0.0.1:10101/ServicoLinhas \
+  > "$run/logs/cyravan.log" 2>&1 &
+echo $! > "$run/cyravan.pid"
+for porta in 10151 10101; do
+  for i in $(seq 1 60); do (echo > "/dev/tcp/127.0.0.1/$porta") 2> /dev/null && break; sleep 1; done
+done
 cp 058_ServidorDados/src/Global.asax 058_ServidorDados/src/Web.config "$site/"
 cp -r 058_ServidorDados/src/Views "$site/"
+# site-wide resources, compiled by ASP.NET into its App_GlobalResources assembly
+mkdir -p "$site/App_GlobalResources"
+cp 002_AreaAutenticador/src/Resources/Autenticador.resx "$site/App_GlobalResources/"
 # a plugin goes to bin/ only when it and every part it references build whole (no left-out files)
 python3 - "$site/bin" <<'PY'
 import glob, os, re, shutil, sys
@@ -55,7 +151,8 @@ for projeto in prontas:
 prontas.append(os.path.normpath('058_ServidorDados/ServidorDados.csproj'))
 for projeto in prontas:
     propria = os.path.join(os.path.dirname(projeto), 'bin/Debug', partes[projeto][0] + '.dll')
-    shutil.copy(propria, sys.argv[1])
+    if os.path.exists(propria):
+        shutil.copy(propria, sys.argv[1])
 PY
 
 cat > "$run/nginx.conf" <<NGINX

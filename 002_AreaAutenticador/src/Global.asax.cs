@@ -3,6 +3,7 @@ using System.Web.Routing;
 using System.Web.Http;
 using System.Web.Optimization;
 using System.Web.Http.WebHost;
+using InfraEstrutura.Ioc;
 
 namespace Area.Autenticador
 {
@@ -20,6 +21,11 @@ namespace Area.Autenticador
 			FilterConfig.RegisterGlobalFilters(GlobalFilters.Filters);
 			RouteConfig.RegisterRoutes(RouteTable.Routes);
 			BundleConfig.RegisterBundles(BundleTable.Bundles);
+
+			// Os controllers recebem os serviços de aplicação pelo container da área.
+			var container = AreaContainer.ConfigurarContainer();
+			GlobalConfiguration.Configuration.DependencyResolver = new IocContainer(container);
+			ControllerBuilder.Current.SetControllerFactory(new UnityControllerFactory(container));
 		}
 	}
 }

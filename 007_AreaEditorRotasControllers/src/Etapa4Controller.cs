@@ -43,7 +43,7 @@ namespace Area.EditorRotas.Controllers
 
             var usuarioMembership = Membership.GetUser() as UsuarioMembership;
 
-            var resposta = _servicoComando.AtivarSetorRota(codigoRota, rotaTemp, dataAgendamento, usuarioMembership.CodigoEmpresa);
+            var resposta = _servicoComando.AtivarSetorRota(codigoRota, rotaTemp, dataAgendamento, usuarioMembership.CodigoEmpresa, usuarioMembership.CodigoUsuario);
 
             if (resposta != null)
             {
@@ -52,7 +52,7 @@ namespace Area.EditorRotas.Controllers
                     Response.SetCookie(new HttpCookie("mensagem_servidor",
                         new JavaScriptSerializer().Serialize(new
                         {
-                            Tipo     = ETipoMensagemServidor.Informacao,
+                            Tipo     = ETipoMensagemServidor.Informativo,
                             Mensagem = resposta.MensagemSucesso
                         })));
                 }
@@ -167,7 +167,7 @@ namespace Area.EditorRotas.Controllers
         [HttpGet]
         public string CarregarAgendaSetor(int codigoSetor, int codigoRota)
         {
-            var resposta = _servicoConsulta.CarregarAgendaSetor(codigoSetor, codigoRota);
+            var resposta = _servicoConsulta.CarregarAgendaSetor(codigoSetor, codigoRota, false);
 
             if (resposta != null)
             {

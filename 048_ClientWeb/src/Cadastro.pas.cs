@@ -56,7 +56,7 @@ namespace Client.Web {
           this.__ClientChannel.Dispatch(__localMessage);
           // The result is cast to a sector array. A reply of any other shape throws here, after
           // the call has already completed on the server.
-          global::Dominio.Operacao.ObjetoValor.TGSetor[] __localResult = (global::Dominio.Operacao.ObjetoValor.TGSetor[])this.__Message.Read("Result", typeof(global::Dominio.Operacao.ObjetoValor.TGSetor[]), RemObjects.SDK.StreamingFormat.Default);
+          global::Client.Web.TGSetor[] __localResult = (global::Client.Web.TGSetor[])this.__Message.Read("Result", typeof(global::Client.Web.TGSetor[]), RemObjects.SDK.StreamingFormat.Default);
           __localMessage.Clear();
           return __localResult;
         }
@@ -70,7 +70,7 @@ namespace Client.Web {
           __localMessage.WriteInt32("CodigoSetor", CodigoSetor);
           __localMessage.FinalizeMessage();
           this.__ClientChannel.Dispatch(__localMessage);
-          global::Dominio.Operacao.ObjetoValor.TGRota[] __localResult = (global::Dominio.Operacao.ObjetoValor.TGRota[])this.__Message.Read("Result", typeof(global::Dominio.Operacao.ObjetoValor.TGRota[]), RemObjects.SDK.StreamingFormat.Default);
+          global::Client.Web.TGRota[] __localResult = (global::Client.Web.TGRota[])this.__Message.Read("Result", typeof(global::Client.Web.TGRota[]), RemObjects.SDK.StreamingFormat.Default);
           __localMessage.Clear();
           return __localResult;
         }
@@ -85,7 +85,7 @@ namespace Client.Web {
           __localMessage.WriteInt32("CodigoUsuario", CodigoUsuario);
           __localMessage.FinalizeMessage();
           this.__ClientChannel.Dispatch(__localMessage);
-          global::Dominio.Operacao.ObjetoValor.TRotasVeiculo[] __localResult = (global::Dominio.Operacao.ObjetoValor.TRotasVeiculo[])this.__Message.Read("Result", typeof(global::Dominio.Operacao.ObjetoValor.TRotasVeiculo[]), RemObjects.SDK.StreamingFormat.Default);
+          global::Client.Web.TRotasVeiculo[] __localResult = (global::Client.Web.TRotasVeiculo[])this.__Message.Read("Result", typeof(global::Client.Web.TRotasVeiculo[]), RemObjects.SDK.StreamingFormat.Default);
           __localMessage.Clear();
           return __localResult;
         }
@@ -104,7 +104,7 @@ namespace Client.Web {
           __localMessage.WriteDateTime("Fim", Fim);
           __localMessage.FinalizeMessage();
           this.__ClientChannel.Dispatch(__localMessage);
-          global::Dominio.Operacao.ObjetoValor.TGRota __localResult = (global::Dominio.Operacao.ObjetoValor.TGRota)this.__Message.Read("Result", typeof(global::Dominio.Operacao.ObjetoValor.TGRota), RemObjects.SDK.StreamingFormat.Default);
+          global::Client.Web.TGRota __localResult = (global::Client.Web.TGRota)this.__Message.Read("Result", typeof(global::Client.Web.TGRota), RemObjects.SDK.StreamingFormat.Default);
           __localMessage.Clear();
           return __localResult;
         }
@@ -121,7 +121,7 @@ namespace Client.Web {
           __localMessage.WriteDateTime("Fim", Fim);
           __localMessage.FinalizeMessage();
           this.__ClientChannel.Dispatch(__localMessage);
-          global::Dominio.Operacao.ObjetoValor.TGRota __localResult = (global::Dominio.Operacao.ObjetoValor.TGRota)this.__Message.Read("Result", typeof(global::Dominio.Operacao.ObjetoValor.TGRota), RemObjects.SDK.StreamingFormat.Default);
+          global::Client.Web.TGRota __localResult = (global::Client.Web.TGRota)this.__Message.Read("Result", typeof(global::Client.Web.TGRota), RemObjects.SDK.StreamingFormat.Default);
           __localMessage.Clear();
           return __localResult;
         }
@@ -133,7 +133,7 @@ namespace Client.Web {
         public virtual int SalvarAlteracoes(TGRota Rota, string ControladorEstados, int UltimoPonto, int CodigoSetor) {
             RemObjects.SDK.IMessage __localMessage = this.__GetMessage();
           __localMessage.InitializeRequestMessage(this.__ClientChannel, "WebService", this.__GetActiveInterfaceName(), "SalvarAlteracoes");
-          __localMessage.Write("Rota", Rota, typeof(global::Dominio.Operacao.ObjetoValor.TGRota), RemObjects.SDK.StreamingFormat.Default);
+          __localMessage.Write("Rota", Rota, typeof(global::Client.Web.TGRota), RemObjects.SDK.StreamingFormat.Default);
           // ControladorEstados is sent as a wide string, so non-ASCII text survives the trip.
           __localMessage.WriteWideString("ControladorEstados", ControladorEstados);
           __localMessage.WriteInt32("UltimoPonto", UltimoPonto);
@@ -167,7 +167,7 @@ namespace Client.Web {
         public virtual int finalizarRota(TGRota Rota, System.DateTime DataAtivacao, int CodigoSetor) {
             RemObjects.SDK.IMessage __localMessage = this.__GetMessage();
           __localMessage.InitializeRequestMessage(this.__ClientChannel, "WebService", this.__GetActiveInterfaceName(), "finalizarRota");
-          __localMessage.Write("Rota", Rota, typeof(global::Dominio.Operacao.ObjetoValor.TGRota), RemObjects.SDK.StreamingFormat.Default);
+          __localMessage.Write("Rota", Rota, typeof(global::Client.Web.TGRota), RemObjects.SDK.StreamingFormat.Default);
           __localMessage.WriteDateTime("DataAtivacao", DataAtivacao);
           __localMessage.WriteInt32("CodigoSetor", CodigoSetor);
           __localMessage.FinalizeMessage();
@@ -186,7 +186,7 @@ namespace Client.Web {
           __localMessage.WriteInt32("CodigoRota", CodigoRota);
           __localMessage.FinalizeMessage();
           this.__ClientChannel.Dispatch(__localMessage);
-          global::Dominio.Operacao.ObjetoValor.TGPacman[] __localResult = (global::Dominio.Operacao.ObjetoValor.TGPacman[])this.__Message.Read("Result", typeof(global::Dominio.Operacao.ObjetoValor.TGPacman[]), RemObjects.SDK.StreamingFormat.Default);
+          global::Client.Web.TGPacman[] __localResult = (global::Client.Web.TGPacman[])this.__Message.Read("Result", typeof(global::Client.Web.TGPacman[]), RemObjects.SDK.StreamingFormat.Default);
           __localMessage.Clear();
           return __localResult;
         }
@@ -198,7 +198,7 @@ namespace Client.Web {
         public virtual bool SalvarPacmans(TGPacman[] Pontos, int CodigoRota) {
             RemObjects.SDK.IMessage __localMessage = this.__GetMessage();
           __localMessage.InitializeRequestMessage(this.__ClientChannel, "WebService", this.__GetActiveInterfaceName(), "SalvarPacmans");
-          __localMessage.Write("Pontos", Pontos, typeof(global::Dominio.Operacao.ObjetoValor.TGPacman[]), RemObjects.SDK.StreamingFormat.Default);
+          __localMessage.Write("Pontos", Pontos, typeof(global::Client.Web.TGPacman[]), RemObjects.SDK.StreamingFormat.Default);
           __localMessage.WriteInt32("CodigoRota", CodigoRota);
           __localMessage.FinalizeMessage();
           this.__ClientChannel.Dispatch(__localMessage);
@@ -261,7 +261,7 @@ namespace Client.Web {
           __localMessage.WriteInt32("CodigoRota", CodigoRota);
           __localMessage.FinalizeMessage();
           this.__ClientChannel.Dispatch(__localMessage);
-          global::Dominio.Operacao.ObjetoValor.TGRota __localResult = (global::Dominio.Operacao.ObjetoValor.TGRota)this.__Message.Read("Result", typeof(global::Dominio.Operacao.ObjetoValor.TGRota), RemObjects.SDK.StreamingFormat.Default);
+          global::Client.Web.TGRota __localResult = (global::Client.Web.TGRota)this.__Message.Read("Result", typeof(global::Client.Web.TGRota), RemObjects.SDK.StreamingFormat.Default);
           __localMessage.Clear();
           return __localResult;
         }

@@ -6,10 +6,10 @@ using RemObjects.DataAbstract;
 using RemObjects.DataAbstract.Attributes;
 using RemObjects.DataAbstract.Schema;
 using RemObjects.DataAbstract.Server;
-using entidades2 = Dominio.Operacao.Entidades.Entidade;
-using metadadosTabelas2 = Contexto.Operacao.Entidades.MetadadoTabela;
-using linhasEntidadesFormas2 = Dominio.Operacao.ObjetoValor.EntidadeForma;
-using linhasEnlacesItinerariosCoordenadas2 = Dominio.Operacao.Entidades.LayoutFigura;
+using entidades2 = Client.Web.entidades2;
+using metadadosTabelas2 = Client.Web.metadadosTabelas2;
+using linhasEntidadesFormas2 = Client.Web.linhasEntidadesFormas2;
+using linhasEnlacesItinerariosCoordenadas2 = Client.Web.linhasEnlacesItinerariosCoordenadas2;
 
 
 namespace Client.Web

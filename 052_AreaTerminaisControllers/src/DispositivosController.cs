@@ -50,7 +50,7 @@ namespace Area.Terminais.Controllers
 
             DispositivosTerminal disp = resultado.Objeto.ToString().JsonToObject<DispositivosTerminal>();
 
-            resultado.Objeto = _servico.CarregarDispositivoPorCodigo(disp.Codigo);
+            resultado.Objeto = _servico.CarregarDispositivoPorCodigo(disp.Codigo, user.CodigoEmpresa);
 
             return resultado.ToJson();
 
@@ -107,7 +107,7 @@ namespace Area.Terminais.Controllers
             }
 
             gridDalnolia           = new GridDalnolia<DispositivoOV>(lista.OrderBy(typeOrder, asc).Skip(skip).Take(take));
-            filterDalnolia = new FiltroDalnolia<DispositivoOV>(new GridDalnolia<DispositivoOV>(data), preencheViaLista: new[] { "Codigo" });
+            filterDalnolia = new FiltroDalnolia<DispositivoOV>(new GridDalnolia<DispositivoOV>(data), excludeColumns: new[] { "Codigo" });
 
             if (filterDalnolia.ItensFiltro.Count > 0) filterDalnolia.RenomearItem("Descricao", "Dispositivo");
 

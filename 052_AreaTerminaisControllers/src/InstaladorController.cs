@@ -69,7 +69,7 @@ namespace Area.Terminais.Controllers
             gridDalnolia = new GridDalnolia<DispositivoEdicao>(lista.OrderBy(typeOrder, asc));
 
             filterDalnolia = new FiltroDalnolia<DispositivoEdicao>(new GridDalnolia<DispositivoEdicao>(data), 
-                 preencheViaLista: new[] { "Codigo", "CodigoPainel", "DataAtualizacaoStatus","VinculadoPainel","CodigoEmpresa","Local", "Ativo" });
+                 excludeColumns: new[] { "Codigo", "CodigoPainel", "DataAtualizacaoStatus","VinculadoPainel","CodigoEmpresa","Local", "Ativo" });
 
             filterDalnolia.RenomearItem("Descricao", "Dispositivo");
             filterDalnolia.RenomearItem("DescricaoStatus", "Status");

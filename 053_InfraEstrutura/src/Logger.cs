@@ -135,7 +135,7 @@ namespace InfraEstrutura
 		}
 
 		[MethodImpl(MethodImplOptions.Synchronized)]
-		public static void Info(string informacao, TipoInfoLogger info)
+		public static void Info(string informacao, TipoInfoLogger info = TipoInfoLogger.Geral)
 		{
 			// Each category is written only when its static flag is on; both flags default to
 			// false.

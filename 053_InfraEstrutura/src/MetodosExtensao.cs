@@ -98,7 +98,7 @@ namespace InfraEstrutura {
         /// <summary>
         /// Result is the 32-character upper-case hex form of the MD5 of the UTF-8 bytes.
         /// </summary>
-        public static string GerarMD5(string value) {
+        public static string GerarMD5(this string value) {
             using (MD5 md5 = MD5.Create()) {
                 byte[] hash = md5.ComputeHash(Encoding.UTF8.GetBytes(value));
                 StringBuilder sb = new StringBuilder();

@@ -5,6 +5,8 @@ namespace InfraEstrutura
 {
     public class PacoteOperacao
     {
+        // PublishRabbitMQ writes the event under "Tipo".
+        [Newtonsoft.Json.JsonProperty("Tipo")]
         public string TipoEvento { get; set; }
 
         private TipoEventoOperacao _evento;

@@ -6,6 +6,8 @@ namespace InfraEstrutura
     {
         private TipoEventoVeiculo _evento;
 
+        // PublishRabbitMQ writes the event under "Tipo".
+        [Newtonsoft.Json.JsonProperty("Tipo")]
         public string TipoEvento {
             get;
             set;

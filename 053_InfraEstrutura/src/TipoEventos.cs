@@ -8,7 +8,14 @@ namespace InfraEstrutura
         NovaDemanda,
         NovoApontamento,
         AlteracaoDemanda,
-        ExclusaoDemanda
+        ExclusaoDemanda,
+        // Nomes com que o domínio de demandas e tarefas publica e lê os mesmos eventos.
+        DEMANDA_CRIADA = NovaDemanda,
+        InserirApontamento = NovaDemanda,
+        ApontamentoDemanda = NovoApontamento,
+        AtualizarApontamento = NovoApontamento,
+        DEMANDA_ATUALIZADA = AlteracaoDemanda,
+        DEMANDA_EXCLUIDA = ExclusaoDemanda
     }
 
     /// <summary>
@@ -67,7 +74,47 @@ namespace InfraEstrutura
         AlarmeSaidaNaoRealizada,
         IndicadorComAtraso,
         IndicadorNaoExecutadas,
-        IndicadorNaoIniciadas
+        IndicadorNaoIniciadas,
+        // Nomes com que o domínio de operação publica e lê os mesmos eventos: no barramento
+        // (BusMQObservable e os comandos de alarme) e na tela pelo SignalR.
+        FcvAtualizadaSignalR = RecarregarFCVs,
+        AtualizarAlarmes = RecarregarAlarmes,
+        HistoricoAlarmeComboioEvent = RecarregarAlarmes,
+        AtualizarResumoAlarmes = RecarregarAlarmes,
+        RecarregarAlarme = RecarregarAlarmes,
+        AtualizarFcv = FCVAtualizada,
+        FCVEvent = FCVAtualizada,
+        AtualizarFCV = FCVAtualizada,
+        AtualizarVeiculosComAlarmes = FCVAtualizada,
+        AtualizacaoPosicao = PosicaoFCVAtualizada,
+        AtualizarPosicaoFCV = PosicaoFCVAtualizada,
+        AtualizarPosicao = PosicaoFCVAtualizada,
+        AtualizarFcvs = NovasFCVs,
+        RemoverFcvCache = RemoverFCVs,
+        AtualizarFCVFinalizada = RemoverFCVs,
+        FcvRemover = RemoverFCVs,
+        TratarAlarme = AlarmeTratado,
+        HistoricoAlarmeEvent = AlarmeTratado,
+        AtualizarResumoFCV = FCVAtualizadaPorAlteracaoAlarme,
+        AtualizarFCVPorAlarme = FCVAtualizadaPorAlteracaoAlarme,
+        TratarAlarmeEstornado = FCVAtualizadaAlarmeEstornado,
+        AtualizarPontoOnibus = PontoOnibusAtualizado,
+        RecarregarPontoOnibus = PontoOnibusAtualizado,
+        AlarmeSaidaThreeMinutos = AlarmeSaidaNaoRealizada,
+        ExibirAlarmeSaidaNaoRealizada = AlarmeSaidaNaoRealizada,
+        AtualizarFCVComAtraso = IndicadorComAtraso,
+        RecarregarComAtraso = IndicadorComAtraso,
+        AtualizarFCVNaoExecutadas = IndicadorNaoExecutadas,
+        AtualizarFCVNaoIniciadas = IndicadorNaoIniciadas,
+        // Nomes com que o RalriLio publica os eventos do barramento de rastreamento na fila da
+        // operação e nas notificações da apresentação.
+        RecarregarCache = RecarregarFCVs,
+        RecarregarLinhasTabela = FCVAtualizada,
+        AtualizarRastreamento = PosicaoFCVAtualizada,
+        AlterarLinhasTabela = NovasFCVs,
+        AtualizarLinhasTabela = RecarregarAlarmes,
+        RemoverLinhaTabela = RemoverFCVs,
+        BridgeDesconectado = Desconexao
     }
 
     /// <summary>
@@ -94,7 +141,30 @@ namespace InfraEstrutura
         RecarregarOperacoesVeiculo,
         QuantidadeAlarmesPendentes
         ,ReprocessamentoAlarmes,
-        QuantidadesAlarmesOperacao
+        QuantidadesAlarmesOperacao,
+        // Nome com que o domínio de operação publica a contagem de alarmes depois de tratar um alarme.
+        AlarmeCriado = QuantidadesAlarmesOperacao,
+        // Nomes com que o RalriLio publica os eventos do barramento para a consulta de veículos.
+        AtualizarConsultaVeiculos = OperacoesAtualizadas,
+        InserirLinhaTabela = NovosVeiculos,
+        AtualizarLinhaTabela = VeiculoAtualizado,
+        RemoverLinhaTabela = RemoverVeiculos,
+        RecarregarCacheNaApresentacao = RecarregarOperacoesVeiculo,
+        // Nomes com que o sinótico de veículos publica e lê os mesmos eventos (DBClientMQObservable);
+        // os três últimos só são aceitos e ignorados, por isso têm valores próprios.
+        NenhumDeFinido = Indefinido,
+        Alarme = AlarmeAtualizado,
+        VeiculoRemover = RemoverVeiculos,
+        VeiculoAdicionar = NovosVeiculos,
+        VeiculoAtualizar = VeiculoAtualizado,
+        ChatOperacao = AdicionadaMensagemChatOperacao,
+        AtualizacaoAlarmes = AtualizacaoAlarme,
+        RecarregarOperacoesVeiculos = RecarregarOperacoesVeiculo,
+        ReprocessarAlarmes = ReprocessamentoAlarmes,
+        QuantidadeAlarmesOperacao = QuantidadesAlarmesOperacao,
+        AlarmeExcluir = 15,
+        VeiculoExcluir = 16,
+        AtualizacaoAlarmesRFID = 17
     }
 
     /// <summary>
@@ -105,7 +175,13 @@ namespace InfraEstrutura
         NovoApontamento = 1,
         NovaTarefa,
         AlteracaoTarefa,
-        ExclusaoTarefa
+        ExclusaoTarefa,
+        // Nomes com que o domínio de demandas e tarefas publica e lê os mesmos eventos.
+        ApontamentoTarefa = NovoApontamento,
+        InserirTarefa = NovoApontamento,
+        TAREFA_CRIADA = NovaTarefa,
+        TAREFA_ATUALIZADA = AlteracaoTarefa,
+        TAREFA_EXCLUIDA = ExclusaoTarefa
     }
 
     /// <summary>
@@ -135,6 +211,20 @@ namespace InfraEstrutura
     public enum TipoInfoLogger
     {
         Eventos,
-        Geral
+        Geral,
+        ParametroEntrada = Geral,
+        TASK = Geral,
+        Alerta = Geral,
+        Memoria = Geral,
+        SomenteGravarArquivo = Geral,
+        // Nomes com que o sinótico de veículos genéricos classifica as suas mensagens.
+        Informacao = Geral,
+        Info = Geral,
+        Erro = Geral,
+        Aviso = Geral,
+        // Nomes com que o sinótico de veículos classifica as suas mensagens.
+        Padrao = Geral,
+        Debug = Geral,
+        Depuracao = Geral
     }
 }

@@ -1,4 +1,9 @@
+using Dalnolia.Infra.RabbitMQ;
+using Dalnolia.Infra.RabbitMQ.interfaces;
+using InfraEstrutura;
 using InfraEstrutura.Geral;
+using InfraEstrutura.BarramentoComando.Contratos;
+using InfraEstrutura.Dapper;
 using InfraEstrutura.Geral.Bootstrapper;
 using InfraEstrutura.Geral.Bootstrapper.Enumerador;
 using InfraEstrutura.Ioc;
@@ -7,11 +12,16 @@ using Newtonsoft.Json.Serialization;
 using Owin;
 using ServidorDados.App_Start;
 using ServidorDados.Ioc;
+using System;
+using System.Configuration;
 using System.Web.Http;
+using System.Web.Http.Dispatcher;
 using System.Web.Mvc;
 using System.Web.Optimization;
 using System.Web.Routing;
 using Unity;
+using Unity.Injection;
+using Unity.Lifetime;
 
 namespace ServidorDados
 {
@@ -38,6 +48,7 @@ namespace ServidorDados
                 new { controller = "Home", action = "Index", id = UrlParameter.Optional });
 
             var config = GlobalConfiguration.Configuration;
+            config.Services.Replace(typeof(IHttpControllerSelector), new SeletorControllerPorArea(config));
             config.Formatters.JsonFormatter.SerializerSettings = new JsonSerializerSettings
             {
                 PreserveReferencesHandling = PreserveReferencesHandling.All,
@@ -46,7 +57,33 @@ namespace ServidorDados
                 ContractResolver = new DefaultContractResolver { IgnoreSerializableAttribute = true }
             };
 
+            var container = MontarContainer(config);
+            _containerAtual = container;
+
+            config.DependencyResolver = new IocContainer(container);
+            ControllerBuilder.Current.SetControllerFactory(new UnityControllerFactory(container));
+
+            // O construtor OWIN é o do Microsoft.Owin; ele referencia o Owin assinado, que stubs/Owin substitui.
+            var construtor = (IAppBuilder)Activator.CreateInstance(Type.GetType("Microsoft.Owin.Builder.AppBuilder, Microsoft.Owin", true));
+            BootstrapperGenerico.RegistrarStartupsSignal(construtor);
+            BootstrapperGenerico.RegistrarBundler(BundleTable.Bundles);
+        }
+
+        /// <summary>
+        /// O container dos plugins carregados: a infraestrutura, os serviços, contextos e
+        /// manipuladores de comando dos domínios, os controllers e os containers de cada área.
+        /// </summary>
+        public static UnityContainer MontarContainer(HttpConfiguration config)
+        {
             var container = new UnityContainer();
+            container.RegisterType<ICache, CacheGenerico>(new ContainerControlledLifetimeManager());
+            container.RegisterType<ICacheRedis, CacheRedis>(new HierarchicalLifetimeManager());
+            container.RegisterType<IConnectionRabbitMQ, ConnectionRabbitMQ>(new ContainerControlledLifetimeManager());
+            container.RegisterType<IClienteGenerico, ClienteGenerico>(new HierarchicalLifetimeManager(),
+                new InjectionConstructor(ConfigurationManager.AppSettings["UrlServidorDados"]));
+            container.RegisterType<IBarramentoComando, InfraEstrutura.BarramentoComando.BarramentoComando>(new HierarchicalLifetimeManager());
+            container.RegisterType<IRepositoryDapper, RepositoryDapper>(new HierarchicalLifetimeManager(), new InjectionConstructor());
+            container.RegisterType<IRepositoryDapperDashboard, RepositoryDapperDashboard>(new HierarchicalLifetimeManager());
             BootstrapperGenerico.RegistrarServicos<ActiveClassUnityDados>(container, config);
             BootstrapperGenerico.RegistrarServicos<ActiveClassUnityAplicacao>(container, config);
             PluginAreaBootstrapper.RegistrarContextoBD(container);
@@ -54,13 +91,7 @@ namespace ServidorDados
             PluginAreaBootstrapper.RegistrarControllers(container);
             container = BootstrapperGenerico.RegistrarConteiner(container, TipoConteinerUnity.ContainerDados);
             container = BootstrapperGenerico.RegistrarConteiner(container, TipoConteinerUnity.ContainerAplicacao);
-            _containerAtual = container;
-
-            config.DependencyResolver = new IocContainer(container);
-            ControllerBuilder.Current.SetControllerFactory(new UnityControllerFactory(container));
-
-            BootstrapperGenerico.RegistrarStartupsSignal(new AppBuilder());
-            BootstrapperGenerico.RegistrarBundler(BundleTable.Bundles);
+            return container;
         }
     }
 }

@@ -24,6 +24,8 @@ namespace Enterprise.Tests.Contexto
             yield return new object[] { typeof(global::Contexto.VeiculosGenerico.DB.ContextoVeiculosGenerico) };
             yield return new object[] { typeof(global::Contexto.Controle.DB.ContextoControle) };
             yield return new object[] { typeof(global::Contexto.ChatWeb.DB.ContextoChatWeb) };
+            yield return new object[] { typeof(global::Contexto.SetoresShape.DB.ContextoSetoresShape) };
+            yield return new object[] { typeof(global::Contexto.Motoristas.DB.ContextoMotoristas) };
         }
 
         /// <summary>

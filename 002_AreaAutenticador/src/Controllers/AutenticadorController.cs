@@ -4,7 +4,9 @@ using Area.Comum.Enumeradores.Autenticador;
 using Area.Comum.Models;
 using Area.Comum.Resources;
 using AutoMapper;
+using Aplicacao.Geral;
 using Contexto.Comum.Entidades;
+using Contexto.Comum.Enumeradores;
 using Dominio.Autenticador.Contratos.Aplicacao;
 using Dominio.Autenticador.Logs;
 using Dominio.Autenticador.ObjetoValor;
@@ -135,7 +137,7 @@ namespace Area.Autenticador.Controllers
 
             switch (mapa)
             {
-                case EMapType.GoogleMaps:
+                case EMapType.Google:
                     if (string.IsNullOrEmpty(chaveMapa))
                         return new RespostaComando { Sucesso = false, MensagemErro = "A chave do mapa é obrigatória!" }.ToJson();
 
@@ -191,7 +193,7 @@ namespace Area.Autenticador.Controllers
         public string SalvarAplicativoFavorito(int codigoAplicativo)
         {
             var usuario = System.Web.Security.Membership.GetUser() as UsuarioMembership;
-            var retorno = _autenticadorComando.SalvarAplicativoFavorito(codigoAplicativo, usuario.UsuarioAutenticador.Codigo, "T");
+            var retorno = _autenticadorComando.SalvarAplicativoFavorito(codigoAplicativo, usuario.UsuarioAutenticador.Codigo, "T", 0);
             return retorno.ToJson();
         }
 

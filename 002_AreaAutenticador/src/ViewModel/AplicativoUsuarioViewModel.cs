@@ -28,7 +28,7 @@ namespace Area.Autenticador.ViewModel
 
 		public string ViewModelKnockout { get { return "ListaAplicativosUsuarioViewModel"; } }
 
-		public string ModuloId { get { return IdentificadoresModulos.USUARIOS.GetDescricao(); } }
+		public string ModuloId { get { return IdentificadoresModulos.ListaAplicativosUsuarioViewModel.GetDescricao(); } }
 
 		public string Titulo { get { return "Aplicativos"; } }
 

@@ -27,7 +27,7 @@ namespace Area.Autenticador.ViewModel
 
 		public string ViewModelKnockout { get { return "ListaAplicativosDalnoliaViewModel"; } }
 
-		public string ModuloId { get { return IdentificadoresModulos.DALNOLIA_APLICATIVOS.GetDescricao(); } }
+		public string ModuloId { get { return IdentificadoresModulos.ListaAplicativosDalnoliaViewModel.GetDescricao(); } }
 
 		public string Titulo { get { return "Aplicativos"; } }
 

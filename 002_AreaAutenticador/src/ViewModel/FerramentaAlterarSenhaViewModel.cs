@@ -15,7 +15,7 @@ namespace Area.Autenticador.ViewModel
 
 		public string ViewModelKnockout { get { return "FerramentaAlterarSenha"; } set { string s = value; } }
 
-		public string FerramentaId { get { return IdentificadoresFerramentas.EDICAO_SENHA_USUARIO.GetDescricao(); } set { string s = value; } }
+		public string FerramentaId { get { return IdentificadoresFerramentas.FerramentaAlterarSenha.GetDescricao(); } set { string s = value; } }
 
 		public string Nome { get { return "FerramentaAplicativoNome"; } }
 

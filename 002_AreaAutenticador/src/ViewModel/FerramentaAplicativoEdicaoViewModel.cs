@@ -11,7 +11,7 @@ namespace Area.Autenticador.ViewModel
 
 		public string ViewModelKnockout { get { return "FerramentaAplicativoCadastroEdicao"; } set { string s = value; } }
 
-		public string FerramentaId { get { return IdentificadoresFerramentas.EDICAO_APLICATIVO.GetDescricao(); } set { string s = value; } }
+		public string FerramentaId { get { return IdentificadoresFerramentas.FerramentaCadastroEdicaoAplicativo.GetDescricao(); } set { string s = value; } }
 
 		/// <summary>
 		/// These texts come from the resource file, so they follow the current UI culture.

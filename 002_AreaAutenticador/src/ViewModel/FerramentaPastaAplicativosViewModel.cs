@@ -9,7 +9,7 @@ namespace Area.Autenticador.ViewModel
 
 		public string ViewModelKnockout { get { return "FerramentaPastaAplicativos"; } set { string s = value; } }
 
-		public string FerramentaId { get { return IdentificadoresFerramentas.PASTAS_APLICATIVOS.GetDescricao(); } set { string s = value; } }
+		public string FerramentaId { get { return IdentificadoresFerramentas.FerramentaAplicativoPasta.GetDescricao(); } set { string s = value; } }
 
 		public string Nome { get { return "Pastas"; } }
 

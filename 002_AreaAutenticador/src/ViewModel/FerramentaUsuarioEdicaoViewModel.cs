@@ -14,7 +14,7 @@ namespace Area.Autenticador.ViewModel
 
         public string ViewModelKnockout { get { return "FerramentaUsuarioCadastroEdicao"; } set { string s = value; } }
 
-        public string FerramentaId { get { return IdentificadoresFerramentas.EDICAO_USUARIO.GetDescricao(); } set { string s = value; } }
+        public string FerramentaId { get { return IdentificadoresFerramentas.FerramentaCadastroEdicaoUsuario.GetDescricao(); } set { string s = value; } }
 
         /// <summary>
         /// The name and title are always empty strings.

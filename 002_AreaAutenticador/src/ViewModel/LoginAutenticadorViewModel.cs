@@ -17,7 +17,7 @@ namespace Area.Autenticador.ViewModel
 
 		public string ViewModelKnockout { get { return "LoginAutenticadorViewModel"; } }
 
-		public string FerramentaId { get { return IdentificadoresFerramentas.LOGIN_AUTENTICADOR.GetDescricao(); } set { string s = value; } }
+		public string FerramentaId { get { return IdentificadoresFerramentas.LoginAutenticadorViewModel.GetDescricao(); } set { string s = value; } }
 
 		public UsuarioAutenticador Usuario { get; set; }
 	}

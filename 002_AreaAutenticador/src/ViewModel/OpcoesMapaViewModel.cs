@@ -28,7 +28,7 @@ namespace Area.Autenticador.ViewModel
 		}
 		public string ModuloId
 		{
-			get { return IdentificadoresModulos.OPCOES_MAPAS.Descricao(); }
+			get { return IdentificadoresModulos.OpcoesMapa.Descricao(); }
 		}
 		public string Titulo
 		{

@@ -24,7 +24,7 @@ namespace Area.Autenticador.ViewModel
 
         public string ViewModelKnockout { get { return "ListaUsuariosViewModel"; } }
 
-        public string ModuloId { get { return IdentificadoresModulos.CONTROLE_USUARIOS.GetDescricao(); } }
+        public string ModuloId { get { return IdentificadoresModulos.ListaUsuariosViewModel.GetDescricao(); } }
 
         public string Titulo { get { return "Usuarios"; } }
 

@@ -16,6 +16,7 @@ using Area.CadastroFormas.ViewModel;
 using AutoMapper;
 using Aplicacao.Geral;
 using Contexto.Comum.Entidades;
+using Veiculo = Contexto.CadastroFormas.Entidades.Veiculo;
 
 namespace Area.CadastroFormas.Controllers
 {
@@ -280,7 +281,7 @@ namespace Area.CadastroFormas.Controllers
                     }
                     modelHistorico.DataHora = ((DateTime)retorno[i].DataHora);
                     modelHistorico.DataHoraCompleta = ((DateTime)retorno[i].DataHora);
-                    modelHistorico.Velocidade = (decimal)retorno[i].Velocidade;
+                    modelHistorico.Velocidade = (int)retorno[i].Velocidade;
                     modelHistorico.Parado = (retorno[i].Parado == "T");
 
                     if (retorno[i].Parado.Equals("T"))
@@ -337,7 +338,7 @@ namespace Area.CadastroFormas.Controllers
                         modelHistorico.InfoWindow = new PainelHistoricoViewModel(modelHistorico);
                     }
 
-                    estatisticas.VelocidadeMedia += (decimal)retorno[i].Velocidade;
+                    estatisticas.VelocidadeMedia += (int)retorno[i].Velocidade;
                     listHistorico.Add(modelHistorico);
                 }
 

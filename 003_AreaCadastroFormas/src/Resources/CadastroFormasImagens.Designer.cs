@@ -1,4 +1,4 @@
-namespace Resources {
+namespace Area.CadastroFormas.Resources {
     /// <summary>
     ///   Uma classe de recurso fortemente tipado destinada a pesquisar cadeias de caracteres localizadas etc.
     /// </summary>
@@ -26,7 +26,7 @@ namespace Resources {
         internal static global::System.Resources.ResourceManager ResourceManager {
             get {
                 if (object.ReferenceEquals(resourceMan, null)) {
-                    global::System.Resources.ResourceManager temp = new global::System.Resources.ResourceManager("Resources.CadastroFormasImagens", global::System.Reflection.Assembly.Load("App_GlobalResources"));
+                    global::System.Resources.ResourceManager temp = new global::System.Resources.ResourceManager("Area.CadastroFormas.Resources.CadastroFormasImagens", typeof(CadastroFormasImagens).Assembly);
                     resourceMan = temp;
                 }
                 return resourceMan;

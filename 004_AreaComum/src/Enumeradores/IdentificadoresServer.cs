@@ -28,6 +28,14 @@ namespace Area.Comum.Enumeradores
         /// </summary>
         [Description("MapasViewModel")]
         OpcoesMapa = 8,
+        [Description("GridSetoresShapeViewModel")]
+        Detalhes = GridSetoresShapeViewModel,
+        [Description("GridVeiculosViewModel")]
+        Veiculos = GridVeiculosViewModel,
+        [Description("GridVeiculoDetalhesViewModel")]
+        Alarmes = GridVeiculoDetalhesViewModel,
+        [Description("GridVeiculoDetalhesViewModel")]
+        DetalheVeiculos = GridVeiculoDetalhesViewModel,
     }
 
     /// <summary>
@@ -82,5 +90,11 @@ namespace Area.Comum.Enumeradores
         FerramentaLegenda = 20,
         [Description("ControlePassagem")]
         ControlePassagem = 21,
+        [Description("ControlePassagem")]
+        ControlePassagens = ControlePassagem,
+        [Description("ConfiguracoesVeiculos")]
+        VeiculosConfigFerramenta = ConfiguracoesVeiculos,
+        [Description("ControlePassagem")]
+        VeiculosControlePassagem = ControlePassagem,
     }
 }

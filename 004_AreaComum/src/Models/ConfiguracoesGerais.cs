@@ -10,7 +10,7 @@ namespace Area.Comum.Models
 
         private static string _key { get; set; }
 
-        public static bool UsarGoogleParaGeoCode { get { return _mapType == EMapType.GoogleMap; } }
+        public static bool UsarGoogleParaGeoCode { get { return _mapType == EMapType.Google; } }
 
         public static string HereMapId { get; set; }
 

@@ -27,7 +27,7 @@ namespace Area.Comum.Models
 
         public string Key { get; private set; }
 
-        public bool UsarGoogleParaGeoCode { get { return MapType == EMapType.GoogleMap; } }
+        public bool UsarGoogleParaGeoCode { get { return MapType == EMapType.Google; } }
 
         public string HereMapId { get; private set; }
 

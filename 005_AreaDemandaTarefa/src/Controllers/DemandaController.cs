@@ -19,6 +19,7 @@ using Dominio.DemandaTarefa.ObjetoValor;
 using Dominio.DemandaTarefa.ObjetoValor.TabelasDinamicas;
 using InfraEstrutura;
 using InfraEstrutura.Acesso;
+using InfraEstrutura.Aplicacao;
 using InfraEstrutura.Geral;
 using Microsoft.AspNet.SignalR.Infrastructure;
 using Unity;

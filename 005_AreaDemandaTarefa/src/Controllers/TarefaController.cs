@@ -24,6 +24,7 @@ using Aplicacao.Geral.Componente.Estrutura;
 using Dominio.DemandaTarefa.ObjetoValor;
 using Area.DemandaTarefa.Action;
 using InfraEstrutura.Acesso;
+using InfraEstrutura.Aplicacao;
 using InfraEstrutura;
 
 namespace Area.DemandaTarefa.Controllers

@@ -10,6 +10,8 @@ using System.Web.Security;
 
 namespace Area.DemandaTarefa.SignalR
 {
+    using Action = System.Action;
+
     /// <summary>
     /// Real-time connection for the demand and task app that keeps track of the users who are
     /// online.

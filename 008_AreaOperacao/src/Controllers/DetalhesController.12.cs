@@ -31,6 +31,8 @@ using Area.Comum.Razor;
 
 namespace Area.Operacao.Controllers
 {
+    // Area.Operacao.Mapper (um namespace) esconderia AutoMapper.Mapper aqui dentro.
+    using Mapper = AutoMapper.Mapper;
     /// <summary>
     /// Controller para operações carregadas dentro da página de Detalhes.
     /// </summary>    

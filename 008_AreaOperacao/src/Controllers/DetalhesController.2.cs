@@ -1,4 +1,4 @@
-using Area.Comum.Models.ConfiguracoesAdmin;
+using static Area.Comum.Models.ConfiguracoesAdmin;
 using Area.Operacao.App_GlobalResources;
 using Area.Operacao.Extensions;
 using Area.Operacao.Helpers.Detalhes;

@@ -18,11 +18,14 @@ using System.Web.Security;
 using Dominio.Operacao.Enumeradores;
 using Contexto.Operacao.Entidades;
 using Contexto.Comum.Entidades;
+using Operacoes = Area.Operacao.App_GlobalResources.Operacoes;
 
 #endregion
 
 namespace Area.Operacao.Controllers
 {
+    // Area.Operacao.Mapper (um namespace) esconderia AutoMapper.Mapper aqui dentro.
+    using Mapper = AutoMapper.Mapper;
     public partial class DetalhesController : Controller
     {
         public ActionResult IndexMobile(int fcv)

@@ -18,6 +18,8 @@ using AutoMapper;
 
 namespace Area.Operacao.Controllers
 {
+    // Area.Operacao.Mapper (um namespace) esconderia AutoMapper.Mapper aqui dentro.
+    using Mapper = AutoMapper.Mapper;
     public partial class DetalhesController : Controller
     {
         public ActionResult BuscarAlarmesPorStatusMobile(int fcv, int statusAlarme, bool? mostrarApenasAlarmes)
@@ -25,7 +27,7 @@ namespace Area.Operacao.Controllers
 
             var fcvDe = new FcvDE();
             if (fcv > 0)
-                fcvDe = _servicoConsulta.CarregarFcv(fcv, loadFcvCompleto: false);
+                fcvDe = _servicoConsulta.CarregarFcv(fcv, forceDb: false);
 
             var usuario = Membership.GetUser() as UsuarioMembership;
             if (usuario?.VeiculosOperacoes != null)
@@ -79,7 +81,7 @@ namespace Area.Operacao.Controllers
         {
             var fcvDe = new FcvDE();
             if (fcv > 0)
-                fcvDe = _servicoConsulta.CarregarFcv(fcv, loadFcvCompleto: false);
+                fcvDe = _servicoConsulta.CarregarFcv(fcv, forceDb: false);
 
             var usuario = Membership.GetUser() as UsuarioMembership;
             if (usuario?.VeiculosOperacoes != null)

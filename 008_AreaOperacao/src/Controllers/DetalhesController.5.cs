@@ -18,6 +18,7 @@ using System.Web.Mvc;
 using InfraEstrutura.Acesso;
 using System.Web.Security;
 using Aplicacao.Extensions;
+using Empresa = Contexto.Comum.Entidades.Empresa;
 
 namespace Area.Operacao.Controllers
 {

@@ -56,9 +56,8 @@ namespace Area.Operacao.Controllers
 {
     [HandleError]
     [Authorize]
-    public class DetalhesController : System.Web.Mvc.Controller
+    public partial class DetalhesController : System.Web.Mvc.Controller
     {
-        private readonly IOperacaoConsultaServico _servicoConsulta;
 
         private string BuscarAlarmeRotograma(VeiculoAlarme alarme, int codigoLinha, int codigoFcv, TiposAlarme tipo)
         {

@@ -14,6 +14,8 @@ using Dominio.Operacao.ObjetosDeValor.Utilitario;
 
 namespace Area.Operacao.Controllers
 {
+    // Area.Operacao.Mapper (um namespace) esconderia AutoMapper.Mapper aqui dentro.
+    using Mapper = AutoMapper.Mapper;
     [System.Web.Mvc.Authorize]
     [System.Web.Mvc.HandleError]
     public partial class DetalhesController : Controller

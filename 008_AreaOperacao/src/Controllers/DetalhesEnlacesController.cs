@@ -11,9 +11,12 @@ using Newtonsoft.Json;
 using Area.Operacao.Helpers;
 using InfraEstrutura.Acesso;
 using System.Web.Security;
+using Empresa = Contexto.Comum.Entidades.Empresa;
 
 namespace Area.Operacao.Controllers
 {
+    // Area.Operacao.Mapper (um namespace) esconderia AutoMapper.Mapper aqui dentro.
+    using Mapper = AutoMapper.Mapper;
     [Authorize]
     [HandleError]
     public class DetalhesEnlacesController : Controller

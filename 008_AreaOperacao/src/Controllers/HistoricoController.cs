@@ -12,7 +12,7 @@ using Contexto.Operacao.Entidades;
 using InfraEstrutura;
 using InfraEstrutura.Acesso;
 using Area.Comum.Filters;
-using Area.Comum.Models.ConfiguracoesAdmin;
+using static Area.Comum.Models.ConfiguracoesAdmin;
 
 namespace Area.Operacao.Controllers
 {
@@ -33,7 +33,7 @@ namespace Area.Operacao.Controllers
         {
             if (arg1 == null || arg3 == null || arg4 == null || (arg2 == null && buscarPor == "periodo"))
             {
-                InfraEstrutura.Logger.Error(new Exception(App_GlobalResources.Geral.ParametrosFiltroInvalido));
+                InfraEstrutura.Logger.Error(new Exception(App_GlobalResources.GeralOperacao.ParametrosFiltroInvalido));
                 return string.Empty;
             }
             else
@@ -74,7 +74,7 @@ namespace Area.Operacao.Controllers
                         return this.Historico(veiculo, horaIni, horaFim, confEnlace, fcv);
 
                     default:
-                        InfraEstrutura.Logger.Error(new Exception(App_GlobalResources.Geral.ParametrosFiltroInvalido));
+                        InfraEstrutura.Logger.Error(new Exception(App_GlobalResources.GeralOperacao.ParametrosFiltroInvalido));
                         return string.Empty;
                 }
             }
@@ -184,7 +184,7 @@ namespace Area.Operacao.Controllers
                     new JsonSerializerSettings { ReferenceLoopHandling = ReferenceLoopHandling.Ignore, DefaultValueHandling = DefaultValueHandling.Ignore });
             }
             else
-                return JsonConvert.SerializeObject(new Exception(App_GlobalResources.Geral.BuscaSemRegistroEncontrado));
+                return JsonConvert.SerializeObject(new Exception(App_GlobalResources.GeralOperacao.BuscaSemRegistroEncontrado));
         }
 
         private string Historico(int pVeiculo, DateTime pDe, DateTime pAte, ConfiguracaoEnlace configuracaoEnlace, int fcv)
@@ -205,7 +205,7 @@ namespace Area.Operacao.Controllers
                                 new JsonSerializerSettings { ReferenceLoopHandling = ReferenceLoopHandling.Ignore, DefaultValueHandling = DefaultValueHandling.Ignore });
             }
             else
-                return JsonConvert.SerializeObject(new Exception(App_GlobalResources.Geral.BuscaSemRegistroEncontrado));
+                return JsonConvert.SerializeObject(new Exception(App_GlobalResources.GeralOperacao.BuscaSemRegistroEncontrado));
         }
 
         /// <summary>

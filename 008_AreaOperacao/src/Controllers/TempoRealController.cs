@@ -24,9 +24,13 @@ using AutoMapper;
 using InfraEstrutura.Acesso;
 using Contexto.Comum.Entidades;
 using Aplicacao.Geral;
+using UsersOnline = InfraEstrutura.SignalR.UsuariosSingalROnline;
+using PermissoesUsuario = Dominio.Operacao.ObjetoValor.PermissoesUsuario;
 
 namespace Area.Operacao.Controllers
 {
+    // Area.Operacao.Mapper (um namespace) esconderia AutoMapper.Mapper aqui dentro.
+    using Mapper = AutoMapper.Mapper;
     [Authorize]
     [HandleError]
     public class TempoRealController : Controller

@@ -14,7 +14,7 @@ namespace Area.Operacao.Helpers
         {
             return new List<ItemSelecionavel>
             {    
-                new ItemSelecionavel() { Text = App_GlobalResources.Geral.Todos, Value = ((int)Dominio.Operacao.Enumeradores.EnumTipoFiltroAlarmes.Todos).ToString() },
+                new ItemSelecionavel() { Text = App_GlobalResources.GeralOperacao.Todos, Value = ((int)Dominio.Operacao.Enumeradores.EnumTipoFiltroAlarmes.Todos).ToString() },
                 new ItemSelecionavel() { Text = App_GlobalResources.Operacoes.ComAlarmes, Value = ((int)Dominio.Operacao.Enumeradores.EnumTipoFiltroAlarmes.ComAlarmes).ToString() },
                 new ItemSelecionavel() { Text = App_GlobalResources.Operacoes.SemAlarmes, Value = ((int)Dominio.Operacao.Enumeradores.EnumTipoFiltroAlarmes.SemAlarmes).ToString() },
                 new ItemSelecionavel() { Text = App_GlobalResources.Operacoes.AlarmesPendentes, Value = ((int)Dominio.Operacao.Enumeradores.EnumTipoFiltroAlarmes.AlarmesPendentes).ToString() },
@@ -31,7 +31,7 @@ namespace Area.Operacao.Helpers
         {
             return new List<ItemSelecionavel>
             {   
-                new ItemSelecionavel() { Text = App_GlobalResources.Geral.Todos, Value = ((int)Dominio.Operacao.Enumeradores.EnumTipoFiltroAlarmesVeiculos.Todos).ToString() },
+                new ItemSelecionavel() { Text = App_GlobalResources.GeralOperacao.Todos, Value = ((int)Dominio.Operacao.Enumeradores.EnumTipoFiltroAlarmesVeiculos.Todos).ToString() },
                 new ItemSelecionavel() { Text = App_GlobalResources.Operacoes.AlarmesPendentes, Value = ((int)Dominio.Operacao.Enumeradores.EnumTipoFiltroAlarmesVeiculos.AlarmesPendentes).ToString() },
                 new ItemSelecionavel() { Text = App_GlobalResources.Operacoes.AlarmesTratados, Value = ((int)Dominio.Operacao.Enumeradores.EnumTipoFiltroAlarmesVeiculos.AlarmesTratados).ToString() }
             };
@@ -66,7 +66,7 @@ namespace Area.Operacao.Helpers
         {
             return new List<ItemSelecionavel>
             {   
-                new ItemSelecionavel() { Text = App_GlobalResources.Geral.Todos, Value = ((int)Dominio.Operacao.Enumeradores.EnumOperacoesStatus.Todas).ToString() },
+                new ItemSelecionavel() { Text = App_GlobalResources.GeralOperacao.Todos, Value = ((int)Dominio.Operacao.Enumeradores.EnumOperacoesStatus.Todas).ToString() },
                 new ItemSelecionavel() { Text = App_GlobalResources.Operacoes.Ativos, Value = ((int)Dominio.Operacao.Enumeradores.EnumOperacoesStatus.AtivaSemRestricao).ToString() },
                 new ItemSelecionavel() { Text = App_GlobalResources.Operacoes.Inativos, Value = ((int)Dominio.Operacao.Enumeradores.EnumOperacoesStatus.AtivaComInconformidade).ToString() }
             };

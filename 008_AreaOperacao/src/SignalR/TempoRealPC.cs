@@ -13,6 +13,7 @@ using System.Linq;
 using System.Web;
 using System.Web.Http;
 using System.Web.Security;
+using UsersOnline = InfraEstrutura.SignalR.UsuariosSingalROnline;
 
 namespace Area.Operacao.SignalR
 {

@@ -29,6 +29,9 @@ using Dominio.Comum;
 using Newtonsoft.Json;
 using Aplicacao.Geral;
 using Area.Comum.Filters;
+using InfraEstrutura.Aplicacao;
+using Setor = Contexto.Setores.Entidades.Setor;
+using Posicao = Area.Comum.Util.Posicao;
 
 namespace Area.Setores.Controllers
 {
@@ -121,7 +124,7 @@ namespace Area.Setores.Controllers
             }
            
 
-            FiltroDalnolia<GridSetoresContestacao> filtroDalnolia = new FiltroDalnolia<GridSetoresContestacao>(grid, columnsNameSplit: null, columnsNameNotShowGrid);
+            FiltroDalnolia<GridSetoresContestacao> filtroDalnolia = new FiltroDalnolia<GridSetoresContestacao>(grid, includeColumns: null, columnsNameNotShowGrid);
             
             foreach (var x in setores.Select(x => x.VeiculoContestacao)) {
                 veiculos.AddRange(x.Split(','));

@@ -29,6 +29,8 @@ using InfraEstrutura.Geral;
 using System.Web;
 using Aplicacao.Geral;
 using System.Threading.Tasks;
+using InfraEstrutura.Aplicacao;
+using Posicao = Area.Comum.Util.Posicao;
 
 namespace Area.Setores.Controllers
 {

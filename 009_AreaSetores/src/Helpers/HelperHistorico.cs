@@ -4,6 +4,7 @@ using Area.Comum.Util;
 using Dominio.Setores.ObjetoValor;
 using Area.Setores.Models;
 using Area.Setores.ViewModel;
+using Posicao = Area.Comum.Util.Posicao;
 
 namespace Area.Setores.Helpers
 {

@@ -1,4 +1,4 @@
-namespace Resources {
+namespace Area.Setores.Resources {
     /// <summary>
     ///   Uma classe de recurso fortemente tipado para pesquisar cadeias de caracteres localizadas etc.
     /// </summary>

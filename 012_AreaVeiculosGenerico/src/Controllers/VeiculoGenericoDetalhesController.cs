@@ -22,6 +22,7 @@ using System.Configuration;
 using System.Linq;
 using System.Web.Mvc;
 using System.Web.Security;
+using Setor = Contexto.VeiculosGenerico.Entidades.Setor;
 
 namespace Area.VeiculosGenerico.Controllers
 {
@@ -95,7 +96,7 @@ namespace Area.VeiculosGenerico.Controllers
 
                     if (!string.IsNullOrWhiteSpace(connectionId))
                     {
-                        var us = UsuariosSingalROnline.Instance(TipoPersistenteConnection.Veiculos).Get(connectionId);
+                        var us = UsuariosSingalROnline.Instance(TipoPersistenteConnection.VeiculosGenerico).Get(connectionId);
                         if (us != null)
                         {
                             ((UsuarioVeiculoSignal)us).Filtro = objFiltro;
@@ -729,7 +730,7 @@ namespace Area.VeiculosGenerico.Controllers
 
             if (!string.IsNullOrWhiteSpace(filtro.ConnectionID))
             {
-                var usVeiculo = (UsuarioVeiculoSignal)UsuariosSingalROnline.Instance(TipoPersistenteConnection.Veiculos).Get(filtro.ConnectionID);
+                var usVeiculo = (UsuarioVeiculoSignal)UsuariosSingalROnline.Instance(TipoPersistenteConnection.VeiculosGenerico).Get(filtro.ConnectionID);
                 if (usVeiculo != null && usVeiculo.Filtro != null)
                 {
                     var filtroVeiculos = usVeiculo.Filtro;
@@ -741,7 +742,7 @@ namespace Area.VeiculosGenerico.Controllers
                     }
                     else filtroVeiculos.TiposAlarmesTelemetria = string.Empty;
 
-                    ((UsuarioVeiculoSignal)UsuariosSingalROnline.Instance(TipoPersistenteConnection.Veiculos).Get(filtro.ConnectionID)).Filtro = filtroVeiculos;
+                    ((UsuarioVeiculoSignal)UsuariosSingalROnline.Instance(TipoPersistenteConnection.VeiculosGenerico).Get(filtro.ConnectionID)).Filtro = filtroVeiculos;
                 }
             }
 
@@ -772,7 +773,7 @@ namespace Area.VeiculosGenerico.Controllers
 
             if (!string.IsNullOrWhiteSpace(filtro.ConnectionID))
             {
-                var usVeiculo = (UsuarioVeiculoSignal)UsuariosSingalROnline.Instance(TipoPersistenteConnection.Veiculos).Get(filtro.ConnectionID);
+                var usVeiculo = (UsuarioVeiculoSignal)UsuariosSingalROnline.Instance(TipoPersistenteConnection.VeiculosGenerico).Get(filtro.ConnectionID);
                 if (usVeiculo != null && usVeiculo.Filtro != null)
                 {
                     var filtroVeiculos = usVeiculo.Filtro;
@@ -784,7 +785,7 @@ namespace Area.VeiculosGenerico.Controllers
                     }
                     else filtroVeiculos.TiposAlarmesTelemetria = string.Empty;
 
-                    ((UsuarioVeiculoSignal)UsuariosSingalROnline.Instance(TipoPersistenteConnection.Veiculos).Get(filtro.ConnectionID)).Filtro = filtroVeiculos;
+                    ((UsuarioVeiculoSignal)UsuariosSingalROnline.Instance(TipoPersistenteConnection.VeiculosGenerico).Get(filtro.ConnectionID)).Filtro = filtroVeiculos;
                 }
             }
 

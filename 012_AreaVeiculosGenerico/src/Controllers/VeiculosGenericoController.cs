@@ -29,6 +29,7 @@ using System.Threading.Tasks;
 using System.Web.Mvc;
 using Area.Comum.Util;
 using InfraEstrutura.SignalR;
+using ItemSelecionavel = Dominio.VeiculosGenerico.ObjetoValor.ItemSelecionavel;
 
 namespace Area.VeiculosGenerico.Controllers
 {

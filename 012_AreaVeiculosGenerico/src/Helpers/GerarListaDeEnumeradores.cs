@@ -2,6 +2,7 @@ using System.Collections.Generic;
 using System.Web.Mvc;
 using Dominio.VeiculosGenerico.Enumeradores;
 using Dominio.VeiculosGenerico.ObjetoValor;
+using StatusAlarme = Dominio.VeiculosGenerico.Enumeradores.FiltroStatusAlarmesVeiculos;
 
 namespace Area.VeiculosGenerico.Helpers
 {

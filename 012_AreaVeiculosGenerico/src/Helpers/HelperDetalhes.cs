@@ -27,7 +27,7 @@ namespace Area.VeiculosGenerico.Helpers
                     if (idx >= retorno.Count)
                         idx = incrementador;
 
-                    double distancia = DistanciaGPS.LeiCosenos(parIn: retorno[idx].Posicao, parFin: retorno[incrementador].Posicao);
+                    double distancia = DistanciaGPS.LeiCosenos(retorno[idx].Posicao, retorno[incrementador].Posicao);
                     distanciaTotal = distanciaTotal + distancia;
                     viewModel.Trecho.Distancia = distancia;
                     TimeSpan dif = retorno[incrementador].DataHora.Value - retorno[idx].DataHora.Value;

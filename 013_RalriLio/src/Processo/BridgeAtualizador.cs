@@ -9,6 +9,7 @@ using System.Configuration;
 #region Framework DALNOLIA
 using InfraEstrutura;
 using InfraEstrutura.Geral;
+using ActiveMQ = InfraEstrutura.ActiveMQ;
 #endregion
 
 #region Aplicacoes

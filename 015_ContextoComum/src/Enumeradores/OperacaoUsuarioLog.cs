@@ -10,9 +10,13 @@ namespace Contexto.Comum.Enumeradores
         /// would misread old records.
         /// </summary>
         Cadastro = 1,
+        Adicao = Cadastro,
         Edicao = 2,
+        Alteracao = Edicao,
         Exclusao = 3,
+        Remocao = Exclusao,
         ResetSenha = 4,
+        ResetarSenha = ResetSenha,
         Bloqueio = 5,
         Desbloqueio = 6
     }

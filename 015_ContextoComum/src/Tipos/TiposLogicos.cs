@@ -10,6 +10,8 @@ namespace Contexto.Comum.Tipos
         /// stored flag.
         /// </summary>
         False = 0,
-        True = 1
+        True = 1,
+        Nao = False,
+        Sim = True
     }
 }

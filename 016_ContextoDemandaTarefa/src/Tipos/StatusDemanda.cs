@@ -30,6 +30,36 @@ namespace Contexto.DemandaTarefa.Tipos
         Finalizada = 7,
 
         [Description("APROVADA")]
-        Aprovada = 8
+        Aprovada = 8,
+
+        // Nomes com que o domínio de demandas e tarefas chama os mesmos valores.
+        [Description("DELETADA")]
+        Cancelada = Deletada,
+        [Description("EM ANDAMENTO")]
+        Executada = EmAndamento,
+        [Description("FINALIZADA")]
+        Concluida = Finalizada,
+        [Description("FINALIZADA")]
+        Concluída = Finalizada,
+        [Description("ABERTA")]
+        Agendada = Aberta,
+        [Description("ABERTA")]
+        Coletora = Aberta,
+        [Description("NAO ATRIBUIDA")]
+        Pendente = NaoAtribuida,
+        [Description("EM ANDAMENTO")]
+        EmCampo = EmAndamento,
+        [Description("DEVOLVIDA")]
+        Pausada = Devolvida,
+        [Description("FINALIZADA")]
+        PENDENTE_APROVACAO = Finalizada,
+        [Description("EM ANDAMENTO")]
+        EM_EXECUCAO = EmAndamento,
+        [Description("ABERTA")]
+        AGUARDANDO_EXECUCAO = Aberta,
+        [Description("NAO ATRIBUIDA")]
+        NAO_INICIADA = NaoAtribuida,
+        [Description("APROVADA")]
+        APROVADA = Aprovada
     }
 }

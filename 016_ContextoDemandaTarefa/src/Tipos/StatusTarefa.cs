@@ -24,6 +24,26 @@ namespace Contexto.DemandaTarefa.Tipos
         Finalizada = 5,
 
         [Description("APROVADA")]
-        Aprovada = 6
+        Aprovada = 6,
+
+        // Nomes com que o domínio de demandas e tarefas chama os mesmos valores.
+        [Description("DELETADA")]
+        Excluida = Deletada,
+        [Description("EM ANDAMENTO")]
+        Executada = EmAndamento,
+        [Description("DELETADA")]
+        Cancelada = Deletada,
+        [Description("NAO ATRIBUIDA")]
+        Pendente = NaoAtribuida,
+        [Description("EM ANDAMENTO")]
+        EmCampo = EmAndamento,
+        [Description("AGENDADA")]
+        Pausada = Agendada,
+        [Description("FINALIZADA")]
+        TerminadaNormalmente = Finalizada,
+        [Description("DELETADA")]
+        Encerrada = Deletada,
+        [Description("NAO ATRIBUIDA")]
+        EmEspera = NaoAtribuida
     }
 }

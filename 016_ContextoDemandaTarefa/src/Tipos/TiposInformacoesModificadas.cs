@@ -12,6 +12,18 @@ namespace Contexto.DemandaTarefa.Tipos
         ExclusaoDemanda = 3,
         InsercaoTarefa = 4,
         AlteracaoTarefa = 5,
-        ExclusaoTarefa = 6
+        ExclusaoTarefa = 6,
+        // Nomes com que o domínio de demandas e tarefas chama os mesmos valores.
+        DadoApoio = DadosApoio,
+        Demanda_Add = InsercaoDemanda,
+        Demanda_Update = AlteracaoDemanda,
+        Demanda_Delete = ExclusaoDemanda,
+        DemandaExclusao = ExclusaoDemanda,
+        Tarefa_Add = InsercaoTarefa,
+        TarefaAdicionar = InsercaoTarefa,
+        TarefaAtualizar = AlteracaoTarefa,
+        TarefaRemover = ExclusaoTarefa,
+        TarefaExclusao = ExclusaoTarefa,
+        Tarefa = ExclusaoTarefa
     }
 }

@@ -7,6 +7,12 @@ namespace Contexto.DemandaTarefa.Tipos
     {
         False = 0,
 
-        True = 1
+        True = 1,
+
+        // Nomes com que o domínio de demandas e tarefas chama os mesmos valores.
+        Nao = False,
+        Falso = False,
+        Sim = True,
+        Verdadeiro = True
     }
 }

@@ -28,5 +28,7 @@ namespace Contexto.Motoristas.Entidades
         public long? TempoFechamentoConvocacao { get; set; }
 
         public virtual ICollection<AnexoConvocacao> Anexos { get; set; }
+        public virtual ICollection<VinculoConvocacaoAlarme> ListaConvocacoesAlarmes { get; set; }
+        public virtual ICollection<LogConvocacao> ListaLog { get; set; }
     }
 }

@@ -7,5 +7,16 @@ namespace Contexto.Terminais.Tipos
         /// </summary>
         False = 0,
         True = 1,
+
+        /// <summary>
+        /// Outros nomes usados para os mesmos valores
+        /// </summary>
+        Falso = False,
+        Verdadeiro = True,
+        Nao = False,
+        Não = False,
+        Sim = True,
+        NAO = False,
+        SIM = True
     }
 }

@@ -19,5 +19,29 @@ namespace Dominio.Autenticador.Especificacao
         {
             return string.Format(_chaveCodUsuariosBloqueio, codigo);
         }
+
+        public const string ChaveAplicativos = "Autenticador_Aplicativos";
+
+        public static string ChaveAplicativoPorCodigo(int codigo)
+        {
+            return string.Format("Autenticador_Aplicativo_{0}", codigo);
+        }
+
+        public static string ChaveAplicativosPorEmpresa(int codigoEmpresa)
+        {
+            return string.Format("Autenticador_Aplicativos_Empresa_{0}", codigoEmpresa);
+        }
+
+        public const string ChaveEmpresas = "Autenticador_Empresas";
+
+        public static string ChaveEmpresaPorCodigo(int codigo)
+        {
+            return string.Format("Autenticador_Empresa_{0}", codigo);
+        }
+
+        public static string ChavePermissoesPorTipoUsuario(int codigoTipoUsuario)
+        {
+            return string.Format("Autenticador_Permissoes_TipoUsuario_{0}", codigoTipoUsuario);
+        }
     }
 }

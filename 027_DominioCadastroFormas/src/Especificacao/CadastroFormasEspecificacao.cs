@@ -97,6 +97,12 @@ namespace Dominio.CadastroFormas.Especificacao
                                                                         && t.CodigoTabela == codigoTabela);
         }
 
+        public static Especificacao<TabelaVerticalRepositorio> CarregarEntidadesPorTabela(int codigoTabela)
+        {
+            return new EspecificacaoDireta<TabelaVerticalRepositorio>(t => t.Apagado.Equals("F")
+                                                                        && t.CodigoTabela == codigoTabela);
+        }
+
         /// <summary>
         /// Unlike the other link filters, this one selects deleted links ("T").
         /// </summary>

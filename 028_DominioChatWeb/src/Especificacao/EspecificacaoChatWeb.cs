@@ -68,6 +68,11 @@ namespace Dominio.ChatWeb.Especificacao
             return new EspecificacaoDireta<Contexto.ChatWeb.Entidades.TabelaVerticalRepositorio>(s => s.Apagado.Equals("F") && s.CodigoTabela == codigoTabela  && codigoCampoRetorno.Contains(s.CodigoCampo));
         }
 
+        public static IEspecificacao<Contexto.ChatWeb.Entidades.Mensagem> CarregarMensagensNaoLidas(int codigoTipoUsuario)
+        {
+            return new EspecificacaoDireta<Contexto.ChatWeb.Entidades.Mensagem>(d => d.CodigoTipoUsuario == codigoTipoUsuario && !d.Visualizacoes.Any(v => v.DataVisualizacao != null));
+        }
+
         public static IEspecificacao<Contexto.ChatWeb.Entidades.MensagemVisualizacao> CarregarMensagensVisualizacao(int codigoMensagem)
         {
             return new EspecificacaoDireta<Contexto.ChatWeb.Entidades.MensagemVisualizacao>(d => d.CodigoMensagem == codigoMensagem);

@@ -32,7 +32,7 @@ namespace Dominio.ChatWeb.Eventos
         IPersistenceRedis _persistence;
         private static readonly List<ConversasAtivas> conversasAtivas = new List<ConversasAtivas>();
 
-        public ChatWebConnection() : base(TipoPersistenteConnection.ChatWeb)
+        public ChatWebConnection() : base(TipoPersistenteConnection.ChatWebPC)
         {
             _servicoConsulta = (IChatWebConsultaServico)System.Web.Http.GlobalConfiguration.Configuration.DependencyResolver.GetService(typeof(IChatWebConsultaServico));
             _servicoComando = (IChatWebComandoServico)System.Web.Http.GlobalConfiguration.Configuration.DependencyResolver.GetService(typeof(IChatWebComandoServico));
@@ -40,7 +40,7 @@ namespace Dominio.ChatWeb.Eventos
             var ipServidorCacheRedis = ConfigurationManager.AppSettings["IpServidorCacheRedis"];
             var RedisPort = Convert.ToInt32(ConfigurationManager.AppSettings["RedisPort"]);
 
-            _persistence = new PersistenceRedis(ipServidorCacheRedis, (int)RedisPort, null, (long)TipoPersistenteConnection.ChatWeb);
+            _persistence = new PersistenceRedis(ipServidorCacheRedis, (int)RedisPort, null, (long)TipoPersistenteConnection.ChatWebPC);
         }
 
         protected override void AdicionaIdUsuario(String connectionId, IRequest request)
@@ -94,7 +94,7 @@ namespace Dominio.ChatWeb.Eventos
                         msgConversa.Identificador = usuario.CodigoUsuario.ToString();
                         msgConversa.Urgente = msgConversa.Urgente == null ? "F" : msgConversa.Urgente.Substring(0, 1);
                         msgConversa.ParaTodos = msgConversa.ParaTodos.Substring(0, 1);
-                        msgConversa.CodigoTipoUsuario = Contexto.ChatWeb.Tipos.TipoUsuario.Transportador.GetHashCode();
+                        msgConversa.CodigoTipoUsuario = Contexto.ChatWeb.Tipos.TipoUsuario.CCO.GetHashCode();
                         msgConversa.Conversa.CodigoEmpresa = usuario.CodigoEmpresa;
                         EnviarMensagem(msgConversa, connectionId);
                         break;
@@ -135,7 +135,7 @@ namespace Dominio.ChatWeb.Eventos
                             msg.Identificador = usuario.CodigoUsuario.ToString();
                             msg.Urgente = msg.Urgente == null ? "F" : msg.Urgente.Substring(0, 1);
                             msg.ParaTodos = msg.ParaTodos.Substring(0, 1);
-                            msg.CodigoTipoUsuario = Contexto.ChatWeb.Tipos.TipoUsuario.Transportador.GetHashCode();
+                            msg.CodigoTipoUsuario = Contexto.ChatWeb.Tipos.TipoUsuario.CCO.GetHashCode();
                             msg.Conversa.CodigoEmpresa = usuario.CodigoEmpresa;
                             EnviarMensagem(msg, connectionId);
                         }

@@ -58,7 +58,7 @@ namespace Dominio.ChatWeb.Eventos
             }
             catch (Exception ex)
             {
-                Logger.Info("Erro ao remover painel");
+                Logger.Info("Erro ao remover painel", TipoInfoLogger.Geral);
                 Logger.Error(ex);
             }
         }

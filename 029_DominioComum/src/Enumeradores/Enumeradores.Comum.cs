@@ -48,7 +48,9 @@ namespace Dominio.Comum.Enumeradores
         [System.ComponentModel.Description("TBL_SJU")]
         Justificativas = 3,
         [System.ComponentModel.Description("TBL_SJI")]
-        JustificativasInvalidacao = 4
+        JustificativasInvalidacao = 4,
+        [System.ComponentModel.Description("TBL_SJJ")]
+        JustificativaJornada = 5
     }
 
     /// <summary>
@@ -138,7 +140,48 @@ namespace Dominio.Comum.Enumeradores
         QuebraPlanejamento = 23,
         AtrasoOperacao = 24,
         Comboio = 25,
-        SaidaNaoRealizada = 26
+        SaidaNaoRealizada = 26,
+        // Nomes com que a área de operação lê os alarmes de horário e de rotograma.
+        AdiantamentoChegada = ChegadaAdiantada,
+        AtrasoChegada = ChegadaAtrasada,
+        AdiantamentoSaida = SaidaAdiantada,
+        AtrasoSaida = SaidaAtrasada,
+        RotogramaExcessoVelocidadeChuva = RotogramaExcessoVelocidadeComChuva,
+        // Nomes com que os detalhes da operação leem os alarmes de viagem, de comboio e de planejamento.
+        IniAdiantadoViagem = SaidaAdiantada,
+        IniAtrasadoViagem = SaidaAtrasada,
+        FimAdiantadoViagem = ChegadaAdiantada,
+        FimAtrasadoViagem = ChegadaAtrasada,
+        Adiantado = ChegadaAdiantada,
+        Atrasado = ChegadaAtrasada,
+        QuebraPlanejamentoViagem = QuebraPlanejamento,
+        ComboioInconsistente = Comboio,
+        ExcessoVelocidadePonto = RotogramaExcessoVelocidadeComChuva,
+        ExcessoVelocidadeTrecho = RotogramaExcessoVelocidadeSemChuva,
+        // Tipos que os detalhes da operação distinguem e que não têm código entre os acima: valores
+        // próprios, fora da faixa dos códigos conhecidos.
+        Motorista = 101,
+        Lotacao = 102,
+        Seguinte = 103,
+        Anterior = 104,
+        ExcessoVelocidade = 105,
+        ExcessoForaPistaVelocidade = 106,
+        ExcessoPista = 107,
+        ExcessoForaPista = 108,
+        DetalheBaixaVelocidadePonto = 109,
+        AlarmeAtrasoEmRotaEmViagem = 110,
+        AlarmeAtrasoEmRotaSemViagem = 111,
+        AlarmeAdiantamentoEmRotaEmViagem = 112,
+        AlarmeAdiantamentoEmRotaSemViagem = 113,
+        AlarmePontoAnteriorTrajeto = 114,
+        AlarmePontoPosteriorTrajeto = 115,
+        ExecucaoDivergnteGps = 116,
+        ExecucaoPontosForaDaRota = 117,
+        DivergenciaOperacao = 118,
+        EventoAderenciaRota = 119,
+        EventoDesvioRota = 120,
+        TempoExcessoConsultaTerminalIntra = 121,
+        ExcessoPermanenciaSemOcorrencia = 122
     }
 }
 
@@ -148,7 +191,15 @@ namespace Dominio.Comum.Enumeradores
     {
         Tabela = 1, // Tabela do banco de dados
         Veiculos = 2,
-        Dispositivos = 3
+        Dispositivos = 3,
+        // Nomes com que o domínio de operação marca as linhas dos filtros: sem tipo de dependente, ou
+        // com as tabelas da linha como dependentes.
+        INDEPENDENTE = 0,
+        LinhasTabelas = Tabela,
+        // Nomes com que o sinótico de veículos marca as operações dos filtros de veículos e de
+        // dispositivos.
+        Veiculo = Veiculos,
+        Dispositivo = Dispositivos
     }
 
     /// <summary>
@@ -157,6 +208,13 @@ namespace Dominio.Comum.Enumeradores
     public enum TiposTratamento
     {
         Tratamento = 1, 
-        Edicao = 2
+        Edicao = 2,
+        // Nomes com que a API de comando da operação avisa o tratamento e a edição de alarmes.
+        TratarAlarme = Tratamento,
+        TratarListaNegra = Edicao,
+        TratarEditarAlarme = Edicao,
+        // Nomes com que a API de comando dos veículos avisa o tratamento e a edição de alarmes.
+        Tratar = Tratamento,
+        Editar = Edicao,
     }
 }

@@ -26,6 +26,7 @@ namespace Dominio.Controle.Enumeradores
         Navegador = 3,
         [Description("SIB")]
         SinoticoBus = 4,
+        BluTelagem = 6,
         [Description("SIC")]
         SinoticoColeta = 5
     }

@@ -38,6 +38,15 @@ namespace Dominio.Controle.Especificacao
             return repositorio;
         }
 
+        /// <summary>
+        /// Links not marked deleted whose parent and child tables are of the company and not deleted.
+        /// </summary>
+        public static IEspecificacao<VinculacaoTabela> CarregarVinculacoesPorEmpresa(int codigoEmpresa)
+        {
+            IEspecificacao<VinculacaoTabela> repositorio = new EspecificacaoDireta<VinculacaoTabela>(s => s.Apagado == "F" && s.TabelaVerticalPai.CodigoEmpresa == codigoEmpresa && s.TabelaVerticalPai.Apagado == "F" && s.TabelaVerticalFilho.Apagado == "F");
+            return repositorio;
+        }
+
         public static IEspecificacao<TabelaVerticalCampo> CarregarCamposPorCodigoTabela(int codigoTabela)
         {
             IEspecificacao<TabelaVerticalCampo> repositorio = new EspecificacaoDireta<TabelaVerticalCampo>(s => s.CodigoTabela == codigoTabela && s.Apagado == "F");
@@ -181,6 +190,24 @@ namespace Dominio.Controle.Especificacao
         public static IEspecificacao<Macros> CarregarMacros(int codigoOperacao)
         {
             IEspecificacao<Macros> repositorio = new EspecificacaoDireta<Macros>(m => m.Apagado.Equals("F") && m.CodigoOperacao == codigoOperacao);
+            return repositorio;
+        }
+
+        /// <summary>
+        /// Configurations of the company not marked deleted (Apagado "F").
+        /// </summary>
+        public static IEspecificacao<AssistenteOpConfig> CarregarConfiguracoesPorEmpresa(int codigoEmpresa)
+        {
+            IEspecificacao<AssistenteOpConfig> repositorio = new EspecificacaoDireta<AssistenteOpConfig>(c => c.Apagado.Equals("F") && c.CodigoEmpresa == codigoEmpresa);
+            return repositorio;
+        }
+
+        /// <summary>
+        /// Does not filter on Apagado, so a configuration still finds a macro deleted later.
+        /// </summary>
+        public static IEspecificacao<Macros> CarregarMacrosPorCodigos(List<int> listaCodigos)
+        {
+            IEspecificacao<Macros> repositorio = new EspecificacaoDireta<Macros>(m => listaCodigos.Contains(m.Codigo));
             return repositorio;
         }
 

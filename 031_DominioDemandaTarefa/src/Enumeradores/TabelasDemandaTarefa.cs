@@ -42,6 +42,13 @@ namespace Dominio.DemandaTarefa.Enumeradores
         UnidadeMedida = 11,
 
         [Description("TBL_COL")]
-        Colaborador = 12
+        Colaborador = 12,
+
+        // Nomes com que a consulta dos relatórios chama as mesmas tabelas.
+        [Description("TBL_UNM")]
+        TB_MEDIDA = UnidadeMedida,
+
+        [Description("TBL_TSE")]
+        TB_TIPOSERVICO = TipoServico
     }
 }

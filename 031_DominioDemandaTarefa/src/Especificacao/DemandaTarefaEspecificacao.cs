@@ -82,7 +82,7 @@ namespace Dominio.DemandaTarefa.Especificacao
         /// </summary>
         public static IEspecificacao<Demanda> CarregarDemandaPorDataAbertura(int codigoEmpresa, DateTime dataInicial, DateTime dataFinal)
         {
-            return new EspecificacaoDireta<Demanda>(s => s.DataAbertura >= dataInicial && s.DataAbertura <= dataFinal && s.Status != TarefaSituacao.Cancelada && s.CodigoEmpresa == codigoEmpresa);
+            return new EspecificacaoDireta<Demanda>(s => s.DataAbertura >= dataInicial && s.DataAbertura <= dataFinal && s.Status != StatusDemanda.Cancelada && s.CodigoEmpresa == codigoEmpresa);
         }
 
         /// <summary>
@@ -91,20 +91,20 @@ namespace Dominio.DemandaTarefa.Especificacao
         /// </summary>
         public static IEspecificacao<Demanda> CarregarDemandaPorDataTermino(int codigoEmpresa, DateTime dataInicial, DateTime dataFinal)
         {
-            return new EspecificacaoDireta<Demanda>(s => s.DataFechamento >= dataInicial && s.DataFechamento <= dataFinal && s.Status != TarefaSituacao.Cancelada && s.CodigoEmpresa == codigoEmpresa);
+            return new EspecificacaoDireta<Demanda>(s => s.DataFechamento >= dataInicial && s.DataFechamento <= dataFinal && s.Status != StatusDemanda.Cancelada && s.CodigoEmpresa == codigoEmpresa);
         }
 
         public static IEspecificacao<Demanda> CarregarDemandasAbertas(int codigoEmpresa)
         {
             // Only these four statuses count as open for demands. Coletora is included here but
             // not in CarregarTarefasAbertas.
-            return new EspecificacaoDireta<Demanda>(s => (s.Status == TarefaSituacao.Pausada || s.Status == TarefaSituacao.EmCampo || s.Status == TarefaSituacao.Coletora || s.Status == TarefaSituacao.Pendente)
+            return new EspecificacaoDireta<Demanda>(s => (s.Status == StatusDemanda.Pausada || s.Status == StatusDemanda.EmCampo || s.Status == StatusDemanda.Coletora || s.Status == StatusDemanda.Pendente)
             && s.CodigoEmpresa == codigoEmpresa);
         }
 
         public static IEspecificacao<Demanda> CarregarDemandasPorBairro(int codigoBairro, int codigoEmpresa)
         {
-            return new EspecificacaoDireta<Demanda>(s => s.CodigoBairro == codigoBairro && s.CodigoEmpresa == codigoEmpresa && s.Status != TarefaSituacao.Cancelada);
+            return new EspecificacaoDireta<Demanda>(s => s.CodigoBairro == codigoBairro && s.CodigoEmpresa == codigoEmpresa && s.Status != StatusDemanda.Cancelada);
         }
 
         /// <summary>
@@ -134,7 +134,7 @@ namespace Dominio.DemandaTarefa.Especificacao
 
         public static IEspecificacao<Tarefa> CarregarTarefasPorBairro(int codigoBairro)
         {
-            return new EspecificacaoDireta<Tarefa>(s => s.CodigoBairro == codigoBairro && s.Status != TarefaSituacao.Cancelada);
+            return new EspecificacaoDireta<Tarefa>(s => s.CodigoBairro == codigoBairro && s.Status != StatusTarefa.Cancelada);
         }
 
         /// <summary>
@@ -143,7 +143,7 @@ namespace Dominio.DemandaTarefa.Especificacao
         /// </summary>
         public static IEspecificacao<Tarefa> CarregarTarefasPorBairros(List<int> codigoBairro, int codigoRegiao)
         {
-            return new EspecificacaoDireta<Tarefa>(s => codigoBairro.Contains(s.CodigoBairro) && s.CodigoRegiao == codigoRegiao && s.Status != TarefaSituacao.Cancelada);
+            return new EspecificacaoDireta<Tarefa>(s => codigoBairro.Contains(s.CodigoBairro) && s.CodigoRegiao == codigoRegiao && s.Status != StatusTarefa.Cancelada);
         }
 
         public static IEspecificacao<Usuario> CarregarUsuariosPorEmpresa(int codigoEmpresa)
@@ -157,7 +157,7 @@ namespace Dominio.DemandaTarefa.Especificacao
         /// </summary>
         public static IEspecificacao<Tarefa> CarregarTarefasAbertas(int codigoEmpresa)
         {
-            return new EspecificacaoDireta<Tarefa>(s => s.Status == TarefaSituacao.Pausada || s.Status == TarefaSituacao.EmCampo || s.Status == TarefaSituacao.Pendente);
+            return new EspecificacaoDireta<Tarefa>(s => s.Status == StatusTarefa.Pausada || s.Status == StatusTarefa.EmCampo || s.Status == StatusTarefa.Pendente);
         }
 
         /// <summary>
@@ -166,7 +166,7 @@ namespace Dominio.DemandaTarefa.Especificacao
         /// </summary>
         public static IEspecificacao<Tarefa> CarregarTarefasPorPeriodo(int codigoEmpresa, DateTime dataInicial, DateTime dataFinal)
         {
-            return new EspecificacaoDireta<Tarefa>(s => s.DataHoraInicio >= dataInicial && s.DataHoraInicio <= dataFinal && s.Status != TarefaSituacao.Cancelada);
+            return new EspecificacaoDireta<Tarefa>(s => s.DataHoraInicio >= dataInicial && s.DataHoraInicio <= dataFinal && s.Status != StatusTarefa.Cancelada);
         }
 
         /// <summary>
@@ -174,7 +174,7 @@ namespace Dominio.DemandaTarefa.Especificacao
         /// </summary>
         public static IEspecificacao<Tarefa> CarregarTarefasPorPeriodoFim(int codigoEmpresa, DateTime dataInicial, DateTime dataFinal)
         {
-            return new EspecificacaoDireta<Tarefa>(s => s.DataHoraFim >= dataInicial && s.DataHoraFim <= dataFinal && s.Status != TarefaSituacao.Cancelada);
+            return new EspecificacaoDireta<Tarefa>(s => s.DataHoraFim >= dataInicial && s.DataHoraFim <= dataFinal && s.Status != StatusTarefa.Cancelada);
         }
 
         /// <summary>
@@ -379,19 +379,19 @@ namespace Dominio.DemandaTarefa.Especificacao
             switch (tipoForma)
             {
                 case TipoForma.MacroSetor:
-                    return new EspecificacaoDireta<Tarefa>(s => s.CodigoMacroSetor == codigoGrupo && s.CodigoEmpresa == codigoEmpresa && s.Status != TarefaSituacao.Cancelada);
+                    return new EspecificacaoDireta<Tarefa>(s => s.CodigoMacroSetor == codigoGrupo && s.CodigoEmpresa == codigoEmpresa && s.Status != StatusTarefa.Cancelada);
 
                 case TipoForma.Regiao:
-                    return new EspecificacaoDireta<Tarefa>(s => s.CodigoRegiao == codigoGrupo && s.CodigoEmpresa == codigoEmpresa && s.Status != TarefaSituacao.Cancelada);
+                    return new EspecificacaoDireta<Tarefa>(s => s.CodigoRegiao == codigoGrupo && s.CodigoEmpresa == codigoEmpresa && s.Status != StatusTarefa.Cancelada);
 
                 case TipoForma.Setor:
-                    return new EspecificacaoDireta<Tarefa>(s => s.CodigoSetor == codigoGrupo && s.CodigoEmpresa == codigoEmpresa && s.Status != TarefaSituacao.Cancelada);
+                    return new EspecificacaoDireta<Tarefa>(s => s.CodigoSetor == codigoGrupo && s.CodigoEmpresa == codigoEmpresa && s.Status != StatusTarefa.Cancelada);
 
                 case TipoForma.Bairro:
-                    return new EspecificacaoDireta<Tarefa>(s => s.CodigoBairro == codigoGrupo && s.CodigoEmpresa == codigoEmpresa && s.Status != TarefaSituacao.Cancelada);
+                    return new EspecificacaoDireta<Tarefa>(s => s.CodigoBairro == codigoGrupo && s.CodigoEmpresa == codigoEmpresa && s.Status != StatusTarefa.Cancelada);
             }
 
-            return new EspecificacaoDireta<Tarefa>(s => s.CodigoBairro == codigoGrupo && s.CodigoEmpresa == codigoEmpresa && s.Status != TarefaSituacao.Cancelada);
+            return new EspecificacaoDireta<Tarefa>(s => s.CodigoBairro == codigoGrupo && s.CodigoEmpresa == codigoEmpresa && s.Status != StatusTarefa.Cancelada);
         }
 
         public static IEspecificacao<Demanda> CarregarDemandasPorCodigo(List<int> listaCodigos)
@@ -522,7 +522,7 @@ namespace Dominio.DemandaTarefa.Especificacao
         /// </summary>
         internal static IEspecificacao<Demanda> CarregarDemandaPorCodigos(int codigoEmpresa, List<int> codigosDemandas)
         {
-            return new EspecificacaoDireta<Demanda>(c => codigosDemandas.Contains(c.Codigo) && c.CodigoEmpresa == codigoEmpresa && c.Status != TarefaSituacao.Cancelada);
+            return new EspecificacaoDireta<Demanda>(c => codigosDemandas.Contains(c.Codigo) && c.CodigoEmpresa == codigoEmpresa && c.Status != StatusDemanda.Cancelada);
         }
 
         /// <summary>
@@ -530,7 +530,7 @@ namespace Dominio.DemandaTarefa.Especificacao
         /// </summary>
         internal static IEspecificacao<Tarefa> CarregarTarefasPorCodigos(int codigoEmpresa, List<int> codigoTarefas)
         {
-            return new EspecificacaoDireta<Tarefa>(c => codigoTarefas.Contains(c.Codigo) && c.CodigoEmpresa == codigoEmpresa && c.Status != TarefaSituacao.Cancelada);
+            return new EspecificacaoDireta<Tarefa>(c => codigoTarefas.Contains(c.Codigo) && c.CodigoEmpresa == codigoEmpresa && c.Status != StatusTarefa.Cancelada);
         }
     }
 }

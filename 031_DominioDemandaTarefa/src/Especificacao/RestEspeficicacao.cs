@@ -4,6 +4,8 @@ using Contexto.DemandaTarefa;
 using Contexto.DemandaTarefa.Entidades;
 using Contexto.DemandaTarefa.Entidades.FiscolApp;
 using Contexto.DemandaTarefa.Tipos;
+using DemandaStatus = Contexto.DemandaTarefa.Tipos.StatusDemanda;
+using TarefaStatus = Contexto.DemandaTarefa.Tipos.StatusTarefa;
 using InfraEstrutura;
 using System;
 using System.Collections.Generic;

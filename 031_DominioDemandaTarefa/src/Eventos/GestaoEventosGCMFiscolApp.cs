@@ -92,6 +92,22 @@ namespace Dominio.DemandaTarefa.Eventos
             }
         }
 
+        /// <summary>
+        /// O GCM trocou o registration id de um dispositivo: as sessões que usavam o antigo passam
+        /// a usar o novo.
+        /// </summary>
+        private void changeCanonico(object sender, string oldSubscriptionId, string newSubscriptionId)
+        {
+            if (_servico == null || _servicoComando == null)
+            {
+                InfraEstrutura.Logger.Info(string.Format("Troca do registration id {0} sem os serviços de demandas e tarefas configurados.", oldSubscriptionId));
+                return;
+            }
+
+            foreach (var sessao in _servico.CarregarSessoesPorRegistrationId(oldSubscriptionId))
+                AtualizarTokenPorSessao(sessao.Codigo, newSubscriptionId, sessao.CodigoEmpresa, sessao.CodigoDispositivo);
+        }
+
         private static object _lock = new object();
     }
 }

@@ -9,5 +9,6 @@ namespace Dominio.EditorRD.Enumeradores
 		/// </summary>
 		AutomaticaEditada = 3,
 		Default = 9,
+		Todos = Default,
 	}
 }

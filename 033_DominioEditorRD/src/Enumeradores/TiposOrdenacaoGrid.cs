@@ -18,6 +18,7 @@ namespace Dominio.EditorRD.Enumeradores
         Homologada = 10,
         DataHoraModificada = 11,
         Motorista = 12,
+        DataExecucao = DataHoraInicio,
         Status = 13
     }
 }

@@ -61,5 +61,10 @@ namespace Dominio.EditorRD.ObjetoValor
         /// An int here, while SelectItemCorte and RDHomolog type the origin as TipoOrigem.
         /// </summary>
         public int Origem { get; set; }
+
+        /// <summary>
+        /// Descrição do período (turno) do setor, preenchida depois da procedure.
+        /// </summary>
+        public string Periodo { get; set; }
     }
 }

@@ -27,5 +27,23 @@ namespace Dominio.EditorRotas.Enumeradores
         RetornoEsquerda = 9,
         [Description("Fim da Rota")]
         FimRota = 10,
+
+        // Nomes com que a clonagem de rotas classifica a curva em cada ponto.
+        [Description("Curva leve à direita")]
+        SigaLevementeADireita = CurvaLeveDireita,
+        [Description("Curva leve à esquerda")]
+        SigaLevementeAEsquerda = CurvaLeveEsquerda,
+        [Description("Curva leve à direita")]
+        SigaDiagonalDireita = CurvaLeveDireita,
+        [Description("Curva leve à esquerda")]
+        SigaDiagonalEsquerda = CurvaLeveEsquerda,
+        [Description("Vire à direita")]
+        VireADireita = VireDireita,
+        [Description("Vire à esquerda")]
+        VireAEsquerda = VireEsquerda,
+        [Description("Curva acentuada à direita")]
+        VireAcentuadamenteADireita = CurvaAcentuadaDireita,
+        [Description("Curva acentuada à esquerda")]
+        VireAcentuadamenteAEsquerda = CurvaAcentuadaEsquerda,
     }
 }

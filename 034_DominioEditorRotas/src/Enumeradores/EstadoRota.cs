@@ -13,6 +13,9 @@ namespace Dominio.EditorRotas.Enumeradores
         Segmento = 2,
         [Description("I")]
         Inconformidades = 3,
+        // A etapa dos horários é a do segmento.
+        [Description("S")]
+        Horarios = Segmento,
         SemRota = 0
     }
 }

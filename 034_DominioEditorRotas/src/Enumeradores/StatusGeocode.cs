@@ -14,6 +14,15 @@ namespace Dominio.EditorRotas.Enumeradores
         PROCESSANDO = 1,
         [Description("Pendente")]
         PENDENTE = 2,
+        // Nomes com que a duplicação de rotas e o grid de rotas leem o estado do geocode.
+        [Description("OK")]
+        COM_ROTA = OK,
+        [Description("Processando...")]
+        PROCESSANDO_NOVO = PROCESSANDO,
+        [Description("Processando...")]
+        Processando = PROCESSANDO,
+        [Description("Pendente")]
+        Erro = PENDENTE,
         [Description("---")]
         SEM_ROTA = 3
     }

@@ -15,7 +15,7 @@ namespace Dominio.EditorRotas.Util
     /// Thins a route's points by keeping only those where the heading changes by more than a given
     /// angle.
     /// </summary>
-    public class CompressorPontos
+    public static class CompressorPontos
     {
 
         /// <summary>
@@ -35,7 +35,7 @@ namespace Dominio.EditorRotas.Util
         /// always kept. Example: last kept point (0,0), point (0,1), next point (1,1): the headings
         /// are 180 and -90, a difference of 270, so the point is kept.
         /// </summary>
-        public static IEnumerable<PontosRota> ComprimirPontos(IEnumerable<PontosRota> pontosRota, double toleranciaAngulacao)
+        public static IEnumerable<PontosRota> ComprimirPontos(this IEnumerable<PontosRota> pontosRota, double toleranciaAngulacao)
         {
             //Se for menor que 10 pontos nem perde tempo
             if (pontosRota.Count() < 10) return pontosRota;

@@ -11,6 +11,8 @@ namespace Dominio.GestaoFrota.Enumeradores
         /// <summary>
         /// Start date later than end date marks an invalid range.
         /// </summary>
-        DataInicioMaiorQueDataFim = 3
+        DataInicioMaiorQueDataFim = 3,
+        // Nome com que a troca de veículo da operação lê a validação sem restrição.
+        Sucesso = ValidacaoOk
     }
 }

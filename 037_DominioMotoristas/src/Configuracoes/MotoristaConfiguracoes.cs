@@ -54,7 +54,7 @@ namespace Dominio.Motoristas.Configuracoes
         /// 12–13 the departure times. Convoy formation names the vehicle. Everything else, or an
         /// alarm without a terminal, yields an empty string.
         /// </summary>
-        public static string ProcessaInformacaoAdicional(VeiculoAlarme alarme, Veiculo veiculo)
+        public static string ProcessaInformacaoAdicional(VeiculoAlarme alarme, Veiculo veiculo = null)
         {
             var terminal = alarme.TerminalOcorrencia;
             string informacaoAdicional = string.Empty;

@@ -7,6 +7,7 @@ namespace Dominio.Motoristas.Especificacao
         #region Constantes
 
         private static string _chaveMotoristasTabelaVertical = "MOT_TAB_VER_{0}";
+        private static string _chaveEmpresasConvocacao = "MOT_EMPRESAS";
 
         #endregion 
 
@@ -19,6 +20,14 @@ namespace Dominio.Motoristas.Especificacao
         public static string GetKeyMotoristasTabelaVertical(int codigoEmpresa)
         {
             return String.Format(_chaveMotoristasTabelaVertical, codigoEmpresa);
+        }
+
+        /// <summary>
+        /// Cache key of the company list that the summons processes go through.
+        /// </summary>
+        public static string GetKeyEmpresas()
+        {
+            return _chaveEmpresasConvocacao;
         }
 
         #endregion

@@ -8,5 +8,15 @@ namespace Dominio.Operacao.Enumeradores
         Posterior = 1,
         Anterior = 2,
         Completo = 3,
+        // Nome com que o histórico do tempo real pede os pontos a partir de uma data.
+        ApartirData = Posterior,
+        // Nomes com que os detalhes da operação pedem os pontos antes/depois de uma data, ou
+        // desde o início da viagem.
+        Antes = Anterior,
+        AnteriorMenorIgual = Anterior,
+        Depois = Posterior,
+        PosteriorMaiorIgual = Posterior,
+        Igual = Posterior,
+        PeriodoExecucao = Posterior
     }
 }

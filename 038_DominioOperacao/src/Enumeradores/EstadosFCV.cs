@@ -15,7 +15,12 @@ namespace Dominio.Operacao.Enumeradores
 
         InconformidadeEnlacePlanejado = 4,
 
-        InconformidadePrevisaoChegadaAtrasada = 5
+        InconformidadePrevisaoChegadaAtrasada = 5,
+
+        // Nome com que o sinótico de terminais do RalriLio lê a FCV ativa e posicionada sem restrição.
+        Posicionado = AtivaSemRestricao,
+        // Nome com que o tempo real lê a FCV ativa ainda sem previsão (aguardando histórico).
+        SemPrevisaoGPD = AguardandoHistorico
     }
 
     public enum EstadosFCVFinalizada

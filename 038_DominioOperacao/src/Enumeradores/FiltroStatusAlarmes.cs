@@ -16,6 +16,19 @@ namespace Dominio.Operacao.Enumeradores
 
         Invalidos = 4,
 
-        Todos = 5
+        Todos = 5,
+
+        /// <summary>
+        /// Nenhum filtro escolhido; fora dos valores da lista de filtros.
+        /// </summary>
+        Nenhum = -1,
+        // Nomes com que os detalhes da operação filtram os alarmes pendentes, válidos
+        // (ignorados) e invalidados (revisados).
+        Pendente = Pendentes,
+        APendente = Pendentes,
+        Ignorado = Validos,
+        Valido = Validos,
+        Revisado = Invalidos,
+        Invalido = Invalidos
     }
 }

@@ -14,6 +14,9 @@ namespace Dominio.Operacao.Enumeradores
 
         Invalido = (byte)'I',
 
-        Tratamento = (byte)'T'
+        Tratamento = (byte)'T',
+        // Nome com que o filtro do tempo real envia o status de alarme não selecionado: o valor
+        // "todos" do filtro (FiltroStatusAlarmes.Todos).
+        NaoSelecionado = (byte)FiltroStatusAlarmes.Todos
     }
 }

@@ -11,6 +11,11 @@ namespace Dominio.Operacao.Enumeradores
 
         Splitada,
 
-        ComTerminalAnulado
+        ComTerminalAnulado,
+        // Nomes com que o tempo real colore o botão da FCV pela integração: original é válida,
+        // splitada tem dados desatualizados, com terminal anulado é a inconformidade de rota.
+        Valida = Original,
+        DadosDesatualizados = Splitada,
+        DeRouteString = ComTerminalAnulado
     }
 }

@@ -351,5 +351,115 @@ namespace Dominio.Operacao.Especificacao
             // Same as CarregarPorCodigoLinhaFcv but without the active-flag condition.
             return new EspecificacaoDireta<LinhaEnlace>(t => t.CodigoLinha == codigoLinha && t.Apagado.Equals("F"));
         }
+
+        /// <summary>
+        /// Codes of the finished FCVs (realized end set) of the filter's day (DataHora, else today)
+        /// whose vehicle the user sees in the company, narrowed by each filter the user filled in,
+        /// ordered by realized end. Cancelled FCVs count only when EstadosFCVFinalizada asks for
+        /// Anulada.
+        /// </summary>
+        public static IQueryable<int> PrimeiroCorteLinhasTabelasPorFiltroUsuario(FiltroUsuario filtro, IQueryable<LinhaTabela> linhasTabelas, IQueryable<VeiculoAlarme> veiculosAlarmes,
+            IQueryable<LinhaTerminal> linhasTerminais, IQueryable<LinhaTabelaVeiculo> linhasTabelasVeiculos, IQueryable<LinhaMotorista> linhasMotoristas,
+            IQueryable<VeiculosUsuario> veiculosUsuario, IQueryable<Veiculo> veiculos, int codigoEmpresa)
+        {
+            Func<string, List<string>> lista = texto => string.IsNullOrWhiteSpace(texto) ? new List<string>() : texto.Split(',').Select(t => t.Trim()).Where(t => t.Length > 0).ToList();
+
+            var dia = (filtro.DataHora ?? DateTime.Now).Date;
+            var diaSeguinte = dia.AddDays(1);
+            var estados = lista(filtro.EstadosFCVFinalizada).Select(int.Parse).ToList();
+            var cancelados = new List<string>();
+            if (!estados.Any() || estados.Contains((int)EstadosFCVFinalizada.Valida)) cancelados.Add("F");
+            if (estados.Contains((int)EstadosFCVFinalizada.Anulada)) cancelados.Add("T");
+
+            var veiculosPermitidos = veiculosUsuario.Where(vu => vu.CodigoUsuario == filtro.CodigoUsuario).Select(vu => vu.CodigoVeiculo)
+                .Where(c => veiculos.Any(v => v.Codigo == c && v.CodigoEmpresa == codigoEmpresa));
+            var codigosVeiculos = lista(filtro.Veiculos).Select(int.Parse).ToList();
+            if (codigosVeiculos.Any())
+                veiculosPermitidos = veiculosPermitidos.Where(c => codigosVeiculos.Contains(c));
+
+            var consulta = linhasTabelas.Where(lt => lt.DataHoraFimRealizado != null && cancelados.Contains(lt.Cancelado) && lt.DataExecucao >= dia && lt.DataExecucao < diaSeguinte)
+                .Where(lt => linhasTabelasVeiculos.Any(ltv => ltv.CodigoLinhaTabela == lt.Codigo && veiculosPermitidos.Contains(ltv.CodigoVeiculo)));
+
+            var linhas = lista(filtro.Linhas);
+            if (linhas.Any())
+                consulta = consulta.Where(lt => linhas.Contains(lt.IdentificadorLinha));
+
+            var terminais = lista(filtro.Terminais).Select(int.Parse).ToList();
+            if (terminais.Any())
+                consulta = consulta.Where(lt => linhasTerminais.Any(t => t.CodigoLinhasTabelas == lt.Codigo && terminais.Contains(t.CodigoGrupoEntidade)));
+
+            var linhasOrigens = lista(filtro.LinhasOrigens);
+            if (linhasOrigens.Any())
+                consulta = consulta.Where(lt => linhasTerminais.Any(t => t.CodigoLinhasTabelas == lt.Codigo && linhasOrigens.Contains(t.IdentificadorLinha)));
+
+            var operacoes = lista(filtro.Operacoes).Select(int.Parse).ToList();
+            if (operacoes.Any())
+                consulta = consulta.Where(lt => linhasTerminais.Any(t => t.CodigoLinhasTabelas == lt.Codigo && t.CodigoOperacao.HasValue && operacoes.Contains(t.CodigoOperacao.Value)));
+
+            var motoristas = lista(filtro.Motoristas);
+            if (motoristas.Any())
+                consulta = consulta.Where(lt => linhasMotoristas.Any(m => m.CodigoLinhasTabela == lt.Codigo && motoristas.Contains(m.Matricula)));
+
+            var interno = (int)MsgOrigemRegra.Interno;
+            var alarmesValidos = veiculosAlarmes.Where(va => va.Estornado == "F" && va.Status != "R" && va.Status != "D" && va.RegraOrigem != interno);
+
+            var tiposAlarmes = lista(filtro.TiposAlarmes).Select(int.Parse).ToList();
+            if (tiposAlarmes.Any())
+                consulta = consulta.Where(lt => alarmesValidos.Any(va => va.CodigoLinha == lt.Codigo && va.RegraOrigem.HasValue && tiposAlarmes.Contains(va.RegraOrigem.Value)));
+
+            FiltroStatusAlarmes statusAlarme;
+            if (!string.IsNullOrWhiteSpace(filtro.StatusAlarme) && Enum.TryParse(filtro.StatusAlarme, out statusAlarme))
+            {
+                if (statusAlarme.Equals(FiltroStatusAlarmes.ComAlarmes))
+                    consulta = consulta.Where(lt => alarmesValidos.Any(va => va.CodigoLinha == lt.Codigo));
+                else if (statusAlarme.Equals(FiltroStatusAlarmes.SemAlarmes))
+                    consulta = consulta.Where(lt => !alarmesValidos.Any(va => va.CodigoLinha == lt.Codigo));
+                else if (statusAlarme.Equals(FiltroStatusAlarmes.Pendentes))
+                    consulta = consulta.Where(lt => alarmesValidos.Any(va => va.CodigoLinha == lt.Codigo && va.Status == "P"));
+                else if (statusAlarme.Equals(FiltroStatusAlarmes.Validos))
+                    consulta = consulta.Where(lt => alarmesValidos.Any(va => va.CodigoLinha == lt.Codigo && (va.Status == "F" || va.Status == "A")));
+                else if (statusAlarme.Equals(FiltroStatusAlarmes.Invalidos))
+                    consulta = consulta.Where(lt => alarmesValidos.Any(va => va.CodigoLinha == lt.Codigo && va.Status == "I"));
+            }
+
+            var fcvs = consulta.OrderBy(lt => lt.DataHoraFimRealizado)
+                .Select(lt => new { lt.Codigo, lt.IdentificadorLinha, lt.IdentificadorTabela })
+                .ToList();
+
+            // Tabelas is a JSON list of lines, each with its chosen tables, as in the real-time filter.
+            var tabelas = string.IsNullOrWhiteSpace(filtro.Tabelas) ? null : Newtonsoft.Json.JsonConvert.DeserializeObject<List<ItemLista>>(filtro.Tabelas);
+            if (tabelas != null && tabelas.Any())
+                fcvs = fcvs.Where(lt => tabelas.Where(i => i.Id == lt.IdentificadorLinha).Select(i => i.Valores).FirstOrDefault()?.Contains(lt.IdentificadorTabela) == true).ToList();
+
+            return fcvs.Select(lt => lt.Codigo).ToList().AsQueryable();
+        }
+
+        /// <summary>
+        /// Pending (P), valid (F or A) and invalid (I) alarms of the FCV, reversed and internal-rule
+        /// alarms left out, counting only those whose occurrence terminal has no operation or an
+        /// operation the user's vehicles belong to.
+        /// </summary>
+        public static ContadorAlarmes CarregarContadoresDeAlarmes(IQueryable<LinhaTabela> linhasTabelas, IQueryable<VeiculoAlarme> veiculosAlarmes, IQueryable<LinhaTerminal> linhasTerminais,
+            IQueryable<VeiculosUsuario> veiculosUsuario, int codigoFcv, int codigoUsuario)
+        {
+            var interno = (int)MsgOrigemRegra.Interno;
+            var operacoesUsuario = veiculosUsuario.Where(vu => vu.CodigoUsuario == codigoUsuario).Select(vu => vu.CodigoOperacao);
+
+            var status = (from va in veiculosAlarmes
+                          join lt in linhasTabelas on va.CodigoLinha equals (int?)lt.Codigo
+                          join t in linhasTerminais on va.CodigoRegistroTerminalOcorrenc equals (int?)t.Codigo into terminais
+                          from t in terminais.DefaultIfEmpty()
+                          where lt.Codigo == codigoFcv && va.Estornado == "F" && va.RegraOrigem != interno
+                                && (t == null || t.CodigoOperacao == null || t.CodigoOperacao == 0 || operacoesUsuario.Contains(t.CodigoOperacao.Value))
+                          select va.Status).ToList();
+
+            return new ContadorAlarmes
+            {
+                CodigoLinhaTabela = codigoFcv,
+                QtdAlarmesPendentes = status.Count(s => s == "P"),
+                QtdAlarmesValidos = status.Count(s => s == "F" || s == "A"),
+                QtdAlarmesInvalidos = status.Count(s => s == "I")
+            };
+        }
     }
 }

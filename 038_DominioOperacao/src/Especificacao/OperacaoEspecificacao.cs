@@ -11,6 +11,8 @@ using System.Linq;
 using System.Linq.Expressions;
 using Dominio.Comum.ObjetoValor;
 using Dominio.Geral.ObjetoValor;
+using VeiculosUsuario = Contexto.Operacao.Entidades.VeiculosUsuario;
+using UsuarioLinhas = Contexto.Operacao.Entidades.UsuarioLinhas;
 
 namespace Dominio.Operacao.Especificacao
 {

@@ -49,13 +49,14 @@ namespace Dominio.Operacao.Eventos
 
                 var eventsToWatch = new List<string> { "EVT_LINHAS" };
 
-                events = new FbRemoteEvent(conn, eventsToWatch.ToArray());
+                events = new FbRemoteEvent(ConfigurationManager.ConnectionStrings["ServidorDadosContexto"].ConnectionString);
                 // The message body is empty and event counts are not forwarded. Receivers must
                 // query the database to learn what changed.
                 events.RemoteEventCounts += (sender, e) => publish.SendMessage("");
                 // The handler is attached before QueueEvents so that no notification arrives
                 // without a handler.
-                events.QueueEvents();
+                events.Open();
+                events.QueueEvents(eventsToWatch);
 
                 // Events are cancelled before the connection is closed.
                 conn.Disposed += (sender, e) =>

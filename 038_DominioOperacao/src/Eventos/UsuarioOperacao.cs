@@ -16,6 +16,7 @@ using System.Linq;
 using Dominio.Operacao.ObjetoValor.Eventos;
 using Contexto.Comum.Entidades;
 using Contexto.Operacao.Entidades;
+using FiltroUsuario = Contexto.Comum.Entidades.FiltroUsuario;
 
 namespace Dominio.Operacao.Eventos
 {

@@ -1,6 +1,7 @@
 using Contexto.Comum.Entidades;
 using Contexto.Operacao.Entidades;
 using System;
+using Empresa = Contexto.Comum.Entidades.Empresa;
 
 namespace Dominio.Operacao.ObjetoValor
 {

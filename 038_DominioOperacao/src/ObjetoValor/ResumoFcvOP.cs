@@ -8,6 +8,17 @@ namespace Dominio.Operacao.ObjetoValor
     [Serializable]
     public class ResumoFcvOP
     {
+        /// <summary>
+        /// Sem argumentos, um resumo vazio; com eles, só as contagens de alarmes da FCV.
+        /// </summary>
+        public ResumoFcvOP(int codigo = 0, int qtdAlarmesPendentes = 0, int qtdAlarmesValidos = 0, int qtdAlarmesInvalidos = 0)
+        {
+            Codigo = codigo;
+            this.qtdAlarmesPendentes = qtdAlarmesPendentes;
+            this.qtdAlarmesValidos = qtdAlarmesValidos;
+            this.qtdAlarmesInvalidos = qtdAlarmesInvalidos;
+        }
+
         public int Codigo { get; set; }
         public int CodigoVeiculoAlarme { get; set; }
         public string Status { get; set; }

@@ -6,6 +6,8 @@ namespace Dominio.Setores.Enumeradores
     public enum TipoAtraso
     {
         Min,
-        Max
+        Max,
+        Atrasado,
+        NoPrazo
     }
 }

@@ -12,6 +12,10 @@ namespace Dominio.Setores.Enumeradores
 
         NaoEncontrado,
 
-        AbertoPeloMotorista
+        AbertoPeloMotorista,
+
+        NaoRoteirizado = ForaDaAgenda,
+
+        Inexistente = NaoEncontrado
     }
 }

@@ -196,19 +196,19 @@ namespace Dominio.Setores.Especificacao
         internal static IEspecificacao<SetorManual> CarregarSetorManualPorCodigoSetorRealizado(int codigo)
         {
             // For this entity the deleted flag is a boolean, not the F/T text used elsewhere.
-            return new EspecificacaoDireta<SetorManual>(s => s.CodigoSetorRealizado == codigo && s.Apagado == false);
+            return new EspecificacaoDireta<SetorManual>(s => s.CodigoSetorRealizado == codigo && s.Apagado == Contexto.Setores.Tipos.TiposLogicos.False);
         }
         internal static IEspecificacao<SetorManual> CarregarSetorManualPorCodigosSetorRealizados(List<int> codigosSetoresRealizados)
         {
             // A missing realized-sector code is treated as 0 for the list check, so such rows are
             // included only when 0 is in the list.
-            return new EspecificacaoDireta<SetorManual>(s => codigosSetoresRealizados.Contains(s.CodigoSetorRealizado ?? 0) && s.Apagado == false);
+            return new EspecificacaoDireta<SetorManual>(s => codigosSetoresRealizados.Contains(s.CodigoSetorRealizado ?? 0) && s.Apagado == Contexto.Setores.Tipos.TiposLogicos.False);
 
         }
 
         internal static IEspecificacao<SetorManualApontamento> CarregarSetorManualApontamentoPorCodigoSetorManual(int codigo)
         {
-            return new EspecificacaoDireta<SetorManualApontamento>(s => s.CodigoSetorManual == codigo && s.Apagado == false);
+            return new EspecificacaoDireta<SetorManualApontamento>(s => s.CodigoSetorManual == codigo && s.Apagado == Contexto.Setores.Tipos.TiposLogicos.False);
         }
 
         internal static IEspecificacao<EmpresaConfiguracao> CarregarConfiguracaoEmpresaPorCodigoEmpresa(int codigoEmpresa)
@@ -357,7 +357,7 @@ namespace Dominio.Setores.Especificacao
             var dataInicial = dataColeta.Date;
             var dataFinal = dataColeta.Date.AddDays(1).AddMinutes(-1);
 
-            return new EspecificacaoDireta<ContestacaoJustificativa>(j => j.Apagado == false && j.CodigoSetor == codigoSetor && j.DataColeta >= dataInicial && j.DataColeta <= dataFinal);
+            return new EspecificacaoDireta<ContestacaoJustificativa>(j => j.Apagado == Contexto.Setores.Tipos.TiposLogicos.False && j.CodigoSetor == codigoSetor && j.DataColeta >= dataInicial && j.DataColeta <= dataFinal);
         }
         internal static IEspecificacao<SetorCumprimento> CarregarSetoresCumprimentos(int codigoSetor, DateTime data)
         {

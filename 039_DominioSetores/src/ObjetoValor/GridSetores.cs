@@ -34,7 +34,7 @@ namespace Dominio.Setores.ObjetoValor
         /// 45.678 becomes "45.68" and "width: 45.68%".
         /// </summary>
         [AttrColumnGrid("% Concluído")]
-        [AttrFormatterColumnGrid(TipoFormatterDalnolia.ProgessBar, "{value}", null, "width: {value}%")]
+        [AttrFormatterColumnGrid(TipoFormatterDalnolia.ProgressBar, "{value}", null, "width: {value}%")]
         public double PorcentagemRound
         {
             get
@@ -44,7 +44,7 @@ namespace Dominio.Setores.ObjetoValor
         }
 
         [AttrColumnGrid("% Fora Seq")]
-        [AttrFormatterColumnGrid(TipoFormatterDalnolia.ProgessBar, "{value}", null, "width: {value}%")]
+        [AttrFormatterColumnGrid(TipoFormatterDalnolia.ProgressBar, "{value}", null, "width: {value}%")]
         public double PorcentagemForaOrdemRound
         {
             get
@@ -54,7 +54,7 @@ namespace Dominio.Setores.ObjetoValor
         }
 
         [AttrColumnGrid("% Ocupação")]
-        [AttrFormatterColumnGrid(TipoFormatterDalnolia.ProgessBar, "{value}", null, "width: {value}%")]
+        [AttrFormatterColumnGrid(TipoFormatterDalnolia.ProgressBar, "{value}", null, "width: {value}%")]
         public int? ValorOcupacao { get; set; }
 
         /// <summary>

@@ -29,7 +29,7 @@ namespace Dominio.Setores.ObjetoValor
         public string VeiculoContestacao { get; set; }
 
         [AttrColumnGrid("% Concluído")]
-        [AttrFormatterColumnGrid(TipoFormatterDalnolia.ProgessBar, "{value}", null, "width: {value}%")]
+        [AttrFormatterColumnGrid(TipoFormatterDalnolia.ProgressBar, "{value}", null, "width: {value}%")]
         public double PorcentagemRound
         {
             get

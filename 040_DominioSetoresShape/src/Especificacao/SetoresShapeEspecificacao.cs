@@ -79,5 +79,17 @@ namespace Dominio.SetoresShape.Especificacao
             // Only devices with CodigoTipoDispositivo equal to 1 are returned.
             return new EspecificacaoDireta<Dispositivos>(d => d.Apagado.Equals("F") && d.CodigoTipoDispositivo == 1);
         }
+
+        public static IEspecificacao<Veiculo> CarregarVeiculosAtivos()
+        {
+            return new EspecificacaoDireta<Veiculo>(v => v.Apagado.Equals("F"));
+        }
+
+        public static IEspecificacao<VeiculoDispositivoPeriodico> CarregarPeriodicosPorVeiculo(int codigoVeiculo)
+        {
+            // Every link the vehicle ever had, removed ones included, so a vehicle whose device
+            // has no periodic yet still shows its last known position.
+            return new EspecificacaoDireta<VeiculoDispositivoPeriodico>(p => p.VeiculoDispositivo.CodigoVeiculo == codigoVeiculo);
+        }
     }
 }

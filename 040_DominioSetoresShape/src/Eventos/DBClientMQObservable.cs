@@ -60,9 +60,9 @@ namespace Dominio.SetoresShape.Eventos
 
             // The consumers are not kept in fields. Each handler is bound to one queue type for as
             // long as the process runs.
-            new ConsumidorMQHandler(ProcessarStatusRecebidos, TipoMQ.EventoStatusVeiculo);
-            new ConsumidorMQHandler(ProcessarPeriodicosRecebidos, TipoMQ.EventoPeriodico);
-            new ConsumidorMQHandler(ProcessarStatusComandosTempoRealRecebidos, TipoMQ.EventoComandosTempoReal);
+            new ConsumidorMQHandler(ProcessarStatusRecebidos, TipoMQ.DBClientStatus);
+            new ConsumidorMQHandler(ProcessarPeriodicosRecebidos, TipoMQ.DBClientPeriodicos);
+            new ConsumidorMQHandler(ProcessarStatusComandosTempoRealRecebidos, TipoMQ.DBClientStatusComandosTempoReal);
 
             // The first check runs 60 s after creation and then every 30 s.
             _timer = new System.Threading.Timer(new System.Threading.TimerCallback(VerificarTempoParadoVeiculos), null, 60000, 30000);
@@ -84,7 +84,7 @@ namespace Dominio.SetoresShape.Eventos
             {
                 // The raw content is logged just before the exception so the two log entries can
                 // be matched.
-                InfraEstrutura.Logger.Info(string.Format("Conteúdo Recebido Que gerou o erro que vem logo em seguida: {0}", mensagem.GetConteudoCru()), InfraEstrutura.TipoInfoLogger.Nivel3);
+                InfraEstrutura.Logger.Info(string.Format("Conteúdo Recebido Que gerou o erro que vem logo em seguida: {0}", mensagem.GetConteudoCru()), InfraEstrutura.TipoInfoLogger.Eventos);
                 InfraEstrutura.Logger.Error(erro);
             }
 
@@ -100,7 +100,7 @@ namespace Dominio.SetoresShape.Eventos
             }
             catch (Exception erro)
             {
-                InfraEstrutura.Logger.Info(string.Format("Conteúdo Recebido Que gerou o erro que vem logo em seguida: {0}", mensagem.GetConteudoCru()), InfraEstrutura.TipoInfoLogger.Nivel3);
+                InfraEstrutura.Logger.Info(string.Format("Conteúdo Recebido Que gerou o erro que vem logo em seguida: {0}", mensagem.GetConteudoCru()), InfraEstrutura.TipoInfoLogger.Eventos);
                 InfraEstrutura.Logger.Error(erro);
             }
 
@@ -116,7 +116,7 @@ namespace Dominio.SetoresShape.Eventos
             }
             catch (Exception erro)
             {
-                InfraEstrutura.Logger.Info(string.Format("Conteúdo Recebido Que gerou o erro que vem logo em seguida: {0}", mensagem.GetConteudoCru()), InfraEstrutura.TipoInfoLogger.Nivel3);
+                InfraEstrutura.Logger.Info(string.Format("Conteúdo Recebido Que gerou o erro que vem logo em seguida: {0}", mensagem.GetConteudoCru()), InfraEstrutura.TipoInfoLogger.Eventos);
                 InfraEstrutura.Logger.Error(erro);
             }
 

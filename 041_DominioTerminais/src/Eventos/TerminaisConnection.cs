@@ -18,7 +18,7 @@ namespace Dominio.Terminais.Eventos
         private ITerminaisComandoServico _servicoComando;
         private IClienteGenerico _client;
 
-        public TerminaisConnection() : base(TipoPersistenteConnection.UsuariosApp)
+        public TerminaisConnection() : base(TipoPersistenteConnection.TerminaisPC)
         {
             _servicoUsuario = (ITerminaisConsultaServico)GlobalConfiguration.Configuration.DependencyResolver.GetService(typeof(ITerminaisConsultaServico));
             _servicoComando = (ITerminaisComandoServico)GlobalConfiguration.Configuration.DependencyResolver.GetService(typeof(ITerminaisComandoServico));

@@ -17,7 +17,7 @@ namespace Dominio.Terminais.Eventos
     {
         #region Construtor
 
-        public TerminaisInstaladorConnection() : base(TipoPersistenteConnection.TerminaisInstalador) { }
+        public TerminaisInstaladorConnection() : base(TipoPersistenteConnection.TerminaisPC) { }
 
         #endregion
 

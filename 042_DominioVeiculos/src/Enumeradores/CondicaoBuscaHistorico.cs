@@ -18,6 +18,10 @@ namespace Dominio.Veiculos.Enumeradores
         /// <summary>
         /// Completo, todos os históricos em todos os dias.
         /// </summary>
-        Completo = 3
+        Completo = 3,
+
+        // Nome com que o contexto de um alarme pede os pontos em volta da data, o ponto da
+        // própria data incluído.
+        TodosMenoresQueData = Completo
     }
 }

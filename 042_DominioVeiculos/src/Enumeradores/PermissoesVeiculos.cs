@@ -11,6 +11,9 @@ namespace Dominio.Veiculos.Enumeradores
         /// Tela de Alarmes de Veículos foi criada com o número 1007 por ser a primeira tela da área de Veículos, cujo
         /// o número da área é 7.
         /// </summary>
-        Alarmes = 1007
+        Alarmes = 1007,
+        // Nomes com que as telas de veículos pedem a permissão de ver os alarmes (grade e detalhes).
+        ExibirDados = Alarmes,
+        DetalheVeiculosAlarmes = Alarmes
     }
 }

@@ -5,6 +5,13 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using Contexto.Comum.Entidades;
+using AlarmeEvento = Contexto.Veiculos.Entidades.AlarmeEvento;
+using DispositivosEventos = Contexto.Veiculos.Entidades.DispositivosEventos;
+using FiltroUsuarioVeiculo = Contexto.Veiculos.Entidades.FiltroUsuarioVeiculo;
+using Operacoes = Contexto.Comum.Entidades.Operacoes;
+using Referencia = Contexto.Veiculos.Entidades.Referencia;
+using TabelaVerticalRepositorio = Contexto.Veiculos.Entidades.TabelaVerticalRepositorio;
+using Veiculo = Contexto.Veiculos.Entidades.Veiculo;
 
 namespace Dominio.Veiculos.Especificacao
 {

@@ -18,6 +18,7 @@ using System;
 using System.Threading.Tasks;
 using Aplicacao.Geral.Contratos.Aplicacao;
 using Dominio.VeiculosGenerico.Contratos.Aplicacao;
+using NovaOperacaoVeiculo = Dominio.Veiculos.ObjetoValor.NovaOperacaoVeiculo;
 
 #endregion
 

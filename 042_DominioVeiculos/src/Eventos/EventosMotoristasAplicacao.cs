@@ -71,7 +71,7 @@ namespace Dominio.Veiculos.Eventos
             _handler = handler;
             _consulta = consulta;
             RecarregaMotoristas();
-            subTempoRealMotorista = connectionRabbitMQ.Subscribe(TipoMQ.VeiculosAtivosMotoristaDesacopladoReceptor.Descricao(), (message) =>
+            subTempoRealMotorista = connectionRabbitMQ.Subscribe(InfraEstrutura.MetodosExtensao.Descricao(TipoMQ.VeiculosAtivosMotoristaDesacopladoReceptor), (message) =>
             {
                 lock (obj)
                 {

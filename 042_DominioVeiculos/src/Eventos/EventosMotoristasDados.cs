@@ -6,6 +6,7 @@ using System.Collections.Generic;
 using System.Configuration;
 using System.Linq;
 using System.Threading.Tasks;
+using ActiveMQ = InfraEstrutura.ActiveMQ;
 
 namespace Dominio.Veiculos.Eventos
 {
@@ -25,8 +26,8 @@ namespace Dominio.Veiculos.Eventos
 
                     string[] strEventNames = new List<string> { "EVT_MOTORISTAS" }.ToArray();
 
-                    events = new FbRemoteEvent(conn, strEventNames);
-                    events.RemoteEventCounts += (object sender, FbRemoteEventEventArgs e) =>
+                    events = new FbRemoteEvent(conn.ConnectionString);
+                    events.RemoteEventCounts += (object sender, FbRemoteEventCountsEventArgs e) =>
                     {
                         // Each alert blocks the event callback for ten seconds before the sessions
                         // are read.
@@ -37,7 +38,8 @@ namespace Dominio.Veiculos.Eventos
                         exchangVeiculosTemp.SendMessage(sessoesAtivas);
                     };
                     // Listening starts only after the handler is attached.
-                    events.QueueEvents();
+                    events.Open();
+                    events.QueueEvents(strEventNames);
 
                     conn.Disposed += (object sender, EventArgs e) =>
                     {

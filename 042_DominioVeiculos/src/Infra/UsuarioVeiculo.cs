@@ -14,6 +14,8 @@ using InfraEstrutura;
 using InfraEstrutura.SignalR;
 using Contexto.Comum.Entidades;
 using Dominio.Comum.ObjetoValor;
+using FiltroUsuarioVeiculo = Contexto.Comum.Entidades.FiltroUsuarioVeiculo;
+using NovaOperacaoVeiculo = Dominio.Veiculos.ObjetoValor.NovaOperacaoVeiculo;
 
 namespace Dominio.Veiculos.Infra
 {

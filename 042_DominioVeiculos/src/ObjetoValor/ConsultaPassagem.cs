@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 
 namespace Dominio.Veiculos.ObjetoValor
 {
@@ -11,5 +12,6 @@ namespace Dominio.Veiculos.ObjetoValor
         public double Latitude { get; set; }
         public double Longitude { get; set; }
         public double Raio { get; set; }
+        public List<HistoricoPassagem> HistoricosPassagem { get; set; }
     }
 }

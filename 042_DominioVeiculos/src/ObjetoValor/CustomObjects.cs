@@ -350,6 +350,8 @@ namespace Dominio.Veiculos.ObjetoValor
     [Serializable]
     public class PeriodicoAtualizacao : RastreamentoHistorico
     {
+        public DateTime? DataHoraHistorico { get; set; }
+        public string Motorista { get; set; }
         public int Direcao { get; set; }
         public double? Hodometro { get; set; }
         public int Horimetro { get; set; }

@@ -20,5 +20,13 @@ namespace Dominio.Veiculos.ObjetoValor
                 return _posicao;
             }
         }
+
+        /// <summary>
+        /// Data e hora do ponto do histórico (a DataHora do rastreamento).
+        /// </summary>
+        public DateTime? DataHoraHistorico
+        {
+            get { return DataHora; }
+        }
     }
 }

@@ -7,6 +7,7 @@ namespace Dominio.VeiculosGenerico.Enumeradores
     {
         Posterior = 1,
         Anterior = 2,
-        Completo = 3
+        Completo = 3,
+        Distintos = Completo,
     }
 }

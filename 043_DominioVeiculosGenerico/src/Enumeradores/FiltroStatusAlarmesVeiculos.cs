@@ -7,6 +7,7 @@ namespace Dominio.VeiculosGenerico.Enumeradores
     {
         Pendentes = 0,
         Tratados = 1,
-        Todos = 2
+        Todos = 2,
+        Ambos = Todos,
     }
 }

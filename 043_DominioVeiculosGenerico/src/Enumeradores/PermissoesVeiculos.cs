@@ -6,6 +6,9 @@ namespace Dominio.VeiculosGenerico.Enumeradores
     public enum PermissoesVeiculos
     {
         Alarmes = 1007,
-        Detalhes = 1008
+        Detalhes = 1008,
+        CarregarAlarmeVeiculo = Alarmes,
+        ControlarListaAlarme = Alarmes,
+        ControlarListaDetalhes = Detalhes,
     }
 }

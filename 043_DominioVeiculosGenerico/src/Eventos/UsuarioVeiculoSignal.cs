@@ -10,6 +10,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using Contexto.Comum.Entidades;
+using Perfil = Contexto.Comum.Entidades.Perfil;
 
 namespace Dominio.VeiculosGenerico.Eventos
 {

@@ -7,5 +7,7 @@ namespace Contexto.Controle.Enum
     {
         False = 0,
         True = 1,
+        Nao = False,
+        Sim = True,
     }
 }

@@ -6,5 +6,6 @@ namespace Contexto.SetoresShape.Entidades
     public class Operacoes
     {
         public int Codigo { get; set; }
+        public string Descricao { get; set; }
     }
 }

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 
 namespace Contexto.SetoresShape.Entidades
 {
@@ -36,5 +37,6 @@ namespace Contexto.SetoresShape.Entidades
         public string VerificaTrechoDesabilitado { get; set; }
 
         public virtual SetoresTipo SetorTipo { get; set; }
+        public virtual ICollection<SetorArea> Areas { get; set; }
     }
 }

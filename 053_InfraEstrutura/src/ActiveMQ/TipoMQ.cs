@@ -114,5 +114,125 @@ namespace InfraEstrutura.ActiveMQ
 
         [Description("dalnolia.internal.configuration.cache.veiculos.cacheatualizado")]
         CacheVeiculoAtualizado,
+
+        [Description("calculoTerminaisDemanda")]
+        calculoTerminaisDemanda,
+
+        [Description("busNetCalcularExtensaoRota")]
+        busNetCalcularExtensaoRota,
+
+        // Names other parts use for the destinations above (same value and same Description).
+        [Description("bribenor.DBClient.Bridge.Status")]
+        RastreamentosStatus = DBClientStatus,
+        [Description("bribenor.DBClient.Bridge.Alarmes")]
+        Alarmes = DBClientAlarmes,
+        [Description("bribenor.DBClient.Bridge.Periodicos")]
+        Periodicos = DBClientPeriodicos,
+        [Description("dalnolia.setores.procollect.novosetor")]
+        NovoSetorPlanejado = NovoSetor,
+        [Description("dalnolia.setores.procollect.atualizarcoordenadas")]
+        NovaCoordenada = NovasCoordenadasSetor,
+        [Description("dalnolia.internal.configuration.cache.setores.atualizarcache")]
+        AtualizarCache = AtualizarCacheSetor,
+        [Description("dalnolia.internal.configuration.cache.setores.cacheatualizado")]
+        AtualizouCache = CacheSetorAtualizado,
+        [Description("dalnolia.internal.configuration.cache.setores.cacheatualizado")]
+        CachesAtualizados = CacheSetorAtualizado,
+        [Description("dalnolia.internal.configuration.cache.setores.cacheatualizado")]
+        SetoresFilaEventosCache = CacheSetorAtualizado,
+        [Description("dalnolia.rastreamentoweb.setores")]
+        PRODUTOR_MQ = Setores,
+        [Description("bribenor.QueimaPlanejamento")]
+        AtualizacaoConfigEmpresa = ConfiguracaoQueimaPacmans,
+        [Description("TempoReal.Demandas")]
+        TOPICO_DEMANDA = TempoRealDemandas,
+        [Description("TempoReal.Demandas")]
+        ACTIVE_MQ_DEMANDAS = TempoRealDemandas,
+        [Description("TempoReal.Demandas")]
+        BIG_DECIDE_FEEDBACK_CONSULTA_DEMANDA = TempoRealDemandas,
+        [Description("TempoReal.Tarefas")]
+        TOPICO_TAREFA = TempoRealTarefas,
+        [Description("TempoReal.Tarefas")]
+        ACTIVE_MQ_TAREFAS = TempoRealTarefas,
+        [Description("TempoReal.Tarefas")]
+        BIG_DECIDE_FEEDBACK_CONSULTA_TAREFA = TempoRealTarefas,
+        // Destinos com que o domínio de operação publica e lê: os eventos de FCV e de alarme vão
+        // todos para a fila da operação em tempo real.
+        [Description("TempoReal.Operacao")]
+        OPERACAO = TempoRealOperacao,
+        [Description("TempoReal.Operacao")]
+        TituloEventoOperacao = TempoRealOperacao,
+        [Description("NotificacoesServidorDados")]
+        NOTIFICACAO_SERVIDOR_DADOS_OP = NotificacoesServidorDados,
+        [Description("TempoReal.Linhas")]
+        Web_AtualizarEventos_Linha = TempoRealLinhas,
+        [Description("TempoReal.Veiculos")]
+        ActiveMQVeiculo = TempoRealVeiculos,
+        // Destinos com que o editor de rotas publica e lê os seus eventos (EventoEditorRotas).
+        [Description("dalnolia.rastreamentoweb.editorrotas")]
+        Editor_Rotas = EditorRotas,
+        [Description("dalnolia.rastreamentoweb.editorrotas")]
+        EditorRotas_QueueGeocode = EditorRotas,
+        [Description("dalnolia.rastreamentoweb.editorrotas")]
+        ActiveMQ = EditorRotas,
+        // Destinos com que o sinótico de veículos genéricos lê os eventos do DBClient e manda os
+        // comandos de tempo real aos rastreadores.
+        [Description("bribenor.DBClient.Bridge.Status")]
+        REGISTROS = DBClientStatus,
+        [Description("bribenor.DBClient.Bridge.Alarmes")]
+        ALARMES = DBClientAlarmes,
+        [Description("bribenor.DBClient.Bridge.Periodicos")]
+        PERIODICOS = DBClientPeriodicos,
+        [Description("bribenor.DBClient.Bridge.StatusComandosTempoReal")]
+        STATUSTEMPOREAL = DBClientStatusComandosTempoReal,
+        [Description("Dalnolia.PainelGestao.Veiculos.Manutencao")]
+        MANUTENCAO = PainelGestaoVeiculosManutencao,
+        [Description("bribenor.DBClient")]
+        Telemetria = DBClientComandosTempoReal,
+        // Destinos com que o RalriLio publica os eventos do barramento de rastreamento: operação,
+        // veículos, sinótico de terminais e área de sombra; a apresentação é avisada pela fila de
+        // notificações do servidor de dados.
+        [Description("TempoReal.Operacao")]
+        Operacao = TempoRealOperacao,
+        [Description("TempoReal.Veiculos")]
+        Veiculo = TempoRealVeiculos,
+        [Description("TempoReal.Veiculos")]
+        DadosVeiculo = TempoRealVeiculos,
+        [Description("TempoReal.Terminais.Eventos")]
+        SinoticoTerminais = TempoRealTerminaisEventos,
+        [Description("TempoReal.AreaSombra")]
+        AREASOMBRA = TempoRealAreaSombra,
+        [Description("NotificacoesServidorDados")]
+        NotificacoesApresentacao = NotificacoesServidorDados,
+        // Destinos com que o sinótico de veículos lê o DBClient (ActiveMQ) e publica e lê as suas
+        // trocas no RabbitMQ: pontos e alarmes, status, recarga dos caches e sessões de motoristas.
+        [Description("bribenor.DBClient.Bridge.Periodicos")]
+        PeriodicosMQ = DBClientPeriodicos,
+        [Description("bribenor.DBClient.Bridge.Alarmes")]
+        AlarmesPendentes = DBClientAlarmes,
+        [Description("bribenor.DBClient.Bridge.Status")]
+        Status = DBClientStatus,
+        [Description("bribenor.DBClient.Bridge.Reprocessamento")]
+        ReprocessamentoAlarmes = DBClientReprocessamentoAlarmes,
+        [Description("Dalnolia.PainelGestao.Veiculos.Manutencao")]
+        NotificacaoManutencoes = PainelGestaoVeiculosManutencao,
+        [Description("TempoReal.Veiculos")]
+        PontosVeiculos = TempoRealVeiculos,
+        [Description("TempoReal.Veiculos")]
+        VeiculoExchange = TempoRealVeiculos,
+        [Description("dalnolia.rastreamentoweb.veiculos.atualizacaostatus")]
+        StatusDb = AtualizacaoStatus,
+        [Description("dalnolia.rastreamentoweb.veiculos.atualizacaostatus")]
+        StatusVeiculo = AtualizacaoStatus,
+        [Description("dalnolia.internal.configuration.cache.veiculos.atualizarcache")]
+        RecarregarCaches = AtualizarCacheVeiculo,
+        [Description("dalnolia.internal.configuration.cache.veiculos.cacheatualizado")]
+        RecarregarMonitoramento = CacheVeiculoAtualizado,
+        [Description("TempoReal.Motorista")]
+        VEICULOS_TEMP = TempoRealMotorista,
+        [Description("TempoReal.Motorista")]
+        EventosMotoristaDb = TempoRealMotorista,
+        [Description("TempoReal.Motorista")]
+        VeiculosAtivosMotoristaDesacopladoReceptor = TempoRealMotorista,
     }
 }

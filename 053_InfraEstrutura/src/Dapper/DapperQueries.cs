@@ -386,6 +386,32 @@ namespace InfraEstrutura
         UltimoValorTrena = 11,
         [System.ComponentModel.Description("SetorEmAtraso")]
         SetorEmAtraso = 12,
+
+        // Names other parts use for the functions above (same value and same Description).
+        [System.ComponentModel.Description("AdicionarSetor")]
+        RecebendoSetores = AdicionarSetor,
+        [System.ComponentModel.Description("AbrirSetores")]
+        AdicionarSetorInterno = AbrirSetores,
+        [System.ComponentModel.Description("AbrirSetores")]
+        SetoresCustom = AbrirSetores,
+        [System.ComponentModel.Description("RemoverSetor")]
+        AtualizarTratativaDesvio = RemoverSetor,
+        [System.ComponentModel.Description("AtualizarStatusSetor")]
+        AtualizarSetor = AtualizarStatusSetor,
+        [System.ComponentModel.Description("AtualizarStatusSetor")]
+        AtualizarCoordenadasSetor = AtualizarStatusSetor,
+        [System.ComponentModel.Description("AtualizarCumprimento")]
+        Pacmans = AtualizarCumprimento,
+        [System.ComponentModel.Description("RecarregarSetores")]
+        SetoresCarregados = RecarregarSetores,
+        [System.ComponentModel.Description("AtualizacaoContestacao")]
+        AtualizarContestacao = AtualizacaoContestacao,
+        [System.ComponentModel.Description("AtualizacaoContestacao")]
+        SETORES_ALERTA = AtualizacaoContestacao,
+        [System.ComponentModel.Description("NovaContestacao")]
+        SETORES_NOVA_CONTESTACAO = NovaContestacao,
+        [System.ComponentModel.Description("UltimoValorTrena")]
+        UltimoValoresTrena = UltimoValorTrena,
     }
 
 }

@@ -10,6 +10,8 @@ namespace InfraEstrutura.Enumeradores
     {
         [Description("APL_SDT")]
         DemandaTarefa,
+        [Description("APL_SDT")]
+        ApLFiscal = DemandaTarefa,
         [Description("APL_ASO")]
         AssistenteOperacao,
         [Description("APL_VEI")]
@@ -19,6 +21,15 @@ namespace InfraEstrutura.Enumeradores
         [Description("APL_OPR")]
         SinoticoOperacao,
         [Description("APP_SINOTICO_MOTORISTA")]
-        QuadroConvocacoes
+        QuadroConvocacoes,
+        // Sem Description: o código é o próprio nome.
+        CADASTROS_TABVERMOTORISTA,
+        GPS_JUSTIFICATIVA,
+        // Nome com que o domínio de operação procura a configuração do seu aplicativo.
+        [Description("APL_OPR")]
+        Operacao = SinoticoOperacao,
+        // Nome com que o sinótico de veículos genéricos procura a configuração do seu aplicativo.
+        [Description("APL_VEI")]
+        Sinotico = SinoticoVeiculos
     }
 }

@@ -33,6 +33,25 @@ namespace InfraEstrutura.Enumeradores
         [Description("VIN_OJU")]
         AlarmesJustificativas,
         [Description("VIN_OJI")]
-        AlarmesJustificativasInval
+        AlarmesJustificativasInval,
+        // Nomes com que o domínio de operação procura as justificativas dos alarmes.
+        [Description("VIN_OJU")]
+        Justificativas = AlarmesJustificativas,
+        [Description("VIN_OJI")]
+        JustificativasInvalidadas = AlarmesJustificativasInval,
+        // Nome com que o sinótico de veículos genéricos procura as justificativas de invalidação.
+        [Description("VIN_OJI")]
+        JustificativasInvalidacao = AlarmesJustificativasInval,
+        // Nomes com que a tratativa de alarmes dos setores procura as justificativas.
+        [Description("VIN_SJU")]
+        TratativaAlarmeTabVertical = SetoresJustificativas,
+        [Description("VIN_SJI")]
+        EditarAlarme = SetoresJustificativasInval,
+        [Description("VIN_PJU")]
+        TrechoPacmanAlarme = SetoresJustificativasPacman,
+        [Description("VIN_PJI")]
+        TrechoPacmanInvalidacaoAlarme = SetoresJustificativasInvalPacman,
+        [Description("VIN_SJT")]
+        TrechoPacmanJustificativasAlarme = SetoresJustificativasTrechos
     }
 }

@@ -8,6 +8,13 @@ namespace InfraEstrutura.Filtro
         Igual,
         Entre,
         Menor,
-        Maior
+        Maior,
+
+        // Nomes com que o editor de rotas compara: "diferente" filtra a partir do valor (>=) e
+        // "maiorIgual" até o valor (<=).
+        igual = Igual,
+        entre = Entre,
+        diferente = Maior,
+        maiorIgual = Menor
     }
 }

@@ -34,7 +34,12 @@ namespace InfraEstrutura.Resources
         [Description("Operacao")]
         Operacao,
         [Description("CadastroFormas")]
-        CadastroFormas
+        CadastroFormas,
+        [Description("Veiculos")]
+        Veiculos,
+        // Nome com que a área de setores pede as suas imagens.
+        [Description("Setores")]
+        Aplicacao = Setores
 
     }
 }

@@ -14,7 +14,15 @@ namespace InfraEstrutura.SignalR
         SinoticoSetores = 7,
         SinoticoVeiculosGenericos = 8,
         SinoticoChamados = 9,
-        SinoticoVeiculosTCP = 10
+        SinoticoVeiculosTCP = 10,
+        DemandaTarefaPWA = 11,
+        Monitoramento = SinoticoSetores,
+        Setores = SinoticoSetores,
+        // Nome com que a conexão do tempo real da operação marca a sua origem.
+        OperacaoMCZ = SinoticoTempoReal,
+        ClientVeiculosGenerico = SinoticoVeiculosGenericos,
+        SignalRVeiculosGenerico = SinoticoVeiculosGenericos,
+        Veiculos = SinoticoVeiculo,
     }
 
     /// <summary>
@@ -30,6 +38,17 @@ namespace InfraEstrutura.SignalR
         DemandaTarefaPC = 6,
         SetoresShapePC = 7,
         TerminaisPC = 8,
-        ChatWebPC = 9
+        ChatWebPC = 9,
+        PC_Setores = SetoresPC,
+        DemandaTarefaPersistentConnection = DemandaTarefaPC,
+        VIEW_DESKTOP = SetoresShapePC,
+        TempoReal = TempoRealPC,
+        VeiculosGenerico = VeiculosGenericoPC,
+        SignalRVeiculosGenerico = VeiculosGenericoPC,
+        VeiculoPeriodico = VeiculosGenericoPC,
+        // Nomes com que a área de veículos chama a sua conexão (VeiculoPC).
+        PC = VeiculoPC,
+        Veicul = VeiculoPC,
+        Veiculos = VeiculoPC,
     }
 }

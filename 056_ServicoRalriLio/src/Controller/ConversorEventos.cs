@@ -14,7 +14,7 @@ namespace ServicoRalriLio.Controller
  public class ConversorEventos
     {
 
- public Dominio.Operacao.ObjetoValor.Eventos.ContainerEventos ConverterEventos(ServicoRalriLio.BusReference.acumulaAtualizacoes eventosBus)
+ public Dominio.Operacao.ObjetoValor.Eventos.ContainerEventos ConverterEventos(ServicoRalriLio.acumulaAtualizacoes eventosBus)
  {
 
      Dominio.Operacao.ObjetoValor.Eventos.ContainerEventos eventosSaida = new Dominio.Operacao.ObjetoValor.Eventos.ContainerEventos();

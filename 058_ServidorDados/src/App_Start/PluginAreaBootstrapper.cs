@@ -46,9 +46,9 @@ namespace ServidorDados.App_Start
                 foreach (var tipoController in tiposController)
                 {
 
-                    // Only the first interface the type reports is mapped; types with several
-                    // interfaces depend on that order, and types with none are skipped.
-                    var interfaceTipo = tipoController.GetInterfaces().FirstOrDefault();
+                    // Only the first interface the type reports besides IDisposable is mapped;
+                    // types with several interfaces depend on that order, and types with none are skipped.
+                    var interfaceTipo = tipoController.GetInterfaces().FirstOrDefault(i => i != typeof(IDisposable));
                     if (interfaceTipo != null)
                         if (!_containerAtual.IsRegistered(tipoController))
                             _containerAtual.RegisterType(interfaceTipo, tipoController, new PerResolveLifetimeManager());

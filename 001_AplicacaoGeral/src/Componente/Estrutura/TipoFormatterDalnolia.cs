@@ -19,6 +19,22 @@ namespace Aplicacao.Geral.Componente.Estrutura
         [Description("<input type='checkbox' />")]
         Checkbox,
         [Description("<span class='progressbar'><span class='percentage-bar' {style}></span><span class='percentage-value'>{texto}%</span></span>")]
-        ProgressBar
+        ProgressBar,
+        [Description("<div {style} {class}>{texto}</div>")]
+        HTML,
+        [Description("<i {style} {class}>{texto}</i>")]
+        Icone,
+        [Description("<a {style} {class}>{texto}</a>")]
+        LINK,
+        [Description("<button {style} {class}>{texto}</button>")]
+        ButtonMetodo = Button,
+        [Description("<a {style} {class}>{texto}</a>")]
+        Link = LINK,
+        [Description("<a {style} {class}>{texto}</a>")]
+        Detalhes = LINK,
+        [Description("<span {style} {class}>{texto}</span>")]
+        Text = Span,
+        [Description("<span {style} {class}>{texto}</span>")]
+        Escrita = Span
     }
 }

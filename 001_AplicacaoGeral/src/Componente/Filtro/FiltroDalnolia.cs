@@ -21,9 +21,15 @@ namespace Aplicacao.Geral.Componente.Filtro
         /// <summary>
         /// Builds the filter items from the grid right away; grid.columns must already be set.
         /// </summary>
-        public FiltroDalnolia(GridDalnolia<T> grid, IEnumerable<string> includeColumns = null, IEnumerable<string> excludeColumns = null)
+        public FiltroDalnolia(GridDalnolia<T> grid, IEnumerable<string> includeColumns = null, IEnumerable<string> excludeColumns = null, IEnumerable<string> ordenacaoDesejada = null)
         {
             CarregaItensFiltroGrid(grid, includeColumns, excludeColumns);
+            // The named items come first, in the given order; the others keep their order after them.
+            if (ordenacaoDesejada != null)
+            {
+                var ordem = ordenacaoDesejada.ToList();
+                ItensFiltro = ItensFiltro.OrderBy(i => ordem.Contains(i.Key) ? ordem.IndexOf(i.Key) : ordem.Count).ToDictionary(i => i.Key, i => i.Value);
+            }
         }
     }
 
@@ -172,7 +178,7 @@ namespace Aplicacao.Geral.Componente.Filtro
         }
 
     }
-    public class ItemFiltroDalnolia
+    public partial class ItemFiltroDalnolia
     {
         public bool AutoComplet = true;
         public int CountChecked = 0;

@@ -828,7 +828,7 @@ namespace Area.DemandaTarefa.Controllers.Api
         [ActionName("CarregarHistoricoVeiculo")]
         public IEnumerable<RastreamentoHistorico> CarregarHistoricoVeiculo(int codigoVeiculo, DateTime horaHistorico)
         {
-            var historico = _servico.CarregarHistoricoVeiculo(codigoVeiculo, horaHistorico);
+            var historico = _servico.CarregarHistoricoVeiculo(codigoVeiculo, horaHistorico, null);
 
             return historico;
         }

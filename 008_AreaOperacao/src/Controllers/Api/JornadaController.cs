@@ -16,6 +16,8 @@ using Dominio.GestaoFrota.ObjetoValor;
 
 namespace Area.Operacao.Controllers.Api
 {
+    // Area.Operacao.Mapper (um namespace) esconderia AutoMapper.Mapper aqui dentro.
+    using Mapper = AutoMapper.Mapper;
     public class JornadaController : ApiController
     {
         #region [ Fields ]

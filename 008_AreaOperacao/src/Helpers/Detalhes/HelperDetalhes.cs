@@ -387,6 +387,29 @@ namespace Area.Operacao.Helpers.Detalhes
         }
 
         /// <summary>
+        /// Monta o texto das informações do alarme para o painel de detalhes: terminal da
+        /// ocorrência, data, velocidade atingida e, nos alarmes de rotograma, a velocidade máxima
+        /// da via e o itinerário de origem/destino.
+        /// </summary>
+        public static string MontaInformacoesAlarme(VeiculoAlarme alarme, LinhaTerminal terminal, int? itinerarioOrigemDestino = null, int? velocidadeVia = null)
+        {
+            var informacoes = new List<string>();
+
+            if (terminal != null)
+                informacoes.Add(string.Format("{0}: <b>{1}</b>", Detalhes.LabelTerminalOcorrencia, terminal.DescricaoTerminal));
+            if (alarme.DataHoraAlarme.HasValue)
+                informacoes.Add(string.Format("{0}: <b>{1:dd/MM/yyyy HH:mm:ss}</b>", Detalhes.LabelData, alarme.DataHoraAlarme.Value));
+            if (alarme.Velocidade.HasValue)
+                informacoes.Add(string.Format("{0}: <b>{1} km/h</b>", Detalhes.LabelVelocidade, alarme.Velocidade.Value));
+            if (velocidadeVia.HasValue)
+                informacoes.Add(string.Format("{0}: <b>{1} km/h</b>", Detalhes.LabelMobileVelMaxima, velocidadeVia.Value));
+            if (itinerarioOrigemDestino.HasValue)
+                informacoes.Add(string.Format("{0}: <b>{1}</b>", Detalhes.LabelEnlace, itinerarioOrigemDestino.Value));
+
+            return string.Join("<br/>", informacoes);
+        }
+
+        /// <summary>
         /// Processa pontos de parada e retorna o tempo decorrido entre dois pontos
         /// </summary>
         /// <param name="ponto"></param>

@@ -18,7 +18,7 @@ namespace Area.Operacao.Helpers.Historico
         /// early/late status to each point. An empty or null history gives an empty list.
         /// </summary>
         public static List<Area.Operacao.Models.HistoricoModel> HistoricoEspecifico(Contexto.Comum.Entidades.Empresa empresa, List<HistoricoDE> historicoFull, IEnumerable<LinhaTerminal> terminais, ConfiguracaoEnlace configuracaoEnlace
-              , DateTime dataInicial, DateTime dataFinal, int distanciaLimite, bool fromFCV, DateTime? horarioAlarme)
+              , DateTime dataInicial, DateTime dataFinal, int distanciaLimite, bool fromFCV = false, DateTime? horarioAlarme = null)
         {
 
             DateTime inicioConsiderarHistoricoAnterior = dataInicial;

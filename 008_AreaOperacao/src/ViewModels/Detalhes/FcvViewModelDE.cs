@@ -7,6 +7,8 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Web;
 using Contexto.Comum.Entidades;
+using Empresa = Contexto.Comum.Entidades.Empresa;
+using Operacoes = Contexto.Operacao.Entidades.Operacoes;
 
 namespace Area.Operacao.ViewModels.Detalhes
 {

@@ -5,6 +5,7 @@ using System.Linq;
 using Contexto.Operacao.Entidades;
 using InfraEstrutura;
 using Dominio.Operacao.Enumeradores;
+using Empresa = Contexto.Comum.Entidades.Empresa;
 
 namespace Area.Operacao.ViewModels.TempoReal
 {

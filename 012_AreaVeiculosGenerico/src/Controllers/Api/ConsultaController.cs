@@ -14,6 +14,10 @@ using Dominio.VeiculosGenerico.ObjetoValor;
 using Dominio.VeiculosGenerico.Enumeradores;
 using AutoMapper;
 using Contexto.Comum.Entidades;
+using AlarmeEvento = Contexto.VeiculosGenerico.Entidades.AlarmeEvento;
+using OperacaoVeiculoAlarmeResumo = Contexto.VeiculosGenerico.Entidades.OperacaoVeiculoAlarmeResumo;
+using Operacoes = Contexto.VeiculosGenerico.Entidades.Operacoes;
+using Setor = Contexto.VeiculosGenerico.Entidades.Setor;
 
 
 namespace Area.VeiculosGenerico.Controllers.Api

@@ -42,7 +42,7 @@ namespace Dominio.Autenticador.Especificacao.Comandos
 
         public SalvarEventoLoginSumarizadoComando() { }
 
-        public SalvarEventoLoginSumarizadoComando(int codigo, int codigoUsuario, string nomeUsuario, string url, DateTime dataEvento, DateTime login, DateTime logout, TiposLogicos sumarizado)
+        public SalvarEventoLoginSumarizadoComando(int codigo, int codigoUsuario, string nomeUsuario, string url, DateTime dataEvento, DateTime login, DateTime logout, TiposLogicos sumarizado = TiposLogicos.False)
         {
             Codigo = codigo;
             CodigoUsuario = codigoUsuario;

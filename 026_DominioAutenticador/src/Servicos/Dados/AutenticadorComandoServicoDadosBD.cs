@@ -18,6 +18,12 @@ namespace Dominio.Autenticador.Servicos.Dados
         private IBarramentoComando _barramentoComando;
         private IConsultaEntidadesDominioServico<ContextoComum> _servicoBD;
 
+        public AutenticadorComandoServicoDadosBD(IBarramentoComando barramentoComando, IConsultaEntidadesDominioServico<ContextoComum> servicoBD)
+        {
+            _barramentoComando = barramentoComando;
+            _servicoBD = servicoBD;
+        }
+
         /// <summary>
         /// Can be called more than once: each field is disposed only while it is non-null and then
         /// set to null, so a second call does nothing.
@@ -71,6 +77,144 @@ namespace Dominio.Autenticador.Servicos.Dados
         }
 
         public RespostaComando SalvarConfiguracaoMapa(SalvarConfiguracaoMapaComando comando)
+        {
+            IRespostaComando resposta = _barramentoComando.EnviarComandoGenerico(comando);
+            return new RespostaComando() { Sucesso = resposta.IsSucesso };
+        }
+
+        public RespostaComando SalvarAplicativoUsuario(SalvarAplicativoComando comando)
+        {
+            IRespostaComando resposta = _barramentoComando.EnviarComandoGenerico(comando);
+            return new RespostaComando() { Sucesso = resposta.IsSucesso };
+        }
+
+        public RespostaComando SalvarUsuario(SalvarUsuarioComando comando)
+        {
+            IRespostaComando resposta = _barramentoComando.EnviarComandoGenerico(comando);
+            return new RespostaComando() { Sucesso = resposta.IsSucesso };
+        }
+
+        public RespostaComando GravarUsuarioLog(GravarUsuarioLogComando comando)
+        {
+            IRespostaComando resposta = _barramentoComando.EnviarComandoGenerico(comando);
+            return new RespostaComando() { Sucesso = resposta.IsSucesso };
+        }
+
+        public RespostaComando PermitirAcessoAplicativosTodosUsuarios(PermitirAcessoAplicativosComando comando)
+        {
+            IRespostaComando resposta = _barramentoComando.EnviarComandoGenerico(comando);
+            return new RespostaComando() { Sucesso = resposta.IsSucesso };
+        }
+
+        public RespostaComando BloquearUsuario(BloquearUsuarioComando comando)
+        {
+            IRespostaComando resposta = _barramentoComando.EnviarComandoGenerico(comando);
+            return new RespostaComando() { Sucesso = resposta.IsSucesso };
+        }
+
+        public RespostaComando RemoverAplicativo(RemoverAplicativoComando comando)
+        {
+            IRespostaComando resposta = _barramentoComando.EnviarComandoGenerico(comando);
+            return new RespostaComando() { Sucesso = resposta.IsSucesso };
+        }
+
+        public RespostaComando RemoverUsuario(RemoverUsuarioComando comando)
+        {
+            IRespostaComando resposta = _barramentoComando.EnviarComandoGenerico(comando);
+            return new RespostaComando() { Sucesso = resposta.IsSucesso };
+        }
+
+        public RespostaComando RenomearPasta(RenomearPastaComando comando)
+        {
+            IRespostaComando resposta = _barramentoComando.EnviarComandoGenerico(comando);
+            return new RespostaComando() { Sucesso = resposta.IsSucesso };
+        }
+
+        public RespostaComando SalvarPasta(SalvarPastaComando comando)
+        {
+            IRespostaComando resposta = _barramentoComando.EnviarComandoGenerico(comando);
+            return new RespostaComando() { Sucesso = resposta.IsSucesso };
+        }
+
+        public RespostaComando SalvarAplicativoFavorito(AplicativoFavoritoComando comando)
+        {
+            IRespostaComando resposta = _barramentoComando.EnviarComandoGenerico(comando);
+            return new RespostaComando() { Sucesso = resposta.IsSucesso };
+        }
+
+        public RespostaComando SalvarAplicativoPasta(SalvarAplicativoPastaComando comando)
+        {
+            IRespostaComando resposta = _barramentoComando.EnviarComandoGenerico(comando);
+            return new RespostaComando() { Sucesso = resposta.IsSucesso };
+        }
+
+        public RespostaComando AlterarLocalPasta(MoverPastaComando comando)
+        {
+            IRespostaComando resposta = _barramentoComando.EnviarComandoGenerico(comando);
+            return new RespostaComando() { Sucesso = resposta.IsSucesso };
+        }
+
+        public RespostaComando RemoverPasta(RemoverPastaComando comando)
+        {
+            IRespostaComando resposta = _barramentoComando.EnviarComandoGenerico(comando);
+            return new RespostaComando() { Sucesso = resposta.IsSucesso };
+        }
+
+        public RespostaComando ImportarAplicativosAutenticadorExterno(ImportacaoAutenticadorComando comando)
+        {
+            IRespostaComando resposta = _barramentoComando.EnviarComandoGenerico(comando);
+            return new RespostaComando() { Sucesso = resposta.IsSucesso };
+        }
+
+        public RespostaComando AlterarSenhaUsuarioAutenticador(AlterarSenhaComando comando)
+        {
+            IRespostaComando resposta = _barramentoComando.EnviarComandoGenerico(comando);
+            return new RespostaComando() { Sucesso = resposta.IsSucesso };
+        }
+
+        public RespostaComando SalvarVinculoUsuarioAplicativo(SalvarVinculoUsuarioAplicativoComando comando)
+        {
+            IRespostaComando resposta = _barramentoComando.EnviarComandoGenerico(comando);
+            return new RespostaComando() { Sucesso = resposta.IsSucesso };
+        }
+
+        public RespostaComando VincularUsuario(VincularUsuarioComando comando)
+        {
+            IRespostaComando resposta = _barramentoComando.EnviarComandoGenerico(comando);
+            return new RespostaComando() { Sucesso = resposta.IsSucesso };
+        }
+
+        public RespostaComando VincularUsuarioDashboard(VincularUsuarioDashboardComando comando)
+        {
+            IRespostaComando resposta = _barramentoComando.EnviarComandoGenerico(comando);
+            return new RespostaComando() { Sucesso = resposta.IsSucesso };
+        }
+
+        public RespostaComando MoverAplicativoHome(MoverAplicativoHomeComando comando)
+        {
+            IRespostaComando resposta = _barramentoComando.EnviarComandoGenerico(comando);
+            return new RespostaComando() { Sucesso = resposta.IsSucesso };
+        }
+
+        public RespostaComando AtivarVinculoUsuario(AtivarVinculoUsuarioComando comando)
+        {
+            IRespostaComando resposta = _barramentoComando.EnviarComandoGenerico(comando);
+            return new RespostaComando() { Sucesso = resposta.IsSucesso };
+        }
+
+        public RespostaComando GerarGuidUsuario(GerarGuidUsuarioComando comando)
+        {
+            IRespostaComando resposta = _barramentoComando.EnviarComandoGenerico(comando);
+            return new RespostaComando() { Sucesso = resposta.IsSucesso };
+        }
+
+        public RespostaComando ResetarSenha(ResetarSenhaComando comando)
+        {
+            IRespostaComando resposta = _barramentoComando.EnviarComandoGenerico(comando);
+            return new RespostaComando() { Sucesso = resposta.IsSucesso };
+        }
+
+        public RespostaComando DesvincularUsuarioGis(DesvincularUsuarioGisComando comando)
         {
             IRespostaComando resposta = _barramentoComando.EnviarComandoGenerico(comando);
             return new RespostaComando() { Sucesso = resposta.IsSucesso };

@@ -276,7 +276,7 @@ namespace Dominio.CadastroFormas.Servicos.Dados
 
                 // The same campo specification is reused both to list the rows to iterate and,
                 // inside the loop, to find the field codes.
-                Parallel.ForEach(_servicoBD.CarregarPorEspecificacoes<TabelaVerticalCampo>(CadastroFormasEspecificacao.CarregarCamposPorTabela(codigoTipoEntidade)), (x) =>
+                Parallel.ForEach(_servicoBD.CarregarPorEspecificacoes<TabelaVerticalRepositorio>(CadastroFormasEspecificacao.CarregarEntidadesPorTabela(codigoTipoEntidade)).Select(r => r.CodigoGrupo).Distinct().ToList().Select(grupo => new EntidadeOV { CodigoGrupoEntidade = grupo }), (x) =>
                 {
                     // The lock covers the whole body, so the iterations run one at a time. This
                     // protects listaRetorno and the shared _servicoBD.

@@ -20,7 +20,7 @@ namespace Dominio.ChatWeb.Comandos.ManipuladorComandos
     [ActiveClassUnityCommandHandler]
     public class ExcluirIntegranteGrupoManipulacaoComando : ManipuladorComandoGenerico<ExcluirIntegranteGrupoComando, ContextoChatWeb>
     {
-        public ExcluirIntegranteGrupoManipulacaoComando(IContextoComandoDominio<ContextoChatWeb> contexto) : base(contexto, RepositorioTipoComandoTransacao.Transacao, IsolationLevel.Serializable)
+        public ExcluirIntegranteGrupoManipulacaoComando(IContextoComandoDominio<ContextoChatWeb> contexto) : base(contexto, RepositorioTipoComandoTransacao.Sim, IsolationLevel.Serializable)
         {
         }
 

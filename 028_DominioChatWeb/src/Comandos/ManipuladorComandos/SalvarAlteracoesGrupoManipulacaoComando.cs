@@ -22,7 +22,7 @@ namespace Dominio.ChatWeb.Comandos.ManipuladorComandos
     [ActiveClassUnityCommandHandler]
     public class SalvarAlteracoesGrupoManipulacaoComando : ManipuladorComandoGenerico<SalvarAlteracoesGrupoComando, ContextoChatWeb>
     {
-        public SalvarAlteracoesGrupoManipulacaoComando(IContextoComandoDominio<ContextoChatWeb> contexto) : base(contexto, RepositorioTipoComandoTransacao.Transacao, IsolationLevel.Serializable)
+        public SalvarAlteracoesGrupoManipulacaoComando(IContextoComandoDominio<ContextoChatWeb> contexto) : base(contexto, RepositorioTipoComandoTransacao.Sim, IsolationLevel.Serializable)
         {
         }
 

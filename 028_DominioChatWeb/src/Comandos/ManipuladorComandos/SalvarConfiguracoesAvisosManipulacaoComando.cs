@@ -20,7 +20,7 @@ namespace Dominio.ChatWeb.Comandos.ManipuladorComandos
     [ActiveClassUnityCommandHandler]
     public class SalvarConfiguracoesAvisosManipulacaoComando : ManipuladorComandoGenerico<SalvarConfiguracoesAvisosComando, ContextoChatWeb>
     {
-        public SalvarConfiguracoesAvisosManipulacaoComando(IContextoComandoDominio<ContextoChatWeb> contexto) : base(contexto, RepositorioTipoComandoTransacao.ComandoExecuteNonQuery, IsolationLevel.Serializable)
+        public SalvarConfiguracoesAvisosManipulacaoComando(IContextoComandoDominio<ContextoChatWeb> contexto) : base(contexto, RepositorioTipoComandoTransacao.Nao, IsolationLevel.Serializable)
         {
         }
 

@@ -22,7 +22,7 @@ namespace Dominio.ChatWeb.Comandos.ManipuladorComandos
     [ActiveClassUnityCommandHandler]
     public class SalvarConversaManipulacaoComando : ManipuladorComandoGenerico<SalvarConversaComando, ContextoChatWeb>
     {
-        public SalvarConversaManipulacaoComando(IContextoComandoDominio<ContextoChatWeb> contexto) : base(contexto, RepositorioTipoComandoTransacao.Transacao, IsolationLevel.Serializable)
+        public SalvarConversaManipulacaoComando(IContextoComandoDominio<ContextoChatWeb> contexto) : base(contexto, RepositorioTipoComandoTransacao.Sim, IsolationLevel.Serializable)
         {
         }
 

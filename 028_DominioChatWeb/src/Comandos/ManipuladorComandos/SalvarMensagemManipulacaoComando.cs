@@ -19,7 +19,7 @@ namespace Dominio.ChatWeb.Comandos.ManipuladorComandos
     [ActiveClassUnityCommandHandler]
     public class SalvarMensagemManipulacaoComando : ManipuladorComandoGenerico<SalvarMensagemComando, ContextoChatWeb>
     {
-        public SalvarMensagemManipulacaoComando(IContextoComandoDominio<ContextoChatWeb> contexto) : base(contexto, RepositorioTipoComandoTransacao.Transacao, IsolationLevel.Serializable)
+        public SalvarMensagemManipulacaoComando(IContextoComandoDominio<ContextoChatWeb> contexto) : base(contexto, RepositorioTipoComandoTransacao.Sim, IsolationLevel.Serializable)
         {
         }
 

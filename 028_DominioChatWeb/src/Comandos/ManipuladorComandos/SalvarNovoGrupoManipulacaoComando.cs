@@ -19,7 +19,7 @@ namespace Dominio.ChatWeb.Comandos.ManipuladorComandos
     [ActiveClassUnityCommandHandler]
     public class SalvarNovoGrupoManipulacaoComando : ManipuladorComandoGenerico<SalvarNovoGrupoComando, ContextoChatWeb>
     {
-        public SalvarNovoGrupoManipulacaoComando(IContextoComandoDominio<ContextoChatWeb> contexto) : base(contexto, RepositorioTipoComandoTransacao.Transacao, IsolationLevel.Serializable)
+        public SalvarNovoGrupoManipulacaoComando(IContextoComandoDominio<ContextoChatWeb> contexto) : base(contexto, RepositorioTipoComandoTransacao.Sim, IsolationLevel.Serializable)
         {
         }
 

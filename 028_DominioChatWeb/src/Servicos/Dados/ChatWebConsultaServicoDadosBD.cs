@@ -209,6 +209,19 @@ namespace Dominio.ChatWeb.Servicos.Dados
             return msgs.OrderBy(x => x.DataEnviada);
         }
 
+        /// <summary>
+        /// Unread driver messages per conversation, keyed by the conversation code; conversations
+        /// with nothing unread are left out.
+        /// </summary>
+        public Dictionary<string, int> CarregarQuantidadeMensagensNaoLidas()
+        {
+            var mensagens = _servicoBD.CarregarPorEspecificacoes<Mensagem>(
+                EspecificacaoChatWeb.CarregarMensagensNaoLidas((int)Contexto.ChatWeb.Tipos.TipoUsuario.Motorista)).ToList();
+
+            return mensagens.GroupBy(m => m.CodigoConversa)
+                .ToDictionary(g => g.Key.ToString(), g => g.Count());
+        }
+
         public IEnumerable<Mensagem> CarregarMensagemTodosPorConversa(int codigoConversa)
         {
             var msgs = _servicoBD.CarregarPorEspecificacoes<Mensagem>(
@@ -240,12 +253,12 @@ namespace Dominio.ChatWeb.Servicos.Dados
 
                 // Exactly one field marked DQ is expected to act as the key; First throws when
                 // none is set, and all RT fields become return columns.
-                var campoQueryString = confTabela.ConfiguracaoAppTabelaCampo.First(x => x.TipoCampoChaveRetorno == (int)TipoCampoChaveRetorno.DQ);
+                var campoQueryString = confTabela.ConfiguracaoAppTabelaCampo.First(x => x.TipoCampoChaveRetorno == (int)TipoCampoChaveRetorno.Chave);
                 configConsulta.CodigosChave[campoQueryString.CodigoCampoTabelaVertical] = campoQueryString.TipoCampoTabelaVertical;
 
                 // ToDictionary throws if two return fields share the same vertical-table field
                 // code.
-                var campos = confTabela.ConfiguracaoAppTabelaCampo.Where(x => x.TipoCampoChaveRetorno == (int)TipoCampoChaveRetorno.RT).ToDictionary(x => x.CodigoCampoTabelaVertical, x => x.TipoCampoTabelaVertical);
+                var campos = confTabela.ConfiguracaoAppTabelaCampo.Where(x => x.TipoCampoChaveRetorno == (int)TipoCampoChaveRetorno.Retorno).ToDictionary(x => x.CodigoCampoTabelaVertical, x => x.TipoCampoTabelaVertical);
                 configConsulta.CodigosRetorno = campos;
 
                 configConsulta.ConfTabela = confTabela;
@@ -319,5 +332,25 @@ namespace Dominio.ChatWeb.Servicos.Dados
             var conversas = _servicoBD.CarregarTodos<Conversa>();
             return conversas;
         }
+
+
+        #region Dispose
+
+        public void Dispose()
+        {
+            if (_servicoBD != null)
+            {
+                _servicoBD.Dispose();
+                _servicoBD = null;
+            }
+
+            if (_servicoComum != null)
+            {
+                _servicoComum.Dispose();
+                _servicoComum = null;
+            }
+        }
+
+        #endregion
     }
 }

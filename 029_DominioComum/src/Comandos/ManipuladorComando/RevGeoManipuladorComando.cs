@@ -11,7 +11,7 @@ namespace Dominio.Comum.Comandos.ManipuladorComando
         /// <summary>
         /// Runs under the base class's non-database transaction mode, with Serializable isolation.
         /// </summary>
-        public RevGeoManipuladorComando(InfraEstrutura.Geral.Dominio.Contexto.IContextoComandoDominio<ContextoComum> contexto) : base(contexto, RepositorioTipoComandoTransacao.NaoBancoDados, System.Transactions.IsolationLevel.Serializable)
+        public RevGeoManipuladorComando(InfraEstrutura.Geral.Dominio.Contexto.IContextoComandoDominio<ContextoComum> contexto) : base(contexto, RepositorioTipoComandoTransacao.Nao, System.Transactions.IsolationLevel.Serializable)
         {
 
         }

@@ -25,6 +25,7 @@ namespace Dominio.Comum.Servicos.Dados
 
         readonly IConsultaEntidadesDominioServico<ContextoComum> _servicoBD;
         readonly IRepositoryDapper _repositoryDapper;
+        readonly ClienteGeocode _clienteGeocode = new ClienteGeocode();
 
         #endregion
 
@@ -150,7 +151,7 @@ namespace Dominio.Comum.Servicos.Dados
                     var configuracao = new ConfiguracaoConsultaTabelaVertical() { CodigoTabela = confTabela.CodigoTabelaVertical };
                     // First throws if the table has no field marked as the key, so every
                     // configured table needs exactly one usable key field.
-                    var chave = confTabela.ConfiguracaoAppTabelaCampo.First(x => x.TipoCampoChaveRetorno == (int)CampoChaveRetornoTabVert.Chave);
+                    var chave = confTabela.ConfiguracaoAppTabelaCampo.First(x => x.TipoCampoChaveRetorno == (int)TipoCampoChaveRetorno.Chave);
                     configuracao.CodigosChave[chave.CodigoCampoTabelaVertical] = chave.TipoCampoTabelaVertical;
                     // The return set takes every field configured for the table, the key field
                     // included, so the value query below fetches all of them.
@@ -335,6 +336,155 @@ namespace Dominio.Comum.Servicos.Dados
         }
 
 
+
+        #endregion
+
+        #region Cache
+
+        /// <summary>
+        /// This service keeps no cache itself: the process-wide cache (CacheGenerico, over
+        /// MemoryCache.Default, the store the host registers as ICache) is filled from this
+        /// service's lists the way ComumConsultaServicoDadosCache fills it. The wrapper is not
+        /// disposed, since that would dispose this service.
+        /// </summary>
+        public void AtualizarCache()
+        {
+            new ComumConsultaServicoDadosCache(this, new InfraEstrutura.CacheGenerico()).AtualizarCache();
+        }
+
+        /// <summary>
+        /// Non-deleted sectors that belong to a non-deleted operation of the company.
+        /// </summary>
+        public List<SetorCache> CarregarSetores(int codigoEmpresa)
+        {
+            var operacoes = _servicoBD.CarregarTodos<Operacoes>().AsQueryable().Where(o => o.CodigoEmpresa == codigoEmpresa && o.Apagado == "F");
+            var codigosSetores = _servicoBD.CarregarTodos<OperacaoSetor>().AsQueryable()
+                .Join(operacoes, os => os.CodigoOperacao, o => o.Codigo, (os, o) => os.CodigoSetor);
+
+            return _servicoBD.CarregarTodos<Setor>().AsQueryable()
+                .Where(s => s.Apagado == "F" && codigosSetores.Contains(s.Codigo))
+                .Select(s => new SetorCache
+                {
+                    Codigo = s.Codigo,
+                    Descricao = s.Descricao,
+                    Apelido = s.Apelido
+                }).ToList();
+        }
+
+        /// <summary>
+        /// Status codes (OPERACOES_STATUS_SETORES) with the identifier of their flag type, e.g.
+        /// "MOT", through FLAGS_STATUS, FLAGS_TECNOLOGIA and FLAGS_TIPOS.
+        /// </summary>
+        public List<FlagStatusCache> CarregarFlagStatus()
+        {
+            var flagsStatus = _servicoBD.CarregarTodos<FlagStatus>().AsQueryable().Where(f => f.Apagado == "F");
+            var tecnologias = _servicoBD.CarregarTodos<FlagTecnologia>().AsQueryable();
+            var tipos = _servicoBD.CarregarTodos<FlagTipo>().AsQueryable();
+
+            return flagsStatus
+                .Join(tecnologias, fs => fs.CodigoFlag, ft => ft.Codigo, (fs, ft) => new { fs.CodigoStatus, ft.Tipo })
+                .Join(tipos, f => f.Tipo, tp => (int?)tp.Codigo, (f, tp) => new FlagStatusCache
+                {
+                    CodigoOperacaoStatusSetor = f.CodigoStatus,
+                    IdentificadorStatus = tp.Identificador
+                }).ToList();
+        }
+
+        /// <summary>
+        /// One row per period, operation and sector: a period reaches a sector through its visit
+        /// agenda (PERIODOS_VISITA_AGENDA) and the operation-sector rows whose agenda is that visit
+        /// period.
+        /// </summary>
+        public List<PeriodosCache> CarregarPeriodos(int codigoEmpresa)
+        {
+            var periodos = _servicoBD.CarregarTodos<Periodos>().AsQueryable().Where(p => p.CodigoEmpresa == codigoEmpresa && p.Apagado == "F");
+            var agendas = _servicoBD.CarregarTodos<PeriodoVisitaAgenda>().AsQueryable().Where(a => a.Apagado == "F");
+            var operacoesSetores = _servicoBD.CarregarTodos<OperacaoSetor>().AsQueryable();
+
+            return periodos
+                .Join(agendas, p => p.Codigo, a => a.CodigoPeriodo, (p, a) => new { p.Codigo, p.Descricao, a.CodigoPeriodoVisita })
+                .Join(operacoesSetores, pa => pa.CodigoPeriodoVisita, os => os.CodigoAgenda, (pa, os) => new PeriodosCache
+                {
+                    Codigo = pa.Codigo,
+                    Descricao = pa.Descricao,
+                    CodigoOperacao = os.CodigoOperacao,
+                    CodigoSetor = os.CodigoSetor
+                }).Distinct().ToList();
+        }
+
+        #endregion
+
+        #region Pesquisa de Motoristas (Tabela Vertical)
+
+        public MotoristaTabVert CarregarMotoristaPorMatricula(int codigoEmpresa, string matricula)
+        {
+            return CarregarMotoristaTabelaVertical(codigoEmpresa).FirstOrDefault(m => m.Matricula == matricula);
+        }
+
+        /// <summary>
+        /// Same rules as the cache service: with codigoOperacao, drivers of that operation and
+        /// drivers with no operation are searched; the stored badge without leading zeros is
+        /// compared with the input read as hex, then RFID or registration match exactly.
+        /// </summary>
+        public MotoristaTabVert CarregarMotoristaPorCracha(int codigoEmpresa, string cracha, int? codigoOperacao = null)
+        {
+            var motoristas = CarregarMotoristaTabelaVertical(codigoEmpresa)
+                .Where(m => !codigoOperacao.HasValue || !m.CodigoOperacao.HasValue || m.CodigoOperacao == codigoOperacao).ToList();
+
+            return motoristas.FirstOrDefault(m => !string.IsNullOrWhiteSpace(m.Cracha) && m.Cracha.TrimStart('0') == InfraEstrutura.MetodosExtensao.FromHexToDec(cracha))
+                ?? motoristas.FirstOrDefault(m => (!string.IsNullOrWhiteSpace(m.Rfid) && m.Rfid.Equals(cracha))
+                                                || (!string.IsNullOrWhiteSpace(m.Matricula) && m.Matricula.Equals(cracha)));
+        }
+
+        /// <summary>
+        /// Badge first (a numeric value compared in uppercase hex, "255" as "FF"), then RFID, then
+        /// registration number; the first hit wins.
+        /// </summary>
+        public MotoristaTabVert CarregarMotoristaPorRegra(int codigoEmpresa, string valor)
+        {
+            var motoristas = CarregarMotoristaTabelaVertical(codigoEmpresa).ToList();
+            MotoristaTabVert motorista = null;
+
+            if (int.TryParse(valor, out int valorDecimal))
+                motorista = motoristas.FirstOrDefault(m => m.Cracha != null && m.Cracha == valorDecimal.ToString("X"));
+
+            return motorista
+                ?? motoristas.FirstOrDefault(m => m.Rfid != null && m.Rfid == valor)
+                ?? motoristas.FirstOrDefault(m => m.Matricula == valor);
+        }
+
+        #endregion
+
+        #region Geocode
+
+        /// <summary>
+        /// Addresses and routes come from the Dalnolia geocode API, the source
+        /// ComumConsultaServicoDados also reads; failures reach the caller.
+        /// </summary>
+        public Endereco ConsultaRevGeo(double lat, double lng)
+        {
+            return _clienteGeocode.ConsultaRevGeo(lat, lng);
+        }
+
+        public Endereco ConsultaGeocode(string endereco)
+        {
+            return _clienteGeocode.ConsultaGeocode(endereco);
+        }
+
+        public Endereco BuscarCidade(string cidade)
+        {
+            return _clienteGeocode.BuscarCidade(cidade);
+        }
+
+        public object BuscarRota(List<Posicao> pontos)
+        {
+            return _clienteGeocode.BuscarRota(pontos);
+        }
+
+        public List<Endereco> ConsultaLocalidade(string endereco)
+        {
+            return _clienteGeocode.ConsultaLocalidade(endereco);
+        }
 
         #endregion
     }

@@ -18,7 +18,7 @@ namespace Dominio.Controle.Comandos.ManipuladorComando
     public class ExcluirAlertaManipulacaoComando : ManipuladorComandoGenerico<ExcluirAlertaComando, Contexto.Controle.DB.ContextoControle>
     {
         public ExcluirAlertaManipulacaoComando(InfraEstrutura.Geral.Dominio.Contexto.IContextoComandoDominio<Contexto.Controle.DB.ContextoControle> contexto)
-            : base(contexto, RepositorioTipoComandoTransacao.Transacao)
+            : base(contexto, RepositorioTipoComandoTransacao.Sim)
         {   }
 
         public override IRespostaComando ExecutarComando(ExcluirAlertaComando comando)
@@ -26,7 +26,7 @@ namespace Dominio.Controle.Comandos.ManipuladorComando
             var alerta = this.Repositorio.CarregarPorCodigo<AssistenteOpAlertas>(comando.Codigo);
 
             // The publisher is created before the lookup, so both branches must dispose it.
-            var enviarMsg = Produtor.CreateInstance(TipoMQ.RabbitMQ, ETipoFila.Publisher);
+            var enviarMsg = Produtor.CreateInstance(TipoMQ.AssistenteOpAlertasMsg);
 
             if (alerta != null)
             {

@@ -17,7 +17,7 @@ namespace Dominio.Controle.Comandos.ManipuladorComando
     public class ExcluirAplicacaoManipulacaoComando : ManipuladorComandoGenerico<ExcluirAplicacaoComando, Contexto.Controle.DB.ContextoControle>
     {
         public ExcluirAplicacaoManipulacaoComando(InfraEstrutura.Geral.Dominio.Contexto.IContextoComandoDominio<Contexto.Controle.DB.ContextoControle> contexto)
-            : base(contexto, RepositorioTipoComandoTransacao.SemTransacao)
+            : base(contexto, RepositorioTipoComandoTransacao.Nao)
         {   }
 
         public override IRespostaComando ExecutarComando(ExcluirAplicacaoComando comando)

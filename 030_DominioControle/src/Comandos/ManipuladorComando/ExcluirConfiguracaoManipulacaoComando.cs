@@ -15,7 +15,7 @@ namespace Dominio.Controle.Comandos.ManipuladorComando
     public class ExcluirConfiguracaoManipulacaoComando : ManipuladorComandoGenerico<ExcluirConfiguracaoComando, Contexto.Controle.DB.ContextoControle>
     {
         public ExcluirConfiguracaoManipulacaoComando(InfraEstrutura.Geral.Dominio.Contexto.IContextoComandoDominio<Contexto.Controle.DB.ContextoControle> contexto)
-            : base(contexto, RepositorioTipoComandoTransacao.Transacao)
+            : base(contexto, RepositorioTipoComandoTransacao.Sim)
         {   }
 
         public override IRespostaComando ExecutarComando(ExcluirConfiguracaoComando comando)

@@ -18,7 +18,7 @@ namespace Dominio.Controle.Comandos.ManipuladorComando
     public class ExcluirMensagensManipulacaoComando : ManipuladorComandoGenerico<ExcluirMensagensComando, Contexto.Controle.DB.ContextoControle>
     {
         public ExcluirMensagensManipulacaoComando(InfraEstrutura.Geral.Dominio.Contexto.IContextoComandoDominio<Contexto.Controle.DB.ContextoControle> contexto)
-            : base(contexto, RepositorioTipoComandoTransacao.Transacao)
+            : base(contexto, RepositorioTipoComandoTransacao.Sim)
         {   }
 
         public override IRespostaComando ExecutarComando(ExcluirMensagensComando comando)
@@ -26,7 +26,7 @@ namespace Dominio.Controle.Comandos.ManipuladorComando
             var mensagem = this.Repositorio.CarregarPorCodigo<AssistenteOpMensagens>(comando.Codigo);
 
             // Created before the null check, so the not-found branch disposes it too.
-            var enviarMsg = Produtor.CreateInstance(TipoMQ.RabbitMQ, ETipoFila.Publisher);
+            var enviarMsg = Produtor.CreateInstance(TipoMQ.AssistenteOpAlertasMsg);
 
             if (mensagem != null)
             {

@@ -19,12 +19,12 @@ namespace Dominio.Controle.Comandos.ManipuladorComando
     public class SalvarAlertaManipulacaoComando : ManipuladorComandoGenerico<SalvarAlertaComando, Contexto.Controle.DB.ContextoControle>
     {
         public SalvarAlertaManipulacaoComando(InfraEstrutura.Geral.Dominio.Contexto.IContextoComandoDominio<Contexto.Controle.DB.ContextoControle> contexto)
-            : base(contexto, RepositorioTipoComandoTransacao.Transacao)
+            : base(contexto, RepositorioTipoComandoTransacao.Sim)
         {   }
 
         public override IRespostaComando ExecutarComando(SalvarAlertaComando comando)
         {
-            var enviarMsg = Produtor.CreateInstance(TipoMQ.RabbitMQ, ETipoFila.Publisher);
+            var enviarMsg = Produtor.CreateInstance(TipoMQ.AssistenteOpAlertasMsg);
 
             // Zero or a negative code means a new alert.
             if (comando.Alerta.Codigo > 0)

@@ -17,7 +17,7 @@ namespace Dominio.Controle.Comandos.ManipuladorComando
         /// Runs without a transaction, so the insert is not combined with other writes.
         /// </summary>
         public SalvarAplicacaoManipulacaoComando(InfraEstrutura.Geral.Dominio.Contexto.IContextoComandoDominio<Contexto.Controle.DB.ContextoControle> contexto)
-            : base(contexto, RepositorioTipoComandoTransacao.SemTransacao)
+            : base(contexto, RepositorioTipoComandoTransacao.Nao)
         {   }
 
         public override IRespostaComando ExecutarComando(SalvarAplicacaoComando comando)

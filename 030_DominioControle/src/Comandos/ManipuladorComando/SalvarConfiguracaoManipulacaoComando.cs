@@ -28,7 +28,7 @@ namespace Dominio.Controle.Comandos.ManipuladorComando
         /// Runs inside a database transaction at Serializable isolation. This is so the check for
         /// an already-used operation and the insert that follows see a stable set of rows.
         /// </summary>
-        public SalvarConfiguracaoManipulacaoComando(IContextoComandoDominio<Contexto.Controle.DB.ContextoControle> contexto) : base(contexto, RepositorioTipoComandoTransacao.TransacaoBancoDados, System.Transactions.IsolationLevel.Serializable)
+        public SalvarConfiguracaoManipulacaoComando(IContextoComandoDominio<Contexto.Controle.DB.ContextoControle> contexto) : base(contexto, RepositorioTipoComandoTransacao.Sim, System.Transactions.IsolationLevel.Serializable)
         {
         }
 
@@ -36,7 +36,7 @@ namespace Dominio.Controle.Comandos.ManipuladorComando
         {
             // The producer is opened before any branching. Only the success paths dispose it; the
             // early duplicate-operation return leaves it undisposed.
-            var produtor = Produtor.CreateInstance(TipoMQ.Controle, ETipoFila.Fila);
+            var produtor = Produtor.CreateInstance(TipoMQ.AssistenteOpConfig);
 
 
             // Se tiver o código e não for 0, será uma edição

@@ -19,13 +19,13 @@ namespace Dominio.Controle.Comandos.ManipuladorComando
     [ActiveClassUnityCommandHandler]
     public class SalvarMensagemManipulacaoComando : ManipuladorComandoGenerico<SalvarMensagemComando, ContextoControle>
     {
-        public SalvarMensagemManipulacaoComando(IContextoComandoDominio<Contexto.Controle.DB.ContextoControle> contexto) : base(contexto, RepositorioTipoComandoTransacao.TransacaoBancoDados, System.Transactions.IsolationLevel.Serializable)
+        public SalvarMensagemManipulacaoComando(IContextoComandoDominio<Contexto.Controle.DB.ContextoControle> contexto) : base(contexto, RepositorioTipoComandoTransacao.Sim, System.Transactions.IsolationLevel.Serializable)
         {
         }
 
         public override IRespostaComando ExecutarComando(SalvarMensagemComando comando)
         {
-            var produtor = Produtor.CreateInstance(TipoMQ.MqMensagem, ETipoFila.Fila);
+            var produtor = Produtor.CreateInstance(TipoMQ.AssistenteOpAlertasMsg);
 
             // Verifica se é edição
             if (comando.Mensagem.Codigo > 0)

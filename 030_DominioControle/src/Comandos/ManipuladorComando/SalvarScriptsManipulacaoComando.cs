@@ -18,7 +18,7 @@ namespace Dominio.Controle.Comandos.ManipuladorComando
     [ActiveClassUnityCommandHandler]
     public class SalvarScriptsManipulacaoComando : ManipuladorComandoGenerico<SalvarScriptsComando, ContextoControle>
     {
-        public SalvarScriptsManipulacaoComando(IContextoComandoDominio<Contexto.Controle.DB.ContextoControle> contexto) : base(contexto, RepositorioTipoComandoTransacao.SalvarAlterar, System.Transactions.IsolationLevel.Serializable)
+        public SalvarScriptsManipulacaoComando(IContextoComandoDominio<Contexto.Controle.DB.ContextoControle> contexto) : base(contexto, RepositorioTipoComandoTransacao.Nao, System.Transactions.IsolationLevel.Serializable)
         {
         }
 

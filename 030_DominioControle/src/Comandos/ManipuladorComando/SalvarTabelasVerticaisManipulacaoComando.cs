@@ -24,7 +24,7 @@ namespace Dominio.Controle.Comandos.ManipuladorComando
         /// Opens a write transaction at Serializable isolation, so the remove-then-rebuild sequence
         /// runs under one isolation scope.
         /// </summary>
-        public SalvarTabelasVerticaisManipulacaoComando(IContextoComandoDominio<ContextoControle> contexto) : base (contexto, RepositorioTipoComandoTransacao.ComandoEscrita, IsolationLevel.Serializable)
+        public SalvarTabelasVerticaisManipulacaoComando(IContextoComandoDominio<ContextoControle> contexto) : base (contexto, RepositorioTipoComandoTransacao.Sim, IsolationLevel.Serializable)
         {
         }
 

@@ -23,7 +23,7 @@ namespace Dominio.Controle.Comandos.ManipuladorComando
 		/// <summary>
 		/// Serializable isolation keeps the delete and rebuild under one isolation scope.
 		/// </summary>
-		public SalvarVinculacoesManipulacaoComando(IContextoComandoDominio<ContextoControle> contexto) : base(contexto, RepositorioTipoComandoTransacao.ComandoLeitura, IsolationLevel.Serializable)
+		public SalvarVinculacoesManipulacaoComando(IContextoComandoDominio<ContextoControle> contexto) : base(contexto, RepositorioTipoComandoTransacao.Sim, IsolationLevel.Serializable)
         {
         }
 

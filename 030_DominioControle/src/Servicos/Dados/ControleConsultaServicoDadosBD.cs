@@ -3,7 +3,7 @@ namespace Dominio.Controle.Servicos.Dados
     using System;
     using System.Collections.Generic;
     using System.Linq;
-    using Aplicacao.Geral;
+    using global::Aplicacao.Geral;
     using AutoMapper;
     using Contexto.Controle.DB;
     using Contexto.Controle.Entidades;
@@ -16,7 +16,7 @@ namespace Dominio.Controle.Servicos.Dados
     using Dominio.Controle.ObjetoValor.TabelasVerticais;
     using InfraEstrutura.Enumeradores;
     using InfraEstrutura.Geral.Dominio.Contexto;
-    using Aplicacao.Geral.Componente.Utils;
+    using global::Aplicacao.Geral.Componente.Utils;
     using Contexto.Controle.Entidades.TebelasConfiguracao;
 
     public partial class ControleConsultaServicoDadosBD : IControleConsultaServicoDados, IDisposable
@@ -358,7 +358,7 @@ namespace Dominio.Controle.Servicos.Dados
                 x => x.ConfiguracaoAppTabela.Select(y => y.ConfiguracaoAppTabelaCampo)).FirstOrDefault(
                 x =>
                     x.NomeAplicativo.Equals(
-                        MnmonicoAplicacao.ASSISTENTEOPERACAO.Descricao()) &&
+                        MnmonicoAplicacao.AssistenteOperacao.Descricao()) &&
                     x.CodigoEmpresa == codigoEmpresa);
 
             var aplicacoes = new List<Aplicacoes>();
@@ -466,7 +466,7 @@ namespace Dominio.Controle.Servicos.Dados
 
             aplicacoes.ForEach(app =>
                 {
-                    var vinc = this.CarregarVinculacao(codigoEmpresa, app.CodigoGrupo, Vinculacoes.Configuracoes);
+                    var vinc = this.CarregarVinculacao(codigoEmpresa, app.CodigoGrupo, Vinculacoes.AplicacoesConfigAplicacoes);
 
                     var obj = new ConfiguracaoAplicacaoVertical
                     {
@@ -485,7 +485,7 @@ namespace Dominio.Controle.Servicos.Dados
                     {
                         foreach (var v in obj.Configuracao)
                         {
-                            var vincOpt = CarregarVinculacao(codigoEmpresa, v.CodigoGrupo, Vinculacoes.OpcoesConfiguracao);
+                            var vincOpt = CarregarVinculacao(codigoEmpresa, v.CodigoGrupo, Vinculacoes.ConfigAplicacoesOpcoes);
                             v.OpcoesConfiguracoes = vincOpt != null && vincOpt.Any()
                                                         ? CarregarTabelaVerticalOptConfig(codigoEmpresa)
                                                               .Where(x => vincOpt.Contains(x.CodigoGrupo))
@@ -546,7 +546,7 @@ namespace Dominio.Controle.Servicos.Dados
                 // A link counts only while both the group and the record have Apagado "F", belong
                 // to the configured link table, have the given parent group, and have no unlink
                 // date. The result is the list of child group codes.
-                var lista = agrupamentos.Join(registros, a => a.CodigoVinculacaoAgrupamento, r => r.CodigoVinculacaoAgrupamento, (a, r) => new { a, r }).
+                var lista = agrupamentos.Join(registros, a => a.Codigo, r => r.CodigoVinculacaoAgrupamento, (a, r) => new { a, r }).
                                 Where(h => h.a.Apagado == "F" && h.r.Apagado == "F" && h.a.CodigoVinculacaoTabela ==
                                     configuracao.CodigoVinculacaoTabelas &&
                                     h.r.CodigoGrupoPai == codigoGrupoPai &&
@@ -564,7 +564,7 @@ namespace Dominio.Controle.Servicos.Dados
         {
             var aplicacao = _servicoBD.CarregarTodos<ConfiguracaoApp>(x => x.ConfiguracaoAppVinculacao).FirstOrDefault(
                 x =>
-                    x.NomeAplicativo.Equals(MnmonicoAplicacao.ASSISTENTEOPERACAO.Descricao()) &&
+                    x.NomeAplicativo.Equals(MnmonicoAplicacao.AssistenteOperacao.Descricao()) &&
                     x.CodigoEmpresa == codigoEmpresa);
 
             if (aplicacao != null)
@@ -582,7 +582,7 @@ namespace Dominio.Controle.Servicos.Dados
         {
             var aplicacao = _servicoBD.CarregarTodos<ConfiguracaoApp>(
                 x => x.ConfiguracaoAppTabela.Select(y => y.ConfiguracaoAppTabelaCampo)).FirstOrDefault(
-                    x => x.NomeAplicativo.Equals(MnmonicoAplicacao.ASSISTENTEOPERACAO.Descricao()) &&
+                    x => x.NomeAplicativo.Equals(MnmonicoAplicacao.AssistenteOperacao.Descricao()) &&
                     x.CodigoEmpresa == codigoEmpresa);
 
             var aplicacoes = new List<ConfigAplicacoes>();
@@ -650,7 +650,7 @@ namespace Dominio.Controle.Servicos.Dados
         {
             var aplicacao = _servicoBD.CarregarTodos<ConfiguracaoApp>(
                 x => x.ConfiguracaoAppTabela.Select(y => y.ConfiguracaoAppTabelaCampo)).FirstOrDefault(
-                    x => x.NomeAplicativo.Equals(MnmonicoAplicacao.ASSISTENTEOPERACAO.Descricao()) &&
+                    x => x.NomeAplicativo.Equals(MnmonicoAplicacao.AssistenteOperacao.Descricao()) &&
                     x.CodigoEmpresa == codigoEmpresa);
 
             var aplicacoes = new List<OpcoesConfigAplicacoes>();
@@ -781,6 +781,140 @@ namespace Dominio.Controle.Servicos.Dados
                 }).OrderBy(x => x.Data).ToList();
 
             return historico;
+        }
+
+        private List<Config> CarregarListaConfiguracoes(int codigoEmpresa)
+        {
+            var configuracoes = _servicoBD.CarregarPorEspecificacoes(ControleEspecificacao.CarregarConfiguracoesPorEmpresa(codigoEmpresa)).ToList();
+            var operacoes = _servicoBD.CarregarPorEspecificacoes(ControleEspecificacao.CarregarOperacoes(codigoEmpresa, new List<int>())).ToList();
+            var macros = _servicoBD.CarregarPorEspecificacoes(ControleEspecificacao.CarregarMacrosPorCodigos(
+                configuracoes.Where(c => c.CodigoMacro.HasValue).Select(c => c.CodigoMacro.Value).Distinct().ToList())).ToList();
+
+            return configuracoes.Select(c =>
+            {
+                var operacao = operacoes.FirstOrDefault(o => o.Codigo == c.CodigoOperacao);
+                var macro = macros.FirstOrDefault(m => m.Codigo == c.CodigoMacro);
+
+                return new Config()
+                {
+                    Codigo = c.Codigo,
+                    CodigoAppInicial = c.CodigoAppInicial,
+                    CodigoEmpresa = c.CodigoEmpresa,
+                    CodigoMacro = c.CodigoMacro,
+                    CodigoOperacao = c.CodigoOperacao,
+                    DataCriacao = c.DataCriacao,
+                    DataAlteracao = c.DataAlteracao,
+                    DescricaoOperacao = operacao?.Descricao,
+                    DescricaoMacro = macro?.Descricao,
+                    StatusMacro = macro?.Status,
+                    DataHoraAtivacaoMacro = macro?.DataHoraAtivacao,
+                    Aplicacoes = new List<string>()
+                };
+            }).OrderBy(c => c.DescricaoOperacao).ToList();
+        }
+
+        #region Tabela Vertical
+
+        private ConfiguracaoConsultaTabelaVertical CarregarConfiguracaoTabelaVertical(int codigoEmpresa, string mnemonicoTabela)
+        {
+            var aplicacao = _servicoBD.CarregarTodos<ConfiguracaoApp>(
+                x => x.ConfiguracaoAppTabela.Select(y => y.ConfiguracaoAppTabelaCampo)).FirstOrDefault(
+                    x => x.NomeAplicativo.Equals(MnmonicoAplicacao.AssistenteOperacao.Descricao()) &&
+                    x.CodigoEmpresa == codigoEmpresa);
+
+            var tabela = aplicacao?.ConfiguracaoAppTabela.FirstOrDefault(x => x.Identificador.Trim().Equals(mnemonicoTabela.Trim()));
+            var campoChave = tabela?.ConfiguracaoAppTabelaCampo.FirstOrDefault(x => x.TipoCampoChaveRetorno == (int)TipoCampoChaveRetorno.Chave);
+
+            if (campoChave == null)
+                return null;
+
+            var configuracao = new ConfiguracaoConsultaTabelaVertical()
+            {
+                CodigoTabela = tabela.CodigoTabelaVertical,
+                NomeCampoChave = "Codigo",
+                CodigosRetorno = tabela.ConfiguracaoAppTabelaCampo
+                    .Where(x => x.TipoCampoChaveRetorno == (int)TipoCampoChaveRetorno.Retorno)
+                    .ToDictionary(x => x.CodigoCampoTabelaVertical, x => x.TipoCampoTabelaVertical)
+            };
+            configuracao.CodigosChave[campoChave.CodigoCampoTabelaVertical] = campoChave.TipoCampoTabelaVertical;
+
+            return configuracao;
+        }
+
+        /// <summary>
+        /// Records of the vertical table the assistant configuration names by mnemonic: the key
+        /// field fills Codigo, the return fields joined fill Descricao.
+        /// </summary>
+        private IEnumerable<T> CarregarTabelaVertical<T>(int codigoEmpresa, string mnemonicoTabela) where T : class
+        {
+            var configuracao = CarregarConfiguracaoTabelaVertical(codigoEmpresa, mnemonicoTabela);
+
+            if (configuracao == null)
+                return new List<T>();
+
+            var codigos = _servicoBD.CarregarPorEspecificacoes(ControleEspecificacao.CarregarCodigosPorEmpresaTabelaCampoChave(
+                configuracao.CodigoTabela, configuracao.CodigosChave.First().Key)).ToList();
+            var descricoes = _servicoBD.CarregarPorEspecificacoes(ControleEspecificacao.CarregarDescricaoPorEmpresaTabelaCampoChave(
+                configuracao.CodigoTabela, configuracao.CodigosRetorno.Select(c => c.Key).ToArray())).ToList();
+
+            var tipo = typeof(T);
+            var propriedadeChave = tipo.GetProperty(configuracao.NomeCampoChave);
+            var propriedadeCodigoGrupo = tipo.GetProperty("CodigoGrupo");
+            var propriedadeDescricao = tipo.GetProperty("Descricao");
+
+            var lista = new List<T>();
+            foreach (var item in codigos)
+            {
+                var retorno = Activator.CreateInstance<T>();
+
+                if (configuracao.CodigosChave[item.CodigoCampo] == 1)
+                    propriedadeChave.SetValue(retorno, item.ValorString);
+                else
+                    propriedadeChave.SetValue(retorno, item.ValorInteiro);
+
+                propriedadeCodigoGrupo.SetValue(retorno, item.CodigoGrupo);
+                propriedadeDescricao.SetValue(retorno, string.Join(" ", descricoes.Where(c => c.CodigoGrupo == item.CodigoGrupo)
+                    .OrderBy(c => c.Codigo)
+                    .Select(c => configuracao.CodigosRetorno[c.CodigoCampo] == 1 ? c.ValorString : c.ValorInteiro.ToString())));
+
+                lista.Add(retorno);
+            }
+
+            return lista;
+        }
+
+        #endregion
+
+        public IEnumerable<VinculacaoTabela> CarregarVinculacoes(int codigoEmpresa)
+        {
+            var lista = _servicoBD.CarregarPorEspecificacoes<VinculacaoTabela>(ControleEspecificacao.CarregarVinculacoesPorEmpresa(codigoEmpresa)).ToList();
+
+            return lista;
+        }
+
+        public ListaMacros CarregarListaMacros(int codigoMacro)
+        {
+            var macro = _servicoBD.CarregarPorCodigo<Macros>(codigoMacro);
+            var operacao = macro != null ? _servicoBD.CarregarPorCodigo<Operacoes>(macro.CodigoOperacao) : null;
+
+            var camposMacro = _servicoBD.CarregarPorEspecificacoes(ControleEspecificacao.CarregarMacroArvore(codigoMacro)).ToList();
+            var tabelas = operacao != null
+                ? _servicoBD.CarregarPorEspecificacoes(ControleEspecificacao.CarregarEntidadePorEmpresa(operacao.CodigoEmpresa)).ToList()
+                : new List<TabelaVertical>();
+
+            return new ListaMacros()
+            {
+                CamposMacro = camposMacro.Select(m => new ItemCombobox()
+                {
+                    Codigo = m.Codigo,
+                    Descricao = m.Descricao
+                }).OrderBy(i => i.Descricao).ToList(),
+                TabelasVerticais = tabelas.Select(t => new ItemCombobox()
+                {
+                    Codigo = t.Codigo,
+                    Descricao = t.NomeAmigavel
+                }).OrderBy(i => i.Descricao).ToList()
+            };
         }
 
         #region Dispose

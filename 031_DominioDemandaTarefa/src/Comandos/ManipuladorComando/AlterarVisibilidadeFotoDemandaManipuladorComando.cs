@@ -83,6 +83,22 @@ namespace Dominio.DemandaTarefa.Comandos.ManipuladorComando
         }
 
         /// <summary>
+        /// Transação sobre o contexto deste manipulador, aberta por quem o executa.
+        /// </summary>
+        private InfraEstrutura.Geral.IContextoTransacao _transacao;
+
+        public InfraEstrutura.Geral.IContextoTransacao BeginTransaction(System.Transactions.IsolationLevel isolationLevel = System.Transactions.IsolationLevel.ReadUncommitted)
+        {
+            _transacao = new InfraEstrutura.Geral.CQRS.Dominio.ContextoTransacaoDominio<ContextoDemandaTarefa>(_contexto, isolationLevel);
+            return _transacao;
+        }
+
+        public bool PossuiTransacaoAberta()
+        {
+            return _transacao != null;
+        }
+
+        /// <summary>
         /// Disposes the injected context, so the handler owns it and it must not be reused after
         /// Dispose.
         /// </summary>

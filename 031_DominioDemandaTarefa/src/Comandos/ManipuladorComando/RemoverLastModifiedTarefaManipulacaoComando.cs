@@ -86,6 +86,22 @@ namespace Dominio.DemandaTarefa.Comandos.ManipuladorComando
         #region "IDisposable"
 
         /// <summary>
+        /// Transação sobre o contexto deste manipulador, aberta por quem o executa.
+        /// </summary>
+        private InfraEstrutura.Geral.IContextoTransacao _transacao;
+
+        public InfraEstrutura.Geral.IContextoTransacao BeginTransaction(System.Transactions.IsolationLevel isolationLevel = System.Transactions.IsolationLevel.ReadUncommitted)
+        {
+            _transacao = new InfraEstrutura.Geral.CQRS.Dominio.ContextoTransacaoDominio<ContextoDemandaTarefa>(_contexto, isolationLevel);
+            return _transacao;
+        }
+
+        public bool PossuiTransacaoAberta()
+        {
+            return _transacao != null;
+        }
+
+        /// <summary>
         /// The handler disposes the injected context, so the context must not be shared with
         /// anything that outlives the handler.
         /// </summary>

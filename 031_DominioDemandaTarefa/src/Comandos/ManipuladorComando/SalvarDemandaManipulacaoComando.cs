@@ -338,6 +338,22 @@ namespace Dominio.DemandaTarefa.Comandos.ManipuladorComando
         }
 
         /// <summary>
+        /// Transação sobre o contexto deste manipulador, aberta por quem o executa.
+        /// </summary>
+        private InfraEstrutura.Geral.IContextoTransacao _transacao;
+
+        public InfraEstrutura.Geral.IContextoTransacao BeginTransaction(System.Transactions.IsolationLevel isolationLevel = System.Transactions.IsolationLevel.ReadUncommitted)
+        {
+            _transacao = new InfraEstrutura.Geral.CQRS.Dominio.ContextoTransacaoDominio<ContextoDemandaTarefa>(_contexto, isolationLevel);
+            return _transacao;
+        }
+
+        public bool PossuiTransacaoAberta()
+        {
+            return _transacao != null;
+        }
+
+        /// <summary>
         /// Performs application-defined tasks associated with freeing, releasing, or resetting unmanaged resources.
         /// </summary>
         public void Dispose()

@@ -3,6 +3,7 @@ using Contexto.DemandaTarefa.Entidades;
 using Contexto.DemandaTarefa.Tipos;
 using Dominio.DemandaTarefa.Especificacao;
 using InfraEstrutura;
+using InfraEstrutura.Geral;
 using InfraEstrutura.Geral.CQRS.Comando;
 using InfraEstrutura.Geral.Dominio.Contexto;
 using Newtonsoft.Json.Linq;

@@ -4,6 +4,7 @@ using Contexto.DemandaTarefa.Tipos;
 using Dominio.Comum.Contratos.Dados;
 using Dominio.DemandaTarefa.ObjetoValor.Rest.Resposta;
 using InfraEstrutura;
+using InfraEstrutura.Geral;
 using InfraEstrutura.Geral.CQRS.Comando;
 using InfraEstrutura.Geral.Dominio.Contexto;
 using Newtonsoft.Json.Linq;

@@ -278,6 +278,22 @@ namespace Dominio.DemandaTarefa.Comandos.ManipuladorComando
             repositorioTarefaColaborador.SaveChanges();
         }
 
+        /// <summary>
+        /// Transação sobre o contexto deste manipulador, aberta por quem o executa.
+        /// </summary>
+        private InfraEstrutura.Geral.IContextoTransacao _transacao;
+
+        public InfraEstrutura.Geral.IContextoTransacao BeginTransaction(System.Transactions.IsolationLevel isolationLevel = System.Transactions.IsolationLevel.ReadUncommitted)
+        {
+            _transacao = new InfraEstrutura.Geral.CQRS.Dominio.ContextoTransacaoDominio<ContextoDemandaTarefa>(_contexto, isolationLevel);
+            return _transacao;
+        }
+
+        public bool PossuiTransacaoAberta()
+        {
+            return _transacao != null;
+        }
+
         public void Dispose()
         {
             // The context was received from outside, yet disposing this handler disposes it too.

@@ -8,6 +8,8 @@ namespace Dominio.DemandaTarefa.Contratos.Dados
     using Dominio.DemandaTarefa.ObjetoValor.Rest.Resposta;
     using Dominio.DemandaTarefa.ObjetoValor.TabelasDinamicas;
     using Dominio.DemandaTarefa.ObjetoValor.v2;
+    using Fiscal = Dominio.DemandaTarefa.ObjetoValor.TabelasDinamicas.Fiscal;
+    using TipoFiscal = Dominio.DemandaTarefa.ObjetoValor.TabelasDinamicas.TipoFiscal;
 
     /// <summary>
     /// Data-side query contract for demands, tasks and their supporting tables; implementations
@@ -227,6 +229,11 @@ namespace Dominio.DemandaTarefa.Contratos.Dados
         IEnumerable<GridTarefa> CarregarTarefasPorCodigo(List<int> listaCodigos, int codigoEmpresa);
 
         RegistroDispositivoFiscolApp CarregarRegistroDispositivoPorSessaoFiscal(int codigoFiscal);
+
+        /// <summary>
+        /// Sessões do aplicativo cujo dispositivo usa o registration id informado.
+        /// </summary>
+        IEnumerable<Contexto.DemandaTarefa.Entidades.FiscolApp.FiscolAppSessao> CarregarSessoesPorRegistrationId(string registrationId);
 
         IEnumerable<ApontamentoQuantitativoDemanda> CarregarApontamentosDemanda(
             int codigoDemanda, int codigoEmpresa);

@@ -21,6 +21,19 @@ namespace Dominio.DemandaTarefa.Enumeradores.Rest
         IfModifiedSince = 4,
 
         [Description("Location")]
-        Location = 5
+        Location = 5,
+
+        // Nomes com que os controladores do FiscolApp (v2) chamam os mesmos cabeçalhos.
+        [Description("Authorization")]
+        Token = Authorization,
+
+        [Description("If-Modified-Since")]
+        UltimaSincronizacao = IfModifiedSince,
+
+        [Description("Last-Modified")]
+        DatetimeServer = LastModified,
+
+        [Description("Location")]
+        Localization = Location
     }
 }

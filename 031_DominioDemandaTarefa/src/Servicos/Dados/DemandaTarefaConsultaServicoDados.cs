@@ -14,6 +14,8 @@ using InfraEstrutura.Geral;
 using InfraEstrutura.Geral.CQRS.Comando;
 using InfraEstrutura.Geral.Dominio.Contexto;
 using Dominio.DemandaTarefa.ObjetoValor.Rest.Resposta;
+using Fiscal = Dominio.DemandaTarefa.ObjetoValor.TabelasDinamicas.Fiscal;
+using TipoFiscal = Dominio.DemandaTarefa.ObjetoValor.TabelasDinamicas.TipoFiscal;
 
 namespace Dominio.DemandaTarefa.Servicos.Dados
 {
@@ -399,6 +401,26 @@ namespace Dominio.DemandaTarefa.Servicos.Dados
         public IEnumerable<T> CarregarTabelaVertical<T>(int codigoEmpresa, TabelasDemandaTarefa nomeTabela, string nomeCampoChave) where T : class
         {
             return this._servicoComumBD.CarregarTabelaVertical<T>(codigoEmpresa, nomeTabela, nomeCampoChave);
+        }
+
+        public IEnumerable<int> CarregarVinculacao(int codigoEmpresa, int codigoGrupoPai, VinculacaoDemandaTarefa nomeVinculacao)
+        {
+            return this._servicoComumBD.CarregarVinculacao(codigoEmpresa, codigoGrupoPai, nomeVinculacao);
+        }
+
+        public IEnumerable<int> CarregarVinculacao_X_Fiscal(int codigoEmpresa, int codigoGrupoPai, VinculacaoDemandaTarefa nomeVinculacao)
+        {
+            return this._servicoComumBD.CarregarVinculacao_X_Fiscal(codigoEmpresa, codigoGrupoPai, nomeVinculacao);
+        }
+
+        public IEnumerable<int> CarregarVinculacaoFiscal(int codigoEmpresa, int codigoRegistroPai, VinculacaoDemandaTarefa nomeVinculacao)
+        {
+            return this._servicoComumBD.CarregarVinculacaoFiscal(codigoEmpresa, codigoRegistroPai, nomeVinculacao);
+        }
+
+        public IEnumerable<int> CarregarVinculacaoFiscalInvertido(int codigoEmpresa, int codigoGrupoFilho, VinculacaoDemandaTarefa nomeVinculacao)
+        {
+            return this._servicoComumBD.CarregarVinculacaoFiscalInvertido(codigoEmpresa, codigoGrupoFilho, nomeVinculacao);
         }
 
         /// <summary>
@@ -1084,6 +1106,19 @@ namespace Dominio.DemandaTarefa.Servicos.Dados
             {
                 Logger.Error(e);
                 return null;
+            }
+        }
+
+        public IEnumerable<Contexto.DemandaTarefa.Entidades.FiscolApp.FiscolAppSessao> CarregarSessoesPorRegistrationId(string registrationId)
+        {
+            try
+            {
+                return this._servicoComumCache.CarregarSessoesPorRegistrationId(registrationId);
+            }
+            catch (Exception e)
+            {
+                Logger.Error(e);
+                return new List<Contexto.DemandaTarefa.Entidades.FiscolApp.FiscolAppSessao>();
             }
         }
 

@@ -1,6 +1,6 @@
 namespace Dominio.DemandaTarefa.Servicos.Dados
 {
-    using Aplicacao.Geral;
+    using global::Aplicacao.Geral;
     using Contexto.DemandaTarefa.DB;
     using Contexto.DemandaTarefa.Entidades;
     using Contratos.Dados;

@@ -38,6 +38,11 @@ namespace Dominio.DemandaTarefa.Servicos.Dados
             return null;
         }
 
+        public IEnumerable<FiscolAppSessao> CarregarSessoesPorRegistrationId(string registrationId)
+        {
+            return _servicoBD.CarregarPorEspecificacoes(DemandaTarefaEspecificacao.CarregarSessaoPorRegistrationId(registrationId)).ToList();
+        }
+
         public IEnumerable<GridTarefa> CarregarTarefasPorCodigo(List<int> listaCodigos, int codigoEmpresa)
         {
             // The measurements with their photos and the task's workers are loaded eagerly,

@@ -83,6 +83,11 @@ namespace Dominio.DemandaTarefa.Servicos.Dados
             return _servico.CarregarRegistroDispositivoPorSessaoFiscal(codigoFiscal);
         }
 
+        public IEnumerable<Contexto.DemandaTarefa.Entidades.FiscolApp.FiscolAppSessao> CarregarSessoesPorRegistrationId(string registrationId)
+        {
+            return _servico.CarregarSessoesPorRegistrationId(registrationId);
+        }
+
         public IEnumerable<ApontamentoQuantitativoDemanda> CarregarApontamentosDemanda(int codigoDemanda, int codigoEmpresa)
         {
             var apontamentos = _servico.CarregarApontamentosDemanda(codigoDemanda, codigoEmpresa);

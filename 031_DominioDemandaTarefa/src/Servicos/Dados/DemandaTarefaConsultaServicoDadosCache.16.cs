@@ -9,12 +9,6 @@ namespace Dominio.DemandaTarefa.Servicos.Dados
 {
     public partial class DemandaTarefaConsultaServicoDadosCache : IDemandaTarefaConsultaServicoDados, IDisposable
     {
-        /// <summary>
-        /// The wrapped data service that supplies the raw task and demand rows before names are
-        /// filled in.
-        /// </summary>
-        private IDemandaTarefaConsultaServicoDados _servico;
-
         public IEnumerable<GridDemanda> CarregarGridDemandaPorCodigos(int codigoEmpresa, List<int> codigosDemandas)
         {
             // Demand rows are loaded by the wrapped service and enriched by CarregarDemandas with

@@ -39,10 +39,10 @@ namespace Dominio.DemandaTarefa.Servicos.Dados
             var dadosApoio = new DadosApoioV2()
             {
                 MacroSetor = macroSetores
-                    .Where(p => niveisAcesso.Any(q => q.CodigoMacrosetor == p.CodigoGrupo))
+                    .Where(p => niveisAcesso.Any(q => q.CodigoMacroSetor == p.CodigoGrupo))
                     .Select(m => new { Codigo = m.CodigoGrupo, Descricao = m.Descricao }),
                 Regiao = regioes
-                    .Where(p => niveisAcesso.Any(q => q.CodigoRegioes == p.CodigoGrupo))
+                    .Where(p => niveisAcesso.Any(q => q.CodigoRegiao == p.CodigoGrupo))
                     .Select(m => new { Codigo = m.CodigoGrupo, Descricao = m.Descricao }),
                 Setor = setores
                     .Where(p => niveisAcesso.Any(q => q.CodigoSetor == p.CodigoGrupo))
@@ -62,7 +62,7 @@ namespace Dominio.DemandaTarefa.Servicos.Dados
 
             // Keeps one access row per distinct area, region, sector and neighbourhood path, so
             // rows that differ only in team collapse into a single entry.
-            dadosApoio.HierarquiaBairros = niveisAcesso.GroupBy(p => new { p.CodigoMacrosetor, p.CodigoRegioes, p.CodigoSetor, p.CodigoBairro })
+            dadosApoio.HierarquiaBairros = niveisAcesso.GroupBy(p => new { p.CodigoMacroSetor, p.CodigoRegiao, p.CodigoSetor, p.CodigoBairro })
                 .Select(m => m.FirstOrDefault());
 
             // The cast holds only while TipoServico is still the List set in the initializer.
@@ -93,7 +93,7 @@ namespace Dominio.DemandaTarefa.Servicos.Dados
                     try
                     {
                         collectionTiposServicoMedida.Add(tipoServico.CodigoGrupo,
-                            CarregarVinculacao_TipoServico_SubTipoServico(codigoEmpresa, tipoServico.CodigoGrupo).Select(x => x.CodigoGrupo).ToArray());
+                            CarregarVinculacao_TipoServico_SubTipoServico(codigoEmpresa, tipoServico.CodigoGrupo).Select(x => (long)x.CodigoGrupo).ToArray());
                     }
                     catch (Exception error)
                     {

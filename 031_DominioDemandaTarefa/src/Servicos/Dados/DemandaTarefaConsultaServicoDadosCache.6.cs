@@ -9,10 +9,6 @@ namespace Dominio.DemandaTarefa.Servicos.Dados
 {
     public partial class DemandaTarefaConsultaServicoDadosCache : IDemandaTarefaConsultaServicoDados, IDisposable
     {
-        #region Objetos Globais
-        private IDemandaTarefaConsultaServicoDados _servico;
-        #endregion
-
         /// <summary>
         /// Returns a new list of new GridTarefa objects; the rows from the wrapped service are not
         /// modified.

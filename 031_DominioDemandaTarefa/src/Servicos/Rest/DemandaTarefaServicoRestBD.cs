@@ -1,6 +1,12 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.Text;
+using Dominio.DemandaTarefa.Enumeradores;
+using Dominio.DemandaTarefa.ObjetoValor.TabelasDinamicas;
+using Dominio.DemandaTarefa.ObjetoValor.v2;
+using Dominio.DemandaTarefa.Servicos.Dados;
+using InfraEstrutura.Utils;
 using Contexto.DemandaTarefa.DB;
 using Contexto.DemandaTarefa.Entidades;
 using Contexto.DemandaTarefa.Entidades.FiscolApp;
@@ -455,5 +461,58 @@ namespace Dominio.DemandaTarefa.Servicos.Rest
             // Null when the response is not RespostaComandoGenerico<TarefaColaborador>.
             return resposta as RespostaComandoGenerico<TarefaColaborador>;
         }
+
+        #region Dados de apoio e chaves de sessão
+
+        /// <summary>
+        /// Valor misturado ao MD5 de login; o mesmo de DemandaTarefaServicoRest, para os dois
+        /// gerarem o mesmo hash.
+        /// </summary>
+        private const string SALT = "SALT_PLACEHOLDER";
+
+        /// <summary>
+        /// As tabelas de apoio vêm do serviço de dados de banco, sobre o mesmo serviço de entidades;
+        /// por isso ele não é liberado aqui: o Dispose desta classe já libera _servicoBD.
+        /// </summary>
+        private DemandaTarefaConsultaServicoDadosBD ConsultaDadosBD
+        {
+            get { return new DemandaTarefaConsultaServicoDadosBD(_servicoBD, _repositoryDapper); }
+        }
+
+        public DadosApoio CarregarDadosDeApoio(int codigoEmpresa, int codigoUsuario)
+        {
+            return ConsultaDadosBD.CarregarDadosDeApoio(codigoEmpresa, codigoUsuario);
+        }
+
+        public DadosApoioV2 CarregarDadosDeApoioV2(int codigoEmpresa, int codigoUsuario)
+        {
+            return ConsultaDadosBD.CarregarDadosDeApoioV2(codigoEmpresa, codigoUsuario);
+        }
+
+        /// <summary>
+        /// Lidas do banco a cada chamada; o cache das unidades de medida fica no serviço de dados.
+        /// </summary>
+        public IEnumerable<Medidas> CarregarMedidasEmCache(int codigoEmpresa)
+        {
+            return ConsultaDadosBD.CarregarTabelaVertical<Medidas>(codigoEmpresa, TabelasDemandaTarefa.UnidadeMedida, "Codigo");
+        }
+
+        public string GerarMd5UsuarioLogin(string usuario, string idDispositivo, string senha)
+        {
+            return Ferramentas.md5(String.Format("{0}:{1}:{2}", senha, SALT, idDispositivo));
+        }
+
+        /// <summary>
+        /// O GUID aleatório faz cada sessão ter um token diferente, mesmo para o mesmo usuário e
+        /// dispositivo.
+        /// </summary>
+        public string GerarTokenSessao(string usuario, string idDispositivo)
+        {
+            string senhaSalt = Ferramentas.md5("TOKEN_SALT_PLACEHOLDER");
+            string guidAleatorio = Guid.NewGuid().ToString();
+            return Convert.ToBase64String(Encoding.UTF8.GetBytes(Ferramentas.md5(Ferramentas.md5(usuario) + senhaSalt + idDispositivo + guidAleatorio)));
+        }
+
+        #endregion
     }
 }

@@ -146,5 +146,184 @@ namespace Dominio.DemandaTarefa.Servicos.Rest
         {
             return _servicoBD.MarcarEnderecoTarefaApontamentoFotoComoProspectado(codigosTarefaFoto);
         }
+
+        #region Consultas e comandos sem eventos
+
+        public DadosApoio CarregarDadosDeApoio(int codigoEmpresa, int codigoUsuario)
+        {
+            return _servicoBD.CarregarDadosDeApoio(codigoEmpresa, codigoUsuario);
+        }
+
+        public DateTime? CarregarUltimaSincronizacao(int codigoUsuario, TiposInformacoesModificadas tipoInformacaoModificada, DateTime ifModifiedSince)
+        {
+            return _servicoBD.CarregarUltimaSincronizacao(codigoUsuario, tipoInformacaoModificada, ifModifiedSince);
+        }
+
+        public Usuario CarregarUsuarioLogin(string usuario)
+        {
+            return _servicoBD.CarregarUsuarioLogin(usuario);
+        }
+
+        public Usuario CarregarUsuarioCodigo(int codigoUsuario)
+        {
+            return _servicoBD.CarregarUsuarioCodigo(codigoUsuario);
+        }
+
+        public string GerarMd5UsuarioLogin(string usuario, string idDispositivo, string senha)
+        {
+            return _servicoBD.GerarMd5UsuarioLogin(usuario, idDispositivo, senha);
+        }
+
+        public bool RegistrarSessao(RegistrarFiscolAppSessaoComando comando)
+        {
+            return _servicoBD.RegistrarSessao(comando);
+        }
+
+        public string CarregarGuidDemanda(long id)
+        {
+            return _servicoBD.CarregarGuidDemanda(id);
+        }
+
+        public string CarregarGuidTarefa(long id)
+        {
+            return _servicoBD.CarregarGuidTarefa(id);
+        }
+
+        public void RegistrarVersaoAppParaSessao(AtualizarVersaoFiscolAppSessaoComando comando)
+        {
+            _servicoBD.RegistrarVersaoAppParaSessao(comando);
+        }
+
+        public FiscolAppSessao CarregarSessaoPorToken(string token)
+        {
+            return _servicoBD.CarregarSessaoPorToken(token);
+        }
+
+        public IEnumerable<FiscolAppLastModified> CarregarUltimasModificacoesPorUsuario(TiposInformacoesModificadas tipoInformacaoModificada, int codigoUsuario, DateTime? ifModifiedSince)
+        {
+            return _servicoBD.CarregarUltimasModificacoesPorUsuario(tipoInformacaoModificada, codigoUsuario, ifModifiedSince);
+        }
+
+        public IEnumerable<Demanda> CarregarDemandas(List<int> codigos)
+        {
+            return _servicoBD.CarregarDemandas(codigos);
+        }
+
+        public RespostaComando RemoverUltimasModificacoesPorUsuarioData(RemoverLastModifiedUsuarioComando comando)
+        {
+            return _servicoBD.RemoverUltimasModificacoesPorUsuarioData(comando);
+        }
+
+        public IEnumerable<FiscolAppLastModified> CarregarListaUltimasModificacoesPorUsuario(List<TiposInformacoesModificadas> tiposInformacoesModificadas, int codigoUsuario, DateTime? ifModifiedSince)
+        {
+            return _servicoBD.CarregarListaUltimasModificacoesPorUsuario(tiposInformacoesModificadas, codigoUsuario, ifModifiedSince);
+        }
+
+        public RespostaComando RegistrarStatusDispositivo(RegistrarFiscolAppStatusComando comando)
+        {
+            return _servicoBD.RegistrarStatusDispositivo(comando);
+        }
+
+        public IEnumerable<Tarefa> CarregarTarefas(List<int> codigosTarefas)
+        {
+            return _servicoBD.CarregarTarefas(codigosTarefas);
+        }
+
+        public DemandaMobile CarregarDemanda(long id)
+        {
+            return _servicoBD.CarregarDemanda(id);
+        }
+
+        public TarefaMobile CarregarTarefa(long id)
+        {
+            return _servicoBD.CarregarTarefa(id);
+        }
+
+        public string GerarTokenSessao(string usuario, string idDispositivo)
+        {
+            return _servicoBD.GerarTokenSessao(usuario, idDispositivo);
+        }
+
+        public IEnumerable<FiscolAppLastModified> CarregarUltimasModificacoesPorCodigoDemanda(List<TiposInformacoesModificadas> tiposInformacoesModificadas, int codigoUsuario, DateTime? ifModifiedSince, long codigoDemanda)
+        {
+            return _servicoBD.CarregarUltimasModificacoesPorCodigoDemanda(tiposInformacoesModificadas, codigoUsuario, ifModifiedSince, codigoDemanda);
+        }
+
+        public RespostaComando RemoverUltimasModificacoesPorUsuarioDataDemanda(RemoverLastModifiedDemandaComando comando)
+        {
+            return _servicoBD.RemoverUltimasModificacoesPorUsuarioDataDemanda(comando);
+        }
+
+        public IEnumerable<FiscolAppLastModified> CarregarUltimasModificacoesPorCodigoTarefa(List<TiposInformacoesModificadas> tiposInformacoesModificadas, int codigoUsuario, DateTime? ifModifiedSince, long codigoTarefa)
+        {
+            return _servicoBD.CarregarUltimasModificacoesPorCodigoTarefa(tiposInformacoesModificadas, codigoUsuario, ifModifiedSince, codigoTarefa);
+        }
+
+        public RespostaComando RemoverUltimasModificacoesPorUsuarioDataTarefa(RemoverLastModifiedTarefaComando comando)
+        {
+            return _servicoBD.RemoverUltimasModificacoesPorUsuarioDataTarefa(comando);
+        }
+
+        public IEnumerable<Demanda> CarregarDemandasAtivasParaFiscal(int codigoUsuario)
+        {
+            return _servicoBD.CarregarDemandasAtivasParaFiscal(codigoUsuario);
+        }
+
+        public IEnumerable<Tarefa> CarregarTarefasAtivasParaFiscal(int codigoUsuario)
+        {
+            return _servicoBD.CarregarTarefasAtivasParaFiscal(codigoUsuario);
+        }
+
+        public List<DemandaApontamento> CarregarApontamentosDemandasSemEndereco(int qtde)
+        {
+            return _servicoBD.CarregarApontamentosDemandasSemEndereco(qtde);
+        }
+
+        public List<DemandaApontamentoFoto> CarregarApontamentosDemandasFotosSemEndereco(int qtde)
+        {
+            return _servicoBD.CarregarApontamentosDemandasFotosSemEndereco(qtde);
+        }
+
+        public List<TarefaApontamento> CarregarApontamentosTarefasSemEndereco(int qtde)
+        {
+            return _servicoBD.CarregarApontamentosTarefasSemEndereco(qtde);
+        }
+
+        public List<TarefaApontamentoFoto> CarregarApontamentosTarefasFotosSemEndereco(int qtde)
+        {
+            return _servicoBD.CarregarApontamentosTarefasFotosSemEndereco(qtde);
+        }
+
+        public DadosApoioV2 CarregarDadosDeApoioV2(int codigoEmpresa, int codigoUsuario)
+        {
+            return _servicoBD.CarregarDadosDeApoioV2(codigoEmpresa, codigoUsuario);
+        }
+
+        public IEnumerable<DemandaColaborador> CarregarColaboradoresDemanda(int codigoDemanda)
+        {
+            return _servicoBD.CarregarColaboradoresDemanda(codigoDemanda);
+        }
+
+        public RespostaComandoGenerico<DemandaColaborador> RegistrarColaboradorDemanda(ColaboradoresDemanda demandaColaborador, string nomeColaborador, int codigoEmpresa)
+        {
+            return _servicoBD.RegistrarColaboradorDemanda(demandaColaborador, nomeColaborador, codigoEmpresa);
+        }
+
+        public IEnumerable<TarefaColaborador> CarregarColaboradoresTarefa(int codigoTarefa)
+        {
+            return _servicoBD.CarregarColaboradoresTarefa(codigoTarefa);
+        }
+
+        public RespostaComandoGenerico<TarefaColaborador> RegistrarColaboradorTarefa(ColaboradoresTarefa tarefaColaborador, string nomeColaborador, int codigoEmpresa)
+        {
+            return _servicoBD.RegistrarColaboradorTarefa(tarefaColaborador, nomeColaborador, codigoEmpresa);
+        }
+
+        public IEnumerable<Dominio.DemandaTarefa.ObjetoValor.TabelasDinamicas.Medidas> CarregarMedidasEmCache(int codigoEmpresa)
+        {
+            return _servicoBD.CarregarMedidasEmCache(codigoEmpresa);
+        }
+
+        #endregion
     }
 }

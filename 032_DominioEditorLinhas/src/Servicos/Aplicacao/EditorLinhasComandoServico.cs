@@ -84,7 +84,7 @@ namespace Dominio.EditorLinhas.Servicos.Aplicacao
                 _cache.Adicionar(GerarChaveCache.GestaoLinhasGerarChaveLinha(linhaCache.Codigoempresa, linhaCache.Codigo), linhaCache);
                 // Throws if the mapped line has null Rotogramas or LinhasEnlaces, after the cache
                 // was already written.
-                Logger.Info($"[SalvarLinha] -> Código {linhaCache.Codigo} - Rotogramas {linhaCache.Rotogramas.Count} - Enlaces {linhaCache.LinhasEnlaces.Count} ", TipoInfoLogger.Info);
+                Logger.Info($"[SalvarLinha] -> Código {linhaCache.Codigo} - Rotogramas {linhaCache.Rotogramas.Count} - Enlaces {linhaCache.LinhasEnlaces.Count} ", TipoInfoLogger.Geral);
 
                 return response;
             }
@@ -130,7 +130,7 @@ namespace Dominio.EditorLinhas.Servicos.Aplicacao
                 LinhaOV linhaCache = Mapper.Map<Linha, LinhaOV>(linha);
                 _cache.Adicionar(GerarChaveCache.GestaoLinhasGerarChaveLinha(linhaCache.Codigoempresa, linhaCache.Codigo), linhaCache);
               
-                Logger.Info($"[AtualizarLinha] -> Código {linhaCache.Codigo} - Rotogramas {linhaCache.Rotogramas.Count} - Enlaces {linhaCache.LinhasEnlaces.Count} ", TipoInfoLogger.Info);
+                Logger.Info($"[AtualizarLinha] -> Código {linhaCache.Codigo} - Rotogramas {linhaCache.Rotogramas.Count} - Enlaces {linhaCache.LinhasEnlaces.Count} ", TipoInfoLogger.Geral);
                 
                 return response; 
             }

@@ -754,7 +754,7 @@ namespace Dominio.EditorLinhas.Servicos.Dados
                 }
             } catch(Exception ex)
             {
-                Logger.Info("Erro ao salvar linha: " + ex.Message);
+                Logger.Info("Erro ao salvar linha: " + ex.Message, TipoInfoLogger.Geral);
             }
 
         }

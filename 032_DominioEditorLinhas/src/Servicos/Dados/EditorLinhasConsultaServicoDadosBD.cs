@@ -58,6 +58,11 @@ namespace Dominio.EditorLinhas.Servicos.Dados
             });
         }
 
+        public IEnumerable<Linha> CarregarLinhaPorCodigo(ODataQueryOptions queryOptions)
+        {
+            return _servicoBD.CarregarPorODataQuery<Linha>(queryOptions, t => t.LinhasEntidades, t => t.Rotogramas);
+        }
+
         public IEnumerable<TerminalCoordenadas> CarregarTerminais(int codigoEmpresa)
         {
             // Distinct relies on the equality of TerminalCoordenadas; with reference equality it
@@ -103,6 +108,63 @@ namespace Dominio.EditorLinhas.Servicos.Dados
                 lista.Add(item);
             }
             return lista;
+        }
+
+        /// <summary>
+        /// The stops of the line's links, one row per point of each stop's shape (reached through
+        /// the group's shape in TAB_VERT_REP_FORMAS); a shape without points gives one row without
+        /// coordinates.
+        /// </summary>
+        public IEnumerable<PontoOnibusCoordenadasOV> CarregarPontos(int codigoEmpresa, int codigoLinha)
+        {
+            var enlaces = _servicoBD.CarregarTodos<LinhaEnlace>().AsQueryable().Where(EditorLinhasEspecificacao.CarregarEnlaces(codigoLinha).Satisfeita());
+            var pontos = _servicoBD.CarregarTodos<LinhaEnlacePontoOnibus>().AsQueryable();
+            var gruposFormas = _servicoBD.CarregarTodos<TabelaVerticalRepositorioForma>().AsQueryable().Where(g => g.Apagado == "F");
+            var formas = _servicoBD.CarregarTodos<Forma>().AsQueryable().Where(f => f.Apagado == "F" && f.CodigoEmpresa == codigoEmpresa);
+            var coordenadas = _servicoBD.CarregarTodos<FormaCoordenada>().AsQueryable();
+
+            var linhas = (from e in enlaces
+                          join p in pontos on e.Codigo equals p.CodigoEnlace
+                          join g in gruposFormas on p.CodigoGrupoEntidade equals g.CodigoGrupo
+                          join f in formas on g.CodigoForma equals f.Codigo
+                          join c in coordenadas on f.Codigo equals c.CodigoForma into coordenadasForma
+                          from c in coordenadasForma.DefaultIfEmpty()
+                          select new
+                          {
+                              f.Codigo,
+                              p.CodigoEnlace,
+                              p.CodigoGrupoEntidade,
+                              Latitude = (double?)c.Latitude,
+                              Longitude = (double?)c.Longitude,
+                              Sequencia = (int?)c.Sequencia,
+                              f.Descricao,
+                              f.CentroLatitude,
+                              f.CentroLongitude,
+                              f.Raio,
+                              p.Distancia,
+                              p.DistanciaPercentual,
+                              f.Tipo,
+                              f.Cor
+                          }).ToList();
+
+            return linhas.Select(r => new PontoOnibusCoordenadasOV()
+            {
+                Codigo = r.Codigo,
+                CodigoEnlace = r.CodigoEnlace,
+                CodigoGrupoEntidade = r.CodigoGrupoEntidade ?? 0,
+                Latitude = r.Latitude,
+                Longitude = r.Longitude,
+                Sequencia = r.Sequencia,
+                CodigoEmpresa = codigoEmpresa,
+                Descricao = r.Descricao,
+                CentroLatitude = r.CentroLatitude,
+                CentroLongitude = r.CentroLongitude,
+                Raio = r.Raio,
+                Distancia = r.Distancia,
+                DistanciaPercentual = r.DistanciaPercentual,
+                Tipo = r.Tipo,
+                Cor = r.Cor
+            });
         }
 
         public Empresa CarregarParametrosEmpresa(int codigoEmpresa)

@@ -2,8 +2,10 @@
 
 using System;
 using System.Collections.Generic;
+using System.Web.Http.OData.Query;
 using Contexto.EditorLinhas.Entidades;
 using Dominio.EditorLinhas.Contratos.Dados;
+using Dominio.EditorLinhas.ObjetoValor;
 using InfraEstrutura.Geral;
 
 #endregion
@@ -44,6 +46,11 @@ namespace Dominio.EditorLinhas.Servicos.Dados
             return _servico.CarregarLinhas(codigoEmpresa);
         }
 
+        public IEnumerable<Linha> CarregarLinhaPorCodigo(ODataQueryOptions queryOptions)
+        {
+            return _servico.CarregarLinhaPorCodigo(queryOptions);
+        }
+
         public IEnumerable<TerminalCoordenadas> CarregarTerminais(int codigoEmpresa)
         {
             return _servico.CarregarTerminais(codigoEmpresa);
@@ -52,6 +59,11 @@ namespace Dominio.EditorLinhas.Servicos.Dados
         public IEnumerable<TerminaisLinhas> CarregarTerminais(int codigoEmpresa, int codigoLinha)
         {
             return _servico.CarregarTerminais(codigoEmpresa, codigoLinha);
+        }
+
+        public IEnumerable<PontoOnibusCoordenadasOV> CarregarPontos(int codigoEmpresa, int codigoLinha)
+        {
+            return _servico.CarregarPontos(codigoEmpresa, codigoLinha);
         }
 
         #endregion

@@ -1,3 +1,4 @@
+using InfraEstrutura.Geral;
 using InfraEstrutura.Geral.CQRS.Comando;
 using System.Linq.Expressions;
 

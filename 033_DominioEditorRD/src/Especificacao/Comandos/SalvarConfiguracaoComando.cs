@@ -1,4 +1,5 @@
 using Dominio.EditorRD.ObjetoValor;
+using InfraEstrutura.Geral;
 using InfraEstrutura.Geral.CQRS.Comando;
 using System.Linq.Expressions;
 

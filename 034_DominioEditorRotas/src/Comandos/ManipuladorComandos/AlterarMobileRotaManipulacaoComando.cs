@@ -25,7 +25,7 @@ namespace Dominio.EditorRotas.Comandos.ManipuladorComandos
         /// under the strictest isolation level.
         /// </summary>
         public AlterarMobileRotaManipulacaoComando(IContextoComandoDominio<ContextoEditorRotas> contexto)
-            : base(contexto, RepositorioTipoComandoTransacao.Comando, IsolationLevel.Serializable)
+            : base(contexto, RepositorioTipoComandoTransacao.Sim, IsolationLevel.Serializable)
         {
         }
 

@@ -26,6 +26,9 @@ using Util = InfraEstrutura.Util;
 
 namespace Dominio.EditorRotas.Comandos.ManipuladorComandos
 {
+    using Task = System.Threading.Tasks.Task;
+    using Util = InfraEstrutura.Util;
+
     [ActiveClassUnityCommandHandler]
     public class AtivarSetorRotaManipulacaoComando : ManipuladorComandoGenerico<AtivarSetorRotaComando, ContextoEditorRotas>
     {
@@ -42,7 +45,7 @@ namespace Dominio.EditorRotas.Comandos.ManipuladorComandos
         /// Dapper connection and transaction.
         /// </summary>
         public AtivarSetorRotaManipulacaoComando(IContextoComandoDominio<ContextoEditorRotas> contexto, IRepositoryDapper repositoryDapper)
-            : base(contexto, RepositorioTipoComandoTransacao.SmallExecute, System.Transactions.IsolationLevel.Serializable)
+            : base(contexto, RepositorioTipoComandoTransacao.Sim, System.Transactions.IsolationLevel.Serializable)
         {
             _repositoryDapper = repositoryDapper;
         }

@@ -39,7 +39,7 @@ namespace Dominio.EditorRotas.Comandos.ManipuladorComandos
         public AvancarEtapaManipulacaoComando(
             IContextoComandoDominio<ContextoEditorRotas> contexto,
             IRepositoryDapper repositoryDapper) :
-            base(contexto, RepositorioTipoComandoTransacao.WithTransaction,
+            base(contexto, RepositorioTipoComandoTransacao.Sim,
                 System.Transactions.IsolationLevel.Serializable) => _repositoryDapper = repositoryDapper;
 
         /// <summary>

@@ -25,7 +25,7 @@ namespace Dominio.EditorRotas.Comandos.ManipuladorComandos
         /// isolated from concurrent clones of the same route.
         /// </summary>
         public ClonarRotaManipulacaoComando(IContextoComandoDominio<ContextoEditorRotas> contexto) : base(contexto,
-            RepositorioTipoComandoTransacao.Somente, System.Transactions.IsolationLevel.Serializable)
+            RepositorioTipoComandoTransacao.Sim, System.Transactions.IsolationLevel.Serializable)
         {
         }
 

@@ -38,7 +38,7 @@ namespace Dominio.EditorRotas.Comandos.ManipuladorComandos
         /// transaction below; a second ambient transaction would not cover those statements.
         /// </summary>
         public CriarRotaCompletaManipuladorComando(IContextoComandoDominio<ContextoEditorRotas> contexto, IRepositoryDapper repositoryDapper)
-            : base(contexto, RepositorioTipoComandoTransacao.Desabilitado, System.Transactions.IsolationLevel.Serializable)
+            : base(contexto, RepositorioTipoComandoTransacao.Nao, System.Transactions.IsolationLevel.Serializable)
         {
             _repositoryDapper = repositoryDapper;
         }

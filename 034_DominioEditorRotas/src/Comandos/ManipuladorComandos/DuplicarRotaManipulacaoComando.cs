@@ -30,7 +30,7 @@ namespace Dominio.EditorRotas.Comandos.ManipuladorComandos
     {
         #region Construtor
         public DuplicarRotaManipulacaoComando(IContextoComandoDominio<ContextoEditorRotas> contexto)
-            : base(contexto, RepositorioTipoComandoTransacao.Habilitado, IsolationLevel.Serializable)
+            : base(contexto, RepositorioTipoComandoTransacao.Sim, IsolationLevel.Serializable)
         {
             // Maps the entity type onto itself so that copies between instances of that type can
             // be made.

@@ -28,7 +28,7 @@ namespace Dominio.EditorRotas.Comandos.ManipuladorComandos
         #region Construtor
 
         public ExcluirSetorRotaManipulacaoComando(IContextoComandoDominio<ContextoEditorRotas> contexto, IRepositoryDapper repositoryDapper)
-            : base(contexto, RepositorioTipoComandoTransacao.Habilitado, IsolationLevel.Serializable)
+            : base(contexto, RepositorioTipoComandoTransacao.Sim, IsolationLevel.Serializable)
         {
             _repositoryDapper = repositoryDapper;
         }

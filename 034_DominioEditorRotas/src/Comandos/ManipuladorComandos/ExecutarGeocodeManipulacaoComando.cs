@@ -28,7 +28,7 @@ namespace Dominio.EditorRotas.Comandos.ManipuladorComandos
     {
         #region Construtor
         public ExecutarGeocodeManipulacaoComando(IContextoComandoDominio<ContextoEditorRotas> contexto)
-            : base(contexto, RepositorioTipoComandoTransacao.Habilitado, IsolationLevel.Serializable)
+            : base(contexto, RepositorioTipoComandoTransacao.Sim, IsolationLevel.Serializable)
         {
         }
         #endregion

@@ -28,7 +28,7 @@ namespace Dominio.EditorRotas.Comandos.ManipuladorComandos
         /// route are serialized by the base handler.
         /// </summary>
         public RenomearRotaManipulacaoComando(IContextoComandoDominio<ContextoEditorRotas> contexto)
-            : base(contexto, RepositorioTipoComandoTransacao.Persistencia, IsolationLevel.Serializable)
+            : base(contexto, RepositorioTipoComandoTransacao.Sim, IsolationLevel.Serializable)
         {
         }
         

@@ -20,7 +20,7 @@ namespace Dominio.EditorRotas.Comandos.ManipuladorComandos
     public class SalvarAgendaRotaManipuladorComando : ManipuladorComandoGenerico<SalvarAgendaRotaComando, ContextoEditorRotas>
     {
         public SalvarAgendaRotaManipuladorComando(IContextoComandoDominio<ContextoEditorRotas> contexto)
-            : base(contexto, RepositorioTipoComandoTransacao.Persistencia, IsolationLevel.Serializable)
+            : base(contexto, RepositorioTipoComandoTransacao.Sim, IsolationLevel.Serializable)
         {
         }
         

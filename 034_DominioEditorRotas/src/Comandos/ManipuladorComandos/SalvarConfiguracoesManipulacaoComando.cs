@@ -26,7 +26,7 @@ namespace Dominio.EditorRotas.Comandos.ManipuladorComandos
     public class SalvarConfiguracoesManipulacaoComando : ManipuladorComandoGenerico<SalvarConfiguracoesComando, ContextoEditorRotas>
     {
         public SalvarConfiguracoesManipulacaoComando(IContextoComandoDominio<ContextoEditorRotas> contexto)
-            : base(contexto, RepositorioTipoComandoTransacao.Persistencia, IsolationLevel.Serializable)
+            : base(contexto, RepositorioTipoComandoTransacao.Sim, IsolationLevel.Serializable)
         {
         }
         

@@ -33,7 +33,7 @@ namespace Dominio.EditorRotas.Comandos.ManipuladorComandos
             IContextoComandoDominio<ContextoEditorRotas> contexto,
             IRepositoryDapper repositoryDapper
         ) : base(contexto,
-                 RepositorioTipoComandoTransacao.provider,
+                 RepositorioTipoComandoTransacao.Sim,
                  System.Transactions.IsolationLevel.Serializable)
         {
             _repositoryDapper = repositoryDapper;

@@ -26,7 +26,7 @@ namespace Dominio.EditorRotas.Comandos.ManipuladorComandos
         public SalvarInconformidadeManipuladorComando(
             IContextoComandoDominio<ContextoEditorRotas> contexto
         ) : base(contexto,
-                 RepositorioTipoComandoTransacao.provider,
+                 RepositorioTipoComandoTransacao.Sim,
                  IsolationLevel.Serializable)
         {
         }

@@ -20,7 +20,7 @@ namespace Dominio.EditorRotas.Comandos.ManipuladorComandos
     public class SalvarPacmansRotaManinulacaoComando : ManipuladorComandoGenerico<SalvarPacmansRotaComando, ContextoEditorRotas>
     {
         //Nos construtores são injetados contexto, provedores, gerenciadores e serviços de domínio
-        public SalvarPacmansRotaManinulacaoComando(IContextoComandoDominio<ContextoEditorRotas> contexto) : base(contexto, RepositorioTipoComandoTransacao.TransacaoGlobal, IsolationLevel.Serializable) { }
+        public SalvarPacmansRotaManinulacaoComando(IContextoComandoDominio<ContextoEditorRotas> contexto) : base(contexto, RepositorioTipoComandoTransacao.Sim, IsolationLevel.Serializable) { }
 
         /// <summary>
         /// Applies the active flag, and for a temporary route also position and radius, to each

@@ -20,7 +20,7 @@ namespace Dominio.EditorRotas.Comandos.ManipuladorComandos
     public class SalvarSetorRotaHorarioManipulacaoComando : ManipuladorComandoGenerico<SalvarSetorRotaHorarioComando, ContextoEditorRotas>
     {
         //Nos construtores são injetados contexto, provedores, gerenciadores e serviços de domínio
-        public SalvarSetorRotaHorarioManipulacaoComando(IContextoComandoDominio<ContextoEditorRotas> contexto) : base(contexto, RepositorioTipoComandoTransacao.TransacaoAutonoma, IsolationLevel.Serializable) { }
+        public SalvarSetorRotaHorarioManipulacaoComando(IContextoComandoDominio<ContextoEditorRotas> contexto) : base(contexto, RepositorioTipoComandoTransacao.Sim, IsolationLevel.Serializable) { }
 
         /// <summary>
         /// For each weekday sent, replaces that day's schedule rows with one row per segment. Each

@@ -19,7 +19,7 @@ namespace Dominio.EditorRotas.Comandos.ManipuladorComandos
     public class SalvarSetorRotaManipulacaoComando : ManipuladorComandoGenerico<SalvarSetorRotaComando, ContextoEditorRotas>
     {
         //Nos construtores são injetados contexto, provedores, gerenciadores e serviços de domínio
-        public SalvarSetorRotaManipulacaoComando(IContextoComandoDominio<ContextoEditorRotas> contexto) : base(contexto, RepositorioTipoComandoTransacao.TransacaoGlobal, IsolationLevel.Serializable)
+        public SalvarSetorRotaManipulacaoComando(IContextoComandoDominio<ContextoEditorRotas> contexto) : base(contexto, RepositorioTipoComandoTransacao.Sim, IsolationLevel.Serializable)
         {
             // Registers a SetorRota-to-SetorRota map on the static Mapper every time a handler is
             // built.

@@ -14,6 +14,8 @@ using Dominio.Comum.ObjetoValor;
 
 namespace Dominio.EditorRotas.Servicos.Aplicacao
 {
+    using Task = System.Threading.Tasks.Task;
+
     [ActiveClassUnityAplicacao]
     public class EditorRotasComandoServico : IEditorRotasComandoServico, IDisposable
     {

@@ -51,7 +51,7 @@ namespace Dominio.EditorRotas.Servicos.Aplicacao
         {
             // Key names must match the parameter names the remote endpoint expects; renaming one
             // breaks the call without a compile error.
-            IDictionary<string, string> route = new Dictionary<string, string>
+            Dictionary<string, string> route = new Dictionary<string, string>
             {
                 { "codigoSetor", codigoSetor.ToString() },
                 { "codigoRota", codigoRota.ToString() },
@@ -65,7 +65,7 @@ namespace Dominio.EditorRotas.Servicos.Aplicacao
 
         public IEnumerable<GridEditorRotas> CarregarSetoresUsuario(int codigoUsuario)
         {
-            IDictionary<string, string> route = new Dictionary<string, string>();
+            Dictionary<string, string> route = new Dictionary<string, string>();
             route["codigoUsuario"] = codigoUsuario.ToString();
             IEnumerable<GridEditorRotas> lstSetoresUsuario = _client.GetListaObjeto<GridEditorRotas>("EditorRotas/Consulta/CarregarSetoresUsuario", route);
             return lstSetoresUsuario;
@@ -73,7 +73,7 @@ namespace Dominio.EditorRotas.Servicos.Aplicacao
 
         public IEnumerable<PacmansMapa> CarregarPacmans(int codigoRota, bool temp)
         {
-            IDictionary<string, string> route = new Dictionary<string, string>();
+            Dictionary<string, string> route = new Dictionary<string, string>();
             route["codigoRota"] = codigoRota.ToString();
             route["temp"] = temp.ToString();
             IEnumerable<PacmansMapa> lstpacmans = _client.GetListaObjeto<PacmansMapa>("EditorRotas/Consulta/CarregarPacmans", route);
@@ -82,7 +82,7 @@ namespace Dominio.EditorRotas.Servicos.Aplicacao
 
         public IEnumerable<PontosRota> CarregarRota(int codigoRota, bool rotaTemp)
         {
-            IDictionary<string, string> route = new Dictionary<string, string>();
+            Dictionary<string, string> route = new Dictionary<string, string>();
             route["codigoRota"] = codigoRota.ToString();
             route["rotaTemp"] = rotaTemp.ToString();
             IEnumerable<PontosRota> lstpontosRota = _client.GetListaObjeto<PontosRota>("EditorRotas/Consulta/CarregarRota", route);
@@ -91,7 +91,7 @@ namespace Dominio.EditorRotas.Servicos.Aplicacao
 
         public Configuracoes CarregarConfiguracoes(int codigoEmpresa)
         {
-            IDictionary<string, string> route = new Dictionary<string, string>();
+            Dictionary<string, string> route = new Dictionary<string, string>();
             route["codigoEmpresa"] = codigoEmpresa.ToString();
             Configuracoes configuracoes = _client.GetObject<Configuracoes>("EditorRotas/Consulta/CarregarConfiguracoes", route);
             return configuracoes;
@@ -99,7 +99,7 @@ namespace Dominio.EditorRotas.Servicos.Aplicacao
 
         public IEnumerable<RotaSetor> CarregarRotasSetor(int codigoSetor)
         {
-            IDictionary<string, string> route = new Dictionary<string, string>();
+            Dictionary<string, string> route = new Dictionary<string, string>();
             route["codigoSetor"] = codigoSetor.ToString();
             IEnumerable<RotaSetor> lstRotaSetor = _client.GetListaObjeto<RotaSetor>("EditorRotas/Consulta/CarregarRotasSetor", route);
             return lstRotaSetor;
@@ -107,7 +107,7 @@ namespace Dominio.EditorRotas.Servicos.Aplicacao
 
         public IEnumerable<VeiculoSetor> CarregarVeiculosSetor(int codigoSetor, DateTime data)
         {
-            IDictionary<string, string> route = new Dictionary<string, string>();
+            Dictionary<string, string> route = new Dictionary<string, string>();
             route["codigoSetor"] = codigoSetor.ToString();
             // Dates are converted to UTC and sent in the "u" sortable format, e.g. 14:30 local at
             // UTC-3 becomes "2000-01-01 17:30:00Z", so the server receives an unambiguous instant.
@@ -118,7 +118,7 @@ namespace Dominio.EditorRotas.Servicos.Aplicacao
 
         public IEnumerable<VeiculoSetor> CarregarTodosVeiculos(int codigoEmpresa)
         {
-            IDictionary<string, string> route = new Dictionary<string, string>();
+            Dictionary<string, string> route = new Dictionary<string, string>();
             route["codigoEmpresa"] = codigoEmpresa.ToString();
             IEnumerable<VeiculoSetor> lstVeiculoSetor = _client.GetListaObjeto<VeiculoSetor>("EditorRotas/Consulta/CarregarTodosVeiculos", route);
             return lstVeiculoSetor;
@@ -126,7 +126,7 @@ namespace Dominio.EditorRotas.Servicos.Aplicacao
 
         public IEnumerable<PontosRota> CarregarHistorico(int codigoVeiculo, DateTime dtInicio, DateTime dtFim)
         {
-            IDictionary<string, string> route = new Dictionary<string, string>();
+            Dictionary<string, string> route = new Dictionary<string, string>();
             route["codigoVeiculo"] = codigoVeiculo.ToString();
             // Both ends of the range are converted the same way; a DateTime of unspecified kind is
             // treated as local by ToUniversalTime.
@@ -138,7 +138,7 @@ namespace Dominio.EditorRotas.Servicos.Aplicacao
 
         public InformacaoRota CarregarInformacaoRotaPorCodigoRota(int codigoRota, bool rotaTemp)
         {
-            IDictionary<string, string> route = new Dictionary<string, string>();
+            Dictionary<string, string> route = new Dictionary<string, string>();
             route["codigoRota"] = codigoRota.ToString();
             route["rotaTemp"] = rotaTemp.ToString();
             InformacaoRota informacaoRota = _client.GetObject<InformacaoRota>("EditorRotas/Consulta/CarregarInformacaoRotaPorCodigoRota", route);
@@ -147,7 +147,7 @@ namespace Dominio.EditorRotas.Servicos.Aplicacao
 
         public IEnumerable<SetorDescricao> CarregarSetores(int codigoUsuario)
         {
-            IDictionary<string, string> route = new Dictionary<string, string>();
+            Dictionary<string, string> route = new Dictionary<string, string>();
             route["codigoUsuario"] = codigoUsuario.ToString();
             IEnumerable<SetorDescricao> lstDescricaoSetor = _client.GetListaObjeto<SetorDescricao>("EditorRotas/Consulta/CarregarSetores", route);
             return lstDescricaoSetor;
@@ -155,7 +155,7 @@ namespace Dominio.EditorRotas.Servicos.Aplicacao
 
         public GridEditorRotas CarregarNovaRota(int codigoRota)
         {
-            IDictionary<string, string> route = new Dictionary<string, string>();
+            Dictionary<string, string> route = new Dictionary<string, string>();
             route["codigoRota"] = codigoRota.ToString();
             GridEditorRotas novaRota = _client.GetObject<GridEditorRotas>("EditorRotas/Consulta/CarregarNovaRota", route);
             return novaRota;
@@ -163,7 +163,7 @@ namespace Dominio.EditorRotas.Servicos.Aplicacao
 
         public IEnumerable<InconformidadesTrechos> CarregarInconformidades(int codigoRota, bool temp)
         {
-            IDictionary<string, string> route = new Dictionary<string, string>();
+            Dictionary<string, string> route = new Dictionary<string, string>();
             route["codigoRota"] = codigoRota.ToString();
             route["temp"] = temp.ToString();
             IEnumerable<InconformidadesTrechos> lstInconformidades = _client.GetListaObjeto<InconformidadesTrechos>("EditorRotas/Consulta/CarregarInconformidades", route);
@@ -173,7 +173,7 @@ namespace Dominio.EditorRotas.Servicos.Aplicacao
 
         public Veiculo CarregarDadosVeiculo(int codigoVeiculo)
         {
-            IDictionary<string, string> route = new Dictionary<string, string>();
+            Dictionary<string, string> route = new Dictionary<string, string>();
             route["codigoVeiculo"] = codigoVeiculo.ToString();
             Veiculo veiculo = _client.GetObject<Veiculo>("EditorRotas/Consulta/CarregarDadosVeiculo", route);
             return veiculo;
@@ -181,7 +181,7 @@ namespace Dominio.EditorRotas.Servicos.Aplicacao
 
         public SetorRealizado CarregarSetoresRealizados(int codigoSetor)
         {
-            IDictionary<string, string> route = new Dictionary<string, string>();
+            Dictionary<string, string> route = new Dictionary<string, string>();
             route["codigoSetor"] = codigoSetor.ToString();
             SetorRealizado setorRealizado = _client.GetObject<SetorRealizado>("EditorRotas/Consulta/CarregarSetoresRealizados", route);
             return setorRealizado;
@@ -189,7 +189,7 @@ namespace Dominio.EditorRotas.Servicos.Aplicacao
 
         public IEnumerable<RotasTrechosInstrucoes> CarregarRotasTrechosInstrucoes()
         {
-            IDictionary<string, string> route = new Dictionary<string, string>();
+            Dictionary<string, string> route = new Dictionary<string, string>();
             // An empty dictionary still has to be passed; this endpoint takes no parameters.
             IEnumerable<RotasTrechosInstrucoes> lstRotasTrechosInstrucoes = _client.GetListaObjeto<RotasTrechosInstrucoes>("EditorRotas/Consulta/CarregarRotasTrechosInstrucoes", route);
             return lstRotasTrechosInstrucoes;
@@ -209,7 +209,7 @@ namespace Dominio.EditorRotas.Servicos.Aplicacao
 
         public IEnumerable<SetorRotaHorarioTemp> CarregarSetorRotaHorarioTemp(int codigoRota)
         {
-            IDictionary<string, string> route = new Dictionary<string, string>();
+            Dictionary<string, string> route = new Dictionary<string, string>();
             route["codigoRota"] = codigoRota.ToString();
             var setorRotaHorarioTemp = _client.GetListaObjeto<SetorRotaHorarioTemp>("EditorRotas/Consulta/CarregarSetorRotaHorarioTemp", route);
             return setorRotaHorarioTemp;
@@ -217,7 +217,7 @@ namespace Dominio.EditorRotas.Servicos.Aplicacao
 
         public PeriodoVisitaAgendaDto CarregarAgendaSetor(int codigoSetor, int codigoRota, bool rotasTemp)
         {
-            IDictionary<string, string> route = new Dictionary<string, string>
+            Dictionary<string, string> route = new Dictionary<string, string>
             {
                 {"codigoSetor", codigoSetor.ToString()},
                 {"codigoRota", codigoRota.ToString()},
@@ -249,7 +249,7 @@ namespace Dominio.EditorRotas.Servicos.Aplicacao
 
         public bool CarregarPermissaoUsuarioSetor(int codigoUsuario, int codigoSetor)
         {
-            IDictionary<string, string> route = new Dictionary<string, string>();
+            Dictionary<string, string> route = new Dictionary<string, string>();
             route["codigoUsuario"] = codigoUsuario.ToString();
             route["codigoSetor"] = codigoSetor.ToString();
             // A bool cannot be null, so an empty or unparsable response depends on how GetObject
@@ -260,7 +260,7 @@ namespace Dominio.EditorRotas.Servicos.Aplicacao
 
         public GridEditorRotas CarregarItemGridEditorRotas(int codigoUsuario, int codigoRota, bool rotasTemp)
         {
-            IDictionary<string, string> route = new Dictionary<string, string>();
+            Dictionary<string, string> route = new Dictionary<string, string>();
             route["codigoUsuario"] = codigoUsuario.ToString();
             route["codigoRota"] = codigoRota.ToString();
             route["rotasTemp"] = rotasTemp.ToString();
@@ -270,7 +270,7 @@ namespace Dominio.EditorRotas.Servicos.Aplicacao
 
         public AgendaRota CarregarAgendaRota(int codigoRota, bool rotasTemp)
         {
-            IDictionary<string, string> route = new Dictionary<string, string>
+            Dictionary<string, string> route = new Dictionary<string, string>
             {
                 {"codigoRota", codigoRota.ToString()},
                 {"rotasTemp", rotasTemp.ToString()}
@@ -283,7 +283,7 @@ namespace Dominio.EditorRotas.Servicos.Aplicacao
         {
             // The description goes in unconverted; a null description puts a null value into the
             // parameter map.
-            IDictionary<string, string> route = new Dictionary<string, string>
+            Dictionary<string, string> route = new Dictionary<string, string>
             {
                 {"codigoEmpresa", codigoEmpresa.ToString()},
                 {"descricaoSetor", descricaoSetor},

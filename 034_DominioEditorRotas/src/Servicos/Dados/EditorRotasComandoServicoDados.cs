@@ -20,7 +20,7 @@ namespace Dominio.EditorRotas.Servicos.Dados
     /// turned into a null result.
     /// </summary>
     [ActiveClassUnityDados]
-    public class EditorRotasComandoServicoDados : Contratos.IEditorRotasComandoServicoDados, IDisposable
+    public class EditorRotasComandoServicoDados : Contratos.Dados.IEditorRotasComandoServicoDados, IDisposable
     {
         #region [ Atributos ]
         private EditorRotasComandoServicoDadosEventos _servico;

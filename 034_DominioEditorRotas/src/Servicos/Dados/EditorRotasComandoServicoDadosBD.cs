@@ -21,7 +21,7 @@ namespace Dominio.EditorRotas.Servicos.Dados
     /// Database layer. The name-checking commands are validated before they are sent to the command
     /// bus. The bus reply is then mapped into a RespostaComando.
     /// </summary>
-    public class EditorRotasComandoServicoDadosBD : Contratos.IEditorRotasComandoServicoDados, IDisposable
+    public class EditorRotasComandoServicoDadosBD : Contratos.Dados.IEditorRotasComandoServicoDados, IDisposable
     {
         #region [ Atributos ]
         private IBarramentoComando _barramentoComando;

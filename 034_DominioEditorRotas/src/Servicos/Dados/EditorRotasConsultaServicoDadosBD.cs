@@ -8,8 +8,8 @@ namespace Dominio.EditorRotas.Servicos.Dados
     using Contratos.Dados;
     using Enumeradores;
     using InfraEstrutura;
-    using Aplicacao.Geral.Componente.Filtro;
-    using Aplicacao.Geral.Enumeradores.Filtro;
+    using global::Aplicacao.Geral.Componente.Filtro;
+    using global::Aplicacao.Geral.Enumeradores.Filtro;
     using ObjetoValor;
     using InfraEstrutura.Geral.Dominio.Contexto;
     using Dominio.EditorRotas.Especificacao;
@@ -19,6 +19,7 @@ namespace Dominio.EditorRotas.Servicos.Dados
     using InfraEstrutura.Dapper;
     using Dapper;
     using static InfraEstrutura.MetodosExtensao;
+    using TipoFiltro = InfraEstrutura.Filtro.TipoFiltro;
 
     public sealed partial class EditorRotasConsultaServicoDadosBD : IEditorRotasConsultaServicoDados
     {
@@ -110,9 +111,9 @@ namespace Dominio.EditorRotas.Servicos.Dados
             return pacmansMapa;
         }
 
-        public IEnumerable<PontosRota> CarregarRota(int codigoRota, bool rotaTemp)
+        public IEnumerable<PontosRota> CarregarRota(int codigoRota, bool temp)
         {
-            if (!rotaTemp)
+            if (!temp)
             {
                 List<PontosRota> pontosRota = new List<PontosRota>();
                 int index = 0;

@@ -163,6 +163,7 @@ namespace Dominio.GestaoFrota.Servicos.Dados
                     DataHoraInsercao = DateTime.Now
                 };
                 repositorio.Adicionar(linhaJornadaTrocaVeiculo);
+                repositorio.SaveChanges();
                 return new RespostaComandoTrocaVeiculo()
                 {
                     Erro = false,

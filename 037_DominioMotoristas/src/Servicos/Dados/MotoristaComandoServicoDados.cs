@@ -15,6 +15,7 @@ using Contexto.Motoristas.Entidades;
 using Dominio.Comum.Enumeradores;
 using Dominio.Comum.ObjetoValor;
 using System.Configuration;
+using TiposAlarme = Dominio.Motoristas.Enumeradores.TiposAlarme;
 
 namespace Dominio.Motoristas.Servicos.Dados
 {
@@ -1188,7 +1189,7 @@ namespace Dominio.Motoristas.Servicos.Dados
                 List<int> codigosAlarmes = null;
                 IEnumerable<VeiculoAlarme> alarmesTratados = null;
 
-                if (Tipo.Equals(TiposTratamento.Reclassificado))
+                if (Tipo.Equals(TiposTratamento.Tratamento))
                 {
                     codigosAlarmes = listaAlarmesTratados.Select(r => r.CodigoAlarmeTratado).ToList();
                     alarmesTratados = _servicoConsultaBD.CarregarTodos<VeiculoAlarme>().AsQueryable().Where(r => codigosAlarmes.Contains(r.Codigo)).ToList();
@@ -1225,7 +1226,7 @@ namespace Dominio.Motoristas.Servicos.Dados
                 int codigoAlarme = 0;
                 VeiculoAlarme veiculoAlarme = null;
 
-                if (Tipo.Equals(TiposTratamento.Reclassificado))
+                if (Tipo.Equals(TiposTratamento.Tratamento))
                 {
                     codigoAlarme = alarmeTratado.CodigoAlarmeTratado;
                     veiculoAlarme = _servicoConsultaBD.CarregarPorCodigo<VeiculoAlarme>(codigoAlarme);

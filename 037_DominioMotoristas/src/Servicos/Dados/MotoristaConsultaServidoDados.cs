@@ -177,6 +177,19 @@ namespace Dominio.Motoristas.Servicos.Dados
             }
         }
 
+        public IEnumerable<Empresa> CarregarEmpresas()
+        {
+            try
+            {
+                return _servicoMotoristaBD.CarregarEmpresas();
+            }
+            catch (Exception ex)
+            {
+                Logger.Error(ex);
+                return null;
+            }
+        }
+
         #endregion
     }
 }

@@ -178,7 +178,7 @@ namespace Dominio.Motoristas.Servicos.Dados
                 {
                     _tipoAlarmeMotoristas.Operacoes = _operacoes;
                     return _tipoAlarmeMotoristas;
-                }, new { CodigoEmpresa = codigoEmpresa }, "CODIGO");
+                }, new { CODIGO_EMPRESA = codigoEmpresa }, "CODIGO");
 
             Logger.Info(string.Format("Count tipos alarmes:{0}", retorno.Count()));
 
@@ -228,6 +228,11 @@ namespace Dominio.Motoristas.Servicos.Dados
         public void Dispose()
         {
             _servicoBD.Dispose();
+        }
+
+        public IEnumerable<ConfiguracaoConvocacao> CarregarConfiguracoesConvocacao(ODataQueryOptions queryOptions)
+        {
+            return _servicoBD.CarregarPorODataQuery<ConfiguracaoConvocacao>(queryOptions);
         }
 
         public ConfiguracaoConvocacao CarregarConfiguracaoConvocacao(int codigoEmpresa)
@@ -345,6 +350,31 @@ namespace Dominio.Motoristas.Servicos.Dados
             });
 
             return geral;
+        }
+
+        /// <summary>
+        /// Pairs each summons that passes the filter with its alarm links that match the filter's
+        /// alarms and operations, grouped by summons; summons without such a link are left out.
+        /// The prazo is the deadline in days used by the overdue filter.
+        /// </summary>
+        List<IGrouping<ConvocacaoMotorista, ConvocacaoVinculo>> CarregarConvocacoesVinculos(FiltroConvocacao filtro, int? prazo)
+        {
+            var especificacaoConvocacao = EspecificacaoConvocacaoMotorista.CarregarFiltroConvocacaoMotorista(filtro, prazo);
+            var especificacaoVinculo = EspecificacaoConvocacaoMotorista.CarregarFiltroConvocacaoVinculo(filtro.ListaAlarme, filtro.ListaOperacao);
+
+            var consulta = from c in _servicoBD.CarregarPorEspecificacoes(especificacaoConvocacao).AsQueryable()
+                           join v in _servicoBD.CarregarPorEspecificacoes(especificacaoVinculo).AsQueryable()
+                               on c.Codigo equals v.CodigoConvocacaoMotorista
+                           select new ConvocacaoVinculo
+                           {
+                               Convocacao = c,
+                               Vinculo = v,
+                               Operacao = v.Operacoes
+                           };
+
+            // The context tracks what it loads, so every link of a summons carries the same
+            // ConvocacaoMotorista instance and the grouping is by summons.
+            return consulta.ToList().GroupBy(x => x.Convocacao).ToList();
         }
 
         /// <summary>

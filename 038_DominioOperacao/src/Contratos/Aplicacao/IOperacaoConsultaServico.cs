@@ -5,6 +5,8 @@ using Contexto.Operacao.Entidades;
 using Dominio.Operacao.Enumeradores;
 using Dominio.Operacao.ObjetoValor;
 using Forma = Contexto.Operacao.Entidades.Forma;
+using Veiculo = Contexto.Operacao.Entidades.Veiculo;
+using FiltroUsuario = Contexto.Comum.Entidades.FiltroUsuario;
 
 namespace Dominio.Operacao.Contratos.Aplicacao
 {

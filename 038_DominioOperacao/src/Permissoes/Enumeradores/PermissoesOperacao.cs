@@ -15,6 +15,15 @@ namespace Dominio.Operacao.Permissoes.Enumeradores
 
         VisualizarInformacoesTerminal = 1004,
 
-        EditarFCV = 1009
+        EditarFCV = 1009,
+
+        // Nomes com que os detalhes da operação leem as permissões dos painéis do terminal e da
+        // edição da FCV (inclusive a da previsão de horário).
+        VisualizarSinalizadorTerminal = SinalizadorTerminal,
+        VisualizarPainelSinalizaodrTerminal = SinalizadorTerminal,
+        VisualizarInconformidadeTerminalLinha = InconformidadeTerminal,
+        VisualizarPainelInconformidadeTerminal = InconformidadeTerminal,
+        VisualizarEdicaoFCV = EditarFCV,
+        GerenciarPrevisaoHorario = EditarFCV
     }
 }

@@ -12,6 +12,7 @@ using System;
 using System.Collections.Concurrent;
 using System.Collections.Generic;
 using System.Linq;
+using FiltroUsuario = Contexto.Comum.Entidades.FiltroUsuario;
 
 namespace Dominio.Operacao.Servicos.Aplicacao
 {

@@ -14,6 +14,9 @@ using System.Collections.Concurrent;
 using System.Collections.Generic;
 using System.Linq;
 using System.Linq.Expressions;
+using Veiculo = Contexto.Operacao.Entidades.Veiculo;
+using FiltroUsuario = Contexto.Comum.Entidades.FiltroUsuario;
+using Operacoes = Contexto.Comum.Entidades.Operacoes;
 
 namespace Dominio.Operacao.Servicos.Aplicacao
 {
@@ -49,7 +52,7 @@ namespace Dominio.Operacao.Servicos.Aplicacao
             // Code that shares these keys must select the same database.
             _cacheRedis.SetDbRedis(8);
             _client = client;
-            _servicoCache = new OperacaoConsultaServicoCache(cache);
+            _servicoCache = new OperacaoConsultaServicoCache(cache, this);
 
             // These maps go into AutoMapper's static configuration, which is shared by the whole
             // process. They are registered again each time an instance is built through this
@@ -788,6 +791,15 @@ namespace Dominio.Operacao.Servicos.Aplicacao
             };
             var cores = this._client.GetListaObjeto<Forma>("Operacao/Consulta/CarregarFormasPlotagemAlarme", parametros);
             return cores;
+        }
+
+        public IEnumerable<VeiculoAlarme> CarregarAlarmesPorFCV(int codigoFCV)
+        {
+            Dictionary<string, string> parametros = new Dictionary<string, string>() {
+                { "codigoFCV", codigoFCV.ToString() }
+            };
+            var alarmes = this._client.GetListaObjeto<VeiculoAlarme>("Operacao/Consulta/CarregarAlarmesPorFCV", parametros);
+            return alarmes;
         }
 
         public IList<VeiculoAlarme> CarregarVeiculosAlarmesPorLinhaTabela(int codLinhaTabela, int nivelAcesso)

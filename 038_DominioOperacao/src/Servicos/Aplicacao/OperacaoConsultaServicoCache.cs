@@ -10,6 +10,7 @@ using Dominio.Operacao.Enumeradores;
 using Dominio.Operacao.ObjetoValor;
 using InfraEstrutura;
 using InfraEstrutura.Geral;
+using Operacoes = Contexto.Comum.Entidades.Operacoes;
 
 #endregion
 

@@ -38,7 +38,7 @@ namespace Dominio.Operacao.Servicos.Dados
             prodTerminal = Produtor.CreateInstance(TipoMQ.calculoTerminaisDemanda);
 
             // Only the route-extension producer is created with ETipoFila.Separada.
-            prodBusNet = Produtor.CreateInstance(TipoMQ.busNetCalcularExtensaoRota, Enumeradores.ETipoFila.Separada);
+            prodBusNet = Produtor.CreateInstance(TipoMQ.busNetCalcularExtensaoRota);
         }
 
         /// <summary>

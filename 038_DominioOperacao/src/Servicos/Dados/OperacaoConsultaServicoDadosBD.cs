@@ -1295,5 +1295,432 @@ WHERE ""B"".""CODIGOFORMA"" = {formaTerminal.CodigoForma}";
             var codigos = _repositoryDapper.GetList<int>(query);
             return codigos != null ? codigos.ToList() : null;
         }
+
+        #region Consultas OData
+
+        public IEnumerable<AlarmesMotorista> CarregarAlarmesMotorista(ODataQueryOptions queryOptions)
+        {
+            return _servicoBD.CarregarPorODataQuery<AlarmesMotorista>(queryOptions);
+        }
+
+        public IEnumerable<CorrecaoLinhaTerminal> CarregarCorrecoesLinhasTerminais(ODataQueryOptions queryOptions)
+        {
+            return _servicoBD.CarregarPorODataQuery<CorrecaoLinhaTerminal>(queryOptions);
+        }
+
+        public IEnumerable<Justificativas> CarregarJustificativasOData(ODataQueryOptions queryOptions)
+        {
+            return _servicoBD.CarregarPorODataQuery<Justificativas>(queryOptions).ToList();
+        }
+
+        public IEnumerable<LinhaCobrador> CarregarLinhasCobradores(ODataQueryOptions queryOptions)
+        {
+            return _servicoBD.CarregarPorODataQuery<LinhaCobrador>(queryOptions);
+        }
+
+        public IEnumerable<LinhaMotorista> CarregarLinhasMotoristas(ODataQueryOptions queryOptions)
+        {
+            return _servicoBD.CarregarPorODataQuery<LinhaMotorista>(queryOptions);
+        }
+
+        public IEnumerable<LinhaEnlace> CarregarLinhasEnlacesComEnlacesItinerarios(ODataQueryOptions queryOptions)
+        {
+            return _servicoBD.CarregarPorODataQuery<LinhaEnlace>(queryOptions, x => x.LinhasEnlacesItinerarios);
+        }
+
+        public IEnumerable<LinhaEntidade> CarregarLinhasEntidadesOData(ODataQueryOptions queryOptions)
+        {
+            return _servicoBD.CarregarPorODataQuery<LinhaEntidade>(queryOptions);
+        }
+
+        public IEnumerable<LinhaTerminal> CarregarLinhasTerminais(ODataQueryOptions queryOptions)
+        {
+            return _servicoBD.CarregarPorODataQuery<LinhaTerminal>(queryOptions);
+        }
+
+        public IEnumerable<Operacoes> CarregarOperacoesOData(ODataQueryOptions queryOptions)
+        {
+            return _servicoBD.CarregarPorODataQuery<Operacoes>(queryOptions);
+        }
+
+        public IEnumerable<Periodo> CarregarPeriodos(ODataQueryOptions queryOptions)
+        {
+            return _servicoBD.CarregarPorODataQuery<Periodo>(queryOptions);
+        }
+
+        public IEnumerable<RastreamentoHistorico> CarregarRastreamentosHistoricos(ODataQueryOptions queryOptions)
+        {
+            return _servicoBD.CarregarPorODataQuery<RastreamentoHistorico>(queryOptions);
+        }
+
+        public IEnumerable<Rotograma> CarregarRotogramas(ODataQueryOptions queryOptions)
+        {
+            return _servicoBD.CarregarPorODataQuery<Rotograma>(queryOptions);
+        }
+
+        public IEnumerable<TipoVeiculo> CarregarTiposVeiculos(ODataQueryOptions queryOptions)
+        {
+            return _servicoBD.CarregarPorODataQuery<TipoVeiculo>(queryOptions);
+        }
+
+        public IEnumerable<VeiculoUltimaPosicao> CarregarVeiculoUltimaPosicao(ODataQueryOptions queryOptions)
+        {
+            return _servicoBD.CarregarPorODataQuery<VeiculoUltimaPosicao>(queryOptions);
+        }
+
+        public IEnumerable<VeiculoAlarme> CarregarVeiculosAlarmes(ODataQueryOptions queryOptions)
+        {
+            return _servicoBD.CarregarPorODataQuery<VeiculoAlarme>(queryOptions);
+        }
+
+        public IEnumerable<Contexto.Operacao.Entidades.Veiculo> CarregarVeiculosComEmpresa(ODataQueryOptions queryOptions)
+        {
+            return _servicoBD.CarregarPorODataQuery<Contexto.Operacao.Entidades.Veiculo>(queryOptions, t => t.Empresa);
+        }
+
+        public IEnumerable<Contexto.Operacao.Entidades.Veiculo> CarregarVeiculosComTipo(ODataQueryOptions queryOptions)
+        {
+            return _servicoBD.CarregarPorODataQuery<Contexto.Operacao.Entidades.Veiculo>(queryOptions, t => t.Tipo);
+        }
+
+        public IEnumerable<VinculoConvocacaoAlarme> CarregarVinculosConvocacoesAlarmes(ODataQueryOptions queryOptions)
+        {
+            return _servicoBD.CarregarPorODataQuery<VinculoConvocacaoAlarme>(queryOptions);
+        }
+
+        #endregion
+
+        #region FCVs, motoristas e históricos
+
+        /// <summary>
+        /// first is the page size and skip is the offset, as in CarregarTodasFCVsAtivasInativas.
+        /// </summary>
+        public IEnumerable<FcvOP> CarregarTodasFCVsPaginado(int first, int skip)
+        {
+            return CarregarTodasFCVs().Skip(skip).Take(first);
+        }
+
+        /// <summary>
+        /// In the database there is no cached copy of the FCV: removing it takes it out of the lines
+        /// under control (CONTROLE_LINHA), as RemoverFcvsControle does.
+        /// </summary>
+        public void RemoverFcv(int fcv)
+        {
+            if (!RemoverFcvsControle(fcv))
+                Logger.Info($"FCV {fcv} não removida de CONTROLE_LINHA", TipoInfoLogger.Alerta);
+        }
+
+        public IEnumerable<Contexto.Operacao.Entidades.LinhaMotorista> CarregarLinhasMotoristasPorFcv(int codigoFCV)
+        {
+            var especificacao = OperacaoEspecificacao.CarregarLinhaMotoristaPorFCV(codigoFCV);
+            return _servicoBD.CarregarPorEspecificacoes(especificacao);
+        }
+
+        /// <summary>
+        /// Both date bounds are inclusive; the rows come in time order.
+        /// </summary>
+        public IEnumerable<RastreamentoHistorico> CarregarHistoricoContextoFcv(int codigoVeiculo, DateTime dataInicio, DateTime dataFim)
+        {
+            var rastreamentos = _servicoBD.CarregarTodos<RastreamentoHistorico>().AsQueryable();
+            return rastreamentos.Where(rh => rh.CodigoVeiculo == codigoVeiculo && rh.DataHora >= dataInicio && rh.DataHora <= dataFim).OrderBy(rh => rh.DataHora).ToList();
+        }
+
+        /// <summary>
+        /// Anterior takes up to quantidade records in the intervaloHoras before dataBusca, newest
+        /// first; Posterior takes them in the intervaloHoras after it, oldest first; Completo joins
+        /// both sides in time order. Both sides leave out the record at exactly dataBusca.
+        /// </summary>
+        public IEnumerable<RastreamentoHistorico> CarregarHistoricoAdicional(int codigoVeiculo, DateTime dataBusca, CondicaoBuscaHistorico condicaoBuscaHistorico, int quantidade, int intervaloHoras)
+        {
+            if (condicaoBuscaHistorico.Equals(CondicaoBuscaHistorico.Completo))
+                return CarregarHistoricoAdicional(codigoVeiculo, dataBusca, CondicaoBuscaHistorico.Anterior, quantidade, intervaloHoras)
+                    .Concat(CarregarHistoricoAdicional(codigoVeiculo, dataBusca, CondicaoBuscaHistorico.Posterior, quantidade, intervaloHoras))
+                    .OrderBy(rh => rh.DataHora)
+                    .ToList();
+
+            var especificacao = OperacaoDetalhesEspecificacao.CarregarHistoricoAdicional(codigoVeiculo, dataBusca, condicaoBuscaHistorico);
+            var rastreamentos = _servicoBD.CarregarTodos<RastreamentoHistorico>().AsQueryable().Where(especificacao.Satisfeita());
+
+            if (condicaoBuscaHistorico.Equals(CondicaoBuscaHistorico.Posterior))
+            {
+                var dataLimite = dataBusca.AddHours(intervaloHoras);
+                return rastreamentos.Where(rh => rh.DataHora <= dataLimite).OrderBy(rh => rh.DataHora).Take(quantidade).ToList();
+            }
+
+            var dataInicio = dataBusca.AddHours(-intervaloHoras);
+            return rastreamentos.Where(rh => rh.DataHora >= dataInicio).OrderByDescending(rh => rh.DataHora).Take(quantidade).ToList();
+        }
+
+        #endregion
+
+        #region Formas e pontos de ônibus
+
+        /// <summary>
+        /// formas is a ';'-separated list of shape codes, each loaded once in order of first
+        /// appearance with the group of its TAB_VERT_REP_FORMAS row; shapes other than circles
+        /// (Tipo 3) also get their coordinates in sequence order. Unknown codes are skipped.
+        /// </summary>
+        public IEnumerable<Forma> CarregarFormasPlotagemAlarme(string formas)
+        {
+            var listaRetorno = new List<Forma>();
+            var registrosFormas = _servicoBD.CarregarTodos<Forma>().AsQueryable();
+            var registrosGruposFormas = _servicoBD.CarregarTodos<TabelaVerticalRepositorioForma>().AsQueryable();
+
+            foreach (var codigoForma in formas.Split(';').Distinct().Select(int.Parse))
+            {
+                var dadosForma = registrosFormas
+                    .Join(registrosGruposFormas, f => f.Codigo, g => g.CodigoForma, (f, g) => new { f, g })
+                    .Where(x => x.f.Codigo == codigoForma)
+                    .Select(x => new { x.g.CodigoGrupo, x.f.Codigo, x.f.Cor, x.f.Tipo, x.f.CentroLatitude, x.f.CentroLongitude, x.f.Raio })
+                    .FirstOrDefault();
+
+                if (dadosForma == null)
+                    continue;
+
+                var forma = new Forma
+                {
+                    Codigo = dadosForma.Codigo,
+                    CodigoGrupoEntidade = dadosForma.CodigoGrupo,
+                    Cor = dadosForma.Cor,
+                    Tipo = dadosForma.Tipo,
+                    CentroLatitude = dadosForma.CentroLatitude,
+                    CentroLongitude = dadosForma.CentroLongitude,
+                    Raio = dadosForma.Raio
+                };
+
+                if (forma.Tipo != 3)
+                    forma.Coordenadas = _servicoBD.CarregarPorEspecificacoes(OperacaoEspecificacao.CarregarCoordenadas(codigoForma)).OrderBy(c => c.Sequencia).ToList();
+
+                listaRetorno.Add(forma);
+            }
+
+            return listaRetorno;
+        }
+
+        /// <summary>
+        /// The stops of the given links, each with the shape of its entity group (through
+        /// TAB_VERT_REP_FORMAS) and the line of its link. A circle (Tipo 3) is placed at its centre;
+        /// any other shape at its first coordinate, with all its coordinates listed.
+        /// </summary>
+        public IEnumerable<PontosOnibusCoordenadas> CarregarPontosOnibusPorEnlaces(List<int> codigosEnlaces)
+        {
+            var pontos = _servicoBD.CarregarTodos<LinhaEnlacePontoOnibus>().AsQueryable().Where(OperacaoDetalhesEspecificacao.CarregarPTOPorEnlaces(codigosEnlaces).Satisfeita());
+            var enlaces = _servicoBD.CarregarTodos<LinhaEnlace>().AsQueryable();
+            var gruposFormas = _servicoBD.CarregarTodos<TabelaVerticalRepositorioForma>().AsQueryable().Where(g => g.Apagado == "F");
+            var formas = _servicoBD.CarregarTodos<Forma>().AsQueryable().Where(f => f.Apagado == "F");
+
+            var registros = (from p in pontos
+                             join e in enlaces on p.CodigoEnlace equals e.Codigo
+                             join g in gruposFormas on p.CodigoGrupoEntidade equals g.CodigoGrupo
+                             join f in formas on g.CodigoForma equals f.Codigo
+                             select new
+                             {
+                                 p.Codigo,
+                                 p.CodigoGrupoEntidade,
+                                 p.Sequencia,
+                                 e.CodigoLinha,
+                                 CodigoForma = f.Codigo,
+                                 f.Tipo,
+                                 f.Raio,
+                                 f.Descricao,
+                                 f.CentroLatitude,
+                                 f.CentroLongitude
+                             }).ToList();
+
+            var codigosFormas = registros.Select(r => (int?)r.CodigoForma).Distinct().ToList();
+            var coordenadas = _servicoBD.CarregarTodos<FormaCoordenada>().AsQueryable().Where(c => codigosFormas.Contains(c.CodigoForma)).ToList();
+
+            return registros.Select(r =>
+            {
+                var coordenadasForma = coordenadas.Where(c => c.CodigoForma == r.CodigoForma).OrderBy(c => c.Sequencia)
+                    .Select(c => new Coordenada { Latitude = c.Latitude, Longitude = c.Longitude, Sequencia = c.Sequencia }).ToList();
+                var primeira = coordenadasForma.FirstOrDefault();
+
+                return new PontosOnibusCoordenadas
+                {
+                    Codigo = r.Codigo,
+                    CodigoPonto = r.Codigo,
+                    CodigoGrupoEntidade = r.CodigoGrupoEntidade ?? 0,
+                    Sequencia = r.Sequencia ?? 0,
+                    CodigoLinha = r.CodigoLinha ?? 0,
+                    CodigoForma = r.CodigoForma,
+                    Tipo = r.Tipo,
+                    Raio = r.Raio ?? 0,
+                    Descricao = r.Descricao,
+                    Latitude = r.Tipo == 3 ? r.CentroLatitude : primeira?.Latitude,
+                    Longitude = r.Tipo == 3 ? r.CentroLongitude : primeira?.Longitude,
+                    Coordenadas = coordenadasForma
+                };
+            }).ToList();
+        }
+
+        /// <summary>
+        /// The link stop codigoLinhaEnlacePto as a trip stop, with its percentage along the link and
+        /// the description of its entity group; the realized times are left for the caller.
+        /// </summary>
+        public IEnumerable<PontoOnibusTR> CarregarPontosOnibusPorLinha(int codigoLinhaEnlacePto)
+        {
+            var pontos = _servicoBD.CarregarTodos<LinhaEnlacePontoOnibus>().AsQueryable().Where(p => p.Codigo == codigoLinhaEnlacePto);
+            var grupos = _servicoBD.CarregarTodos<TabelasVerticais>().AsQueryable();
+
+            var registros = (from p in pontos
+                             join g in grupos on p.CodigoGrupoEntidade equals g.CodigoGrupo into gruposPonto
+                             from g in gruposPonto.DefaultIfEmpty()
+                             select new { p.Codigo, p.DistanciaPercentual, g.Descricao }).ToList();
+
+            return registros.Select(r => new PontoOnibusTR
+            {
+                CodigoLinhaEnlacePtoOnibus = r.Codigo,
+                DistanciaPercentual = r.DistanciaPercentual ?? 0,
+                Descricao = r.Descricao
+            }).ToList();
+        }
+
+        /// <summary>
+        /// Every stop of the active, non-deleted links, with its link attached, so the bridge cache
+        /// can key them by line and start and end entity groups.
+        /// </summary>
+        public IEnumerable<LinhaEnlacePontoOnibusOP> CarregarPontosOnibusPorTerminais()
+        {
+            var pontos = _servicoBD.CarregarTodos<LinhaEnlacePontoOnibus>().AsQueryable().AsNoTracking();
+            var enlaces = _servicoBD.CarregarTodos<LinhaEnlace>().AsQueryable().AsNoTracking().Where(e => e.Apagado == "F" && e.Ativo == "T");
+            var grupos = _servicoBD.CarregarTodos<TabelasVerticais>().AsQueryable().AsNoTracking();
+
+            var registros = (from p in pontos
+                             join e in enlaces on p.CodigoEnlace equals e.Codigo
+                             join g in grupos on p.CodigoGrupoEntidade equals g.CodigoGrupo into gruposPonto
+                             from g in gruposPonto.DefaultIfEmpty()
+                             select new { Ponto = p, Enlace = e, g.Descricao }).ToList();
+
+            return registros.Select(r => new LinhaEnlacePontoOnibusOP
+            {
+                Codigo = r.Ponto.Codigo,
+                CodigoEnlace = r.Ponto.CodigoEnlace,
+                CodigoGrupoEntidade = r.Ponto.CodigoGrupoEntidade,
+                DistanciaPercentual = r.Ponto.DistanciaPercentual,
+                Distancia = r.Ponto.Distancia,
+                Sequencia = r.Ponto.Sequencia,
+                Descricao = r.Descricao,
+                LinhaEnlace = r.Enlace
+            }).ToList();
+        }
+
+        #endregion
+
+        #region Filtros
+
+        /// <summary>
+        /// The filter lists are built from the active and inactive FCVs, finished ones left out, as
+        /// the bridge cache does from its own copy.
+        /// </summary>
+        public FiltrosDisponiveisOP CarregarFiltrosDisponiveis(List<int> operacoesUsuario, List<int> list, int codigoEmpresa)
+        {
+            var fcvs = CarregarTodasFCVsAtivasInativas()?.Where(f => f != null && !f.Status.Equals(StatusFCV.Finalizada)).ToList();
+            return new FiltrosDisponiveisOP(fcvs, operacoesUsuario, list, codigoEmpresa);
+        }
+
+        /// <summary>
+        /// Filter options for the FCVs finished on the day of data (not cancelled) whose vehicle the
+        /// user sees in the company. When the user has lines under codigoVinculacao, only FCVs of
+        /// those lines count.
+        /// </summary>
+        public FiltrosDisponiveisFI CarregarItensPossiveisFiltroFinalizadosPorDia(DateTime data, int codigoUsuario, int codigoVinculacao, int codigoEmpresa)
+        {
+            var dia = data.Date;
+            var diaSeguinte = dia.AddDays(1);
+
+            var veiculosUsuario = _servicoBD.CarregarTodos<VeiculosUsuario>().AsQueryable().Where(vu => vu.CodigoUsuario == codigoUsuario).Select(vu => vu.CodigoVeiculo);
+            var veiculos = _servicoBD.CarregarTodos<Contexto.Operacao.Entidades.Veiculo>().AsQueryable().Where(v => v.CodigoEmpresa == codigoEmpresa && veiculosUsuario.Contains(v.Codigo));
+            var linhasTabelasVeiculos = _servicoBD.CarregarTodos<LinhaTabelaVeiculo>().AsQueryable();
+            var linhasUsuario = _servicoBD.CarregarPorEspecificacoes(OperacaoEspecificacao.CarregarLinhasPorUsuario(codigoUsuario, codigoVinculacao)).Select(ul => ul.CodigoLinha).ToList();
+
+            var fcvs = _servicoBD.CarregarTodos<LinhaTabela>().AsQueryable().AsNoTracking()
+                .Where(lt => lt.DataHoraFimRealizado != null && lt.Cancelado == "F" && lt.DataExecucao >= dia && lt.DataExecucao < diaSeguinte)
+                .Where(lt => linhasTabelasVeiculos.Any(ltv => ltv.CodigoLinhaTabela == lt.Codigo && veiculos.Any(v => v.Codigo == ltv.CodigoVeiculo)));
+
+            if (linhasUsuario.Any())
+                fcvs = fcvs.Where(lt => lt.CodigoLinha.HasValue && linhasUsuario.Contains(lt.CodigoLinha.Value));
+
+            var listaFcvs = fcvs.Select(lt => new { lt.Codigo, lt.IdentificadorLinha, lt.DescricaoLinha, lt.IdentificadorTabela }).ToList();
+            var codigosFcvs = listaFcvs.Select(lt => lt.Codigo).ToList();
+
+            var veiculosFcvs = veiculos.Where(v => linhasTabelasVeiculos.Any(ltv => codigosFcvs.Contains(ltv.CodigoLinhaTabela) && ltv.CodigoVeiculo == v.Codigo)).ToList();
+
+            var terminaisFcvs = _servicoBD.CarregarTodos<LinhaTerminal>().AsQueryable().AsNoTracking()
+                .Where(t => codigosFcvs.Contains(t.CodigoLinhasTabelas))
+                .Select(t => new { t.CodigoGrupoEntidade, t.CodigoOperacao, t.CodigoLinha })
+                .Distinct().ToList();
+
+            var codigosGrupos = terminaisFcvs.Select(t => t.CodigoGrupoEntidade).Distinct().ToList();
+            var terminais = _servicoBD.CarregarTodos<TabelasVerticais>().AsQueryable().Where(tv => codigosGrupos.Contains(tv.CodigoGrupo)).ToList();
+
+            var codigosOperacoes = terminaisFcvs.Where(t => t.CodigoOperacao.HasValue).Select(t => t.CodigoOperacao.Value).Distinct().ToList();
+            var operacoes = CarregarOperacoesPorCodigo(codigosOperacoes).ToList();
+
+            var codigosLinhas = terminaisFcvs.Where(t => t.CodigoLinha.HasValue).Select(t => t.CodigoLinha.Value).Distinct().ToList();
+            var linhasOrigens = CarregarLinhas(codigosLinhas).ToList();
+
+            var motoristas = CarregarMotoristasFcvs(codigosFcvs)
+                .GroupBy(m => m.Matricula)
+                .Select(g => new MotoristaDisponivelOperacao { Identificador = g.Key, Nome = g.First().Descricao })
+                .ToList();
+
+            var tabelasLinhas = listaFcvs.Select(lt => new FiltroTabelasLinhas
+            {
+                Codigo = lt.Codigo,
+                IdentificadorLinha = lt.IdentificadorLinha,
+                DescricaoLinha = lt.DescricaoLinha,
+                IdentificadorTabela = lt.IdentificadorTabela
+            }).Where(tl => tl.IdentificadorLinha != null).ToList();
+
+            return new FiltrosDisponiveisFI(veiculosFcvs, terminais, tabelasLinhas, motoristas, operacoes, linhasOrigens);
+        }
+
+        #endregion
+
+        #region Cortex
+
+        /// <summary>
+        /// SOLICITACAO "POS" lists the positions of vehicle CARRO between the two instants, "INF" its
+        /// driver, conductor and line on each trip started in that window. Dates come as
+        /// yyyyMMddHHmmss text. The rows are formatted by FormatarResponseAPICortex; no rows give
+        /// an empty object.
+        /// </summary>
+        public string CarregarSolicitacaoCortex(string SOLICITACAO, string CARRO, string dataInicio, string dataFim)
+        {
+            var parametros = new
+            {
+                Carro = CARRO,
+                DataInicio = DateTime.ParseExact(dataInicio, "yyyyMMddHHmmss", System.Globalization.CultureInfo.InvariantCulture),
+                DataFim = DateTime.ParseExact(dataFim, "yyyyMMddHHmmss", System.Globalization.CultureInfo.InvariantCulture)
+            };
+
+            IEnumerable<IPOSINF> registros;
+            if (SOLICITACAO == EnumSolicitacao.POS.Descricao())
+            {
+                registros = _repositoryDapper.GetList<POS>(@"SELECT V.IDENTIFICADOR AS IDENTIFICADORVEICULO, RH.DATAHORA, RH.LATITUDE, RH.LONGITUDE, RH.VELOCIDADE
+                           FROM RASTREAMENTO_HISTORICO RH
+                           JOIN VEICULOS V ON V.CODIGO = RH.CODIGOVEICULO
+                          WHERE V.IDENTIFICADOR = @Carro AND RH.DATAHORA BETWEEN @DataInicio AND @DataFim
+                          ORDER BY RH.DATAHORA", parametros).ToList();
+            }
+            else if (SOLICITACAO == EnumSolicitacao.INF.Descricao())
+            {
+                registros = _repositoryDapper.GetList<INF>(@"SELECT LTV.IDENTIFICADOR_VEICULO AS IDENTIFICADORVEICULO, LTV.DATA_HORA_INICIO AS DATAHORA,
+                                (SELECT FIRST 1 LM.DESCRICAO_MOTORISTA FROM LINHAS_MOTORISTA LM WHERE LM.CODIGO_LINHAS_TABELAS = LT.CODIGO ORDER BY LM.ENTRADA_PREVISTA) AS MOTORISTA,
+                                (SELECT FIRST 1 LC.DESCRICAO_COBRADOR FROM LINHAS_COBRADORES LC WHERE LC.CODIGO_LINHAS_TABELAS = LT.CODIGO ORDER BY LC.ENTRADA_PREVISTA) AS COBRADOR,
+                                LT.IDENTIFICADOR_LINHA AS LINHA
+                           FROM LINHAS_TABELAS_VEICULOS LTV
+                           JOIN LINHAS_TABELAS LT ON LT.CODIGO = LTV.CODIGO_LINHA_TABELA
+                          WHERE LTV.IDENTIFICADOR_VEICULO = @Carro AND LTV.DATA_HORA_INICIO BETWEEN @DataInicio AND @DataFim
+                          ORDER BY LTV.DATA_HORA_INICIO", parametros).ToList();
+            }
+            else
+                throw new ArgumentException($"Solicitação Cortex desconhecida: {SOLICITACAO}", nameof(SOLICITACAO));
+
+            return registros.Any() ? FormatarResponseAPICortex(registros) : "{}";
+        }
+
+        #endregion
     }
 }

@@ -440,6 +440,175 @@ namespace Dominio.Operacao.Servicos.Dados
 
         #endregion
 
+        #region Repassados ao serviço de dados
+
+        public IEnumerable<Contexto.Operacao.Entidades.AlarmesMotorista> CarregarAlarmesMotorista(System.Web.Http.OData.Query.ODataQueryOptions queryOptions)
+        {
+            return _servico.CarregarAlarmesMotorista(queryOptions);
+        }
+
+        public IEnumerable<Contexto.Operacao.Entidades.CorrecaoLinhaTerminal> CarregarCorrecoesLinhasTerminais(System.Web.Http.OData.Query.ODataQueryOptions queryOptions)
+        {
+            return _servico.CarregarCorrecoesLinhasTerminais(queryOptions);
+        }
+
+        public IEnumerable<int> CarregarEventoLinha()
+        {
+            return _servico.CarregarEventoLinha();
+        }
+
+        public IEnumerable<Contexto.Operacao.Entidades.Forma> CarregarFormasPlotagemAlarme(string formas)
+        {
+            return _servico.CarregarFormasPlotagemAlarme(formas);
+        }
+
+        public IEnumerable<Contexto.Operacao.Entidades.RastreamentoHistorico> CarregarHistoricoAdicional(int codigoVeiculo, DateTime dataBusca, CondicaoBuscaHistorico condicaoBuscaHistorico, int quantidade, int intervaloHoras)
+        {
+            return _servico.CarregarHistoricoAdicional(codigoVeiculo, dataBusca, condicaoBuscaHistorico, quantidade, intervaloHoras);
+        }
+
+        public IEnumerable<Contexto.Operacao.Entidades.RastreamentoHistorico> CarregarHistoricoAlarmePorQuantidade(int codigoVeiculo, DateTime dataHoraAlarme, int quantidadeDias, int numeroRegistros)
+        {
+            return _servico.CarregarHistoricoAlarmePorQuantidade(codigoVeiculo, dataHoraAlarme, quantidadeDias, numeroRegistros);
+        }
+
+        public IEnumerable<Contexto.Operacao.Entidades.RastreamentoHistorico> CarregarHistoricoContextoFcv(int codigoVeiculo, DateTime dataInicio, DateTime dataFim)
+        {
+            return _servico.CarregarHistoricoContextoFcv(codigoVeiculo, dataInicio, dataFim);
+        }
+
+        public IEnumerable<Contexto.Operacao.Entidades.RastreamentoHistorico> CarregarHistoricoPorData(int codigoVeiculo, DateTime dataHoraInicio, DateTime dataHoraFim)
+        {
+            return _servico.CarregarHistoricoPorData(codigoVeiculo, dataHoraInicio, dataHoraFim);
+        }
+
+        public IEnumerable<Contexto.Operacao.Entidades.RastreamentoHistorico> CarregarUltimosHistoricosPorQuantidade(int codigoVeiculo, int quantidade)
+        {
+            return _servico.CarregarUltimosHistoricosPorQuantidade(codigoVeiculo, quantidade);
+        }
+
+        public IEnumerable<Contexto.Operacao.Entidades.RastreamentoHistorico> CarregarRastreamentosHistoricos(System.Web.Http.OData.Query.ODataQueryOptions queryOptions)
+        {
+            return _servico.CarregarRastreamentosHistoricos(queryOptions);
+        }
+
+        public IEnumerable<Contexto.Operacao.Entidades.LinhaEnlace> CarregarItinerarioEnlaces(int codigoLinha, int codigoGrupoEntidade)
+        {
+            return _servico.CarregarItinerarioEnlaces(codigoLinha, codigoGrupoEntidade);
+        }
+
+        public IEnumerable<Contexto.Operacao.Entidades.LinhaEnlace> CarregarLinhasEnlacesComEnlacesItinerarios(System.Web.Http.OData.Query.ODataQueryOptions queryOptions)
+        {
+            return _servico.CarregarLinhasEnlacesComEnlacesItinerarios(queryOptions);
+        }
+
+        public IEnumerable<Contexto.Operacao.Entidades.LinhaEnlace> CarregarLinhasEnlacesComEnlacesItinerariosList(string codigosLinhas)
+        {
+            return _servico.CarregarLinhasEnlacesComEnlacesItinerariosList(codigosLinhas);
+        }
+
+        public IEnumerable<Contexto.Operacao.Entidades.Justificativas> CarregarJustificativasOData(System.Web.Http.OData.Query.ODataQueryOptions queryOptions)
+        {
+            return _servico.CarregarJustificativasOData(queryOptions);
+        }
+
+        public IEnumerable<Contexto.Operacao.Entidades.LinhaCobrador> CarregarLinhasCobradores(System.Web.Http.OData.Query.ODataQueryOptions queryOptions)
+        {
+            return _servico.CarregarLinhasCobradores(queryOptions);
+        }
+
+        public IEnumerable<Contexto.Operacao.Entidades.LinhaMotorista> CarregarLinhasMotoristas(System.Web.Http.OData.Query.ODataQueryOptions queryOptions)
+        {
+            return _servico.CarregarLinhasMotoristas(queryOptions);
+        }
+
+        public IEnumerable<Contexto.Operacao.Entidades.LinhaMotorista> CarregarLinhasMotoristasPorFcv(int codigoFCV)
+        {
+            return _servico.CarregarLinhasMotoristasPorFcv(codigoFCV);
+        }
+
+        public IEnumerable<Contexto.Operacao.Entidades.LinhaEntidade> CarregarLinhasEntidades(IList<string> linhasEGruposDictonary)
+        {
+            return _servico.CarregarLinhasEntidades(linhasEGruposDictonary);
+        }
+
+        public IEnumerable<Contexto.Operacao.Entidades.LinhaEntidade> CarregarLinhasEntidadesOData(System.Web.Http.OData.Query.ODataQueryOptions queryOptions)
+        {
+            return _servico.CarregarLinhasEntidadesOData(queryOptions);
+        }
+
+        public IEnumerable<Contexto.Operacao.Entidades.UsuarioLinhas> CarregarLinhasPorUsuario(int codigoUsuario, int codigoVinculacao)
+        {
+            return _servico.CarregarLinhasPorUsuario(codigoUsuario, codigoVinculacao);
+        }
+
+        public IEnumerable<Contexto.Operacao.Entidades.LinhaTerminal> CarregarLinhasTerminais(System.Web.Http.OData.Query.ODataQueryOptions queryOptions)
+        {
+            return _servico.CarregarLinhasTerminais(queryOptions);
+        }
+
+        public IEnumerable<Contexto.Operacao.Entidades.Operacoes> CarregarOperacoesOData(System.Web.Http.OData.Query.ODataQueryOptions queryOptions)
+        {
+            return _servico.CarregarOperacoesOData(queryOptions);
+        }
+
+        public IEnumerable<Contexto.Operacao.Entidades.Periodo> CarregarPeriodos(System.Web.Http.OData.Query.ODataQueryOptions queryOptions)
+        {
+            return _servico.CarregarPeriodos(queryOptions);
+        }
+
+        public IEnumerable<Contexto.Operacao.Entidades.Rotograma> CarregarRotogramas(System.Web.Http.OData.Query.ODataQueryOptions queryOptions)
+        {
+            return _servico.CarregarRotogramas(queryOptions);
+        }
+
+        public IEnumerable<Contexto.Operacao.Entidades.TipoVeiculo> CarregarTiposVeiculos(System.Web.Http.OData.Query.ODataQueryOptions queryOptions)
+        {
+            return _servico.CarregarTiposVeiculos(queryOptions);
+        }
+
+        public IEnumerable<Contexto.Operacao.Entidades.VeiculoUltimaPosicao> CarregarVeiculoUltimaPosicao(System.Web.Http.OData.Query.ODataQueryOptions queryOptions)
+        {
+            return _servico.CarregarVeiculoUltimaPosicao(queryOptions);
+        }
+
+        public IEnumerable<Contexto.Operacao.Entidades.VeiculoAlarme> CarregarVeiculosAlarmes(System.Web.Http.OData.Query.ODataQueryOptions queryOptions)
+        {
+            return _servico.CarregarVeiculosAlarmes(queryOptions);
+        }
+
+        public IEnumerable<Contexto.Operacao.Entidades.Veiculo> CarregarVeiculosComEmpresa(System.Web.Http.OData.Query.ODataQueryOptions queryOptions)
+        {
+            return _servico.CarregarVeiculosComEmpresa(queryOptions);
+        }
+
+        public IEnumerable<Contexto.Operacao.Entidades.Veiculo> CarregarVeiculosComTipo(System.Web.Http.OData.Query.ODataQueryOptions queryOptions)
+        {
+            return _servico.CarregarVeiculosComTipo(queryOptions);
+        }
+
+        public IEnumerable<Contexto.Operacao.Entidades.VinculoConvocacaoAlarme> CarregarVinculosConvocacoesAlarmes(System.Web.Http.OData.Query.ODataQueryOptions queryOptions)
+        {
+            return _servico.CarregarVinculosConvocacoesAlarmes(queryOptions);
+        }
+
+        public List<int> CarregarTerminaisExclusao()
+        {
+            return _servico.CarregarTerminaisExclusao();
+        }
+
+        public bool ExisteConvocacaoParaAlarme(IEnumerable<string> codigos)
+        {
+            return _servico.ExisteConvocacaoParaAlarme(codigos);
+        }
+
+        public bool RemoverFcvsControle(int fcv)
+        {
+            return _servico.RemoverFcvsControle(fcv);
+        }
+
+        #endregion
+
         #region Filtros
 
         private bool FiltrarPorTerminais(FcvOP fcv, string terminais)

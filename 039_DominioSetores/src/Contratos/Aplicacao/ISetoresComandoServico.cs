@@ -36,7 +36,7 @@ namespace Dominio.Setores.Contratos.Aplicacao
         RespostaComando SalvarContestacao(List<Pacman> trechos, int codigoSetor, DateTime dataColeta, string observacao, int codigoUsuario, int codigoEmpresa, bool pacmans, StatusContestacao status = StatusContestacao.Contestado);
         RespostaComando ResponderContestacao(List<TrechoContestacao> trechos, string observacao, int codigoUsuario, int codigoEmpresa, int codigoContestacao, List<string> files, int justificativa, DateTime data);
         RespostaComando SalvarArquivoContestacao(int codigoHistoricoContestacao, List<string> files, DateTime data);
-        RespostaComando EditarContestacao(List<TrechoContestacao> trechos, int codigoContestacao, string observacao, int codigoUsuario, int codigoEmpresa, bool acaoContestar, List<string> files, DateTime? data, int? justificativa);
+        RespostaComando EditarContestacao(List<TrechoContestacao> trechos, int codigoContestacao, string observacao, int codigoUsuario, int codigoEmpresa, bool acaoContestar, List<string> files, DateTime? data, int? justificativa = null);
         RespostaComando FinalizarContestacao(int codigoContestacao, int codigoEmpresa, StatusContestacao status, int codigoUsuario, string observacao);
         /// <summary>
         /// The justification list must not be null; the handler calls ToList on it before checking.

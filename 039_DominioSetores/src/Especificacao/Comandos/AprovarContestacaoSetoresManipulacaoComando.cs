@@ -174,6 +174,22 @@ namespace Dominio.Setores.Especificacao.Comandos.ManipulacaoComando
         }
 
         /// <summary>
+        /// Opens a TransactionScope over the context; the caller commits it.
+        /// </summary>
+        public IContextoTransacao BeginTransaction(IsolationLevel isolationLevel = IsolationLevel.ReadUncommitted)
+        {
+            return new InfraEstrutura.Geral.CQRS.ContextoTransacao<ContextoSetores>(_contexto, isolationLevel);
+        }
+
+        /// <summary>
+        /// True while an ambient transaction, such as the scope BeginTransaction opens, is active on this thread.
+        /// </summary>
+        public bool PossuiTransacaoAberta()
+        {
+            return System.Transactions.Transaction.Current != null;
+        }
+
+        /// <summary>
         /// The context comes from outside but is disposed here, so the handler must not outlive
         /// whoever else uses it.
         /// </summary>

@@ -200,6 +200,14 @@ namespace Dominio.Setores.Especificacao.Comandos.ManipulacaoComando
             }
         }
 
+        /// <summary>
+        /// True while an ambient transaction, such as the scope BeginTransaction opens, is active on this thread.
+        /// </summary>
+        public bool PossuiTransacaoAberta()
+        {
+            return System.Transactions.Transaction.Current != null;
+        }
+
         public void Dispose()
         {
             if (_contexto != null)

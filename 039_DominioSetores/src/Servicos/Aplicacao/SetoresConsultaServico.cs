@@ -14,6 +14,7 @@ using Aplicacao.Geral;
 using Dominio.Comum.ObjetoValor;
 using Dominio.Setores.ObjetoValor.Eventos;
 using InfraEstrutura.Util;
+using Posicao = InfraEstrutura.Util.Posicao;
 
 namespace Dominio.Setores.Servicos.Aplicacao
 {

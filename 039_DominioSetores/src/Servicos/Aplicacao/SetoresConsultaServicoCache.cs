@@ -20,6 +20,7 @@ using Dominio.Setores.Enumeradores;
 using SetorRota = Contexto.Setores.Entidades.SetorRota;
 using Setor = Contexto.Setores.Entidades.Setor;
 using InfraEstrutura.IO.Geral;
+using Posicao = InfraEstrutura.Util.Posicao;
 
 namespace Dominio.Setores.Servicos.Aplicacao
 {
@@ -1078,6 +1079,516 @@ namespace Dominio.Setores.Servicos.Aplicacao
         {
             return _cache.Carregar<List<SetorEvento>>(GerarChaveCache.ChaveSetoresGridCacheCodigo(codigoSetor,
                 DateTime.Now.Date.DayOfWeek));
+        }
+
+        public ApontamentosVeiculo CarregarUltimaAtividadeSetor(int codigoVeiculo, int codigoSetor, string sessao)
+        {
+            var parametros = new Dictionary<string, string>
+            {
+                { "codigoVeiculo", codigoVeiculo.ToString() },
+                { "codigoSetor", codigoSetor.ToString() },
+                { "sessao", sessao }
+            };
+
+            var ultimaAtividade = _cliente.GetObject<ApontamentosVeiculo>("Setores/Consulta/CarregarUltimaAtividadeSetor", parametros);
+
+            return ultimaAtividade;
+        }
+
+        public DetalheSetor CarregarDetalhesPlanejamentoSetor(int? codigoSetor, DateTime data, int codigoEmpresa)
+        {
+            var parametros = new Dictionary<string, string>
+            {
+                { "codigoSetor", codigoSetor.HasValue ? codigoSetor.Value.ToString() : "null" },
+                { "data", string.Format("{0:u}", data.ToUniversalTime()) },
+                { "codigoEmpresa", codigoEmpresa.ToString() }
+            };
+
+            var detAlhe = _cliente.GetObject<DetalheSetor>("Setores/Consulta/CarregarDetalhesPlanejamentoSetor", parametros);
+            return detAlhe;
+        }
+
+        public DetalheSetor CarregarPlanejamentoVeiculos(int codigoSetor, DateTime data)
+        {
+            var parametros = new Dictionary<string, string>
+            {
+                { "codigoSetor", codigoSetor.ToString() },
+                { "data", string.Format("{0:u}", data.ToUniversalTime()) }
+            };
+
+            var veiculos = _cliente.GetObject<DetalheSetor>("Setores/Consulta/CarregarPlanejamentoVeiculos", parametros);
+            return veiculos;
+        }
+
+        public EmpresaConfiguracao CarregarConfiguracaoEmpresa(int codigoEmpresa)
+        {
+            var parametros = new Dictionary<string, string>
+                {
+                    { "codigoEmpresa", codigoEmpresa.ToString() }
+                };
+
+            var empresa = _cliente.GetObject<EmpresaConfiguracao>("Setores/Consulta/CarregarConfiguracaoEmpresa", parametros);
+            return empresa;
+        }
+
+        public IEnumerable<AlarmeSetor> CarregarAlarmes(int codigoSetor, DateTime dataExecucao, string codigosVeiculo, string status, int take, int skip)
+        {
+            var parametros = new Dictionary<string, string>
+            {
+                    {"codigoSetor", codigoSetor.ToString()},
+                    {"dataExecucao", string.Format("{0:u}", dataExecucao.ToUniversalTime())},
+                    {"codigoVeiculos",  codigosVeiculo},
+                    {"statusSelecionado", status},
+                    {"take", take.ToString()},
+                    {"skip", skip.ToString()}
+            };
+
+            var alarmesSetor = _cliente.GetListaObjeto<AlarmeSetor>("Setores/Consulta/CarregarAlarmes", parametros);
+            return alarmesSetor;
+        }
+
+        public IEnumerable<ApontamentosVeiculo> CarregarApontamentosSetor(int codigo)
+        {
+            var parametros = new Dictionary<string, string> { { "codigo", codigo.ToString() } };
+
+            var apontamentos = _cliente.GetListaObjeto<ApontamentosVeiculo>("Setores/Consulta/CarregarApontamentosSetor", parametros);
+
+            return apontamentos;
+        }
+
+        public IEnumerable<ContestacaoJustificativa> CarregarJustificativasSetor(int codigoSetor, DateTime dataColeta, int codigoEmpresa)
+        {
+            var parametros = new Dictionary<string, string>
+            {
+                {"codigoSetor", codigoSetor.ToString()},
+                {"dataColeta", string.Format("{0:u}", dataColeta.ToUniversalTime())},
+                {"codigoEmpresa", codigoEmpresa.ToString()}
+            };
+
+            var contestacao = _cliente.GetListaObjeto<ContestacaoJustificativa>("Setores/Consulta/CarregarJustificativasSetor", parametros);
+
+            return contestacao;
+        }
+
+        public IEnumerable<ContestacaoPendente> CarregarContestacoesPendentes(int codigoUsuario, string listaOperacoes)
+        {
+            var parametros = new Dictionary<string, string>
+            {
+                {"codigoUsuario", codigoUsuario.ToString()},
+                {"listaOperacoes", listaOperacoes},
+            };
+
+            var contestacoes = _cliente.GetListaObjeto<ContestacaoPendente>("Setores/Consulta/CarregarContestacoesPendentes", parametros);
+            return contestacoes;
+        }
+
+        public IEnumerable<CumprimentoSetor> CarregarCumprimentosSetor(int codigoSetor, DateTime data)
+        {
+            var par = new Dictionary<string, string>
+            {
+                { "codigoSetor", codigoSetor.ToString() },
+                { "data", string.Format("{0:u}", data.ToUniversalTime()) }
+            };
+
+            return _cliente.GetListaObjeto<CumprimentoSetor>("Setores/Consulta/CarregarCumprimentosSetor", par);
+        }
+
+        public IEnumerable<GridSetoresContestacao> CarregarGridSetoresUsuarioContestacao(int codigoUsuario, DateTime data)
+        {
+            var parametros = new Dictionary<string, string>
+            {
+                {"codigoUsuario", codigoUsuario.ToString()},
+                { "data", string.Format("{0:u}", data.ToUniversalTime()) }
+            };
+
+            var setoresPorUsuario = _cliente.GetListaObjeto<GridSetoresContestacao>("Setores/Consulta/CarregarGridSetoresUsuarioContestacao", parametros);
+            return setoresPorUsuario;
+        }
+
+        public IEnumerable<Historico> CarregarContextosAlarmesGenericos(int codigoVeiculo, DateTime dataHoraAlarme)
+        {
+            var parametrosEnvio = new Dictionary<string, string>
+            {
+                { "codigoVeiculo", codigoVeiculo.ToString() },
+                { "dataHoraAlarme", string.Format("{0:u}", dataHoraAlarme.ToUniversalTime()) }
+            };
+
+            var rastreamentos = _cliente.GetListaObjeto<RastreamentoHistorico>("Setores/Consulta/CarregarContextosAlarmesGenericos", parametrosEnvio);
+
+            return (rastreamentos?.Any() ?? false)
+                        ? rastreamentos.MapearListaPara<Historico>()
+                        : new List<Historico>();
+        }
+
+        public IEnumerable<HistoricoColetaVeiculo> CarregarHistoricoVeiculosSetor(int codigoSetor, DateTime data)
+        {
+            var parametros = new Dictionary<string, string>
+            {
+                {"codigoSetor", codigoSetor.ToString()},
+                { "data", string.Format("{0:u}", data.ToUniversalTime()) }
+            };
+
+            var veiculos = _cliente.GetListaObjeto<HistoricoColetaVeiculo>("Setores/Consulta/CarregarPlanejamentoHistoricoSetor", parametros);
+            return veiculos;
+        }
+
+        public IEnumerable<HistoricoTrena> CarregarDadosGraficoTrena(int codigoSetorRealizado, int codigoVeiculo, DateTime dataInicio, DateTime? dataFim)
+        {
+            Dictionary<string, string> parametros = new Dictionary<string, string>
+            {
+                { "codigoSetorRealizado", codigoSetorRealizado.ToString()},
+                { "codigoVeiculo", codigoVeiculo.ToString() },
+                { "dataInicio", string.Format("{0:u}", dataInicio.ToUniversalTime()) },
+                { "dataFim", dataFim != null ? string.Format("{0:u}", dataFim.Value.ToUniversalTime()) : null }
+            };
+
+            return _cliente.GetListaObjeto<HistoricoTrena>("Setores/Consulta/CarregarDadosGraficoTrena", parametros);
+        }
+
+        public IEnumerable<HistoricoTrena> CarregarDadosTrena(int codigoVeiculo, System.DateTime dataInicio, System.DateTime dataFim)
+        {
+            Dictionary<string, string> parametros = new Dictionary<string, string>
+            {
+                { "codigoVeiculo", codigoVeiculo.ToString() },
+                { "dataInicio", string.Format("{0:u}", dataInicio.ToUniversalTime()) },
+                { "dataFim", string.Format("{0:u}", dataFim.ToUniversalTime()) }
+            };
+
+            return _cliente.GetListaObjeto<HistoricoTrena>("Setores/Consulta/CarregarDadosTrena", parametros);
+        }
+
+        public IEnumerable<HistoricoVeiculo> CarregarHistoricoPorData(int codigoSetor, DateTime data)
+        {
+            var parametros = new Dictionary<string, string>
+            {
+                    { "codigoSetor", codigoSetor.ToString() },
+                    { "data", string.Format("{0:u}", data.ToUniversalTime()) }
+            };
+
+            var planejamento = _cliente.GetListaObjeto<HistoricoVeiculo>("Setores/Consulta/CarregarHistoricoPorSetor", parametros);
+            return planejamento;
+        }
+
+        public IEnumerable<JustificativaCache> CarregarJustificativa(int codigoEmpresa)
+        {
+            var parametros = new Dictionary<string, string>
+            {
+                { "codigoEmpresa", codigoEmpresa.ToString() }
+            };
+
+            var justificativas = _cliente.GetListaObjeto<JustificativaCache>("Setores/Consulta/CarregarJustificativa", parametros);
+
+            return justificativas;
+        }
+
+        public IEnumerable<Justificativas> CarregarJustificativaTrechos(int codigoVinculacaoJustTrechos)
+        {
+            var ceta = SetoresEspecificacao.CarregarJustificativaTrechosPorCodigoVinculacao(codigoVinculacaoJustTrechos).Satisfeita();
+
+            IEnumerable<Justificativas> justificativasTres = _cliente.GetQuery<Justificativas>("Setores/Consulta/CarregarJustificativas", ceta);
+
+            return justificativasTres;
+        }
+
+        public IEnumerable<Justificativas> CarregarPorCodigoVinculacaoJustificativaRegraOrigem(string regraOrigem, List<int> listaVinculacaoJustificava)
+        {
+            var ceta = SetoresEspecificacao.CarregarPorCodigoVinculacaoJustificativaRegraOrigem(regraOrigem, listaVinculacaoJustificava).Satisfeita();
+
+            IEnumerable<Justificativas> justificativas = _cliente.GetQuery<Justificativas>("Setores/Consulta/CarregarJustificativas", ceta);
+
+            return justificativas;
+        }
+
+        public IEnumerable<Justificativas> CarregarPorCodigoVinculacaoJustificativaRegraOrigem(string regraOrigem, int codigoEmpresa, Vinculacoes listaVinculacoes)
+        {
+            var parametros = new Dictionary<string, string>
+            {
+                { "regraOrigem", regraOrigem },
+                { "codigoEmpresa", codigoEmpresa.ToString() },
+                { "vinculacao", listaVinculacoes.ToString() }
+            };
+
+            var justificativas = _cliente.GetListaObjeto<Justificativas>("Setores/Consulta/CarregarJustificativas", parametros);
+           
+            return justificativas;
+        }
+
+        public IEnumerable<OcorrenciaNavegador> CarregarOcorrenciaNavegadorFoto(int codigoSetorCumprimento, int codigoVeiculo)
+        {
+            var parametros = new Dictionary<string, string>
+            {
+                { "codigoSetorCumprimento", codigoSetorCumprimento.ToString() },
+                { "codigoVeiculo", codigoVeiculo.ToString() }
+            };
+
+            return _cliente.GetListaObjeto<OcorrenciaNavegador>("Setores/Consulta/CarregarOcorrenciaNavegadorFoto", parametros);
+        }
+
+        public IEnumerable<Pacman> CarregaOcorrenciasPacmanPorAlarme(int codigoAlarme)
+        {
+            var parametros = new Dictionary<string, string> { { "codigoAlarme", codigoAlarme.ToString() } };
+
+            var ocorrencias = _cliente.GetListaObjeto<Pacman>("Setores/Consulta/CarregaOcorrenciasPacmanPorAlarme", parametros);
+
+            return ocorrencias;
+        }
+
+        public IEnumerable<Pacman> CarregarPacmans(int codigoSetor, DateTime data)
+        {
+            Dictionary<string, string> parametros = new Dictionary<string, string>
+            {
+                {"codigoSetor", codigoSetor.ToString()},
+                {"data", string.Format("{0:u}", data.ToUniversalTime())}
+            };
+
+            IEnumerable<Pacman> listaObjeto =
+                _cliente.GetListaObjeto<Pacman>("Setores/Consulta/CarregarPacmans", parametros);
+
+            return listaObjeto;
+        }
+
+        public IEnumerable<Pacman> CarregarPacmansCumprimento(int codigoSetorCumprimento)
+        {
+            var parametros = new Dictionary<string, string>
+            {
+                { "codigoSetorCumprimento", codigoSetorCumprimento.ToString() }
+            };
+
+            var pacman = _cliente.GetListaObjeto<Pacman>("Setores/Consulta/CarregarPacmansCumprimento", parametros);
+
+            return pacman;
+        }
+
+        public IEnumerable<RastreamentoHistorico> CarregarHistoricoVeiculoPorData(int codigoVeiculo, DateTime dataHoraInicio, DateTime dataHoraFim)
+        {
+            var parametros = new Dictionary<string, string>
+            {
+                { "codigoVeiculo", codigoVeiculo.ToString() },
+                { "dataHoraInicio", string.Format("{0:u}", dataHoraInicio.ToUniversalTime()) },
+                { "dataHoraFim", string.Format("{0:u}", dataHoraFim.ToUniversalTime()) }
+            };
+
+            var historico = _cliente.GetListaObjeto<RastreamentoHistorico>("Setores/Consulta/CarregarHistoricoVeiculoPorData", parametros);
+            return historico;
+        }
+
+        public IEnumerable<RotaCompletaSetor> CarregarRotaCompleta(int codigoSetor, DateTime data)
+        {
+            var parametros = new Dictionary<string, string>
+            {
+                    { "codigoSetor", codigoSetor.ToString() },
+                    { "data", string.Format("{0:u}", data.ToUniversalTime()) }
+            };
+
+            var rotaCompleta = _cliente.GetListaObjeto<RotaCompletaSetor>("Setores/Consulta/CarregarRotaCompleta", parametros);
+            return rotaCompleta;
+        }
+
+        public IEnumerable<Setor> CarregarSetoresAfetadosPeloReprocessamento(ValidacaoVeiculosColetaReprocessamento validacaoVeiculosColetas)
+        {
+            return _cliente.PostObject<IEnumerable<Setor>, ValidacaoVeiculosColetaReprocessamento>("Setores/Consulta/CarregarSetoresAfetadosPeloReprocessamento", validacaoVeiculosColetas);
+        }
+
+        public IEnumerable<Setor> CarregarSetoresPorCodigoUsuario(int codigoUsuario)
+        {
+            var parametros = new Dictionary<string, string> { { "codigoUsuario", codigoUsuario.ToString() } };
+
+            IEnumerable<Setor> setoresPorUsuario = _cliente.GetListaObjeto<Setor>("Setores/Consulta/CarregarSetoresPorCodigoUsuario", parametros);
+
+            return setoresPorUsuario.ToList();
+        }
+
+        public IEnumerable<SetorPorcentagem> CarregarSetoresAreasECoordenadasPorUsuario(int codigoUsuario)
+        {
+            var parametros = new Dictionary<string, string> { { "codigoUsuario", codigoUsuario.ToString() } };
+
+            var res = _cliente.GetListaObjeto<Setor>("Setores/Consulta/CarregarSetoresAreasECoordenadasPorUsuario", parametros);
+
+            return res?.Select(item => new SetorPorcentagem
+            {
+                Setor = item,
+                DataExecucao = DateTime.Now.Date
+            });
+        }
+
+        public IEnumerable<SetorRota> CarregarRotasPlanejadas(int codigoSetor, DateTime data)
+        {
+            var parametros = new Dictionary<string, string>
+            {
+                    { "codigoSetor", codigoSetor.ToString() },
+                    { "data", string.Format("{0:u}", data.ToUniversalTime()) }
+            };
+
+            var rotasPlanejadas = _cliente.GetListaObjeto<SetorRota>("Setores/Consulta/CarregarRotasPlanejadas", parametros);
+
+            return rotasPlanejadas;
+        }
+
+        public IEnumerable<SetorRota> CarregarSetorPlanejado(int codigoSetor, DateTime data)
+        {
+            var parametros = new Dictionary<string, string>
+            {
+                    {"codigoSetor", codigoSetor.ToString()},
+                    {"data", string.Format("{0:u}", data.ToUniversalTime())}
+            };
+
+            IEnumerable<SetorRota> planejamento = _cliente.GetListaObjeto<SetorRota>("Setores/Consulta/CarregarSetorPlanejado", parametros);
+            return planejamento;
+        }
+
+        public IEnumerable<TiposReferencias> CarregarTiposReferencias(List<int> listaOperacoes, int codigoEmpresa)
+        {
+            var parametros = new Dictionary<string, string>
+            {
+                { "listaOperacoes", string.Join(",", listaOperacoes) },
+                { "codigoEmpresa", codigoEmpresa.ToString() }
+            };
+
+            IEnumerable<TiposReferencias> tiposReferencias = _cliente.GetListaObjeto<TiposReferencias>("Setores/Consulta/CarregarTiposReferencias", parametros);
+
+            return tiposReferencias;
+        }
+
+        public IEnumerable<VeiculoViagemSetor> CarregarVeiculosViagem(int codigoSetor, int codigoEmpresa, int codigoUsuario, DateTime dataExecucao)
+        {
+            var parametros = new Dictionary<string, string> {
+                                {"codigoSetor", codigoSetor.ToString()},
+                                {"codigoUsuario", codigoUsuario.ToString()},
+                                {"dataExecucao", string.Format("{0:u}", dataExecucao.ToUniversalTime())},
+                                {"codigoEmpresa", codigoEmpresa.ToString()},
+                            };
+
+            return _cliente.GetListaObjeto<VeiculoViagemSetor>("Setores/Consulta/CarregarVeiculosViagem", parametros);
+        }
+
+        public IEnumerable<ViaObstruida> CarregarViaObstruida(string codigos)
+        {
+            var par = new Dictionary<string, string>
+            {
+                {"codigos", codigos}
+            };
+
+            return _cliente.GetListaObjeto<ViaObstruida>("Setores/Consulta/CarregarViaObstruida", par);
+        }
+
+        public IEnumerable<int> CarregarCodigosSetoresPorUsuario(int codigoUsuario)
+        {
+            var parametros = new Dictionary<string, string> { { "codigoUsuario", codigoUsuario.ToString() } };
+
+            IEnumerable<int> listaObjeto = _cliente.GetListaObjeto<int>("Setores/Consulta/CarregarCodigosSetoresPorUsuario", parametros);
+
+            return listaObjeto;
+        }
+
+        public List<ContestacaoOV> CarregarContestacao(int codigoSetor, DateTime data)
+        {
+            var parametros = new Dictionary<string, string>
+            {
+                    {"codigoSetor", codigoSetor.ToString()},
+                    { "data", string.Format("{0:u}", data.ToUniversalTime()) }
+            };
+
+            var contestacoes = _cliente.GetListaObjeto<ContestacaoOV>("Setores/Consulta/CarregarContestacao", parametros);
+            return contestacoes?.ToList();
+        }
+
+        public List<Setor> CarregarSetoresPorPonto(double latitude, double longitude, int codigoUsuario)
+        {
+            var setores = CarregarSetoresAreasECoordenadasPorUsuario(codigoUsuario).Select(x => x.Setor).ToList();
+            var listaSetores = new List<Setor>();
+
+            setores.ForEach(setor =>
+            {
+                var posicoesSetor = setor.Areas.Select(a => (a.Coordenadas != null) ? a.Coordenadas.Select(c => new Posicao((double)c.Latitude, (double)c.Longitude)).ToList() : new List<Posicao>());
+
+                if (IdentificaPontoForma.IsPointInListPolygon(posicoesSetor.ToList(), new Posicao(latitude, longitude), true))
+                    listaSetores.Add(setor);
+            });
+
+            return listaSetores;
+        }
+
+        public PacmansRealizado CarregarPacmansNaoCumpridos(int codigoSetorCumprimento, int codigoVeiculo)
+        {
+            var parametros = new Dictionary<string, string>
+            {
+                { "codigoSetorCumprimento", codigoSetorCumprimento.ToString() },
+                { "codigoVeiculo", codigoVeiculo.ToString() }
+            };
+
+            var qtdeNaoCumprido = _cliente.GetObject<PacmansRealizado>("Setores/Consulta/CarregarPacmansNaoCumpridos", parametros);
+
+            return qtdeNaoCumprido;
+        }
+
+        public Referencias CarregarClientesEReferencias(List<int> listaOperacoes, bool prefeitura, int codigoEmpresa)
+        {
+            var parametros = new Dictionary<string, string>
+            {
+                { "listaOperacoes", string.Join(",", listaOperacoes) },
+                { "prefeitura", prefeitura.ToString() },
+                { "codigoEmpresa", codigoEmpresa.ToString() }
+            };
+
+            var referencias = _cliente.GetObject<Referencias>("Setores/Consulta/CarregarClientesEReferencias", parametros);
+            return referencias;
+        }
+
+        public Setor CarregarSetorPorCodigo(int codigoSetor)
+        {
+            var parametros = new Dictionary<string, string> { { "codigoSetor", codigoSetor.ToString() } };
+
+            var setor = _cliente.GetObject<Setor>("Setores/Consulta/CarregarSetorPorCodigo", parametros);
+
+            return setor;
+        }
+
+        public SetoresDescumpridosAlarmes CarregarSetoresDescumpridosAlarmes(int codigoSetor, DateTime data)
+        {
+            var parametros = new Dictionary<string, string> { { "codigoSetor", codigoSetor.ToString() }, { "data", string.Format("{0:u}", data.ToUniversalTime()) } };
+
+            return _cliente.GetObject<SetoresDescumpridosAlarmes>("Setores/Consulta/CarregarSetoresDescumpridosAlarmes", parametros); ;
+        }
+
+        public TipoReferenciaForma CarregarTipoReferenciaFormaPorCodigoDoTipo(int codigoTipoReferencia, Enumeradores.TipoReferencia tipoReferencia)
+        {
+            var parametros = new Dictionary<string, string>
+            {
+                { "codigoTipoReferencia", codigoTipoReferencia.ToString() },
+                { "tipoReferencia", tipoReferencia.ToString() }
+            };
+
+            var referencias = _cliente.GetObject<TipoReferenciaForma>("VeiculosGenerico/Consulta/CarregarTipoReferenciaFormaPorCodigoDoTipo", parametros);
+            return referencias;
+        }
+
+        public TipoVeiculo CarregarTiposVeiculosPorCodigo(int codigoTipo)
+        {
+            var ceta = SetoresEspecificacao.CarregarTipoVeiculoPorCodigo(codigoTipo).Satisfeita();
+
+            IEnumerable<TipoVeiculo> tiposVeiculos = _cliente.GetQuery<TipoVeiculo>("Setores/Consulta/CarregarTiposVeiculos", ceta);
+
+            return tiposVeiculos.FirstOrDefault();
+        }
+
+        public VeiculoATelemetriaMotorista CarregarVeiculosAlarmesTelemetriaPorCodigoAlarme(int codigoAlarme)
+        {
+            var parametros = new Dictionary<string, string>
+            {
+                { "codigoAlarme", codigoAlarme.ToString() }
+            };
+
+            var veiculoAlarmeTelematica = _cliente.GetObject<VeiculoATelemetriaMotorista>("Setores/Consulta/CarregarVeiculosAlarmesTelemetriaPorCodigoAlarme", parametros);
+            return veiculoAlarmeTelematica;
+        }
+
+        public VeiculoAlarme CarregarAlarmePorCodigoDetalhes(int codigoAlarme)
+        {
+            var ceta = SetoresEspecificacao.CarregarAlarmePorCodigo(codigoAlarme).Satisfeita();
+
+            IEnumerable<VeiculoAlarme> veoculoAlarme = _cliente.GetQuery<VeiculoAlarme>("Setores/Consulta/CarregarVeiculosAlarmes", ceta);
+
+            return veoculoAlarme.SingleOrDefault();
         }
 
         #endregion

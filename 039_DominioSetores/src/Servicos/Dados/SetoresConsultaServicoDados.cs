@@ -13,6 +13,10 @@ using InfraEstrutura.Enumeradores;
 using InfraEstrutura.Geral;
 using InfraEstrutura.Geral.Dominio.Contexto;
 using Dalnolia.Infra.RabbitMQ;
+using Setor = Contexto.Setores.Entidades.Setor;
+using PeriodoVisita = Contexto.Setores.Entidades.PeriodoVisita;
+using OperacoesStatusSetores = Contexto.Setores.Entidades.OperacoesStatusSetores;
+using Veiculo = Contexto.Setores.Entidades.Veiculo;
 
 namespace Dominio.Setores.Servicos.Dados
 {
@@ -1123,6 +1127,66 @@ namespace Dominio.Setores.Servicos.Dados
             {
                 Logger.Error(ex);
                 return new List<HistoricoTrena>();
+            }
+        }
+    
+
+        /// <summary>
+        /// The range form of the generic alarm context, read from the database. Failures give an
+        /// empty list.
+        /// </summary>
+        public IEnumerable<RastreamentoHistorico> CarregarContextosAlarmesGenericos(int codigoVeiculo, DateTime dataInicio, DateTime dataFim)
+        {
+            try
+            {
+                return _servicoComumBD.CarregarContextosAlarmesGenericos(codigoVeiculo, dataInicio, dataFim);
+            }
+            catch (Exception ex)
+            {
+                Logger.Error(ex);
+                return new List<RastreamentoHistorico>();
+            }
+        }
+
+        public IEnumerable<MotoristaTabelaRepositorio> CarregarMotoristaSetorRealizado(string controle, int? codigoVeiculo)
+        {
+            try
+            {
+                return _servicoComumBD.CarregarMotoristaSetorRealizado(controle, codigoVeiculo);
+            }
+            catch (Exception ex)
+            {
+                Logger.Error(ex);
+                return new List<MotoristaTabelaRepositorio>();
+            }
+        }
+
+        public IEnumerable<Setor> CarregarSetorAreasECoordenadas(int codigoSetor)
+        {
+            try
+            {
+                return _servicoComumBD.CarregarSetorAreasECoordenadas(codigoSetor);
+            }
+            catch (Exception ex)
+            {
+                Logger.Error(ex);
+                return new List<Setor>();
+            }
+        }
+
+        /// <summary>
+        /// A null codigoSetor is passed through. Failures give an empty list.
+        /// </summary>
+        public IEnumerable<SetorRealizado> CarregarSetorRealizado(int? codigoSetor, DateTime dtExecucao)
+        {
+            try
+            {
+                return _servicoComumBD.CarregarSetorRealizado(codigoSetor, dtExecucao);
+            }
+            catch (Exception ex)
+            {
+                Logger.Error(ex);
+                return new List<SetorRealizado>();
             }
         }
     }

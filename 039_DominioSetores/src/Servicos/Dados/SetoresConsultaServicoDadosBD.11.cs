@@ -24,6 +24,11 @@ using InfraEstrutura.Geral.Dominio.Contexto;
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using ConfiguracaoAppVinculacao = Contexto.Setores.Entidades.ConfiguracaoAppVinculacao;
+using ConfiguracaoApp = Contexto.Setores.Entidades.ConfiguracaoApp;
+using ConfiguracaoAppTabela = Contexto.Setores.Entidades.ConfiguracaoAppTabela;
+using ReferenciaTipo = Contexto.Setores.Entidades.ReferenciaTipo;
+using Setor = Contexto.Setores.Entidades.Setor;
 
 namespace Dominio.Setores.Servicos.Dados
 {
@@ -200,7 +205,7 @@ namespace Dominio.Setores.Servicos.Dados
             // Loads every ConfiguracaoApp and then filters in memory by application name and
             // company.
             ConfiguracaoApp resultado = _servicoBD.CarregarTodos<ConfiguracaoApp>(
-                            x => x.ConfiguracaoAppVinculacao).FirstOrDefault(x => x.NomeAplicativo.Equals(MnmonicoAplicacao.SetoresSinotico.Descricao())
+                            x => x.ConfiguracaoAppVinculacao).FirstOrDefault(x => x.NomeAplicativo.Equals(MnmonicoAplicacao.SinoticoSetores.Descricao())
                                                                                 && x.CodigoEmpresa == codigoEmpresa);
 
             if (resultado != null)
@@ -359,7 +364,7 @@ namespace Dominio.Setores.Servicos.Dados
                 // realizado.
                 if (x.SetoresColeta == null || !x.SetoresColeta.Any())
                 {
-                    x.SetoresColeta = setoresManuaisColeta.Where(y => y.CodigoSetorRealizado == x.Codigo).Select(s => ParseToSetoresColeta(s, setoresRealizados.FirstOrDefault(r => r.Codigo == x.Codigo))).ToList();
+                    x.SetoresColeta = setoresManuaisColeta.Where(y => x.SetoresManuais.Any(z => z.Codigo == y.CodigoSetorManual)).Select(s => ParseToSetoresColeta(s, setoresRealizados.FirstOrDefault(r => r.Codigo == x.Codigo))).ToList();
                 }
             });
 

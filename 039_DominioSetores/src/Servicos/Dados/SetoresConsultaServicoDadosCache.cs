@@ -293,6 +293,50 @@ namespace Dominio.Setores.Servicos.Dados
         }
         #endregion
 
+        #region ISetoresConsultaServicoDados
+        public EmpresaConfiguracao CarregarConfiguracaoEmpresa(int codigoEmpresa) => _servico.CarregarConfiguracaoEmpresa(codigoEmpresa);
+        public IEnumerable<ContestacaoJustificativa> CarregarJustificativasSetor(int codigoSetor, DateTime dataColeta, int codigoEmpresa) => _servico.CarregarJustificativasSetor(codigoSetor, dataColeta, codigoEmpresa);
+        public IEnumerable<ContestacaoPendente> CarregarContestacoesPendentes(int codigoUsuario, List<int> listaOperacoes) => _servico.CarregarContestacoesPendentes(codigoUsuario, listaOperacoes);
+        public IEnumerable<CumprimentoSetor> CarregarCumprimentosSetor(int codigoSetor, DateTime data) => _servico.CarregarCumprimentosSetor(codigoSetor, data);
+        public IEnumerable<Dominio.Comum.ObjetoValor.JustificativaCache> CarregarJustificativa(int codigoEmpresa) => _servico.CarregarJustificativa(codigoEmpresa);
+        public IEnumerable<Dominio.Setores.ObjetoValor.Eventos.SetorEvento> CarregarSetoresPlanejado() => _servico.CarregarSetoresPlanejado();
+        public IEnumerable<Dominio.Setores.ObjetoValor.Eventos.SetorEvento> CarregarSetoresPlanejadoPorCodigo(int codigoSetor, DateTime dataExecucao) => _servico.CarregarSetoresPlanejadoPorCodigo(codigoSetor, dataExecucao);
+        public IEnumerable<Dominio.Setores.ObjetoValor.Pacman> CarregaOcorrenciasPacmanPorAlarme(int codigoAlarme) => _servico.CarregaOcorrenciasPacmanPorAlarme(codigoAlarme);
+        public IEnumerable<Dominio.Setores.ObjetoValor.Pacman> CarregarPacmans(int codigoSetor) => _servico.CarregarPacmans(codigoSetor);
+        public IEnumerable<GridSetores> CarregarGridSetoresUsuario(int codigoUsuario, DateTime data) => _servico.CarregarGridSetoresUsuario(codigoUsuario, data);
+        public IEnumerable<GridSetoresContestacao> CarregarGridSetoresUsuarioContestacao(int codigoUsuario, DateTime data) => _servico.CarregarGridSetoresUsuarioContestacao(codigoUsuario, data);
+        public IEnumerable<HistoricoTrena> CarregarDadosGraficoTrena(int codigoSetorRealizado, int codigoVeiculo, DateTime dataInicio, DateTime? dataFim) => _servico.CarregarDadosGraficoTrena(codigoSetorRealizado, codigoVeiculo, dataInicio, dataFim);
+        public IEnumerable<HistoricoTrena> CarregarDadosTrena(int codigoVeiculo, DateTime dataInicio, DateTime dataFim) => _servico.CarregarDadosTrena(codigoVeiculo, dataInicio, dataFim);
+        public IEnumerable<HistoricoVeiculo> CarregarHistoricoPorSetor(int codigoSetor, DateTime data) => CarregarPlanejamentoHistoricoSetor(codigoSetor, data);
+        public IEnumerable<Justificativas> CarregarJustificativas(System.Web.Http.OData.Query.ODataQueryOptions queryOptions) => _servico.CarregarJustificativas(queryOptions);
+        public IEnumerable<Justificativas> CarregarJustificativas(string regraOrigem, int codigoEmpresa, InfraEstrutura.Enumeradores.Vinculacoes vinc) => _servico.CarregarJustificativas(regraOrigem, codigoEmpresa, vinc);
+        public IEnumerable<OcorrenciaNavegador> CarregarOcorrenciaNavegadorFoto(int codigoSetorCumprimento, int codigoVeiculo) => _servico.CarregarOcorrenciaNavegadorFoto(codigoSetorCumprimento, codigoVeiculo);
+        public IEnumerable<RastreamentoHistorico> CarregarContextosAlarmesGenericos(int codigoVeiculo, DateTime dataHoraAlarme) => _servico.CarregarContextosAlarmesGenericos(codigoVeiculo, dataHoraAlarme);
+        public IEnumerable<RastreamentoHistorico> CarregarHistoricoVeiculoPorData(int codigoVeiculo, DateTime dataHoraInicio, DateTime dataHoraFim) => _servico.CarregarHistoricoVeiculoPorData(codigoVeiculo, dataHoraInicio, dataHoraFim);
+        public IEnumerable<Setor> CarregarSetorAreasECoordenadas(int codigoSetor) => _servico.CarregarSetorAreasECoordenadas(codigoSetor);
+        public IEnumerable<Setor> CarregarSetoresAfetadosPeloReprocessamento(ValidacaoVeiculosColetaReprocessamento validacaoVeiculosColetas) => _servico.CarregarSetoresAfetadosPeloReprocessamento(validacaoVeiculosColetas);
+        public IEnumerable<Setor> CarregarSetoresPorCodigoUsuario(int codigoUsuario) => _servico.CarregarSetoresPorCodigoUsuario(codigoUsuario);
+        public IEnumerable<SetorPorcentagem> CarregarPorcentagemSetores(DateTime dataColeta) => _servico.CarregarPorcentagemSetores(dataColeta);
+        public IEnumerable<SetorUsuario> CarregarSetoresUsuarioCodigo(int codigoUsuario) => _servico.CarregarSetoresUsuarioCodigo(codigoUsuario);
+        public IEnumerable<TipoVeiculo> CarregarTiposVeiculos(System.Web.Http.OData.Query.ODataQueryOptions queryOptions) => _servico.CarregarTiposVeiculos(queryOptions);
+        public IEnumerable<TiposReferencias> CarregarTiposReferencias(List<int> listaOperacoesCodigos, int codigoEmpresa) => _servico.CarregarTiposReferencias(listaOperacoesCodigos, codigoEmpresa);
+        public IEnumerable<UltimoApontamento> CarregarUltimosApontamentos(IEnumerable<UltimoApontamento> setores) => _servico.CarregarUltimosApontamentos(setores);
+        public IEnumerable<VeiculoAlarme> CarregarVeiculosAlarmes(System.Web.Http.OData.Query.ODataQueryOptions queryOptions) => _servico.CarregarVeiculosAlarmes(queryOptions);
+        public IEnumerable<VeiculoViagemSetor> CarregarVeiculosViagem(int codigoSetor, int codigoEmpresa, int codigoUsuario, DateTime dataExecucao) => _servico.CarregarVeiculosViagem(codigoSetor, codigoEmpresa, codigoUsuario, dataExecucao);
+        public IEnumerable<ViaObstruida> CarregarViaObstruida(string codigosSetoresRealizados) => _servico.CarregarViaObstruida(codigosSetoresRealizados);
+        public List<ContestacaoOV> CarregarContestacao(int codigoSetor, DateTime data) => _servico.CarregarContestacao(codigoSetor, data);
+        public List<SetorRealizadoMotorista> CarregarSetorRealizadoPlanejamento(int? codigoSetor, DateTime data) => _servico.CarregarSetorRealizadoPlanejamento(codigoSetor, data);
+        public OperacoesStatusSetores CarregaInformacoesStatus(int codigo) => _servico.CarregaInformacoesStatus(codigo);
+        public PacmansRealizado CarregarPacmansNaoCumpridos(int codigoSetorCumprimento, int codigoVeiculo) => _servico.CarregarPacmansNaoCumpridos(codigoSetorCumprimento, codigoVeiculo);
+        public QuebraSequenciaPacman CarregarContextoAlarmeQuebraSequenciaPacman(int codigoVeiculo, DateTime dataHoraAlarme, int codigoInconformidadePacman) => _servico.CarregarContextoAlarmeQuebraSequenciaPacman(codigoVeiculo, dataHoraAlarme, codigoInconformidadePacman);
+        public Referencias CarregarClientesEReferencias(List<int> listaOperacoes, bool prefeitura, int codigoEmpresa) => _servico.CarregarClientesEReferencias(listaOperacoes, prefeitura, codigoEmpresa);
+        public SetorPorcentagem CarregarPorcentagemSetor(int codigoSetor, DateTime dataColeta) => _servico.CarregarPorcentagemSetor(codigoSetor, dataColeta);
+        public SetoresDescumpridosAlarmes CarregarSetoresDescumpridosAlarmes(int codigoSetor, DateTime data) => _servico.CarregarSetoresDescumpridosAlarmes(codigoSetor, data);
+        public TipoReferenciaForma CarregarTipoReferenciaFormaPorCodigoDoTipo(int codigoTipoReferencia, Enumeradores.TipoReferencia tipoReferencia) => _servico.CarregarTipoReferenciaFormaPorCodigoDoTipo(codigoTipoReferencia, tipoReferencia);
+        public TipoVeiculo CarregarTipoVeiculoPorVeiculo(int codigoVeiculo) => _servico.CarregarTipoVeiculoPorVeiculo(codigoVeiculo);
+        public string CarregarMotoristasSetor(int codigoVeiculo, string controle) => _servico.CarregarMotoristasSetor(codigoVeiculo, controle);
+        #endregion
+
 		#region Dispose
 		public void Dispose()
         {

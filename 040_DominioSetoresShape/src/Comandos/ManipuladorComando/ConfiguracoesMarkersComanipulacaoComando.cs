@@ -20,7 +20,7 @@ namespace Dominio.SetoresShape.Comandos.ManipuladorComando
         #region Construtores
 
         public ConfiguracoesMarkersComanipulacaoComando(InfraEstrutura.Geral.Dominio.Contexto.IContextoComandoDominio<ContextoSetoresShape> contexto)
-            : base(contexto, RepositorioTipoComandoTransacao.MesmoRepositorioParaPesquisa, IsolationLevel.Serializable)
+            : base(contexto, RepositorioTipoComandoTransacao.Sim, IsolationLevel.Serializable)
         {
         }
 

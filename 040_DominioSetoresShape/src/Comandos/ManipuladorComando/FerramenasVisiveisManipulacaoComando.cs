@@ -17,7 +17,7 @@ namespace Dominio.SetoresShape.Comandos.ManipuladorComando
         #region Construtores
 
         public FerramenasVisiveisManipulacaoComando(InfraEstrutura.Geral.Dominio.Contexto.IContextoComandoDominio<ContextoSetoresShape> contexto)
-            : base(contexto, RepositorioTipoComandoTransacao.MesmoRepositorioParaPesquisa, IsolationLevel.Serializable)
+            : base(contexto, RepositorioTipoComandoTransacao.Sim, IsolationLevel.Serializable)
         {
         }
 

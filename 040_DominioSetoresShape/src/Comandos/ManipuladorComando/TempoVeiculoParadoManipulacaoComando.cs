@@ -20,7 +20,7 @@ namespace Dominio.SetoresShape.Comandos.ManipuladorComando
         /// cannot both see no row and insert twice.
         /// </summary>
         public TempoVeiculoParadoManipulacaoComando(IContextoComandoDominio<ContextoSetoresShape> contexto)
-            : base(contexto, RepositorioTipoComandoTransacao.Sincrono, IsolationLevel.Serializable)
+            : base(contexto, RepositorioTipoComandoTransacao.Sim, IsolationLevel.Serializable)
         {
         }
 

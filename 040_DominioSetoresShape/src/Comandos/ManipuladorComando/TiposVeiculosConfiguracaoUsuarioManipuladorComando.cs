@@ -15,7 +15,7 @@ namespace Dominio.SetoresShape.Comandos.ManipuladorComando
         : ManipuladorComandoGenerico<TiposVeiculosConfiguracaoUsuarioComando, ContextoSetoresShape>
     {
         public TiposVeiculosConfiguracaoUsuarioManipuladorComando(IContextoComandoDominio<ContextoSetoresShape> contexto) 
-            : base(contexto, RepositorioTipoComandoTransacao.Sincrono, IsolationLevel.Serializable)
+            : base(contexto, RepositorioTipoComandoTransacao.Sim, IsolationLevel.Serializable)
         {
         }
 

@@ -21,7 +21,7 @@ namespace Dominio.SetoresShape.Comandos.ManipuladorComando
         /// duplicate rows.
         /// </summary>
         public UltimasPosicoesVisiveisManipulacaoComando(IContextoComandoDominio<ContextoSetoresShape> contexto)
-            : base(contexto, RepositorioTipoComandoTransacao.Sincrono, IsolationLevel.Serializable)
+            : base(contexto, RepositorioTipoComandoTransacao.Sim, IsolationLevel.Serializable)
         {
         }
 

@@ -63,7 +63,7 @@ namespace Dominio.SetoresShape.Servicos.Aplicacao
 
         public RespostaComandoGenerico<UsuarioConfiguracao> SalvarUltimasPosicoesVisiveis(int posicaoVisivelDe, int posicaoVisivelAte, int codigoEmpresa)
         {
-            var cmd = new UltimasPosicoesVisiveisComando(posicaoVisivelDe, posicaoVisivelAte, codigoEmpresa);
+            var cmd = new UltimasPosicoesVisiveisComando(posicaoVisivelDe, posicaoVisivelAte, codigoEmpresa, Contexto.SetoresShape.Enumerador.TipoMetragem.Metros, Contexto.SetoresShape.Enumerador.TipoMetragem.Metros);
             return _client.PostObject<RespostaComandoGenerico<UsuarioConfiguracao>, UltimasPosicoesVisiveisComando>(@"SetoresShape/Comando/SalvarUltimasPosicoesVisiveis", cmd);
         }
 
@@ -83,7 +83,7 @@ namespace Dominio.SetoresShape.Servicos.Aplicacao
 
                 // Each call creates a new producer and overwrites the field, so only the most
                 // recent producer is left for Dispose to release.
-                _produtor = Produtor.CreateInstance(TipoMQ.Topic);
+                _produtor = Produtor.CreateInstance(TipoMQ.DBClientComandosTempoReal);
                 _produtor.SendMessageFuncao(cmdEvent.ToJson(), FuncaoProdutor.ComandosTempoReal);
                 return true;
             }

@@ -181,5 +181,158 @@ namespace Dominio.SetoresShape.Servicos.Dados
             // enumerated.
             return tiposVeiculos.Where(r => r.CodigoEmpresa.Equals(codigoEmpresa) && r.Apagado.Equals("F"));
         }
+
+        public IEnumerable<RastreamentoHistorico> CarregarHistoricoVeiculo(ODataQueryOptions queryOptions)
+        {
+            return _servicoBD.CarregarPorODataQuery<RastreamentoHistorico>(queryOptions);
+        }
+
+        /// <summary>
+        /// One row per active link of a vehicle to a tracking device, without the position; the
+        /// caller lays the last periodics over these rows.
+        /// </summary>
+        public IEnumerable<VeiculoItemGrid> CarregarVeiculosParaGrid()
+        {
+            IQueryable<Veiculo> veiculos = _servicoBD.CarregarPorEspecificacoes<Veiculo>(SetoresShapeEspecificacao.CarregarVeiculosAtivos()).AsQueryable();
+            return ConsultarVeiculosGrid(veiculos);
+        }
+
+        /// <summary>
+        /// The last periodic of every vehicle-device link, removed links included, with the
+        /// ignition and connection status of the device.
+        /// </summary>
+        public IEnumerable<VeiculoPeriodico> CarregarUltimosPeriodicos()
+        {
+            return _servicoBD.CarregarTodos<VeiculoDispositivoPeriodico>(p => p.RastreamentoPeriodico, p => p.VeiculoDispositivo.Dispositivo)
+                .Select(CriarVeiculoPeriodico)
+                .ToList();
+        }
+
+        /// <summary>
+        /// The operations a vehicle is controlled under in its control groups, as the users'
+        /// vehicle view reads them. A vehicle in several groups of one operation gives one row per
+        /// group; the grid drops the repeats.
+        /// </summary>
+        public IEnumerable<OperacaoVinculadaVeiculo> CarregarOperacoesVinculadasVeiculos()
+        {
+            IQueryable<GruposControleVeiculos> gruposControleVeiculos = _servicoBD.CarregarTodos<GruposControleVeiculos>().AsQueryable();
+            IQueryable<Operacoes> operacoes = _servicoBD.CarregarTodos<Operacoes>().AsQueryable();
+
+            var resultado = (from gv in gruposControleVeiculos
+                             join o in operacoes on gv.CodigoOperacoes equals (int?)o.Codigo
+                             select new OperacaoVinculadaVeiculo
+                             {
+                                 CodigoVeiculo = gv.CodigoVeiculo,
+                                 CodigoOperacao = o.Codigo,
+                                 DescricaoOperacao = o.Descricao
+                             }).ToList();
+
+            return resultado;
+        }
+
+        /// <summary>
+        /// The grid row of one vehicle with its position, operations and control groups, built as
+        /// the grid builds each row. Null when the vehicle has no active device link.
+        /// </summary>
+        public VeiculoItemGrid CarregarVeiculosParaGridDetalhes(int codigoVeiculo)
+        {
+            IQueryable<Veiculo> veiculos = _servicoBD.CarregarPorEspecificacoes<Veiculo>(SetoresShapeEspecificacao.CarregarVeiculoPorCodigo(codigoVeiculo)).AsQueryable();
+            VeiculoItemGrid veiculo = ConsultarVeiculosGrid(veiculos).FirstOrDefault();
+            if (veiculo == null)
+                return null;
+
+            List<VeiculoPeriodico> periodicos = _servicoBD.CarregarPorEspecificacoes<VeiculoDispositivoPeriodico>(SetoresShapeEspecificacao.CarregarPeriodicosPorVeiculo(codigoVeiculo), p => p.RastreamentoPeriodico, p => p.VeiculoDispositivo.Dispositivo)
+                .Select(CriarVeiculoPeriodico)
+                .ToList();
+
+            VeiculoPeriodico periodico = periodicos.FirstOrDefault(p => p.CodigoVeiculoDispositivo == veiculo.CodigoVeiculoDispositivo);
+            if (periodico != null)
+                AplicarPeriodico(periodico, veiculo);
+            else
+            {
+                // Without a periodic for the current link, the newest position of the vehicle's
+                // earlier links is shown.
+                VeiculoPeriodico ultimo = periodicos.OrderByDescending(p => p.DataHora).FirstOrDefault();
+                if (ultimo != null)
+                {
+                    veiculo.DataHora = ultimo.DataHora;
+                    veiculo.Latitude = ultimo.Latitude;
+                    veiculo.Longitude = ultimo.Longitude;
+                }
+            }
+
+            veiculo.OperacoesVinculadasVeiculo = CarregarOperacoesVinculadasVeiculos().Where(o => o.CodigoVeiculo == codigoVeiculo).ToList();
+            veiculo.GrupoControle = CarregarGruposControleVeiculos().Where(g => g.CodigoVeiculo == codigoVeiculo).ToList();
+
+            return veiculo;
+        }
+
+        private List<VeiculoItemGrid> ConsultarVeiculosGrid(IQueryable<Veiculo> veiculos)
+        {
+            IQueryable<VeiculoDispositivo> veiculosDispositivos = _servicoBD.CarregarPorEspecificacoes<VeiculoDispositivo>(SetoresShapeEspecificacao.CarregarVeiculosDispositivos()).AsQueryable();
+            IQueryable<Dispositivos> dispositivos = _servicoBD.CarregarPorEspecificacoes<Dispositivos>(SetoresShapeEspecificacao.CarregarDispositivos()).AsQueryable();
+            IQueryable<TipoVeiculo> tiposVeiculos = _servicoBD.CarregarTodos<TipoVeiculo>().AsQueryable();
+
+            var resultado = (from vd in veiculosDispositivos
+                             join v in veiculos on vd.CodigoVeiculo equals v.Codigo
+                             join d in dispositivos on vd.CodigoDispositivo equals d.Codigo
+                             join t in tiposVeiculos on v.CodigoTipo equals t.Codigo
+                             select new VeiculoItemGrid
+                             {
+                                 CodigoVeiculoDispositivo = vd.Codigo,
+                                 CodigoVeiculo = v.Codigo,
+                                 CodigoDispositivo = d.Codigo,
+                                 CodigoEmpresa = v.CodigoEmpresa,
+                                 TipoVeiculo = v.CodigoTipo,
+                                 TipoDeVeiculo = t.Descricao,
+                                 Identificador = v.Identificador,
+                                 Descricao = v.Descricao,
+                                 Placa = v.Placa,
+                                 NumeroSerie = d.NumeroSerie,
+                                 Ignicao = d.StatusIgnicao,
+                                 Conectado = d.Conectado
+                             }).ToList();
+
+            return resultado;
+        }
+
+        private static VeiculoPeriodico CriarVeiculoPeriodico(VeiculoDispositivoPeriodico veiculoDispositivoPeriodico)
+        {
+            RastreamentoPeriodico periodico = veiculoDispositivoPeriodico.RastreamentoPeriodico;
+            VeiculoDispositivo veiculoDispositivo = veiculoDispositivoPeriodico.VeiculoDispositivo;
+
+            return new VeiculoPeriodico
+            {
+                Codigo = periodico.Codigo,
+                CodigoVeiculoDispositivo = veiculoDispositivoPeriodico.CodigoVeiculoDispositivo,
+                CodigoVeiculo = veiculoDispositivo.CodigoVeiculo,
+                CodigoDispositivo = veiculoDispositivo.CodigoDispositivo,
+                DataHora = periodico.DataHora,
+                Latitude = periodico.Latitude,
+                Longitude = periodico.Longitude,
+                Parado = periodico.Parado,
+                Velocidade = periodico.Velocidade,
+                Horimetro = periodico.Horimetro,
+                Hodometro1 = periodico.Hodometro1,
+                Hodometro2 = periodico.Hodometro2,
+                Ignicao = veiculoDispositivo.Dispositivo.StatusIgnicao,
+                Conectado = veiculoDispositivo.Dispositivo.Conectado
+            };
+        }
+
+        private static void AplicarPeriodico(VeiculoPeriodico periodico, VeiculoItemGrid veiculo)
+        {
+            veiculo.Codigo = periodico.Codigo;
+            veiculo.DataHora = periodico.DataHora;
+            veiculo.Latitude = periodico.Latitude;
+            veiculo.Longitude = periodico.Longitude;
+            veiculo.Parado = periodico.Parado;
+            veiculo.Velocidade = periodico.Velocidade;
+            veiculo.Horimetro = periodico.Horimetro;
+            veiculo.Hodometro1 = periodico.Hodometro1;
+            veiculo.Hodometro2 = periodico.Hodometro2;
+            veiculo.Ignicao = periodico.Ignicao;
+            veiculo.Conectado = periodico.Conectado;
+        }
     }
 }

@@ -62,5 +62,30 @@ namespace Dominio.SetoresShape.Servicos.Dados
         {
             return _servico.CarregarGruposControleVeiculos();
         }
+
+        public ConfiguracaoMarker CarregarConfiguracaoMarkerUsuario(int codigoUsuario, int codigoEmpresa)
+        {
+            return _servico.CarregarConfiguracaoMarkerUsuario(codigoUsuario, codigoEmpresa);
+        }
+
+        public IEnumerable<TipoVeiculo> CarregarTiposVeiculos(ODataQueryOptions queryOptions)
+        {
+            return _servico.CarregarTiposVeiculos(queryOptions);
+        }
+
+        public VeiculoItemGrid CarregarVeiculosParaGridDetalhes(int codigoVeiculo)
+        {
+            return _servico.CarregarVeiculosParaGridDetalhes(codigoVeiculo);
+        }
+
+        public IEnumerable<RastreamentoHistorico> CarregarHistoricoVeiculo(ODataQueryOptions queryOptions)
+        {
+            return _servico.CarregarHistoricoVeiculo(queryOptions);
+        }
+
+        public IEnumerable<TipoVeiculo> CarregarTiposVeiculosConfiguracaoUsuario(int codigoEmpresa)
+        {
+            return _servico.CarregarTiposVeiculosConfiguracaoUsuario(codigoEmpresa);
+        }
     }
 }

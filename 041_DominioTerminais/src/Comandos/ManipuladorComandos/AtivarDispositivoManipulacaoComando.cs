@@ -23,6 +23,7 @@ namespace Dominio.Terminais.Comandos.ManipuladorComandos
     public class AtivarDispositivoManipulacaoComando : IManipuladorComando<AtivarDispositivoPainelComando>
     {
         private IContextoComandoDominio<ContextoTerminais> _contexto;
+        private IContextoTransacao _transacao;
 
         public InstaladorTerminaisSignal usuarioSignal;
 
@@ -99,8 +100,31 @@ namespace Dominio.Terminais.Comandos.ManipuladorComandos
             }
         }
 
+        #region IManipuladorComando<AtivarDispositivoPainelComando>
+
+        /// <summary>
+        /// Opens a transaction scope on the handler's context; it is kept so PossuiTransacaoAberta
+        /// and Dispose can see it.
+        /// </summary>
+        public IContextoTransacao BeginTransaction(System.Transactions.IsolationLevel isolationLevel = System.Transactions.IsolationLevel.ReadUncommitted)
+        {
+            _transacao = new InfraEstrutura.Geral.CQRS.ContextoTransacao<ContextoTerminais>(_contexto, isolationLevel);
+
+            return _transacao;
+        }
+
+        public bool PossuiTransacaoAberta()
+        {
+            return _transacao != null;
+        }
+
+        #endregion IManipuladorComando<AtivarDispositivoPainelComando>
+
         public void Dispose()
         {
+            if (_transacao != null)
+                _transacao.Dispose();
+
             if (_contexto != null)
                 _contexto.Dispose();
         }

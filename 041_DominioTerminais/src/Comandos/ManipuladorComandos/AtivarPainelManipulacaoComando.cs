@@ -19,6 +19,7 @@ namespace Dominio.Terminais.Comandos.ManipuladorComandos
     public class AtivarPainelManipulacaoComando : IManipuladorComando<AtivarPainelComando>
     {
         private IContextoComandoDominio<ContextoTerminais> _contexto;
+        private IContextoTransacao _transacao;
 
         public AtivarPainelManipulacaoComando(IContextoComandoDominio<ContextoTerminais> contexto)
         {
@@ -60,8 +61,31 @@ namespace Dominio.Terminais.Comandos.ManipuladorComandos
             return new RespostaComando() { Sucesso = false };
         }
 
+        #region IManipuladorComando<AtivarPainelComando>
+
+        /// <summary>
+        /// Opens a transaction scope on the handler's context; it is kept so PossuiTransacaoAberta
+        /// and Dispose can see it.
+        /// </summary>
+        public IContextoTransacao BeginTransaction(System.Transactions.IsolationLevel isolationLevel = System.Transactions.IsolationLevel.ReadUncommitted)
+        {
+            _transacao = new InfraEstrutura.Geral.CQRS.ContextoTransacao<ContextoTerminais>(_contexto, isolationLevel);
+
+            return _transacao;
+        }
+
+        public bool PossuiTransacaoAberta()
+        {
+            return _transacao != null;
+        }
+
+        #endregion IManipuladorComando<AtivarPainelComando>
+
         public void Dispose()
         {
+            if (_transacao != null)
+                _transacao.Dispose();
+
             if (_contexto != null)
                 _contexto.Dispose();
         }

@@ -21,6 +21,7 @@ namespace Dominio.Terminais.Comandos.ManipuladorComandos
     public class DesativarDispositivoManipulacaoComando : IManipuladorComando<DesativarDispositivoComando>
     {
         private IContextoComandoDominio<ContextoTerminais> _contexto;
+        private IContextoTransacao _transacao;
 
         public DesativarDispositivoManipulacaoComando(IContextoComandoDominio<ContextoTerminais> contexto)
         {
@@ -53,8 +54,31 @@ namespace Dominio.Terminais.Comandos.ManipuladorComandos
             }
         }
 
+        #region IManipuladorComando<DesativarDispositivoComando>
+
+        /// <summary>
+        /// Opens a transaction scope on the handler's context; it is kept so PossuiTransacaoAberta
+        /// and Dispose can see it.
+        /// </summary>
+        public IContextoTransacao BeginTransaction(System.Transactions.IsolationLevel isolationLevel = System.Transactions.IsolationLevel.ReadUncommitted)
+        {
+            _transacao = new InfraEstrutura.Geral.CQRS.ContextoTransacao<ContextoTerminais>(_contexto, isolationLevel);
+
+            return _transacao;
+        }
+
+        public bool PossuiTransacaoAberta()
+        {
+            return _transacao != null;
+        }
+
+        #endregion IManipuladorComando<DesativarDispositivoComando>
+
         public void Dispose()
         {
+            if (_transacao != null)
+                _transacao.Dispose();
+
             if (_contexto != null)
                 _contexto.Dispose();
         }

@@ -18,6 +18,7 @@ namespace Dominio.Terminais.Comandos.ManipuladorComandos
     public class DesativarPainelManipulacaoComando : IManipuladorComando<DesativarPainelComando>
     {
         private IContextoComandoDominio<ContextoTerminais> _contexto;
+        private IContextoTransacao _transacao;
 
         public DesativarPainelManipulacaoComando(IContextoComandoDominio<ContextoTerminais> contexto)
         {
@@ -55,8 +56,31 @@ namespace Dominio.Terminais.Comandos.ManipuladorComandos
             return new RespostaComando() { Sucesso = false, MensagemErro = "Erro" };
         }
 
+        #region IManipuladorComando<DesativarPainelComando>
+
+        /// <summary>
+        /// Opens a transaction scope on the handler's context; it is kept so PossuiTransacaoAberta
+        /// and Dispose can see it.
+        /// </summary>
+        public IContextoTransacao BeginTransaction(System.Transactions.IsolationLevel isolationLevel = System.Transactions.IsolationLevel.ReadUncommitted)
+        {
+            _transacao = new InfraEstrutura.Geral.CQRS.ContextoTransacao<ContextoTerminais>(_contexto, isolationLevel);
+
+            return _transacao;
+        }
+
+        public bool PossuiTransacaoAberta()
+        {
+            return _transacao != null;
+        }
+
+        #endregion IManipuladorComando<DesativarPainelComando>
+
         public void Dispose()
         {
+            if (_transacao != null)
+                _transacao.Dispose();
+
             if (_contexto != null)
                 _contexto.Dispose();
         }

@@ -3,6 +3,7 @@ using Contexto.Terminais.Entidades;
 using Dominio.Terminais.CQRS.Comando;
 using Dominio.Terminais.Especificacao;
 using Dominio.Terminais.Tipos;
+using TiposLogicos = Contexto.Terminais.Tipos.TiposLogicos;
 using InfraEstrutura;
 using InfraEstrutura.Geral;
 using InfraEstrutura.Geral.CQRS;
@@ -30,7 +31,7 @@ namespace Dominio.Terminais.Comandos.ManipuladorComandos
         /// writers.
         /// </summary>
         public ExcluirDispositivoManipulacaoComando(IContextoComandoDominio<ContextoTerminais> contexto) :
-            base(contexto, RepositorioTipoComandoTransacao.NovaTransacao, IsolationLevel.Serializable)
+            base(contexto, RepositorioTipoComandoTransacao.Sim, IsolationLevel.Serializable)
         { }
 
         public override IRespostaComando ExecutarComando(ExcluirDispositivoComando comando)

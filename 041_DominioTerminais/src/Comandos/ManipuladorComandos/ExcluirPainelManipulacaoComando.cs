@@ -29,7 +29,7 @@ namespace Dominio.Terminais.Comandos.ManipuladorComandos
 
         public ExcluirPainelManipulacaoComando
         (IContextoComandoDominio<ContextoTerminais> contexto)
-        : base(contexto, RepositorioTipoComandoTransacao.PorComandoCQRS, IsolationLevel.Serializable) { }
+        : base(contexto, RepositorioTipoComandoTransacao.Sim, IsolationLevel.Serializable) { }
 
         public override IRespostaComando ExecutarComando(ExcluirPainelComando comando)
         {

@@ -30,7 +30,7 @@ namespace Dominio.Terminais.Comandos.ManipuladorComandos
 
         public SalvarConfiguracaoColunasManipulacaoComando
         (IContextoComandoDominio<ContextoTerminais> contexto)
-        : base(contexto, RepositorioTipoComandoTransacao.PorComandoCQRS, IsolationLevel.Serializable) { }
+        : base(contexto, RepositorioTipoComandoTransacao.Sim, IsolationLevel.Serializable) { }
 
         public override IRespostaComando ExecutarComando(SalvarConfiguracaoColunasComando comando)
         {

@@ -26,7 +26,7 @@ namespace Dominio.Terminais.Comandos.ManipuladorComandos
 
         public SalvarConfiguracaoEmpresaManipulacaoComando
         (IContextoComandoDominio<ContextoTerminais> contexto)
-        : base(contexto, RepositorioTipoComandoTransacao.PorComandoCQRS, IsolationLevel.Serializable) { }
+        : base(contexto, RepositorioTipoComandoTransacao.Sim, IsolationLevel.Serializable) { }
 
         public override IRespostaComando ExecutarComando(SalvarConfiguracaoEmpresaComando comando)
         {

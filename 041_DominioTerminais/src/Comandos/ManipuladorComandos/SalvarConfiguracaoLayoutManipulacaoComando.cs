@@ -27,7 +27,7 @@ namespace Dominio.Terminais.Comandos.ManipuladorComandos
 
         public SalvarConfiguracaoLayoutManipulacaoComando
         (IContextoComandoDominio<ContextoTerminais> contexto)
-        : base(contexto, RepositorioTipoComandoTransacao.PorComandoCQRS, IsolationLevel.Serializable) { }
+        : base(contexto, RepositorioTipoComandoTransacao.Sim, IsolationLevel.Serializable) { }
 
         public override IRespostaComando ExecutarComando(SalvarConfiguracaoLayoutComando comando)
         {

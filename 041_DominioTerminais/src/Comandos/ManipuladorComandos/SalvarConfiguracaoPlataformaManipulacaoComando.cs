@@ -26,7 +26,7 @@ namespace Dominio.Terminais.Comandos.ManipuladorComandos
         TemplateConfigPlataforma _TemplateConfigPlataforma = new TemplateConfigPlataforma();
 
         public SalvarConfiguracaoPlataformaManipulacaoComando(InfraEstrutura.Geral.Dominio.Contexto.IContextoComandoDominio<ContextoTerminais> contexto)
-          : base(contexto, RepositorioTipoComandoTransacao.Transacao)
+          : base(contexto, RepositorioTipoComandoTransacao.Sim)
         {
             Mapper.CreateMap<ConfiguracaoPlataforma, TemplateConfigPlataforma>();
             Mapper.CreateMap<TemplateConfigPlataforma, ConfiguracaoPlataforma>();

@@ -24,7 +24,7 @@ namespace Dominio.Terminais.Comandos.ManipuladorComandos
         TemplateConfigRodape _TemplateConfigRodaPe = new TemplateConfigRodape();
 
         public SalvarConfiguracaoRodaPeManipulacaoComando(InfraEstrutura.Geral.Dominio.Contexto.IContextoComandoDominio<ContextoTerminais> contexto)
-            : base(contexto, RepositorioTipoComandoTransacao.Transacao)
+            : base(contexto, RepositorioTipoComandoTransacao.Sim)
         {
         }
 

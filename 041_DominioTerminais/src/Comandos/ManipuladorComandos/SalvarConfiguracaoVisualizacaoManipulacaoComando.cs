@@ -24,7 +24,7 @@ namespace Dominio.Terminais.Comandos.ManipuladorComandos
         TemplateConfigVisualizacao _TemplateConfigVisualizacao = new TemplateConfigVisualizacao();
 
         public SalvarConfiguracaoVisualizacaoManipulacaoComando(InfraEstrutura.Geral.Dominio.Contexto.IContextoComandoDominio<ContextoTerminais> contexto)
-            : base(contexto, RepositorioTipoComandoTransacao.Transacao)
+            : base(contexto, RepositorioTipoComandoTransacao.Sim)
         {
          
         }

@@ -12,6 +12,7 @@ using InfraEstrutura.Geral.CQRS.Comando;
 using InfraEstrutura.Utils;
 using System;
 using System.Linq;
+using GerarChaveCache = Dominio.Comum.Especificacao.GerarChaveCache;
 
 namespace Dominio.Terminais.Comandos.ManipuladorComandos
 {
@@ -31,7 +32,7 @@ namespace Dominio.Terminais.Comandos.ManipuladorComandos
         #region [ Construtor ]
 
         public SalvarConfiguracoesManipulacaoComando(InfraEstrutura.Geral.Dominio.Contexto.IContextoComandoDominio<ContextoTerminais> contexto, ICacheRedis cacheRedis)
-            : base(contexto, RepositorioTipoComandoTransacao.Transacao)
+            : base(contexto, RepositorioTipoComandoTransacao.Sim)
         {
             _cacheRedis = cacheRedis;
         }

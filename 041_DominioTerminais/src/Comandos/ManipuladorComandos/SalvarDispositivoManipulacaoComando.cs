@@ -23,6 +23,7 @@ namespace Dominio.Terminais.Comandos.ManipuladorComandos
         #region [ Campos ]
 
         private InfraEstrutura.Geral.Dominio.Contexto.IContextoComandoDominio<ContextoTerminais> _contexto;
+        private IContextoTransacao _transacao;
 
         #endregion [ /Campos ]
 
@@ -121,8 +122,31 @@ namespace Dominio.Terminais.Comandos.ManipuladorComandos
 
         #region [ Implementações ]
 
+        #region IManipuladorComando<SalvarDispositivoComando>
+
+        /// <summary>
+        /// Opens a transaction scope on the handler's context; it is kept so PossuiTransacaoAberta
+        /// and Dispose can see it.
+        /// </summary>
+        public IContextoTransacao BeginTransaction(System.Transactions.IsolationLevel isolationLevel = System.Transactions.IsolationLevel.ReadUncommitted)
+        {
+            _transacao = new InfraEstrutura.Geral.CQRS.ContextoTransacao<ContextoTerminais>(_contexto, isolationLevel);
+
+            return _transacao;
+        }
+
+        public bool PossuiTransacaoAberta()
+        {
+            return _transacao != null;
+        }
+
+        #endregion IManipuladorComando<SalvarDispositivoComando>
+
         public void Dispose()
         {
+            if (_transacao != null)
+                _transacao.Dispose();
+
             if (_contexto != null)
                 _contexto.Dispose();
         }

@@ -29,7 +29,7 @@ namespace Dominio.Terminais.Comandos.ManipuladorComandos
         /// touching the same rows are serialised or fail instead of interleaving.
         /// </summary>
         public SalvarPainelManipulacaoComando(IContextoComandoDominio<ContextoTerminais> contexto)
-            : base(contexto, RepositorioTipoComandoTransacao.Todas, System.Transactions.IsolationLevel.Serializable)
+            : base(contexto, RepositorioTipoComandoTransacao.Sim, System.Transactions.IsolationLevel.Serializable)
         {
             // These maps are registered on the static Mapper each time a handler is constructed,
             // so every instance redefines the same global configuration.

@@ -407,6 +407,28 @@ namespace Dominio.Terminais.Servicos.Aplicacao
             return descricao == "T";
         }
 
+        /// <summary>
+        /// The lock is the process-wide SalvarConfiguracao list, the same one ConsultaConfiguracoesPainel
+        /// releases; a panel already in it is refused with the save-in-progress message.
+        /// </summary>
+        public InfraEstrutura.RespostaComando TravarPainelConfiguracao(int codigoPainel)
+        {
+            var retorno = new InfraEstrutura.RespostaComando();
+
+            if (Helpers.SalvarConfiguracao.Instance().ValidaInstalacao(codigoPainel))
+            {
+                retorno.MensagemErro = InfraEstrutura.Utils.XMLResourceReader.ReadXML(Enumeradores.EMensagensRetornoPainel.SalvarConfiguracaoPainel);
+                retorno.Sucesso = false;
+            }
+            else
+            {
+                Helpers.SalvarConfiguracao.Instance().NovoPainel(codigoPainel);
+                retorno.Sucesso = true;
+            }
+
+            return retorno;
+        }
+
         #region Chave Empresa
 
         public IEnumerable<Dominio.Terminais.ObjetoValor.Terminais> CarregarConfiguracoes(int codigoEmpresa)

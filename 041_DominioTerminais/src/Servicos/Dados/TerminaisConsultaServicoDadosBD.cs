@@ -431,6 +431,158 @@ namespace Dominio.Terminais.Servicos.Dados
         #endregion
 
 
+        #region Instalador
+
+        /// <summary>
+        /// The installer's locations are the places of the company's panels that are not deleted,
+        /// one per CodigoLocal, ordered by description.
+        /// </summary>
+        public IEnumerable<ObjetoValor.Terminais> CarregarLocaisInstalador(int codigoEmpresa)
+        {
+            var locais = _servicoBD.CarregarPorEspecificacoes<Paineis>(Especificacao.EspecificacaoTerminais.CarregarTodosPaineis())
+                .Where(x => x.CodigoEmpresa == codigoEmpresa && !string.IsNullOrEmpty(x.CodigoLocal))
+                .ToList()
+                .GroupBy(x => x.CodigoLocal)
+                .Select(x => new ObjetoValor.Terminais
+                {
+                    Codigo = x.Key,
+                    Terminal = x.Key,
+                    Descricao = x.First().DescricaoLocal
+                })
+                .OrderBy(x => x.Descricao)
+                .ToList();
+
+            return locais;
+        }
+
+        /// <summary>
+        /// Places (CodigoLocal) of the panels not deleted that the device is linked to. Activation
+        /// takes the panels where the device waits as Pendente; deactivation those where it is
+        /// Ativo.
+        /// </summary>
+        public IEnumerable<string> CarregarCodigosTerminaisAtivacaoDesativacaoDispositivoPainel(int codigoDispositivo, bool ativacao)
+        {
+            int statusDispositivo = ativacao
+                ? (int)Enumeradores.TipoStatusPainelInstalado.Pendente
+                : (int)Enumeradores.TipoStatusPainelInstalado.Ativo;
+
+            var dispositivo = _servicoBD.CarregarPorEspecificacoes<DispositivosTerminal>(
+                Especificacao.EspecificacaoTerminais.CarregarDispositivosPorCodigo(codigoDispositivo)).FirstOrDefault();
+
+            if (dispositivo == null || dispositivo.Ativo != statusDispositivo)
+                return new List<string>();
+
+            var codigosPaineis = _servicoBD.CarregarPorEspecificacoes<PainelDispositivos>(
+                Especificacao.EspecificacaoTerminais.CarregarPainelPorCodigoDispositivo(codigoDispositivo))
+                .Select(x => x.CodigoPainel)
+                .ToList();
+
+            var codigosTerminais = _servicoBD.CarregarPorEspecificacoes<Paineis>(Especificacao.EspecificacaoTerminais.CarregarTodosPaineis())
+                .Where(x => codigosPaineis.Contains(x.Codigo) && !string.IsNullOrEmpty(x.CodigoLocal))
+                .Select(x => x.CodigoLocal)
+                .Distinct()
+                .ToList();
+
+            return codigosTerminais;
+        }
+
+        /// <summary>
+        /// Devices of the company linked to a panel not deleted, with the panel they serve; a
+        /// CodigoLocal given keeps only the panels of that place.
+        /// </summary>
+        private IQueryable<ObjetoValor.DispositivoEdicao> LoadQueryDispositivosInstalador(int codigoEmpresa, string codigoLocal)
+        {
+            var paineis = _servicoBD.CarregarPorEspecificacoes<Paineis>(Especificacao.EspecificacaoTerminais.CarregarTodosPaineis())
+                .Where(x => x.CodigoEmpresa == codigoEmpresa)
+                .ToList()
+                .Where(x => string.IsNullOrEmpty(codigoLocal) || x.CodigoLocal == codigoLocal)
+                .ToDictionary(x => x.Codigo);
+
+            var dispositivos = _servicoBD.CarregarPorEspecificacoes<DispositivosTerminal>(
+                Especificacao.EspecificacaoTerminais.CarregarDispositivosPorEmpresa(codigoEmpresa))
+                .ToList()
+                .ToDictionary(x => x.Codigo);
+
+            var vinculos = _servicoBD.CarregarTodos<PainelDispositivos>()
+                .ToList()
+                .Where(x => paineis.ContainsKey(x.CodigoPainel) && dispositivos.ContainsKey(x.CodigoDispositivo));
+
+            return vinculos
+                .Select(x => new ObjetoValor.DispositivoEdicao()
+                {
+                    Codigo = x.CodigoDispositivo,
+                    CodigoPainel = x.CodigoPainel,
+                    CodigoEmpresa = codigoEmpresa,
+                    Descricao = dispositivos[x.CodigoDispositivo].Descricao,
+                    Local = paineis[x.CodigoPainel].DescricaoLocal,
+                    Identificador = dispositivos[x.CodigoDispositivo].Identificador,
+                    VinculadoPainel = Contexto.Terminais.Tipos.TiposLogicos.Verdadeiro,
+                    Ativo = dispositivos[x.CodigoDispositivo].Ativo,
+                    DataAtualizacaoStatus = dispositivos[x.CodigoDispositivo].DataAtualizacaoStatus
+                })
+                .ToList()
+                .AsQueryable();
+        }
+
+        /// <summary>
+        /// Panels not deleted, each with its company, device and template; Status is the device's
+        /// Ativo, 0 when the panel has no device.
+        /// </summary>
+        private IQueryable<ObjetoValor.PainelAdministrativo> LoadQueryPaineis()
+        {
+            var paineis = _servicoBD.CarregarPorEspecificacoes<Paineis>(Especificacao.EspecificacaoTerminais.CarregarTodosPaineis()).ToList();
+            var codigosPaineis = paineis.Select(x => x.Codigo).ToList();
+
+            var empresas = _servicoBD.CarregarTodos<Empresa>().ToList().ToDictionary(x => x.Codigo);
+
+            var dispositivos = _servicoBD.CarregarTodos<PainelDispositivos>(x => x.Dispositivo)
+                .Where(x => codigosPaineis.Contains(x.CodigoPainel))
+                .ToList()
+                .GroupBy(x => x.CodigoPainel)
+                .ToDictionary(x => x.Key, x => x.First().Dispositivo);
+
+            var templates = _servicoBD.CarregarPorEspecificacoes<PainelTemplate>(
+                    Especificacao.EspecificacaoTerminais.CarregarConfiguracaoTemplatePaineis(codigosPaineis), x => x.TemplateConfig.Template)
+                .ToList()
+                .GroupBy(x => x.CodigoPainel)
+                .ToDictionary(x => x.Key, x => x.First().TemplateConfig);
+
+            return paineis
+                .Select(p =>
+                {
+                    Empresa empresa;
+                    DispositivosTerminal dispositivo;
+                    TemplateConfig templateConfig;
+                    empresas.TryGetValue(p.CodigoEmpresa, out empresa);
+                    dispositivos.TryGetValue(p.Codigo, out dispositivo);
+                    templates.TryGetValue(p.Codigo, out templateConfig);
+
+                    var painel = new ObjetoValor.PainelAdministrativo()
+                    {
+                        Codigo = p.Codigo,
+                        CodigoEmpresa = p.CodigoEmpresa,
+                        DescricaoEmpresa = empresa?.Descricao,
+                        CodigoLocal = p.CodigoLocal,
+                        DescricaoLocal = p.DescricaoLocal,
+                        Identificador = p.ConfigSerial,
+                        Status = dispositivo?.Ativo ?? 0,
+                        CodigoDispositivo = dispositivo?.Codigo ?? 0,
+                        DescricaoDispositivo = dispositivo?.Descricao,
+                        CodigoTemplate = templateConfig?.CodigoTemplate ?? 0,
+                        DescricaoTemplate = templateConfig?.Template?.Descricao
+                    };
+
+                    if (dispositivo != null)
+                        painel.DataAtualizacaoStatus = dispositivo.DataAtualizacaoStatus;
+
+                    return painel;
+                })
+                .ToList()
+                .AsQueryable();
+        }
+
+        #endregion Instalador
+
         #region Memebros da Interface IDisposable
 
         /// <summary>

@@ -101,7 +101,7 @@ namespace Dominio.Terminais.Servicos.Dados
         /// <summary>
         ///Método não usado.
         /// </summary>
-        public List<Terminais> CarregarTerminais()
+        public List<ObjetoValor.Terminais> CarregarTerminais()
         {
             return null;
         }
@@ -109,7 +109,7 @@ namespace Dominio.Terminais.Servicos.Dados
         /// <summary>
         ///Método não usado.
         /// </summary>
-        public LinhaTerminalHub CarregarLinhaTerminal(List<Terminais> terminais, int codigoLinhaTerminal)
+        public LinhaTerminalHub CarregarLinhaTerminal(List<ObjetoValor.Terminais> terminais, int codigoLinhaTerminal)
         {
             return null;
         }
@@ -118,7 +118,7 @@ namespace Dominio.Terminais.Servicos.Dados
         /// A null or empty code list is passed on unchanged; whatever the inner service throws for
         /// it is logged and yields null.
         /// </summary>
-        public List<Terminais> CarregarIdentificadorTerminalLista(List<int> codigoGrupoEntidade)
+        public List<ObjetoValor.Terminais> CarregarIdentificadorTerminalLista(List<int> codigoGrupoEntidade)
         {
             try
             {

@@ -10,7 +10,7 @@ using Contexto.Terminais.Entidades.TebelasConfiguracao;
 using Dominio.Comum.Contratos.Dados;
 using Dominio.Comum.ObjetoValor;
 using Dominio.Terminais.Contratos.Dados;
-using Dominio.Terminais.Enumeradores.Mnemonicos;
+using static Dominio.Terminais.Enumeradores.Mnemonicos;
 using Dominio.Terminais.ObjetoValor;
 using Dominio.Terminais.ObjetoValor.PainelFinal;
 using Dominio.Terminais.Servicos.Dados.Terminais;
@@ -157,6 +157,76 @@ namespace Dominio.Terminais.Servicos.Dados
             });
 
             return terminais;
+        }
+
+        /// <summary>
+        /// Código (identificador) do terminal cujo grupo é o informado; null quando não há.
+        /// </summary>
+        public string CarregarIdentificadorTerminal(int codigoGrupoEntidade)
+        {
+            var terminal = CarregarTerminais().FirstOrDefault(x => x.CodigoGrupo == codigoGrupoEntidade);
+
+            return terminal?.Codigo;
+        }
+
+        /// <summary>
+        /// Terminais cujos grupos estão na lista informada.
+        /// </summary>
+        public List<Dominio.Terminais.ObjetoValor.Terminais> CarregarIdentificadorTerminalLista(List<int> codigoGrupoEntidade)
+        {
+            return CarregarTerminais().Where(x => codigoGrupoEntidade.Contains(x.CodigoGrupo)).ToList();
+        }
+
+        /// <summary>
+        /// Painéis não apagados de uma empresa: uma linha por painel e linha vinculada (uma só, sem
+        /// linha, para o painel que não tem nenhuma), com o terminal do painel, o template e a
+        /// configuração de enlaces e de texto dentro do terminal.
+        /// </summary>
+        private List<PainelAtivo> CarregarPaineisAtivos(int codigoEmpresa)
+        {
+            var paineis = _servicoBD.CarregarPorEspecificacoes(EspecificacaoTerminais.CarregarTodosPaineis())
+                .Where(x => x.CodigoEmpresa == codigoEmpresa)
+                .ToList();
+            var codigosPaineis = paineis.Select(x => x.Codigo).ToList();
+
+            var templates = _servicoBD.CarregarPorEspecificacoes(EspecificacaoTerminais.CarregarConfiguracaoTemplatePaineis(codigosPaineis),
+                    x => x.TemplateConfig.Template, x => x.TemplateConfig.Visualizacao, x => x.TemplateConfig.Colunas)
+                .ToList()
+                .GroupBy(x => x.CodigoPainel)
+                .ToDictionary(x => x.Key, x => x.First().TemplateConfig);
+
+            var linhas = _servicoBD.CarregarTodos<PainelLinha>()
+                .Where(x => codigosPaineis.Contains(x.CodigoPainel))
+                .ToList();
+
+            var paineisAtivos = new List<PainelAtivo>();
+
+            foreach (var painel in paineis)
+            {
+                TemplateConfig templateConfig;
+                templates.TryGetValue(painel.Codigo, out templateConfig);
+
+                var visualizacao = templateConfig?.Visualizacao?.LastOrDefault();
+                var colunas = templateConfig?.Colunas?.LastOrDefault();
+
+                var linhasPainel = linhas.Where(x => x.CodigoPainel == painel.Codigo).Select(x => x.CodigoLinha).ToList();
+                if (!linhasPainel.Any())
+                    linhasPainel.Add(null);
+
+                paineisAtivos.AddRange(linhasPainel.Select(linha => new PainelAtivo
+                {
+                    CodigoPainel = painel.Codigo.ToString(),
+                    CodigoTerminal = painel.CodigoLocal,
+                    CodigoTerminalOrigem = painel.CodigoLocal,
+                    Linha = linha,
+                    QtdEnlaces = visualizacao?.ConsiderarEnlaces ?? 0,
+                    CodigoTemplate = templateConfig?.CodigoTemplate ?? 0,
+                    DescricaoTemplate = templateConfig?.Template?.Descricao,
+                    ExibeTextoDentroEnum = colunas?.ExibeTextoDentroTerminal ?? Contexto.Terminais.Tipos.TiposLogicos.Falso
+                }));
+            }
+
+            return paineisAtivos;
         }
 
         public VeiculoCadeirante CarregarVeiculoFcv(int codigoFCV)

@@ -5,6 +5,13 @@ using Dominio.Veiculos.ObjetoValor;
 using System;
 using System.Collections.Concurrent;
 using System.Collections.Generic;
+using EstatisticosAvlsSessoes = Contexto.Comum.Entidades.EstatisticosAvlsSessoes;
+using HistoricoDE = Dominio.Veiculos.ObjetoValor.HistoricoDE;
+using LinhaDE = Dominio.Veiculos.ObjetoValor.LinhaDE;
+using ListaJustificativas = Dominio.Veiculos.ObjetoValor.ListaJustificativas;
+using Operacoes = Contexto.Comum.Entidades.Operacoes;
+using Referencia = Contexto.Veiculos.Entidades.Referencia;
+using Veiculo = Contexto.Veiculos.Entidades.Veiculo;
 
 namespace Dominio.Veiculos.Contratos.Aplicacao
 {
@@ -117,6 +124,8 @@ namespace Dominio.Veiculos.Contratos.Aplicacao
         IEnumerable<LinhaDE> CarregarLinhaVeiculo(string codigos);
 
         List<EstatisticosAvlsSessoes> CarregarMotoristasVeiculosTempoReal();
+
+        IEnumerable<SessaoLogadaMotorista> CarregarTodasSessoesLogadasMotorista();
 
         IEnumerable<LinhaDE> CarregarLinhasBrabelix();
 

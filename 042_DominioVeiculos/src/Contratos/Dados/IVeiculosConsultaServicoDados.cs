@@ -6,6 +6,9 @@ using Dominio.Comum.ObjetoValor;
 using Dominio.Operacao.ObjetoValor;
 using Dominio.Veiculos.Enumeradores;
 using Dominio.Veiculos.ObjetoValor;
+using LinhaDE = Dominio.Veiculos.ObjetoValor.LinhaDE;
+using ListaJustificativas = Dominio.Veiculos.ObjetoValor.ListaJustificativas;
+using MotoristaTabVert = Dominio.Comum.ObjetoValor.MotoristaTabVert;
 
 namespace Dominio.Veiculos.Contratos.Dados
 {

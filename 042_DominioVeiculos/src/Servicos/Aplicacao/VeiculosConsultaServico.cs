@@ -16,6 +16,14 @@ using System.Collections.Concurrent;
 using System.Collections.Generic;
 using System.Configuration;
 using System.Linq;
+using EstatisticosAvlsSessoes = Contexto.Comum.Entidades.EstatisticosAvlsSessoes;
+using HistoricoDE = Dominio.Veiculos.ObjetoValor.HistoricoDE;
+using LinhaDE = Dominio.Veiculos.ObjetoValor.LinhaDE;
+using ListaJustificativas = Dominio.Veiculos.ObjetoValor.ListaJustificativas;
+using Operacoes = Contexto.Comum.Entidades.Operacoes;
+using Referencia = Contexto.Veiculos.Entidades.Referencia;
+using AlarmeEvento = Contexto.Veiculos.Entidades.AlarmeEvento;
+using FiltroUsuarioVeiculo = Contexto.Veiculos.Entidades.FiltroUsuarioVeiculo;
 
 namespace Dominio.Veiculos.Servicos.Aplicacao
 {
@@ -552,6 +560,11 @@ namespace Dominio.Veiculos.Servicos.Aplicacao
         public List<EstatisticosAvlsSessoes> CarregarMotoristasVeiculosTempoReal()
         {
             return _servicoCache.CarregarMotoristasVeiculosTempoReal();
+        }
+
+        public IEnumerable<SessaoLogadaMotorista> CarregarTodasSessoesLogadasMotorista()
+        {
+            return _servicoCache.CarregarTodasSessoesLogadasMotorista();
         }
 
         public string BuscarHodometroVeiculo(int codigoVeiculo)

@@ -17,6 +17,12 @@ using VeiculoAlarme = Contexto.Veiculos.Entidades.VeiculoAlarme;
 using VeiculoAlarmeResumo = Contexto.Veiculos.Entidades.VeiculoAlarmeResumo;
 using VeiculoManutencao = Dominio.Veiculos.ObjetoValor.VeiculoManutencao;
 using Dominio.Veiculos.Especificacao.Comparador;
+using Operacoes = Contexto.Comum.Entidades.Operacoes;
+using Veiculo = Contexto.Veiculos.Entidades.Veiculo;
+using LinhaDE = Dominio.Veiculos.ObjetoValor.LinhaDE;
+using ListaJustificativas = Dominio.Veiculos.ObjetoValor.ListaJustificativas;
+using Referencia = Contexto.Veiculos.Entidades.Referencia;
+using Dominio.Veiculos.Especificacao;
 
 namespace Dominio.Veiculos.Servicos.Aplicacao
 {
@@ -36,6 +42,8 @@ namespace Dominio.Veiculos.Servicos.Aplicacao
             // This registers the map in AutoMapper's static configuration, and it runs again on
             // every construction.
             Mapper.CreateMap<VeiculoAlarmeRastreamentoGeral, VeiculoATelemetriaMotorista>();
+            Mapper.CreateMap<RastreamentoHistorico, HistoricoPonto>();
+            Mapper.CreateMap<RastreamentoHistorico, HistoricoDE>();
         }
 
         #endregion
@@ -359,6 +367,14 @@ namespace Dominio.Veiculos.Servicos.Aplicacao
                 return motoristas;
         }
 
+        /// <summary>
+        /// As sessões mudam a cada login ou logout, por isso vêm sempre do serviço de dados.
+        /// </summary>
+        public IEnumerable<SessaoLogadaMotorista> CarregarTodasSessoesLogadasMotorista()
+        {
+            return _cliente.GetListaObjeto<SessaoLogadaMotorista>("Veiculos/Consulta/CarregarTodasSessoesLogadasMotorista");
+        }
+
         public List<ItemSelecionavel> CarregarLinhasVeiculos(int codigoEmpresa)
         {
             var linhas = _cache.Carregar<List<ItemSelecionavel>>(GerarChaveCache.ChaveLinhasVeiculos(codigoEmpresa));
@@ -412,6 +428,200 @@ namespace Dominio.Veiculos.Servicos.Aplicacao
         public void AtualizarCacheVeiculoItemGrid(VeiculoItemGrid veiculo)
         {
             _cache.Atualizar(GerarChaveCache.GetKeyVeiculosGridSinVeiculo(veiculo.Codigo), veiculo);
+        }
+
+        #endregion
+            #region Consultas ao serviço de dados
+
+        public IEnumerable<LinhaTabelaAtualInfo> CarregarLinhasOperacoesTempoRealSinoticoVeiculos()
+        {
+            return _cliente.GetListaObjeto<LinhaTabelaAtualInfo>("Veiculos/Consulta/CarregarLinhasOperacoesTempoRealSinoticoVeiculos", new Dictionary<string, string>());
+        }
+
+        public PermissoesControlePassagem CarregarPermissoesControlePassagemTipoUsuario(int codigoTipoUsuario)
+        {
+            var parametros = new Dictionary<string, string> { { "codigoTipoUsuario", codigoTipoUsuario.ToString() } };
+            return _cliente.GetObject<PermissoesControlePassagem>("Veiculos/Consulta/CarregarPermissoesControlePassagemTipoUsuario", parametros);
+        }
+
+        public IEnumerable<VeiculoATelemetriaMotorista> CarregarVeiculosAlarmesTelemetria(int codigoVeiculo, List<int> codigosOperacoes, List<int> alarmesSelecionados, List<string> status, DateTime? dataHora, int? timezoneSelecionado, bool? maiorQue, int first, int skip, int nivelAcesso)
+        {
+            var parametros = new Dictionary<string, string> { { "codigoVeiculo", codigoVeiculo.ToString() }, { "nivelAcesso", nivelAcesso.ToString() } };
+
+            // As listas vão como chaves indexadas ("status[0]", ...); lista vazia vai como a chave sem valor.
+            AdicionarLista(parametros, "codigosOperacoes", codigosOperacoes);
+            AdicionarLista(parametros, "alarmesSelecionados", alarmesSelecionados);
+            AdicionarLista(parametros, "status", status);
+
+            parametros["dataHora"] = dataHora.HasValue ? String.Format("{0:u}", dataHora.Value.ToUniversalTime()) : "";
+            parametros["timezoneSelecionado"] = timezoneSelecionado.ToString();
+            parametros["maiorQue"] = maiorQue.HasValue ? maiorQue.ToString() : "false";
+            parametros["first"] = first.ToString();
+            parametros["skip"] = skip.ToString();
+
+            return _cliente.GetListaObjeto<VeiculoATelemetriaMotorista>("Veiculos/Consulta/CarregarVeiculosAlarmesTelemetriaPaginado", parametros);
+        }
+
+        public TipoVeiculo CarregarTiposVeiculosPorCodigo(int codigo)
+        {
+            var parametros = new Dictionary<string, string> { { "codigoTipoVeiculo", codigo.ToString() } };
+            return _cliente.GetObject<TipoVeiculo>("Veiculos/Consulta/CarregarTiposVeiculosPorCodigo", parametros);
+        }
+
+        public AlarmesPendentes CarregarAtualizacaoAlarme(int codigoEmpresa)
+        {
+            var parametros = new Dictionary<string, string> { { "codigoEmpresa", codigoEmpresa.ToString() } };
+            return _cliente.GetObject<AlarmesPendentes>("Veiculos/Consulta/CarregarAtualizacaoAlarme", parametros);
+        }
+
+        public bool ExisteConvocacaoParaAlarme(int codigoAlarme)
+        {
+            var filtroPesquisa = VeiculosEspecificacao.CarregarConvocacaoPorCodigo(codigoAlarme).Satisfeita();
+            var convocacoes = _cliente.GetQuery<VinculoConvocacaoAlarme>("Veiculos/Consulta/CarregarVinculosConvocacoesAlarmes", filtroPesquisa);
+
+            return convocacoes != null && convocacoes.FirstOrDefault() != null;
+        }
+
+        public VeiculoAlarme CarregarAlarmePlotagem(int codigoAlarme)
+        {
+            var parametros = new Dictionary<string, string> { { "codigoAlarme", codigoAlarme.ToString() } };
+            return _cliente.GetObject<VeiculoAlarme>("Veiculos/Consulta/CarregarAlarmePlotagem", parametros);
+        }
+
+        public List<VeiculoManutencao> CarregarManutencaoVeiculo(List<int> codigosVeiculos)
+        {
+            var lista = _cliente.PostObject<List<VeiculoManutencao>, List<int>>("Veiculos/Consulta/CarregarManutencaoVeiculo", codigosVeiculos);
+            return lista ?? new List<VeiculoManutencao>();
+        }
+
+        public ListaJustificativas CarregarPorCodigoVinculacaoJustificativaRegraOrigem(string regraOrigem, int codigoEmpresa)
+        {
+            var parametros = new Dictionary<string, string> { { "regraOrigem", regraOrigem }, { "codigoEmpresa", codigoEmpresa.ToString() } };
+            return _cliente.GetObject<ListaJustificativas>("Veiculos/Consulta/CarregarJustificativas", parametros);
+        }
+
+        public VeiculoAlarme CarregarAlarmePorCodigoDetalhes(int codigoAlarme)
+        {
+            var filtroPesquisa = VeiculosEspecificacao.CarregarAlarmePorCodigo(codigoAlarme).Satisfeita();
+            var alarmes = _cliente.GetQuery<VeiculoAlarme>("Veiculos/Consulta/CarregarVeiculosAlarmes", filtroPesquisa);
+
+            return alarmes != null ? alarmes.SingleOrDefault() : null;
+        }
+
+        public IEnumerable<HistoricoPonto> CarregarUltimosHistoricosPorQuantidade(int codigoVeiculo, int quantidade)
+        {
+            var parametros = new Dictionary<string, string> { { "codigoVeiculo", codigoVeiculo.ToString() }, { "quantidade", quantidade.ToString() } };
+            var historicos = _cliente.GetListaObjeto<RastreamentoHistorico>("Veiculos/Consulta/CarregarUltimosHistoricosPorQuantidade", parametros);
+
+            return Mapper.Map<IEnumerable<HistoricoPonto>>(historicos);
+        }
+
+        public List<HistoricoPonto> CarregarHistoricoPorData(int codigoVeiculo, DateTime dataInicio, DateTime dataFim, int? timezoneInicial, int? timezoneFinal)
+        {
+            var parametros = new Dictionary<string, string>
+            {
+                { "codigoVeiculo", codigoVeiculo.ToString() },
+                { "dataInicio", String.Format("{0:u}", dataInicio.ToUniversalTime()) },
+                { "dataFim", String.Format("{0:u}", dataFim.ToUniversalTime()) },
+                { "timezoneInicial", timezoneInicial.ToString() },
+                { "timezoneFinal", timezoneFinal.ToString() }
+            };
+            var historicos = _cliente.GetListaObjeto<RastreamentoHistorico>("Veiculos/Consulta/CarregarRastreamentosHistoricos", parametros);
+
+            return Mapper.Map<IEnumerable<HistoricoPonto>>(historicos).OrderBy(h => h.Codigo).ToList();
+        }
+
+        public IEnumerable<Forma> CarregarFormas(string valor, int codigoEmpresa)
+        {
+            var filtroPesquisa = VeiculosEspecificacao.CarregarFormas(valor, codigoEmpresa).Satisfeita();
+            return _cliente.GetQuery<Forma>("Veiculos/Consulta/ConsultarFormasComCoordenadas", filtroPesquisa);
+        }
+
+        public IEnumerable<Referencia> ConsultaReferencia(string valor, int codigoEmpresa)
+        {
+            var filtroPesquisa = VeiculosEspecificacao.CarregarReferencias(valor, codigoEmpresa).Satisfeita();
+            return _cliente.GetQuery<Referencia>("Veiculos/Consulta/ConsultaReferencia", filtroPesquisa);
+        }
+
+        public IEnumerable<Passagens> CarregarPassagens(ConsultaPassagem consultaPassagem)
+        {
+            return _cliente.PostObject<IEnumerable<Passagens>, ConsultaPassagem>("Veiculos/Consulta/CarregarPassagens", consultaPassagem);
+        }
+
+        public DetalhesPassagem CarregarDetalhesPassagem(int codigoVeiculo, DateTime dataInicio, DateTime dataFim)
+        {
+            var parametros = new Dictionary<string, string>
+            {
+                { "codigoVeiculo", codigoVeiculo.ToString() },
+                { "dataInicio", String.Format("{0:u}", dataInicio.ToUniversalTime()) },
+                { "dataFim", String.Format("{0:u}", dataFim.ToUniversalTime()) }
+            };
+            return _cliente.GetObject<DetalhesPassagem>("Veiculos/Consulta/CarregarDetalhesPassagem", parametros);
+        }
+
+        public string BuscarHodometroVeiculo(int codigoVeiculo)
+        {
+            var parametros = new Dictionary<string, string> { { "codigoVeiculo", codigoVeiculo.ToString() } };
+            return _cliente.GetObject<string>("Veiculos/Consulta/BuscarHodometroVeiculo", parametros);
+        }
+
+        public IEnumerable<LinhaDE> CarregarLinhaVeiculo(string codigos)
+        {
+            var parametros = new Dictionary<string, string> { { "codigos", codigos } };
+            return _cliente.GetListaObjeto<LinhaDE>("Veiculos/Consulta/CarregarLinhaVeiculo", parametros);
+        }
+
+        /// <summary>
+        /// As linhas do serviço Brabelix (endereço em UrlServiçoBrabelix) ficam em cache até serem
+        /// trocadas; sem endereço configurado a lista vem vazia.
+        /// </summary>
+        public IEnumerable<LinhaDE> CarregarLinhasBrabelix()
+        {
+            string url = System.Configuration.ConfigurationManager.AppSettings["UrlServiçoBrabelix"];
+            if (string.IsNullOrEmpty(url))
+                return new List<LinhaDE>();
+
+            var linhas = _cache.Carregar<List<LinhaDE>>(url);
+            if (linhas == null)
+            {
+                using (var cliente = new ClienteGenerico(url))
+                {
+                    linhas = (cliente.GetListaObjeto<LinhaDE>("", new Dictionary<string, string>()) ?? new List<LinhaDE>()).ToList();
+                }
+
+                if (linhas.Any())
+                    _cache.Adicionar(url, linhas);
+            }
+
+            return linhas;
+        }
+
+        public IEnumerable<HistoricoDE> CarregarHistoricoAdicional(int codigoVeiculo, DateTime dataBusca, Enumeradores.CondicaoBuscaHistorico condicaoBuscaHistorico, int quantidade, int intevaloHorasPontosHistorico, bool usarGMT)
+        {
+            var parametros = new Dictionary<string, string>
+            {
+                { "codigoVeiculo", codigoVeiculo.ToString() },
+                { "dataBusca", String.Format("{0:u}", dataBusca.ToUniversalTime()) },
+                { "condicaoBuscaHistorico", ((int)condicaoBuscaHistorico).ToString() },
+                { "quantidade", quantidade.ToString() },
+                { "intevaloHorasPontosHistorico", intevaloHorasPontosHistorico.ToString() },
+                { "usarGMT", usarGMT.ToString() }
+            };
+            var historicos = _cliente.GetListaObjeto<RastreamentoHistorico>("Veiculos/Consulta/CarregarHistoricoAdicional", parametros);
+
+            return Mapper.Map<IEnumerable<HistoricoDE>>(historicos);
+        }
+
+        private static void AdicionarLista<T>(Dictionary<string, string> parametros, string nome, List<T> valores)
+        {
+            if (valores == null || valores.Count == 0)
+            {
+                parametros[nome] = null;
+                return;
+            }
+
+            for (int i = 0; i < valores.Count; i++)
+                parametros[String.Format("{0}[{1}]", nome, i)] = valores[i].ToString();
         }
 
         #endregion

@@ -26,6 +26,9 @@ using Dominio.Geral.Especificacoes;
 using Dominio.Veiculos.Especificacao;
 using Dominio.Veiculos.Helpers;
 using Dominio.Comum.ObjetoValor;
+using LinhaDE = Dominio.Veiculos.ObjetoValor.LinhaDE;
+using ListaJustificativas = Dominio.Veiculos.ObjetoValor.ListaJustificativas;
+using MotoristaTabVert = Dominio.Comum.ObjetoValor.MotoristaTabVert;
 
 namespace Dominio.Veiculos.Servicos.Dados
 {

@@ -130,7 +130,7 @@ namespace Dominio.Veiculos.Servicos.Dados
             var query = QueryDapper.Veiculos.CarregarVeiculosOperacoesAlarmesPendentes(true);
             // The Veiculos list is expanded by Dapper into the query's list parameter. Its name
             // must match the placeholder in the query built with true.
-            var parameters = new { Veiculos = veiculos };
+            var parameters = new { ListCodigoVeiculo = veiculos };
             return _repositoryDapper.GetList<OperacaoVeiculoAlarmePendentes>(query, parameters).ToList();
         }
 
@@ -201,7 +201,7 @@ namespace Dominio.Veiculos.Servicos.Dados
             // The parameter names must match the placeholders that QueryDapper writes into the
             // SQL. First and Skip page the result, and Operacoes and Status are lists expanded by
             // Dapper.
-            var parameters = new { CodigoVeiculo = codigoVeiculo, DataHora = dataHora, First = first, Skip = skip, Operacoes = codigosOperacoes, Status = status, NivelAcesso = nivelAcesso };
+            var parameters = new { CodigoVeiculo = codigoVeiculo, DataHora = dataHora, Take = first, Skip = skip, ListCodigoOperacoes = codigosOperacoes, ListStatus = status, NivelAcesso = nivelAcesso };
             return _repositoryDapper.GetList<int>(queryAlarmes, parameters).ToList();
         }
 
@@ -213,7 +213,7 @@ namespace Dominio.Veiculos.Servicos.Dados
                 ? QueryDapper.Veiculos.CarregarCodigosAlarmesPorData(codigosOperacoes, status, maiorQue.Value, dataHora.Value, timezoneSelecionado.ToString(), usarGMT, true, pkTipoUsuario, pkAlarmeEvento, null)
                 : QueryDapper.Veiculos.CarregarCodigosAlarmes(codigosOperacoes, status, !status.Contains("P"), true, pkTipoUsuario, pkAlarmeEvento, null);
 
-            var parameters = new { CodigoVeiculo = codigoVeiculo, DataHora = dataHora, First = first, Skip = skip, Operacoes = codigosOperacoes, Status = status, NivelAcesso = nivelAcesso };
+            var parameters = new { CodigoVeiculo = codigoVeiculo, DataHora = dataHora, Take = first, Skip = skip, ListCodigoOperacoes = codigosOperacoes, ListStatus = status, NivelAcesso = nivelAcesso };
             return _repositoryDapper.GetList<int>(queryAlarmes, parameters).ToList();
         }
 
@@ -227,7 +227,7 @@ namespace Dominio.Veiculos.Servicos.Dados
 
             // CodigosAlarmes is added only in the variants that receive event codes, because the
             // query builder then refers to that parameter.
-            var parameters = new { CodigoVeiculo = codigoVeiculo, DataHora = dataHora, First = first, Skip = skip, Operacoes = codigosOperacoes, Status = status, CodigosAlarmes = codigosAlarmesEventos, NivelAcesso = nivelAcesso };
+            var parameters = new { CodigoVeiculo = codigoVeiculo, DataHora = dataHora, Take = first, Skip = skip, ListCodigoOperacoes = codigosOperacoes, ListStatus = status, ListAlarmesEventos = codigosAlarmesEventos, NivelAcesso = nivelAcesso };
 
             return _repositoryDapper.GetList<int>(queryAlarmes, parameters).ToList();
         }
@@ -240,7 +240,7 @@ namespace Dominio.Veiculos.Servicos.Dados
                 ? QueryDapper.Veiculos.CarregarCodigosAlarmesPorData(codigosOperacoes, status, maiorQue.Value, dataHora.Value, timezoneSelecionado.ToString(), usarGMT, true, pkTipoUsuario, pkAlarmeEvento, codigosAlarmesEventos)
                 : QueryDapper.Veiculos.CarregarCodigosAlarmes(codigosOperacoes, status, !status.Contains("P"), true, pkTipoUsuario, pkAlarmeEvento, codigosAlarmesEventos);
 
-            var parameters = new { CodigoVeiculo = codigoVeiculo, DataHora = dataHora, First = first, Skip = skip, Operacoes = codigosOperacoes, Status = status, CodigosAlarmes = codigosAlarmesEventos, NivelAcesso = nivelAcesso };
+            var parameters = new { CodigoVeiculo = codigoVeiculo, DataHora = dataHora, Take = first, Skip = skip, ListCodigoOperacoes = codigosOperacoes, ListStatus = status, ListAlarmesEventos = codigosAlarmesEventos, NivelAcesso = nivelAcesso };
             return _repositoryDapper.GetList<int>(queryAlarmes, parameters).ToList();
         }
 

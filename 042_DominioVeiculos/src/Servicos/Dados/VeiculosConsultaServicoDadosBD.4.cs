@@ -13,6 +13,8 @@ using Dominio.Veiculos.Especificacao;
 using Dominio.Veiculos.ObjetoValor;
 using InfraEstrutura;
 using InfraEstrutura.Geral.Dominio.Contexto;
+using ConfiguracaoConsultaTabelaVertical = Dominio.Veiculos.ObjetoValor.ConfiguracaoConsultaTabelaVertical;
+using MotoristaTabVert = Dominio.Comum.ObjetoValor.MotoristaTabVert;
 
 namespace Dominio.Veiculos.Servicos.Dados
 {

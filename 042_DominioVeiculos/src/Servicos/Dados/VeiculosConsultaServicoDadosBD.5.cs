@@ -13,6 +13,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Web.Http.OData.Query;
+using ConfiguracaoConsultaTabelaVertical = Dominio.Veiculos.ObjetoValor.ConfiguracaoConsultaTabelaVertical;
 
 namespace Dominio.Veiculos.Servicos.Dados
 {
@@ -185,7 +186,7 @@ namespace Dominio.Veiculos.Servicos.Dados
             else
                 Logger.Info("Não existe configuração para Justificativas no Sinótico de Veículos", TipoInfoLogger.Aviso);
 
-            var justInval = CarregarConfiguracaoVinculacao(codigoEmpresa, Vinculacoes.JustificativaInvalidacao);
+            var justInval = CarregarConfiguracaoVinculacao(codigoEmpresa, Vinculacoes.JustificativasInvalidacao);
             if (justInval != null)
                 codigosVinculacao.Add(justInval.CodigoVinculacaoTabelas);
             else

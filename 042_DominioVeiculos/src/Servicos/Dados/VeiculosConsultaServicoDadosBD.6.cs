@@ -15,6 +15,7 @@ using Dominio.Veiculos.Helpers;
 using Dominio.Veiculos.ObjetoValor;
 using InfraEstrutura;
 using InfraEstrutura.Dapper;
+using MotoristaTabVert = Dominio.Comum.ObjetoValor.MotoristaTabVert;
 
 namespace Dominio.Veiculos.Servicos.Dados
 {

@@ -23,7 +23,7 @@ namespace Dominio.Veiculos.Servicos.Dados
                 consultaPassagem.HistoricosPassagem
                     .OrderBy(x => x.CodigoVeiculo)
                     .ThenBy(x => x.DataHora)
-                    .Where(x => x.Latitude >= -90 && x.Latitude <= 90 && x.Longitude >= -180 && x.Longitude <= 180 && x.DataHora.HasValue).ToList();
+                    .Where(x => x.Latitude >= -90000000 && x.Latitude <= 90000000 && x.Longitude >= -180000000 && x.Longitude <= 180000000 && x.DataHora.HasValue).ToList();
             // Points outside the circle are collected here and removed after the loop, because
             // removing from the list while enumerating it would throw.
             List<HistoricoPassagem> remover = new List<HistoricoPassagem>();
@@ -58,7 +58,7 @@ namespace Dominio.Veiculos.Servicos.Dados
             // deterministic.
             historicosEncontrados.AsParallel().ForAll(h =>
             {
-                bool remocao = helper.Valid((double)(h.Latitude / 1000000.0), (double)(h.Longitude / 1000000.0), h.CodigoVeiculo, h.DataHora.Value);
+                bool remocao = helper.Valid(h.Latitude.Value, h.Longitude.Value, h.CodigoVeiculo, h.DataHora.Value);
                 if (!remocao)
                 {
                     try

@@ -11,6 +11,9 @@ using InfraEstrutura;
 using InfraEstrutura.Geral;
 using System.Web.Http.OData.Query;
 using Contexto.Veiculos.Entidades;
+using LinhaDE = Dominio.Veiculos.ObjetoValor.LinhaDE;
+using ListaJustificativas = Dominio.Veiculos.ObjetoValor.ListaJustificativas;
+using MotoristaTabVert = Dominio.Comum.ObjetoValor.MotoristaTabVert;
 
 namespace Dominio.Veiculos.Servicos.Dados
 {
@@ -437,6 +440,44 @@ namespace Dominio.Veiculos.Servicos.Dados
 
             return veiculos;
         }
+        #endregion
+            #region Repassados ao serviço
+
+        public IEnumerable<int> CarregarVeiculosCodigosAlarmes(int codigoVeiculo, int codigoOperacao, List<int> alarmesSelecionados, List<string> status, DateTime? dataHora, bool? maiorQue, int first, int skip)
+        {
+            return _servico.CarregarVeiculosCodigosAlarmes(codigoVeiculo, codigoOperacao, alarmesSelecionados, status, dataHora, maiorQue, first, skip);
+        }
+
+        public IEnumerable<StatusAtualizacao> CarregarStatusVeiculos()
+        {
+            return _servico.CarregarStatusVeiculos();
+        }
+
+        public string BuscarHodometroVeiculo(int codigoVeiculo)
+        {
+            return _servico.BuscarHodometroVeiculo(codigoVeiculo);
+        }
+
+        public void ApagarSessoesMotoristasEventos(string codigos)
+        {
+            _servico.ApagarSessoesMotoristasEventos(codigos);
+        }
+
+        public IEnumerable<MotoristaEvento> CarregarEstatisticosSessoesMotoristasEventos()
+        {
+            return _servico.CarregarEstatisticosSessoesMotoristasEventos();
+        }
+
+        public IEnumerable<LinhaTabelaAtualInfo> CarregarLinhasOperacoesTempoRealSinoticoVeiculos()
+        {
+            return _servico.CarregarLinhasOperacoesTempoRealSinoticoVeiculos();
+        }
+
+        public IEnumerable<VeiculoManutencao> CarregarManutencaoVeiculo(List<int> codigosVeiculos)
+        {
+            return _servico.CarregarManutencaoVeiculo(codigosVeiculos);
+        }
+
         #endregion
     }
 }

@@ -7,6 +7,8 @@ using Dominio.VeiculosGenerico.Enumeradores;
 using Contexto.Comum.Entidades;
 using Contexto.VeiculosGenerico.Entidades;
 using Dominio.VeiculosGenerico.ObjetoValor.Eventos;
+using OperacaoVeiculoAlarmeResumo = Contexto.VeiculosGenerico.Entidades.OperacaoVeiculoAlarmeResumo;
+using Setor = Contexto.VeiculosGenerico.Entidades.Setor;
 
 namespace Dominio.VeiculosGenerico.Contratos.Aplicacao
 {

@@ -8,6 +8,11 @@ using System;
 using System.Collections.Generic;
 using System.Linq.Expressions;
 using System.Web.Http.OData.Query;
+using AlarmeEvento = Contexto.VeiculosGenerico.Entidades.AlarmeEvento;
+using AlarmeEventoCache = Dominio.VeiculosGenerico.ObjetoValor.AlarmeEventoCache;
+using OperacaoVeiculoAlarmeResumo = Contexto.VeiculosGenerico.Entidades.OperacaoVeiculoAlarmeResumo;
+using Operacoes = Contexto.VeiculosGenerico.Entidades.Operacoes;
+using Setor = Contexto.VeiculosGenerico.Entidades.Setor;
 
 namespace Dominio.VeiculosGenerico.Contratos.Dados
 {

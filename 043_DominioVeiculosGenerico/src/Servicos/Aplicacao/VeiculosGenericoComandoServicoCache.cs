@@ -12,6 +12,7 @@ using Dominio.VeiculosGenerico.Vo;
 using InfraEstrutura;
 using InfraEstrutura.Geral;
 using RegistroAlarme = Dominio.VeiculosGenerico.Vo.RegistroAlarme;
+using GerarChaveCache = Dominio.VeiculosGenerico.Especificacao.GerarChaveCache;
 
 namespace Dominio.VeiculosGenerico.Servicos.Aplicacao
 {

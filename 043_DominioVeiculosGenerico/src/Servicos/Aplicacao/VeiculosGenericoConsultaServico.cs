@@ -11,6 +11,10 @@ using InfraEstrutura.Util;
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using OperacaoVeiculoAlarmeResumo = Contexto.VeiculosGenerico.Entidades.OperacaoVeiculoAlarmeResumo;
+using Operacoes = Contexto.VeiculosGenerico.Entidades.Operacoes;
+using Setor = Contexto.VeiculosGenerico.Entidades.Setor;
+using AlarmeEvento = Contexto.VeiculosGenerico.Entidades.AlarmeEvento;
 
 
 namespace Dominio.VeiculosGenerico.Servicos.Aplicacao

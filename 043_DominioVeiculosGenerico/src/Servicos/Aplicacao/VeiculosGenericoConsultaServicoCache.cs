@@ -13,6 +13,9 @@ using InfraEstrutura.Geral;
 using Dominio.VeiculosGenerico.ObjetoValor;
 using InfraEstrutura;
 using Dominio.VeiculosGenerico.Enumeradores;
+using OperacaoVeiculoAlarmeResumo = Contexto.VeiculosGenerico.Entidades.OperacaoVeiculoAlarmeResumo;
+using Setor = Contexto.VeiculosGenerico.Entidades.Setor;
+using Aplicacao.Geral;
 
 namespace Dominio.VeiculosGenerico.Servicos.Aplicacao
 {
@@ -30,6 +33,7 @@ namespace Dominio.VeiculosGenerico.Servicos.Aplicacao
             // AutoMapper's static configuration is registered again every time an instance is
             // created.
             Mapper.CreateMap<VeiculoAlarmeRastreamentoGeral, VeiculoATelemetriaMotorista>();
+            Mapper.CreateMap<RastreamentoHistorico, HistoricoPonto>();
         }
 
         #region Disposable
@@ -584,5 +588,355 @@ namespace Dominio.VeiculosGenerico.Servicos.Aplicacao
                 }
             }
         }
+
+        #region Consultas ao servidor de dados
+
+        public IEnumerable<VeiculoItemGrid> PopularMotorista(ICollection<VeiculoItemGrid> veiculos)
+        {
+            var sessoes = _cliente.PostObject<IEnumerable<EstatisticosAvlsSessoes>, IEnumerable<int>>("VeiculosGenerico/Consulta/CarregarMotoristasVeiculosTempoReal", veiculos.Select(x => x.CodigoVeiculo).ToList());
+
+            foreach (var veiculo in veiculos)
+                veiculo.Motorista = sessoes?.FirstOrDefault(s => s.CodigoVeiculo == veiculo.CodigoVeiculo)?.NomeMotorista ?? string.Empty;
+
+            return veiculos;
+        }
+
+        /// <summary>
+        /// O último filtro gravado do usuário; nulo quando ele não tem filtro.
+        /// </summary>
+        public FiltroUsuarioVeiculo CarregarFiltroUsuarioVeiculo(int codigoUsuario)
+        {
+            var especificacao = VeiculosGenericoEspecificacao.CarregarFiltroUsuarioVeiculoPorUsuario(codigoUsuario).Satisfeita();
+            var filtros = _cliente.GetQuery<FiltroUsuarioVeiculo>("VeiculosGenerico/Consulta/CarregarFiltrosUsuariosVeiculos", especificacao);
+
+            return filtros != null ? filtros.LastOrDefault() : null;
+        }
+
+        public IList<VeiculoATelemetriaMotorista> CarregarVeiculosAlarmesTelemetria(int codigoVeiculo, DateTime dtAte, int diasAnteriores, List<string> alarmesSelecionados)
+        {
+            var parametros = new Dictionary<string, string>
+            {
+                ["codigoVeiculo"] = codigoVeiculo.ToString(),
+                ["dtAte"] = string.Format("{0:u}", dtAte),
+                ["diasAnteriores"] = diasAnteriores.ToString()
+            };
+            AdicionarLista(parametros, "alarmes", alarmesSelecionados);
+
+            var alarmes = _cliente.GetListaObjeto<VeiculoATelemetriaMotorista>("VeiculosGenerico/Consulta/CarregarVeiculosAlarmesTelemetriaPorParametro", parametros);
+            return alarmes != null ? alarmes.ToList() : new List<VeiculoATelemetriaMotorista>();
+        }
+
+        public VeiculoATelemetriaMotorista CarregarVeiculosAlarmesTelemetriaPorCodigoAlarme(int codigoAlarme)
+        {
+            var parametros = new Dictionary<string, string> { ["codigoAlarme"] = codigoAlarme.ToString() };
+            var alarmes = _cliente.GetListaObjeto<VeiculoATelemetriaMotorista>("VeiculosGenerico/Consulta/CarregarVeiculosAlarmesTelemetriaPorCodigoAlarme", parametros);
+
+            return alarmes != null ? alarmes.FirstOrDefault() : null;
+        }
+
+        /// <summary>
+        /// As operações vão juntas separadas por ";" e a data em UTC; sem data (ou sem direção) o
+        /// servidor não filtra por data.
+        /// </summary>
+        public IEnumerable<VeiculoATelemetriaMotorista> CarregarVeiculosAlarmesTelemetriaComFiltros(int codigoVeiculo, List<int> codigosOperacoes, List<string> alarmesSelecionados, List<string> status, DateTime? dataHora, bool? maiorQue, int first, int skip)
+        {
+            var parametros = new Dictionary<string, string>
+            {
+                ["codigoVeiculo"] = codigoVeiculo.ToString(),
+                ["codigosOperacoes"] = codigosOperacoes != null ? string.Join(";", codigosOperacoes) : string.Empty,
+                ["dataHora"] = dataHora.HasValue ? string.Format("{0:u}", dataHora.Value.ToUniversalTime()) : string.Empty,
+                ["maiorQue"] = maiorQue.HasValue ? maiorQue.Value.ToString() : string.Empty,
+                ["first"] = first.ToString(),
+                ["skip"] = skip.ToString()
+            };
+            AdicionarLista(parametros, "alarmesSelecionados", alarmesSelecionados);
+            AdicionarLista(parametros, "status", status);
+
+            return _cliente.GetListaObjeto<VeiculoATelemetriaMotorista>("VeiculosGenerico/Consulta/CarregarVeiculosAlarmesTelemetriaPaginado", parametros);
+        }
+
+        public IEnumerable<VeiculoAlarmeResumo> CarregarAlarmesResumoPorOperacoes(string operacoes)
+        {
+            var parametros = new Dictionary<string, string> { ["codigosOperacoesSelecionadas"] = operacoes };
+            return _cliente.GetListaObjeto<VeiculoAlarmeResumo>("VeiculosGenerico/Consulta/CarregarVeiculosAlarmesResumos", parametros);
+        }
+
+        public VeiculoAlarme CarregarAlarmePlotagem(int codigoAlarme)
+        {
+            var parametros = new Dictionary<string, string> { ["codigoAlarme"] = codigoAlarme.ToString() };
+            return _cliente.GetObject<VeiculoAlarme>("VeiculosGenerico/Consulta/CarregarAlarmePlotagem", parametros);
+        }
+
+        public VeiculoAlarme CarregarAlarmePorCodigoDetalhes(int codigoAlarme)
+        {
+            var especificacao = VeiculosGenericoEspecificacao.CarregarAlarmePorCodigo(codigoAlarme).Satisfeita();
+            var alarmes = _cliente.GetQuery<VeiculoAlarme>("VeiculosGenerico/Consulta/CarregarVeiculosAlarmes", especificacao);
+
+            return alarmes != null ? alarmes.FirstOrDefault() : null;
+        }
+
+        public ListaJustificativas CarregarPorCodigoVinculacaoJustificativaRegraOrigem(string regraOrigem, int codigoEmpresa)
+        {
+            var parametros = new Dictionary<string, string>
+            {
+                ["regraOrigem"] = regraOrigem,
+                ["codigoEmpresa"] = codigoEmpresa.ToString()
+            };
+            return _cliente.GetObject<ListaJustificativas>("VeiculosGenerico/Consulta/CarregarJustificativas", parametros);
+        }
+
+        public TipoVeiculo CarregarTiposVeiculosPorCodigo(int codigo)
+        {
+            var especificacao = VeiculosGenericoEspecificacao.CarregarTipoVeiculoPorCodigo(codigo).Satisfeita();
+            var tipos = _cliente.GetQuery<TipoVeiculo>("VeiculosGenerico/Consulta/CarregarTiposVeiculos", especificacao);
+
+            return tipos != null ? tipos.FirstOrDefault() : null;
+        }
+
+        public TipoVeiculo CarregarTipoVeiculosPorCodigoVeiculo(int codigoVeiculo)
+        {
+            var parametros = new Dictionary<string, string> { ["codigoVeiculo"] = codigoVeiculo.ToString() };
+            return _cliente.GetObject<TipoVeiculo>("VeiculosGenerico/Consulta/CarregarTipoVeiculosPorCodigoVeiculo", parametros);
+        }
+
+        public IEnumerable<HistoricoPonto> CarregarHistoricoAdicional(int codigoVeiculo, DateTime dataBusca, CondicaoBuscaHistorico condicaoBuscaHistorico, int quantidade)
+        {
+            var parametros = new Dictionary<string, string>
+            {
+                ["codigoVeiculo"] = codigoVeiculo.ToString(),
+                ["dataBusca"] = string.Format("{0:u}", dataBusca.ToUniversalTime()),
+                ["condicaoBuscaHistorico"] = ((int)condicaoBuscaHistorico).ToString(),
+                ["quantidade"] = quantidade.ToString()
+            };
+            var historico = _cliente.GetListaObjeto<RastreamentoHistorico>("VeiculosGenerico/Consulta/CarregarHistoricoAdicional", parametros);
+
+            return historico != null ? historico.MapearListaPara<HistoricoPonto>().ToList() : new List<HistoricoPonto>();
+        }
+
+        public IEnumerable<HistoricoPonto> CarregarUltimosHistoricosPorQuantidade(int codigoVeiculo, int quantidade)
+        {
+            var parametros = new Dictionary<string, string>
+            {
+                ["codigoVeiculo"] = codigoVeiculo.ToString(),
+                ["quantidade"] = quantidade.ToString()
+            };
+            var historico = _cliente.GetListaObjeto<RastreamentoHistorico>("VeiculosGenerico/Consulta/CarregarUltimosHistoricosPorQuantidade", parametros);
+
+            return historico != null ? historico.MapearListaPara<HistoricoPonto>().ToList() : new List<HistoricoPonto>();
+        }
+
+        public List<HistoricoPonto> CarregarHistoricoPorData(int codigoVeiculo, DateTime dataInicio, DateTime dataFim)
+        {
+            return ConsultarHistoricos(codigoVeiculo, dataInicio, dataFim).MapearListaPara<HistoricoPonto>().OrderBy(h => h.DataHoraGMT).ToList();
+        }
+
+        /// <summary>
+        /// O histórico da janela, mais o trecho anterior ao primeiro ponto (desde 15 minutos antes do
+        /// registro inferior) quando os pontos cobrem menos de 70% da janela, mais extraTempo depois
+        /// do último ponto quando o veículo estava parado nele.
+        /// </summary>
+        public List<HistoricoPonto> CarregarHistoricoPorData(int codigoVeiculo, DateTime dataHoraInicio, DateTime dataHoraFim, TimeSpan extraTempo, DateTime referencia)
+        {
+            var historico = ConsultarHistoricos(codigoVeiculo, dataHoraInicio, dataHoraFim);
+            var retorno = historico.MapearListaPara<HistoricoPonto>().ToList();
+
+            var primeiro = historico.FirstOrDefault();
+            var ultimo = historico.LastOrDefault();
+
+            if (ultimo != null)
+            {
+                if ((ultimo.DataHora.Value - primeiro.DataHora.Value).TotalMilliseconds / (dataHoraFim - dataHoraInicio).TotalMilliseconds < 0.7)
+                {
+                    var parametros = new Dictionary<string, string>
+                    {
+                        ["dataMaxima"] = string.Format("{0:u}", primeiro.DataHora.Value.ToUniversalTime()),
+                        ["codigoVeiculo"] = codigoVeiculo.ToString()
+                    };
+                    var dataInferior = _cliente.GetObject<DateTime>("VeiculosGenerico/Consulta/CarregarRastreamentosHistoricosDataInferior", parametros);
+
+                    retorno.AddRange(ConsultarHistoricos(codigoVeiculo, dataInferior.AddMinutes(-15), primeiro.DataHora.Value.AddSeconds(-1)).MapearListaPara<HistoricoPonto>());
+                }
+
+                if ("T".Equals(ultimo.Parado))
+                {
+                    var inicioExtra = ultimo.DataHora.Value.AddSeconds(1);
+                    retorno.AddRange(ConsultarHistoricos(codigoVeiculo, inicioExtra, inicioExtra.Add(extraTempo)).MapearListaPara<HistoricoPonto>());
+                }
+            }
+
+            return retorno.OrderBy(h => h.DataHora).ToList();
+        }
+
+        public Referencias CarregarReferenciasPorCodigoOperacao(int codigoOperacao)
+        {
+            var parametros = new Dictionary<string, string> { ["codigoOperacao"] = codigoOperacao.ToString() };
+            return _cliente.GetObject<Referencias>("VeiculosGenerico/Consulta/CarregarReferenciasPorCodigoOperacao", parametros);
+        }
+
+        public TipoReferenciaForma CarregarTipoReferenciaFormaPorCodigoDoTipo(int codigoTipoReferencia, TipoReferencia tipoReferencia)
+        {
+            var parametros = new Dictionary<string, string>
+            {
+                ["codigoTipoReferencia"] = codigoTipoReferencia.ToString(),
+                ["tipoReferencia"] = tipoReferencia.ToString()
+            };
+            return _cliente.GetObject<TipoReferenciaForma>("VeiculosGenerico/Consulta/CarregarTipoReferenciaFormaPorCodigoDoTipo", parametros);
+        }
+
+        public Sensores CarregarSensoresPorEmpresa(int codigoEmpresa)
+        {
+            var parametros = new Dictionary<string, string> { ["codigoEmpresa"] = codigoEmpresa.ToString() };
+            return _cliente.GetObject<Sensores>("VeiculosGenerico/Consulta/CarregarSensoresPorEmpresa", parametros);
+        }
+
+        public List<VeiculoManutencao> CarregarManutencaoVeiculo(List<int> codigosVeiculos)
+        {
+            var manutencoes = _cliente.PostObject<List<VeiculoManutencao>, List<int>>("VeiculosGenerico/Consulta/CarregarManutencaoVeiculo", codigosVeiculos);
+            return manutencoes ?? new List<VeiculoManutencao>();
+        }
+
+        public IEnumerable<Setor> CarregarSetores(string valor, int codigoUsuario)
+        {
+            var parametros = new Dictionary<string, string>
+            {
+                ["valor"] = valor,
+                ["codigoUsuario"] = codigoUsuario.ToString()
+            };
+            return _cliente.GetListaObjeto<Setor>("VeiculosGenerico/Consulta/CarregarSetoresComCoordenadas", parametros);
+        }
+
+        public IEnumerable<Setor> CarregarSetoresUsuario(int codigoUsuario)
+        {
+            var parametros = new Dictionary<string, string> { ["codigoUsuario"] = codigoUsuario.ToString() };
+            return _cliente.GetListaObjeto<Setor>("VeiculosGenerico/Consulta/CarregarSetoresUsuario", parametros);
+        }
+
+        public string CarregarSetorVeiculo(int veiculoid)
+        {
+            var parametros = new Dictionary<string, string> { ["codigoVeiculo"] = veiculoid.ToString() };
+            return _cliente.GetObject<string>("VeiculosGenerico/Consulta/CarregarSetorVeiculo", parametros);
+        }
+
+        public IEnumerable<SetorArea> CarregarAreasSetor(int codigoSetor)
+        {
+            var parametros = new Dictionary<string, string> { ["codigoSetor"] = codigoSetor.ToString() };
+            return _cliente.GetListaObjeto<SetorArea>("VeiculosGenerico/Consulta/CarregarAreasSetor", parametros);
+        }
+
+        public IEnumerable<MacroSetorCoordenada> CarregarCoordenadasMacroSetor(int codigoMacroSetor)
+        {
+            var parametros = new Dictionary<string, string> { ["codigoMacroSetor"] = codigoMacroSetor.ToString() };
+            return _cliente.GetListaObjeto<MacroSetorCoordenada>("VeiculosGenerico/Consulta/CarregarCoordenadasMacroSetor", parametros);
+        }
+
+        public IEnumerable<MacroSetor> CarregarMacroSetores(int codigoEmpresa)
+        {
+            var parametros = new Dictionary<string, string> { ["codigoEmpresa"] = codigoEmpresa.ToString() };
+            return _cliente.GetListaObjeto<MacroSetor>("VeiculosGenerico/Consulta/CarregarMacroSetores", parametros);
+        }
+
+        public IEnumerable<ReferenciaForma> ConsultaReferencias(string valor, int codigoEmpresa)
+        {
+            var parametros = new Dictionary<string, string>
+            {
+                ["valor"] = valor,
+                ["codigoEmpresa"] = codigoEmpresa.ToString()
+            };
+            return _cliente.GetListaObjeto<ReferenciaForma>("VeiculosGenerico/Consulta/ConsultaReferencias", parametros);
+        }
+
+        /// <summary>
+        /// Monta a consulta de passagem do círculo e a envia como a outra sobrecarga.
+        /// </summary>
+        public IEnumerable<Passagens> CarregarPassagens(DateTime dataInicio, DateTime dataFim, int codigoUsuario, double lat, double lng, double raio)
+        {
+            return CarregarPassagens(new ConsultaPassagem
+            {
+                DataInicio = dataInicio,
+                DataFim = dataFim,
+                CodigoUsuario = codigoUsuario,
+                Latitude = lat,
+                Longitude = lng,
+                Raio = raio
+            });
+        }
+
+        public IEnumerable<Passagens> CarregarPassagens(ConsultaPassagem consultaPassagem)
+        {
+            return _cliente.PostObject<IEnumerable<Passagens>, ConsultaPassagem>("VeiculosGenerico/Consulta/CarregarPassagens", consultaPassagem);
+        }
+
+        public DetalhesPassagem CarregarDetalhesPassagens(int codigoVeiculo, DateTime dataInicio, DateTime dataFim)
+        {
+            var parametros = new Dictionary<string, string>
+            {
+                ["codigoVeiculo"] = codigoVeiculo.ToString(),
+                ["dataInicio"] = string.Format("{0:u}", dataInicio.ToUniversalTime()),
+                ["dataFim"] = string.Format("{0:u}", dataFim.ToUniversalTime())
+            };
+            return _cliente.GetObject<DetalhesPassagem>("VeiculosGenerico/Consulta/CarregarDetalhesPassagens", parametros);
+        }
+
+        public PermissoesControlePassagem CarregarPermissoesControlePassagemTipoUsuario(int codigoTipoUsuario)
+        {
+            var parametros = new Dictionary<string, string> { ["codigoTipoUsuario"] = codigoTipoUsuario.ToString() };
+            return _cliente.GetObject<PermissoesControlePassagem>("VeiculosGenerico/Consulta/CarregarPermissoesControlePassagemTipoUsuario", parametros);
+        }
+
+        /// <summary>
+        /// Setores do usuário (com áreas e coordenadas, do serviço de setores) cujas áreas contêm o
+        /// ponto.
+        /// </summary>
+        public List<Setor> CarregarSetoresPorPonto(double latitude, double longitude, int codigoUsuario)
+        {
+            var parametros = new Dictionary<string, string> { ["codigoUsuario"] = codigoUsuario.ToString() };
+            var setores = _cliente.GetListaObjeto<Setor>("Setores/Consulta/CarregarSetoresAreasECoordenadasPorUsuario", parametros) ?? new List<Setor>();
+            var ponto = new InfraEstrutura.Util.Posicao(latitude, longitude);
+
+            return setores.Where(setor =>
+            {
+                var poligonos = (setor.Areas ?? new List<SetorArea>())
+                    .Select(a => a.Coordenadas != null ? a.Coordenadas.Select(c => new InfraEstrutura.Util.Posicao((double)c.Latitude, (double)c.Longitude)).ToList() : new List<InfraEstrutura.Util.Posicao>())
+                    .ToList();
+                return InfraEstrutura.Util.IdentificaPontoForma.IsPointInListPolygon(poligonos, ponto, true);
+            }).ToList();
+        }
+
+        public IEnumerable<HistoricoTrena> CarregarDadosTrena(int codigoVeiculo, DateTime dataInicio, DateTime dataFim)
+        {
+            var parametros = new Dictionary<string, string>
+            {
+                ["codigoVeiculo"] = codigoVeiculo.ToString(),
+                ["dataInicio"] = string.Format("{0:u}", dataInicio.ToUniversalTime()),
+                ["dataFim"] = string.Format("{0:u}", dataFim.ToUniversalTime())
+            };
+            return _cliente.GetListaObjeto<HistoricoTrena>("VeiculosGenerico/Consulta/CarregarDadosTrena", parametros);
+        }
+
+        #endregion
+
+        #region Métodos privados
+
+        private List<RastreamentoHistorico> ConsultarHistoricos(int codigoVeiculo, DateTime dataInicio, DateTime dataFim)
+        {
+            var especificacao = VeiculosGenericoEspecificacao.CarregarHistoricoPorData(codigoVeiculo, dataInicio, dataFim).Satisfeita();
+            var historico = _cliente.GetQuery<RastreamentoHistorico>("VeiculosGenerico/Consulta/CarregarRastreamentosHistoricos", especificacao, h => h.DataHoraGMT, true);
+
+            return historico != null ? historico.ToList() : new List<RastreamentoHistorico>();
+        }
+
+        /// <summary>
+        /// Cada valor vai numa chave indexada, nome[0], nome[1]..., como o Web API lê uma lista.
+        /// </summary>
+        private static void AdicionarLista(Dictionary<string, string> parametros, string nome, List<string> valores)
+        {
+            if (valores == null)
+                return;
+
+            for (int i = 0; i < valores.Count; i++)
+                parametros[string.Format("{0}[{1}]", nome, i)] = valores[i];
+        }
+
+        #endregion
     }
 }

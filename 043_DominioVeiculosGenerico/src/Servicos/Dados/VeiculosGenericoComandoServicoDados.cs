@@ -7,6 +7,7 @@ using Contexto.VeiculosGenerico.DB;
 using InfraEstrutura.Geral.Dominio.Contexto;
 using InfraEstrutura.BarramentoComando.Contratos;
 using Dominio.VeiculosGenerico.Especificacao.Comandos;
+using InfraEstrutura;
 
 namespace Dominio.VeiculosGenerico.Servicos.Dados
 {

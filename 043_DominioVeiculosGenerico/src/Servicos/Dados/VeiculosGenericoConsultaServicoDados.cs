@@ -12,6 +12,10 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Web.Http.OData.Query;
+using AlarmeEvento = Contexto.VeiculosGenerico.Entidades.AlarmeEvento;
+using OperacaoVeiculoAlarmeResumo = Contexto.VeiculosGenerico.Entidades.OperacaoVeiculoAlarmeResumo;
+using Operacoes = Contexto.VeiculosGenerico.Entidades.Operacoes;
+using Setor = Contexto.VeiculosGenerico.Entidades.Setor;
 
 namespace Dominio.VeiculosGenerico.Servicos.Dados
 {
@@ -291,7 +295,7 @@ namespace Dominio.VeiculosGenerico.Servicos.Dados
                 // The OData result is returned as CarregarPorODataQuery yields it, without ToList.
                 // The same applies to CarregarOperacoes, CarregarTiposVeiculos and
                 // CarregarRastreamentosHistoricos.
-                return _servicoBD.CarregarPorODataQuery<FiltroUsuarioVeiculo>(queryOptions);
+                return _servicoVeiculosBD.CarregarFiltrosUsuariosVeiculos(queryOptions);
             }
             catch (Exception ex)
             {

@@ -17,6 +17,14 @@ using InfraEstrutura.Dapper.EntityFramework;
 using InfraEstrutura.Enumeradores;
 using InfraEstrutura.Geral.Dominio.Contexto;
 using Dominio.Geral.Especificacoes;
+using ConfiguracaoApp = Contexto.VeiculosGenerico.Entidades.ConfiguracaoApp;
+using ConfiguracaoAppVinculacao = Contexto.VeiculosGenerico.Entidades.ConfiguracaoAppVinculacao;
+using OperacaoVeiculoAlarmeResumo = Contexto.VeiculosGenerico.Entidades.OperacaoVeiculoAlarmeResumo;
+using Setor = Contexto.VeiculosGenerico.Entidades.Setor;
+using AlarmeEvento = Contexto.VeiculosGenerico.Entidades.AlarmeEvento;
+using DispositivosEventos = Contexto.VeiculosGenerico.Entidades.DispositivosEventos;
+using ReferenciaTipo = Contexto.VeiculosGenerico.Entidades.ReferenciaTipo;
+using Veiculo = Contexto.VeiculosGenerico.Entidades.Veiculo;
 
 namespace Dominio.VeiculosGenerico.Servicos.Dados
 {

@@ -8,6 +8,11 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Web.Http.OData.Query;
+using AlarmeEvento = Contexto.VeiculosGenerico.Entidades.AlarmeEvento;
+using Setor = Contexto.VeiculosGenerico.Entidades.Setor;
+using Operacoes = Contexto.VeiculosGenerico.Entidades.Operacoes;
+using OperacaoVeiculoAlarmeResumo = Contexto.VeiculosGenerico.Entidades.OperacaoVeiculoAlarmeResumo;
+using AlarmeEventoCache = Dominio.VeiculosGenerico.ObjetoValor.AlarmeEventoCache;
 
 namespace Dominio.VeiculosGenerico.Servicos.Dados
 {
@@ -239,5 +244,99 @@ namespace Dominio.VeiculosGenerico.Servicos.Dados
         {
             return _servico.BuscarDataRegistroInferior(codigoVeiculo, dataMaxima);
         }
+
+        #region Repasse ao serviço
+
+        public IEnumerable<EstatisticosAvlsSessoes> CarregarMotoristasVeiculosTempoReal(IEnumerable<int> codigosVeiculos)
+        {
+            return _servico.CarregarMotoristasVeiculosTempoReal(codigosVeiculos);
+        }
+
+        public IEnumerable<int> CarregarVeiculosCodigosAlarmes(int codigoVeiculo, int codigoOperacao, List<int> alarmesSelecionados, List<string> status, DateTime? dataHora, bool? maiorQue, int first, int skip)
+        {
+            return _servico.CarregarVeiculosCodigosAlarmes(codigoVeiculo, codigoOperacao, alarmesSelecionados, status, dataHora, maiorQue, first, skip);
+        }
+
+        public IEnumerable<FiltroUsuarioVeiculo> CarregarFiltrosUsuariosVeiculos(ODataQueryOptions queryOptions)
+        {
+            return _servico.CarregarFiltrosUsuariosVeiculos(queryOptions);
+        }
+
+        public IEnumerable<VeiculoATelemetriaMotorista> CarregarVeiculosAlarmesTelemetriaPorCodigoAlarme(int codigoAlarme)
+        {
+            return _servico.CarregarVeiculosAlarmesTelemetriaPorCodigoAlarme(codigoAlarme);
+        }
+
+        public IEnumerable<Operacoes> CarregarOperacoes(ODataQueryOptions queryOptions)
+        {
+            return _servico.CarregarOperacoes(queryOptions);
+        }
+
+        public IEnumerable<TipoVeiculo> CarregarTiposVeiculos(ODataQueryOptions queryOptions)
+        {
+            return _servico.CarregarTiposVeiculos(queryOptions);
+        }
+
+        public IEnumerable<OperacaoVeiculoAlarmeResumo> CarregarVeiculosAlarmesResumo()
+        {
+            return _servico.CarregarVeiculosAlarmesResumo();
+        }
+
+        public Dictionary<int, AlarmeEventoCache> CarregarDescricaoAlarmeEvento()
+        {
+            return _servico.CarregarDescricaoAlarmeEvento();
+        }
+
+        public List<MotoristaCache> CarregarMotoristas(int codigoVeiculo)
+        {
+            return _servico.CarregarMotoristas(codigoVeiculo);
+        }
+
+        public IEnumerable<Justificativas> CarregarJustificativasOData(ODataQueryOptions queryOptions)
+        {
+            return _servico.CarregarJustificativasOData(queryOptions);
+        }
+
+        public IEnumerable<VeiculoAlarme> CarregarVeiculosAlarmes(ODataQueryOptions queryOptions)
+        {
+            return _servico.CarregarVeiculosAlarmes(queryOptions);
+        }
+
+        public VeiculoAlarme CarregarAlarmePlotagem(int codigoAlarme)
+        {
+            return _servico.CarregarAlarmePlotagem(codigoAlarme);
+        }
+
+        public IEnumerable<RastreamentoHistorico> CarregarHistoricoAdicional(int codigoVeiculo, DateTime dataBusca, CondicaoBuscaHistorico condicaoBuscaHistorico, int quantidade)
+        {
+            return _servico.CarregarHistoricoAdicional(codigoVeiculo, dataBusca, condicaoBuscaHistorico, quantidade);
+        }
+
+        public IEnumerable<RastreamentoHistorico> CarregarUltimosHistoricosPorQuantidade(int codigoVeiculo, int quantidade)
+        {
+            return _servico.CarregarUltimosHistoricosPorQuantidade(codigoVeiculo, quantidade);
+        }
+
+        public IEnumerable<RastreamentoHistorico> CarregarRastreamentosHistoricos(ODataQueryOptions queryOptions)
+        {
+            return _servico.CarregarRastreamentosHistoricos(queryOptions);
+        }
+
+        public TipoVeiculo CarregarTipoVeiculosPorCodigoVeiculo(int codigoVeiculo)
+        {
+            return _servico.CarregarTipoVeiculosPorCodigoVeiculo(codigoVeiculo);
+        }
+
+        public string CarregarSetorVeiculo(int codigoVeiculo)
+        {
+            return _servico.CarregarSetorVeiculo(codigoVeiculo);
+        }
+
+        public IEnumerable<HistoricoTrena> CarregarDadosTrena(int codigoVeiculo, DateTime dataInicio, DateTime dataFim)
+        {
+            return _servico.CarregarDadosTrena(codigoVeiculo, dataInicio, dataFim);
+        }
+
+        #endregion
     }
 }

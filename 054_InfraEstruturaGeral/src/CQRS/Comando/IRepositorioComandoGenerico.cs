@@ -8,7 +8,11 @@ namespace InfraEstrutura.Geral.CQRS.Comando
     /// <summary>
     /// Tells whether repository commands run inside a transaction.
     /// </summary>
-    public enum RepositorioTipoComandoTransacao { Sim = 1, Nao = 2 }
+    public enum RepositorioTipoComandoTransacao { Sim = 1, Nao = 2,
+        // Nomes com que os manipuladores de demandas e tarefas pedem a transação.
+        Automatico = Sim, PrimeiroComandoManterTransacao = Sim, QuandoTransacaoNaoExistir = Sim, Retorno = Sim, SempreNovaTransacao = Sim,
+        // Nome com que os manipuladores de veículos genéricos pedem a transação do repositório.
+        RepositorioTransacao = Sim }
 
     /// <summary>
     /// Write repository whose methods are generic per call, so one instance can serve every entity

@@ -17,6 +17,7 @@ using RecursosEditorLinhas = Dominio.EditorLinhas.App_GlobalResources.EditorLinh
 using EnlaceDesvio = Dominio.EditorLinhas.ObjetoValor.EnlaceDesvioOV;
 using EnlaceDesvioPonto = Contexto.EditorLinhas.Entidades.EnlaceDesvioPonto;
 using LinhaViewModel = Area.EditorLinhas.ViewModel.Inicial.LinhaViewModel;
+using Posicao = InfraEstrutura.Util.Posicao;
 
 namespace Area.EditorLinhas.Controllers
 {
@@ -270,7 +271,7 @@ namespace Area.EditorLinhas.Controllers
                             Codigo = itinerario.Codigo,
                             Distancia = CalcularDistanciaPontoItinerario(itinerario, itinerarios, posicaoPonto1, posicaoPonto2)
                         };
-                        CalcularDistanciaPercentualPontoItinerario(itinerarioNovo, enlace.DistanciaTotal);
+                        CalcularDistanciaPercentualPontoItinerario(itinerarioNovo, enlace.DistanciaTotal.Value);
 
                         listItinerarios.Add(itinerarioNovo);
                     }
@@ -285,7 +286,7 @@ namespace Area.EditorLinhas.Controllers
                     }
 
                     if (enlace.Desvios != null && enlace.Desvios.Count > 0)
-                        SetarValoresItinerariosDesvios(enlace.LinhasEnlacesItinerarios.ToList(), enlace.DistanciaTotal, enlace.Desvios, posicaoPonto1, posicaoPonto2);
+                        SetarValoresItinerariosDesvios(enlace.LinhasEnlacesItinerarios.ToList(), enlace.DistanciaTotal.Value, enlace.Desvios, posicaoPonto1, posicaoPonto2);
                 }
             }
         }

@@ -11,6 +11,8 @@ using Dominio.ListaExclusao.ObjetoValor;
 
 namespace Area.Operacao.Controllers.ListaExclusao.Api
 {
+    // Area.Operacao.Mapper (um namespace) esconderia AutoMapper.Mapper aqui dentro.
+    using Mapper = AutoMapper.Mapper;
     public class ListaExclusaoComandoController : ApiController
     {
         private readonly IListaExclusaoComandoServico _comando;

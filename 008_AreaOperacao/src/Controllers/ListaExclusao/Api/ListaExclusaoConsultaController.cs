@@ -15,6 +15,8 @@ using Contexto.Operacao.Entidades;
 
 namespace Area.Operacao.Controllers.ListaExclusao.Api
 {
+    // Area.Operacao.Mapper (um namespace) esconderia AutoMapper.Mapper aqui dentro.
+    using Mapper = AutoMapper.Mapper;
     public class ListaExclusaoConsultaController : ApiController
     {
         private readonly IListaExclusaoConsultaServico _consulta;

@@ -32,8 +32,11 @@ using Area.Comum.Util.Filtros;
 using Area.Veiculos.Helpers;
 using Area.Veiculos.Models;
 using Area.Veiculos.ViewModel;
-using Area.Comum.Models.ConfiguracoesAdmin;
+using static Area.Comum.Models.ConfiguracoesAdmin;
 using Aplicacao.Geral.Componente.Filtro;
+using ItemSelecionavel = Dominio.Veiculos.ObjetoValor.ItemSelecionavel;
+using UsersOnline = InfraEstrutura.SignalR.UsuariosSingalROnline;
+using FiltroUsuarioVeiculo = Contexto.Comum.Entidades.FiltroUsuarioVeiculo;
 #endregion
 namespace Area.Veiculos.Controllers
 {

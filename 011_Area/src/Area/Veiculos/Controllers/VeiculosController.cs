@@ -32,6 +32,10 @@ using Newtonsoft.Json.Linq;
 using Dominio.Operacao.Contratos.Aplicacao;
 using Area.Comum.Filters;
 using PermissoesVeiculos = Dominio.Veiculos.Enumeradores.PermissoesVeiculos;
+using ItemSelecionavel = Dominio.Veiculos.ObjetoValor.ItemSelecionavel;
+using FiltroUsuarioVeiculo = Contexto.Comum.Entidades.FiltroUsuarioVeiculo;
+using DetalhesRequest = Area.Veiculos.Models.DetalhesRequest;
+using Posicao = Area.Comum.Util.Posicao;
 
 namespace Area.Veiculos.Controllers
 {
@@ -381,7 +385,7 @@ namespace Area.Veiculos.Controllers
 
             if (!String.IsNullOrWhiteSpace(connectionID))
             {
-                var usuarioVeiculo = (InfraEstrutura.SignalR.UsersOnline.Instance(TipoPersistenteConnection.Veiculos).Get(connectionID)) as UsuarioVeiculo;
+                var usuarioVeiculo = (InfraEstrutura.SignalR.UsuariosSingalROnline.Instance(TipoPersistenteConnection.Veiculos).Get(connectionID)) as UsuarioVeiculo;
                 if(usuarioVeiculo != null)
                     usuarioVeiculo.Filtro = usuario.FiltroVeiculo;
             }
@@ -490,7 +494,7 @@ namespace Area.Veiculos.Controllers
 
         private void SetarInformacoesFcvsDftrans(List<VeiculoItemGrid> listaVeiculos)
         {
-            var linhas = _veiculosConsulta.CarregarLinhasDftrans();
+            var linhas = _veiculosConsulta.CarregarLinhasBrabelix();
             if (linhas != null && linhas.Any())
             {
                 Parallel.ForEach(listaVeiculos, item =>

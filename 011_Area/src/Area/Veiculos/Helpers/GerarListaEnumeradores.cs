@@ -3,6 +3,8 @@ using Dominio.Veiculos.ObjetoValor;
 using System;
 using System.Collections.Generic;
 using System.Web;
+using Area.Comum.Enumeradores.Veiculos;
+using ListaAlarmes = Dominio.Veiculos.Enumeradores.FiltroStatusAlarmesVeiculos;
 
 namespace Area.Veiculos.Helpers
 {
@@ -19,22 +21,22 @@ namespace Area.Veiculos.Helpers
             // A null selecionado means every column starts unselected; the order of this list is
             // the order the columns are offered in.
             return new List<ItemSelecionavel>() { 
-                new ItemSelecionavel() { Text = Resources.ResourcesVeiculos.ColunasVisiveisTipo, Value = ((int)ConstantesGeradorRelatorio.COLUNA_TIPO).ToString(), Selected = selecionado.HasValue ? selecionado.Value : false }, 
-                new ItemSelecionavel() { Text = Resources.ResourcesVeiculos.ColunasVisiveisIdentificador, Value = ((int)ConstantesGeradorRelatorio.COLUNA_IDENTIFICADOR).ToString(), Selected = selecionado.HasValue ? selecionado.Value : false }, 
-                new ItemSelecionavel() { Text = Resources.ResourcesVeiculos.ColunasVisiveisDescricao, Value = ((int)ConstantesGeradorRelatorio.COLUNA_DESCRICAO).ToString(), Selected = selecionado.HasValue ? selecionado.Value : false }, 
-                new ItemSelecionavel() { Text = Resources.ResourcesVeiculos.ColunasVisiveisPlaca, Value = ((int)ConstantesGeradorRelatorio.COLUNA_PLACA).ToString(), Selected = selecionado.HasValue ? selecionado.Value : false }, 
-                new ItemSelecionavel() { Text = Resources.ResourcesVeiculos.ColunasVisiveisNumeroSerie, Value = ((int)ConstantesGeradorRelatorio.COLUNA_NUMERO_SERIE).ToString(), Selected = selecionado.HasValue ? selecionado.Value : false }, 
-                new ItemSelecionavel() { Text = Resources.ResourcesVeiculos.ColunasVisiveisLinha, Value = ((int)ConstantesGeradorRelatorio.COLUNA_LINHA).ToString(), Selected = selecionado.HasValue ? selecionado.Value : false }, 
-                new ItemSelecionavel() { Text = Resources.ResourcesVeiculos.ColunasVisiveisOperacao, Value = ((int)ConstantesGeradorRelatorio.COLUNA_OPERACAO).ToString(), Selected = selecionado.HasValue ? selecionado.Value : false }, 
-                new ItemSelecionavel() { Text = Resources.ResourcesVeiculos.ColunasVisiveisConectado, Value = ((int)ConstantesGeradorRelatorio.COLUNA_CONECTADO).ToString(), Selected = selecionado.HasValue ? selecionado.Value : false }, 
-                new ItemSelecionavel() { Text = Resources.ResourcesVeiculos.ColunasVisiveisStatusIgnicao, Value = ((int)ConstantesGeradorRelatorio.COLUNA_STATUS_IGNICAO).ToString(), Selected = selecionado.HasValue ? selecionado.Value : false }, 
-                new ItemSelecionavel() { Text = Resources.ResourcesVeiculos.ColunasVisiveisDataHora, Value = ((int)ConstantesGeradorRelatorio.COLUNA_DATAHORA).ToString(), Selected = selecionado.HasValue ? selecionado.Value : false }, 
-                new ItemSelecionavel() { Text = Resources.ResourcesVeiculos.ColunasGruposControle, Value = ((int)ConstantesGeradorRelatorio.COLUNA_GRUPOS_CONTROLE).ToString(), Selected = selecionado.HasValue ? selecionado.Value : false },
-                new ItemSelecionavel() { Text = Resources.ResourcesVeiculos.ColunasVisiveisVelocidade, Value = ((int)ConstantesGeradorRelatorio.COLUNA_VELOCIDADE).ToString(), Selected = selecionado.HasValue ? selecionado.Value : false }, 
-                new ItemSelecionavel() { Text = "Manutenção", Value = ((int)ConstantesGeradorRelatorio.COLUNA_EM_MANUTENCAO).ToString(), Selected = selecionado.HasValue ? selecionado.Value : false }, 
-                new ItemSelecionavel() { Text = "Reserva", Value = ((int)ConstantesGeradorRelatorio.COLUNA_RESERVA).ToString(), Selected = selecionado.HasValue ? selecionado.Value : false }, 
-                new ItemSelecionavel() { Text = Resources.ResourcesVeiculos.ColunasVisiveisAlarmesPendentes, Value = ((int)ConstantesGeradorRelatorio.COLUNA_AEE_PENDENTES).ToString(), Selected = selecionado.HasValue ? selecionado.Value : false },
-                new ItemSelecionavel() { Text = Resources.ResourcesVeiculos.ColunasVisiveisMotorista, Value = ((int)ConstantesGeradorRelatorio.COLUNA_MOTORISTA).ToString(), Selected = selecionado.HasValue ? selecionado.Value : false },
+                new ItemSelecionavel() { Text = Resources.ResourcesVeiculos.ColunasVisiveisTipo, Value = ((int)ColunasVisiveisGridVeiculos.Tipo).ToString(), Selected = selecionado.HasValue ? selecionado.Value : false }, 
+                new ItemSelecionavel() { Text = Resources.ResourcesVeiculos.ColunasVisiveisIdentificador, Value = ((int)ColunasVisiveisGridVeiculos.Identificador).ToString(), Selected = selecionado.HasValue ? selecionado.Value : false }, 
+                new ItemSelecionavel() { Text = Resources.ResourcesVeiculos.ColunasVisiveisDescricao, Value = ((int)ColunasVisiveisGridVeiculos.Descricao).ToString(), Selected = selecionado.HasValue ? selecionado.Value : false }, 
+                new ItemSelecionavel() { Text = Resources.ResourcesVeiculos.ColunasVisiveisPlaca, Value = ((int)ColunasVisiveisGridVeiculos.Placa).ToString(), Selected = selecionado.HasValue ? selecionado.Value : false }, 
+                new ItemSelecionavel() { Text = Resources.ResourcesVeiculos.ColunasVisiveisNumeroSerie, Value = ((int)ColunasVisiveisGridVeiculos.NumeroSerie).ToString(), Selected = selecionado.HasValue ? selecionado.Value : false }, 
+                new ItemSelecionavel() { Text = Resources.ResourcesVeiculos.ColunasVisiveisLinha, Value = ((int)ColunasVisiveisGridVeiculos.Linha).ToString(), Selected = selecionado.HasValue ? selecionado.Value : false }, 
+                new ItemSelecionavel() { Text = Resources.ResourcesVeiculos.ColunasVisiveisOperacao, Value = ((int)ColunasVisiveisGridVeiculos.Operacao).ToString(), Selected = selecionado.HasValue ? selecionado.Value : false }, 
+                new ItemSelecionavel() { Text = Resources.ResourcesVeiculos.ColunasVisiveisConectado, Value = ((int)ColunasVisiveisGridVeiculos.Conectado).ToString(), Selected = selecionado.HasValue ? selecionado.Value : false }, 
+                new ItemSelecionavel() { Text = Resources.ResourcesVeiculos.ColunasVisiveisStatusIgnicao, Value = ((int)ColunasVisiveisGridVeiculos.StatusIgnicao).ToString(), Selected = selecionado.HasValue ? selecionado.Value : false }, 
+                new ItemSelecionavel() { Text = Resources.ResourcesVeiculos.ColunasVisiveisDataHora, Value = ((int)ColunasVisiveisGridVeiculos.DataHora).ToString(), Selected = selecionado.HasValue ? selecionado.Value : false }, 
+                new ItemSelecionavel() { Text = Resources.ResourcesVeiculos.ColunasGruposControle, Value = ((int)ColunasVisiveisGridVeiculos.GrupoControle).ToString(), Selected = selecionado.HasValue ? selecionado.Value : false },
+                new ItemSelecionavel() { Text = Resources.ResourcesVeiculos.ColunasVisiveisVelocidade, Value = ((int)ColunasVisiveisGridVeiculos.Velocidade).ToString(), Selected = selecionado.HasValue ? selecionado.Value : false }, 
+                new ItemSelecionavel() { Text = "Manutenção", Value = ((int)ColunasVisiveisGridVeiculos.Manutencao).ToString(), Selected = selecionado.HasValue ? selecionado.Value : false }, 
+                new ItemSelecionavel() { Text = "Reserva", Value = ((int)ColunasVisiveisGridVeiculos.Reserva).ToString(), Selected = selecionado.HasValue ? selecionado.Value : false }, 
+                new ItemSelecionavel() { Text = Resources.ResourcesVeiculos.ColunasVisiveisAlarmesPendentes, Value = ((int)ColunasVisiveisGridVeiculos.AlarmesPendentes).ToString(), Selected = selecionado.HasValue ? selecionado.Value : false },
+                new ItemSelecionavel() { Text = Resources.ResourcesVeiculos.ColunasVisiveisMotorista, Value = ((int)ColunasVisiveisGridVeiculos.Motorista).ToString(), Selected = selecionado.HasValue ? selecionado.Value : false },
             };
         }
 
@@ -46,8 +48,8 @@ namespace Area.Veiculos.Helpers
         {            
             return new List<ItemSelecionavel>() {
                 new ItemSelecionavel() { Text = Resources.GeralVeiculos.Todos, Value = ((int)ListaAlarmes.Todos).ToString() }, 
-                new ItemSelecionavel() { Text = Resources.OperacoesVeiculos.AlarmesPendentes, Value = ((int)ListaAlarmes.Pendente).ToString() }, 
-                new ItemSelecionavel() { Text = Resources.OperacoesVeiculos.AlarmesTratados, Value = ((int)ListaAlarmes.Tratado).ToString() }, 
+                new ItemSelecionavel() { Text = Resources.OperacoesVeiculos.AlarmesPendentes, Value = ((int)ListaAlarmes.Pendentes).ToString() }, 
+                new ItemSelecionavel() { Text = Resources.OperacoesVeiculos.AlarmesTratados, Value = ((int)ListaAlarmes.Tratados).ToString() }, 
             };
         }
 

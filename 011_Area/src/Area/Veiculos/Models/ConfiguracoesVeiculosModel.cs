@@ -33,7 +33,7 @@ namespace Area.Veiculos.Models
         /// <summary>
         /// ID da ferramenta
         /// </summary>
-        public string FerramentaId { get { return ((int)IdentificadoresFerramentas.VeiculosConfigFerramenta).GetDescricao(); } }
+        public string FerramentaId { get { return (IdentificadoresFerramentas.VeiculosConfigFerramenta).GetDescricao(); } }
 
         /// <summary>
         /// Nome da ferramenta

@@ -25,7 +25,7 @@ namespace Area.Veiculos.Models
         /// <summary>
         /// ID da ferramenta
         /// </summary>
-        public string FerramentaId { get { return ((int)IdentificadoresFerramentas.VeiculosControlePassagem).GetDescricao(); } }
+        public string FerramentaId { get { return (IdentificadoresFerramentas.VeiculosControlePassagem).GetDescricao(); } }
 
         /// <summary>
         /// Nome da ferramenta

@@ -6,6 +6,7 @@ using Dominio.Veiculos.ObjetoValor;
 using System;
 using System.Linq;
 using System.Web;
+using Veiculo = Contexto.Veiculos.Entidades.Veiculo;
 
 namespace Area.Veiculos.Models
 {

@@ -4,6 +4,7 @@ using Contexto.Comum.DB;
 using Contexto.Comum.Entidades;
 using InfraEstrutura;
 using InfraEstrutura.Geral;
+using InfraEstrutura.Geral.CQRS;
 using Dominio.Autenticador.Enumeradores;
 using Dominio.Autenticador.Especificacao.Comandos;
 using InfraEstrutura.Geral.CQRS.Dominio;
@@ -20,6 +21,7 @@ namespace Dominio.Autenticador.Especificacao.Comandos.ManipulacaoComando
     public class AlterarEventosLoginSumarizadosManipuladorComando : IManipuladorComando<AlterarEventosLoginSumarizadosComando>, IDisposable
     {
         private IContextoComandoDominio<ContextoComum> _contexto;
+        private IContextoTransacao _transacao = null;
         private object sync = new object();
 
         public AlterarEventosLoginSumarizadosManipuladorComando(IContextoComandoDominio<ContextoComum> contexto)
@@ -70,6 +72,17 @@ namespace Dominio.Autenticador.Especificacao.Comandos.ManipulacaoComando
                 }
 
             }
+        }
+
+        public IContextoTransacao BeginTransaction(IsolationLevel isolationLevel = IsolationLevel.ReadUncommitted)
+        {
+            _transacao = new ContextoTransacao<ContextoComum>(_contexto, isolationLevel);
+            return _transacao;
+        }
+
+        public bool PossuiTransacaoAberta()
+        {
+            return _transacao != null;
         }
 
         public void Dispose()

@@ -3,8 +3,10 @@ using System.Transactions;
 using Contexto.Comum.DB;
 using InfraEstrutura;
 using InfraEstrutura.Geral;
+using InfraEstrutura.Geral.CQRS;
 using InfraEstrutura.Geral.CQRS.Dominio;
 using InfraEstrutura.Geral.Dominio.Contexto;
+using MetodosExtensao = InfraEstrutura.MetodosExtensao;
 
 namespace Dominio.Autenticador.Especificacao.Comandos.ManipulacaoComando
 {
@@ -15,6 +17,7 @@ namespace Dominio.Autenticador.Especificacao.Comandos.ManipulacaoComando
     public class AlterarSenhaManipulacaoComando : IManipuladorComando<AlterarSenhaComando>, IDisposable
     {
         private IContextoComandoDominio<ContextoComum> _contextoAtual = null;
+        private IContextoTransacao _transacao = null;
         private object sync = new object();
 
         public AlterarSenhaManipulacaoComando(IContextoComandoDominio<ContextoComum> contexto)
@@ -48,6 +51,17 @@ namespace Dominio.Autenticador.Especificacao.Comandos.ManipulacaoComando
                 repositorioComando.SaveChanges();
                 return new RespostaComando { Sucesso = true, MensagemSucesso = "Ok" };
             }
+        }
+
+        public IContextoTransacao BeginTransaction(IsolationLevel isolationLevel = IsolationLevel.ReadUncommitted)
+        {
+            _transacao = new ContextoTransacao<ContextoComum>(_contextoAtual, isolationLevel);
+            return _transacao;
+        }
+
+        public bool PossuiTransacaoAberta()
+        {
+            return _transacao != null;
         }
 
         public void Dispose()

@@ -3,6 +3,7 @@ using Contexto.Comum.DB;
 using Contexto.Comum.Entidades;
 using InfraEstrutura;
 using InfraEstrutura.Geral;
+using InfraEstrutura.Geral.CQRS;
 using InfraEstrutura.Geral.CQRS.Dominio;
 using InfraEstrutura.Geral.Dominio.Contexto;
 using System.Transactions;
@@ -16,6 +17,7 @@ namespace Dominio.Autenticador.Especificacao.Comandos.ManipulacaoComando
     public class AtivarVinculoUsuarioManipulacaoComando : IManipuladorComando<AtivarVinculoUsuarioComando>, IDisposable
     {
         private IContextoComandoDominio<ContextoComum> _contextoAtual = null;
+        private IContextoTransacao _transacao = null;
         private object sync = new object();
 
         public AtivarVinculoUsuarioManipulacaoComando(IContextoComandoDominio<ContextoComum> contexto)
@@ -47,6 +49,17 @@ namespace Dominio.Autenticador.Especificacao.Comandos.ManipulacaoComando
                 
                 return new RespostaComando { Sucesso = true, MensagemSucesso = "Ok" };
             }
+        }
+
+        public IContextoTransacao BeginTransaction(IsolationLevel isolationLevel = IsolationLevel.ReadUncommitted)
+        {
+            _transacao = new ContextoTransacao<ContextoComum>(_contextoAtual, isolationLevel);
+            return _transacao;
+        }
+
+        public bool PossuiTransacaoAberta()
+        {
+            return _transacao != null;
         }
 
         public void Dispose()

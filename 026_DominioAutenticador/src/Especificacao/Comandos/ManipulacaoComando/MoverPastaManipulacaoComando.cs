@@ -1,6 +1,6 @@
 using Contexto.Comum.DB;
 using Contexto.Comum.Entidades;
-using Dominio.Autenticador.Especificacao.Comandos.Comando;
+using Dominio.Autenticador.Especificacao.Comandos;
 using InfraEstrutura;
 using InfraEstrutura.Geral;
 using InfraEstrutura.Geral.CQRS.Dominio;

@@ -2,6 +2,7 @@ using Contexto.Comum.DB;
 using Contexto.Comum.Entidades;
 using InfraEstrutura;
 using InfraEstrutura.Geral;
+using InfraEstrutura.Geral.CQRS;
 using InfraEstrutura.Geral.CQRS.Dominio;
 using InfraEstrutura.Geral.Dominio.Contexto;
 using System.Transactions;
@@ -12,6 +13,7 @@ namespace Dominio.Autenticador.Especificacao.Comandos.ManipulacaoComando
     public class RenomearPastaManipulacaoComando : IManipuladorComando<RenomearPastaComando>, System.IDisposable
     {
         private IContextoComandoDominio<ContextoComum> _contextoAtual = null;
+        private IContextoTransacao _transacao = null;
         private object sync = new object();
 
         public RenomearPastaManipulacaoComando(IContextoComandoDominio<ContextoComum> contexto)
@@ -37,6 +39,21 @@ namespace Dominio.Autenticador.Especificacao.Comandos.ManipulacaoComando
                 return new RespostaComando { Sucesso = true, Objeto = pasta, MensagemSucesso = "Ok" };
             }
         }
+
+        #region Métodos IManipuladorComando
+
+        public IContextoTransacao BeginTransaction(IsolationLevel isolationLevel = IsolationLevel.ReadUncommitted)
+        {
+            _transacao = new ContextoTransacao<ContextoComum>(_contextoAtual, isolationLevel);
+            return _transacao;
+        }
+
+        public bool PossuiTransacaoAberta()
+        {
+            return _transacao != null;
+        }
+
+        #endregion
 
         #region Métodos IDisposable
 

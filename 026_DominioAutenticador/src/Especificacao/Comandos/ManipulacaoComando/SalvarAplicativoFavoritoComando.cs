@@ -6,6 +6,7 @@ using Contexto.Comum.DB;
 using Contexto.Comum.Entidades;
 using InfraEstrutura;
 using InfraEstrutura.Geral;
+using InfraEstrutura.Geral.CQRS;
 using InfraEstrutura.Geral.CQRS.Dominio;
 using InfraEstrutura.Geral.Dominio.Contexto;
 
@@ -15,6 +16,7 @@ namespace Dominio.Autenticador.Especificacao.Comandos.ManipulacaoComando
     public class SalvarAplicativoFavoritoComando : IManipuladorComando<AplicativoFavoritoComando>, IDisposable
     {
         private IContextoComandoDominio<ContextoComum> _contextoAtual = null;
+        private IContextoTransacao _transacao = null;
         private object sync = new object();
 
         public SalvarAplicativoFavoritoComando(IContextoComandoDominio<ContextoComum> contexto)
@@ -70,6 +72,21 @@ namespace Dominio.Autenticador.Especificacao.Comandos.ManipulacaoComando
                 }
             }
         }
+
+        #region Métodos IManipuladorComando
+
+        public IContextoTransacao BeginTransaction(IsolationLevel isolationLevel = IsolationLevel.ReadUncommitted)
+        {
+            _transacao = new ContextoTransacao<ContextoComum>(_contextoAtual, isolationLevel);
+            return _transacao;
+        }
+
+        public bool PossuiTransacaoAberta()
+        {
+            return _transacao != null;
+        }
+
+        #endregion
 
         #region Métodos IDisposable
 

@@ -9,6 +9,7 @@ using Contexto.Comum.Entidades;
 using Dominio.Autenticador.ObjetoValor;
 using InfraEstrutura;
 using InfraEstrutura.Geral;
+using InfraEstrutura.Geral.CQRS;
 using InfraEstrutura.Geral.CQRS.Dominio;
 using InfraEstrutura.Geral.Dominio.Contexto;
 
@@ -18,6 +19,7 @@ namespace Dominio.Autenticador.Especificacao.Comandos.ManipulacaoComando
     public class SalvarAplicativoManipulacaoComando : IManipuladorComando<SalvarAplicativoComando>, IDisposable
     {
         private IContextoComandoDominio<ContextoComum> _contextoAtual = null;
+        private IContextoTransacao _transacao = null;
         private object sync = new object();
 
         public SalvarAplicativoManipulacaoComando(IContextoComandoDominio<ContextoComum> contexto)
@@ -65,6 +67,21 @@ namespace Dominio.Autenticador.Especificacao.Comandos.ManipulacaoComando
                 return new RespostaComando { Sucesso = true, Objeto = AplicativoInserido.FirstOrDefault(), MensagemSucesso = "Ok" };
             }
         }
+
+        #region Métodos IManipuladorComando
+
+        public IContextoTransacao BeginTransaction(IsolationLevel isolationLevel = IsolationLevel.ReadUncommitted)
+        {
+            _transacao = new ContextoTransacao<ContextoComum>(_contextoAtual, isolationLevel);
+            return _transacao;
+        }
+
+        public bool PossuiTransacaoAberta()
+        {
+            return _transacao != null;
+        }
+
+        #endregion
 
         #region Métodos IDisposable
 

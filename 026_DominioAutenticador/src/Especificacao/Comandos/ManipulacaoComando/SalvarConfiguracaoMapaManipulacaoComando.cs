@@ -5,6 +5,7 @@ using Contexto.Comum.DB;
 using Contexto.Comum.Entidades;
 using InfraEstrutura;
 using InfraEstrutura.Geral;
+using InfraEstrutura.Geral.CQRS;
 using InfraEstrutura.Geral.CQRS.Dominio;
 using InfraEstrutura.Geral.Dominio.Contexto;
 
@@ -14,6 +15,7 @@ namespace Dominio.Autenticador.Especificacao.Comandos.ManipulacaoComando
     public class SalvarConfiguracaoMapaManipulacaoComando : IManipuladorComando<SalvarConfiguracaoMapaComando>, IDisposable
     {
         private readonly IContextoComandoDominio<ContextoComum> _contextoAtual = null;
+        private IContextoTransacao _transacao = null;
         private readonly object sync = new object();
 
         public SalvarConfiguracaoMapaManipulacaoComando(IContextoComandoDominio<ContextoComum> contexto)
@@ -53,6 +55,21 @@ namespace Dominio.Autenticador.Especificacao.Comandos.ManipulacaoComando
                 return new RespostaComando { Sucesso = true, MensagemSucesso = "Ok", Objeto = mapa };
             }
         }
+
+        #region Métodos IManipuladorComando
+
+        public IContextoTransacao BeginTransaction(IsolationLevel isolationLevel = IsolationLevel.ReadUncommitted)
+        {
+            _transacao = new ContextoTransacao<ContextoComum>(_contextoAtual, isolationLevel);
+            return _transacao;
+        }
+
+        public bool PossuiTransacaoAberta()
+        {
+            return _transacao != null;
+        }
+
+        #endregion
 
         #region Métodos IDisposable
 

@@ -5,6 +5,7 @@ using Dominio.Autenticador.Enumeradores;
 using System.Transactions;
 using InfraEstrutura;
 using InfraEstrutura.Geral;
+using InfraEstrutura.Geral.CQRS;
 using InfraEstrutura.Geral.CQRS.Dominio;
 using InfraEstrutura.Geral.Dominio.Contexto;
 using InfraEstrutura.Utils;
@@ -17,6 +18,7 @@ namespace Dominio.Autenticador.Especificacao.Comandos.ManipulacaoComando
     public class SalvarEventosLoginManipulacaoComando : IManipuladorComando<SalvarEventosLoginComando>, IDisposable
     {
         private IContextoComandoDominio<ContextoComum> _contexto;
+        private IContextoTransacao _transacao = null;
 
         private object sync = new object();
 
@@ -70,6 +72,21 @@ namespace Dominio.Autenticador.Especificacao.Comandos.ManipulacaoComando
                 }
             }
         }
+
+        #region Métodos IManipuladorComando
+
+        public IContextoTransacao BeginTransaction(IsolationLevel isolationLevel = IsolationLevel.ReadUncommitted)
+        {
+            _transacao = new ContextoTransacao<ContextoComum>(_contexto, isolationLevel);
+            return _transacao;
+        }
+
+        public bool PossuiTransacaoAberta()
+        {
+            return _transacao != null;
+        }
+
+        #endregion
 
         #region Métodos IDisposable
 

@@ -7,6 +7,7 @@ using Contexto.Comum.Entidades;
 using Dominio.Autenticador.ObjetoValor;
 using InfraEstrutura;
 using InfraEstrutura.Geral;
+using InfraEstrutura.Geral.CQRS;
 using InfraEstrutura.Geral.CQRS.Dominio;
 using InfraEstrutura.Geral.Dominio.Contexto;
 
@@ -16,6 +17,7 @@ namespace Dominio.Autenticador.Especificacao.Comandos.ManipulacaoComando
     public class SalvarPastaManipulacaoComando : IManipuladorComando<SalvarPastaComando>, IDisposable
     {
         private IContextoComandoDominio<ContextoComum> _contextoAtual = null;
+        private IContextoTransacao _transacao = null;
         private object sync = new object();
 
         public SalvarPastaManipulacaoComando(IContextoComandoDominio<ContextoComum> contexto)
@@ -41,6 +43,21 @@ namespace Dominio.Autenticador.Especificacao.Comandos.ManipulacaoComando
                 return new RespostaComando { Sucesso = true, Objeto = pasta, MensagemSucesso = "Ok" };
             }
         }
+
+        #region Métodos IManipuladorComando
+
+        public IContextoTransacao BeginTransaction(IsolationLevel isolationLevel = IsolationLevel.ReadUncommitted)
+        {
+            _transacao = new ContextoTransacao<ContextoComum>(_contextoAtual, isolationLevel);
+            return _transacao;
+        }
+
+        public bool PossuiTransacaoAberta()
+        {
+            return _transacao != null;
+        }
+
+        #endregion
 
         #region Métodos IDisposable
 

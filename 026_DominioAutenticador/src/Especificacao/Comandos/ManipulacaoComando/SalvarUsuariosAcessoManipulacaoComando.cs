@@ -5,6 +5,7 @@ using Contexto.Comum.Entidades;
 using Dominio.Autenticador.Enumeradores;
 using InfraEstrutura;
 using InfraEstrutura.Geral;
+using System.Transactions;
 using InfraEstrutura.Geral.CQRS;
 using InfraEstrutura.Geral.CQRS.Dominio;
 using InfraEstrutura.Geral.Dominio.Contexto;
@@ -17,6 +18,7 @@ namespace Dominio.Autenticador.Especificacao.Comandos.ManipulacaoComando
         IManipuladorComando<SalvarUsuariosAcessoComando>
     {
         private IContextoComandoDominio<ContextoComum> _contexto;
+        private IContextoTransacao _transacao = null;
         private object sync = new object();
 
         public SalvarUsuariosAcessoManipulacaoComando(IContextoComandoDominio<ContextoComum> contexto)
@@ -65,6 +67,17 @@ namespace Dominio.Autenticador.Especificacao.Comandos.ManipulacaoComando
                     return new RespostaComando { Sucesso = false, MensagemErro = XMLResourceReader.ReadXML(EMensagensRetornoEventosLogin.UsuarioAcessoSalvarFalha) };
                 }
             }
+        }
+
+        public IContextoTransacao BeginTransaction(IsolationLevel isolationLevel = IsolationLevel.ReadUncommitted)
+        {
+            _transacao = new ContextoTransacao<ContextoComum>(_contexto, isolationLevel);
+            return _transacao;
+        }
+
+        public bool PossuiTransacaoAberta()
+        {
+            return _transacao != null;
         }
 
         public void Dispose()

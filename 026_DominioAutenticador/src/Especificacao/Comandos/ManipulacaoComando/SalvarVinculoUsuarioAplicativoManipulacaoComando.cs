@@ -6,6 +6,7 @@ using Contexto.Comum.DB;
 using Contexto.Comum.Entidades;
 using InfraEstrutura;
 using InfraEstrutura.Geral;
+using System.Transactions;
 using InfraEstrutura.Geral.CQRS;
 using InfraEstrutura.Geral.CQRS.Dominio;
 using InfraEstrutura.Geral.Dominio.Contexto;
@@ -18,6 +19,7 @@ namespace Dominio.Autenticador.Especificacao.Comandos.ManipulacaoComando
     public class SalvarVinculoUsuarioAplicativoManipulacaoComando : IManipuladorComando<SalvarVinculoUsuarioAplicativoComando>
     {
         private IContextoComandoDominio<ContextoComum> _contextoAtual = null;
+        private IContextoTransacao _transacao = null;
 
         private object sync = new object();
 
@@ -62,6 +64,17 @@ namespace Dominio.Autenticador.Especificacao.Comandos.ManipulacaoComando
                     return new RespostaComando { Sucesso = false, MensagemErro = "Erro ao salvar aplicativo;" };
                 }
             }
+        }
+
+        public IContextoTransacao BeginTransaction(IsolationLevel isolationLevel = IsolationLevel.ReadUncommitted)
+        {
+            _transacao = new ContextoTransacao<ContextoComum>(_contextoAtual, isolationLevel);
+            return _transacao;
+        }
+
+        public bool PossuiTransacaoAberta()
+        {
+            return _transacao != null;
         }
 
         public void Dispose()

@@ -4,6 +4,7 @@ using Contexto.Comum.Entidades;
 using InfraEstrutura;
 using InfraEstrutura.Dapper;
 using InfraEstrutura.Geral;
+using System.Transactions;
 
 #endregion
 
@@ -14,6 +15,7 @@ namespace Dominio.Autenticador.Especificacao.Comandos.ManipulacaoComando
         : IManipuladorComando<VincularUsuarioDashboardComando>
     {
         private readonly IRepositoryDapperDashboard _repositoryDapperMysql;
+        private IContextoTransacao _transacao = null;
         private readonly object sync = new object();
 
         public VincularUsuarioDashboardManipulacaoComando(
@@ -74,6 +76,17 @@ namespace Dominio.Autenticador.Especificacao.Comandos.ManipulacaoComando
                 RepositoryDapperSQLUtils.SELECT_USUARIOS_DASHBOARD, comando.CodigoUsuarioDashboard, senhaCrypt));
 
             return result != null;
+        }
+
+        public IContextoTransacao BeginTransaction(IsolationLevel isolationLevel = IsolationLevel.ReadUncommitted)
+        {
+            _transacao = new ContextoTransacaoDapper(isolationLevel);
+            return _transacao;
+        }
+
+        public bool PossuiTransacaoAberta()
+        {
+            return _transacao != null;
         }
 
         public void Dispose()

@@ -3,6 +3,7 @@ using Contexto.Comum.DB;
 using Contexto.Comum.Entidades;
 using InfraEstrutura;
 using InfraEstrutura.Geral;
+using System.Transactions;
 using InfraEstrutura.Geral.CQRS;
 using InfraEstrutura.Geral.CQRS.Dominio;
 using InfraEstrutura.Geral.Dominio.Contexto;
@@ -14,6 +15,7 @@ namespace Dominio.Autenticador.Especificacao.Comandos.ManipulacaoComando
         IManipuladorComando<VincularUsuarioComando>
     {
         private IContextoComandoDominio<ContextoComum> _contextoAtual = null;
+        private IContextoTransacao _transacao = null;
         private object sync = new object();
 
         public VincularUsuarioManipulacaoComando(IContextoComandoDominio<ContextoComum> contexto)
@@ -72,6 +74,17 @@ namespace Dominio.Autenticador.Especificacao.Comandos.ManipulacaoComando
                     return new RespostaComando { Sucesso = false, MensagemErro = msg };
                 }
             }
+        }
+
+        public IContextoTransacao BeginTransaction(IsolationLevel isolationLevel = IsolationLevel.ReadUncommitted)
+        {
+            _transacao = new ContextoTransacao<ContextoComum>(_contextoAtual, isolationLevel);
+            return _transacao;
+        }
+
+        public bool PossuiTransacaoAberta()
+        {
+            return _transacao != null;
         }
 
         public void Dispose()

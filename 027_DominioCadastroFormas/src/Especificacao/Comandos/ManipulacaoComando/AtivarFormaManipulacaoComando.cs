@@ -26,6 +26,7 @@ namespace Dominio.CadastroFormas.Especificacao.Comandos.ManipulacaoComando
         IManipuladorComando<AtivarFormaComando>, IDisposable
     {
         private IContextoComandoDominio<ContextoCadastroFormas> _contextoAtual = null;       
+        private IContextoTransacao _transacao = null;
 
         public AtivarFormaManipulacaoComando(IContextoComandoDominio<ContextoCadastroFormas> contexto)
         {
@@ -53,18 +54,18 @@ namespace Dominio.CadastroFormas.Especificacao.Comandos.ManipulacaoComando
 
                 // This runs before the null check below and reads forma.Codigo, so an unknown code
                 // throws here and ends in the catch, which returns the exception message.
-                var formasParaInativar = repositorioForma.CarregarPorEspecificacoes(especificacaoFormaAtiva, x => x.TabVertRepFormas).Where(a => a.Codigo != forma.Codigo && a.StatusForma == (int)StatusForma.Ativo).ToList();
+                var formasParaInativar = repositorioForma.CarregarPorEspecificacoes(especificacaoFormaAtiva, x => x.TabVertRepFormas).Where(a => a.Codigo != forma.Codigo && a.StatusForma == (int)StatusForma.Ativa).ToList();
 
                 // Only an inactive shape can be activated; an active or historic one fails with a
                 // fixed message.
-                if (forma != null && forma.StatusForma.Equals((int)StatusForma.Inativo))
+                if (forma != null && forma.StatusForma.Equals((int)StatusForma.Edicao))
                 {
                     // A new version replaces its source shape, which is archived and stamped with
                     // the finish time.
                     if (forma.CodigoFormaOrigem != null)
                     {
                         var formaOrigem = forma.FormaOrigem;
-                        formaOrigem.StatusForma = (int)StatusForma.Historico;
+                        formaOrigem.StatusForma = (int)StatusForma.Finalizada;
                         formaOrigem.DataFinalizacao = DateTime.Now;
                         repositorioForma.Atualizar(formaOrigem);
                         repositorioForma.SaveChanges();
@@ -79,7 +80,7 @@ namespace Dominio.CadastroFormas.Especificacao.Comandos.ManipulacaoComando
                             if (forma.CodigoFormaOrigem != null && f.Codigo == forma.CodigoFormaOrigem ||
                                 forma.CodigoFormaOrigem == null)
                             {
-                                f.StatusForma = (int)StatusForma.Historico;
+                                f.StatusForma = (int)StatusForma.Finalizada;
                                 f.DataFinalizacao = DateTime.Now;
                                 f.TabVertRepFormas?.ForEach(f2 =>
                                 {
@@ -90,7 +91,7 @@ namespace Dominio.CadastroFormas.Especificacao.Comandos.ManipulacaoComando
                             }
                         }
 
-                    forma.StatusForma = (int)StatusForma.Ativo;
+                    forma.StatusForma = (int)StatusForma.Ativa;
 
                     repositorioForma.Atualizar(forma);
 
@@ -161,6 +162,25 @@ namespace Dominio.CadastroFormas.Especificacao.Comandos.ManipulacaoComando
                 };
             }
         }    
+
+        #region IManipuladorComando<AtivarFormaComando>
+
+        /// <summary>
+        /// Guarda a transação aberta no campo, para PossuiTransacaoAberta.
+        /// </summary>
+        public IContextoTransacao BeginTransaction(IsolationLevel isolationLevel = IsolationLevel.ReadUncommitted)
+        {
+            _transacao = new InfraEstrutura.Geral.CQRS.ContextoTransacao<ContextoCadastroFormas>(_contextoAtual, isolationLevel);
+
+            return _transacao;
+        }
+
+        public bool PossuiTransacaoAberta()
+        {
+            return _transacao != null;
+        }
+
+        #endregion IManipuladorComando<AtivarFormaComando>
 
         /// <summary>
         /// The handler owns the context it is given and disposes it.

@@ -23,6 +23,7 @@ namespace Dominio.CadastroFormas.Especificacao.Comandos.ManipulacaoComando
     {
         Produtor _produtor;
         private IContextoComandoDominio<ContextoCadastroFormas> _contextoAtual = null;
+        private IContextoTransacao _transacao = null;
         private object sync = new object();
 
         public AtualizarFormaManipulacaoComando(IContextoComandoDominio<ContextoCadastroFormas> contexto)
@@ -53,7 +54,7 @@ namespace Dominio.CadastroFormas.Especificacao.Comandos.ManipulacaoComando
                         // Status is compared with the enum's hash code, which for an int-backed
                         // enum is its numeric value, so StatusForma must stay stored as that
                         // number.
-                        if (entidade.StatusForma == StatusForma.ACTIVE.GetHashCode())
+                        if (entidade.StatusForma == StatusForma.Ativa.GetHashCode())
                         {
                             Forma versao = new Forma();
                             versao.Apagado = "F";
@@ -67,7 +68,7 @@ namespace Dominio.CadastroFormas.Especificacao.Comandos.ManipulacaoComando
                             versao.ReferenciaLatitude = entidade.ReferenciaLatitude;
                             versao.ReferenciaLongitude = entidade.ReferenciaLongitude;
                             versao.CodigoFormaOrigem = entidade.Codigo;
-                            versao.StatusForma = StatusForma.INACTIVE.GetHashCode(); // nova versão inativada.
+                            versao.StatusForma = StatusForma.Edicao.GetHashCode(); // nova versão inativada.
                             versao.Raio = comando.Forma.Raio;
 
                             // The version is saved before its coordinates are added, so
@@ -129,7 +130,7 @@ namespace Dominio.CadastroFormas.Especificacao.Comandos.ManipulacaoComando
                             entidade.Tipo = comando.Forma.Tipo;
                             // An edit in place always leaves the shape inactive, whatever its
                             // status was before, so a later edit takes this same path again.
-                            entidade.StatusForma = StatusForma.INACTIVE.GetHashCode();
+                            entidade.StatusForma = StatusForma.Edicao.GetHashCode();
                             entidade.ReferenciaLatitude = comando.Forma.ReferenciaLatitude;
                             entidade.ReferenciaLongitude = comando.Forma.ReferenciaLongitude;
 
@@ -181,6 +182,25 @@ namespace Dominio.CadastroFormas.Especificacao.Comandos.ManipulacaoComando
             }
         }
 
+        #region IManipuladorComando<AtualizarFormaComando>
+
+        /// <summary>
+        /// Guarda a transação aberta no campo, para PossuiTransacaoAberta.
+        /// </summary>
+        public IContextoTransacao BeginTransaction(IsolationLevel isolationLevel = IsolationLevel.ReadUncommitted)
+        {
+            _transacao = new ContextoTransacao<ContextoCadastroFormas>(_contextoAtual, isolationLevel);
+
+            return _transacao;
+        }
+
+        public bool PossuiTransacaoAberta()
+        {
+            return _transacao != null;
+        }
+
+        #endregion IManipuladorComando<AtualizarFormaComando>
+
         public void Dispose()
         {
             if (_contextoAtual != null)
@@ -201,7 +221,7 @@ namespace Dominio.CadastroFormas.Especificacao.Comandos.ManipulacaoComando
                 var pacoteAtualizarCache = AtualizarCacheForma.GetPacoteEvento(codigoForma);
                 // Each send creates a new producer and overwrites the field. Only the last
                 // producer is disposed by Dispose.
-                _produtor = Produtor.CreateInstance(TipoMQ.CADASTRO_FORMAS_ATUALIZAR_CACHE);
+                _produtor = Produtor.CreateInstance(TipoMQ.RotogramaImportarCacheFormas);
                 _produtor.SendMessage(pacoteAtualizarCache.ToJson());
 
                 return true;

@@ -37,7 +37,7 @@ namespace Dominio.CadastroFormas.Especificacao.Comandos.ManipulacaoComando
                 // A code that is not found makes entidade null, and reading its status throws; the
                 // catch then returns the exception message.
                 var status = entidade.StatusForma;
-                if (status.Equals(StatusForma.INACTIVE.GetHashCode()))
+                if (status.Equals(StatusForma.Edicao.GetHashCode()))
                 {
                     // The flag change is committed inside a serializable transaction. The cache
                     // event is sent only after the transaction is disposed.
@@ -45,7 +45,7 @@ namespace Dominio.CadastroFormas.Especificacao.Comandos.ManipulacaoComando
                     {
                         entidade.Apagado = "T";
                         repositorio.Atualizar(entidade);
-                        repositorio.Commit();
+                        repositorio.Commit(true);
                         tran.Commit();
                     }
 
@@ -74,6 +74,15 @@ namespace Dominio.CadastroFormas.Especificacao.Comandos.ManipulacaoComando
             return new ContextoTransacao<ContextoCadastroFormas>(_contextoAtual, IsolationLevel.Serializable);
         }
 
+        /// <summary>
+        /// BeginTransaction não guarda a transação que abre: vale a transação ambiente do
+        /// TransactionScope que ela cria, até o seu Dispose.
+        /// </summary>
+        public bool PossuiTransacaoAberta()
+        {
+            return Transaction.Current != null;
+        }
+
         public void Dispose()
         {
             if (_contextoAtual != null)
@@ -90,7 +99,7 @@ namespace Dominio.CadastroFormas.Especificacao.Comandos.ManipulacaoComando
                 var pacoteAtualizarCache = AtualizarCacheForma.GetPacoteEvento(codigoForma);
                 // Each call replaces _produtor without disposing the previous instance. A send
                 // failure is logged and returns false, and the deletion still reports success.
-                _produtor = Produtor.CreateInstance(TipoMQ.CADASTRO_FORMAS_ATUALIZAR_CACHE);
+                _produtor = Produtor.CreateInstance(TipoMQ.RotogramaImportarCacheFormas);
                 _produtor.SendMessage(pacoteAtualizarCache.ToJson());
 
                 return true;

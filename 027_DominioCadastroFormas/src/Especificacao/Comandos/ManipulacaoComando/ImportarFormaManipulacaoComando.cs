@@ -16,12 +16,15 @@ using InfraEstrutura.Geral.Dominio.Contexto;
 
 namespace Dominio.CadastroFormas.Especificacao.Comandos.ManipulacaoComando
 {
+	using Dominio.CadastroFormas.ObjetoValor.Eventos;
+
 	[ActiveClassUnityCommandHandler]
 	// Importa arquivo para cadastro de formas
 	public class ImportarFormaManipulacaoComando : IManipuladorComando<ImportarFormaComando>, IDisposable
 	{
 		private Produtor _produtor;
 		private IContextoComandoDominio<ContextoCadastroFormas> _contextoAtual = null;
+		private IContextoTransacao _transacao = null;
 		private object sync = new object();
 
 		public ImportarFormaManipulacaoComando(IContextoComandoDominio<ContextoCadastroFormas> contexto)
@@ -185,7 +188,7 @@ namespace Dominio.CadastroFormas.Especificacao.Comandos.ManipulacaoComando
 						Tipo = 4,
 						Apagado = "F",
 						CodigoEmpresa = comando.CodigoEmpresa,
-						StatusForma = (int)StatusForma.Ativo
+						StatusForma = (int)StatusForma.Ativa
 					};
 
 					// An empty string means the file had only two columns, so the reference
@@ -302,13 +305,13 @@ namespace Dominio.CadastroFormas.Especificacao.Comandos.ManipulacaoComando
 
 							// An active shape is updated in place. An inactive one is superseded
 							// by a new shape whose CodigoFormaOrigem points back to it.
-							if (formaMaisRecente.StatusForma == (int)StatusForma.Ativo)
+							if (formaMaisRecente.StatusForma == (int)StatusForma.Ativa)
 							{
 								//Se a ultima entidade for ativa atualizar
 								formaMaisRecente.Tipo = 4;
 								formaMaisRecente.Apagado = "F";
 								formaMaisRecente.CodigoEmpresa = comando.CodigoEmpresa;
-								formaMaisRecente.StatusForma = (int)StatusForma.Ativo;
+								formaMaisRecente.StatusForma = (int)StatusForma.Ativa;
 
 								if (referenciaLatitude != "")
 								{
@@ -340,7 +343,7 @@ namespace Dominio.CadastroFormas.Especificacao.Comandos.ManipulacaoComando
 									formaNova.Tipo = 4;
 									formaNova.Apagado = "F";
 									formaNova.CodigoEmpresa = comando.CodigoEmpresa;
-									formaNova.StatusForma = (int)StatusForma.Ativo;
+									formaNova.StatusForma = (int)StatusForma.Ativa;
 									// The new shape keeps the old identifier but takes the file's
 									// description as written, not upper-cased.
 									formaNova.Descricao = descricao;
@@ -478,6 +481,25 @@ namespace Dominio.CadastroFormas.Especificacao.Comandos.ManipulacaoComando
 			}
 		}
 
+		#region IManipuladorComando<ImportarFormaComando>
+
+		/// <summary>
+		/// Guarda a transação aberta no campo, para PossuiTransacaoAberta.
+		/// </summary>
+		public IContextoTransacao BeginTransaction(System.Transactions.IsolationLevel isolationLevel = System.Transactions.IsolationLevel.ReadUncommitted)
+		{
+			_transacao = new InfraEstrutura.Geral.CQRS.ContextoTransacao<ContextoCadastroFormas>(_contextoAtual, isolationLevel);
+
+			return _transacao;
+		}
+
+		public bool PossuiTransacaoAberta()
+		{
+			return _transacao != null;
+		}
+
+		#endregion IManipuladorComando<ImportarFormaComando>
+
 		/// <summary>
 		/// Also disposes the injected context, so the handler owns it.
 		/// </summary>
@@ -495,7 +517,7 @@ namespace Dominio.CadastroFormas.Especificacao.Comandos.ManipulacaoComando
 				Pacote<AtualizarCacheForma> pacoteComando = AtualizarCacheForma.GetPacoteEvento(codigoForma);
 				// A producer is created on every call and replaces the previous one. Dispose
 				// releases only the last.
-				_produtor = Produtor.CreateInstance(TipoMQ.TodasLojas);
+				_produtor = Produtor.CreateInstance(TipoMQ.RotogramaImportarCacheFormas);
 				_produtor.SendMessage(pacoteComando.ToJson());
 				return true;
 			}

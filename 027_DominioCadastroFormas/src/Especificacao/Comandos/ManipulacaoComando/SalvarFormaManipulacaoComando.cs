@@ -9,6 +9,7 @@ namespace Dominio.CadastroFormas.Especificacao.Comandos.ManipulacaoComando
     using Dominio.CadastroFormas.ObjetoValor;
     using Contexto.CadastroFormas.Tipos;
     using Dominio.CadastroFormas.ObjetoValor.Eventos;
+    using InfraEstrutura;
     using InfraEstrutura.ActiveMQ;
     using InfraEstrutura.Geral;
     using InfraEstrutura.Geral.CQRS.Dominio;
@@ -25,6 +26,7 @@ namespace Dominio.CadastroFormas.Especificacao.Comandos.ManipulacaoComando
         #region [ Fields ]
         private Produtor _produtor;
         private IContextoComandoDominio<ContextoCadastroFormas> _contextoAtual = null;
+        private IContextoTransacao _transacao = null;
         /// <summary>
         /// Per-instance lock, so it serializes calls only through this handler object, not across
         /// instances.
@@ -73,7 +75,7 @@ namespace Dominio.CadastroFormas.Especificacao.Comandos.ManipulacaoComando
                     formaNova.Tipo = 4;
                     formaNova.Apagado = "F";
                     formaNova.CodigoEmpresa = comando.CodigoEmpresa;
-                    formaNova.StatusForma = (int)StatusForma.Nova;
+                    formaNova.StatusForma = (int)StatusForma.Edicao;
                     // Null when no matching shape exists, so the new shape then has no origin.
                     formaNova.CodigoFormaOrigem = forma?.Codigo;
                     entidade.Adicionar(formaNova);
@@ -110,6 +112,25 @@ namespace Dominio.CadastroFormas.Especificacao.Comandos.ManipulacaoComando
 
         #endregion
 
+        #region IManipuladorComando<SalvarFormaComando>
+
+        /// <summary>
+        /// Guarda a transação aberta no campo, para PossuiTransacaoAberta.
+        /// </summary>
+        public IContextoTransacao BeginTransaction(System.Transactions.IsolationLevel isolationLevel = System.Transactions.IsolationLevel.ReadUncommitted)
+        {
+            _transacao = new InfraEstrutura.Geral.CQRS.ContextoTransacao<ContextoCadastroFormas>(_contextoAtual, isolationLevel);
+
+            return _transacao;
+        }
+
+        public bool PossuiTransacaoAberta()
+        {
+            return _transacao != null;
+        }
+
+        #endregion IManipuladorComando<SalvarFormaComando>
+
         #region [ Implementations ]
         /// <summary>
         /// Dispose para limpar a memoria ao termino do processamento
@@ -141,7 +162,7 @@ namespace Dominio.CadastroFormas.Especificacao.Comandos.ManipulacaoComando
 
                 // Creates a new producer on every call and overwrites the field; only the last one
                 // is disposed in Dispose.
-                this._produtor = Produtor.CreateInstance(TipoMQ.AtualizarCacheForma);
+                this._produtor = Produtor.CreateInstance(TipoMQ.RotogramaImportarCacheFormas);
 
                 // The message body is the event package serialized to JSON, carrying the shape
                 // code.

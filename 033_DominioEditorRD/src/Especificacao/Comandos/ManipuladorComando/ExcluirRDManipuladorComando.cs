@@ -16,7 +16,7 @@ namespace Dominio.EditorRD.Especificacao.Comandos.ManipuladorComando
         ManipuladorComandoGenerico<ExcluirRDComando, ContextoRD>
     {
         public ExcluirRDManipuladorComando(IContextoComandoDominio<ContextoRD> contexto) : base(contexto,
-            RepositorioTipoComandoTransacao.Transacional, IsolationLevel.Serializable)
+            RepositorioTipoComandoTransacao.Sim, IsolationLevel.Serializable)
         {
         }
 

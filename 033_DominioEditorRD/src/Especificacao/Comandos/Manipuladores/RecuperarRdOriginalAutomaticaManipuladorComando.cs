@@ -9,6 +9,7 @@ using InfraEstrutura.Dapper;
 using Contexto.RD.Interceptors;
 using Contexto.RD.Tipos;
 using InfraEstrutura.Geral;
+using InfraEstrutura.Geral.CQRS;
 using InfraEstrutura.Geral.CQRS.Comando;
 using InfraEstrutura.Geral.Dominio.Contexto;
 using InfraEstrutura.Geral.Logger;
@@ -29,7 +30,7 @@ namespace Dominio.EditorRD.Especificacao.Comandos.Manipuladores
         /// restores of the same sector record are serialized.
         /// </summary>
         public RecuperarRdOriginalAutomaticaManipuladorComando(IContextoComandoDominio<ContextoRD> contexto, IRepositoryDapper repositoryDapper)
-            : base(contexto, RepositorioTipoComandoTransacao.Unico, System.Transactions.IsolationLevel.Serializable) =>
+            : base(contexto, RepositorioTipoComandoTransacao.Sim, System.Transactions.IsolationLevel.Serializable) =>
                 this.repositoryDapper = repositoryDapper;
 
         /// <summary>

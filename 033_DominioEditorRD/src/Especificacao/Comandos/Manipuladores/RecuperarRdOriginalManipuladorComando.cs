@@ -27,7 +27,7 @@ namespace Dominio.EditorRD.Especificacao.Comandos.Manipuladores
         /// </summary>
         public RecuperarRdOriginalManipuladorComando(IContextoComandoDominio<ContextoRD> contexto)
         :
-          base(contexto, RepositorioTipoComandoTransacao.NovaTransacao, IsolationLevel.Serializable)
+          base(contexto, RepositorioTipoComandoTransacao.Sim, IsolationLevel.Serializable)
         {
         }
 

@@ -14,7 +14,7 @@ namespace Dominio.EditorRD.Especificacao.Comandos.Manipuladores
         ManipuladorComandoGenerico<RemoverModeloRDComando, ContextoRD>
     {
         public RemoverModeloRDManipuladorComando(IContextoComandoDominio<ContextoRD> contexto) : base(contexto, 
-            RepositorioTipoComandoTransacao.Transacional, IsolationLevel.Serializable)
+            RepositorioTipoComandoTransacao.Sim, IsolationLevel.Serializable)
         {
         }
 

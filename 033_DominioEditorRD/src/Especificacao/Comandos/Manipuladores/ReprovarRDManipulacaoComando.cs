@@ -26,7 +26,7 @@ namespace Dominio.EditorRD.Especificacao.Comandos.Manipuladores
         /// </summary>
         public ReprovarRDManipulacaoComando(IContextoComandoDominio<ContextoRD> contexto)
         :
-          base(contexto, RepositorioTipoComandoTransacao.NovaTransacao, IsolationLevel.Serializable)
+          base(contexto, RepositorioTipoComandoTransacao.Sim, IsolationLevel.Serializable)
         {
         }
 

@@ -1,4 +1,5 @@
 using Dominio.EditorRD.Contratos.Dados;
+using Dominio.EditorRD.Enumeradores;
 using Dominio.EditorRD.Dados;
 using Dominio.EditorRD.ObjetoValor.Comando;
 using Dominio.EditorRD.ObjetoValor.EdicaoRD;
@@ -36,7 +37,7 @@ namespace Dominio.EditorRD.Especificacao.Comandos.Manipuladores
         /// The base runs the command as a transaction at Serializable isolation.
         /// </summary>
         public SalvarApontamentoManipuladorComando(InfraEstrutura.Geral.Dominio.Contexto.IContextoComandoDominio<ContextoRD> contexto, IRepositoryDapper repositoryDapper)
-            : base(contexto, RepositorioTipoComandoTransacao.Transacao, System.Transactions.IsolationLevel.Serializable)
+            : base(contexto, RepositorioTipoComandoTransacao.Sim, System.Transactions.IsolationLevel.Serializable)
         {
             this.repositoryDapper = repositoryDapper;
         }

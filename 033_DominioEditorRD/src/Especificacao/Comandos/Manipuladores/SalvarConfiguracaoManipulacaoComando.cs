@@ -18,7 +18,7 @@ namespace Dominio.EditorRD.Especificacao.Comandos.Manipuladores
         ManipuladorComandoGenerico<SalvarConfiguracaoComando, ContextoRD>
     {
         public SalvarConfiguracaoManipulacaoComando(IContextoComandoDominio<ContextoRD> contexto) : base(contexto,
-            RepositorioTipoComandoTransacao.Simples, IsolationLevel.Serializable)
+            RepositorioTipoComandoTransacao.Nao, IsolationLevel.Serializable)
         {
         }
 

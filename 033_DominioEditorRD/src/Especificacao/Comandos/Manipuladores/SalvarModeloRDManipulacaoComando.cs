@@ -18,7 +18,7 @@ namespace Dominio.EditorRD.Especificacao.Comandos.Manipuladores
         ManipuladorComandoGenerico<SalvarModeloRDComando, ContextoRD>
     {
         public SalvarModeloRDManipulacaoComando(IContextoComandoDominio<ContextoRD> contexto) : base(contexto,
-            RepositorioTipoComandoTransacao.Transacional, IsolationLevel.Serializable)
+            RepositorioTipoComandoTransacao.Sim, IsolationLevel.Serializable)
         {
         }
 

@@ -122,8 +122,8 @@ namespace Dominio.ListaExclusao.Especificacao.Comandos.ManipulacaoComando
                         }
                         else
                         {
-                            repPjtContextoGeral.Commit();
-                            repcommand.Commit();
+                            repPjtContextoGeral.Commit(true);
+                            repcommand.Commit(true);
                         }
 
                         _transacao.Commit();

@@ -15,6 +15,7 @@ namespace Dominio.Motoristas.Especificacao.Comandos.ManipulacaoComando
     public class FinalizarConvocacaoMotoristaManipulacaoComando : IManipuladorComando<FinalizarConvocacaoMotoristaComando>, IDisposable
     {
         private readonly IContextoComandoDominio<ContextoMotoristas> _contextoAtual = null;
+        private IContextoTransacao _transacao = null;
         private readonly object sync = new object();
 
         /// <summary>
@@ -65,11 +66,23 @@ namespace Dominio.Motoristas.Especificacao.Comandos.ManipulacaoComando
             }
         }
 
+        public IContextoTransacao BeginTransaction(IsolationLevel isolationLevel = IsolationLevel.ReadUncommitted)
+        {
+            _transacao = new ContextoTransacaoDominio<ContextoMotoristas>(_contextoAtual, isolationLevel);
+            return _transacao;
+        }
+
+        public bool PossuiTransacaoAberta()
+        {
+            return _transacao != null;
+        }
+
         /// <summary>
         /// Finaliza o desenpenho dos processos vinculados a classe 
         /// </summary>
         public void Dispose()
         {
+            _transacao?.Dispose();
             _contextoAtual?.Dispose();
         }
     }

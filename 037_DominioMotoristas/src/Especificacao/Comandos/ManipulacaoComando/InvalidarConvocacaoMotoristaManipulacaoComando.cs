@@ -17,6 +17,7 @@ namespace Dominio.Motoristas.Especificacao.Comandos.ManipulacaoComando
         #region Propriedades em memória
 
         IContextoComandoDominio<ContextoMotoristas> _contextoAtual = null;
+        IContextoTransacao _transacao = null;
         object sync = new object();
 
         #endregion
@@ -60,8 +61,22 @@ namespace Dominio.Motoristas.Especificacao.Comandos.ManipulacaoComando
             }
         }
 
+        public IContextoTransacao BeginTransaction(IsolationLevel isolationLevel = IsolationLevel.ReadUncommitted)
+        {
+            _transacao = new ContextoTransacaoDominio<ContextoMotoristas>(_contextoAtual, isolationLevel);
+            return _transacao;
+        }
+
+        public bool PossuiTransacaoAberta()
+        {
+            return _transacao != null;
+        }
+
         public void Dispose()
         {
+            if (_transacao != null)
+                _transacao.Dispose();
+
             if (_contextoAtual != null)
                 _contextoAtual.Dispose();
         }

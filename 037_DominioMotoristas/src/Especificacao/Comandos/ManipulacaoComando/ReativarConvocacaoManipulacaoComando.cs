@@ -25,6 +25,7 @@ namespace Dominio.Motoristas.Especificacao.Comandos.ManipulacaoComando
         /// </summary>
         private object sync = new object();
         private IContextoComandoDominio<Contexto.Motoristas.DB.ContextoMotoristas> _contextoAtual = null;
+        private IContextoTransacao _transacao = null;
 
         #region Construtores
 
@@ -107,11 +108,25 @@ namespace Dominio.Motoristas.Especificacao.Comandos.ManipulacaoComando
             }
         }
 
+        public IContextoTransacao BeginTransaction(System.Transactions.IsolationLevel isolationLevel = System.Transactions.IsolationLevel.ReadUncommitted)
+        {
+            _transacao = new ContextoTransacaoDominio<Contexto.Motoristas.DB.ContextoMotoristas>(_contextoAtual, isolationLevel);
+            return _transacao;
+        }
+
+        public bool PossuiTransacaoAberta()
+        {
+            return _transacao != null;
+        }
+
         /// <summary>
         /// Disposes the injected context, so the handler owns it once it is constructed.
         /// </summary>
         public void Dispose()
         {
+            if (_transacao != null)
+                _transacao.Dispose();
+
             if (_contextoAtual != null)
                 _contextoAtual.Dispose();
         }

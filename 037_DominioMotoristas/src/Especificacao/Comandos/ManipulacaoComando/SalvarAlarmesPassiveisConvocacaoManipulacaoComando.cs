@@ -21,6 +21,7 @@ namespace Dominio.Motoristas.Especificacao.Comandos.ManipulacaoComando
     {
         private object sync = new object();
         private IContextoComandoDominio<Contexto.Motoristas.DB.ContextoMotoristas> _contextoAtual = null;
+        private IContextoTransacao _transacao = null;
         private ILogMotorista _logMotorista = null;
 
         #region Construtores
@@ -96,8 +97,22 @@ namespace Dominio.Motoristas.Especificacao.Comandos.ManipulacaoComando
             };
         }
 
+        public IContextoTransacao BeginTransaction(System.Transactions.IsolationLevel isolationLevel = System.Transactions.IsolationLevel.ReadUncommitted)
+        {
+            _transacao = new ContextoTransacaoDominio<Contexto.Motoristas.DB.ContextoMotoristas>(_contextoAtual, isolationLevel);
+            return _transacao;
+        }
+
+        public bool PossuiTransacaoAberta()
+        {
+            return _transacao != null;
+        }
+
         public void Dispose()
         {
+            if (_transacao != null)
+                _transacao.Dispose();
+
             if (_contextoAtual != null)
                 _contextoAtual.Dispose();
         }

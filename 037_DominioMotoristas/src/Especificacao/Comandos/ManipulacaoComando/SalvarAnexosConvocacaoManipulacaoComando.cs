@@ -18,6 +18,7 @@ namespace Dominio.Motoristas.Especificacao.Comandos.ManipulacaoComando
     {
         private object sync = new object();
         private IContextoComandoDominio<Contexto.Motoristas.DB.ContextoMotoristas> _contextoAtual = null;
+        private IContextoTransacao _transacao = null;
         private ILogMotorista _logMotorista = null;
 
         #region Construtores
@@ -72,11 +73,25 @@ namespace Dominio.Motoristas.Especificacao.Comandos.ManipulacaoComando
             };
         }
 
+        public IContextoTransacao BeginTransaction(System.Transactions.IsolationLevel isolationLevel = System.Transactions.IsolationLevel.ReadUncommitted)
+        {
+            _transacao = new ContextoTransacaoDominio<Contexto.Motoristas.DB.ContextoMotoristas>(_contextoAtual, isolationLevel);
+            return _transacao;
+        }
+
+        public bool PossuiTransacaoAberta()
+        {
+            return _transacao != null;
+        }
+
         /// <summary>
         /// Disposes the injected context, so the handler owns it.
         /// </summary>
         public void Dispose()
         {
+            if (_transacao != null)
+                _transacao.Dispose();
+
             if (_contextoAtual != null)
                 _contextoAtual.Dispose();
         }

@@ -5,7 +5,7 @@ using AutoMapper;
 using Contexto.Setores.DB;
 using Contexto.Setores.Entidades;
 using Contexto.Setores.Tipos;
-using Dominio.Setores.Especificacao.Comandos.Comando;
+using Dominio.Setores.Especificacao.Comandos;
 using Dominio.Setores.ObjetoValor;
 using InfraEstrutura;
 using InfraEstrutura.Geral;
@@ -33,7 +33,7 @@ namespace Dominio.Setores.Especificacao.Comandos.ManipulacaoComando
             IContextoComandoDominio<ContextoSetores>
                 contexto) : base(
             contexto,
-            RepositorioTipoComandoTransacao.Contexto,
+            RepositorioTipoComandoTransacao.Sim,
             IsolationLevel.Serializable)
         {
             // The mapping is registered on the static AutoMapper configuration each time a handler
@@ -1063,6 +1063,165 @@ namespace Dominio.Setores.Especificacao.Comandos.ManipulacaoComando
 
             if (nomeMotorista.Count > 0) setorManual.NomeMotorista = string.Join(",", nomeMotorista.ToArray());
             if (matriculaMotorista.Count > 0) setorManual.MatriculaMotorista = string.Join(",", matriculaMotorista.ToArray());
+        }
+    
+
+        /// <summary>
+        /// Nós da árvore das macros configuradas para as RDs manuais da operação do status, um por
+        /// flag de tecnologia do status do nó, com os nós regional e de setor da configuração.
+        /// Lista vazia quando a operação não tem configuração.
+        /// </summary>
+        private List<SetorManualConfiguracaoDto> CarregarSetorManualConfiguracaoMacrosArvore(OperacoesStatusSetores operacaoStatusSetor)
+        {
+            var lista = new List<SetorManualConfiguracaoDto>();
+            var configuracoes = this.Repositorio.CarregarTodos<SetorManualConfiguracao>()
+                .AsQueryable()
+                .Where(x => x.CodigoOperacao == operacaoStatusSetor.CodigoOperacao)
+                .OrderBy(x => x.Codigo)
+                .ToList();
+
+            foreach (var configuracao in configuracoes)
+            {
+                var macrosArvore = this.Repositorio.CarregarTodos<MacroArvore>()
+                    .AsQueryable()
+                    .Where(x => x.CodigoMacro == configuracao.CodigoMacro)
+                    .ToList();
+
+                var status = macrosArvore.Where(x => x.Status.HasValue).Select(x => x.Status.Value).Distinct().ToList();
+                var flags = (from fs in this.Repositorio.CarregarTodos<FlagStatus>().AsQueryable()
+                             join ft in this.Repositorio.CarregarTodos<FlagTecnologia>().AsQueryable() on fs.CodigoFlag equals ft.Codigo
+                             where status.Contains(fs.CodigoStatus)
+                             select new { fs.CodigoStatus, ft.PosicaoVetor }).ToList();
+
+                var regional = macrosArvore.FirstOrDefault(x => x.Codigo == configuracao.MacroArvoreRegional)
+                               ?? (configuracao.MacroArvoreRegional.HasValue ? this.Repositorio.CarregarPorCodigo<MacroArvore>(configuracao.MacroArvoreRegional.Value) : null);
+                var setor = macrosArvore.FirstOrDefault(x => x.Codigo == configuracao.MacroArvoreSetor)
+                            ?? (configuracao.MacroArvoreSetor.HasValue ? this.Repositorio.CarregarPorCodigo<MacroArvore>(configuracao.MacroArvoreSetor.Value) : null);
+
+                foreach (var macroArvore in macrosArvore.Where(x => !"T".Equals(x.Apagado)))
+                {
+                    var posicoes = flags.Where(f => f.CodigoStatus == macroArvore.Status).Select(f => f.PosicaoVetor).Distinct().ToList();
+                    if (!posicoes.Any())
+                        posicoes.Add(null);
+
+                    lista.AddRange(posicoes.Select(posicao => new SetorManualConfiguracaoDto
+                    {
+                        CodigoSetorManualConfiguracao = configuracao.Codigo,
+                        CodigoMacro = configuracao.CodigoMacro,
+                        CodigoOperacao = configuracao.CodigoOperacao,
+                        CodigoMacroArvoreRegional = configuracao.MacroArvoreRegional,
+                        CodigoMacroArvoreSetor = configuracao.MacroArvoreSetor,
+                        RegionalDescricao = regional?.Descricao,
+                        RegionalPosicao = regional?.Posicao,
+                        RegionalStatus = regional?.Status,
+                        SetorDescricao = setor?.Descricao,
+                        SetorPosicao = setor?.Posicao,
+                        SetorStatus = setor?.Status,
+                        CodigoMacroArvore = macroArvore.Codigo,
+                        MacroArvoreStatus = macroArvore.Status,
+                        MacroArvoreTipo = macroArvore.Tipo,
+                        MacroArvoreValor = macroArvore.Valor,
+                        MacroArvorePosicao = macroArvore.Posicao,
+                        MacroArvoreDescricao = macroArvore.Descricao,
+                        PosicaoVetor = posicao
+                    }));
+                }
+            }
+
+            return lista;
+        }
+
+        /// <summary>
+        /// Identificadores dos tipos de flag (FLAGS_TIPOS) ligados a cada um dos status informados.
+        /// </summary>
+        private List<FlagTecnologiaValorValido> GetFlagTecnologiaValorValido(List<int> codigosStatus, List<int?> codigosValorValido)
+        {
+            var status = codigosStatus.Concat(codigosValorValido.Where(x => x.HasValue).Select(x => x.Value)).Distinct().ToList();
+
+            if (!status.Any())
+                return new List<FlagTecnologiaValorValido>();
+
+            return (from fs in this.Repositorio.CarregarTodos<FlagStatus>().AsQueryable()
+                    join ft in this.Repositorio.CarregarTodos<FlagTecnologia>().AsQueryable() on fs.CodigoFlag equals ft.Codigo
+                    join tipo in this.Repositorio.CarregarTodos<FlagTipo>().AsQueryable() on ft.Tipo equals tipo.Codigo
+                    where status.Contains(fs.CodigoStatus) && fs.Apagado != "T"
+                    select new FlagTecnologiaValorValido
+                    {
+                        CodigoStatus = fs.CodigoStatus,
+                        Identificador = tipo.Identificador
+                    }).ToList();
+        }
+
+        /// <summary>
+        /// Os apontamentos gravados pelo veículo na sessão do setor realizado, um por campo, em
+        /// ordem de horário, na forma de apontamentos da RD manual.
+        /// </summary>
+        private List<SetorManualApontamentoDto> CarregarApontamentosOriginais(SetorRealizado setorRealizado, int codigoVeiculo, SetorManual setorManual)
+        {
+            var sessao = setorRealizado.Controle;
+            var registros = (from tr in this.Repositorio.CarregarTodos<TabelaRepositorio>().AsQueryable()
+                             join trc in this.Repositorio.CarregarTodos<TabelaRepositorioCampo>().AsQueryable() on tr.Codigo equals trc.CodigoTabelaRepositorio
+                             where tr.CodigoVeiculo == codigoVeiculo && tr.Sessao == sessao
+                             select new { tr, trc }).ToList()
+                            .OrderBy(x => x.tr.DataHora).ThenBy(x => x.trc.Codigo).ToList();
+
+            var codigosNos = registros.Select(x => x.trc.CodigoMacroArvore)
+                .Concat(registros.Select(x => x.trc.CodigoMacroValorValido))
+                .Where(x => x.HasValue).Distinct().ToList();
+            var codigosMacro = this.Repositorio.CarregarTodos<MacroArvore>().AsQueryable()
+                .Where(x => codigosNos.Contains(x.Codigo))
+                .Select(x => x.CodigoMacro).Distinct().ToList();
+            var arvore = this.Repositorio.CarregarTodos<MacroArvore>().AsQueryable()
+                .Where(x => codigosMacro.Contains(x.CodigoMacro))
+                .ToList();
+
+            return registros.Select(x =>
+            {
+                var campo = arvore.FirstOrDefault(n => n.Codigo == x.trc.CodigoMacroArvore);
+                var valorValido = x.trc.CodigoMacroValorValido.HasValue ? arvore.FirstOrDefault(n => n.Codigo == x.trc.CodigoMacroValorValido) : null;
+                // A função é o nó do mesmo macro na posição de dois caracteres que prefixa a do campo.
+                var posicaoFuncao = campo?.Posicao != null && campo.Posicao.Trim().Length >= 2 ? campo.Posicao.Trim().Substring(0, 2) : null;
+                var funcao = posicaoFuncao != null ? arvore.FirstOrDefault(n => n.CodigoMacro == campo.CodigoMacro && n.Posicao != null && n.Posicao.Trim() == posicaoFuncao) : null;
+
+                return new SetorManualApontamentoDto
+                {
+                    CodigoSetorManual = setorManual.Codigo,
+                    CodigoMacroArvore = x.trc.CodigoMacroArvore ?? 0,
+                    CodigoMacroFuncao = funcao?.Codigo,
+                    TipoValor = TiposValores.Texto,
+                    CodigoValorValido = x.trc.CodigoMacroValorValido,
+                    Valor = valorValido?.Valor ?? x.trc.ValorString ?? x.trc.ValorInteiro?.ToString() ?? x.trc.ValorFloat?.ToString(),
+                    DataHoraApontamento = x.tr.DataHora ?? setorRealizado.DataHoraInicio ?? setorManual.DataHoraInsercao,
+                    DataExecucao = setorRealizado.DataExecucao,
+                    Horimetro = x.tr.Horimetro,
+                    Apagado = TiposLogicos.False,
+                    MacroDescricaoCampo = campo?.Descricao,
+                    MacroPosicaoCampo = campo?.Posicao,
+                    MacroStatusCampo = campo?.Status ?? 0,
+                    ValorValidoDescricao = valorValido?.Descricao,
+                    ValorValidoPosicaoCampo = valorValido?.Posicao,
+                    ValorValidoStatus = valorValido?.Status,
+                    NomeMacroFuncao = funcao?.Descricao ?? string.Empty,
+                    PosicaoMacroFuncao = funcao?.Posicao ?? string.Empty,
+                    VersaoRecuperacao = setorManual.VersaoRecuperacao,
+                    CodigoMacro = campo?.CodigoMacro,
+                    CodigoTabelaRepositorio = x.tr.Codigo,
+                    Hodometro1 = x.tr.Hodometro1,
+                    Hodometro2 = x.tr.Hodometro2
+                };
+            }).ToList();
+        }
+
+        /// <summary>
+        /// O turno (período) da agenda de visita do setor; null quando o setor não tem agenda.
+        /// </summary>
+        private Periodos CarregarPeriodoSetor(int codigoSetor)
+        {
+            return (from os in this.Repositorio.CarregarTodos<OperacaoSetor>().AsQueryable()
+                    join pva in this.Repositorio.CarregarTodos<PeriodoVisitaAgenda>().AsQueryable() on os.CodigoAgenda equals pva.CodigoPeriodoVisita
+                    join p in this.Repositorio.CarregarTodos<Periodos>().AsQueryable() on pva.CodigoPeriodo equals p.Codigo
+                    where os.CodigoSetor == codigoSetor && pva.Apagado == "F" && p.Apagado == "F"
+                    select p).FirstOrDefault();
         }
     }
 }

@@ -221,6 +221,22 @@ namespace Dominio.Setores.Especificacao.Comandos.ManipulacaoComando
 
         #endregion
 
+        /// <summary>
+        /// Opens a TransactionScope over the context; the caller commits it.
+        /// </summary>
+        public IContextoTransacao BeginTransaction(System.Transactions.IsolationLevel isolationLevel = System.Transactions.IsolationLevel.ReadUncommitted)
+        {
+            return new InfraEstrutura.Geral.CQRS.ContextoTransacao<ContextoSetores>(_contexto, isolationLevel);
+        }
+
+        /// <summary>
+        /// True while an ambient transaction, such as the scope BeginTransaction opens, is active on this thread.
+        /// </summary>
+        public bool PossuiTransacaoAberta()
+        {
+            return System.Transactions.Transaction.Current != null;
+        }
+
         public void Dispose()
         {
             if(_contexto != null)

@@ -76,7 +76,7 @@ namespace Dominio.Setores.Especificacao.Comandos.ManipulacaoComando
                     // The repository commit must come before the transaction commit. If an
                     // exception occurs first, leaving the using block disposes the transaction
                     // without committing it.
-                    repositorio.Commit(commitGeral: true);
+                    repositorio.Commit(saveChanges: true);
                     transacao.Commit();
 
                 }
@@ -105,6 +105,14 @@ namespace Dominio.Setores.Especificacao.Comandos.ManipulacaoComando
                 Logger.Error(e);
                 return new RespostaComando { Sucesso = false, MensagemErro = "Erro ao efetuar o tratamento de alarmes." };
             }
+        }
+
+        /// <summary>
+        /// True while an ambient transaction, such as the scope BeginTransaction opens, is active on this thread.
+        /// </summary>
+        public bool PossuiTransacaoAberta()
+        {
+            return System.Transactions.Transaction.Current != null;
         }
 
         public void Dispose()

@@ -69,7 +69,7 @@ namespace Dominio.VeiculosGenerico.Especificacao.Comandos.ManipuladorComando
                             TiposAlarmesTelemetria={3} 
                             Operacoes={4}", filtroUsuarioVeiculo.CodigoUsuario, filtroUsuarioVeiculo.Veiculos, filtroUsuarioVeiculo.Dispositivos, filtroUsuarioVeiculo.TiposAlarmesTelemetria, filtroUsuarioVeiculo.Operacoes);
 
-				Logger.LogInfo(msg, TipoInfoLogger.Informacao);
+				InfraEstrutura.Logger.Info(msg, TipoInfoLogger.Informacao);
 
 				#endregion Log
 

@@ -4,6 +4,7 @@ using Dominio.EditorLinhas;
 using InfraEstrutura;
 using InfraEstrutura.Acesso;
 using InfraEstrutura.Util;
+using Posicao = InfraEstrutura.Util.Posicao;
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -42,6 +43,15 @@ namespace Area.EditorLinhas.Controllers.Api
         public EditorLinhasComandoController(IEditorLinhasComandoServico comando)
         {
             _comando = comando;
+
+            Mapper.CreateMap<Linha, LinhaEditarViewModel>()
+                        .ForMember(dest => dest.CriarItinerarioAutomatico, orig => orig.MapFrom(src => "T".Equals(src.CriarItinerarioAutomatico)))
+                        .ForMember(dest => dest.CriarPontoOnibusAutomatico, orig => orig.MapFrom(src => "T".Equals(src.CriarPontoOnibusAutomatico)))
+                        .ForMember(dest => dest.HomologarPontoOnibusAutomatico, orig => orig.MapFrom(src => "T".Equals(src.HomologarPontoOnibusAutomatico)))
+                        .ForMember(dest => dest.AtivoANTT, orig => orig.MapFrom(src => "T".Equals(src.AtivoANTT)))
+                        .ForMember(dest => dest.VigenciaDe, orig => orig.MapFrom(src => !src.VigenciaDe.HasValue ? string.Empty : src.VigenciaDe.Value.ToString("dd/MM/yyyy HH:mm:ss")))
+                        .ForMember(dest => dest.VigenciaAte, orig => orig.MapFrom(src => !src.VigenciaAte.HasValue ? string.Empty : src.VigenciaAte.Value.ToString("dd/MM/yyyy HH:mm:ss")))
+                        .ForMember(dest => dest.TipoComboio, orig => orig.MapFrom(src => Convert.ToInt32(src.TipoComboio)));
         }
 
         #endregion
@@ -71,7 +81,7 @@ namespace Area.EditorLinhas.Controllers.Api
             {
                 // The screenshot uses the saved line's codes, because a new line arrives in the
                 // request with Codigo 0.
-                var linha = Mapper.Map<Contexto.EditorLinhas.Entidades.Linha>(respostaSalvarLinha.Objeto);
+                var linha = respostaSalvarLinha.Objeto.ToJson().FromJson<Contexto.EditorLinhas.Entidades.Linha>();
 
                 // A screenshot is stored only after a successful save, and only when one was sent.
                 if (!string.IsNullOrWhiteSpace(value.ScreenShot))
@@ -220,7 +230,7 @@ namespace Area.EditorLinhas.Controllers.Api
                                                                                     objPosicao1, objPosicao2);
                     // This must follow the Distancia assignment, because the percentage is derived
                     // from it.
-                    this.CalcularDistanciaPercentualPontoItinerario(pontoItinerario, enlace.DistanciaTotal);
+                    this.CalcularDistanciaPercentualPontoItinerario(pontoItinerario, enlace.DistanciaTotal.Value);
 
                     listaPontos.Add(pontoItinerario);
                 }

@@ -49,6 +49,11 @@ namespace Area.EditorLinhas.Controllers.Api
             Mapper.CreateMap<LinhaOV, LinhaViewModel>();
             Mapper.CreateMap<Contexto.Comum.Entidades.Veiculo, Contexto.EditorLinhas.Entidades.Veiculo>();
             Mapper.CreateMap<Contexto.Comum.Entidades.Empresa, EmpresaOV>();
+            Mapper.CreateMap<LinhaEnlaceItinerario, LinhaItinerarioViewModel>();
+            Mapper.CreateMap<EnlaceDesvioPonto, PontosDesvioViewModel>();
+            Mapper.CreateMap<EnlaceDesvio, DesvioViewModel>().ForMember(x => x.ListaPontos, opt => opt.MapFrom(src => src.Pontos));
+            Mapper.CreateMap<LinhaEnlaceOV, EnlaceViewModel>().ForMember(x => x.Itinerarios, opt => opt.MapFrom(src => src.LinhasEnlacesItinerarios))
+                                                              .ForMember(x => x.Desvios, opt => opt.MapFrom(src => src.EnlacesDesvios));
             #endregion MAPPER ENTIDADES
         }
 

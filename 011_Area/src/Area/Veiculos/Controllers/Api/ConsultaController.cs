@@ -12,6 +12,8 @@ using System.Web.Http;
 using System.Web.Http.OData;
 using System.Web.Http.OData.Query;
 using AutoMapper;
+using LinhaDE = Dominio.Veiculos.ObjetoValor.LinhaDE;
+using ListaJustificativas = Dominio.Veiculos.ObjetoValor.ListaJustificativas;
 
 namespace Area.Veiculos.Controllers.Api
 {

@@ -14,6 +14,7 @@ using InfraEstrutura.SignalR;
 using Microsoft.AspNet.SignalR;
 using Dominio.Veiculos.Infra;
 using Dominio.Comum.Contratos.Aplicacao;
+using UsersOnline = InfraEstrutura.SignalR.UsuariosSingalROnline;
 
 namespace Area.Veiculos.SignalR.Veiculos
 {

@@ -12,6 +12,22 @@ namespace Dominio.DemandaTarefa.ObjetoValor.Rest.Resposta.Enumeradores
         Inclusao = 1,
 
         [Description("EXCLUSAO")]
-        Exclusao = 2
+        Exclusao = 2,
+
+        // Nomes com que o domínio de demandas e tarefas chama os mesmos valores.
+        [Description("INCLUSAO")]
+        Incluiu = Inclusao,
+
+        [Description("INCLUSAO")]
+        Ativo = Inclusao,
+
+        [Description("INCLUSAO")]
+        ENTROU = Inclusao,
+
+        [Description("INCLUSAO")]
+        Entrada = Inclusao,
+
+        [Description("EXCLUSAO")]
+        Saida = Exclusao
     }
 }

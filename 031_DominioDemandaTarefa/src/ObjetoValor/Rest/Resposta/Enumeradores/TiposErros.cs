@@ -41,5 +41,18 @@ namespace Dominio.DemandaTarefa.ObjetoValor.Rest.Resposta.Enumeradores
 
         [Description("Falha ao receber fotos!")]
         FalhaReceberFotos = 11,
+
+        // Nomes com que os controladores do FiscolApp (v2) chamam os mesmos erros.
+        [Description("Não autorizado! Há algum problema com seu token de sessão?")]
+        UsuarioNaoAutenticado = Unauthorized,
+
+        [Description("Não autorizado! Há algum problema com seu token de sessão?")]
+        FalhaAutenticacao = Unauthorized,
+
+        [Description("O valor para ifmodifiedsince não encontrou nenhuma modificação na base!")]
+        AusenciaNovasInformacoes = NadaEncontradoParaIfModifiedSince,
+
+        [Description("Erro inexperado no servidor para a excecao [{0}]!")]
+        ProblemaServidor = ErroInternoComMensagem,
     }
 }

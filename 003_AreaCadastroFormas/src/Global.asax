@@ -1,0 +1,1 @@
+<%@ Application Codebehind="Global.asax.cs" Inherits="Area.CadastroFormas.MvcApplication" Language="C#" %>

@@ -1,0 +1,19 @@
+using System.Web.Http;
+using System.Web.Http.Routing;
+using Dominio.DemandaTarefa.Configuracao;
+
+namespace Area.DemandaTarefa
+{
+    public static class WebApiConfig
+    {
+        public static void Register(HttpConfiguration config)
+        {
+            // Rotas da API da Web
+            var defaultRoute = config.Routes.CreateRoute("api/DemandaTarefa/{controller}/{action}/{id}",
+            new HttpRouteValueDictionary { { "id", RouteParameter.Optional } },
+            null, new HttpRouteValueDictionary { { "area", Configuracao.GetDomainName() } });
+
+            config.Routes.Add("DemandaTarefa_DefaultApi", defaultRoute);
+        }
+    }
+}

@@ -1,0 +1,17 @@
+namespace Area.Operacao.Resources
+{
+    /// <summary>
+    /// Caminhos das imagens da área, no formato que ImageResource.GetImg completa ({0} raiz da
+    /// apresentação, {1} caminho da área).
+    /// </summary>
+    public static class ImgResources
+    {
+        public static string BusStopWait { get { return "{0}{1}/Content/Images/BusStopWait.png"; } }
+
+        public static string BusStopOk { get { return "{0}{1}/Content/Images/BusStopOk.png"; } }
+
+        public static string BusStopRed { get { return "{0}{1}/Content/Images/BusStopRed.png"; } }
+
+        public static string AjaxLoaderLarge { get { return "{0}{1}/Content/Images/AjaxLoaderLarge.gif"; } }
+    }
+}

@@ -1,0 +1,1 @@
+<%@ Application Codebehind="WebApiApplication.cs" Inherits="Area.Setores.WebApiApplication" Language="C#" %>

@@ -1,0 +1,5 @@
+// Namespaces que arquivos deste projeto importam (using) sem usar nada deles: declarados aqui,
+// sem tipos, para que esses using compilem.
+namespace Aplicacao.Geral.Enumerado { }
+namespace Area.Comum.ViewModel { }
+namespace InfraEstrutura.Mensageria.Setores { }

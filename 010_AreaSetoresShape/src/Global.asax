@@ -1,0 +1,1 @@
+<%@ Application Codebehind="WebApiApplication.cs" Inherits="Area.SetoresShape.WebApiApplication" Language="C#" %>

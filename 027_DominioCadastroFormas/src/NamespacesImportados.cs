@@ -1,0 +1,4 @@
+// Namespaces que arquivos deste projeto importam (using) sem usar nada deles: declarados aqui,
+// sem tipos, para que esses using compilem.
+namespace Dominio.CadastroFormas.Util { }
+namespace Dominio.CadastroFormas.ObjetoValor.Comandos { }

@@ -1,0 +1,1 @@
+<%@ Application Codebehind="Global.asax.cs" Inherits="Area.Controle.WebApiApplication" Language="C#" %>

@@ -1,0 +1,1 @@
+<%@ Application Codebehind="WebApiApplication.cs" Inherits="Area.EditorRD.WebApiApplication" Language="C#" %>

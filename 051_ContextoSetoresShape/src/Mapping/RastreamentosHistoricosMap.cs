@@ -1,0 +1,56 @@
+using System.Data.Entity.ModelConfiguration;
+using System.ComponentModel.DataAnnotations.Schema;
+using Contexto.SetoresShape.Entidades;
+
+namespace Contexto.SetoresShape.Mapping
+{
+    /// <summary>
+    /// Maps RastreamentoHistorico onto RASTREAMENTO_HISTORICO, the position history of the vehicles.
+    /// </summary>
+    public class RastreamentosHistoricosMap : EntityTypeConfiguration<RastreamentoHistorico>
+    {
+        public RastreamentosHistoricosMap()
+        {
+            // Primary Key
+            this.HasKey(t => t.Codigo);
+            this.Property(t => t.Codigo).HasDatabaseGeneratedOption(DatabaseGeneratedOption.Identity);
+
+            // Properties
+            this.Property(t => t.Parado)
+                .IsRequired()
+                .IsFixedLength()
+                .HasMaxLength(1);
+
+            this.Property(t => t.Chuva)
+                .IsRequired()
+                .IsFixedLength()
+                .HasMaxLength(1);
+
+            // Table & Column Mappings
+            this.ToTable("RASTREAMENTO_HISTORICO", "Firebird");
+            this.Property(t => t.Codigo).HasColumnName("CODIGO");
+            this.Property(t => t.CodigoVeiculo).HasColumnName("CODIGOVEICULO");
+            this.Property(t => t.DataHora).HasColumnName("DATAHORA");
+            this.Property(t => t.DataHoraGMT).HasColumnName("DATAHORA_GMT");
+            this.Property(t => t.Longitude).HasColumnName("LONGITUDE");
+            this.Property(t => t.Latitude).HasColumnName("LATITUDE");
+            this.Property(t => t.Velocidade).HasColumnName("VELOCIDADE");
+            this.Property(t => t.SinalCelular).HasColumnName("SINALCELULAR");
+            this.Property(t => t.SinalGps).HasColumnName("SINALGPS");
+            this.Property(t => t.CodigoPendencia).HasColumnName("CODIGO_PENDENCIA");
+            this.Property(t => t.Parado).HasColumnName("PARADO");
+            this.Property(t => t.CodigoDispositivo).HasColumnName("CODIGODISPOSITIVO");
+            this.Property(t => t.Frenagem).HasColumnName("FRENAGEM");
+            this.Property(t => t.GiroMotor).HasColumnName("GIROMOTOR");
+            this.Property(t => t.Temperatura).HasColumnName("TEMPERATURA");
+            this.Property(t => t.TempoMovimento).HasColumnName("TEMPOMOVIMENTO");
+            this.Property(t => t.Chuva).HasColumnName("CHUVA");
+            this.Property(t => t.AbriuPorta).HasColumnName("ABERTURA_PORTA");
+            this.Property(t => t.FechouPorta).HasColumnName("FECHAMENTO_PORTA");
+            this.Property(t => t.Hodometro).HasColumnName("HODOMETRO");
+            this.Property(t => t.HodometroSobra).HasColumnName("HODOMETRO_SOBRA");
+            this.Property(t => t.Horimetro).HasColumnName("HORIMETRO");
+            this.Property(t => t.Trena).HasColumnName("TRENA");
+        }
+    }
+}

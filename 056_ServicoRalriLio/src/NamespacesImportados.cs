@@ -1,0 +1,6 @@
+// Namespaces que arquivos deste projeto importam (using) sem usar nada deles: declarados aqui,
+// sem tipos, para que esses using compilem.
+namespace RemObjects.SDK.Server { }
+namespace ServicoRalriLio.BusReference { }
+namespace ServicoRalriLio.Connector { }
+namespace ServicoRalriLio.Model { }

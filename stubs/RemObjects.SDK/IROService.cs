@@ -1,0 +1,7 @@
+// Stands in for RemObjects SDK's IROService: marks a service interface.
+namespace RemObjects.SDK
+{
+    public interface IROService
+    {
+    }
+}
