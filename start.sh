@@ -124,9 +124,6 @@ for porta in 10151 10101; do
 done
 cp 058_ServidorDados/src/Global.asax 058_ServidorDados/src/Web.config "$site/"
 cp -r 058_ServidorDados/src/Views "$site/"
-# site-wide resources, compiled by ASP.NET into its App_GlobalResources assembly
-mkdir -p "$site/App_GlobalResources"
-cp 002_AreaAutenticador/src/Resources/Autenticador.resx "$site/App_GlobalResources/"
 # a plugin goes to bin/ only when it and every part it references build whole (no left-out files)
 python3 - "$site/bin" <<'PY'
 import glob, os, re, shutil, sys

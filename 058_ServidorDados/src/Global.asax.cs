@@ -14,6 +14,7 @@ using ServidorDados.App_Start;
 using ServidorDados.Ioc;
 using System;
 using System.Configuration;
+using System.Threading.Tasks;
 using System.Web.Http;
 using System.Web.Http.Dispatcher;
 using System.Web.Mvc;
@@ -63,6 +64,11 @@ namespace ServidorDados
             config.DependencyResolver = new IocContainer(container);
             ControllerBuilder.Current.SetControllerFactory(new UnityControllerFactory(container));
 
+            // Os containers de aplicação das áreas carregam seus caches pelo próprio servidor de dados
+            // (UrlServidorDados), que só atende depois desta partida: rodam em segundo plano.
+            Task.Run(() => BootstrapperGenerico.RegistrarConteiner(container, TipoConteinerUnity.ContainerAplicacao))
+                .ContinueWith(tarefa => Logger.Error(tarefa.Exception), TaskContinuationOptions.OnlyOnFaulted);
+
             // O construtor OWIN é o do Microsoft.Owin; ele referencia o Owin assinado, que stubs/Owin substitui.
             var construtor = (IAppBuilder)Activator.CreateInstance(Type.GetType("Microsoft.Owin.Builder.AppBuilder, Microsoft.Owin", true));
             BootstrapperGenerico.RegistrarStartupsSignal(construtor);
@@ -71,7 +77,7 @@ namespace ServidorDados
 
         /// <summary>
         /// O container dos plugins carregados: a infraestrutura, os serviços, contextos e
-        /// manipuladores de comando dos domínios, os controllers e os containers de cada área.
+        /// manipuladores de comando dos domínios, os controllers e os containers de dados das áreas.
         /// </summary>
         public static UnityContainer MontarContainer(HttpConfiguration config)
         {
@@ -90,7 +96,6 @@ namespace ServidorDados
             PluginAreaBootstrapper.RegistrarManipuladoresComando<ActiveClassUnityCommandHandler>(container);
             PluginAreaBootstrapper.RegistrarControllers(container);
             container = BootstrapperGenerico.RegistrarConteiner(container, TipoConteinerUnity.ContainerDados);
-            container = BootstrapperGenerico.RegistrarConteiner(container, TipoConteinerUnity.ContainerAplicacao);
             return container;
         }
     }
