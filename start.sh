@@ -30,10 +30,14 @@ if [ -n "${1:-}" ] && [ "$1" != stop ]; then
   bash servidores.sh
   site=$run/$area
   rm -rf "$site"
-  mkdir -p "$site/bin" "$site/App_GlobalResources" "$run/logs" "$run/nginx-$area"
+  mkdir -p "$site/bin" "$run/logs" "$run/nginx-$area"
   cp "$fonte/Global.asax" "$fonte/Web.config" "$site/"
   cp -r "$fonte/Views" "$site/"
-  cp 002_AreaAutenticador/src/Resources/Autenticador.resx "$site/App_GlobalResources/"
+  if [ "$area" = Autenticador ]; then
+    # its site-wide resources, compiled by ASP.NET into the App_GlobalResources assembly its Designer reads
+    mkdir -p "$site/App_GlobalResources"
+    cp 002_AreaAutenticador/src/Resources/Autenticador.resx "$site/App_GlobalResources/"
+  fi
   # the area's DLL and every DLL it references, when it and every part it references build whole
   python3 - "$projeto" "$site/bin" <<'PY'
 import glob, os, re, shutil, sys

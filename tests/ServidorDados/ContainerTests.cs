@@ -16,20 +16,6 @@ namespace Enterprise.Tests.ServidorDados
     /// </summary>
     public class ContainerTests
     {
-        private static readonly Lazy<IUnityContainer> Container = new Lazy<IUnityContainer>(() =>
-        {
-            foreach (var dominio in Dominios().Select(d => (Assembly)d[0]))
-                BootstrapperGenerico.PluginAssembliesDominio.Add(dominio);
-            foreach (var contexto in new[] { typeof(global::Contexto.Comum.DB.ContextoComum), typeof(global::Contexto.CadastroFormas.DB.ContextoCadastroFormas),
-                typeof(global::Contexto.ChatWeb.DB.ContextoChatWeb), typeof(global::Contexto.Controle.DB.ContextoControle), typeof(global::Contexto.EditorLinhas.DB.ContextoEditorLinhas),
-                typeof(global::Contexto.Operacao.DB.ContextoOperacao), typeof(global::Contexto.Motoristas.DB.ContextoMotoristas), typeof(global::Contexto.SetoresShape.DB.ContextoSetoresShape),
-                typeof(global::Contexto.DemandaTarefa.DB.ContextoDemandaTarefa), typeof(global::Contexto.RD.DB.ContextoRD), typeof(global::Contexto.EditorRotas.DB.ContextoEditorRotas),
-                typeof(global::Contexto.Setores.DB.ContextoSetores), typeof(global::Contexto.Terminais.DB.ContextoTerminais),
-                typeof(global::Contexto.Veiculos.DB.ContextoVeiculos), typeof(global::Contexto.VeiculosGenerico.DB.ContextoVeiculosGenerico) })
-                BootstrapperGenerico.PluginAssembliesContextoDominio.Add(contexto.Assembly);
-            return global::ServidorDados.MvcApplication.MontarContainer(new HttpConfiguration());
-        });
-
         public static IEnumerable<object[]> Dominios()
         {
             yield return new object[] { typeof(Dominio.Autenticador.Servicos.Dados.AutenticadorComandoServicoDados).Assembly };
@@ -64,7 +50,7 @@ namespace Enterprise.Tests.ServidorDados
                 var contrato = tipo.GetInterfaces().FirstOrDefault(i => i != typeof(IDisposable));
                 if (contrato == null)
                     continue;
-                using (var escopo = Container.Value.CreateChildContainer())
+                using (var escopo = ServidorDadosTeste.Container.Value.CreateChildContainer())
                 {
                     try
                     {
