@@ -1,4 +1,6 @@
 using System;
+using System.Data.Common;
+using System.Data.Entity;
 using System.Transactions;
 
 namespace InfraEstrutura.Geral
@@ -11,6 +13,7 @@ namespace InfraEstrutura.Geral
     {
         private readonly TransactionScope _transacao = null;
         private IContexto _contexto = null;
+        private readonly DbConnection _conexao = null;
 
         /// <summary>
         /// Serializable is the default isolation, the strictest level, so concurrent readers and
@@ -29,6 +32,23 @@ namespace InfraEstrutura.Geral
             // outer scope must then use a compatible isolation level.
             _transacao = new TransactionScope(TransactionScopeOption.Required, options);
             _contexto = contexto;
+            _conexao = AbrirConexao(contexto);
+        }
+
+        /// <summary>
+        /// The Firebird client gives each connection opened in the scope a Firebird transaction of
+        /// its own, and Serializable makes it lock whole tables without waiting; EF closes the
+        /// connection after each operation and the pool may then hand another one over. The
+        /// context's connection is therefore opened here and kept until the scope ends, so all its
+        /// work runs in one Firebird transaction.
+        /// </summary>
+        internal static DbConnection AbrirConexao(object contexto)
+        {
+            var conexao = (contexto as DbContext)?.Database.Connection;
+            if (conexao == null || conexao.State == System.Data.ConnectionState.Open)
+                return null;
+            conexao.Open();
+            return conexao;
         }
 
         /// <summary>
@@ -47,6 +67,7 @@ namespace InfraEstrutura.Geral
         public void Dispose()
         {
             _transacao.Dispose();
+            _conexao?.Close();
             _contexto = null;
         }
     }

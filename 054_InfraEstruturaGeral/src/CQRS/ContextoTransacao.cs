@@ -1,5 +1,6 @@
 using InfraEstrutura.Geral.Dominio.Contexto;
 using System;
+using System.Data.Common;
 using System.Transactions;
 
 namespace InfraEstrutura.Geral.CQRS
@@ -12,6 +13,7 @@ namespace InfraEstrutura.Geral.CQRS
     {
         TransactionScope _transacao = null;
         IContextoComando _contexto = null;
+        DbConnection _conexao = null;
 
         IContextoComandoDominio<TContexto> _contextoDominio = null;
 
@@ -23,6 +25,7 @@ namespace InfraEstrutura.Geral.CQRS
             // The default isolation is Serializable.
             _transacao = new TransactionScope(TransactionScopeOption.Required, opcoes);
             _contexto = contexto;
+            _conexao = InfraEstrutura.Geral.ContextoTransacao.AbrirConexao(contexto);
         }
 
         public ContextoTransacao(IContextoComandoDominio<TContexto> contexto, IsolationLevel nivelIsolamento = IsolationLevel.Serializable)
@@ -32,6 +35,7 @@ namespace InfraEstrutura.Geral.CQRS
             _transacao = new TransactionScope(TransactionScopeOption.Required, opcoes);
 
             _contextoDominio = contexto;
+            _conexao = InfraEstrutura.Geral.ContextoTransacao.AbrirConexao(contexto);
         }
 
         public void Commit()
@@ -53,6 +57,7 @@ namespace InfraEstrutura.Geral.CQRS
         public void Dispose()
         {
             _transacao.Dispose();
+            _conexao?.Close();
             _contexto = null;            
         }
     }

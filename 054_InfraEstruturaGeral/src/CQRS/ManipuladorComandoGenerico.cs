@@ -111,7 +111,17 @@ namespace InfraEstrutura.Geral.CQRS
             {
                 if(Logger != null) Logger.LogError(ex);
                 return new RespostaComandoGenerico<Exception>() { IsSucesso = false, Mensagem = string.Format("Erro ao salvar o item [{0}] , consulte o Elmah [{1}]", typeof(TComando).FullName, ex.Message), Resposta = ex };
-            }            
+            }
+            finally
+            {
+                // The scope ends here, on the thread that opened it: a completed one commits, any
+                // other rolls back, and none stays ambient after the command.
+                if (_transacao != null)
+                {
+                    _transacao.Dispose();
+                    _transacao = null;
+                }
+            }
         }
 
         /// <summary>

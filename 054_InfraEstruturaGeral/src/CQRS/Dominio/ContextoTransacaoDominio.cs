@@ -1,4 +1,5 @@
 using InfraEstrutura.Geral.Dominio.Contexto;
+using System.Data.Common;
 using System.Transactions;
 
 namespace InfraEstrutura.Geral.CQRS.Dominio
@@ -11,6 +12,7 @@ namespace InfraEstrutura.Geral.CQRS.Dominio
     {
         TransactionScope _transacao = null;
         IContextoComandoDominio<TContexto> _contexto = null;
+        DbConnection _conexao = null;
 
         public ContextoTransacaoDominio(IContextoComandoDominio<TContexto> contexto, IsolationLevel nivelIsolamento = IsolationLevel.Serializable)
         {
@@ -18,6 +20,7 @@ namespace InfraEstrutura.Geral.CQRS.Dominio
             opcoes.IsolationLevel = nivelIsolamento;            
             _transacao = new TransactionScope(TransactionScopeOption.Required, opcoes);
             _contexto = contexto;
+            _conexao = InfraEstrutura.Geral.ContextoTransacao.AbrirConexao(contexto);
         }
 
         public void Commit()
@@ -31,6 +34,7 @@ namespace InfraEstrutura.Geral.CQRS.Dominio
         public void Dispose()
         {
             _transacao.Dispose();
+            _conexao?.Close();
             _contexto = null;            
         }
     }
