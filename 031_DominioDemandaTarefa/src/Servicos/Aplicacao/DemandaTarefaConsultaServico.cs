@@ -42,7 +42,7 @@ namespace Dominio.DemandaTarefa.Servicos.Aplicacao
 
 			// Calls that go through _servicoCache may be answered from the cache instead of the
 			// remote API. Calls made directly on _client always hit the API.
-			_servicoCache = new DemandaTarefaConsultaServicoCache(cache, client);
+			_servicoCache = new DemandaTarefaConsultaServicoCache(cache, client, this);
 
 			// These are static AutoMapper registrations, and they are repeated every time an
 			// instance is built. MapearListaPara relies on them for photos, tasks and vehicle

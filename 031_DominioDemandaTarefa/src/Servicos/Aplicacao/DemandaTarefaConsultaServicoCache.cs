@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using AutoMapper;
-using Aplicacao.Geral;
 using Dominio.DemandaTarefa.Contratos.Aplicacao;
 using Dominio.DemandaTarefa.Enumeradores;
 using Dominio.DemandaTarefa.ObjetoValor;
@@ -19,6 +18,7 @@ namespace Dominio.DemandaTarefa.Servicos.Aplicacao
     {
         private readonly ICache _cache;
         private readonly IClienteGenerico _cliente;
+        private readonly IDemandaTarefaConsultaServico _servico;
 
         public DemandaTarefaConsultaServicoCache(ICache cache, IClienteGenerico cliente) {
             _cache = cache;
@@ -28,10 +28,15 @@ namespace Dominio.DemandaTarefa.Servicos.Aplicacao
             // instance is built.
             Mapper.CreateMap<Demanda, DetalheDemanda>();
             Mapper.CreateMap<TarefaApontamento, DetalheTarefa>();
-            Mapper.CreateMap<DemandaApontamentoFoto, GaleriaFotoDemanda>();
-            Mapper.CreateMap<TarefaApontamentoFoto, GaleriaFotoTarefa>();
-            Mapper.CreateMap<Tarefa, TarefaOV>();
-            Mapper.CreateMap<RastreamentoHistorico, Historico>();
+        }
+
+        /// <summary>
+        /// As consultas que não guardam nada em cache vão ao serviço de aplicação que criou este cache.
+        /// </summary>
+        public DemandaTarefaConsultaServicoCache(ICache cache, IClienteGenerico cliente, IDemandaTarefaConsultaServico servico)
+            : this(cache, cliente)
+        {
+            _servico = servico;
         }
 
         public void Dispose() {
@@ -383,471 +388,261 @@ namespace Dominio.DemandaTarefa.Servicos.Aplicacao
 
         public void CarregarInformacoesAoLogarUsuario(UsuarioMembership usuario) { }
 
-        #region Consultas à API do servidor de dados
+        #region Consultas entregues ao serviço de aplicação
 
         public IEnumerable<GridDemanda> CarregarGridDemandas(int codigoEmpresa)
         {
-            var listaParam = new Dictionary<string, string>
-            {
-                {"codigoEmpresa", codigoEmpresa.ToString() }
-            };
-            IEnumerable<GridDemanda> lista = _cliente.GetListaObjeto<GridDemanda>("DemandaTarefa/Consulta/CarregarDemandas", listaParam);
-
-            return lista;
+            return _servico.CarregarGridDemandas(codigoEmpresa);
         }
 
         public IEnumerable<GaleriaFotoDemanda> CarregarFotosDemanda(int codigoEmpresa, int codigoDemanda)
         {
-            IEnumerable<GaleriaFotoDemanda> lista;
-
-            var listaParam = new Dictionary<string, string>
-            {
-                {"codigoDemanda", codigoDemanda.ToString() },
-                {"codigoEmpresa", codigoEmpresa.ToString() }
-            };
-
-            var listaFotos = _cliente.GetListaObjeto<Contexto.DemandaTarefa.Entidades.DemandaApontamentoFoto>("DemandaTarefa/Consulta/CarregarFotosDemanda", listaParam);
-
-            lista = listaFotos.MapearListaPara<GaleriaFotoDemanda>();
-
-            var tipos1 = CarregarTiposServicosEmCache(codigoEmpresa);
-            var sub = CarregarSubTiposServicosEmCache(codigoEmpresa);
-            foreach (GaleriaFotoDemanda item in lista)
-            {
-                var tipo = tipos1.FirstOrDefault(x => x.CodigoGrupo == item.CodigoTipoServico);
-                item.Tipo = tipo != null ? tipo.Descricao : String.Empty;
-
-                var subTipo = sub.FirstOrDefault(x => x.CodigoGrupo == item.CodigoSubTipoServico);
-                item.SubTipo = subTipo != null ? subTipo.Descricao : String.Empty;
-
-            }
-
-            return lista;
+            return _servico.CarregarFotosDemanda(codigoEmpresa, codigoDemanda);
         }
 
         public IEnumerable<GaleriaFotoTarefa> CarregarFotosTarefa(int codigoEmpresa, int codigoTarefa)
         {
-            IEnumerable<GaleriaFotoTarefa> lista;
-
-            var listaParam = new Dictionary<string, string>
-            {
-                {"codigoTarefa", codigoTarefa.ToString() },
-                {"codigoEmpresa", codigoEmpresa.ToString() }
-            };
-
-            var listaFotos = _cliente.GetListaObjeto<TarefaApontamentoFoto>("DemandaTarefa/Consulta/CarregarFotosTarefa", listaParam);
-
-            lista = listaFotos.MapearListaPara<GaleriaFotoTarefa>();
-
-            var setor = CarregarSetoresEmCache(codigoEmpresa);
-            foreach (var item in lista)
-            {
-                if (item != null)
-                {
-                    var regiao = setor.FirstOrDefault(x => x.CodigoGrupo == item.ApontamentoTarefa.Tarefa.CodigoSetor);
-                    item.Setor = regiao != null ? regiao.Descricao : string.Empty;
-                    item.DataInicioTarefa = item.ApontamentoTarefa.Tarefa.DataHoraInicio.HasValue ? item.ApontamentoTarefa.Tarefa.DataHoraInicio.Value.ToString("dd/MM/yyyy") : string.Empty;
-                    item.HoraInicioTarefa = item.ApontamentoTarefa.Tarefa.DataHoraInicio.HasValue ? item.ApontamentoTarefa.Tarefa.DataHoraInicio.Value.ToString("HH:mm") : string.Empty;
-                    item.DataFimTarefa = item.ApontamentoTarefa.Tarefa.DataHoraFim.HasValue ? item.ApontamentoTarefa.Tarefa.DataHoraFim.Value.ToString("dd/MM/yyyy") : string.Empty;
-                    item.HoraFimTarefa = item.ApontamentoTarefa.Tarefa.DataHoraFim.HasValue ? item.ApontamentoTarefa.Tarefa.DataHoraFim.Value.ToString("HH:mm") : string.Empty;
-                }
-            }
-            return lista;
+            return _servico.CarregarFotosTarefa(codigoEmpresa, codigoTarefa);
         }
 
         public IEnumerable<DemandaEdicao> CarregarDemandasPorBairro(int codigoBairro, int codigoEmpresa)
         {
-            var listaParam = new Dictionary<string, string>
-            {
-                {"codigoBairro", codigoBairro.ToString()},
-                {"codigoEmpresa", codigoEmpresa.ToString()}
-            };
-
-            IEnumerable<DemandaEdicao> lista = _cliente.GetListaObjeto<DemandaEdicao>("DemandaTarefa/Consulta/CarregarDemandasPorBairro", listaParam);
-            return lista;
+            return _servico.CarregarDemandasPorBairro(codigoBairro, codigoEmpresa);
         }
 
         public IEnumerable<TarefaOV> CarregarTarefasPorBairro(int codigoBairro)
         {
-            var listaParam = new Dictionary<string, string>
-            {
-                {"codigoBairro", codigoBairro.ToString()}
-            };
-            var tarefas = _cliente.GetListaObjeto<Contexto.DemandaTarefa.Entidades.Tarefa>("DemandaTarefa/Consulta/CarregarTarefasPorBairro", listaParam);
-
-            return tarefas.MapearListaPara<TarefaOV>();
+            return _servico.CarregarTarefasPorBairro(codigoBairro);
         }
 
         public IEnumerable<TarefaOV> CarregarTarefasPorBairros(List<int> codigoBairro, int codigoRegiao)
         {
-            var listaParam = new Dictionary<string, string>
-            {
-                {"codigoBairro", string.Join(",", codigoBairro)},
-                {"codigoRegiao", codigoRegiao.ToString()}
-            };
-            var tarefas = _cliente.GetListaObjeto<Contexto.DemandaTarefa.Entidades.Tarefa>("DemandaTarefa/Consulta/CarregarTarefasPorBairros", listaParam);
-            return tarefas.MapearListaPara<TarefaOV>();
+            return _servico.CarregarTarefasPorBairros(codigoBairro, codigoRegiao);
         }
 
         public IEnumerable<GridTarefa> CarregarGridTarefas(int codigoEmpresa)
         {
-            var listaParam = new Dictionary<string, string>
-            {
-                {"codigoEmpresa", codigoEmpresa.ToString() }
-            };
-            IEnumerable<GridTarefa> lista = _cliente.GetListaObjeto<GridTarefa>("DemandaTarefa/Consulta/CarregarTarefas", listaParam);
-
-            return lista;
+            return _servico.CarregarGridTarefas(codigoEmpresa);
         }
 
         public IEnumerable<GridTarefa> CarregarGridTarefaPorPeriodo(int codigoEmpresa, DateTime dataInicial, DateTime dataFinal)
         {
-            var listaParam = new Dictionary<string, string>
-            {
-                {"codigoEmpresa", codigoEmpresa.ToString() },
-                {"dataInicial", string.Format("{0:u}", dataInicial.ToUniversalTime()) },
-                {"dataFinal", string.Format("{0:u}", dataFinal.ToUniversalTime()) }
-            };
-            IEnumerable<GridTarefa> lista = _cliente.GetListaObjeto<GridTarefa>("DemandaTarefa/Consulta/CarregarTarefasPorPeriodo", listaParam);
-
-            return lista;
+            return _servico.CarregarGridTarefaPorPeriodo(codigoEmpresa, dataInicial, dataFinal);
         }
 
         public IEnumerable<GridTarefa> CarregarGridTarefaPorPeriodoFim(int codigoEmpresa, DateTime dataInicial, DateTime dataFinal)
         {
-            var listaParam = new Dictionary<string, string>
-            {
-                {"codigoEmpresa", codigoEmpresa.ToString() },
-                {"dataInicial", string.Format("{0:u}", dataInicial.ToUniversalTime()) },
-                {"dataFinal", string.Format("{0:u}", dataFinal.ToUniversalTime()) }
-            };
-            IEnumerable<GridTarefa> lista = _cliente.GetListaObjeto<GridTarefa>("DemandaTarefa/Consulta/CarregarTarefasPorPeriodoFim", listaParam);
-
-            return lista;
+            return _servico.CarregarGridTarefaPorPeriodoFim(codigoEmpresa, dataInicial, dataFinal);
         }
 
         public IEnumerable<RelatorioDemanda> CarregarRelatorioDemandas(string listaDemandas, int codigoEmpresa)
         {
-            var param = new Dictionary<string, string>
-            {
-                {"codigoEmpresa", codigoEmpresa.ToString() },
-                {"listaDemandas", listaDemandas }
-            };
-            var relatorio = _cliente.GetListaObjeto<RelatorioDemanda>("DemandaTarefa/Consulta/RelatorioDemanda", param);
-            return relatorio;
+            return _servico.CarregarRelatorioDemandas(listaDemandas, codigoEmpresa);
         }
 
         public LogotipoEmpresa CarregarLogotipoEmpresa(int codigoEmpresa)
         {
-            var param = new Dictionary<string, string>
-            {
-                {"codigoEmpresa", codigoEmpresa.ToString()}
-            };
-            var logotipo = _cliente.GetObject<LogotipoEmpresa>("DemandaTarefa/Consulta/CarregarLogotipoEmpresa", param);
-            return logotipo;
+            return _servico.CarregarLogotipoEmpresa(codigoEmpresa);
         }
 
         public IEnumerable<RelatorioDemandaExcel> CarregarRelatorioDemandasExcel(int codigoEmpresa, string listaDemandas)
         {
-            var param = new Dictionary<string, string> { { "codigoEmpresa", codigoEmpresa.ToString() }, { "listaDemandas", listaDemandas } };
-            var relatorio = _cliente.GetListaObjeto<RelatorioDemandaExcel>("DemandaTarefa/Consulta/RelatorioDemandaExcel", param);
-            return relatorio;
+            return _servico.CarregarRelatorioDemandasExcel(codigoEmpresa, listaDemandas);
         }
 
         public TarefaApontamentos CarregarApontamentosTarefa(int codigoTarefa, int codigoSetor)
         {
-            var param = new Dictionary<string, string> { { "codigoTarefa", codigoTarefa.ToString() }, { "codigoSetor", codigoSetor.ToString() } };
-            var apontamento = _cliente.GetObject<TarefaApontamentos>("DemandaTarefa/Consulta/CarregarApontamentosTarefa", param);
-            return apontamento;
+            return _servico.CarregarApontamentosTarefa(codigoTarefa, codigoSetor);
         }
 
         public IEnumerable<TarefaApontamento> CarregarApontamentosTarefa(int codigoTarefa)
         {
-            var param = new Dictionary<string, string> { { "codigoTarefa", codigoTarefa.ToString() } };
-            var apontamento = _cliente.GetObject<IEnumerable<TarefaApontamento>>("DemandaTarefa/Consulta/CarregarApontamentosTarefa", param);
-            return apontamento;
+            return _servico.CarregarApontamentosTarefa(codigoTarefa);
         }
 
         public IEnumerable<HistoricoAlteracoesDemandaTarefa> CarregarHistoricoAlteracoesTarefa(int codigoTarefa, int codigoEmpresa)
         {
-            var param = new Dictionary<string, string>();
-            param["codigoTarefa"] = codigoTarefa.ToString();
-            param["codigoEmpresa"] = codigoEmpresa.ToString();
-            IEnumerable<HistoricoAlteracoesDemandaTarefa> lista = _cliente.GetListaObjeto<HistoricoAlteracoesDemandaTarefa>("DemandaTarefa/Consulta/CarregarHistoricoAlteracoesTarefa", param);
-            return lista;
+            return _servico.CarregarHistoricoAlteracoesTarefa(codigoTarefa, codigoEmpresa);
         }
 
         public IEnumerable<HistoricoAlteracoesDemandaTarefa> CarregarHistoricoAlteracoesDemanda(int codigoDemanda, int codigoEmpresa)
         {
-            var param = new Dictionary<string, string> { { "codigoDemanda", codigoDemanda.ToString() }, { "codigoEmpresa", codigoEmpresa.ToString() } };
-            IEnumerable<HistoricoAlteracoesDemandaTarefa> lista = _cliente.GetListaObjeto<HistoricoAlteracoesDemandaTarefa>("DemandaTarefa/Consulta/CarregarHistoricoAlteracoesDemanda", param);
-            return lista;
+            return _servico.CarregarHistoricoAlteracoesDemanda(codigoDemanda, codigoEmpresa);
         }
 
         public IEnumerable<RelatorioTarefa> CarregarRelatorioTarefas(string listaTarefas, int codigoEmpresa)
         {
-            var param = new Dictionary<string, string> { { "codigoEmpresa", codigoEmpresa.ToString() }, { "listaTarefas", listaTarefas } };
-            var relatorio = _cliente.GetListaObjeto<RelatorioTarefa>("DemandaTarefa/Consulta/RelatorioTarefa", param);
-            return relatorio;
+            return _servico.CarregarRelatorioTarefas(listaTarefas, codigoEmpresa);
         }
 
         public IEnumerable<RelatorioTarefaExcel> CarregarRelatorioTarefasExcel(int codigoEmpresa, string listaTarefas)
         {
-            var param = new Dictionary<string, string> { { "codigoEmpresa", codigoEmpresa.ToString() }, { "listaTarefas", listaTarefas } };
-            var relatorio = _cliente.GetListaObjeto<RelatorioTarefaExcel>("DemandaTarefa/Consulta/RelatorioTarefaExcel", param);
-            return relatorio;
+            return _servico.CarregarRelatorioTarefasExcel(codigoEmpresa, listaTarefas);
         }
 
         public IEnumerable<SubTipoServico> CarregarVinculacao_TipoServico_SubTipoServico(int codigoEmpresa, int codigoGrupoPai)
         {
-            var params1 = new Dictionary<string, string> { { "codigoEmpresa", codigoEmpresa.ToString() }, { "codigoGrupoPai", codigoGrupoPai.ToString() } };
-            var lista = _cliente.GetListaObjeto<SubTipoServico>("DemandaTarefa/Consulta/CarregarVinculacao_TipoServico_SubTipoServico", params1);
-            return lista;
+            return _servico.CarregarVinculacao_TipoServico_SubTipoServico(codigoEmpresa, codigoGrupoPai);
         }
 
         public IEnumerable<Bairro> CarregarVinculacao_Fiscal_Bairro(int codigoEmpresa, int codigoGrupoPai)
         {
-            var params1 = new Dictionary<string, string> { { "codigoEmpresa", codigoEmpresa.ToString() }, { "codigoGrupoPai", codigoGrupoPai.ToString() } };
-            IEnumerable<Bairro> lista = _cliente.GetListaObjeto<Bairro>("DemandaTarefa/Consulta/CarregarVinculacao_Fiscal_Bairro", params1);
-            return lista;
+            return _servico.CarregarVinculacao_Fiscal_Bairro(codigoEmpresa, codigoGrupoPai);
         }
 
         public IEnumerable<Equipe> CarregarVinculacao_Bairro_Equipe(int codigoEmpresa, int codigoGrupoPai)
         {
-            var params1 = new Dictionary<string, string> { { "codigoEmpresa", codigoEmpresa.ToString() }, { "codigoGrupoPai", codigoGrupoPai.ToString() } };
-            IEnumerable<Equipe> lista = _cliente.GetListaObjeto<Equipe>("DemandaTarefa/Consulta/CarregarVinculacao_Bairro_Equipe", params1);
-            return lista;
+            return _servico.CarregarVinculacao_Bairro_Equipe(codigoEmpresa, codigoGrupoPai);
         }
 
         public IEnumerable<Fiscal> CarregarVinculacao_Equipe_Fiscal(int codigoEmpresa, int codigoGrupoPai)
         {
-            var params1 = new Dictionary<string, string> { { "codigoEmpresa", codigoEmpresa.ToString() }, { "codigoGrupoPai", codigoGrupoPai.ToString() } };
-            IEnumerable<Fiscal> lista = _cliente.GetListaObjeto<Fiscal>("DemandaTarefa/Consulta/CarregarVinculacao_Equipe_Fiscal", params1);
-            return lista;
+            return _servico.CarregarVinculacao_Equipe_Fiscal(codigoEmpresa, codigoGrupoPai);
         }
 
         public IEnumerable<Fiscal> CarregarVinculacao_Equipe_Fiscais(int codigoEmpresa, int codigoGrupoPai)
         {
-            var params1 = new Dictionary<string, string> { { "codigoEmpresa", codigoEmpresa.ToString() }, { "codigoGrupoPai", codigoGrupoPai.ToString() } };
-            IEnumerable<Fiscal> lista = _cliente.GetListaObjeto<Fiscal>("DemandaTarefa/Consulta/CarregarVinculacao_Equipe_Fiscais", params1);
-            return lista;
+            return _servico.CarregarVinculacao_Equipe_Fiscais(codigoEmpresa, codigoGrupoPai);
         }
 
         public IEnumerable<Fiscal> CarregarVinculacao_Fiscal_Regiao(int codigoEmpresa, int codigoGrupoPai)
         {
-            var params1 = new Dictionary<string, string> { { "codigoEmpresa", codigoEmpresa.ToString() }, { "codigoGrupoPai", codigoGrupoPai.ToString() } };
-            IEnumerable<Fiscal> lista = _cliente.GetListaObjeto<Fiscal>("DemandaTarefa/Consulta/CarregarVinculacao_Fiscal_Regiao", params1);
-            return lista;
+            return _servico.CarregarVinculacao_Fiscal_Regiao(codigoEmpresa, codigoGrupoPai);
         }
 
         public IEnumerable<Fiscal> CarregarVinculacao_Bairro_Fiscal(int codigoEmpresa, int codigoGrupoPai)
         {
-            var params1 = new Dictionary<string, string> { { "codigoEmpresa", codigoEmpresa.ToString() }, { "codigoGrupoPai", codigoGrupoPai.ToString() } };
-            IEnumerable<Fiscal> lista = _cliente.GetListaObjeto<Fiscal>("DemandaTarefa/Consulta/CarregarVinculacao_Bairro_Fiscal", params1);
-            return lista;
+            return _servico.CarregarVinculacao_Bairro_Fiscal(codigoEmpresa, codigoGrupoPai);
         }
 
         public IEnumerable<Veiculo> CarregarVeiculosEmpresa(int codigoEmpresa)
         {
-            var param = new Dictionary<string, string> { { "codigoEmpresa", codigoEmpresa.ToString() } };
-            return _cliente.GetListaObjeto<Veiculo>("DemandaTarefa/Consulta/CarregarVeiculosEmpresa", param);
+            return _servico.CarregarVeiculosEmpresa(codigoEmpresa);
         }
 
         public FormaColeta CarregarFormaPorEntidade(int codigoGrupo)
         {
-            var param = new Dictionary<string, string> { { "codigoGrupo", codigoGrupo.ToString() } };
-            return _cliente.GetObject<FormaColeta>("DemandaTarefa/Consulta/CarregarFormaPorEntidade", param);
+            return _servico.CarregarFormaPorEntidade(codigoGrupo);
         }
 
         public VeiculoPosicao CarregarUltimaPosicaoVeiculo(int codigoVeiculo)
         {
-            var param = new Dictionary<string, string> { { "codigoVeiculo", codigoVeiculo.ToString() } };
-            var posicao = _cliente.GetObject<VeiculoPosicao>("DemandaTarefa/Consulta/CarregarUltimaPosicaoVeiculo", param);
-            return posicao;
+            return _servico.CarregarUltimaPosicaoVeiculo(codigoVeiculo);
         }
 
         public VeiculoIcone CarregarIconeVeiculo(int codigoTipo)
         {
-            var param = new Dictionary<string, string> { { "codigoTipo", codigoTipo.ToString() } };
-            var icone = _cliente.GetObject<VeiculoIcone>("DemandaTarefa/Consulta/CarregarIconeVeiculo", param);
-            return icone;
+            return _servico.CarregarIconeVeiculo(codigoTipo);
         }
 
         public IEnumerable<VeiculoPosicao> CarregarUltimaPosicaoListaVeiculos(List<int> listaVeiculos)
         {
-            string veiculos = string.Empty;
-            listaVeiculos.ForEach(veiculo =>
-            {
-                veiculos = veiculos + veiculo + ";";
-            });
-            var param = new Dictionary<string, string> { { "veiculos", veiculos } };
-            return _cliente.GetListaObjeto<VeiculoPosicao>("DemandaTarefa/Consulta/CarregarUltimaPosicaoListaVeiculos", param);
+            return _servico.CarregarUltimaPosicaoListaVeiculos(listaVeiculos);
         }
 
         public IEnumerable<FormaColeta> CarregarListaFormasPorEntidades(List<int> listaCodigos)
         {
-            var lista = _cliente.PostObject<IEnumerable<FormaColeta>, List<int>>("DemandaTarefa/Consulta/CarregarListaFormasPorEntidades", listaCodigos);
-            return lista;
+            return _servico.CarregarListaFormasPorEntidades(listaCodigos);
         }
 
         public IEnumerable<NivelAcessoBairro> CarregarNivelAcesso(int codigoEmpresa, int codigoUsuario)
         {
-            var param = new Dictionary<string, string> { { "codigoEmpresa", codigoEmpresa.ToString() }, { "codigoUsuario", codigoUsuario.ToString() } };
-            var lista = _cliente.GetListaObjeto<NivelAcessoBairro>("DemandaTarefa/Consulta/CarregarNivelAcesso", param);
-            return lista;
+            return _servico.CarregarNivelAcesso(codigoEmpresa, codigoUsuario);
         }
 
         public List<Historico> CarregarHistoricoVeiculo(int codigoVeiculo, DateTime horaHistorico)
         {
-            var param = new Dictionary<string, string> { { "codigoVeiculo", codigoVeiculo.ToString() }, { "horaHistorico", string.Format("{0:u}", horaHistorico.ToUniversalTime()) } };
-            var lista = _cliente.GetListaObjeto<RastreamentoHistorico>("DemandaTarefa/Consulta/CarregarHistoricoVeiculo", param);
-            var novaLista = lista.MapearListaPara<Dominio.DemandaTarefa.ObjetoValor.Historico>().OrderBy(h => h.Codigo).ToList();
-            return novaLista;
+            return _servico.CarregarHistoricoVeiculo(codigoVeiculo, horaHistorico);
         }
 
         public IEnumerable<DemandaEdicao> CarregarDemandasPorEntidade(int codigoGrupo, Dominio.DemandaTarefa.Enumeradores.TipoForma tipoForma, int codigoEmpresa)
         {
-            var param = new Dictionary<string, string> { { "codigoGrupo", codigoGrupo.ToString() }, { "tipoForma", tipoForma.ToString() }, { "codigoEmpresa", codigoEmpresa.ToString() } };
-            var lista = _cliente.GetListaObjeto<DemandaEdicao>("DemandaTarefa/Consulta/CarregarDemandasPorEntidade", param);
-            return lista;
+            return _servico.CarregarDemandasPorEntidade(codigoGrupo, tipoForma, codigoEmpresa);
         }
 
         public IEnumerable<TarefaOV> CarregarTarefasPorEntidade(int codigoGrupo, Dominio.DemandaTarefa.Enumeradores.TipoForma tipoForma, int codigoEmpresa)
         {
-            var param = new Dictionary<string, string> { { "codigoGrupo", codigoGrupo.ToString() }, { "tipoForma", tipoForma.ToString() }, { "codigoEmpresa", codigoEmpresa.ToString() } };
-            IEnumerable<TarefaOV> lista = _cliente.GetListaObjeto<TarefaOV>("DemandaTarefa/Consulta/CarregarTarefasPorEntidade", param);
-            return lista;
+            return _servico.CarregarTarefasPorEntidade(codigoGrupo, tipoForma, codigoEmpresa);
         }
 
         public IEnumerable<GridDemanda> CarregarDemandasPorCodigo(List<int> codigosDemandas, int codigoEmpresa)
         {
-            string listaDemandas = string.Empty;
-            codigosDemandas.ForEach(demanda =>
-            {
-                listaDemandas = listaDemandas + demanda + ";";
-            });
-            var param = new Dictionary<string, string> { { "codigos", listaDemandas }, { "codigoEmpresa", codigoEmpresa.ToString() } };
-            var lista = _cliente.GetListaObjeto<GridDemanda>("DemandaTarefa/Consulta/CarregarDemandasPorCodigo", param);
-            return lista;
+            return _servico.CarregarDemandasPorCodigo(codigosDemandas, codigoEmpresa);
         }
 
         public IEnumerable<GridTarefa> CarregarTarefasPorCodigo(List<int> codigoTarefas, int codigoEmpresa)
         {
-            string listaDemandas = string.Empty;
-            codigoTarefas.ForEach(demanda =>
-            {
-                listaDemandas = listaDemandas + demanda + ";";
-            });
-            var param = new Dictionary<string, string> { { "codigos", listaDemandas }, { "codigoEmpresa", codigoEmpresa.ToString() } };
-            var lista = _cliente.GetListaObjeto<GridTarefa>("DemandaTarefa/Consulta/CarregarTarefasPorCodigo", param);
-            return lista;
+            return _servico.CarregarTarefasPorCodigo(codigoTarefas, codigoEmpresa);
         }
 
         public string CarregarDescricaoTabelaVerticalEvento(int codigoEmpresa, TabelasDemandaTarefa tabelasDemandaTarefa, string nomeCampo, int codigoGrupo)
         {
-            var param = new Dictionary<string, string> { { "codigoEmpresa", codigoEmpresa.ToString() }, { "tipoTabela", tabelasDemandaTarefa.ToString() }, { "nomeCampo", nomeCampo},{"codigoGrupo", codigoGrupo.ToString()} };
-            var descricao = _cliente.GetObject<string>("DemandaTarefa/Consulta/CarregarDescricaoTabelaVerticalEvento", param);
-            return descricao;
+            return _servico.CarregarDescricaoTabelaVerticalEvento(codigoEmpresa, tabelasDemandaTarefa, nomeCampo, codigoGrupo);
         }
 
         public IEnumerable<ApontamentoQuantitativoDemanda> CarregarApontamentosDemanda(int codigoDemanda, int codigoEmpresa)
         {
-            var param = new Dictionary<string, string> { { "codigoDemanda", codigoDemanda.ToString() }, { "codigoEmpresa", codigoEmpresa.ToString() } };
-            var lista = _cliente.GetListaObjeto<ApontamentoQuantitativoDemanda>("DemandaTarefa/Consulta/CarregarApontamentosDemanda", param);
-            return lista;
+            return _servico.CarregarApontamentosDemanda(codigoDemanda, codigoEmpresa);
         }
 
         public GridTarefa CarregarGridTarefaPorCodigo(int codigoTarefa, int codigoEmpresa)
         {
-            var param = new Dictionary<string, string> { { "codigoTarefa", codigoTarefa.ToString() }, { "codigoEmpresa", codigoEmpresa.ToString() } };
-            var model = _cliente.GetObject<GridTarefa>("DemandaTarefa/Consulta/CarregarGridTarefaPorCodigo", param);
-            return model;
+            return _servico.CarregarGridTarefaPorCodigo(codigoTarefa, codigoEmpresa);
         }
 
         public GridDemanda CarregarGridDemandaPorCodigo(int codigoDemanda, int codigoEmpresa)
         {
-            var param = new Dictionary<string, string> { { "codigoDemanda", codigoDemanda.ToString() }, { "codigoEmpresa", codigoEmpresa.ToString() } };
-            var model = _cliente.GetObject<GridDemanda>("DemandaTarefa/Consulta/CarregarGridDemandaPorCodigo", param);
-            return model;
+            return _servico.CarregarGridDemandaPorCodigo(codigoDemanda, codigoEmpresa);
         }
 
         public IEnumerable<GridDemanda> CarregarGridDemandasPorDataAbertura(int codigoEmpresa, DateTime dataInicial, DateTime dataFinal)
         {
-            var param = CarregarParametros(codigoEmpresa, dataInicial, dataFinal);
-
-            var lista = _cliente.GetListaObjeto<GridDemanda>("DemandaTarefa/Consulta/CarregarDemandasPorDataAbertura", param);
-
-            return lista;
+            return _servico.CarregarGridDemandasPorDataAbertura(codigoEmpresa, dataInicial, dataFinal);
         }
 
         public IEnumerable<GridDemanda> CarregarGridDemandasPorDataTermino(int codigoEmpresa, DateTime dataInicial, DateTime dataFinal)
         {
-            var param = CarregarParametros(codigoEmpresa, dataInicial, dataFinal);
-
-            var lista = _cliente.GetListaObjeto<GridDemanda>("DemandaTarefa/Consulta/CarregarDemandasPorDataTermino", param);
-
-            return lista;
+            return _servico.CarregarGridDemandasPorDataTermino(codigoEmpresa, dataInicial, dataFinal);
         }
 
         public IEnumerable<ColaboradoresRelatorioDemanda> CarregarColaboradoresDemanda(int codigoDemanda, int codigoEmpresa)
         {
-            var param = new Dictionary<string, string> { { "codigoDemanda", codigoDemanda.ToString() } };
-            var lista = _cliente.GetListaObjeto<ColaboradoresRelatorioDemanda>("DemandaTarefa/Consulta/CarregarColaboradoresDemanda", param);
-            return lista;
+            return _servico.CarregarColaboradoresDemanda(codigoDemanda, codigoEmpresa);
         }
 
         public IEnumerable<ColaboradoresRelatorioTarefa> CarregarColaboradoresTarefa(int codigoTarefa, int codigoEmpresa)
         {
-            var param = new Dictionary<string, string> { { "codigoTarefa", codigoTarefa.ToString() }, { "codigoEmpresa", codigoEmpresa.ToString() } };
-            var lista = _cliente.GetListaObjeto<ColaboradoresRelatorioTarefa>("DemandaTarefa/Consulta/CarregarColaboradoresTarefa", param);
-            return lista;
+            return _servico.CarregarColaboradoresTarefa(codigoTarefa, codigoEmpresa);
         }
 
         public IEnumerable<Medidas> CarregarVinculacao_TipoServico_Medidas(int codigoEmpresa, int codigoTipoServico)
         {
-            var params1 = new Dictionary<string, string> { { "codigoEmpresa", codigoEmpresa.ToString() }, { "codigoGrupoPai", codigoTipoServico.ToString() } };
-            IEnumerable<Medidas> lista = _cliente.GetListaObjeto<Medidas>("DemandaTarefa/Consulta/CarregarVinculacao_TipoServico_Medidas", params1);
-            return lista;
+            return _servico.CarregarVinculacao_TipoServico_Medidas(codigoEmpresa, codigoTipoServico);
         }
 
         public IEnumerable<Colaborador> CarregarColaboradores(int codigoEmpresa)
         {
-            var params1 = new Dictionary<string, string> { { "codigoEmpresa", codigoEmpresa.ToString() } };
-            IEnumerable<Colaborador> lista = _cliente.GetListaObjeto<Colaborador>("DemandaTarefa/Consulta/CarregarColaboradores", params1);
-            return lista;
+            return _servico.CarregarColaboradores(codigoEmpresa);
         }
 
         public Contexto.DemandaTarefa.Entidades.Tarefa CarregarTarefa(int codigo)
         {
-            var param = new Dictionary<string, string> { { "codigo", codigo.ToString() } };
-            return _cliente.GetObject<Contexto.DemandaTarefa.Entidades.Tarefa>("DemandaTarefa/Consulta/CarregarTarefa", param);
+            return _servico.CarregarTarefa(codigo);
         }
 
         public Demanda CarregarDemanda(int codigo)
         {
-            var param = new Dictionary<string, string> { { "codigo", codigo.ToString() } };
-            return _cliente.GetObject<Contexto.DemandaTarefa.Entidades.Demanda>("DemandaTarefa/Consulta/CarregarDemanda", param);
+            return _servico.CarregarDemanda(codigo);
         }
 
         public IEnumerable<GridDemanda> CarregarGridDemandaPorCodigos(int codigoEmpresa, List<int> codigosDemandas)
         {
-            var param = new Dictionary<string, string> { { "codigos", string.Join(",", codigosDemandas) }, { "codigoEmpresa", codigoEmpresa.ToString() } };
-            return _cliente.GetListaObjeto<GridDemanda>("DemandaTarefa/Consulta/CarregarGridDemandaPorCodigos", param);
+            return _servico.CarregarGridDemandaPorCodigos(codigoEmpresa, codigosDemandas);
         }
 
         public IEnumerable<GridTarefa> CarregarGridTarefaPorCodigos(int codigoEmpresa, List<int> codigosTarefas)
         {
-            var param = new Dictionary<string, string> { { "codigos", string.Join(",", codigosTarefas) }, { "codigoEmpresa", codigoEmpresa.ToString() } };
-
-            var lista = _cliente.GetListaObjeto<GridTarefa>("DemandaTarefa/Consulta/CarregarGridTarefaPorCodigos", param);
-
-            return lista;
-        }
-
-        private Dictionary<string, string> CarregarParametros(int codigoEmpresa, DateTime dataInicial, DateTime dataFinal)
-        {
-            var param = new Dictionary<string, string> { { "codigoEmpresa", codigoEmpresa.ToString() }, { "dataInicial", string.Format("{0:u}", dataInicial.ToUniversalTime()) }, { "dataFinal", string.Format("{0:u}", dataFinal.ToUniversalTime()) } };
-            return param;
+            return _servico.CarregarGridTarefaPorCodigos(codigoEmpresa, codigosTarefas);
         }
 
         #endregion
