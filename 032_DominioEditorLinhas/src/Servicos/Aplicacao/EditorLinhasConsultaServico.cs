@@ -33,7 +33,7 @@ namespace Dominio.EditorLinhas.Servicos.Aplicacao
 
             // The cache helper shares the same client, so disposing either disposes the client the
             // other uses.
-            _servicoCache = new EditorLinhasConsultaServicoCache(client, cache);
+            _servicoCache = new EditorLinhasConsultaServicoCache(client, cache, this);
 
             #region Gestão de Linhas
 

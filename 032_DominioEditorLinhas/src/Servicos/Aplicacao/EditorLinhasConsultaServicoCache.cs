@@ -23,6 +23,15 @@ namespace Dominio.EditorLinhas.Servicos.Aplicacao
     {
         private ICache _cache;
         private IClienteGenerico _client;
+        private readonly IEditorLinhasConsultaServico _servico;
+
+        /// <summary>
+        /// As consultas que não guardam nada em cache vão ao serviço de aplicação que criou este cache.
+        /// </summary>
+        public EditorLinhasConsultaServicoCache(IClienteGenerico client, ICache cache, IEditorLinhasConsultaServico servico) : this(client, cache)
+        {
+            _servico = servico;
+        }
 
         public EditorLinhasConsultaServicoCache(IClienteGenerico client, ICache cache)
         {
@@ -55,26 +64,12 @@ namespace Dominio.EditorLinhas.Servicos.Aplicacao
 
         public IEnumerable<LinhaOV> CarregarLinhas(int codigoEmpresa)
         {
-            var query = new Dictionary<string, string>();
-            query["codigoEmpresa"] = codigoEmpresa.ToString();
-
-            var response = _client.GetListaObjeto<Linha>("EditorLinhas/Consulta/CarregarLinhas", query);
-            if (response != null && response.Count() > 0)
-                return response.MapearListaPara<LinhaOV>().ToList();
-            else
-                return null;
+            return _servico.CarregarLinhas(codigoEmpresa);
         }
 
         public IEnumerable<TerminalOV> CarregarTerminais(int codigoEmpresa)
         {
-            var query = new Dictionary<string, string>();
-            query["codigoEmpresa"] = codigoEmpresa.ToString();
-
-            var response = _client.GetListaObjeto<TerminalOV>("EditorLinhas/Consulta/CarregarTerminais", query);
-            if (response != null && response.Count() > 0)
-                return response;
-            else
-                return null;
+            return _servico.CarregarTerminais(codigoEmpresa);
         }
 
         /// <summary>
@@ -112,53 +107,22 @@ namespace Dominio.EditorLinhas.Servicos.Aplicacao
 
         public IEnumerable<PontoOnibusCoordenadasOV> CarregarPontos(int codigoEmpresa, int codigoLinha)
         {
-            var query = new Dictionary<string, string>();
-            query["codigoEmpresa"] = codigoEmpresa.ToString();
-            query["codigoLinha"] = codigoLinha.ToString();
-
-            var response = _client.GetListaObjeto<PontoOnibusCoordenadasOV>("EditorLinhas/Consulta/CarregarPontos", query);
-            if (response != null && response.Count() > 0)
-                return response;
-            else
-                return null;
+            return _servico.CarregarPontos(codigoEmpresa, codigoLinha);
         }
 
         public List<LinhaEnlaceOV> CarregarLinhaEnlacePorCodigoLinha(int codigoLinha)
         {
-            var query = new Dictionary<string, string>();
-            query["codigoLinha"] = codigoLinha.ToString();
-
-            var response = _client.GetListaObjeto<LinhaEnlace>("EditorLinhas/Consulta/CarregarEnlaces", query);
-            if (response != null && response.Count() > 0)
-                return response.MapearListaPara<LinhaEnlaceOV>().ToList();
-            else
-                return null;
+            return _servico.CarregarLinhaEnlacePorCodigoLinha(codigoLinha);
         }
 
         public EmpresaOV CarregarParametrosEmpresa(int codigoEmpresa)
         {
-            var query = new Dictionary<string, string>();
-            query["codigoEmpresa"] = codigoEmpresa.ToString();
-
-            var empresa = _client.GetObject<Empresa>("EditorLinhas/Consulta/CarregarParametrosEmpresa", query);
-            if (empresa != null)
-                return empresa.MapearPara<EmpresaOV>();
-            else
-                return null;
+            return _servico.CarregarParametrosEmpresa(codigoEmpresa);
         }
 
         public IEnumerable<HistoricoDE> CarregarHistoricoContextoFcv(int codigoVeiculo, DateTime dataInicio, DateTime dataFim)
         {
-            var query = new Dictionary<string, string>();
-            query["codigoVeiculo"] = codigoVeiculo.ToString();
-            query["dataInicio"] = $"{dataInicio.ToUniversalTime():u}";
-            query["dataFim"] = $"{dataFim.ToUniversalTime():u}";
-
-            var response = _client.GetListaObjeto<RastreamentoHistorico>("EditorLinhas/Consulta/CarregarHistoricoContextoFcv", query);
-            if (response != null)
-                return response.MapearListaPara<HistoricoDE>().OrderBy(h => h.DataHora).ToList();
-            else
-                return null;
+            return _servico.CarregarHistoricoContextoFcv(codigoVeiculo, dataInicio, dataFim);
         }
 
         /// <summary>

@@ -38,7 +38,7 @@ namespace Dominio.Setores.Servicos.Aplicacao
             _client = client;
             // The cache service is created here rather than injected, so its lifetime is tied to
             // this object and it is disposed in Dispose(bool).
-            _servicoCache = new SetoresConsultaServicoCache(cache, client, comumServico);
+            _servicoCache = new SetoresConsultaServicoCache(cache, client, comumServico, this);
             // This registers the RastreamentoHistorico to Historico map on the static AutoMapper
             // configuration. Every new instance registers it again on the global Mapper, so the
             // map does not depend on which instance ran first.

@@ -35,6 +35,7 @@ namespace Dominio.Setores.Servicos.Aplicacao
 
         private readonly ICache _cache;
         private readonly IClienteGenerico _cliente;
+        private readonly ISetoresConsultaServico _servico;
         private readonly IAlarmesConsultaServico _comumServico;
 
         private int CorBranca
@@ -58,6 +59,14 @@ namespace Dominio.Setores.Servicos.Aplicacao
             // Registers the SetorEvento-to-GridSetores map. It runs on every construction, so each
             // new instance registers it again on the static mapper.
             AutoMapper.Mapper.CreateMap<SetorEvento, GridSetores>();
+        }
+
+        /// <summary>
+        /// As consultas que não guardam nada em cache vão ao serviço de aplicação que criou este cache.
+        /// </summary>
+        public SetoresConsultaServicoCache(ICache cache, IClienteGenerico cliente, IAlarmesConsultaServico comumServico, ISetoresConsultaServico servico) : this(cache, cliente, comumServico)
+        {
+            _servico = servico;
         }
 
         #endregion
@@ -1083,413 +1092,177 @@ namespace Dominio.Setores.Servicos.Aplicacao
 
         public ApontamentosVeiculo CarregarUltimaAtividadeSetor(int codigoVeiculo, int codigoSetor, string sessao)
         {
-            var parametros = new Dictionary<string, string>
-            {
-                { "codigoVeiculo", codigoVeiculo.ToString() },
-                { "codigoSetor", codigoSetor.ToString() },
-                { "sessao", sessao }
-            };
-
-            var ultimaAtividade = _cliente.GetObject<ApontamentosVeiculo>("Setores/Consulta/CarregarUltimaAtividadeSetor", parametros);
-
-            return ultimaAtividade;
+            return _servico.CarregarUltimaAtividadeSetor(codigoVeiculo, codigoSetor, sessao);
         }
 
         public DetalheSetor CarregarDetalhesPlanejamentoSetor(int? codigoSetor, DateTime data, int codigoEmpresa)
         {
-            var parametros = new Dictionary<string, string>
-            {
-                { "codigoSetor", codigoSetor.HasValue ? codigoSetor.Value.ToString() : "null" },
-                { "data", string.Format("{0:u}", data.ToUniversalTime()) },
-                { "codigoEmpresa", codigoEmpresa.ToString() }
-            };
-
-            var detAlhe = _cliente.GetObject<DetalheSetor>("Setores/Consulta/CarregarDetalhesPlanejamentoSetor", parametros);
-            return detAlhe;
+            return _servico.CarregarDetalhesPlanejamentoSetor(codigoSetor, data, codigoEmpresa);
         }
 
         public DetalheSetor CarregarPlanejamentoVeiculos(int codigoSetor, DateTime data)
         {
-            var parametros = new Dictionary<string, string>
-            {
-                { "codigoSetor", codigoSetor.ToString() },
-                { "data", string.Format("{0:u}", data.ToUniversalTime()) }
-            };
-
-            var veiculos = _cliente.GetObject<DetalheSetor>("Setores/Consulta/CarregarPlanejamentoVeiculos", parametros);
-            return veiculos;
+            return _servico.CarregarPlanejamentoVeiculos(codigoSetor, data);
         }
 
         public EmpresaConfiguracao CarregarConfiguracaoEmpresa(int codigoEmpresa)
         {
-            var parametros = new Dictionary<string, string>
-                {
-                    { "codigoEmpresa", codigoEmpresa.ToString() }
-                };
-
-            var empresa = _cliente.GetObject<EmpresaConfiguracao>("Setores/Consulta/CarregarConfiguracaoEmpresa", parametros);
-            return empresa;
+            return _servico.CarregarConfiguracaoEmpresa(codigoEmpresa);
         }
 
         public IEnumerable<AlarmeSetor> CarregarAlarmes(int codigoSetor, DateTime dataExecucao, string codigosVeiculo, string status, int take, int skip)
         {
-            var parametros = new Dictionary<string, string>
-            {
-                    {"codigoSetor", codigoSetor.ToString()},
-                    {"dataExecucao", string.Format("{0:u}", dataExecucao.ToUniversalTime())},
-                    {"codigoVeiculos",  codigosVeiculo},
-                    {"statusSelecionado", status},
-                    {"take", take.ToString()},
-                    {"skip", skip.ToString()}
-            };
-
-            var alarmesSetor = _cliente.GetListaObjeto<AlarmeSetor>("Setores/Consulta/CarregarAlarmes", parametros);
-            return alarmesSetor;
+            return _servico.CarregarAlarmes(codigoSetor, dataExecucao, codigosVeiculo, status, take, skip);
         }
 
         public IEnumerable<ApontamentosVeiculo> CarregarApontamentosSetor(int codigo)
         {
-            var parametros = new Dictionary<string, string> { { "codigo", codigo.ToString() } };
-
-            var apontamentos = _cliente.GetListaObjeto<ApontamentosVeiculo>("Setores/Consulta/CarregarApontamentosSetor", parametros);
-
-            return apontamentos;
+            return _servico.CarregarApontamentosSetor(codigo);
         }
 
         public IEnumerable<ContestacaoJustificativa> CarregarJustificativasSetor(int codigoSetor, DateTime dataColeta, int codigoEmpresa)
         {
-            var parametros = new Dictionary<string, string>
-            {
-                {"codigoSetor", codigoSetor.ToString()},
-                {"dataColeta", string.Format("{0:u}", dataColeta.ToUniversalTime())},
-                {"codigoEmpresa", codigoEmpresa.ToString()}
-            };
-
-            var contestacao = _cliente.GetListaObjeto<ContestacaoJustificativa>("Setores/Consulta/CarregarJustificativasSetor", parametros);
-
-            return contestacao;
+            return _servico.CarregarJustificativasSetor(codigoSetor, dataColeta, codigoEmpresa);
         }
 
         public IEnumerable<ContestacaoPendente> CarregarContestacoesPendentes(int codigoUsuario, string listaOperacoes)
         {
-            var parametros = new Dictionary<string, string>
-            {
-                {"codigoUsuario", codigoUsuario.ToString()},
-                {"listaOperacoes", listaOperacoes},
-            };
-
-            var contestacoes = _cliente.GetListaObjeto<ContestacaoPendente>("Setores/Consulta/CarregarContestacoesPendentes", parametros);
-            return contestacoes;
+            return _servico.CarregarContestacoesPendentes(codigoUsuario, listaOperacoes);
         }
 
         public IEnumerable<CumprimentoSetor> CarregarCumprimentosSetor(int codigoSetor, DateTime data)
         {
-            var par = new Dictionary<string, string>
-            {
-                { "codigoSetor", codigoSetor.ToString() },
-                { "data", string.Format("{0:u}", data.ToUniversalTime()) }
-            };
-
-            return _cliente.GetListaObjeto<CumprimentoSetor>("Setores/Consulta/CarregarCumprimentosSetor", par);
+            return _servico.CarregarCumprimentosSetor(codigoSetor, data);
         }
 
         public IEnumerable<GridSetoresContestacao> CarregarGridSetoresUsuarioContestacao(int codigoUsuario, DateTime data)
         {
-            var parametros = new Dictionary<string, string>
-            {
-                {"codigoUsuario", codigoUsuario.ToString()},
-                { "data", string.Format("{0:u}", data.ToUniversalTime()) }
-            };
-
-            var setoresPorUsuario = _cliente.GetListaObjeto<GridSetoresContestacao>("Setores/Consulta/CarregarGridSetoresUsuarioContestacao", parametros);
-            return setoresPorUsuario;
+            return _servico.CarregarGridSetoresUsuarioContestacao(codigoUsuario, data);
         }
 
         public IEnumerable<Historico> CarregarContextosAlarmesGenericos(int codigoVeiculo, DateTime dataHoraAlarme)
         {
-            var parametrosEnvio = new Dictionary<string, string>
-            {
-                { "codigoVeiculo", codigoVeiculo.ToString() },
-                { "dataHoraAlarme", string.Format("{0:u}", dataHoraAlarme.ToUniversalTime()) }
-            };
-
-            var rastreamentos = _cliente.GetListaObjeto<RastreamentoHistorico>("Setores/Consulta/CarregarContextosAlarmesGenericos", parametrosEnvio);
-
-            return (rastreamentos?.Any() ?? false)
-                        ? rastreamentos.MapearListaPara<Historico>()
-                        : new List<Historico>();
+            return _servico.CarregarContextosAlarmesGenericos(codigoVeiculo, dataHoraAlarme);
         }
 
         public IEnumerable<HistoricoColetaVeiculo> CarregarHistoricoVeiculosSetor(int codigoSetor, DateTime data)
         {
-            var parametros = new Dictionary<string, string>
-            {
-                {"codigoSetor", codigoSetor.ToString()},
-                { "data", string.Format("{0:u}", data.ToUniversalTime()) }
-            };
-
-            var veiculos = _cliente.GetListaObjeto<HistoricoColetaVeiculo>("Setores/Consulta/CarregarPlanejamentoHistoricoSetor", parametros);
-            return veiculos;
+            return _servico.CarregarHistoricoVeiculosSetor(codigoSetor, data);
         }
 
         public IEnumerable<HistoricoTrena> CarregarDadosGraficoTrena(int codigoSetorRealizado, int codigoVeiculo, DateTime dataInicio, DateTime? dataFim)
         {
-            Dictionary<string, string> parametros = new Dictionary<string, string>
-            {
-                { "codigoSetorRealizado", codigoSetorRealizado.ToString()},
-                { "codigoVeiculo", codigoVeiculo.ToString() },
-                { "dataInicio", string.Format("{0:u}", dataInicio.ToUniversalTime()) },
-                { "dataFim", dataFim != null ? string.Format("{0:u}", dataFim.Value.ToUniversalTime()) : null }
-            };
-
-            return _cliente.GetListaObjeto<HistoricoTrena>("Setores/Consulta/CarregarDadosGraficoTrena", parametros);
+            return _servico.CarregarDadosGraficoTrena(codigoSetorRealizado, codigoVeiculo, dataInicio, dataFim);
         }
 
         public IEnumerable<HistoricoTrena> CarregarDadosTrena(int codigoVeiculo, System.DateTime dataInicio, System.DateTime dataFim)
         {
-            Dictionary<string, string> parametros = new Dictionary<string, string>
-            {
-                { "codigoVeiculo", codigoVeiculo.ToString() },
-                { "dataInicio", string.Format("{0:u}", dataInicio.ToUniversalTime()) },
-                { "dataFim", string.Format("{0:u}", dataFim.ToUniversalTime()) }
-            };
-
-            return _cliente.GetListaObjeto<HistoricoTrena>("Setores/Consulta/CarregarDadosTrena", parametros);
+            return _servico.CarregarDadosTrena(codigoVeiculo, dataInicio, dataFim);
         }
 
         public IEnumerable<HistoricoVeiculo> CarregarHistoricoPorData(int codigoSetor, DateTime data)
         {
-            var parametros = new Dictionary<string, string>
-            {
-                    { "codigoSetor", codigoSetor.ToString() },
-                    { "data", string.Format("{0:u}", data.ToUniversalTime()) }
-            };
-
-            var planejamento = _cliente.GetListaObjeto<HistoricoVeiculo>("Setores/Consulta/CarregarHistoricoPorSetor", parametros);
-            return planejamento;
+            return _servico.CarregarHistoricoPorData(codigoSetor, data);
         }
 
         public IEnumerable<JustificativaCache> CarregarJustificativa(int codigoEmpresa)
         {
-            var parametros = new Dictionary<string, string>
-            {
-                { "codigoEmpresa", codigoEmpresa.ToString() }
-            };
-
-            var justificativas = _cliente.GetListaObjeto<JustificativaCache>("Setores/Consulta/CarregarJustificativa", parametros);
-
-            return justificativas;
+            return _servico.CarregarJustificativa(codigoEmpresa);
         }
 
         public IEnumerable<Justificativas> CarregarJustificativaTrechos(int codigoVinculacaoJustTrechos)
         {
-            var ceta = SetoresEspecificacao.CarregarJustificativaTrechosPorCodigoVinculacao(codigoVinculacaoJustTrechos).Satisfeita();
-
-            IEnumerable<Justificativas> justificativasTres = _cliente.GetQuery<Justificativas>("Setores/Consulta/CarregarJustificativas", ceta);
-
-            return justificativasTres;
+            return _servico.CarregarJustificativaTrechos(codigoVinculacaoJustTrechos);
         }
 
         public IEnumerable<Justificativas> CarregarPorCodigoVinculacaoJustificativaRegraOrigem(string regraOrigem, List<int> listaVinculacaoJustificava)
         {
-            var ceta = SetoresEspecificacao.CarregarPorCodigoVinculacaoJustificativaRegraOrigem(regraOrigem, listaVinculacaoJustificava).Satisfeita();
-
-            IEnumerable<Justificativas> justificativas = _cliente.GetQuery<Justificativas>("Setores/Consulta/CarregarJustificativas", ceta);
-
-            return justificativas;
+            return _servico.CarregarPorCodigoVinculacaoJustificativaRegraOrigem(regraOrigem, listaVinculacaoJustificava);
         }
 
         public IEnumerable<Justificativas> CarregarPorCodigoVinculacaoJustificativaRegraOrigem(string regraOrigem, int codigoEmpresa, Vinculacoes listaVinculacoes)
         {
-            var parametros = new Dictionary<string, string>
-            {
-                { "regraOrigem", regraOrigem },
-                { "codigoEmpresa", codigoEmpresa.ToString() },
-                { "vinculacao", listaVinculacoes.ToString() }
-            };
-
-            var justificativas = _cliente.GetListaObjeto<Justificativas>("Setores/Consulta/CarregarJustificativas", parametros);
-           
-            return justificativas;
+            return _servico.CarregarPorCodigoVinculacaoJustificativaRegraOrigem(regraOrigem, codigoEmpresa, listaVinculacoes);
         }
 
         public IEnumerable<OcorrenciaNavegador> CarregarOcorrenciaNavegadorFoto(int codigoSetorCumprimento, int codigoVeiculo)
         {
-            var parametros = new Dictionary<string, string>
-            {
-                { "codigoSetorCumprimento", codigoSetorCumprimento.ToString() },
-                { "codigoVeiculo", codigoVeiculo.ToString() }
-            };
-
-            return _cliente.GetListaObjeto<OcorrenciaNavegador>("Setores/Consulta/CarregarOcorrenciaNavegadorFoto", parametros);
+            return _servico.CarregarOcorrenciaNavegadorFoto(codigoSetorCumprimento, codigoVeiculo);
         }
 
         public IEnumerable<Pacman> CarregaOcorrenciasPacmanPorAlarme(int codigoAlarme)
         {
-            var parametros = new Dictionary<string, string> { { "codigoAlarme", codigoAlarme.ToString() } };
-
-            var ocorrencias = _cliente.GetListaObjeto<Pacman>("Setores/Consulta/CarregaOcorrenciasPacmanPorAlarme", parametros);
-
-            return ocorrencias;
+            return _servico.CarregaOcorrenciasPacmanPorAlarme(codigoAlarme);
         }
 
         public IEnumerable<Pacman> CarregarPacmans(int codigoSetor, DateTime data)
         {
-            Dictionary<string, string> parametros = new Dictionary<string, string>
-            {
-                {"codigoSetor", codigoSetor.ToString()},
-                {"data", string.Format("{0:u}", data.ToUniversalTime())}
-            };
-
-            IEnumerable<Pacman> listaObjeto =
-                _cliente.GetListaObjeto<Pacman>("Setores/Consulta/CarregarPacmans", parametros);
-
-            return listaObjeto;
+            return _servico.CarregarPacmans(codigoSetor, data);
         }
 
         public IEnumerable<Pacman> CarregarPacmansCumprimento(int codigoSetorCumprimento)
         {
-            var parametros = new Dictionary<string, string>
-            {
-                { "codigoSetorCumprimento", codigoSetorCumprimento.ToString() }
-            };
-
-            var pacman = _cliente.GetListaObjeto<Pacman>("Setores/Consulta/CarregarPacmansCumprimento", parametros);
-
-            return pacman;
+            return _servico.CarregarPacmansCumprimento(codigoSetorCumprimento);
         }
 
         public IEnumerable<RastreamentoHistorico> CarregarHistoricoVeiculoPorData(int codigoVeiculo, DateTime dataHoraInicio, DateTime dataHoraFim)
         {
-            var parametros = new Dictionary<string, string>
-            {
-                { "codigoVeiculo", codigoVeiculo.ToString() },
-                { "dataHoraInicio", string.Format("{0:u}", dataHoraInicio.ToUniversalTime()) },
-                { "dataHoraFim", string.Format("{0:u}", dataHoraFim.ToUniversalTime()) }
-            };
-
-            var historico = _cliente.GetListaObjeto<RastreamentoHistorico>("Setores/Consulta/CarregarHistoricoVeiculoPorData", parametros);
-            return historico;
+            return _servico.CarregarHistoricoVeiculoPorData(codigoVeiculo, dataHoraInicio, dataHoraFim);
         }
 
         public IEnumerable<RotaCompletaSetor> CarregarRotaCompleta(int codigoSetor, DateTime data)
         {
-            var parametros = new Dictionary<string, string>
-            {
-                    { "codigoSetor", codigoSetor.ToString() },
-                    { "data", string.Format("{0:u}", data.ToUniversalTime()) }
-            };
-
-            var rotaCompleta = _cliente.GetListaObjeto<RotaCompletaSetor>("Setores/Consulta/CarregarRotaCompleta", parametros);
-            return rotaCompleta;
+            return _servico.CarregarRotaCompleta(codigoSetor, data);
         }
 
         public IEnumerable<Setor> CarregarSetoresAfetadosPeloReprocessamento(ValidacaoVeiculosColetaReprocessamento validacaoVeiculosColetas)
         {
-            return _cliente.PostObject<IEnumerable<Setor>, ValidacaoVeiculosColetaReprocessamento>("Setores/Consulta/CarregarSetoresAfetadosPeloReprocessamento", validacaoVeiculosColetas);
+            return _servico.CarregarSetoresAfetadosPeloReprocessamento(validacaoVeiculosColetas);
         }
 
         public IEnumerable<Setor> CarregarSetoresPorCodigoUsuario(int codigoUsuario)
         {
-            var parametros = new Dictionary<string, string> { { "codigoUsuario", codigoUsuario.ToString() } };
-
-            IEnumerable<Setor> setoresPorUsuario = _cliente.GetListaObjeto<Setor>("Setores/Consulta/CarregarSetoresPorCodigoUsuario", parametros);
-
-            return setoresPorUsuario.ToList();
+            return _servico.CarregarSetoresPorCodigoUsuario(codigoUsuario);
         }
 
         public IEnumerable<SetorPorcentagem> CarregarSetoresAreasECoordenadasPorUsuario(int codigoUsuario)
         {
-            var parametros = new Dictionary<string, string> { { "codigoUsuario", codigoUsuario.ToString() } };
-
-            var res = _cliente.GetListaObjeto<Setor>("Setores/Consulta/CarregarSetoresAreasECoordenadasPorUsuario", parametros);
-
-            return res?.Select(item => new SetorPorcentagem
-            {
-                Setor = item,
-                DataExecucao = DateTime.Now.Date
-            });
+            return _servico.CarregarSetoresAreasECoordenadasPorUsuario(codigoUsuario);
         }
 
         public IEnumerable<SetorRota> CarregarRotasPlanejadas(int codigoSetor, DateTime data)
         {
-            var parametros = new Dictionary<string, string>
-            {
-                    { "codigoSetor", codigoSetor.ToString() },
-                    { "data", string.Format("{0:u}", data.ToUniversalTime()) }
-            };
-
-            var rotasPlanejadas = _cliente.GetListaObjeto<SetorRota>("Setores/Consulta/CarregarRotasPlanejadas", parametros);
-
-            return rotasPlanejadas;
+            return _servico.CarregarRotasPlanejadas(codigoSetor, data);
         }
 
         public IEnumerable<SetorRota> CarregarSetorPlanejado(int codigoSetor, DateTime data)
         {
-            var parametros = new Dictionary<string, string>
-            {
-                    {"codigoSetor", codigoSetor.ToString()},
-                    {"data", string.Format("{0:u}", data.ToUniversalTime())}
-            };
-
-            IEnumerable<SetorRota> planejamento = _cliente.GetListaObjeto<SetorRota>("Setores/Consulta/CarregarSetorPlanejado", parametros);
-            return planejamento;
+            return _servico.CarregarSetorPlanejado(codigoSetor, data);
         }
 
         public IEnumerable<TiposReferencias> CarregarTiposReferencias(List<int> listaOperacoes, int codigoEmpresa)
         {
-            var parametros = new Dictionary<string, string>
-            {
-                { "listaOperacoes", string.Join(",", listaOperacoes) },
-                { "codigoEmpresa", codigoEmpresa.ToString() }
-            };
-
-            IEnumerable<TiposReferencias> tiposReferencias = _cliente.GetListaObjeto<TiposReferencias>("Setores/Consulta/CarregarTiposReferencias", parametros);
-
-            return tiposReferencias;
+            return _servico.CarregarTiposReferencias(listaOperacoes, codigoEmpresa);
         }
 
         public IEnumerable<VeiculoViagemSetor> CarregarVeiculosViagem(int codigoSetor, int codigoEmpresa, int codigoUsuario, DateTime dataExecucao)
         {
-            var parametros = new Dictionary<string, string> {
-                                {"codigoSetor", codigoSetor.ToString()},
-                                {"codigoUsuario", codigoUsuario.ToString()},
-                                {"dataExecucao", string.Format("{0:u}", dataExecucao.ToUniversalTime())},
-                                {"codigoEmpresa", codigoEmpresa.ToString()},
-                            };
-
-            return _cliente.GetListaObjeto<VeiculoViagemSetor>("Setores/Consulta/CarregarVeiculosViagem", parametros);
+            return _servico.CarregarVeiculosViagem(codigoSetor, codigoEmpresa, codigoUsuario, dataExecucao);
         }
 
         public IEnumerable<ViaObstruida> CarregarViaObstruida(string codigos)
         {
-            var par = new Dictionary<string, string>
-            {
-                {"codigos", codigos}
-            };
-
-            return _cliente.GetListaObjeto<ViaObstruida>("Setores/Consulta/CarregarViaObstruida", par);
+            return _servico.CarregarViaObstruida(codigos);
         }
 
         public IEnumerable<int> CarregarCodigosSetoresPorUsuario(int codigoUsuario)
         {
-            var parametros = new Dictionary<string, string> { { "codigoUsuario", codigoUsuario.ToString() } };
-
-            IEnumerable<int> listaObjeto = _cliente.GetListaObjeto<int>("Setores/Consulta/CarregarCodigosSetoresPorUsuario", parametros);
-
-            return listaObjeto;
+            return _servico.CarregarCodigosSetoresPorUsuario(codigoUsuario);
         }
 
         public List<ContestacaoOV> CarregarContestacao(int codigoSetor, DateTime data)
         {
-            var parametros = new Dictionary<string, string>
-            {
-                    {"codigoSetor", codigoSetor.ToString()},
-                    { "data", string.Format("{0:u}", data.ToUniversalTime()) }
-            };
-
-            var contestacoes = _cliente.GetListaObjeto<ContestacaoOV>("Setores/Consulta/CarregarContestacao", parametros);
-            return contestacoes?.ToList();
+            return _servico.CarregarContestacao(codigoSetor, data);
         }
 
         public List<Setor> CarregarSetoresPorPonto(double latitude, double longitude, int codigoUsuario)
@@ -1510,85 +1283,42 @@ namespace Dominio.Setores.Servicos.Aplicacao
 
         public PacmansRealizado CarregarPacmansNaoCumpridos(int codigoSetorCumprimento, int codigoVeiculo)
         {
-            var parametros = new Dictionary<string, string>
-            {
-                { "codigoSetorCumprimento", codigoSetorCumprimento.ToString() },
-                { "codigoVeiculo", codigoVeiculo.ToString() }
-            };
-
-            var qtdeNaoCumprido = _cliente.GetObject<PacmansRealizado>("Setores/Consulta/CarregarPacmansNaoCumpridos", parametros);
-
-            return qtdeNaoCumprido;
+            return _servico.CarregarPacmansNaoCumpridos(codigoSetorCumprimento, codigoVeiculo);
         }
 
         public Referencias CarregarClientesEReferencias(List<int> listaOperacoes, bool prefeitura, int codigoEmpresa)
         {
-            var parametros = new Dictionary<string, string>
-            {
-                { "listaOperacoes", string.Join(",", listaOperacoes) },
-                { "prefeitura", prefeitura.ToString() },
-                { "codigoEmpresa", codigoEmpresa.ToString() }
-            };
-
-            var referencias = _cliente.GetObject<Referencias>("Setores/Consulta/CarregarClientesEReferencias", parametros);
-            return referencias;
+            return _servico.CarregarClientesEReferencias(listaOperacoes, prefeitura, codigoEmpresa);
         }
 
         public Setor CarregarSetorPorCodigo(int codigoSetor)
         {
-            var parametros = new Dictionary<string, string> { { "codigoSetor", codigoSetor.ToString() } };
-
-            var setor = _cliente.GetObject<Setor>("Setores/Consulta/CarregarSetorPorCodigo", parametros);
-
-            return setor;
+            return _servico.CarregarSetorPorCodigo(codigoSetor);
         }
 
         public SetoresDescumpridosAlarmes CarregarSetoresDescumpridosAlarmes(int codigoSetor, DateTime data)
         {
-            var parametros = new Dictionary<string, string> { { "codigoSetor", codigoSetor.ToString() }, { "data", string.Format("{0:u}", data.ToUniversalTime()) } };
-
-            return _cliente.GetObject<SetoresDescumpridosAlarmes>("Setores/Consulta/CarregarSetoresDescumpridosAlarmes", parametros); ;
+            return _servico.CarregarSetoresDescumpridosAlarmes(codigoSetor, data);
         }
 
         public TipoReferenciaForma CarregarTipoReferenciaFormaPorCodigoDoTipo(int codigoTipoReferencia, Enumeradores.TipoReferencia tipoReferencia)
         {
-            var parametros = new Dictionary<string, string>
-            {
-                { "codigoTipoReferencia", codigoTipoReferencia.ToString() },
-                { "tipoReferencia", tipoReferencia.ToString() }
-            };
-
-            var referencias = _cliente.GetObject<TipoReferenciaForma>("VeiculosGenerico/Consulta/CarregarTipoReferenciaFormaPorCodigoDoTipo", parametros);
-            return referencias;
+            return _servico.CarregarTipoReferenciaFormaPorCodigoDoTipo(codigoTipoReferencia, tipoReferencia);
         }
 
         public TipoVeiculo CarregarTiposVeiculosPorCodigo(int codigoTipo)
         {
-            var ceta = SetoresEspecificacao.CarregarTipoVeiculoPorCodigo(codigoTipo).Satisfeita();
-
-            IEnumerable<TipoVeiculo> tiposVeiculos = _cliente.GetQuery<TipoVeiculo>("Setores/Consulta/CarregarTiposVeiculos", ceta);
-
-            return tiposVeiculos.FirstOrDefault();
+            return _servico.CarregarTiposVeiculosPorCodigo(codigoTipo);
         }
 
         public VeiculoATelemetriaMotorista CarregarVeiculosAlarmesTelemetriaPorCodigoAlarme(int codigoAlarme)
         {
-            var parametros = new Dictionary<string, string>
-            {
-                { "codigoAlarme", codigoAlarme.ToString() }
-            };
-
-            var veiculoAlarmeTelematica = _cliente.GetObject<VeiculoATelemetriaMotorista>("Setores/Consulta/CarregarVeiculosAlarmesTelemetriaPorCodigoAlarme", parametros);
-            return veiculoAlarmeTelematica;
+            return _servico.CarregarVeiculosAlarmesTelemetriaPorCodigoAlarme(codigoAlarme);
         }
 
         public VeiculoAlarme CarregarAlarmePorCodigoDetalhes(int codigoAlarme)
         {
-            var ceta = SetoresEspecificacao.CarregarAlarmePorCodigo(codigoAlarme).Satisfeita();
-
-            IEnumerable<VeiculoAlarme> veoculoAlarme = _cliente.GetQuery<VeiculoAlarme>("Setores/Consulta/CarregarVeiculosAlarmes", ceta);
-
-            return veoculoAlarme.SingleOrDefault();
+            return _servico.CarregarAlarmePorCodigoDetalhes(codigoAlarme);
         }
 
         #endregion

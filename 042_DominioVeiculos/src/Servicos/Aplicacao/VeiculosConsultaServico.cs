@@ -36,7 +36,7 @@ namespace Dominio.Veiculos.Servicos.Aplicacao
         public VeiculosConsultaServico(IClienteGenerico client, ICache cache)
         {
             _client = client;
-            _servicoCache = new VeiculosConsultaServicoCache(cache, _client);
+            _servicoCache = new VeiculosConsultaServicoCache(cache, _client, this);
 
             // The static Mapper configuration is process-wide, so these maps are registered again
             // each time an instance is built.

@@ -34,6 +34,14 @@ namespace Dominio.Veiculos.Servicos.Aplicacao
     {
         #region Construtores
 
+        /// <summary>
+        /// As consultas que não guardam nada em cache vão ao serviço de aplicação que criou este cache.
+        /// </summary>
+        public VeiculosConsultaServicoCache(ICache cache, IClienteGenerico cliente, IVeiculosConsultaServico servico) : this(cache, cliente)
+        {
+            _servico = servico;
+        }
+
         public VeiculosConsultaServicoCache(ICache cache, IClienteGenerico cliente)
         {
             _cache = cache;
@@ -52,6 +60,7 @@ namespace Dominio.Veiculos.Servicos.Aplicacao
 
         private readonly ICache _cache;
         private readonly IClienteGenerico _cliente;
+        private readonly IVeiculosConsultaServico _servico;
         private readonly object _lock = new object();
 
         #endregion
@@ -435,140 +444,92 @@ namespace Dominio.Veiculos.Servicos.Aplicacao
 
         public IEnumerable<LinhaTabelaAtualInfo> CarregarLinhasOperacoesTempoRealSinoticoVeiculos()
         {
-            return _cliente.GetListaObjeto<LinhaTabelaAtualInfo>("Veiculos/Consulta/CarregarLinhasOperacoesTempoRealSinoticoVeiculos", new Dictionary<string, string>());
+            return _servico.CarregarLinhasOperacoesTempoRealSinoticoVeiculos();
         }
 
         public PermissoesControlePassagem CarregarPermissoesControlePassagemTipoUsuario(int codigoTipoUsuario)
         {
-            var parametros = new Dictionary<string, string> { { "codigoTipoUsuario", codigoTipoUsuario.ToString() } };
-            return _cliente.GetObject<PermissoesControlePassagem>("Veiculos/Consulta/CarregarPermissoesControlePassagemTipoUsuario", parametros);
+            return _servico.CarregarPermissoesControlePassagemTipoUsuario(codigoTipoUsuario);
         }
 
         public IEnumerable<VeiculoATelemetriaMotorista> CarregarVeiculosAlarmesTelemetria(int codigoVeiculo, List<int> codigosOperacoes, List<int> alarmesSelecionados, List<string> status, DateTime? dataHora, int? timezoneSelecionado, bool? maiorQue, int first, int skip, int nivelAcesso)
         {
-            var parametros = new Dictionary<string, string> { { "codigoVeiculo", codigoVeiculo.ToString() }, { "nivelAcesso", nivelAcesso.ToString() } };
-
-            // As listas vão como chaves indexadas ("status[0]", ...); lista vazia vai como a chave sem valor.
-            AdicionarLista(parametros, "codigosOperacoes", codigosOperacoes);
-            AdicionarLista(parametros, "alarmesSelecionados", alarmesSelecionados);
-            AdicionarLista(parametros, "status", status);
-
-            parametros["dataHora"] = dataHora.HasValue ? String.Format("{0:u}", dataHora.Value.ToUniversalTime()) : "";
-            parametros["timezoneSelecionado"] = timezoneSelecionado.ToString();
-            parametros["maiorQue"] = maiorQue.HasValue ? maiorQue.ToString() : "false";
-            parametros["first"] = first.ToString();
-            parametros["skip"] = skip.ToString();
-
-            return _cliente.GetListaObjeto<VeiculoATelemetriaMotorista>("Veiculos/Consulta/CarregarVeiculosAlarmesTelemetriaPaginado", parametros);
+            return _servico.CarregarVeiculosAlarmesTelemetria(codigoVeiculo, codigosOperacoes, alarmesSelecionados, status, dataHora, timezoneSelecionado, maiorQue, first, skip, nivelAcesso);
         }
 
         public TipoVeiculo CarregarTiposVeiculosPorCodigo(int codigo)
         {
-            var parametros = new Dictionary<string, string> { { "codigoTipoVeiculo", codigo.ToString() } };
-            return _cliente.GetObject<TipoVeiculo>("Veiculos/Consulta/CarregarTiposVeiculosPorCodigo", parametros);
+            return _servico.CarregarTiposVeiculosPorCodigo(codigo);
         }
 
         public AlarmesPendentes CarregarAtualizacaoAlarme(int codigoEmpresa)
         {
-            var parametros = new Dictionary<string, string> { { "codigoEmpresa", codigoEmpresa.ToString() } };
-            return _cliente.GetObject<AlarmesPendentes>("Veiculos/Consulta/CarregarAtualizacaoAlarme", parametros);
+            return _servico.CarregarAtualizacaoAlarme(codigoEmpresa);
         }
 
         public bool ExisteConvocacaoParaAlarme(int codigoAlarme)
         {
-            var filtroPesquisa = VeiculosEspecificacao.CarregarConvocacaoPorCodigo(codigoAlarme).Satisfeita();
-            var convocacoes = _cliente.GetQuery<VinculoConvocacaoAlarme>("Veiculos/Consulta/CarregarVinculosConvocacoesAlarmes", filtroPesquisa);
-
-            return convocacoes != null && convocacoes.FirstOrDefault() != null;
+            return _servico.ExisteConvocacaoParaAlarme(codigoAlarme);
         }
 
         public VeiculoAlarme CarregarAlarmePlotagem(int codigoAlarme)
         {
-            var parametros = new Dictionary<string, string> { { "codigoAlarme", codigoAlarme.ToString() } };
-            return _cliente.GetObject<VeiculoAlarme>("Veiculos/Consulta/CarregarAlarmePlotagem", parametros);
+            return _servico.CarregarAlarmePlotagem(codigoAlarme);
         }
 
         public List<VeiculoManutencao> CarregarManutencaoVeiculo(List<int> codigosVeiculos)
         {
-            var lista = _cliente.PostObject<List<VeiculoManutencao>, List<int>>("Veiculos/Consulta/CarregarManutencaoVeiculo", codigosVeiculos);
-            return lista ?? new List<VeiculoManutencao>();
+            return _servico.CarregarManutencaoVeiculo(codigosVeiculos);
         }
 
         public ListaJustificativas CarregarPorCodigoVinculacaoJustificativaRegraOrigem(string regraOrigem, int codigoEmpresa)
         {
-            var parametros = new Dictionary<string, string> { { "regraOrigem", regraOrigem }, { "codigoEmpresa", codigoEmpresa.ToString() } };
-            return _cliente.GetObject<ListaJustificativas>("Veiculos/Consulta/CarregarJustificativas", parametros);
+            return _servico.CarregarPorCodigoVinculacaoJustificativaRegraOrigem(regraOrigem, codigoEmpresa);
         }
 
         public VeiculoAlarme CarregarAlarmePorCodigoDetalhes(int codigoAlarme)
         {
-            var filtroPesquisa = VeiculosEspecificacao.CarregarAlarmePorCodigo(codigoAlarme).Satisfeita();
-            var alarmes = _cliente.GetQuery<VeiculoAlarme>("Veiculos/Consulta/CarregarVeiculosAlarmes", filtroPesquisa);
-
-            return alarmes != null ? alarmes.SingleOrDefault() : null;
+            return _servico.CarregarAlarmePorCodigoDetalhes(codigoAlarme);
         }
 
         public IEnumerable<HistoricoPonto> CarregarUltimosHistoricosPorQuantidade(int codigoVeiculo, int quantidade)
         {
-            var parametros = new Dictionary<string, string> { { "codigoVeiculo", codigoVeiculo.ToString() }, { "quantidade", quantidade.ToString() } };
-            var historicos = _cliente.GetListaObjeto<RastreamentoHistorico>("Veiculos/Consulta/CarregarUltimosHistoricosPorQuantidade", parametros);
-
-            return Mapper.Map<IEnumerable<HistoricoPonto>>(historicos);
+            return _servico.CarregarUltimosHistoricosPorQuantidade(codigoVeiculo, quantidade);
         }
 
         public List<HistoricoPonto> CarregarHistoricoPorData(int codigoVeiculo, DateTime dataInicio, DateTime dataFim, int? timezoneInicial, int? timezoneFinal)
         {
-            var parametros = new Dictionary<string, string>
-            {
-                { "codigoVeiculo", codigoVeiculo.ToString() },
-                { "dataInicio", String.Format("{0:u}", dataInicio.ToUniversalTime()) },
-                { "dataFim", String.Format("{0:u}", dataFim.ToUniversalTime()) },
-                { "timezoneInicial", timezoneInicial.ToString() },
-                { "timezoneFinal", timezoneFinal.ToString() }
-            };
-            var historicos = _cliente.GetListaObjeto<RastreamentoHistorico>("Veiculos/Consulta/CarregarRastreamentosHistoricos", parametros);
-
-            return Mapper.Map<IEnumerable<HistoricoPonto>>(historicos).OrderBy(h => h.Codigo).ToList();
+            return _servico.CarregarHistoricoPorData(codigoVeiculo, dataInicio, dataFim, timezoneInicial, timezoneFinal);
         }
 
         public IEnumerable<Forma> CarregarFormas(string valor, int codigoEmpresa)
         {
-            var filtroPesquisa = VeiculosEspecificacao.CarregarFormas(valor, codigoEmpresa).Satisfeita();
-            return _cliente.GetQuery<Forma>("Veiculos/Consulta/ConsultarFormasComCoordenadas", filtroPesquisa);
+            return _servico.CarregarFormas(valor, codigoEmpresa);
         }
 
         public IEnumerable<Referencia> ConsultaReferencia(string valor, int codigoEmpresa)
         {
-            var filtroPesquisa = VeiculosEspecificacao.CarregarReferencias(valor, codigoEmpresa).Satisfeita();
-            return _cliente.GetQuery<Referencia>("Veiculos/Consulta/ConsultaReferencia", filtroPesquisa);
+            return _servico.ConsultaReferencia(valor, codigoEmpresa);
         }
 
         public IEnumerable<Passagens> CarregarPassagens(ConsultaPassagem consultaPassagem)
         {
-            return _cliente.PostObject<IEnumerable<Passagens>, ConsultaPassagem>("Veiculos/Consulta/CarregarPassagens", consultaPassagem);
+            return _servico.CarregarPassagens(consultaPassagem);
         }
 
         public DetalhesPassagem CarregarDetalhesPassagem(int codigoVeiculo, DateTime dataInicio, DateTime dataFim)
         {
-            var parametros = new Dictionary<string, string>
-            {
-                { "codigoVeiculo", codigoVeiculo.ToString() },
-                { "dataInicio", String.Format("{0:u}", dataInicio.ToUniversalTime()) },
-                { "dataFim", String.Format("{0:u}", dataFim.ToUniversalTime()) }
-            };
-            return _cliente.GetObject<DetalhesPassagem>("Veiculos/Consulta/CarregarDetalhesPassagem", parametros);
+            return _servico.CarregarDetalhesPassagem(codigoVeiculo, dataInicio, dataFim);
         }
 
         public string BuscarHodometroVeiculo(int codigoVeiculo)
         {
-            var parametros = new Dictionary<string, string> { { "codigoVeiculo", codigoVeiculo.ToString() } };
-            return _cliente.GetObject<string>("Veiculos/Consulta/BuscarHodometroVeiculo", parametros);
+            return _servico.BuscarHodometroVeiculo(codigoVeiculo);
         }
 
         public IEnumerable<LinhaDE> CarregarLinhaVeiculo(string codigos)
         {
-            var parametros = new Dictionary<string, string> { { "codigos", codigos } };
-            return _cliente.GetListaObjeto<LinhaDE>("Veiculos/Consulta/CarregarLinhaVeiculo", parametros);
+            return _servico.CarregarLinhaVeiculo(codigos);
         }
 
         /// <summary>

@@ -35,7 +35,7 @@ namespace Dominio.VeiculosGenerico.Servicos.Aplicacao
             ICache cache)
         {
             _client = client;
-            _servicoCache = new VeiculosGenericoConsultaServicoCache(cache, _client);
+            _servicoCache = new VeiculosGenericoConsultaServicoCache(cache, _client, this);
 
             // Uses the static AutoMapper API, so these maps are global to the process and are
             // registered again each time this class is constructed.

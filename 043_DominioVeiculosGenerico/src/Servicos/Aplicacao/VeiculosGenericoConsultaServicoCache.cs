@@ -23,7 +23,16 @@ namespace Dominio.VeiculosGenerico.Servicos.Aplicacao
     {
         private readonly ICache _cache;
         private readonly IClienteGenerico _cliente;
+        private readonly IVeiculosGenericoConsultaServico _servico;
         private readonly object _lock = new object();
+
+        /// <summary>
+        /// As consultas que não guardam nada em cache vão ao serviço de aplicação que criou este cache.
+        /// </summary>
+        public VeiculosGenericoConsultaServicoCache(ICache cache, IClienteGenerico cliente, IVeiculosGenericoConsultaServico servico) : this(cache, cliente)
+        {
+            _servico = servico;
+        }
 
         public VeiculosGenericoConsultaServicoCache(ICache cache, IClienteGenerico cliente)
         {
@@ -593,12 +602,7 @@ namespace Dominio.VeiculosGenerico.Servicos.Aplicacao
 
         public IEnumerable<VeiculoItemGrid> PopularMotorista(ICollection<VeiculoItemGrid> veiculos)
         {
-            var sessoes = _cliente.PostObject<IEnumerable<EstatisticosAvlsSessoes>, IEnumerable<int>>("VeiculosGenerico/Consulta/CarregarMotoristasVeiculosTempoReal", veiculos.Select(x => x.CodigoVeiculo).ToList());
-
-            foreach (var veiculo in veiculos)
-                veiculo.Motorista = sessoes?.FirstOrDefault(s => s.CodigoVeiculo == veiculo.CodigoVeiculo)?.NomeMotorista ?? string.Empty;
-
-            return veiculos;
+            return _servico.PopularMotorista(veiculos);
         }
 
         /// <summary>
@@ -606,10 +610,7 @@ namespace Dominio.VeiculosGenerico.Servicos.Aplicacao
         /// </summary>
         public FiltroUsuarioVeiculo CarregarFiltroUsuarioVeiculo(int codigoUsuario)
         {
-            var especificacao = VeiculosGenericoEspecificacao.CarregarFiltroUsuarioVeiculoPorUsuario(codigoUsuario).Satisfeita();
-            var filtros = _cliente.GetQuery<FiltroUsuarioVeiculo>("VeiculosGenerico/Consulta/CarregarFiltrosUsuariosVeiculos", especificacao);
-
-            return filtros != null ? filtros.LastOrDefault() : null;
+            return _servico.CarregarFiltroUsuarioVeiculo(codigoUsuario);
         }
 
         public IList<VeiculoATelemetriaMotorista> CarregarVeiculosAlarmesTelemetria(int codigoVeiculo, DateTime dtAte, int diasAnteriores, List<string> alarmesSelecionados)
@@ -628,10 +629,7 @@ namespace Dominio.VeiculosGenerico.Servicos.Aplicacao
 
         public VeiculoATelemetriaMotorista CarregarVeiculosAlarmesTelemetriaPorCodigoAlarme(int codigoAlarme)
         {
-            var parametros = new Dictionary<string, string> { ["codigoAlarme"] = codigoAlarme.ToString() };
-            var alarmes = _cliente.GetListaObjeto<VeiculoATelemetriaMotorista>("VeiculosGenerico/Consulta/CarregarVeiculosAlarmesTelemetriaPorCodigoAlarme", parametros);
-
-            return alarmes != null ? alarmes.FirstOrDefault() : null;
+            return _servico.CarregarVeiculosAlarmesTelemetriaPorCodigoAlarme(codigoAlarme);
         }
 
         /// <summary>
@@ -640,63 +638,37 @@ namespace Dominio.VeiculosGenerico.Servicos.Aplicacao
         /// </summary>
         public IEnumerable<VeiculoATelemetriaMotorista> CarregarVeiculosAlarmesTelemetriaComFiltros(int codigoVeiculo, List<int> codigosOperacoes, List<string> alarmesSelecionados, List<string> status, DateTime? dataHora, bool? maiorQue, int first, int skip)
         {
-            var parametros = new Dictionary<string, string>
-            {
-                ["codigoVeiculo"] = codigoVeiculo.ToString(),
-                ["codigosOperacoes"] = codigosOperacoes != null ? string.Join(";", codigosOperacoes) : string.Empty,
-                ["dataHora"] = dataHora.HasValue ? string.Format("{0:u}", dataHora.Value.ToUniversalTime()) : string.Empty,
-                ["maiorQue"] = maiorQue.HasValue ? maiorQue.Value.ToString() : string.Empty,
-                ["first"] = first.ToString(),
-                ["skip"] = skip.ToString()
-            };
-            AdicionarLista(parametros, "alarmesSelecionados", alarmesSelecionados);
-            AdicionarLista(parametros, "status", status);
-
-            return _cliente.GetListaObjeto<VeiculoATelemetriaMotorista>("VeiculosGenerico/Consulta/CarregarVeiculosAlarmesTelemetriaPaginado", parametros);
+            return _servico.CarregarVeiculosAlarmesTelemetriaComFiltros(codigoVeiculo, codigosOperacoes, alarmesSelecionados, status, dataHora, maiorQue, first, skip);
         }
 
         public IEnumerable<VeiculoAlarmeResumo> CarregarAlarmesResumoPorOperacoes(string operacoes)
         {
-            var parametros = new Dictionary<string, string> { ["codigosOperacoesSelecionadas"] = operacoes };
-            return _cliente.GetListaObjeto<VeiculoAlarmeResumo>("VeiculosGenerico/Consulta/CarregarVeiculosAlarmesResumos", parametros);
+            return _servico.CarregarAlarmesResumoPorOperacoes(operacoes);
         }
 
         public VeiculoAlarme CarregarAlarmePlotagem(int codigoAlarme)
         {
-            var parametros = new Dictionary<string, string> { ["codigoAlarme"] = codigoAlarme.ToString() };
-            return _cliente.GetObject<VeiculoAlarme>("VeiculosGenerico/Consulta/CarregarAlarmePlotagem", parametros);
+            return _servico.CarregarAlarmePlotagem(codigoAlarme);
         }
 
         public VeiculoAlarme CarregarAlarmePorCodigoDetalhes(int codigoAlarme)
         {
-            var especificacao = VeiculosGenericoEspecificacao.CarregarAlarmePorCodigo(codigoAlarme).Satisfeita();
-            var alarmes = _cliente.GetQuery<VeiculoAlarme>("VeiculosGenerico/Consulta/CarregarVeiculosAlarmes", especificacao);
-
-            return alarmes != null ? alarmes.FirstOrDefault() : null;
+            return _servico.CarregarAlarmePorCodigoDetalhes(codigoAlarme);
         }
 
         public ListaJustificativas CarregarPorCodigoVinculacaoJustificativaRegraOrigem(string regraOrigem, int codigoEmpresa)
         {
-            var parametros = new Dictionary<string, string>
-            {
-                ["regraOrigem"] = regraOrigem,
-                ["codigoEmpresa"] = codigoEmpresa.ToString()
-            };
-            return _cliente.GetObject<ListaJustificativas>("VeiculosGenerico/Consulta/CarregarJustificativas", parametros);
+            return _servico.CarregarPorCodigoVinculacaoJustificativaRegraOrigem(regraOrigem, codigoEmpresa);
         }
 
         public TipoVeiculo CarregarTiposVeiculosPorCodigo(int codigo)
         {
-            var especificacao = VeiculosGenericoEspecificacao.CarregarTipoVeiculoPorCodigo(codigo).Satisfeita();
-            var tipos = _cliente.GetQuery<TipoVeiculo>("VeiculosGenerico/Consulta/CarregarTiposVeiculos", especificacao);
-
-            return tipos != null ? tipos.FirstOrDefault() : null;
+            return _servico.CarregarTiposVeiculosPorCodigo(codigo);
         }
 
         public TipoVeiculo CarregarTipoVeiculosPorCodigoVeiculo(int codigoVeiculo)
         {
-            var parametros = new Dictionary<string, string> { ["codigoVeiculo"] = codigoVeiculo.ToString() };
-            return _cliente.GetObject<TipoVeiculo>("VeiculosGenerico/Consulta/CarregarTipoVeiculosPorCodigoVeiculo", parametros);
+            return _servico.CarregarTipoVeiculosPorCodigoVeiculo(codigoVeiculo);
         }
 
         public IEnumerable<HistoricoPonto> CarregarHistoricoAdicional(int codigoVeiculo, DateTime dataBusca, CondicaoBuscaHistorico condicaoBuscaHistorico, int quantidade)
@@ -715,14 +687,7 @@ namespace Dominio.VeiculosGenerico.Servicos.Aplicacao
 
         public IEnumerable<HistoricoPonto> CarregarUltimosHistoricosPorQuantidade(int codigoVeiculo, int quantidade)
         {
-            var parametros = new Dictionary<string, string>
-            {
-                ["codigoVeiculo"] = codigoVeiculo.ToString(),
-                ["quantidade"] = quantidade.ToString()
-            };
-            var historico = _cliente.GetListaObjeto<RastreamentoHistorico>("VeiculosGenerico/Consulta/CarregarUltimosHistoricosPorQuantidade", parametros);
-
-            return historico != null ? historico.MapearListaPara<HistoricoPonto>().ToList() : new List<HistoricoPonto>();
+            return _servico.CarregarUltimosHistoricosPorQuantidade(codigoVeiculo, quantidade);
         }
 
         public List<HistoricoPonto> CarregarHistoricoPorData(int codigoVeiculo, DateTime dataInicio, DateTime dataFim)
@@ -769,80 +734,57 @@ namespace Dominio.VeiculosGenerico.Servicos.Aplicacao
 
         public Referencias CarregarReferenciasPorCodigoOperacao(int codigoOperacao)
         {
-            var parametros = new Dictionary<string, string> { ["codigoOperacao"] = codigoOperacao.ToString() };
-            return _cliente.GetObject<Referencias>("VeiculosGenerico/Consulta/CarregarReferenciasPorCodigoOperacao", parametros);
+            return _servico.CarregarReferenciasPorCodigoOperacao(codigoOperacao);
         }
 
         public TipoReferenciaForma CarregarTipoReferenciaFormaPorCodigoDoTipo(int codigoTipoReferencia, TipoReferencia tipoReferencia)
         {
-            var parametros = new Dictionary<string, string>
-            {
-                ["codigoTipoReferencia"] = codigoTipoReferencia.ToString(),
-                ["tipoReferencia"] = tipoReferencia.ToString()
-            };
-            return _cliente.GetObject<TipoReferenciaForma>("VeiculosGenerico/Consulta/CarregarTipoReferenciaFormaPorCodigoDoTipo", parametros);
+            return _servico.CarregarTipoReferenciaFormaPorCodigoDoTipo(codigoTipoReferencia, tipoReferencia);
         }
 
         public Sensores CarregarSensoresPorEmpresa(int codigoEmpresa)
         {
-            var parametros = new Dictionary<string, string> { ["codigoEmpresa"] = codigoEmpresa.ToString() };
-            return _cliente.GetObject<Sensores>("VeiculosGenerico/Consulta/CarregarSensoresPorEmpresa", parametros);
+            return _servico.CarregarSensoresPorEmpresa(codigoEmpresa);
         }
 
         public List<VeiculoManutencao> CarregarManutencaoVeiculo(List<int> codigosVeiculos)
         {
-            var manutencoes = _cliente.PostObject<List<VeiculoManutencao>, List<int>>("VeiculosGenerico/Consulta/CarregarManutencaoVeiculo", codigosVeiculos);
-            return manutencoes ?? new List<VeiculoManutencao>();
+            return _servico.CarregarManutencaoVeiculo(codigosVeiculos);
         }
 
         public IEnumerable<Setor> CarregarSetores(string valor, int codigoUsuario)
         {
-            var parametros = new Dictionary<string, string>
-            {
-                ["valor"] = valor,
-                ["codigoUsuario"] = codigoUsuario.ToString()
-            };
-            return _cliente.GetListaObjeto<Setor>("VeiculosGenerico/Consulta/CarregarSetoresComCoordenadas", parametros);
+            return _servico.CarregarSetores(valor, codigoUsuario);
         }
 
         public IEnumerable<Setor> CarregarSetoresUsuario(int codigoUsuario)
         {
-            var parametros = new Dictionary<string, string> { ["codigoUsuario"] = codigoUsuario.ToString() };
-            return _cliente.GetListaObjeto<Setor>("VeiculosGenerico/Consulta/CarregarSetoresUsuario", parametros);
+            return _servico.CarregarSetoresUsuario(codigoUsuario);
         }
 
         public string CarregarSetorVeiculo(int veiculoid)
         {
-            var parametros = new Dictionary<string, string> { ["codigoVeiculo"] = veiculoid.ToString() };
-            return _cliente.GetObject<string>("VeiculosGenerico/Consulta/CarregarSetorVeiculo", parametros);
+            return _servico.CarregarSetorVeiculo(veiculoid);
         }
 
         public IEnumerable<SetorArea> CarregarAreasSetor(int codigoSetor)
         {
-            var parametros = new Dictionary<string, string> { ["codigoSetor"] = codigoSetor.ToString() };
-            return _cliente.GetListaObjeto<SetorArea>("VeiculosGenerico/Consulta/CarregarAreasSetor", parametros);
+            return _servico.CarregarAreasSetor(codigoSetor);
         }
 
         public IEnumerable<MacroSetorCoordenada> CarregarCoordenadasMacroSetor(int codigoMacroSetor)
         {
-            var parametros = new Dictionary<string, string> { ["codigoMacroSetor"] = codigoMacroSetor.ToString() };
-            return _cliente.GetListaObjeto<MacroSetorCoordenada>("VeiculosGenerico/Consulta/CarregarCoordenadasMacroSetor", parametros);
+            return _servico.CarregarCoordenadasMacroSetor(codigoMacroSetor);
         }
 
         public IEnumerable<MacroSetor> CarregarMacroSetores(int codigoEmpresa)
         {
-            var parametros = new Dictionary<string, string> { ["codigoEmpresa"] = codigoEmpresa.ToString() };
-            return _cliente.GetListaObjeto<MacroSetor>("VeiculosGenerico/Consulta/CarregarMacroSetores", parametros);
+            return _servico.CarregarMacroSetores(codigoEmpresa);
         }
 
         public IEnumerable<ReferenciaForma> ConsultaReferencias(string valor, int codigoEmpresa)
         {
-            var parametros = new Dictionary<string, string>
-            {
-                ["valor"] = valor,
-                ["codigoEmpresa"] = codigoEmpresa.ToString()
-            };
-            return _cliente.GetListaObjeto<ReferenciaForma>("VeiculosGenerico/Consulta/ConsultaReferencias", parametros);
+            return _servico.ConsultaReferencias(valor, codigoEmpresa);
         }
 
         /// <summary>
@@ -863,24 +805,17 @@ namespace Dominio.VeiculosGenerico.Servicos.Aplicacao
 
         public IEnumerable<Passagens> CarregarPassagens(ConsultaPassagem consultaPassagem)
         {
-            return _cliente.PostObject<IEnumerable<Passagens>, ConsultaPassagem>("VeiculosGenerico/Consulta/CarregarPassagens", consultaPassagem);
+            return _servico.CarregarPassagens(consultaPassagem);
         }
 
         public DetalhesPassagem CarregarDetalhesPassagens(int codigoVeiculo, DateTime dataInicio, DateTime dataFim)
         {
-            var parametros = new Dictionary<string, string>
-            {
-                ["codigoVeiculo"] = codigoVeiculo.ToString(),
-                ["dataInicio"] = string.Format("{0:u}", dataInicio.ToUniversalTime()),
-                ["dataFim"] = string.Format("{0:u}", dataFim.ToUniversalTime())
-            };
-            return _cliente.GetObject<DetalhesPassagem>("VeiculosGenerico/Consulta/CarregarDetalhesPassagens", parametros);
+            return _servico.CarregarDetalhesPassagens(codigoVeiculo, dataInicio, dataFim);
         }
 
         public PermissoesControlePassagem CarregarPermissoesControlePassagemTipoUsuario(int codigoTipoUsuario)
         {
-            var parametros = new Dictionary<string, string> { ["codigoTipoUsuario"] = codigoTipoUsuario.ToString() };
-            return _cliente.GetObject<PermissoesControlePassagem>("VeiculosGenerico/Consulta/CarregarPermissoesControlePassagemTipoUsuario", parametros);
+            return _servico.CarregarPermissoesControlePassagemTipoUsuario(codigoTipoUsuario);
         }
 
         /// <summary>
@@ -889,28 +824,12 @@ namespace Dominio.VeiculosGenerico.Servicos.Aplicacao
         /// </summary>
         public List<Setor> CarregarSetoresPorPonto(double latitude, double longitude, int codigoUsuario)
         {
-            var parametros = new Dictionary<string, string> { ["codigoUsuario"] = codigoUsuario.ToString() };
-            var setores = _cliente.GetListaObjeto<Setor>("Setores/Consulta/CarregarSetoresAreasECoordenadasPorUsuario", parametros) ?? new List<Setor>();
-            var ponto = new InfraEstrutura.Util.Posicao(latitude, longitude);
-
-            return setores.Where(setor =>
-            {
-                var poligonos = (setor.Areas ?? new List<SetorArea>())
-                    .Select(a => a.Coordenadas != null ? a.Coordenadas.Select(c => new InfraEstrutura.Util.Posicao((double)c.Latitude, (double)c.Longitude)).ToList() : new List<InfraEstrutura.Util.Posicao>())
-                    .ToList();
-                return InfraEstrutura.Util.IdentificaPontoForma.IsPointInListPolygon(poligonos, ponto, true);
-            }).ToList();
+            return _servico.CarregarSetoresPorPonto(latitude, longitude, codigoUsuario);
         }
 
         public IEnumerable<HistoricoTrena> CarregarDadosTrena(int codigoVeiculo, DateTime dataInicio, DateTime dataFim)
         {
-            var parametros = new Dictionary<string, string>
-            {
-                ["codigoVeiculo"] = codigoVeiculo.ToString(),
-                ["dataInicio"] = string.Format("{0:u}", dataInicio.ToUniversalTime()),
-                ["dataFim"] = string.Format("{0:u}", dataFim.ToUniversalTime())
-            };
-            return _cliente.GetListaObjeto<HistoricoTrena>("VeiculosGenerico/Consulta/CarregarDadosTrena", parametros);
+            return _servico.CarregarDadosTrena(codigoVeiculo, dataInicio, dataFim);
         }
 
         #endregion
