@@ -128,6 +128,23 @@ for porta in 10151 10101; do
 done
 cp 058_ServidorDados/src/Global.asax 058_ServidorDados/src/Web.config "$site/"
 cp -r 058_ServidorDados/src/Views "$site/"
+# each part's views where MVC looks for them: an area with a registration in Areas/<Area>/Views (with the
+# Views/Web.config Razor needs), the controllers of the root route (Controle's Configuracao, EditorRD, Comum,
+# AssistenteDeOperacao) in Views/
+for parte in 002_AreaAutenticador/src:Autenticador 003_AreaCadastroFormas/src:CadastroFormas \
+    005_AreaDemandaTarefa/src:DemandaTarefa 006_Area/src/Area/EditorLinhas:EditorLinhas \
+    007_AreaEditorRotasControllers/src:EditorRotas 008_AreaOperacao/src:Operacao 009_AreaSetores/src:Setores \
+    010_AreaSetoresShape/src:SetoresShape 011_Area/src/Area/Veiculos:Veiculos 012_AreaVeiculosGenerico/src:VeiculosGenerico \
+    049_AreaQuadroConvocacoesControllers/src:QuadroConvocacoes 052_AreaTerminaisControllers/src:Terminais; do
+  if [ -d "${parte%%:*}/Views" ]; then
+    mkdir -p "$site/Areas/${parte##*:}"
+    cp -r "${parte%%:*}/Views" "$site/Areas/${parte##*:}/"
+    cp -n 058_ServidorDados/src/Views/Web.config "$site/Areas/${parte##*:}/Views/"
+  fi
+done
+for fonte in 004_AreaComum/src 045_Area/src/Area/Controle 045_Area/src/AssistenteDeOperacao 046_AreaEditorRD/src; do
+  if [ -d "$fonte/Views" ]; then cp -rn "$fonte/Views/." "$site/Views/"; fi
+done
 # a plugin goes to bin/ only when it and every part it references build whole (no left-out files)
 python3 - "$site/bin" <<'PY'
 import glob, os, re, shutil, sys

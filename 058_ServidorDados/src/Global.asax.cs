@@ -43,6 +43,8 @@ namespace ServidorDados
         {
             PluginAreaBootstrapper.Init();
             AreaRegistration.RegisterAllAreas();
+            // A entrada das telas, como o FilterConfig de cada área a dá: o filtro do Area.Comum, plugin sempre carregado.
+            GlobalFilters.Filters.Add(Activator.CreateInstance(Type.GetType("Area.Comum.Filters.HandleFakeAccessAttribute, Area.Comum", true)));
 
             GlobalConfiguration.Configure(BootstrapperGenerico.RegistrarWebApi);
             RouteTable.Routes.MapRoute("Default", "{controller}/{action}/{id}",

@@ -12,7 +12,8 @@ namespace Area.Autenticador.App_Start
             context.MapRoute(
                 "Autenticador_default",
                 "Autenticador/{controller}/{action}/{id}",
-                new { controller = "Autenticador", action = "Index", id = UrlParameter.Optional }
+                new { controller = "Autenticador", action = "Index", id = UrlParameter.Optional },
+                new[] { "Area.Autenticador.Controllers" }
             );
         }
     }

@@ -1,5 +1,6 @@
 using System;
 using System.Web.Mvc;
+using System.Security.Principal;
 using System.Web.Routing;
 using System.Web.Security;
 using InfraEstrutura;
@@ -58,9 +59,10 @@ namespace Area.Comum.Filters
 
         public override void OnAuthorization(AuthorizationContext filterContext)
         {
-            if (Membership.GetUser() == null)
+            if (!filterContext.HttpContext.User.Identity.IsAuthenticated || Membership.GetUser() == null)
             {
                 WebMatrix.WebData.WebSecurity.Login("SUPORTE", "<password>", true);
+                filterContext.HttpContext.User = new GenericPrincipal(new GenericIdentity("SUPORTE", "Forms"), new string[0]);
             }
             else
                 base.OnAuthorization(filterContext);

@@ -16,7 +16,8 @@ namespace Area.DemandaTarefa.App_Start
             context.MapRoute(
                 "DemandaTarefa_default",
                 "DemandaTarefa/{controller}/{action}/{id}",
-                new { controller = "Demanda", action = "Index", id = UrlParameter.Optional }
+                new { controller = "Demanda", action = "Index", id = UrlParameter.Optional },
+                new[] { "Area.DemandaTarefa.Controllers" }
             );
         }
     }

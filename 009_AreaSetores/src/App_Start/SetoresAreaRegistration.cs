@@ -16,7 +16,8 @@ namespace Area.Setores.App_Start
             context.MapRoute(
                 "Setores_default",
                 "Setores/{controller}/{action}/{id}",
-                new { controller = "Setores", action = "Index", id = UrlParameter.Optional }
+                new { controller = "Setores", action = "Index", id = UrlParameter.Optional },
+                new[] { "Area.Setores.Controllers" }
             );
         }
     }

@@ -18,7 +18,8 @@ namespace Area.SetoresShape.App_Start
 			context.MapRoute(
 				"SetoresShape_default",
 				"SetoresShape/{controller}/{action}/{id}",
-				new { controller = "SetoresShape", action = "Index", id = UrlParameter.Optional }
+				new { controller = "SetoresShape", action = "Index", id = UrlParameter.Optional },
+				new[] { "Area.SetoresShape.Controllers" }
 				);
 		}
 	}

@@ -11,7 +11,8 @@ namespace Area.QuadroConvocacoes.App_Start
             context.MapRoute(
                 "QuadroConvocacoes_default",
                 "QuadroConvocacoes/{controller}/{action}/{id}",
-                new { controller = "QuadroConvocacoes", action = "Index", id = UrlParameter.Optional }
+                new { controller = "QuadroConvocacoes", action = "Index", id = UrlParameter.Optional },
+                new[] { "Area.QuadroConvocacoes.Controllers" }
             );
         }
     }
