@@ -29,8 +29,10 @@ namespace InfraEstrutura.Dapper
         {
             get
             {
-                if (_connection == null)
-                    _connection = new FbConnection(ConfigurationManager.ConnectionStrings[_nomeConexao].ConnectionString);
+                // Outside the command's TransactionScope (Enlist false): the handlers open their own
+                // transaction on it, and the one that disposed it gets a new one.
+                if (_connection == null || string.IsNullOrEmpty(_connection.ConnectionString))
+                    _connection = new FbConnection(new FbConnectionStringBuilder(ConfigurationManager.ConnectionStrings[_nomeConexao].ConnectionString) { Enlist = false }.ToString());
                 return _connection;
             }
         }

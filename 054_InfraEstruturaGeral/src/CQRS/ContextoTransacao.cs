@@ -31,7 +31,10 @@ namespace InfraEstrutura.Geral.CQRS
         public ContextoTransacao(IContextoComandoDominio<TContexto> contexto, IsolationLevel nivelIsolamento = IsolationLevel.Serializable)
         {
             TransactionOptions opcoes = new TransactionOptions();
-            opcoes.IsolationLevel = nivelIsolamento;            
+            // Firebird runs Serializable as table stability, which locks each table the command
+            // reads against the writes of the handlers' own Dapper transactions; its snapshot
+            // (RepeatableRead) keeps the reads stable without table locks.
+            opcoes.IsolationLevel = nivelIsolamento == IsolationLevel.Serializable ? IsolationLevel.RepeatableRead : nivelIsolamento;
             _transacao = new TransactionScope(TransactionScopeOption.Required, opcoes);
 
             _contextoDominio = contexto;

@@ -87,7 +87,10 @@ namespace InfraEstrutura.Geral.CQRS
 
                 //Chama o manipulador de comando do command generico.
                 var resposta = ExecutarComando(comando);
-                Commit();
+                // A handler that catches its own error answers a failure: its transaction is left
+                // uncompleted, so the scope rolls back what it saved.
+                if (resposta?.IsSucesso != false || !PossuiTransacaoAberta())
+                    Commit();
                 return resposta;
             }
             catch (DbEntityValidationException erro) {

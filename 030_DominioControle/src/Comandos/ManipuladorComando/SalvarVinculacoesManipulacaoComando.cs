@@ -138,7 +138,7 @@ namespace Dominio.Controle.Comandos.ManipuladorComando
             Repositorio.SaveChanges();
 
             // The response carries no entity, only a success flag.
-            return new RespostaComandoGenerico<ConfiguracaoAppTabela>
+            return new RespostaComandoGenerico<ConfiguracaoAppVinculacao>
             {
                 Resposta = null,
                 IsSucesso = true

@@ -39,7 +39,7 @@ namespace Area.EditorLinhas.Controllers
             _cacheLinhas = cacheLinhas;
 
             Mapper.CreateMap<LinhaEntidadeViewModel, TerminalCoordenadaOV>();
-            Mapper.CreateMap<List<LinhaViewModel>, List<LinhaOV>>();
+            Mapper.CreateMap<LinhaOV, LinhaViewModel>();
             Mapper.CreateMap<LinhaEnlace, LinhaEnlaceOV>();
             Mapper.CreateMap<LinhaEntidadeViewModel, LinhaEntidadeOV>();
 
@@ -599,7 +599,7 @@ namespace Area.EditorLinhas.Controllers
             return resposta.ToJson();
         }
 
-        public IEnumerable<LinhaViewModel> Get()
+        public string Get()
         {
             var result = GetLinhas();
 
@@ -610,7 +610,7 @@ namespace Area.EditorLinhas.Controllers
                                .Take(20);
                 lista.ForEach(linha => linha.Selecionada = linhas.FirstOrDefault(x => x.Codigo == linha.Codigo) != null);
 
-                return lista;
+                return lista.ToJson();
             }
             else
                 return null;
