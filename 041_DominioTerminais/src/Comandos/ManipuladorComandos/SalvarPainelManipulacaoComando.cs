@@ -127,13 +127,13 @@ namespace Dominio.Terminais.Comandos.ManipuladorComandos
                 // message.
                 Logger.Error(new Exception(mensagem));
 
-                return new RespostaComandoGenerico<string>() { IsSucesso = false, Mensagem = XMLResourceReader.ReadXML(EMensagensRetornoPainel.PainelSalvarFalha) };
+                return new RespostaComandoGenerico<Paineis>() { IsSucesso = false, Mensagem = XMLResourceReader.ReadXML(EMensagensRetornoPainel.PainelSalvarFalha) };
             }
             catch (Exception e)
             {
                 Logger.Error(e);
 
-                return new RespostaComandoGenerico<string>() { IsSucesso = false, Mensagem = XMLResourceReader.ReadXML(EMensagensRetornoPainel.PainelSalvarFalha) };
+                return new RespostaComandoGenerico<Paineis>() { IsSucesso = false, Mensagem = XMLResourceReader.ReadXML(EMensagensRetornoPainel.PainelSalvarFalha) };
             }
             finally
             {
