@@ -28,13 +28,10 @@ namespace Enterprise.Tests.Site
 
         public static string Texto(this HttpResponseMessage resposta) => resposta.Content.ReadAsStringAsync().Result;
 
-        // Read once: a command run in process may leave ConfigurationManager on the web configuration.
-        private static readonly string ConexaoBanco = ConfigurationManager.ConnectionStrings["ServidorDadosContexto"].ConnectionString;
-
         /// <summary>Runs one parameterised statement (@p0, @p1, ...) and gives the first column of its first row.</summary>
         public static object Sql(string sql, params object[] valores)
         {
-            using (var conexao = new FbConnection(ConexaoBanco))
+            using (var conexao = new FbConnection(ConfigurationManager.ConnectionStrings["ServidorDadosContexto"].ConnectionString))
             using (var comando = new FbCommand(sql, conexao))
             {
                 for (var i = 0; i < valores.Length; i++)
