@@ -46,6 +46,8 @@ namespace InfraEstrutura.BarramentoComando
         public IRespostaComando EnviarComandoGenerico<TComando>(TComando comando) where TComando : Comando
         {
             var manipulador = Resolver<IManipuladorComandoGenerico<TComando>>();
+            // The handlers log their own errors through this property.
+            manipulador.Logger = new Logger();
 
             return manipulador.Executar(comando);
         }

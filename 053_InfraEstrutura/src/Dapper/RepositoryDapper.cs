@@ -32,51 +32,60 @@ namespace InfraEstrutura.Dapper
                 // Outside the command's TransactionScope (Enlist false): the handlers open their own
                 // transaction on it, and the one that disposed it gets a new one.
                 if (_connection == null || string.IsNullOrEmpty(_connection.ConnectionString))
-                    _connection = new FbConnection(new FbConnectionStringBuilder(ConfigurationManager.ConnectionStrings[_nomeConexao].ConnectionString) { Enlist = false }.ToString());
+                    _connection = NovaConexao();
                 return _connection;
             }
+        }
+
+        /// <summary>
+        /// The queries below run each on a connection of their own, apart from the transaction a
+        /// handler may hold on Connection.
+        /// </summary>
+        private IDbConnection NovaConexao()
+        {
+            return new FbConnection(new FbConnectionStringBuilder(ConfigurationManager.ConnectionStrings[_nomeConexao].ConnectionString) { Enlist = false }.ToString());
         }
 
         #region Dapper
 
         public void Execute(string sql)
         {
-            Connection.Execute(sql);
+            NovaConexao().Execute(sql);
         }
 
         public void Execute(string sql, object param)
         {
-            Connection.Execute(sql, param);
+            NovaConexao().Execute(sql, param);
         }
 
         public IEnumerable<dynamic> GetList(string sql, object param = null, bool buffer = true)
         {
-            return Connection.Query(sql, param, buffered: buffer);
+            return NovaConexao().Query(sql, param, buffered: buffer);
         }
 
         public IEnumerable<T> GetList<T>(string sql, object param = null, bool buffer = true)
         {
-            return Connection.Query<T>(sql, param, buffered: buffer);
+            return NovaConexao().Query<T>(sql, param, buffered: buffer);
         }
 
         public IEnumerable<F> GetList<F, S>(string sql, Func<F, S, F> map, object param = null, string splitOn = "CODIGO")
         {
-            return Connection.Query(sql, map, param, splitOn: splitOn);
+            return NovaConexao().Query(sql, map, param, splitOn: splitOn);
         }
 
         public IEnumerable<F> GetList<F, S, T>(string sql, Func<F, S, T, F> map, object param = null, string splitOn = "CODIGO")
         {
-            return Connection.Query(sql, map, param, splitOn: splitOn);
+            return NovaConexao().Query(sql, map, param, splitOn: splitOn);
         }
 
         public IEnumerable<F> GetList<F, S, T, FO>(string sql, Func<F, S, T, FO, F> map, object param = null, string splitOn = "CODIGO")
         {
-            return Connection.Query(sql, map, param, splitOn: splitOn);
+            return NovaConexao().Query(sql, map, param, splitOn: splitOn);
         }
 
         public T GetOne<T>(string sql)
         {
-            return Connection.Query<T>(sql).FirstOrDefault();
+            return NovaConexao().Query<T>(sql).FirstOrDefault();
         }
 
         #endregion Dapper

@@ -91,12 +91,15 @@ namespace Dominio.EditorRD.Especificacao.Comandos.Manipuladores
                     setorManual.CodigoTurno = comando.Apontamento.CodigoTurno;
                     setorManual.Observacao = comando.Apontamento.Observacao;
 
-                    IComumConsultaServicoDados servicoCache = (IComumConsultaServicoDados)GlobalConfiguration.Configuration.DependencyResolver.GetService(typeof(IComumConsultaServicoDados));
+                    // The service comes from a scope of its own, disposed once the drivers are read:
+                    // the resolver's root instance is shared by every request.
+                    var escopo = GlobalConfiguration.Configuration.DependencyResolver.BeginScope();
+                    IComumConsultaServicoDados servicoCache = (IComumConsultaServicoDados)escopo.GetService(typeof(IComumConsultaServicoDados));
                     List<FlagStatusCache> flags = servicoCache.CarregarFlagStatus();
-                    ((IDisposable)servicoCache).Dispose();
 
                     bool existeSetorRota = Repositorio.CarregarTodos<SetorRota>().Any(x => x.CodigoSetor == setorManual.CodigoSetor);
                     CarregarMotoristas(setorManual, comando.Apontamento.ListaApontamentos, comando.CodigoEmpresa, servicoCache, flags);
+                    escopo.Dispose();
                     SetarStatusSetorRealizado(setorManual, comando.Apontamento.ListaApontamentos, existeSetorRota, mudouDataExecucao, transaction, connection);
 
                     InserirSetorManualColeta(setorManual, comando.Apontamento.ListaApontamentos);
