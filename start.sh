@@ -114,7 +114,7 @@ bash servidores.sh
 
 site=$run/ServidorDados
 rm -rf "$site"
-mkdir -p "$site/bin" "$run/logs" "$run/arquivos/convocacoes" "$run/arquivos/logos"
+mkdir -p "$site/bin" "$run/logs" "$run/arquivos/convocacoes" "$run/arquivos/logos" "$run/arquivos/apk"
 
 # stand-ins of the outside tracking servers: the Delphi bus (RemObjects) and the CyraVan line service (WCF)
 MONO_IOMAP=all nohup mono stubs/ServidorBusRemObjects/bin/Debug/ServidorBusRemObjects.exe http://127.0.0.1:10151/ \

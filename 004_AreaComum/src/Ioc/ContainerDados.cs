@@ -3,6 +3,9 @@ using Unity;
 using Dominio.Comum.Contratos.Dados;
 using Dominio.Comum.Tasks;
 using Contexto.Comum.Mapeamentos;
+using Area.Comum.Tasks;
+using System.IO;
+using System.Web.Hosting;
 
 namespace Area.Comum.Ioc
 {
@@ -12,6 +15,7 @@ namespace Area.Comum.Ioc
         {
             var comumConsultaServicoDados = containerAtual.Resolve<IComumConsultaServicoDados>();
             TaskRecycleCacheComum.CreateInstance(comumConsultaServicoDados);
+            ReciclarLogElmahTask.CreateInstance(24, Path.Combine(HostingEnvironment.ApplicationPhysicalPath ?? "", "App_Data"));
 
             return containerAtual;
         }

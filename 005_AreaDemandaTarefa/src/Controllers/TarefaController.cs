@@ -511,7 +511,7 @@ namespace Area.DemandaTarefa.Controllers
         [HttpPost]
         public string SalvarEnviarTarefa(List<TarefaOV> tarefas)
         {
-            tarefas.ForEach(tarefa => this.SalvarTarefa(tarefa));
+            tarefas.ForEach(tarefa => tarefa.Codigo = JsonConvert.DeserializeObject<Tarefa>(this.SalvarTarefaCommon(tarefa, (UsuarioMembership)Membership.GetUser()).Objeto.ToJson())?.Codigo ?? tarefa.Codigo);
             var response = _servicoComando.EnviarTarefas(tarefas);
             return response.ToJson();
         }

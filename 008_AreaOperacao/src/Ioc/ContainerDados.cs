@@ -33,6 +33,7 @@ namespace Area.Operacao.Ioc
 
       // The null-conditional leaves Operacoes null when CarregarOperacoes returns null.
       HelperOperacoes.Operacoes = operacoesDados.CarregarOperacoes()?.ToList();
+      Dominio.Operacao.Tasks.ReciclarLogElmahTask.CreateInstance(24, System.IO.Path.Combine(System.Web.Hosting.HostingEnvironment.ApplicationPhysicalPath ?? "", "App_Data"));
 
 
       // The connector is only built here; bridge2 is not stored or used later in this method.
