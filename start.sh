@@ -95,7 +95,8 @@ parar() {
   [ -f "$run/fastcgi.pid" ] && kill "$(cat "$run/fastcgi.pid")" 2>/dev/null || true
   [ -f "$run/servidor-bus.pid" ] && kill "$(cat "$run/servidor-bus.pid")" 2>/dev/null || true
   [ -f "$run/cyravan.pid" ] && kill "$(cat "$run/cyravan.pid")" 2>/dev/null || true
-  rm -f "$run/nginx.pid" "$run/fastcgi.pid" "$run/servidor-bus.pid" "$run/cyravan.pid"
+  [ -f "$run/servidor-smtp.pid" ] && kill "$(cat "$run/servidor-smtp.pid")" 2>/dev/null || true
+  rm -f "$run/nginx.pid" "$run/fastcgi.pid" "$run/servidor-bus.pid" "$run/cyravan.pid" "$run/servidor-smtp.pid"
 }
 parar
 [ "${1:-}" = stop ] && exit 0
@@ -105,6 +106,7 @@ command -v mono > /dev/null || faltam="$faltam mono-complete"
 command -v fastcgi-mono-server4 > /dev/null || faltam="$faltam mono-fastcgi-server4"
 command -v nginx > /dev/null || faltam="$faltam nginx"
 command -v curl > /dev/null || faltam="$faltam curl"
+command -v openssl > /dev/null || faltam="$faltam openssl"
 if [ -n "$faltam" ]; then
   apt-get update -qq && DEBIAN_FRONTEND=noninteractive apt-get install -y -qq $faltam
 fi
@@ -123,7 +125,20 @@ echo $! > "$run/servidor-bus.pid"
 MONO_IOMAP=all nohup mono stubs/ServicoLinhasCyraVan/bin/Debug/ServicoLinhasCyraVan.exe http://127.0.0.1:10101/ServicoLinhas \
   > "$run/logs/cyravan.log" 2>&1 &
 echo $! > "$run/cyravan.pid"
-for porta in 10151 10101; do
+# stand-in of the mail server (SMTP with STARTTLS on 10025, each message kept in run/logs/smtp); its
+# certificate is made once and trusted only by the site, through the Mono store under run/smtp
+if [ ! -f "$run/smtp/localhost.pfx" ]; then
+  mkdir -p "$run/smtp"
+  openssl req -x509 -newkey rsa:2048 -nodes -days 3650 -subj /CN=localhost -addext subjectAltName=DNS:localhost \
+    -keyout "$run/smtp/localhost.key" -out "$run/smtp/localhost.crt" 2> /dev/null
+  openssl pkcs12 -export -passout pass: -keypbe PBE-SHA1-3DES -certpbe PBE-SHA1-3DES -macalg sha1 \
+    -inkey "$run/smtp/localhost.key" -in "$run/smtp/localhost.crt" -out "$run/smtp/localhost.pfx"
+  XDG_CONFIG_HOME="$run/smtp" cert-sync --quiet --user "$run/smtp/localhost.crt"
+fi
+MONO_IOMAP=all nohup mono stubs/ServidorSmtp/bin/Debug/ServidorSmtp.exe 10025 "$run/logs/smtp" "$run/smtp/localhost.pfx" \
+  > "$run/logs/servidor-smtp.log" 2>&1 &
+echo $! > "$run/servidor-smtp.pid"
+for porta in 10151 10101 10025; do
   for i in $(seq 1 60); do (echo > "/dev/tcp/127.0.0.1/$porta") 2> /dev/null && break; sleep 1; done
 done
 cp 058_ServidorDados/src/Global.asax 058_ServidorDados/src/Web.config "$site/"
@@ -181,7 +196,7 @@ http {
 }
 NGINX
 
-MONO_IOMAP=all nohup fastcgi-mono-server4 /applications=/:"$site" /socket=tcp:127.0.0.1:9000 \
+XDG_CONFIG_HOME="$run/smtp" MONO_IOMAP=all nohup fastcgi-mono-server4 /applications=/:"$site" /socket=tcp:127.0.0.1:9000 \
   /logfile="$run/logs/fastcgi.log" /loglevels=Standard > "$run/logs/fastcgi.out" 2>&1 &
 echo $! > "$run/fastcgi.pid"
 nginx -c "$run/nginx.conf"

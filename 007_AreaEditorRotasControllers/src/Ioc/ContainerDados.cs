@@ -10,10 +10,11 @@ namespace Area.EditorRotas.Ioc
     {
         public static IUnityContainer ConfigurarContainer(IUnityContainer containerAtual)
         {
-            //inicializar threads
-            var consulta = containerAtual.Resolve<IEditorRotasConsultaServicoDados>();
-            CriacaoPacmansTask.CreateInstace(containerAtual.Resolve<RepositorioComandoDominioGenerico<ContextoEditorRotas>>(), consulta);
-            AtivacaoRotaTask.CreateInstace(containerAtual.Resolve<IEditorRotasComandoServicoDados>(), consulta);
+            //inicializar threads, cada uma com seus serviços (e seu contexto), pois rodam ao mesmo tempo
+            var escopoPacmans = containerAtual.CreateChildContainer();
+            CriacaoPacmansTask.CreateInstace(escopoPacmans.Resolve<RepositorioComandoDominioGenerico<ContextoEditorRotas>>(), escopoPacmans.Resolve<IEditorRotasConsultaServicoDados>());
+            var escopoAtivacao = containerAtual.CreateChildContainer();
+            AtivacaoRotaTask.CreateInstace(escopoAtivacao.Resolve<IEditorRotasComandoServicoDados>(), escopoAtivacao.Resolve<IEditorRotasConsultaServicoDados>());
 
             return containerAtual;
         }
