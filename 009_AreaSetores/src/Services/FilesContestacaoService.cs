@@ -142,7 +142,7 @@ namespace Area.Setores.Services
                     var extensao = arquivo.Split('.');
                     string arquivoCaminho = path + "\\" + arquivo.Replace("." + extensao[extensao.Length - 1], "") + "_" + data.ToString("ddMMyyyy HHmmss") + "." + extensao[extensao.Length - 1];
 
-                    var file = fileEntries.FirstOrDefault(x => x.Equals(arquivoCaminho));
+                    var file = fileEntries.FirstOrDefault(x => x.Replace('\\', '/').Equals(arquivoCaminho.Replace('\\', '/')));
                     if (file == null)
                         return null;
 

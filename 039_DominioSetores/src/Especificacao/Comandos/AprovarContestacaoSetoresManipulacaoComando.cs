@@ -125,8 +125,8 @@ namespace Dominio.Setores.Especificacao.Comandos.ManipulacaoComando
                     {
                         contestacaoSalva.StatusContestacao = StatusContestacao.Finalizada;
                         contestacaoSalva.CodigoUsuario = comando.CodigoUsuario;
-                        SalvarHistorico(contestacaoSalva, comando);
                         repContestacao.Atualizar(contestacaoSalva);
+                        SalvarHistorico(contestacaoSalva, comando);
                     }
                     else
                     {
