@@ -26,6 +26,8 @@ namespace Enterprise.Tests.Site
             Cliente.Value.PostAsync(caminho, new FormUrlEncodedContent(Enumerable.Range(0, camposEValores.Length / 2)
                 .Select(i => new KeyValuePair<string, string>(camposEValores[2 * i], camposEValores[2 * i + 1])))).Result;
 
+        public static HttpResponseMessage Post(string caminho, HttpContent conteudo) => Cliente.Value.PostAsync(caminho, conteudo).Result;
+
         public static string Texto(this HttpResponseMessage resposta) => resposta.Content.ReadAsStringAsync().Result;
 
         /// <summary>Runs one parameterised statement (@p0, @p1, ...) and gives the first column of its first row.</summary>

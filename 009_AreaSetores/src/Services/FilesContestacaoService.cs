@@ -66,6 +66,7 @@ namespace Area.Setores.Services
         {
             var arquivosNomes = new List<string>();
             var arquivosGerados = new List<string>();
+            path = path.Replace('\\', Path.DirectorySeparatorChar);
             for (int i = 0; i < files.Count; i++)
             {
                 byte[] imageBytes = null;
@@ -95,7 +96,7 @@ namespace Area.Setores.Services
                 // sharing a name and timestamp would overwrite each other.
                 fileName = count > 1 ? string.Format("{0} ({1})", fileName, count - 1) : fileName;
 
-                string filePath = path + "\\" + fileName + "_" + data.ToString("ddMMyyyy HHmmss") + "." + extensao[extensao.Length - 1];
+                string filePath = Path.Combine(path, fileName + "_" + data.ToString("ddMMyyyy HHmmss") + "." + extensao[extensao.Length - 1]);
 
                 using (FileStream sw = File.Create(filePath))
                 {
@@ -134,15 +135,16 @@ namespace Area.Setores.Services
         /// </summary>
         private static FileModel DownloadFile(string path, string arquivo, DateTime data)
         {
+            path = path.Replace('\\', Path.DirectorySeparatorChar);
             if (!string.IsNullOrEmpty(path) && Directory.Exists(path))
             {
                 var fileEntries = Directory.GetFiles(path);
                 if (fileEntries.Any())
                 {
                     var extensao = arquivo.Split('.');
-                    string arquivoCaminho = path + "\\" + arquivo.Replace("." + extensao[extensao.Length - 1], "") + "_" + data.ToString("ddMMyyyy HHmmss") + "." + extensao[extensao.Length - 1];
+                    string arquivoCaminho = Path.Combine(path, arquivo.Replace("." + extensao[extensao.Length - 1], "") + "_" + data.ToString("ddMMyyyy HHmmss") + "." + extensao[extensao.Length - 1]);
 
-                    var file = fileEntries.FirstOrDefault(x => x.Replace('\\', '/').Equals(arquivoCaminho.Replace('\\', '/')));
+                    var file = fileEntries.FirstOrDefault(x => x.Equals(arquivoCaminho));
                     if (file == null)
                         return null;
 
