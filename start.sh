@@ -79,7 +79,7 @@ http {
   }
 }
 NGINX
-  MONO_IOMAP=all nohup fastcgi-mono-server4 /applications=/:"$site" /socket=tcp:127.0.0.1:900$n \
+  MONO_IOMAP=all MONO_EVENTLOG_TYPE=local:"$run/logs/eventlog" nohup fastcgi-mono-server4 /applications=/:"$site" /socket=tcp:127.0.0.1:900$n \
     /logfile="$run/logs/fastcgi-$area.log" /loglevels=Standard > "$run/logs/fastcgi-$area.out" 2>&1 &
   echo $! > "$run/$area-fastcgi.pid"
   nginx -c "$run/nginx-$area.conf"
@@ -181,7 +181,7 @@ http {
 }
 NGINX
 
-MONO_IOMAP=all nohup fastcgi-mono-server4 /applications=/:"$site" /socket=tcp:127.0.0.1:9000 \
+MONO_IOMAP=all MONO_EVENTLOG_TYPE=local:"$run/logs/eventlog" nohup fastcgi-mono-server4 /applications=/:"$site" /socket=tcp:127.0.0.1:9000 \
   /logfile="$run/logs/fastcgi.log" /loglevels=Standard > "$run/logs/fastcgi.out" 2>&1 &
 echo $! > "$run/fastcgi.pid"
 nginx -c "$run/nginx.conf"

@@ -406,7 +406,7 @@ namespace Area.QuadroConvocacoes.Controllers
         public ActionResult Download(string nome)
         {
             var pathAnexos = System.Configuration.ConfigurationManager.AppSettings["PathArquivosConvocacao"];
-            var path = pathAnexos + "\\" + nome;
+            var path = Path.Combine(pathAnexos, nome);
 
             try
             {
@@ -434,7 +434,7 @@ namespace Area.QuadroConvocacoes.Controllers
             if (resposta.Sucesso)
             {
                 var pathAnexos = System.Configuration.ConfigurationManager.AppSettings["PathArquivosConvocacao"];
-                var path = pathAnexos + "\\" + nome;
+                var path = Path.Combine(pathAnexos, nome);
                 if (CaminhoDentroDaPasta(pathAnexos, path) && System.IO.File.Exists(path))
                 {
                     System.IO.File.Delete(path);
@@ -448,7 +448,7 @@ namespace Area.QuadroConvocacoes.Controllers
         {
             try
             {
-                var pastaCompleta = Path.GetFullPath(pasta + "\\");
+                var pastaCompleta = Path.GetFullPath(pasta + Path.DirectorySeparatorChar);
                 var caminhoCompleto = Path.GetFullPath(caminho);
                 return caminhoCompleto.StartsWith(pastaCompleta, StringComparison.OrdinalIgnoreCase);
             }

@@ -14,7 +14,7 @@ namespace Contexto.Motoristas.Entidades
         public int CodigoEvento { get; set; }
         public int? Alarme { get; set; }
         public string Observacao { get; set; }
-        public int CodigoTipoUsuario { get; set; }
+        public int? CodigoTipoUsuario { get; set; }
         public string DescricaoUsuario { get; set; }
         public string Alertar { get; set; }
         public string AtivarTelemetria { get; set; }

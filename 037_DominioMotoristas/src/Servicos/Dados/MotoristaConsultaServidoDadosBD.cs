@@ -191,8 +191,8 @@ namespace Dominio.Motoristas.Servicos.Dados
                             Operacao = t.Operacoes.Descricao,
                             Alarme = t.Descricao,
                             t.PadraoAlarme,
-                            CodigoAlarme = t.CodigoAlarme,
-                            CodigoPadraoAlarme = t.CodigoAlarmeEvento,
+                            CodigoAlarme = t.CodigoAlarmeEvento,
+                            CodigoPadraoAlarme = t.CodigoAlarme,
                             Selected = t.PermitirConvocacao
                         })
                     .GroupBy(x =>
@@ -372,9 +372,9 @@ namespace Dominio.Motoristas.Servicos.Dados
                                Operacao = v.Operacoes
                            };
 
-            // The context tracks what it loads, so every link of a summons carries the same
-            // ConvocacaoMotorista instance and the grouping is by summons.
-            return consulta.ToList().GroupBy(x => x.Convocacao).ToList();
+            // The read does not track what it loads, so each link carries its own ConvocacaoMotorista
+            // instance: group by the summons' code, keyed by its first instance.
+            return consulta.ToList().GroupBy(x => x.Convocacao.Codigo).SelectMany(g => g.GroupBy(x => g.First().Convocacao)).ToList();
         }
 
         /// <summary>
