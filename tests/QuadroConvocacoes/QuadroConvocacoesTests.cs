@@ -8,7 +8,6 @@ using Enterprise.Tests.Site;
 using Newtonsoft.Json.Linq;
 using System;
 using System.Linq;
-using System.Net;
 using System.Net.Http;
 using System.Text;
 using Unity;
@@ -77,9 +76,8 @@ namespace Enterprise.Tests.QuadroConvocacoes
         public void AnexosConvocacao_DownloadDevolveOArquivoEAExclusaoOApaga()
         {
             var conteudo = Encoding.UTF8.GetBytes("termo da convocacao 300001 " + Guid.NewGuid());
-            using (var cliente = new HttpClient(new HttpClientHandler { CookieContainer = new CookieContainer() }) { BaseAddress = new Uri(SiteTeste.Endereco) })
+            using (var cliente = new HttpClient { BaseAddress = new Uri(SiteTeste.Endereco) })
             {
-                cliente.GetAsync("QuadroConvocacoes/QuadroConvocacoes/CarregarAnexosConvocacao?codigoConvocacao=300001").Wait();
                 var formulario = new MultipartFormDataContent { { new StringContent("300001"), "codigo" }, { new ByteArrayContent(conteudo), "arquivo", "termo300001.pdf" } };
                 Assert.Contains("\"Sucesso\":true", cliente.PostAsync("QuadroConvocacoes/QuadroConvocacoes/SalvarAnexosConvocacao", formulario).Result.Texto());
             }
