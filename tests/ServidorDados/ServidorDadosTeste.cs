@@ -1,5 +1,6 @@
 using InfraEstrutura.Geral.Bootstrapper;
 using System;
+using System.IO;
 using System.Linq;
 using System.Reflection;
 using System.Web.Http;
@@ -8,24 +9,31 @@ using Unity;
 namespace Enterprise.Tests.ServidorDados
 {
     /// <summary>
-    /// The plugins a test data server loads (the domains and the contexts) and its container,
+    /// The plugins a test data server loads (the areas, the domains and the contexts) and its container,
     /// built once as the data server's start builds it.
     /// </summary>
     internal static class ServidorDadosTeste
     {
         public static readonly Lazy<IUnityContainer> Container = new Lazy<IUnityContainer>(() =>
         {
-            foreach (var dominio in ContainerTests.Dominios().Select(d => (Assembly)d[0]))
-                BootstrapperGenerico.PluginAssembliesDominio.Add(dominio);
-            foreach (var contexto in new[] { typeof(global::Contexto.Comum.DB.ContextoComum), typeof(global::Contexto.CadastroFormas.DB.ContextoCadastroFormas),
-                typeof(global::Contexto.ChatWeb.DB.ContextoChatWeb), typeof(global::Contexto.Controle.DB.ContextoControle), typeof(global::Contexto.EditorLinhas.DB.ContextoEditorLinhas),
-                typeof(global::Contexto.Operacao.DB.ContextoOperacao), typeof(global::Contexto.Motoristas.DB.ContextoMotoristas), typeof(global::Contexto.SetoresShape.DB.ContextoSetoresShape),
-                typeof(global::Contexto.DemandaTarefa.DB.ContextoDemandaTarefa), typeof(global::Contexto.RD.DB.ContextoRD), typeof(global::Contexto.EditorRotas.DB.ContextoEditorRotas),
-                typeof(global::Contexto.Setores.DB.ContextoSetores), typeof(global::Contexto.Terminais.DB.ContextoTerminais),
-                typeof(global::Contexto.Veiculos.DB.ContextoVeiculos), typeof(global::Contexto.VeiculosGenerico.DB.ContextoVeiculosGenerico) })
-                BootstrapperGenerico.PluginAssembliesContextoDominio.Add(contexto.Assembly);
+            Enterprise.Tests.Jobs.ConfiguracaoTeste.ManterAppConfig();
+            foreach (var area in Areas)
+                BootstrapperGenerico.PluginAssemblies.Add(area);
+            // every *Dominio*.dll and *Contexto*.dll beside the tests, as the start takes them from bin/
+            foreach (var dll in Directory.EnumerateFiles(AppDomain.CurrentDomain.BaseDirectory, "*Dominio*.dll"))
+                BootstrapperGenerico.PluginAssembliesDominio.Add(AppDomain.CurrentDomain.Load(AssemblyName.GetAssemblyName(dll)));
+            foreach (var dll in Directory.EnumerateFiles(AppDomain.CurrentDomain.BaseDirectory, "*Contexto*.dll"))
+                BootstrapperGenerico.PluginAssembliesContextoDominio.Add(AppDomain.CurrentDomain.Load(AssemblyName.GetAssemblyName(dll)));
             return global::ServidorDados.MvcApplication.MontarContainer(new HttpConfiguration());
         });
+
+        /// <summary>The Area.* plugins, Area.Comum first, as the Plugins setting has them.</summary>
+        public static readonly Assembly[] Areas = new[] { typeof(Area.Comum.WebApiConfig), typeof(Area.Autenticador.WebApiConfig),
+            typeof(Area.CadastroFormas.WebApiConfig), typeof(Area.DemandaTarefa.WebApiConfig), typeof(Area.EditorLinhas.App_Start.WebApiConfig),
+            typeof(Area.EditorRotas.WebApiConfig), typeof(Area.Operacao.Controllers.Api.ConsultaController), typeof(Area.Setores.WebApiConfig),
+            typeof(Area.SetoresShape.WebApiConfig), typeof(Area.Veiculos.App_Start.WebApiConfig), typeof(Area.VeiculosGenerico.WebApiConfig),
+            typeof(Area.Controle.WebApiConfig), typeof(Area.EditorRD.WebApiConfig), typeof(Area.QuadroConvocacoes.WebApiConfig),
+            typeof(Area.Terminais.WebApiConfig) }.Select(t => t.Assembly).ToArray();
 
     }
 }

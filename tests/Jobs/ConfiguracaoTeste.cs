@@ -1,0 +1,28 @@
+using System;
+using System.IO;
+using System.Reflection;
+
+namespace Enterprise.Tests.Jobs
+{
+    /// <summary>
+    /// On Mono, once the areas touch System.Web (GlobalConfiguration, RouteTable), its WebConfigurationManager
+    /// takes over ConfigurationManager and reads the application root's configuration: outside a hosted
+    /// AppDomain that root is unset and the file it reads there is named after the entry program
+    /// (xunit.console.exe.config), so the settings came out empty. The test's AppDomain gets its bin as
+    /// that root and the test's App.config under that name.
+    /// </summary>
+    internal static class ConfiguracaoTeste
+    {
+        private static readonly Lazy<bool> Feito = new Lazy<bool>(() =>
+        {
+            var dominio = AppDomain.CurrentDomain;
+            File.Copy(dominio.SetupInformation.ConfigurationFile, Path.Combine(dominio.BaseDirectory, "Web.config"), true);
+            dominio.SetData(".:!MonoAspNetHostedApp!:.", "yes");
+            dominio.SetData(".appPath", dominio.BaseDirectory.TrimEnd('/') + "/");
+            dominio.SetData(".appVPath", "/");
+            return true;
+        });
+
+        public static void ManterAppConfig() => _ = Feito.Value;
+    }
+}
