@@ -5,6 +5,7 @@ using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 using Newtonsoft.Json.Serialization;
 using System;
+using System.Linq;
 using System.Net.Http;
 using System.Text;
 using System.Web.Http;
@@ -48,7 +49,23 @@ namespace Enterprise.Tests.Jobs
             var texto = resposta.Content.ReadAsStringAsync().Result;
             if (!resposta.IsSuccessStatusCode)
                 throw new Xunit.Sdk.XunitException(resposta.RequestMessage.RequestUri + " → " + (int)resposta.StatusCode + ": " + texto);
-            return string.IsNullOrEmpty(texto) ? JValue.CreateNull() : JToken.Parse(texto);
+            return string.IsNullOrEmpty(texto) ? JValue.CreateNull() : SemReferencias(JToken.Parse(texto));
+        }
+
+        /// <summary>The JSON without the "$id"/"$values" wrappers that the data server's reference handling adds.</summary>
+        public static JToken SemReferencias(JToken json)
+        {
+            if (json is JObject objeto)
+            {
+                if (objeto["$values"] is JArray valores)
+                    return SemReferencias(valores);
+                var limpo = new JObject();
+                foreach (var p in objeto.Properties())
+                    if (p.Name != "$id")
+                        limpo.Add(p.Name, SemReferencias(p.Value));
+                return limpo;
+            }
+            return json is JArray lista ? new JArray(lista.Select(SemReferencias)) : json;
         }
     }
 }
