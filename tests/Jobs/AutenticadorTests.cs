@@ -1,0 +1,118 @@
+using Xunit;
+using static Enterprise.Tests.Jobs.Dados;
+
+namespace Enterprise.Tests.Jobs
+{
+    /// <summary>Autenticador: user administration, passwords, map options, the application portal's folders and login events.</summary>
+    public class AutenticadorTests
+    {
+
+        private static void Usuario(int codigo, string senhaMd5 = null) =>
+            Linha("USUARIOS_AUTENTICADOR", "CODIGO", codigo, "NOME", "USUARIO H8", "LOGIN", "h8." + codigo, "SENHA", senhaMd5 ?? Md5("senhaatual1234"),
+                "APAGADO", "F", "BLOQUEADO", "F");
+
+        private static Newtonsoft.Json.Linq.JToken CarregarUsuario(int codigo) =>
+            ServidorDadosApi.Get("Autenticador/Consulta/CarregarUsuarioPorCodigo?codigoUsuario=" + codigo).Json();
+
+        [Fact]
+        public void AdministracaoUsuarios_Bloquear_AlternaOBloqueio()
+        {
+            Usuario(Base + 1);
+
+            Assert.True((bool)ServidorDadosApi.Post("Autenticador/Comando/BloquearUsuarioPorCodigo", new { CodigoUsuario = Base + 1 }).Json()["Sucesso"]);
+
+            Assert.Equal("T", (string)CarregarUsuario(Base + 1)["Bloqueado"]);
+        }
+
+        [Fact]
+        public void AlterarSenha_ComASenhaAtual_GravaANova()
+        {
+            Usuario(Base + 2, Md5("senhaatual1234"));
+
+            var resposta = ServidorDadosApi.Post("Autenticador/Comando/AlterarSenhaUsuarioAutenticador",
+                new { CodigoUsuario = Base + 2, SenhaAtual = "senhaatual1234", NovaSenha = "xyzwk9876q" }).Json();
+
+            Assert.True((bool)resposta["Sucesso"], (string)resposta["MensagemErro"]);
+            var usuario = CarregarUsuario(Base + 2);
+            Assert.Equal(Md5("xyzwk9876q"), (string)usuario["Senha"]);
+            Assert.NotNull((string)usuario["DataAlteracaoSenha"]);
+        }
+
+        [Theory]
+        [InlineData("", "abcde12345", "A senha atual deve ser informada.")]
+        [InlineData("senhaatual1234", "", "A nova senha deve ser informada.")]
+        [InlineData("senhaatual1234", "senhaatual1234", "A nova senha deve ser diferente da atual.")]
+        [InlineData("senhaatual1234", "senhaatual12", "A nova senha não pode ter 60% da senha anterior.")]
+        [InlineData("senhaatual1234", "xyzwkq987", "A nova senha deve ter no mínimo 4 números.")]
+        [InlineData("senhaatual1234", "xyzw98765", "A nova senha deve ter no mínimo 5 letras.")]
+        [InlineData("outrasenha", "xyzwk9876q", "A senha atual não confere.")]
+        public void AlterarSenha_RegraQueFalha_RespondeSuaMensagemENaoGrava(string atual, string nova, string mensagem)
+        {
+            Usuario(Base + 3, Md5("senhaatual1234"));
+
+            var resposta = ServidorDadosApi.Post("Autenticador/Comando/AlterarSenhaUsuarioAutenticador",
+                new { CodigoUsuario = Base + 3, SenhaAtual = atual, NovaSenha = nova }).Json();
+
+            Assert.False((bool)resposta["Sucesso"]);
+            Assert.Equal(mensagem, (string)resposta["MensagemErro"]);
+            Assert.Equal(Md5("senhaatual1234"), (string)CarregarUsuario(Base + 3)["Senha"]);
+        }
+
+        [Fact]
+        public void ResetarSenha_GravaASenhaGeradaQueResponde()
+        {
+            Usuario(Base + 4);
+
+            var resposta = ServidorDadosApi.Post("Autenticador/Comando/ResetarSenha", new { CodigoUsuario = Base + 4 }).Json();
+
+            var senha = (string)resposta["Objeto"];
+            Assert.Equal(Md5(senha), (string)CarregarUsuario(Base + 4)["Senha"]);
+        }
+
+        [Fact]
+        public void OpcoesMapa_Salvar_ComumLeAConfiguracaoDaEmpresa()
+        {
+            Apagar("EMPRESAS_MAPA", "CODIGOEMPRESA", Base + 2);
+
+            Assert.True((bool)ServidorDadosApi.Post("Autenticador/Comando/SalvarConfiguracaoMapa",
+                new { CodigoEmpresa = Base + 2, Mapa = 1, Chave = "CHAVE-MAPA-H8" }).Json()["Sucesso"]);
+
+            Assert.Equal("CHAVE-MAPA-H8", (string)ServidorDadosApi.Get("Comum/Consulta/CarregarEmpresaMapa?codigoEmpresa=" + (Base + 2)).Json()["Chave"]);
+        }
+
+        [Fact]
+        public void PortalAplicativos_SalvarPasta_CarregaPeloCodigo()
+        {
+            Usuario(Base + 5);
+            Apagar("PASTAS_AUTENTICADOR", "CODIGO_USUARIO_AUTENTICADOR", Base + 5);
+
+            var resposta = ServidorDadosApi.Post("Autenticador/Comando/SalvarPasta",
+                new { PastaAutenticador = new { CodigoUsuarioAutenticador = Base + 5, Descricao = "PASTA H8" } }).Json();
+
+            var codigo = (int)resposta["Objeto"]["Codigo"];
+            var pastas = ServidorDadosApi.Get("Autenticador/Consulta/CarregarPastaPorCodigo?$filter=Codigo eq " + codigo).Json();
+            Assert.Equal("PASTA H8", (string)Assert.Single(pastas)["Descricao"]);
+        }
+
+        [Fact]
+        public void EventosLogin_Salvar_FicamParaASumarizacao()
+        {
+            Apagar("EVENTO_LOGIN", "CODIGO_USUARIO", Base + 6);
+
+            var resposta = ServidorDadosApi.Post("Autenticador/Comando/SalvarEventosLogin", new
+            {
+                Comandos = new[] { new { CodigoUsuario = Base + 6, Url = "/h8", DataEvento = System.DateTime.Now } }
+            }).Json();
+
+            Assert.True((bool)resposta["Sucesso"]);
+            var eventos = ServidorDadosApi.Get("Autenticador/Consulta/BuscarEventosLoginParaSumarizacao").Json();
+            Assert.Contains(eventos, e => (int)e["CodigoUsuario"] == Base + 6);
+        }
+
+        private static string Md5(string texto)
+        {
+            using (var md5 = System.Security.Cryptography.MD5.Create())
+                return string.Concat(System.Linq.Enumerable.Select(md5.ComputeHash(System.Text.Encoding.UTF8.GetBytes(texto)), b => b.ToString("X2")));
+        }
+    }
+}
