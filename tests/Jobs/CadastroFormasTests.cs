@@ -1,0 +1,75 @@
+using System.Linq;
+using Newtonsoft.Json.Linq;
+using Xunit;
+using static Enterprise.Tests.Jobs.Dados;
+
+namespace Enterprise.Tests.Jobs
+{
+    /// <summary>CadastroFormas: the shapes grid, creating, deleting and activating a shape.</summary>
+    public class CadastroFormasTests
+    {
+        private static void Forma(int codigo, int status) =>
+            Linha("FORMAS", "CODIGO", codigo, "TIPO", 4, "APAGADO", "F", "CODIGOEMPRESA", Base + 1, "DESCRICAO", "FORMA H8 " + codigo,
+                "IDENTIFICADOR", "H8-" + codigo, "STATUS_FORMA", status);
+
+        private static JToken CarregarForma(int codigo) =>
+            ServidorDadosApi.Get("CadastroFormas/Consulta/ConsultarFormas?$filter=Codigo eq " + codigo).Json().Single();
+
+        [Fact]
+        public void Formas_Criar_FicaEmEdicaoNaEmpresa()
+        {
+            Apagar("FORMAS", "CODIGOEMPRESA", Base + 2);
+
+            var resposta = ServidorDadosApi.Post("CadastroFormas/Comando/CriarForma", new
+            {
+                CodigoEmpresa = Base + 2, IdentificadorEntidade = "H8-NOVA", DescricaoEntidade = "FORMA NOVA H8", CodigoGrupoEntidade = Base + 1
+            }).Json();
+
+            Assert.True((bool)resposta["Sucesso"]);
+            var forma = Assert.Single(ServidorDadosApi.Get("CadastroFormas/Consulta/ConsultarFormas?$filter=CodigoEmpresa eq " + (Base + 2)).Json());
+            Assert.Equal("FORMA NOVA H8", (string)forma["Descricao"]);
+            Assert.Equal(1, (int)forma["StatusForma"]);
+        }
+
+        [Fact(Skip = "the grid's SQL selects FORMAS columns (DATALIM, ATIVO, TEMPOPARADA, ...) that Schema.sql's FORMAS lacks")]
+        public void Formas_GridDaEmpresa_ListaAForma()
+        {
+            Forma(Base + 10, 1);
+
+            var formas = ServidorDadosApi.Get("CadastroFormas/Consulta/CarregarFormas?codigoEmpresa=" + (Base + 1)).Json();
+
+            Assert.Contains(formas, f => (string)f["Descricao"] == "FORMA H8 " + (Base + 10));
+        }
+
+        [Fact]
+        public void Formas_Excluir_ApagaAFormaEmEdicao()
+        {
+            Forma(Base + 11, 1);
+
+            Assert.True((bool)ServidorDadosApi.Post("CadastroFormas/Comando/ExcluirForma", new { CodigoForma = Base + 11 }).Json()["Sucesso"]);
+
+            Assert.Equal("T", (string)CarregarForma(Base + 11)["Apagado"]);
+        }
+
+        [Fact]
+        public void Formas_ExcluirFormaAtiva_RecusaENaoApaga()
+        {
+            Forma(Base + 12, 0);
+
+            Assert.False((bool)ServidorDadosApi.Post("CadastroFormas/Comando/ExcluirForma", new { CodigoForma = Base + 12 }).Json()["Sucesso"]);
+
+            Assert.Equal("F", (string)CarregarForma(Base + 12)["Apagado"]);
+        }
+
+        [Fact]
+        public void Formas_Ativar_PoeAFormaEmEdicaoAtiva()
+        {
+            Forma(Base + 13, 1);
+
+            Assert.True((bool)ServidorDadosApi.Post("CadastroFormas/Comando/AtivarForma",
+                new { CodigoForma = Base + 13, CodigoGrupoEntidade = Base + 13 }).Json()["Sucesso"]);
+
+            Assert.Equal(0, (int)CarregarForma(Base + 13)["StatusForma"]);
+        }
+    }
+}
