@@ -1,0 +1,72 @@
+using System.Linq;
+using Newtonsoft.Json.Linq;
+using Xunit;
+using static Enterprise.Tests.Jobs.Dados;
+
+namespace Enterprise.Tests.Jobs
+{
+    /// <summary>EditorLinhas: the lines of a company (list, activate, delete, clone) and their screenshot.</summary>
+    public class EditorLinhasTests
+    {
+        private static void Linha(int codigo, string ativo = "F") =>
+            Dados.Linha("LINHAS", "CODIGO", codigo, "CODIGOEMPRESA", Base + 1, "DESCRICAO", "LINHA H8 " + codigo, "IDENTIFICADOR", "H8-" + codigo,
+                "APAGADO", "F", "ATIVO", ativo, "TIPOCOMBOIO", "N", "ATUALIZADO", "F");
+
+        private static JToken CarregarLinha(int codigo) =>
+            ServidorDadosApi.Get("EditorLinhas/Consulta/CarregarLinhaPorCodigo?$filter=Codigo eq " + codigo).Json().Single();
+
+        [Fact]
+        public void Linhas_Lista_DaEmpresa()
+        {
+            Linha(Base + 1);
+
+            Assert.Contains(ServidorDadosApi.Get("EditorLinhas/Consulta/CarregarLinhas?codigoEmpresa=" + (Base + 1)).Json(),
+                l => (string)l["Identificador"] == "H8-" + (Base + 1));
+        }
+
+        [Fact]
+        public void Linhas_Excluir_ApagaALinha()
+        {
+            Linha(Base + 2);
+
+            Assert.True((bool)ServidorDadosApi.Post("EditorLinhas/Comando/ExcluirLinha", new { CodigoLinha = Base + 2 }).Json()["Sucesso"]);
+
+            Assert.Equal("T", (string)CarregarLinha(Base + 2)["Apagado"]);
+        }
+
+        [Theory]
+        [InlineData("F")]
+        [InlineData("T")]
+        public void Linhas_AtivarSemTabelaVerticalOuJaAtiva_RecusaENaoMuda(string ativo)
+        {
+            Linha(Base + 3, ativo);
+
+            Assert.False((bool)ServidorDadosApi.Post("EditorLinhas/Comando/AtivarLinha", new { CodigoLinha = Base + 3 }).Json()["Sucesso"]);
+
+            var linha = CarregarLinha(Base + 3);
+            Assert.Equal(ativo, (string)linha["Ativo"]);
+            Assert.Null((string)linha["VigenciaDe"]);
+        }
+
+        [Fact]
+        public void Linhas_Clonar_DaANovaLinhaComOrigem()
+        {
+            Linha(Base + 5);
+
+            var codigo = (int)ServidorDadosApi.Post("EditorLinhas/Comando/ClonarLinha", new { CodigoLinha = Base + 5, CodigoEmpresa = Base + 1, IsCloneOrigem = true }).Json();
+
+            Assert.Equal(Base + 5, (int)CarregarLinha(codigo)["CodigoLinhaOrigem"]);
+            Apagar("LINHAS", "CODIGO", codigo);
+        }
+
+        [Fact]
+        public void Linhas_Screenshot_GravaAImagem()
+        {
+            Linha(Base + 6);
+
+            Assert.True((bool)ServidorDadosApi.Post("EditorLinhas/Comando/AtualizaScreenshotLinha", new { CodigoLinha = Base + 6, Screenshot = new byte[] { 7, 8, 9 } }).Json());
+
+            Assert.Equal("BwgJ", (string)CarregarLinha(Base + 6)["Screenshot"]);
+        }
+    }
+}
