@@ -8,6 +8,23 @@ set -euo pipefail
 cd "$(dirname "$0")"
 raiz=$PWD
 run=$raiz/run
+# site-wide resources: the .resx beside each Designer that reads "Resources.<Name>" from the App_GlobalResources
+# assembly, built into <bin>/App_GlobalResources.dll as ASP.NET builds an App_GlobalResources folder (Mono builds
+# that folder treating warnings as errors, and a DLL of bin, System.Threading.Tasks.Extensions, repeats a type of
+# mscorlib: CS1685)
+recursos_globais() {  # <bin> <source folder>...
+  local bin=$1 temp designer resx
+  shift
+  temp=$(mktemp -d)
+  for designer in $(grep -l 'Assembly.Load(@\?"App_GlobalResources")' $(find "$@" -name '*.Designer.cs')); do
+    resx=${designer%.Designer.cs}.resx
+    if [ -f "$resx" ]; then resgen "$resx" "$temp/Resources.$(basename "$resx" .resx).resources" > /dev/null; fi
+  done
+  if ls "$temp"/*.resources > /dev/null 2>&1; then
+    (cd "$temp" && al -nologo -target:lib -out:"$bin/App_GlobalResources.dll" $(printf -- '-embed:%s ' *.resources))
+  fi
+  rm -rf "$temp"
+}
 if [ -n "${1:-}" ] && [ "$1" != stop ]; then
   # area: port number, project, folder of its Global.asax, Web.config and Views
   case "$1" in
@@ -38,6 +55,10 @@ if [ -n "${1:-}" ] && [ "$1" != stop ]; then
     mkdir -p "$site/App_GlobalResources"
     cp 002_AreaAutenticador/src/Resources/Autenticador.resx "$site/App_GlobalResources/"
   fi
+  # the files its actions open: ~/Content and ~/Sounds
+  for pasta in Content Sounds; do
+    if [ -d "$fonte/$pasta" ]; then cp -r "$fonte/$pasta" "$site/"; fi
+  done
   # the area's DLL and every DLL it references, when it and every part it references build whole
   python3 - "$projeto" "$site/bin" <<'PY'
 import glob, os, re, shutil, sys
@@ -55,6 +76,7 @@ for projeto in projetos + ['stubs/EntityFramework.Firebird/EntityFramework.Fireb
         if not os.path.exists(os.path.join(sys.argv[2], os.path.basename(dll))):
             shutil.copy(dll, sys.argv[2])
 PY
+  if [ "$area" != Autenticador ]; then recursos_globais "$site/bin" "$fonte"; fi
   cat > "$run/nginx-$area.conf" <<NGINX
 worker_processes 1;
 pid $run/$area-nginx.pid;
@@ -141,6 +163,11 @@ for parte in 002_AreaAutenticador/src:Autenticador 003_AreaCadastroFormas/src:Ca
     cp -r "${parte%%:*}/Views" "$site/Areas/${parte##*:}/"
     cp -n 058_ServidorDados/src/Views/Web.config "$site/Areas/${parte##*:}/Views/"
   fi
+  # the files its actions open: ~/Content (with the {0}/Content{1} image paths of its resources, {1} being /<Area>
+  # while the Plugins setting is there) and ~/Sounds
+  for pasta in Content Sounds; do
+    if [ -d "${parte%%:*}/$pasta" ]; then cp -rn "${parte%%:*}/$pasta" "$site/"; fi
+  done
 done
 for fonte in 004_AreaComum/src 045_Area/src/Area/Controle 045_Area/src/AssistenteDeOperacao 046_AreaEditorRD/src; do
   if [ -d "$fonte/Views" ]; then cp -rn "$fonte/Views/." "$site/Views/"; fi
@@ -173,6 +200,7 @@ for projeto in prontas:
         shutil.copy(propria, sys.argv[1])
 PY
 
+recursos_globais "$site/bin" [0-9][0-9][0-9]_*/src
 cat > "$run/nginx.conf" <<NGINX
 worker_processes 1;
 pid $run/nginx.pid;

@@ -6,12 +6,12 @@ namespace Area.Operacao.Resources
     /// </summary>
     public static class ImgResources
     {
-        public static string BusStopWait { get { return "{0}{1}/Content/Images/BusStopWait.png"; } }
+        public static string BusStopWait { get { return "{0}/Content{1}/Images/BusStopWait.png"; } }
 
-        public static string BusStopOk { get { return "{0}{1}/Content/Images/BusStopOk.png"; } }
+        public static string BusStopOk { get { return "{0}/Content{1}/Images/BusStopOk.png"; } }
 
-        public static string BusStopRed { get { return "{0}{1}/Content/Images/BusStopRed.png"; } }
+        public static string BusStopRed { get { return "{0}/Content{1}/Images/BusStopRed.png"; } }
 
-        public static string AjaxLoaderLarge { get { return "{0}{1}/Content/Images/AjaxLoaderLarge.gif"; } }
+        public static string AjaxLoaderLarge { get { return "{0}/Content{1}/Images/AjaxLoaderLarge.gif"; } }
     }
 }
