@@ -117,7 +117,8 @@ parar() {
   [ -f "$run/fastcgi.pid" ] && kill "$(cat "$run/fastcgi.pid")" 2>/dev/null || true
   [ -f "$run/servidor-bus.pid" ] && kill "$(cat "$run/servidor-bus.pid")" 2>/dev/null || true
   [ -f "$run/cyravan.pid" ] && kill "$(cat "$run/cyravan.pid")" 2>/dev/null || true
-  rm -f "$run/nginx.pid" "$run/fastcgi.pid" "$run/servidor-bus.pid" "$run/cyravan.pid"
+  [ -f "$run/geocode.pid" ] && kill "$(cat "$run/geocode.pid")" 2>/dev/null || true
+  rm -f "$run/nginx.pid" "$run/fastcgi.pid" "$run/servidor-bus.pid" "$run/cyravan.pid" "$run/geocode.pid"
 }
 parar
 [ "${1:-}" = stop ] && exit 0
@@ -145,7 +146,11 @@ echo $! > "$run/servidor-bus.pid"
 MONO_IOMAP=all nohup mono stubs/ServicoLinhasCyraVan/bin/Debug/ServicoLinhasCyraVan.exe http://127.0.0.1:10101/ServicoLinhas \
   > "$run/logs/cyravan.log" 2>&1 &
 echo $! > "$run/cyravan.pid"
-for porta in 10151 10101; do
+# and of the geocoding service the address, city and route look-ups call
+MONO_IOMAP=all nohup mono stubs/ServicoGeocode/bin/Debug/ServicoGeocode.exe http://127.0.0.1:10161/ \
+  > "$run/logs/geocode.log" 2>&1 &
+echo $! > "$run/geocode.pid"
+for porta in 10151 10101 10161; do
   for i in $(seq 1 60); do (echo > "/dev/tcp/127.0.0.1/$porta") 2> /dev/null && break; sleep 1; done
 done
 cp 058_ServidorDados/src/Global.asax 058_ServidorDados/src/Web.config "$site/"
