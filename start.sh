@@ -8,6 +8,23 @@ set -euo pipefail
 cd "$(dirname "$0")"
 raiz=$PWD
 run=$raiz/run
+# site-wide resources: the .resx beside each Designer that reads "Resources.<Name>" from the App_GlobalResources
+# assembly, built into <bin>/App_GlobalResources.dll as ASP.NET builds an App_GlobalResources folder (Mono builds
+# that folder treating warnings as errors, and a DLL of bin, System.Threading.Tasks.Extensions, repeats a type of
+# mscorlib: CS1685)
+recursos_globais() {  # <bin> <source folder>...
+  local bin=$1 temp designer resx
+  shift
+  temp=$(mktemp -d)
+  for designer in $(grep -l 'Assembly.Load(@\?"App_GlobalResources")' $(find "$@" -name '*.Designer.cs')); do
+    resx=${designer%.Designer.cs}.resx
+    if [ -f "$resx" ]; then resgen "$resx" "$temp/Resources.$(basename "$resx" .resx).resources" > /dev/null; fi
+  done
+  if ls "$temp"/*.resources > /dev/null 2>&1; then
+    (cd "$temp" && al -nologo -target:lib -out:"$bin/App_GlobalResources.dll" $(printf -- '-embed:%s ' *.resources))
+  fi
+  rm -rf "$temp"
+}
 if [ -n "${1:-}" ] && [ "$1" != stop ]; then
   # area: port number, project, folder of its Global.asax, Web.config and Views
   case "$1" in
@@ -38,6 +55,10 @@ if [ -n "${1:-}" ] && [ "$1" != stop ]; then
     mkdir -p "$site/App_GlobalResources"
     cp 002_AreaAutenticador/src/Resources/Autenticador.resx "$site/App_GlobalResources/"
   fi
+  # the files its actions open: ~/Content and ~/Sounds
+  for pasta in Content Sounds; do
+    if [ -d "$fonte/$pasta" ]; then cp -r "$fonte/$pasta" "$site/"; fi
+  done
   # the area's DLL and every DLL it references, when it and every part it references build whole
   python3 - "$projeto" "$site/bin" <<'PY'
 import glob, os, re, shutil, sys
@@ -55,6 +76,7 @@ for projeto in projetos + ['stubs/EntityFramework.Firebird/EntityFramework.Fireb
         if not os.path.exists(os.path.join(sys.argv[2], os.path.basename(dll))):
             shutil.copy(dll, sys.argv[2])
 PY
+  if [ "$area" != Autenticador ]; then recursos_globais "$site/bin" "$fonte"; fi
   cat > "$run/nginx-$area.conf" <<NGINX
 worker_processes 1;
 pid $run/$area-nginx.pid;
@@ -96,7 +118,8 @@ parar() {
   [ -f "$run/servidor-bus.pid" ] && kill "$(cat "$run/servidor-bus.pid")" 2>/dev/null || true
   [ -f "$run/cyravan.pid" ] && kill "$(cat "$run/cyravan.pid")" 2>/dev/null || true
   [ -f "$run/servidor-smtp.pid" ] && kill "$(cat "$run/servidor-smtp.pid")" 2>/dev/null || true
-  rm -f "$run/nginx.pid" "$run/fastcgi.pid" "$run/servidor-bus.pid" "$run/cyravan.pid" "$run/servidor-smtp.pid"
+  [ -f "$run/geocode.pid" ] && kill "$(cat "$run/geocode.pid")" 2>/dev/null || true
+  rm -f "$run/nginx.pid" "$run/fastcgi.pid" "$run/servidor-bus.pid" "$run/cyravan.pid" "$run/servidor-smtp.pid" "$run/geocode.pid"
 }
 parar
 [ "${1:-}" = stop ] && exit 0
@@ -138,7 +161,11 @@ fi
 MONO_IOMAP=all nohup mono stubs/ServidorSmtp/bin/Debug/ServidorSmtp.exe 10025 "$run/logs/smtp" "$run/smtp/localhost.pfx" \
   > "$run/logs/servidor-smtp.log" 2>&1 &
 echo $! > "$run/servidor-smtp.pid"
-for porta in 10151 10101 10025; do
+# and of the geocoding service the address, city and route look-ups call
+MONO_IOMAP=all nohup mono stubs/ServicoGeocode/bin/Debug/ServicoGeocode.exe http://127.0.0.1:10161/ \
+  > "$run/logs/geocode.log" 2>&1 &
+echo $! > "$run/geocode.pid"
+for porta in 10151 10101 10025 10161; do
   for i in $(seq 1 60); do (echo > "/dev/tcp/127.0.0.1/$porta") 2> /dev/null && break; sleep 1; done
 done
 cp 058_ServidorDados/src/Global.asax 058_ServidorDados/src/Web.config "$site/"
@@ -156,6 +183,11 @@ for parte in 002_AreaAutenticador/src:Autenticador 003_AreaCadastroFormas/src:Ca
     cp -r "${parte%%:*}/Views" "$site/Areas/${parte##*:}/"
     cp -n 058_ServidorDados/src/Views/Web.config "$site/Areas/${parte##*:}/Views/"
   fi
+  # the files its actions open: ~/Content (with the {0}/Content{1} image paths of its resources, {1} being /<Area>
+  # while the Plugins setting is there) and ~/Sounds
+  for pasta in Content Sounds; do
+    if [ -d "${parte%%:*}/$pasta" ]; then cp -rn "${parte%%:*}/$pasta" "$site/"; fi
+  done
 done
 for fonte in 004_AreaComum/src 045_Area/src/Area/Controle 045_Area/src/AssistenteDeOperacao 046_AreaEditorRD/src; do
   if [ -d "$fonte/Views" ]; then cp -rn "$fonte/Views/." "$site/Views/"; fi
@@ -188,6 +220,7 @@ for projeto in prontas:
         shutil.copy(propria, sys.argv[1])
 PY
 
+recursos_globais "$site/bin" [0-9][0-9][0-9]_*/src
 cat > "$run/nginx.conf" <<NGINX
 worker_processes 1;
 pid $run/nginx.pid;
