@@ -20,7 +20,7 @@ namespace Area.Operacao.App_Start
                 "Operacao_default",
                 "Operacao/{controller}/{action}/{id}",
                 new { controller = "TempoReal", action = "Index", id = UrlParameter.Optional },
-                new string[] { "Area.Operacao.Controllers" }
+                new string[] { "Area.Operacao.Controllers", "Area.Operacao.Controllers.ListaExclusao" }
             );
         }
     }

@@ -277,8 +277,6 @@ namespace Area.Operacao.Controllers
                                 listaVeiculosComboio.Add(veiculo.CodigoVeiculo);
                     }
 
-                    // The convoy branch is the only one that reports a failed save; the other
-                    // branches always answer with success.
                     gravacao = viewModel.Edicao
                         ? _servicoComando.EditarAlarmeComboio(viewModel.CodigoAlarme, viewModel.Status, viewModel.JustificativaSelecionada,
                             viewModel.Observacao, viewModel.CodigoFCv, listaVeiculosComboio, user.CodigoUsuario, historicoComboio.TempoTotal)
@@ -330,7 +328,7 @@ namespace Area.Operacao.Controllers
 
                 }
 
-                return "{ \"Resposta\": \"Alarme tratado com sucesso!\"}";
+                return gravacao ? "{ \"Resposta\": \"Alarme tratado com sucesso!\"}" : "{ \"Resposta\": \"Erro ao tratar alarme!\"}";
             }
         }
 

@@ -65,7 +65,7 @@ namespace Area.Operacao.Controllers
                         return this.Historico(veiculo, arg1, arg3, arg4, extraTempo);
 
                     case "periodo":
-                        return this.Historico(veiculo, arg1, arg2, arg3, arg4, extraTempo);
+                        return this.Historico(veiculo, arg1, arg3, arg2, arg4, extraTempo);
 
                     case "fcv":
                         return this.Historico(veiculo, horaIni, horaFim, confEnlace, fcv);
@@ -310,15 +310,15 @@ namespace Area.Operacao.Controllers
             var fcvOP = _servico.CarregarFcv(pFcv, false);
             var fcv = _servicoTempoRealCache.CarregarFCVPorCodigo(pFcv);
 
-            var dataInicio = fcv.EnlaceAtual.SaidaRealizada.Value;
-            var dataFim = fcv.ProximoEnlace.ChegadaPrevista;
-
-            var linhaTabelaVeiculo = fcvOP.LinhasTabelasVeiculos.FirstOrDefault();
-
             if (fcv == null || fcv.EnlaceAtual == null)
                 return string.Empty;
             else
             {
+                var dataInicio = fcv.EnlaceAtual.SaidaRealizada.Value;
+                var dataFim = fcv.ProximoEnlace.ChegadaPrevista;
+
+                var linhaTabelaVeiculo = fcvOP.LinhasTabelasVeiculos.FirstOrDefault();
+
                 var usuarioLogado = System.Web.Security.Membership.GetUser() as UsuarioMembership;
                 var pDistanciaLimite = usuarioLogado.Empresa.SinoticoDetalhesDistancia.Value;
 
@@ -337,15 +337,15 @@ namespace Area.Operacao.Controllers
             var fcvOP = _servico.CarregarFcv(pFcv, false);
             var fcv = _servicoTempoRealCache.CarregarFCVPorCodigo(pFcv);
 
-            var dataInicio = fcv.EnlaceAtual.SaidaRealizada.Value;
-            var dataFim = fcv.ProximoEnlace.ChegadaPrevista;
-
-            var linhaTabelaVeiculo = fcvOP.LinhasTabelasVeiculos.FirstOrDefault();
-
             if (fcv == null || fcv.EnlaceAtual == null)
                 return string.Empty;
             else
             {
+                var dataInicio = fcv.EnlaceAtual.SaidaRealizada.Value;
+                var dataFim = fcv.ProximoEnlace.ChegadaPrevista;
+
+                var linhaTabelaVeiculo = fcvOP.LinhasTabelasVeiculos.FirstOrDefault();
+
                 var usuarioLogado = System.Web.Security.Membership.GetUser() as UsuarioMembership;
                 var pDistanciaLimite = usuarioLogado.Empresa.SinoticoDetalhesDistancia.Value;
 

@@ -162,7 +162,7 @@ namespace Dominio.Operacao.Servicos.Aplicacao
             }
             var resposta = _client.PostObject<object>("Operacao/Comando/TratarGrupoAlarmes", tratarAlarmesComando);
 
-            return resposta != null;
+            return Convert.ToBoolean(resposta);
         }
 
         public Boolean EditarGrupoAlarmes(List<GrupoAlarmesDE> listaGrupoAlarmesDE, string status, int? codigoJustificativa, string observacao, int codigoUsuario)
@@ -176,7 +176,7 @@ namespace Dominio.Operacao.Servicos.Aplicacao
             }
             var resposta = _client.PostObject<object>("Operacao/Comando/EditarGrupoAlarmes", editarAlarmesComando);
 
-            return resposta != null;
+            return Convert.ToBoolean(resposta);
         }
 
         public Boolean AlterarTerminaisAdiantadoAtrasadoGrupoAlarmes(List<GrupoAlarmesDE> listaGrupoAlarmesDE, TiposAlarme tipoAlarme, Boolean invalido)
@@ -199,7 +199,7 @@ namespace Dominio.Operacao.Servicos.Aplicacao
             var finalizarFCV = new FinalizarFCVComando(codigoFCV);
             var resposta = _client.PostObject<object>("Operacao/Comando/FinalizarFCV", finalizarFCV);
 
-            return resposta != null;
+            return Convert.ToBoolean(resposta);
         }
 
         /// <summary>
@@ -282,7 +282,7 @@ namespace Dominio.Operacao.Servicos.Aplicacao
 
             var resposta = _client.PostObject<object>("Operacao/Comando/AprovarFCV", comando);
 
-            return resposta != null;
+            return Convert.ToBoolean(resposta);
         }
 
         public string SalvarEdicaoFCV(LinhaTabela fcv)
