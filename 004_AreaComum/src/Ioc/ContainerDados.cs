@@ -1,5 +1,8 @@
+using System;
+using System.Configuration;
 using System.Web;
 using Unity;
+using Area.Comum.Models;
 using Dominio.Comum.Contratos.Dados;
 using Dominio.Comum.Tasks;
 using Contexto.Comum.Mapeamentos;
@@ -12,6 +15,14 @@ namespace Area.Comum.Ioc
         {
             var comumConsultaServicoDados = containerAtual.Resolve<IComumConsultaServicoDados>();
             TaskRecycleCacheComum.CreateInstance(comumConsultaServicoDados);
+
+            ConfiguracoesAdmin.Configuracoes = new ConfiguracaoEstatica
+            {
+                QuantidadeMinima = Convert.ToInt32(ConfigurationManager.AppSettings["QuantidadeMinima"]),
+                QuantidadeMaxima = Convert.ToInt32(ConfigurationManager.AppSettings["QuantidadeMaxima"]),
+                IntevaloHorasPontosHistorico = Convert.ToInt32(ConfigurationManager.AppSettings["IntevaloHorasPontosHistorico"]),
+                TentativasBuscaPontosHistorico = Convert.ToInt32(ConfigurationManager.AppSettings["TentativasBuscaPontosHistorico"])
+            };
 
             return containerAtual;
         }
