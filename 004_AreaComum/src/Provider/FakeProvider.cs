@@ -78,6 +78,10 @@ namespace Area.Comum.Provider
             {
                 membership.CodigoUsuario = 1705;
                 membership.CodigoEmpresa = 2;
+                membership.Empresa.Codigo = membership.CodigoEmpresa;
+                membership.TipoUsuario = new TipoUsuario { Codigo = 1 };
+                membership.CodigoTipoUsuario = membership.TipoUsuario.Codigo;
+                membership.PermissoesUsuario = new List<Perfil>();
 
                 List<Veiculo> veiculos = new List<Veiculo>();
 
