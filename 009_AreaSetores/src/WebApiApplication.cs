@@ -59,6 +59,8 @@ namespace Area.Setores
 
             // Registra os containser da solução do serviço em questão
             IUnityContainer container = AreaContainer.ConfigurarContainer();
+            // StartupSignal subscribes the sector observer to RabbitMQ through this connection.
+            container.RegisterType<Dalnolia.Infra.RabbitMQ.interfaces.IConnectionRabbitMQ, Dalnolia.Infra.RabbitMQ.ConnectionRabbitMQ>(new Unity.Lifetime.ContainerControlledLifetimeManager());
 
             // Web API and MVC controllers share the same Unity container.
             config.DependencyResolver = new IocContainer(container);

@@ -9,7 +9,6 @@ using InfraEstrutura.Geral.Bootstrapper.Enumerador;
 using InfraEstrutura.Ioc;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Serialization;
-using Owin;
 using ServidorDados.App_Start;
 using ServidorDados.Ioc;
 using System;
@@ -69,9 +68,6 @@ namespace ServidorDados
             Task.Run(() => BootstrapperGenerico.RegistrarConteiner(container, TipoConteinerUnity.ContainerAplicacao))
                 .ContinueWith(tarefa => Logger.Error(tarefa.Exception), TaskContinuationOptions.OnlyOnFaulted);
 
-            // O construtor OWIN é o do Microsoft.Owin; ele referencia o Owin assinado, que stubs/Owin substitui.
-            var construtor = (IAppBuilder)Activator.CreateInstance(Type.GetType("Microsoft.Owin.Builder.AppBuilder, Microsoft.Owin", true));
-            BootstrapperGenerico.RegistrarStartupsSignal(construtor);
             BootstrapperGenerico.RegistrarBundler(BundleTable.Bundles);
         }
 
