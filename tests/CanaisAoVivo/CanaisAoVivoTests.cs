@@ -1,11 +1,13 @@
 using System;
 using System.Collections.Concurrent;
+using System.Linq;
 using System.Net;
 using System.Net.Http;
 using Enterprise.Tests.Site;
 using InfraEstrutura.ActiveMQ;
 using Microsoft.AspNet.SignalR.Client;
 using Microsoft.AspNet.SignalR.Client.Transports;
+using Newtonsoft.Json.Linq;
 using Xunit;
 
 namespace Enterprise.Tests.CanaisAoVivo
@@ -38,7 +40,7 @@ namespace Enterprise.Tests.CanaisAoVivo
                 string mensagem;
                 do
                     Assert.True(recebidas.TryTake(out mensagem, TimeSpan.FromSeconds(30)), "nenhum push do status em " + tunel);
-                while (!mensagem.Contains("\"CodigoVeiculo\":" + codigoVeiculo));
+                while (!JToken.Parse(mensagem).SelectTokens("Mensagem[*].CodigoVeiculo").Any(codigo => (int)codigo == codigoVeiculo));
             }
         }
     }
