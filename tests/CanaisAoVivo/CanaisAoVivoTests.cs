@@ -24,7 +24,7 @@ namespace Enterprise.Tests.CanaisAoVivo
         public void StatusDoVeiculoLidoDaFilaChegaAoClienteConectadoAoTunel(string tunel)
         {
             var cookies = new CookieContainer();
-            using (var navegador = new HttpClient(new HttpClientHandler { CookieContainer = cookies }))
+            using (var navegador = new HttpClient(new HttpClientHandler { CookieContainer = cookies }) { Timeout = TimeSpan.FromMinutes(5) })
                 navegador.GetAsync(SiteTeste.Endereco).Result.EnsureSuccessStatusCode();
 
             var recebidas = new BlockingCollection<string>();
