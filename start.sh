@@ -8,6 +8,23 @@ set -euo pipefail
 cd "$(dirname "$0")"
 raiz=$PWD
 run=$raiz/run
+# site-wide resources: the .resx beside each Designer that reads "Resources.<Name>" from the App_GlobalResources
+# assembly, built into <bin>/App_GlobalResources.dll as ASP.NET builds an App_GlobalResources folder (Mono builds
+# that folder treating warnings as errors, and a DLL of bin, System.Threading.Tasks.Extensions, repeats a type of
+# mscorlib: CS1685)
+recursos_globais() {  # <bin> <source folder>...
+  local bin=$1 temp designer resx
+  shift
+  temp=$(mktemp -d)
+  for designer in $(grep -l 'Assembly.Load(@\?"App_GlobalResources")' $(find "$@" -name '*.Designer.cs')); do
+    resx=${designer%.Designer.cs}.resx
+    if [ -f "$resx" ]; then resgen "$resx" "$temp/Resources.$(basename "$resx" .resx).resources" > /dev/null; fi
+  done
+  if ls "$temp"/*.resources > /dev/null 2>&1; then
+    (cd "$temp" && al -nologo -target:lib -out:"$bin/App_GlobalResources.dll" $(printf -- '-embed:%s ' *.resources))
+  fi
+  rm -rf "$temp"
+}
 if [ -n "${1:-}" ] && [ "$1" != stop ]; then
   # area: port number, project, folder of its Global.asax, Web.config and Views
   case "$1" in
@@ -38,6 +55,10 @@ if [ -n "${1:-}" ] && [ "$1" != stop ]; then
     mkdir -p "$site/App_GlobalResources"
     cp 002_AreaAutenticador/src/Resources/Autenticador.resx "$site/App_GlobalResources/"
   fi
+  # the files its actions open: ~/Content and ~/Sounds
+  for pasta in Content Sounds; do
+    if [ -d "$fonte/$pasta" ]; then cp -r "$fonte/$pasta" "$site/"; fi
+  done
   # the area's DLL and every DLL it references, when it and every part it references build whole
   python3 - "$projeto" "$site/bin" <<'PY'
 import glob, os, re, shutil, sys
@@ -55,6 +76,7 @@ for projeto in projetos + ['stubs/EntityFramework.Firebird/EntityFramework.Fireb
         if not os.path.exists(os.path.join(sys.argv[2], os.path.basename(dll))):
             shutil.copy(dll, sys.argv[2])
 PY
+  if [ "$area" != Autenticador ]; then recursos_globais "$site/bin" "$fonte"; fi
   cat > "$run/nginx-$area.conf" <<NGINX
 worker_processes 1;
 pid $run/$area-nginx.pid;
@@ -79,7 +101,7 @@ http {
   }
 }
 NGINX
-  MONO_IOMAP=all nohup fastcgi-mono-server4 /applications=/:"$site" /socket=tcp:127.0.0.1:900$n \
+  MONO_IOMAP=all MONO_EVENTLOG_TYPE=local:"$run/logs/eventlog" nohup fastcgi-mono-server4 /applications=/:"$site" /socket=tcp:127.0.0.1:900$n \
     /logfile="$run/logs/fastcgi-$area.log" /loglevels=Standard > "$run/logs/fastcgi-$area.out" 2>&1 &
   echo $! > "$run/$area-fastcgi.pid"
   nginx -c "$run/nginx-$area.conf"
@@ -95,7 +117,9 @@ parar() {
   [ -f "$run/fastcgi.pid" ] && kill "$(cat "$run/fastcgi.pid")" 2>/dev/null || true
   [ -f "$run/servidor-bus.pid" ] && kill "$(cat "$run/servidor-bus.pid")" 2>/dev/null || true
   [ -f "$run/cyravan.pid" ] && kill "$(cat "$run/cyravan.pid")" 2>/dev/null || true
-  rm -f "$run/nginx.pid" "$run/fastcgi.pid" "$run/servidor-bus.pid" "$run/cyravan.pid"
+  [ -f "$run/servidor-smtp.pid" ] && kill "$(cat "$run/servidor-smtp.pid")" 2>/dev/null || true
+  [ -f "$run/geocode.pid" ] && kill "$(cat "$run/geocode.pid")" 2>/dev/null || true
+  rm -f "$run/nginx.pid" "$run/fastcgi.pid" "$run/servidor-bus.pid" "$run/cyravan.pid" "$run/servidor-smtp.pid" "$run/geocode.pid"
 }
 parar
 [ "${1:-}" = stop ] && exit 0
@@ -105,6 +129,7 @@ command -v mono > /dev/null || faltam="$faltam mono-complete"
 command -v fastcgi-mono-server4 > /dev/null || faltam="$faltam mono-fastcgi-server4"
 command -v nginx > /dev/null || faltam="$faltam nginx"
 command -v curl > /dev/null || faltam="$faltam curl"
+command -v openssl > /dev/null || faltam="$faltam openssl"
 if [ -n "$faltam" ]; then
   apt-get update -qq && DEBIAN_FRONTEND=noninteractive apt-get install -y -qq $faltam
 fi
@@ -114,7 +139,7 @@ bash servidores.sh
 
 site=$run/ServidorDados
 rm -rf "$site"
-mkdir -p "$site/bin" "$run/logs" "$run/arquivos/convocacoes" "$run/arquivos/logos"
+mkdir -p "$site/bin" "$run/logs" "$run/arquivos/convocacoes" "$run/arquivos/logos" "$run/arquivos/apk"
 
 # stand-ins of the outside tracking servers: the Delphi bus (RemObjects) and the CyraVan line service (WCF)
 MONO_IOMAP=all nohup mono stubs/ServidorBusRemObjects/bin/Debug/ServidorBusRemObjects.exe http://127.0.0.1:10151/ \
@@ -123,7 +148,24 @@ echo $! > "$run/servidor-bus.pid"
 MONO_IOMAP=all nohup mono stubs/ServicoLinhasCyraVan/bin/Debug/ServicoLinhasCyraVan.exe http://127.0.0.1:10101/ServicoLinhas \
   > "$run/logs/cyravan.log" 2>&1 &
 echo $! > "$run/cyravan.pid"
-for porta in 10151 10101; do
+# stand-in of the mail server (SMTP with STARTTLS on 10025, each message kept in run/logs/smtp); its
+# certificate is made once and trusted only by the site, through the Mono store under run/smtp
+if [ ! -f "$run/smtp/localhost.pfx" ]; then
+  mkdir -p "$run/smtp"
+  openssl req -x509 -newkey rsa:2048 -nodes -days 3650 -subj /CN=localhost -addext subjectAltName=DNS:localhost \
+    -keyout "$run/smtp/localhost.key" -out "$run/smtp/localhost.crt" 2> /dev/null
+  openssl pkcs12 -export -passout pass: -keypbe PBE-SHA1-3DES -certpbe PBE-SHA1-3DES -macalg sha1 \
+    -inkey "$run/smtp/localhost.key" -in "$run/smtp/localhost.crt" -out "$run/smtp/localhost.pfx"
+  XDG_CONFIG_HOME="$run/smtp" cert-sync --quiet --user "$run/smtp/localhost.crt"
+fi
+MONO_IOMAP=all nohup mono stubs/ServidorSmtp/bin/Debug/ServidorSmtp.exe 10025 "$run/logs/smtp" "$run/smtp/localhost.pfx" \
+  > "$run/logs/servidor-smtp.log" 2>&1 &
+echo $! > "$run/servidor-smtp.pid"
+# and of the geocoding service the address, city and route look-ups call
+MONO_IOMAP=all nohup mono stubs/ServicoGeocode/bin/Debug/ServicoGeocode.exe http://127.0.0.1:10161/ \
+  > "$run/logs/geocode.log" 2>&1 &
+echo $! > "$run/geocode.pid"
+for porta in 10151 10101 10025 10161; do
   for i in $(seq 1 60); do (echo > "/dev/tcp/127.0.0.1/$porta") 2> /dev/null && break; sleep 1; done
 done
 cp 058_ServidorDados/src/Global.asax 058_ServidorDados/src/Web.config "$site/"
@@ -141,6 +183,11 @@ for parte in 002_AreaAutenticador/src:Autenticador 003_AreaCadastroFormas/src:Ca
     cp -r "${parte%%:*}/Views" "$site/Areas/${parte##*:}/"
     cp -n 058_ServidorDados/src/Views/Web.config "$site/Areas/${parte##*:}/Views/"
   fi
+  # the files its actions open: ~/Content (with the {0}/Content{1} image paths of its resources, {1} being /<Area>
+  # while the Plugins setting is there) and ~/Sounds
+  for pasta in Content Sounds; do
+    if [ -d "${parte%%:*}/$pasta" ]; then cp -rn "${parte%%:*}/$pasta" "$site/"; fi
+  done
 done
 for fonte in 004_AreaComum/src 045_Area/src/Area/Controle 045_Area/src/AssistenteDeOperacao 046_AreaEditorRD/src; do
   if [ -d "$fonte/Views" ]; then cp -rn "$fonte/Views/." "$site/Views/"; fi
@@ -173,6 +220,7 @@ for projeto in prontas:
         shutil.copy(propria, sys.argv[1])
 PY
 
+recursos_globais "$site/bin" [0-9][0-9][0-9]_*/src
 cat > "$run/nginx.conf" <<NGINX
 worker_processes 1;
 pid $run/nginx.pid;
@@ -198,7 +246,7 @@ http {
 }
 NGINX
 
-MONO_IOMAP=all nohup fastcgi-mono-server4 /applications=/:"$site" /socket=tcp:127.0.0.1:9000 \
+XDG_CONFIG_HOME="$run/smtp" MONO_IOMAP=all MONO_EVENTLOG_TYPE=local:"$run/logs/eventlog" nohup fastcgi-mono-server4 /applications=/:"$site" /socket=tcp:127.0.0.1:9000 \
   /logfile="$run/logs/fastcgi.log" /loglevels=Standard > "$run/logs/fastcgi.out" 2>&1 &
 echo $! > "$run/fastcgi.pid"
 nginx -c "$run/nginx.conf"
