@@ -92,6 +92,7 @@ namespace ServidorDados
             container.RegisterType<IBarramentoComando, InfraEstrutura.BarramentoComando.BarramentoComando>(new HierarchicalLifetimeManager());
             container.RegisterType<IRepositoryDapper, RepositoryDapper>(new HierarchicalLifetimeManager(), new InjectionConstructor());
             container.RegisterType<IRepositoryDapperDashboard, RepositoryDapperDashboard>(new HierarchicalLifetimeManager());
+            container.RegisterType<IContextoSqlite, ContextoSqlite>(new InjectionConstructor(Elmah.ErrorLog.GetDefault(null).ConnectionString));
             BootstrapperGenerico.RegistrarServicos<ActiveClassUnityDados>(container, config);
             BootstrapperGenerico.RegistrarServicos<ActiveClassUnityAplicacao>(container, config);
             PluginAreaBootstrapper.RegistrarContextoBD(container);

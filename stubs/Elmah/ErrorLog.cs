@@ -1,11 +1,12 @@
-// Stand-in for ELMAH's error log (package elmah, not served here): every error is written as one XML
-// file, named by its UTC time, in the application's App_Data/Elmah.Errors folder, and can be read
-// back one by one or a page at a time, newest first.
+// Stand-in for ELMAH's error log (package elmah, not served here): every error is kept as one row of
+// the table Error (its columns, and the error as XML in AllXml) of the SQLite database Elmah.db in the
+// application's App_Data/Elmah.Errors folder, through Mono's SQLite client, and can be read back one
+// by one or a page at a time, newest first.
+using Mono.Data.Sqlite;
 using System;
 using System.Collections.Generic;
 using System.Globalization;
 using System.IO;
-using System.Linq;
 using System.Web;
 using System.Web.Hosting;
 using System.Xml.Linq;
@@ -22,9 +23,18 @@ namespace Elmah
             if (string.IsNullOrEmpty(logPath))
                 throw new ArgumentNullException(nameof(logPath));
             LogPath = logPath;
+            ConnectionString = "Data Source=" + Path.Combine(logPath, "Elmah.db");
+            Directory.CreateDirectory(LogPath);
+            Executar("CREATE TABLE IF NOT EXISTS Error (ErrorId TEXT NOT NULL PRIMARY KEY, Host TEXT NOT NULL, Type TEXT NOT NULL, " +
+                "Source TEXT NOT NULL, Message TEXT NOT NULL, User TEXT NOT NULL, TimeUtc DATETIME NOT NULL, AllXml TEXT NOT NULL)", c => c.ExecuteNonQuery());
         }
 
         public string LogPath { get; private set; }
+
+        /// <summary>
+        /// The database that holds the log, for other clients of the store.
+        /// </summary>
+        public string ConnectionString { get; private set; }
 
         /// <summary>
         /// The application's log; the context may be null (outside a request).
@@ -62,19 +72,21 @@ namespace Elmah
                 new XAttribute("time", tempo.ToString("o", CultureInfo.InvariantCulture)),
                 new XElement("detail", error.Detail ?? string.Empty));
 
-            Directory.CreateDirectory(LogPath);
-            var arquivo = string.Format(CultureInfo.InvariantCulture, "error-{0:yyyy'-'MM'-'ddHHmmssfffffff'Z'}-{1}.xml", tempo, id);
-            xml.Save(Path.Combine(LogPath, arquivo));
+            Executar("INSERT INTO Error (ErrorId, Host, Type, Source, Message, User, TimeUtc, AllXml) VALUES (@id, @host, @type, @source, @message, @user, @time, @xml)",
+                c => c.ExecuteNonQuery(), new SqliteParameter("@id", id), new SqliteParameter("@host", error.HostName ?? string.Empty),
+                new SqliteParameter("@type", error.Type ?? string.Empty), new SqliteParameter("@source", error.Source ?? string.Empty),
+                new SqliteParameter("@message", error.Message ?? string.Empty), new SqliteParameter("@user", error.User ?? string.Empty),
+                new SqliteParameter("@time", tempo), new SqliteParameter("@xml", xml.ToString()));
             return id;
         }
 
         public ErrorLogEntry GetError(string id)
         {
-            if (string.IsNullOrEmpty(id) || !Directory.Exists(LogPath))
+            if (string.IsNullOrEmpty(id))
                 return null;
 
-            var arquivo = Directory.GetFiles(LogPath, "error-*-" + id + ".xml").FirstOrDefault();
-            return arquivo == null ? null : Ler(arquivo);
+            var xml = Executar("SELECT AllXml FROM Error WHERE ErrorId = @id", c => c.ExecuteScalar(), new SqliteParameter("@id", id)) as string;
+            return xml == null ? null : Ler(xml);
         }
 
         /// <summary>
@@ -87,24 +99,34 @@ namespace Elmah
                 throw new ArgumentOutOfRangeException(nameof(pageIndex));
             if (pageSize < 0)
                 throw new ArgumentOutOfRangeException(nameof(pageSize));
-            if (!Directory.Exists(LogPath))
-                return 0;
-
-            var arquivos = Directory.GetFiles(LogPath, "error-*.xml")
-                .OrderByDescending(a => Path.GetFileName(a), StringComparer.Ordinal)
-                .ToList();
 
             if (errorEntryList != null)
             {
-                foreach (var arquivo in arquivos.Skip(pageIndex * pageSize).Take(pageSize))
-                    errorEntryList.Add(Ler(arquivo));
+                Executar("SELECT AllXml FROM Error ORDER BY TimeUtc DESC, rowid DESC LIMIT @quantos OFFSET @inicio", c =>
+                {
+                    using (var leitor = c.ExecuteReader())
+                        while (leitor.Read())
+                            errorEntryList.Add(Ler(leitor.GetString(0)));
+                    return null;
+                }, new SqliteParameter("@quantos", pageSize), new SqliteParameter("@inicio", pageIndex * pageSize));
             }
-            return arquivos.Count;
+            return Convert.ToInt32(Executar("SELECT COUNT(*) FROM Error", c => c.ExecuteScalar()));
         }
 
-        private ErrorLogEntry Ler(string arquivo)
+        private object Executar(string sql, Func<SqliteCommand, object> execucao, params SqliteParameter[] parametros)
         {
-            var xml = XElement.Load(arquivo);
+            using (var conexao = new SqliteConnection(ConnectionString))
+            using (var comando = new SqliteCommand(sql, conexao))
+            {
+                conexao.Open();
+                comando.Parameters.AddRange(parametros);
+                return execucao(comando);
+            }
+        }
+
+        private ErrorLogEntry Ler(string allXml)
+        {
+            var xml = XElement.Parse(allXml);
             var error = new Error
             {
                 HostName = (string)xml.Attribute("host"),
