@@ -1,0 +1,52 @@
+using Enterprise.Tests.Site;
+using Xunit;
+
+namespace Enterprise.Tests.Jobs
+{
+    /// <summary>SetoresShape: the shape map's settings (markers, stopped time, tools) per company and user.</summary>
+    public class SetoresShapeTests
+    {
+        private static void SemConfiguracoes(int codigoEmpresa) =>
+            SiteTeste.Sql("delete from \"USUARIOS_CONFIGURACAO\" where \"CODIGO_EMPRESA\" = @p0", codigoEmpresa);
+
+        [Fact]
+        public void ConfiguracoesMapa_Markers_SalvosParaOUsuarioEPadraoSemEles()
+        {
+            SemConfiguracoes(Dados.Base + 1);
+            var caminho = "SetoresShape/Consulta/CarregarConfiguracaoMarkerUsuario?codigoUsuario=" + (Dados.Base + 1) + "&codigoEmpresa=" + (Dados.Base + 1);
+            Assert.Equal(50, (int)ServidorDadosApi.Get(caminho).Json()["Deslize"]);
+
+            Assert.True((bool)ServidorDadosApi.Post("SetoresShape/Comando/SalvarConfiguracoesMarkers",
+                new { Agrupamento = 7, Deslize = 30, CodigoUsuario = Dados.Base + 1, CodigoEmpresa = Dados.Base + 1 }).Json()["IsSucesso"]);
+
+            var marker = ServidorDadosApi.Get(caminho).Json();
+            Assert.Equal(7, (int)marker["Agrupamento"]);
+            Assert.Equal(30, (int)marker["Deslize"]);
+        }
+
+        [Fact]
+        public void ConfiguracoesMapa_TempoVeiculoParado_DaEmpresa()
+        {
+            SemConfiguracoes(Dados.Base + 2);
+
+            Assert.True((bool)ServidorDadosApi.Post("SetoresShape/Comando/SalvarTempoVeiculoParado", new
+            {
+                TempoParadoApartir = "2026-01-01T00:05:00", TempoParadoAcima = "2026-01-01T00:20:00", CodigoEmpresa = Dados.Base + 2
+            }).Json()["IsSucesso"]);
+
+            var configuracao = ServidorDadosApi.Get("SetoresShape/Consulta/CarregarConfiguracaoUsuario?codigoEmpresa=" + (Dados.Base + 2)).Json();
+            Assert.Equal(new System.DateTime(2026, 1, 1, 0, 20, 0), (System.DateTime)configuracao["TempoVeiculoParadoAcima"]);
+        }
+
+        [Fact]
+        public void ConfiguracoesMapa_FerramentasVisiveis_DaEmpresa()
+        {
+            SemConfiguracoes(Dados.Base + 3);
+
+            Assert.True((bool)ServidorDadosApi.Post("SetoresShape/Comando/SalvarFerramenasVisiveis",
+                new { FerramentoLocalizacao = "T", Deslize = 20, CodigoEmpresa = Dados.Base + 3 }).Json()["IsSucesso"]);
+
+            Assert.Equal("T", (string)ServidorDadosApi.Get("SetoresShape/Consulta/CarregarConfiguracaoUsuario?codigoEmpresa=" + (Dados.Base + 3)).Json()["FerramentaVisivelLocalizacao"]);
+        }
+    }
+}
