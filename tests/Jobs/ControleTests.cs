@@ -1,0 +1,42 @@
+using System.Linq;
+using Enterprise.Tests.Site;
+using Xunit;
+
+namespace Enterprise.Tests.Jobs
+{
+    /// <summary>Controle: the application configuration and the operation assistant's quick messages.</summary>
+    public class ControleTests
+    {
+        private const int Empresa = Dados.Base + 31;
+
+        private static Newtonsoft.Json.Linq.JToken MensagensRapidas() =>
+            ServidorDadosApi.Get("Controle/Consulta/CarregarMensagensRapidas?take=10&skip=0&typeOrder=Descricao&orderAsc=true&codigoEmpresa=" + Empresa).Json();
+
+        [Fact]
+        public void AssistenteOperacao_MensagensRapidas_SalvarEExcluir()
+        {
+            SiteTeste.Sql("delete from \"ASSISTENTEOP_MENSAGENS\" where \"CODIGO_EMPRESA\" = @p0", Empresa);
+
+            foreach (var descricao in new[] { "H8 B", "H8 A" })
+                Assert.True((bool)ServidorDadosApi.Post("Controle/Comando/SalvarMensagemRapida",
+                    new { Mensagem = new { Descricao = descricao, CodigoEmpresa = Empresa } }).Json()["IsSucesso"]);
+
+            var mensagens = MensagensRapidas();
+            Assert.Equal(new[] { "H8 A", "H8 B" }, mensagens["Mensagens"].Select(m => (string)m["Descricao"]));
+
+            Assert.True((bool)ServidorDadosApi.Post("Controle/Comando/ExcluirMensagem", new { Codigo = (int)mensagens["Mensagens"][0]["Codigo"] }).Json()["IsSucesso"]);
+            Assert.Equal("H8 B", (string)MensagensRapidas()["Mensagens"].Single()["Descricao"]);
+        }
+
+        [Fact]
+        public void ConfiguracaoAplicacoes_Salvar_ListaNaEmpresa()
+        {
+            SiteTeste.Sql("delete from \"CONFIG_APP\" where \"CODIGO_EMPRESA\" = @p0", Empresa);
+
+            Assert.True((bool)ServidorDadosApi.Post("Controle/Comando/SalvarAplicacao",
+                new { Identificador = "APP_H8", Descricao = "APLICACAO H8", CodigoEmpresa = Empresa }).Json()["IsSucesso"]);
+
+            Assert.Equal("APLICACAO H8", (string)Assert.Single(ServidorDadosApi.Get("Controle/Consulta/CarregarAplicacoes?codigoEmpresa=" + Empresa).Json())["Descricao"]);
+        }
+    }
+}
