@@ -1,0 +1,32 @@
+using System.Collections.Generic;
+using System.Runtime.Caching;
+using System.Web.Mvc;
+using Xunit;
+
+namespace Enterprise.Tests.Jobs
+{
+    /// <summary>ServidorDados: its cache manager and the terminals synoptic's reset.</summary>
+    public class ServidorDadosTests
+    {
+        [Fact]
+        public void GerenciadorCache_ListaAsEntradasComOTamanhoDasListas()
+        {
+            MemoryCache.Default.Set("H8_LISTA", new List<int> { 1, 2, 3 }, new CacheItemPolicy());
+            MemoryCache.Default.Set("H8_OBJETO", new object(), new CacheItemPolicy());
+
+            var pagina = (ViewResult)Telas.Controller<global::ServidorDados.Controllers.HomeController>().CacheManager();
+
+            var itens = (Dictionary<string, string>)pagina.ViewBag.ListaItens;
+            Assert.Equal("3", itens["H8_LISTA"]);
+            Assert.Equal("Diferente de lista", itens["H8_OBJETO"]);
+        }
+
+        [Fact]
+        public void SinoticoTerminais_Reset_InformaOsHandlersReiniciados()
+        {
+            var resposta = Telas.Json(Telas.Controller<global::ServidorDados.Controllers.SinoticoTerminaisController>().Reset());
+
+            Assert.StartsWith("Total de Handlers reiniciados: ", (string)resposta);
+        }
+    }
+}
