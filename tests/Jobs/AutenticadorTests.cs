@@ -109,6 +109,20 @@ namespace Enterprise.Tests.Jobs
             Assert.Contains(eventos, e => (int)e["CodigoUsuario"] == Base + 6);
         }
 
+        [Fact]
+        public void PortalAplicativos_Favorito_MarcaOAplicativoDoUsuario()
+        {
+            Usuario(Base + 7);
+            Linha("APLICATIVO_DALNOLIA", "CODIGO", Base + 7, "NOME", "APP H8", "APAGADO", "F", "URL", "/h8", "TIPO_ACESSO", 0);
+            Linha("USUARIO_APLICATIVOS", "CODIGO", Base + 7, "CODIGO_USUARIO", Base + 7, "CODIGO_APLICATIVO", Base + 7, "FAVORITO", "F", "VISIVEL_HOME", "T");
+
+            Assert.True((bool)ServidorDadosApi.Post("Autenticador/Comando/SalvarAplicativoFavorito",
+                new { CodigoUsuario = Base + 7, CodigoAplicativo = Base + 7, Favorito = "T" }).Json()["Sucesso"]);
+
+            var aplicativos = ServidorDadosApi.Get("Autenticador/Consulta/CarregarAplicativosPorAutenticador?$filter=CodigoUsuario eq " + (Base + 7)).Json();
+            Assert.Equal("T", (string)Assert.Single(aplicativos)["Favorito"]);
+        }
+
         private static string Md5(string texto)
         {
             using (var md5 = System.Security.Cryptography.MD5.Create())

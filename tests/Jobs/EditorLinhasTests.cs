@@ -1,4 +1,6 @@
+using System;
 using System.Linq;
+using Enterprise.Tests.Site;
 using Newtonsoft.Json.Linq;
 using Xunit;
 using static Enterprise.Tests.Jobs.Dados;
@@ -67,6 +69,22 @@ namespace Enterprise.Tests.Jobs
             Assert.True((bool)ServidorDadosApi.Post("EditorLinhas/Comando/AtualizaScreenshotLinha", new { CodigoLinha = Base + 6, Screenshot = new byte[] { 7, 8, 9 } }).Json());
 
             Assert.Equal("BwgJ", (string)CarregarLinha(Base + 6)["Screenshot"]);
+        }
+
+        [Fact]
+        public void Linhas_Criar_GravaERecusaONomeDeUmaLinhaEncerrada()
+        {
+            SiteTeste.Sql("delete from \"LINHAS\" where \"CODIGOEMPRESA\" = @p0", Base + 7);
+            Dados.Linha("LINHAS", "CODIGO", Base + 7, "CODIGOEMPRESA", Base + 7, "DESCRICAO", "LINHA ENCERRADA H8", "IDENTIFICADOR", "H8-ENC",
+                "APAGADO", "F", "ATIVO", "F", "TIPOCOMBOIO", "N", "ATUALIZADO", "F", "VIGENCIA_ATE", new System.DateTime(2026, 1, 1));
+            Func<string, string, bool> salvar = (identificador, descricao) => (bool)ServidorDadosApi.Post("EditorLinhas/Comando/SalvarLinha", new
+            {
+                Linha = new { Codigoempresa = Base + 7, Identificador = identificador, Descricao = descricao, Apagado = "F", Ativo = "F", TipoComboio = "N", Atualizado = "F" }
+            }).Json()["Sucesso"];
+
+            Assert.False(salvar("H8-ENC", "LINHA ENCERRADA H8"));
+            Assert.True(salvar("H8-NOVA", "LINHA NOVA H8"));
+            Assert.Contains(ServidorDadosApi.Get("EditorLinhas/Consulta/CarregarLinhas?codigoEmpresa=" + (Base + 7)).Json(), l => (string)l["Identificador"] == "H8-NOVA");
         }
     }
 }
