@@ -38,5 +38,20 @@ namespace Enterprise.Tests.Jobs
 
             Assert.Equal("APLICACAO H8", (string)Assert.Single(ServidorDadosApi.Get("Controle/Consulta/CarregarAplicacoes?codigoEmpresa=" + Empresa).Json())["Descricao"]);
         }
+
+        [Fact]
+        public void AssistenteOperacao_TelaAlertas_SalvaListaEExcluiOAlertaDaEmpresaDoUsuario()
+        {
+            var tela = Telas.Controller<global::AssistenteDeOperacao.Controllers.AlertasController>();
+            var resposta = Telas.Json(tela.SalvarAlerta(new Dominio.Controle.ObjetoValor.Alerta { Descricao = "ALERTA TELA H8" }));
+            Assert.True((bool)resposta["IsSucesso"]);
+            var codigo = (int)resposta["Resposta"]["Codigo"];
+
+            var alertas = Telas.Json(tela.CarregarAlertas(1000, 0, "Descricao", true))["ListaAlertas"];
+            Assert.Contains(alertas, a => (int)a["Codigo"] == codigo);
+
+            Assert.True((bool)Telas.Json(tela.ExcluirAlerta(codigo))["IsSucesso"]);
+            Assert.DoesNotContain(Telas.Json(tela.CarregarAlertas(1000, 0, "Descricao", true))["ListaAlertas"], a => (int)a["Codigo"] == codigo);
+        }
     }
 }
