@@ -74,6 +74,19 @@ namespace Enterprise.Tests.Jobs
             Assert.Equal("TAREFA H8 ALTERADA", (string)TarefaDoBairro(Base + 2)["Observacao"]);
         }
 
+        [Fact]
+        public void Tarefas_Enviar_AgendaComOFimInformado()
+        {
+            Tarefa(Base + 4);
+            var fim = DateTime.Today.AddHours(10);
+
+            Assert.True((bool)ServidorDadosApi.Post("DemandaTarefa/Comando/EnviarTarefas", new { Tarefas = new[] { new { Codigo = Base + 4, DataHoraFim = fim } } }).Json()["Sucesso"]);
+
+            var tarefa = TarefaDoBairro(Base + 4);
+            Assert.Equal("T", (string)tarefa["StatusAgendamento"]);
+            Assert.Equal(fim, (DateTime)tarefa["DataHoraFim"]);
+        }
+
         [Theory]
         [InlineData("Status/Post", System.Net.HttpStatusCode.Unauthorized)]
         [InlineData("DadosApoio/Get", System.Net.HttpStatusCode.Forbidden)]
