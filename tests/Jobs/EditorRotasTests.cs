@@ -63,5 +63,23 @@ namespace Enterprise.Tests.Jobs
             Assert.True((bool)ServidorDadosApi.Post("EditorRotas/Comando/ExcluirSetorRota", new { CodigoSetorRota = Base + 4 }).Json()["Sucesso"]);
             Assert.Null(rota());
         }
+
+        [Fact]
+        public void ConfiguracoesEditor_Salvar_GuardaAsCamadasVisiveis()
+        {
+            Enterprise.Tests.Site.SiteTeste.Sql("delete from \"ROTAS_CONFIG\" where \"CODIGO_EMPRESA\" = @p0", Base + 71);
+
+            var resposta = ServidorDadosApi.Post("EditorRotas/Comando/SalvarConfiguracoes", new
+            {
+                Configuracoes = new { CodigoEmpresa = Base + 71, EficienciaSetor = 80, EficienciaOperacao = 70, PaginacaoGrid = 25, Setor = true, Pacmans = false, Rotas = true }
+            }).Json();
+
+            Assert.True((bool)resposta["Sucesso"], (string)resposta["MensagemErro"]);
+            var configuracoes = ServidorDadosApi.Get("EditorRotas/Consulta/CarregarConfiguracoes?codigoEmpresa=" + (Base + 71)).Json();
+            Assert.True((bool)configuracoes["Setor"]);
+            Assert.False((bool)configuracoes["Pacmans"]);
+            Assert.True((bool)configuracoes["Rotas"]);
+            Assert.Equal(25, (int)configuracoes["PaginacaoGrid"]);
+        }
     }
 }
