@@ -76,5 +76,17 @@ namespace Enterprise.Tests.Jobs
             Assert.True((bool)resposta["Sucesso"], (string)resposta["MensagemErro"]);
             Assert.Equal(1, Convert.ToInt32(Campo("CONTESTACAO_JUSTIFICATIVA", "APAGADO", Base + 4)));
         }
+
+        [Fact]
+        public void Justificativas_TelaExcluir_ApagaPeloServidorDeDados()
+        {
+            Linha("CONTESTACAO_JUSTIFICATIVA", "CODIGO", Base + 5, "CODIGO_SETOR", Base + 3, "DATA_COLETA", Coleta, "CODIGO_JUSTIFICATIVA", Base + 1, "LATITUDE", 0, "LONGITUDE", 0,
+                "OBSERVACAO", "JUSTIFICATIVA TELA H8", "APAGADO", 0, "CODIGO_USUARIO", Base + 1, "DATA_HORA", Coleta);
+
+            var resposta = Telas.Json(Telas.Controller<Area.Setores.Controllers.SetoresController>().ExcluirJustificativaContestacao(Base + 5));
+
+            Assert.True((bool)resposta["Sucesso"], (string)resposta["MensagemErro"]);
+            Assert.Equal(1, Convert.ToInt32(Campo("CONTESTACAO_JUSTIFICATIVA", "APAGADO", Base + 5)));
+        }
     }
 }
