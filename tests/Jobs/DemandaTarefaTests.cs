@@ -37,6 +37,17 @@ namespace Enterprise.Tests.Jobs
         }
 
         [Fact]
+        public void Demandas_TelaExcluir_CancelaPeloServidorDeDados()
+        {
+            Demanda(Base + 5);
+
+            var resposta = Telas.Json(Telas.Controller<Area.DemandaTarefa.Controllers.DemandaController>().ExcluirDemanda(Base + 5));
+
+            Assert.True((bool)resposta["Sucesso"]);
+            Assert.Equal("DELETADA", CampoDemanda("NOME_STATUS", Base + 5));
+        }
+
+        [Fact]
         public void Demandas_SalvarNova_GravaADemanda()
         {
             Apagar("DEMANDAS", "CODIGO_BAIRRO", Base + 3);
