@@ -128,5 +128,15 @@ namespace Enterprise.Tests.Jobs
             using (var md5 = System.Security.Cryptography.MD5.Create())
                 return string.Concat(System.Linq.Enumerable.Select(md5.ComputeHash(System.Text.Encoding.UTF8.GetBytes(texto)), b => b.ToString("X2")));
         }
+
+        [Fact]
+        public void AdministracaoUsuarios_TelaRemover_ApagaOUsuario()
+        {
+            Usuario(Base + 8);
+
+            Assert.True((bool)Telas.Json(Telas.Controller<Area.Autenticador.Controllers.AutenticadorController>().RemoverUsuario(Base + 8))["Sucesso"]);
+
+            Assert.Equal("T", (string)CarregarUsuario(Base + 8)["Apagado"]);
+        }
     }
 }

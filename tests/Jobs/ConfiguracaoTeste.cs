@@ -23,6 +23,17 @@ namespace Enterprise.Tests.Jobs
             return true;
         });
 
+        /// <summary>Runs when the test assembly loads, before any test touches System.Web.</summary>
+        [System.Runtime.CompilerServices.ModuleInitializer]
         public static void ManterAppConfig() => _ = Feito.Value;
+    }
+}
+
+namespace System.Runtime.CompilerServices
+{
+    /// <summary>The compiler's marker for a module initializer, which net48 does not declare.</summary>
+    [AttributeUsage(AttributeTargets.Method, Inherited = false)]
+    internal sealed class ModuleInitializerAttribute : Attribute
+    {
     }
 }

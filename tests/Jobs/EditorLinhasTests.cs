@@ -86,5 +86,15 @@ namespace Enterprise.Tests.Jobs
             Assert.True(salvar("H8-NOVA", "LINHA NOVA H8"));
             Assert.Contains(ServidorDadosApi.Get("EditorLinhas/Consulta/CarregarLinhas?codigoEmpresa=" + (Base + 7)).Json(), l => (string)l["Identificador"] == "H8-NOVA");
         }
+
+        [Fact]
+        public void Linhas_TelaExcluir_ApagaPeloServidorDeDados()
+        {
+            Linha(Base + 8);
+
+            Assert.True((bool)Telas.Json(Telas.Controller<Area.EditorLinhas.Controllers.EditorLinhasController>().ExcluirLinha(Base + 8))["Sucesso"]);
+
+            Assert.Equal("T", (string)CarregarLinha(Base + 8)["Apagado"]);
+        }
     }
 }

@@ -36,5 +36,16 @@ namespace Enterprise.Tests.Jobs
 
             Assert.Equal(0, ModelosDaMacro());
         }
+
+        [Fact]
+        public void ModelosRD_TelaExcluir_RemovePeloServidorDeDados()
+        {
+            SiteTeste.Sql("delete from \"MODELOS_RD\" where \"CODIGO_MACRO\" = @p0", Macro);
+            Dados.Linha("MODELOS_RD", "CODIGO", Macro, "DESCRICAO", "MODELO H8 TELA", "CODIGO_OPERACAO", Macro, "CODIGO_MACRO", Macro, "DATAHORA", DateTime.Today);
+
+            Assert.True((bool)Telas.Json(Telas.Controller<Area.EditorRD.Controllers.EditorRDController>().ExcluirModelo(Macro))["IsSucesso"]);
+
+            Assert.Equal(0, ModelosDaMacro());
+        }
     }
 }

@@ -49,5 +49,18 @@ namespace Enterprise.Tests.Jobs
 
             Assert.Equal("DISPOSITIVO H8 EDITADO", (string)Dispositivo()["Descricao"]);
         }
+
+        [Fact]
+        public void Dispositivos_TelaExcluirSemPainel_ApagaEInativa()
+        {
+            PainelComDispositivo(1);
+            Apagar("PAINEL_DISPOSITIVOS", "CODIGO", Painel);
+
+            var resposta = Telas.Json(Telas.Controller<Area.Terminais.Controllers.DispositivosController>().ExcluirDispositivo(Painel));
+
+            Assert.True((bool)resposta["Sucesso"]);
+            Assert.Equal(0, AtivoDoDispositivo());
+            Assert.Equal(1, Convert.ToInt32(Enterprise.Tests.Site.SiteTeste.Sql("select \"APAGADO\" from \"DISPOSITIVOS_TERMINAL\" where \"CODIGO\" = @p0", Painel)));
+        }
     }
 }
