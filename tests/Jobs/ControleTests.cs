@@ -40,6 +40,17 @@ namespace Enterprise.Tests.Jobs
         }
 
         [Fact]
+        public void ConfiguracaoTabelasVerticais_Entidades_SoAsNaoApagadasDaEmpresa()
+        {
+            Dados.Linha("TABELAS_VERTICAIS", "CODIGO", Empresa, "DESCRICAO", "ENTIDADE H8", "APAGADO", "F", "CODIGO_EMPRESA", Empresa, "CODIGO_TIPO", 0);
+            Dados.Linha("TABELAS_VERTICAIS", "CODIGO", Empresa + 1, "DESCRICAO", "ENTIDADE H8 APAGADA", "APAGADO", "T", "CODIGO_EMPRESA", Empresa, "CODIGO_TIPO", 0);
+
+            var entidades = ServidorDadosApi.Get("Controle/Consulta/CarregarEntidades?codigoEmpresa=" + Empresa).Json();
+
+            Assert.Equal("ENTIDADE H8", (string)Assert.Single(entidades)["Descricao"]);
+        }
+
+        [Fact]
         public void AssistenteOperacao_TelaAlertas_SalvaListaEExcluiOAlertaDaEmpresaDoUsuario()
         {
             var tela = Telas.Controller<global::AssistenteDeOperacao.Controllers.AlertasController>();
