@@ -48,5 +48,18 @@ namespace Enterprise.Tests.Jobs
 
             Assert.Equal("T", (string)ServidorDadosApi.Get("SetoresShape/Consulta/CarregarConfiguracaoUsuario?codigoEmpresa=" + (Dados.Base + 3)).Json()["FerramentaVisivelLocalizacao"]);
         }
+
+        [Fact]
+        public void HistoricoShape_PosicoesDoVeiculo()
+        {
+            Dados.Linha("VEICULOS", "CODIGO", Dados.Base + 81, "IDENTIFICADOR", "H8V81", "CODIGOEMPRESA", Dados.Base + 1, "APAGADO", "F");
+            Dados.Linha("RASTREAMENTO_HISTORICO", "CODIGO", Dados.Base + 81, "CODIGOVEICULO", Dados.Base + 81, "DATAHORA", new System.DateTime(2026, 1, 4, 8, 0, 0),
+                "VELOCIDADE", 33, "LATITUDE", 0, "LONGITUDE", 0, "SINALCELULAR", 0, "SINALGPS", 0, "CODIGO_PENDENCIA", 0, "PARADO", "F", "CODIGODISPOSITIVO", 0,
+                "FRENAGEM", 0, "GIROMOTOR", 0);
+
+            var posicoes = ServidorDadosApi.Get("SetoresShape/Consulta/CarregarHistoricoVeiculo?$filter=CodigoVeiculo eq " + (Dados.Base + 81)).Json();
+
+            Assert.Equal(33, (int)Assert.Single(posicoes)["Velocidade"]);
+        }
     }
 }
