@@ -109,10 +109,34 @@ namespace Enterprise.Tests.Jobs
             Assert.Contains(eventos, e => (int)e["CodigoUsuario"] == Base + 6);
         }
 
+        [Fact]
+        public void PortalAplicativos_Favorito_MarcaOAplicativoDoUsuario()
+        {
+            Usuario(Base + 7);
+            Linha("APLICATIVO_DALNOLIA", "CODIGO", Base + 7, "NOME", "APP H8", "APAGADO", "F", "URL", "/h8", "TIPO_ACESSO", 0);
+            Linha("USUARIO_APLICATIVOS", "CODIGO", Base + 7, "CODIGO_USUARIO", Base + 7, "CODIGO_APLICATIVO", Base + 7, "FAVORITO", "F", "VISIVEL_HOME", "T");
+
+            Assert.True((bool)ServidorDadosApi.Post("Autenticador/Comando/SalvarAplicativoFavorito",
+                new { CodigoUsuario = Base + 7, CodigoAplicativo = Base + 7, Favorito = "T" }).Json()["Sucesso"]);
+
+            var aplicativos = ServidorDadosApi.Get("Autenticador/Consulta/CarregarAplicativosPorAutenticador?$filter=CodigoUsuario eq " + (Base + 7)).Json();
+            Assert.Equal("T", (string)Assert.Single(aplicativos)["Favorito"]);
+        }
+
         private static string Md5(string texto)
         {
             using (var md5 = System.Security.Cryptography.MD5.Create())
                 return string.Concat(System.Linq.Enumerable.Select(md5.ComputeHash(System.Text.Encoding.UTF8.GetBytes(texto)), b => b.ToString("X2")));
+        }
+
+        [Fact]
+        public void AdministracaoUsuarios_TelaRemover_ApagaOUsuario()
+        {
+            Usuario(Base + 8);
+
+            Assert.True((bool)Telas.Json(Telas.Controller<Area.Autenticador.Controllers.AutenticadorController>().RemoverUsuario(Base + 8))["Sucesso"]);
+
+            Assert.Equal("T", (string)CarregarUsuario(Base + 8)["Apagado"]);
         }
     }
 }

@@ -37,6 +37,17 @@ namespace Enterprise.Tests.Jobs
         }
 
         [Fact]
+        public void Demandas_TelaExcluir_CancelaPeloServidorDeDados()
+        {
+            Demanda(Base + 5);
+
+            var resposta = Telas.Json(Telas.Controller<Area.DemandaTarefa.Controllers.DemandaController>().ExcluirDemanda(Base + 5));
+
+            Assert.True((bool)resposta["Sucesso"]);
+            Assert.Equal("DELETADA", CampoDemanda("NOME_STATUS", Base + 5));
+        }
+
+        [Fact]
         public void Demandas_SalvarNova_GravaADemanda()
         {
             Apagar("DEMANDAS", "CODIGO_BAIRRO", Base + 3);
@@ -72,6 +83,19 @@ namespace Enterprise.Tests.Jobs
 
             Assert.True((bool)resposta["Sucesso"], (string)resposta["MensagemErro"]);
             Assert.Equal("TAREFA H8 ALTERADA", (string)TarefaDoBairro(Base + 2)["Observacao"]);
+        }
+
+        [Fact]
+        public void Tarefas_Enviar_AgendaComOFimInformado()
+        {
+            Tarefa(Base + 4);
+            var fim = DateTime.Today.AddHours(10);
+
+            Assert.True((bool)ServidorDadosApi.Post("DemandaTarefa/Comando/EnviarTarefas", new { Tarefas = new[] { new { Codigo = Base + 4, DataHoraFim = fim } } }).Json()["Sucesso"]);
+
+            var tarefa = TarefaDoBairro(Base + 4);
+            Assert.Equal("T", (string)tarefa["StatusAgendamento"]);
+            Assert.Equal(fim, (DateTime)tarefa["DataHoraFim"]);
         }
 
         [Theory]
