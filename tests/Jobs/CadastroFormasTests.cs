@@ -31,16 +31,6 @@ namespace Enterprise.Tests.Jobs
             Assert.Equal(1, (int)forma["StatusForma"]);
         }
 
-        [Fact(Skip = "the grid's SQL selects FORMAS columns (DATALIM, ATIVO, TEMPOPARADA, ...) that Schema.sql's FORMAS lacks")]
-        public void Formas_GridDaEmpresa_ListaAForma()
-        {
-            Forma(Base + 10, 1);
-
-            var formas = ServidorDadosApi.Get("CadastroFormas/Consulta/CarregarFormas?codigoEmpresa=" + (Base + 1)).Json();
-
-            Assert.Contains(formas, f => (string)f["Descricao"] == "FORMA H8 " + (Base + 10));
-        }
-
         [Fact]
         public void Formas_Excluir_ApagaAFormaEmEdicao()
         {
