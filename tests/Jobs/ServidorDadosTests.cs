@@ -1,11 +1,13 @@
 using System.Collections.Generic;
 using System.Runtime.Caching;
+using System.Net;
 using System.Web.Mvc;
+using Enterprise.Tests.Site;
 using Xunit;
 
 namespace Enterprise.Tests.Jobs
 {
-    /// <summary>ServidorDados: its cache manager and the terminals synoptic's reset.</summary>
+    /// <summary>ServidorDados: its home page, cache manager and the terminals synoptic (index, reset).</summary>
     public class ServidorDadosTests
     {
         [Fact]
@@ -27,6 +29,17 @@ namespace Enterprise.Tests.Jobs
             var resposta = Telas.Json(Telas.Controller<global::ServidorDados.Controllers.SinoticoTerminaisController>().Reset());
 
             Assert.StartsWith("Total de Handlers reiniciados: ", (string)resposta);
+        }
+
+        [Theory]
+        [InlineData("", "<title>Home Page - ServidorDados</title>")]
+        [InlineData("SinoticoTerminais/Index", "/SinoticoTerminais/Reset")]
+        public void PaginaInicialESinoticoTerminais_AbremNoSite(string caminho, string esperado)
+        {
+            var resposta = SiteTeste.Get(caminho);
+
+            Assert.Equal(HttpStatusCode.OK, resposta.StatusCode);
+            Assert.Contains(esperado, resposta.Texto());
         }
     }
 }

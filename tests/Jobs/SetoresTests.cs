@@ -1,12 +1,13 @@
 using System;
 using System.Linq;
+using System.Net;
 using Enterprise.Tests.Site;
 using Xunit;
 using static Enterprise.Tests.Jobs.Dados;
 
 namespace Enterprise.Tests.Jobs
 {
-    /// <summary>Setores: a sector's contestations (save, finish) and its justifications (save, delete).</summary>
+    /// <summary>Setores: the sectors panel, a sector's contestations (save, read, answer, finish, reopen), its justifications (save, delete) and icons.</summary>
     public class SetoresTests
     {
         private static readonly DateTime Coleta = new DateTime(2026, 1, 5);
@@ -87,6 +88,76 @@ namespace Enterprise.Tests.Jobs
 
             Assert.True((bool)resposta["Sucesso"], (string)resposta["MensagemErro"]);
             Assert.Equal(1, Convert.ToInt32(Campo("CONTESTACAO_JUSTIFICATIVA", "APAGADO", Base + 5)));
+        }
+
+        private static void ContestacaoComHistorico(int codigo, int status)
+        {
+            SetorSemContestacoes(codigo);
+            Linha("EMPRESAS", "CODIGO", 310001, "DESCRICAO", "EMPRESA H3", "ATIVA", "T", "APAGADO", "F", "CODIGOINSTANCIA", 1);
+            Linha("USUARIOS", "CODIGO", 310001, "NOME", "USUARIO H3", "CODIGOEMPRESA", 310001, "APAGADO", "F", "NIVEL_ACESSO", 1, "CODIGOTIPOUSUARIO", 310001);
+            SiteTeste.Sql("delete from \"CONTESTACAO_HISTORICO\" where \"CODIGO_CONTESTACAO\" = @p0", codigo);
+            Linha("CONTESTACAO", "CODIGO", codigo, "CODIGO_SETOR", codigo, "STATUS_CONTESTACAO", status, "DATA_CADASTRO", Coleta, "DATA_COLETA", Coleta,
+                "CODIGO_USUARIO", 310001, "PACMAN", 0);
+            Linha("CONTESTACAO_HISTORICO", "CODIGO", codigo, "OBSERVACAO", "ABERTA H3", "DATA_CADASTRO", Coleta, "CODIGO_CONTESTACAO", codigo,
+                "OPERADOR", "F", "RESPONSAVEL", "T", "CODIGO_USUARIO", 310001, "JUSTIFICATIVA", 0);
+        }
+
+        [Fact]
+        public void PainelSetores_SetoresDoUsuarioPelosSeusGrupos()
+        {
+            SetorSemContestacoes(310001);
+            Linha("OPERACOES_SETORES", "CODIGO", 310001, "CODIGOOPERACAO", 310001, "CODIGOSETOR", 310001, "CODIGOAGENDA", 0);
+            Linha("SETORES_GRUPOS_SETORES", "CODIGO", 310001, "CODIGOGRUPO", 310001, "CODIGOSETOROPERACAO", 310001);
+            Linha("USUARIOS_GRUPOS_SETOR", "CODIGO", 310001, "CODIGOUSUARIO", 310001, "CODIGOGRUPO", 310001);
+
+            var setores = ServidorDadosApi.Get("Setores/Consulta/CarregarSetoresPorCodigoUsuario?codigoUsuario=310001").Json();
+
+            Assert.Equal(310001, (int)Assert.Single(setores)["Codigo"]);
+        }
+
+        [Fact]
+        public void Contestacoes_Carregar_DoSetorNaData()
+        {
+            ContestacaoComHistorico(310002, 1);
+
+            var contestacoes = ServidorDadosApi.Get("Setores/Consulta/CarregarContestacao?codigoSetor=310002&data=" + Coleta.ToString("yyyy-MM-dd")).Json();
+
+            Assert.Contains("ABERTA H3", Assert.Single(contestacoes).ToString());
+        }
+
+        [Fact]
+        public void Contestacoes_Responder_FicaRespondidaComOHistorico()
+        {
+            ContestacaoComHistorico(310003, 1);
+
+            var resposta = ServidorDadosApi.Post("Setores/Comando/ResponderContestacao", new
+            {
+                CodigoContestacao = 310003, CodigoUsuario = 310001, CodigoEmpresa = 310001, Observacao = "RESPOSTA H3", Justificativa = 0, Data = Coleta
+            }).Json();
+
+            Assert.True((bool)resposta["Sucesso"], (string)resposta["MensagemErro"]);
+            Assert.Equal(2, Convert.ToInt32(Campo("CONTESTACAO", "STATUS_CONTESTACAO", 310003)));
+            Assert.Equal(1, Convert.ToInt32(SiteTeste.Sql("select count(*) from \"CONTESTACAO_HISTORICO\" where \"CODIGO_CONTESTACAO\" = @p0 and \"OBSERVACAO\" = 'RESPOSTA H3'", 310003)));
+        }
+
+        [Fact]
+        public void Contestacoes_Reabrir_VoltaAContestada()
+        {
+            ContestacaoComHistorico(310004, 3);
+
+            var resposta = ServidorDadosApi.Post("Setores/Comando/ReabrirContestacao", new { CodigoContestacao = 310004, CodigoEmpresa = 310001, CodigoUsuario = 310001 }).Json();
+
+            Assert.True((bool)resposta["Sucesso"], (string)resposta["MensagemErro"]);
+            Assert.Equal(1, Convert.ToInt32(Campo("CONTESTACAO", "STATUS_CONTESTACAO", 310004)));
+        }
+
+        [Fact]
+        public void Icones_MarkerAzul_DaUmPng()
+        {
+            var resposta = SiteTeste.Get("Setores/SetoresSource/MontarIconeMarkerAzul");
+
+            Assert.Equal(HttpStatusCode.OK, resposta.StatusCode);
+            Assert.Equal(new byte[] { 0x89, (byte)'P', (byte)'N', (byte)'G' }, resposta.Content.ReadAsByteArrayAsync().Result.Take(4));
         }
     }
 }
