@@ -1,10 +1,13 @@
 using System;
+using System.Net.Http;
+using System.Text;
+using Enterprise.Tests.Site;
 using Xunit;
 using static Enterprise.Tests.Jobs.Dados;
 
 namespace Enterprise.Tests.Jobs
 {
-    /// <summary>Operacao: the integration API, the panel's filters and the history of positions.</summary>
+    /// <summary>Operacao: the integration and journey APIs, the panel's filters, an FCV's alarms, RFID reads, the exclusion list and the history of positions.</summary>
     public class OperacaoTests
     {
         private static void VeiculoComPosicao(int codigo, DateTime quando)
@@ -43,6 +46,51 @@ namespace Enterprise.Tests.Jobs
             var tipos = ServidorDadosApi.Get("Operacao/Consulta/CarregarTiposVeiculos?$filter=CodigoEmpresa eq " + (Base + 1)).Json();
 
             Assert.Equal("ONIBUS H8", (string)Assert.Single(tipos)["Descricao"]);
+        }
+
+        [Fact]
+        public void DetalhesFcv_AlarmesDaFcvSemOsDescartados()
+        {
+            Linha("TIPOS_USUARIOS", "CODIGO", 310011, "DESCRICAO", "TIPO H3", "APAGADO", "F", "NIVEL_ACESSO", 1);
+            Linha("ALARMES_EVENTOS", "CODIGO", 310011, "CODIGOEVENTO", 310011, "CODIGOTIPOUSUARIO", 310011);
+            foreach (var (codigo, status) in new[] { (310011, "P"), (310012, "D") })
+                Linha("VEICULOS_ALARMES", "CODIGO", codigo, "CODIGOVEICULO", 310011, "CODIGOAVL", 0, "CODIGODISPOSITIVO", 0, "CODIGOALARMEEVENTO", 310011,
+                    "CODIGOEMPRESA", 310001, "DATAHORA_ALARME", new DateTime(2026, 1, 6, 9, 0, 0), "DATAHORA_INSERCAO", new DateTime(2026, 1, 6, 9, 0, 0),
+                    "STATUS", status, "ESTORNADO", "F", "CODIGOLINHA", 310011, "CODIGO_OPERACAO", 1, "LATITUDE", 0, "LONGITUDE", 0);
+
+            var alarmes = ServidorDadosApi.Get("Operacao/Consulta/CarregarAlarmesPorFCV?codigoFCV=310011").Json();
+
+            Assert.Equal(310011, (int)Assert.Single(alarmes)["Codigo"]);
+        }
+
+        [Fact]
+        public void DetalhesFcv_BatidasRfidDoTerminal()
+        {
+            Linha("LINHAS_TERM_PONTO_ONIBUS_RFID", "CODIGO", 310001, "CODIGO_LINHAS_TERMINAIS", 310001, "CODIGO_LINHAS_TERM_PONTO_ONIBUS", 310002, "RFID", "RFID-H3");
+
+            var batidas = ServidorDadosApi.Get("Operacao/Consulta/CarregarBatidasRFIDSPorTerminal?codigoTerminal=310001").Json();
+
+            Assert.Equal("RFID-H3", (string)Assert.Single(batidas)["RFID"]);
+        }
+
+        [Fact]
+        public void ListaExclusao_ProjetosFcvDaEmpresaNaoApagados()
+        {
+            Linha("PROJETOS", "CODIGO", 310001, "IDENTIFICADOR_LINHA", "L-H3", "APAGADO", "F", "CODIGO_EMPRESA", 310001);
+            Linha("PROJETOS", "CODIGO", 310002, "IDENTIFICADOR_LINHA", "L-H3-APAGADO", "APAGADO", "T", "CODIGO_EMPRESA", 310001);
+
+            var projetos = ServidorDadosApi.Get("Operacao/Consulta/CarregarProjetosFCV?codigoEmpresa=310001").Json();
+
+            Assert.Equal("L-H3", (string)Assert.Single(projetos)["IdentificadorLinha"]);
+        }
+
+        [Fact]
+        public void ApiJornada_TrocaComDataPassada_ERecusada()
+        {
+            var resposta = SiteTeste.Post("api/Operacao/Jornada/Post", new StringContent(
+                "{\"Codigo\":310001,\"CodigoVeiculo\":310001,\"DataExecucao\":\"2020-01-01T00:00:00\"}", Encoding.UTF8, "application/json"));
+
+            Assert.Equal("\"Erro, época/ano informado menor que a data atual.\"", resposta.Texto());
         }
     }
 }
