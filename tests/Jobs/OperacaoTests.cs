@@ -7,7 +7,7 @@ using static Enterprise.Tests.Jobs.Dados;
 
 namespace Enterprise.Tests.Jobs
 {
-    /// <summary>Operacao: the integration and journey APIs, the panel's filters, an FCV's alarms, RFID reads, the exclusion list and the history of positions.</summary>
+    /// <summary>Operacao: the integration and journey APIs, the panel's filters, an FCV's alarms, RFID reads, vehicle swap, the exclusion list, vehicle images and the history of positions.</summary>
     public class OperacaoTests
     {
         private static void VeiculoComPosicao(int codigo, DateTime quando)
@@ -91,6 +91,29 @@ namespace Enterprise.Tests.Jobs
                 "{\"Codigo\":310001,\"CodigoVeiculo\":310001,\"DataExecucao\":\"2020-01-01T00:00:00\"}", Encoding.UTF8, "application/json"));
 
             Assert.Equal("\"Erro, época/ano informado menor que a data atual.\"", resposta.Texto());
+        }
+
+        [Fact]
+        public void TrocaVeiculo_VeiculosDisponiveisDoUsuario()
+        {
+            Linha("VEICULOS", "CODIGO", 310021, "IDENTIFICADOR", "H3V21", "CODIGOEMPRESA", 310001, "APAGADO", "F", "CODIGOTIPO", 310001);
+            Linha("GRUPOSCONTROLE_VEICULOS", "CODIGO", 310021, "CODIGOGRUPOCONTROLE", 310021, "CODIGOVEICULO", 310021, "CODIGOOPERACOES", 1);
+            Linha("USUARIOS_GRUPOSCONTROLE", "CODIGO", 310021, "CODIGOUSUARIO", 310021, "CODIGOGRUPOCONTROLE", 310021);
+
+            var veiculos = ServidorDadosApi.Get("Operacao/Consulta/CarregarVeiculosDisponiveisTrocaLinhaTabela?codigoUsuario=310021").Json();
+
+            Assert.Equal("H3V21", (string)Assert.Single(veiculos)["Identificador"]);
+        }
+
+        [Fact]
+        public void Imagens_IconeDoTipoEmMovimento_NaPorcentagemPedida()
+        {
+            Linha("TIPOS_VEICULOS", "CODIGO", 310031, "CODIGOEMPRESA", 310001, "APAGADO", "F", "DESCRICAO", "TIPO H3",
+                "ICONE_DESLOCAMENTO", Convert.FromBase64String("iVBORw0KGgoAAAANSUhEUgAAAAgAAAAICAYAAADED76LAAAAEklEQVR4nGP4z8DwHx9mGBkKAMLXf4EvceABAAAAAElFTkSuQmCC"));
+
+            var png = SiteTeste.Get("Operacao/SourceOperacao/VeiculoImgSourcePorTipo?codigo=310031&tipo=2&porcentagem=50").Content.ReadAsByteArrayAsync().Result;
+
+            Assert.Equal(4, png[19]);
         }
     }
 }
