@@ -1,11 +1,12 @@
 using System;
+using System.Linq;
 using Enterprise.Tests.Site;
 using Xunit;
 using static Enterprise.Tests.Jobs.Dados;
 
 namespace Enterprise.Tests.Jobs
 {
-    /// <summary>Veiculos: the vehicles panel's lines and its user filters.</summary>
+    /// <summary>Veiculos: the vehicles panel (lines, user filters, pass control) and a vehicle's details (history, statistics).</summary>
     public class VeiculosTests
     {
         [Fact]
@@ -30,6 +31,43 @@ namespace Enterprise.Tests.Jobs
 
             var filtro = ServidorDadosApi.Get("Veiculos/Consulta/CarregarFiltrosUsuariosVeiculos?$filter=CodigoUsuario eq " + (Base + 2)).Json();
             Assert.Equal("803", (string)Assert.Single(filtro)["Veiculos"]);
+        }
+
+        [Fact]
+        public void ControlePassagem_GruposDosUsuariosDoTipo()
+        {
+            Linha("USUARIOS", "CODIGO", 310041, "NOME", "USUARIO H3", "CODIGOTIPOUSUARIO", 310041, "APAGADO", "F", "NIVEL_ACESSO", 1, "CODIGOEMPRESA", 310001);
+            Linha("GRUPOSCONTROLE", "CODIGO", 310041, "DESCRICAO", "GRUPO H3", "APAGADO", "F");
+            Linha("USUARIOS_GRUPOSCONTROLE", "CODIGO", 310041, "CODIGOUSUARIO", 310041, "CODIGOGRUPOCONTROLE", 310041);
+
+            var permissoes = ServidorDadosApi.Get("Veiculos/Consulta/CarregarPermissoesControlePassagemTipoUsuario?codigoTipoUsuario=310041").Json();
+
+            Assert.Equal("GRUPO H3", (string)permissoes["permissoes"]["USUARIO H3"]);
+        }
+
+        [Fact]
+        public void DetalhesVeiculo_HistoricoNoPeriodo()
+        {
+            Linha("VEICULOS", "CODIGO", 310042, "IDENTIFICADOR", "H3V42", "CODIGOEMPRESA", 310001, "APAGADO", "F");
+            for (var i = 0; i < 2; i++)
+                Linha("RASTREAMENTO_HISTORICO", "CODIGO", 310042 + i, "CODIGOVEICULO", 310042, "DATAHORA", new DateTime(2026, 1, 7 + i, 10, 0, 0),
+                    "VELOCIDADE", 50 + i, "LATITUDE", 0, "LONGITUDE", 0, "SINALCELULAR", 0, "SINALGPS", 0, "CODIGO_PENDENCIA", 0, "PARADO", "F",
+                    "CODIGODISPOSITIVO", 0, "FRENAGEM", 0, "GIROMOTOR", 0);
+
+            var posicoes = ServidorDadosApi.Get("Veiculos/Consulta/CarregarRastreamentosHistoricos?codigoVeiculo=310042&dataInicio=2026-01-07T00:00:00&dataFim=2026-01-07T23:00:00&timezoneInicial=0&timezoneFinal=0").Json();
+
+            Assert.Equal(50, (int)Assert.Single(posicoes)["Velocidade"]);
+        }
+
+        [Fact]
+        public void DetalhesVeiculo_EstatisticasDasSessoesDeMotoristas()
+        {
+            Linha("VEICULOS", "CODIGO", 310044, "IDENTIFICADOR", "H3V44", "CODIGOEMPRESA", 310001, "APAGADO", "F");
+            Linha("ESTATISTICOS_AVLS_SESSOES_MOTOR", "CODIGO", 310044, "CODIGOVEICULO", 310044, "MOTORISTA", "C310", "DATAHORA", DateTime.Today);
+
+            var sessoes = ServidorDadosApi.Get("Veiculos/Consulta/CarregarEstatisticosSessoesMotoristasEventos").Json();
+
+            Assert.Equal("C310", (string)sessoes.Single(s => (int)s["Codigo"] == 310044)["CodigoMotorista"]);
         }
     }
 }
