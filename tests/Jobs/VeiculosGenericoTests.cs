@@ -6,7 +6,7 @@ using static Enterprise.Tests.Jobs.Dados;
 
 namespace Enterprise.Tests.Jobs
 {
-    /// <summary>VeiculosGenerico: the vehicles panel's user filters and a vehicle's latest positions.</summary>
+    /// <summary>VeiculosGenerico: the vehicles panel (grid, user filters) and a vehicle's details (latest positions, references, measuring tool).</summary>
     public class VeiculosGenericoTests
     {
         [Fact]
@@ -35,6 +35,46 @@ namespace Enterprise.Tests.Jobs
             var posicoes = ServidorDadosApi.Get("VeiculosGenerico/Consulta/CarregarUltimosHistoricosPorQuantidade?codigoVeiculo=" + (Base + 11) + "&quantidade=2").Json();
 
             Assert.Equal(new[] { 10, 20 }, posicoes.Select(p => (int)p["Velocidade"]));
+        }
+
+        [Fact]
+        public void PainelVeiculos_Grid_VeiculoComSeuDispositivo()
+        {
+            Linha("VEICULOS", "CODIGO", 310051, "IDENTIFICADOR", "H3V51", "CODIGOEMPRESA", 310001, "APAGADO", "F", "CODIGOTIPO", 310001);
+            Linha("DISPOSITIVOS", "CODIGO", 310051, "NUMERO_SERIE", "SERIE-H3", "APAGADO", "F", "CODIGOTIPODISPOSITIVO", 1, "STATUS_IGNICAO", "L");
+            Linha("VEICULOS_DISPOSITIVOS", "CODIGO", 310051, "CODIGOVEICULO", 310051, "CODIGODISPOSITIVO", 310051, "REMOVIDO", "F", "DATAHORA_ATIVACAO", new DateTime(2026, 1, 1));
+
+            var veiculo = ServidorDadosApi.Get("VeiculosGenerico/Consulta/CarregarVeiculoGridSinVeiculosComPeriodico?codigoVeiculo=310051").Json();
+
+            Assert.Equal("H3V51", (string)veiculo["Identificador"]);
+            Assert.Equal("SERIE-H3", (string)veiculo["NumeroSerie"]);
+        }
+
+        [Fact]
+        public void DetalhesVeiculo_Referencias_PelaDescricaoNaEmpresa()
+        {
+            Linha("REFERENCIAS_TIPO", "CODIGO", 310051, "CODIGOEMPRESA", 310051, "APAGADO", "F", "DESCRICAO", "TIPO REFERENCIA H3");
+            Linha("REFERENCIAS", "CODIGO", 310051, "DESCRICAO", "Padaria Central H3", "CODIGOEMPRESA", 310051, "APAGADO", "F", "CODIGOTIPOREFERNCIA", 310051,
+                "LATITUDE", 0, "LONGITUDE", 0, "RAIO", 50);
+
+            var referencias = ServidorDadosApi.Get("VeiculosGenerico/Consulta/ConsultaReferencias?valor=padaria&codigoEmpresa=310051").Json();
+
+            Assert.Equal("TIPO REFERENCIA H3", (string)Assert.Single(referencias)["Tipo"]);
+        }
+
+        [Fact]
+        public void FerramentaTrena_DistanciasDoVeiculoComODelta()
+        {
+            Linha("VEICULOS", "CODIGO", 310052, "IDENTIFICADOR", "H3V52", "CODIGOEMPRESA", 310001, "APAGADO", "F");
+            Linha("RASTREAMENTO_HISTORICO", "CODIGO", 310052, "CODIGOVEICULO", 310052, "DATAHORA", new DateTime(2026, 1, 8, 10, 0, 0), "TRENA", 1200,
+                "VELOCIDADE", 0, "LATITUDE", 0, "LONGITUDE", 0, "SINALCELULAR", 0, "SINALGPS", 0, "CODIGO_PENDENCIA", 0, "PARADO", "F", "CODIGODISPOSITIVO", 0,
+                "FRENAGEM", 0, "GIROMOTOR", 0);
+            Linha("RASTREAMENTO_HISTORICO_INFO", "CODIGO", 310052, "CODIGOHISTORICO", 310052, "IDENTIFICADOR", "54", "VALOR", 35);
+
+            var trena = Assert.Single(ServidorDadosApi.Get("VeiculosGenerico/Consulta/CarregarDadosTrena?codigoVeiculo=310052&dataInicio=2026-01-08T00:00:00&dataFim=2026-01-08T23:00:00").Json());
+
+            Assert.Equal(1200, (int)trena["Trena"]);
+            Assert.Equal(35, (int)trena["TrenaDelta"]);
         }
     }
 }
