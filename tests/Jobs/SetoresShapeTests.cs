@@ -1,9 +1,11 @@
+using System;
+using System.Linq;
 using Enterprise.Tests.Site;
 using Xunit;
 
 namespace Enterprise.Tests.Jobs
 {
-    /// <summary>SetoresShape: the shape map's settings (markers, stopped time, tools) per company and user.</summary>
+    /// <summary>SetoresShape: the shape map's settings (markers, stopped time, tools) per company and user, a vehicle's details and history, and the vehicle images.</summary>
     public class SetoresShapeTests
     {
         private static void SemConfiguracoes(int codigoEmpresa) =>
@@ -60,6 +62,39 @@ namespace Enterprise.Tests.Jobs
             var posicoes = ServidorDadosApi.Get("SetoresShape/Consulta/CarregarHistoricoVeiculo?$filter=CodigoVeiculo eq " + (Dados.Base + 81)).Json();
 
             Assert.Equal(33, (int)Assert.Single(posicoes)["Velocidade"]);
+        }
+
+        private static void VeiculoComTipoSvg(int codigo)
+        {
+            Dados.Linha("TIPOS_VEICULOS", "CODIGO", codigo, "CODIGOEMPRESA", 310001, "APAGADO", "F", "DESCRICAO", "TIPO SHAPE H3", "ICONE",
+                System.Text.Encoding.UTF8.GetBytes("<svg xmlns=\"http://www.w3.org/2000/svg\" width=\"24\" height=\"24\"><rect width=\"24\" height=\"24\" fill=\"#000000\"/><text x=\"2\" y=\"16\">X</text></svg>"));
+            Dados.Linha("VEICULOS", "CODIGO", codigo, "IDENTIFICADOR", "H3V" + codigo, "CODIGOEMPRESA", 310001, "APAGADO", "F", "CODIGOTIPO", codigo);
+            Dados.Linha("DISPOSITIVOS", "CODIGO", codigo, "NUMERO_SERIE", "SERIE-H3", "APAGADO", "F", "CODIGOTIPODISPOSITIVO", 1, "STATUS_IGNICAO", "L");
+            Dados.Linha("VEICULOS_DISPOSITIVOS", "CODIGO", codigo, "CODIGOVEICULO", codigo, "CODIGODISPOSITIVO", codigo, "REMOVIDO", "F", "DATAHORA_ATIVACAO", new DateTime(2026, 1, 1));
+        }
+
+        [Fact]
+        public void DetalhesShape_VeiculoComTipoEDispositivo()
+        {
+            VeiculoComTipoSvg(310061);
+
+            var veiculo = ServidorDadosApi.Get("SetoresShape/Consulta/CarregarVeiculoGridComPeriodico?codigoVeiculo=310061").Json();
+
+            Assert.Equal("TIPO SHAPE H3", (string)veiculo["TipoDeVeiculo"]);
+            Assert.Equal("SERIE-H3", (string)veiculo["NumeroSerie"]);
+        }
+
+        [Fact]
+        public void Imagens_IconeDoTipoNaCorDoMovimento()
+        {
+            VeiculoComTipoSvg(310062);
+            Func<bool, byte[]> imagem = temVelocidade => SiteTeste.Get("SetoresShape/SourceShape/CarregarImgVeiculoPorTipo?codigoTipo=310062&statusIgnicao=L&label=H3&temVelocidade="
+                + temVelocidade).Content.ReadAsByteArrayAsync().Result;
+
+            var emMovimento = imagem(true);
+
+            Assert.Equal(24, emMovimento[19]);
+            Assert.False(emMovimento.SequenceEqual(imagem(false)));
         }
     }
 }
