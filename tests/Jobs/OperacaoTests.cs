@@ -1,4 +1,12 @@
 using System;
+using System.Threading;
+using Dalnolia.Infra.RabbitMQ.interfaces;
+using Dominio.Operacao.Contratos.Dados;
+using Enterprise.Tests.ServidorDados;
+using InfraEstrutura.Geral;
+using RalriLio.Processo;
+using CyraVan.Controller;
+using Unity;
 using System.Net.Http;
 using System.Text;
 using Enterprise.Tests.Site;
@@ -7,7 +15,7 @@ using static Enterprise.Tests.Jobs.Dados;
 
 namespace Enterprise.Tests.Jobs
 {
-    /// <summary>Operacao: the integration and journey APIs, the panel's filters, an FCV's alarms, RFID reads, vehicle swap, the exclusion list, vehicle images and the history of positions.</summary>
+    /// <summary>Operacao: the integration and journey APIs, the panel's filters, an FCV's alarms, RFID reads, vehicle swap, the exclusion list, vehicle images, the history of positions and the RalriLio bridge.</summary>
     public class OperacaoTests
     {
         private static void VeiculoComPosicao(int codigo, DateTime quando)
@@ -114,6 +122,27 @@ namespace Enterprise.Tests.Jobs
             var png = SiteTeste.Get("Operacao/SourceOperacao/VeiculoImgSourcePorTipo?codigo=310031&tipo=2&porcentagem=50").Content.ReadAsByteArrayAsync().Result;
 
             Assert.Equal(4, png[19]);
+        }
+
+        [Fact]
+        public void Bridge_LinhaTabelaDoServicoDeLinhasChegaAoCacheDaOperacao()
+        {
+            Linha("LINHAS_TABELAS", "CODIGO", 310071, "IDENTIFICADOR_LINHA", "L-H3", "IDENTIFICADOR_TABELA", "T1", "IDENTIFICADOR_JORNADA", "J1",
+                "DESCRICAO_LINHA", "LINHA BRIDGE H3", "DATA_EXECUCAO", DateTime.Today, "DATA_HORA_INSERCAO", DateTime.Now);
+            var container = ServidorDadosTeste.Container.Value;
+            var consulta = container.Resolve<IOperacaoConsultaServicoDados>();
+            // the bridge loads every line table when it connects: it connects again until the line service has read the new one
+            for (var i = 0; i < 60 && consulta.CarregarFCV(310071) == null; i++)
+            {
+                if (i % 15 == 0)
+                {
+                    CyraVanController.Instancia.Dispose();
+                    new BridgeConector(container.Resolve<IOperacaoRalriLioCache>(), consulta, container.Resolve<ICacheRedis>(), container.Resolve<IConnectionRabbitMQ>());
+                }
+                Thread.Sleep(1000);
+            }
+
+            Assert.Equal("LINHA BRIDGE H3", consulta.CarregarFCV(310071)?.DescricaoLinha);
         }
     }
 }
