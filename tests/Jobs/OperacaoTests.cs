@@ -131,6 +131,7 @@ namespace Enterprise.Tests.Jobs
                 "DESCRICAO_LINHA", "LINHA BRIDGE H3", "DATA_EXECUCAO", DateTime.Today, "DATA_HORA_INSERCAO", DateTime.Now);
             var container = ServidorDadosTeste.Container.Value;
             var consulta = container.Resolve<IOperacaoConsultaServicoDados>();
+            consulta.RemoverFcv(310071);
             // the bridge loads every line table when it connects: it connects again until the line service has read the new one
             for (var i = 0; i < 60 && consulta.CarregarFCV(310071) == null; i++)
             {
