@@ -1,12 +1,24 @@
 using System;
+using System.Collections.Generic;
 using System.Linq;
+using System.Runtime.Caching;
+using Dominio.Comum.Especificacao;
+using Dominio.Veiculos.Contratos.Aplicacao;
+using Dominio.Veiculos.ObjetoValor;
+using Dominio.Veiculos.Tasks;
+using Enterprise.Tests.ServidorDados;
+using Enterprise.Tests.Tarefas;
+using InfraEstrutura;
+using InfraEstrutura.Geral;
+using Unity;
+using Unity.Injection;
 using Enterprise.Tests.Site;
 using Xunit;
 using static Enterprise.Tests.Jobs.Dados;
 
 namespace Enterprise.Tests.Jobs
 {
-    /// <summary>Veiculos: the vehicles panel (lines, user filters, pass control) and a vehicle's details (history, statistics).</summary>
+    /// <summary>Veiculos: the vehicles panel (lines, user filters, pass control) a vehicle's details (history, statistics) and the grid's cache task.</summary>
     public class VeiculosTests
     {
         [Fact]
@@ -68,6 +80,22 @@ namespace Enterprise.Tests.Jobs
             var sessoes = ServidorDadosApi.Get("Veiculos/Consulta/CarregarEstatisticosSessoesMotoristasEventos").Json();
 
             Assert.Equal("C310", (string)sessoes.Single(s => (int)s["Codigo"] == 310044)["CodigoMotorista"]);
+        }
+
+        [Fact]
+        public void TarefaCacheGrid_RecarregaOGridQueOPainelLe()
+        {
+            Linha("VEICULOS", "CODIGO", 310046, "IDENTIFICADOR", "H3V46", "CODIGOEMPRESA", 310001, "APAGADO", "F", "CODIGOTIPO", 310045);
+            Linha("DISPOSITIVOS", "CODIGO", 310046, "NUMERO_SERIE", "SERIE-H3", "APAGADO", "F", "CODIGOTIPODISPOSITIVO", 1, "STATUS_IGNICAO", "L");
+            Linha("VEICULOS_DISPOSITIVOS", "CODIGO", 310046, "CODIGOVEICULO", 310046, "CODIGODISPOSITIVO", 310046, "REMOVIDO", "F", "DATAHORA_ATIVACAO", new DateTime(2026, 1, 1));
+            var escopo = ServidorDadosTeste.Container.Value.CreateChildContainer();
+            escopo.RegisterType<IClienteGenerico, ClienteGenerico>(new InjectionConstructor(SiteTeste.Endereco + "api/"));
+            var consulta = escopo.Resolve<IVeiculosConsultaServico>();
+            MemoryCache.Default.Set(GerarChaveCache.GetKeyVeiculosGridSinVeiculos(), new List<VeiculoItemGrid>(), new CacheItemPolicy());
+
+            TarefaSemTimer.Criar<TaskRecycleCacheVeiculosGrid>(consulta).run(null);
+
+            Assert.Contains(consulta.CarregarVeiculosPeriodicosGrid(), v => v.CodigoVeiculo == 310046);
         }
     }
 }
