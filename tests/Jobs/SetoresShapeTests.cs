@@ -5,7 +5,7 @@ using Xunit;
 
 namespace Enterprise.Tests.Jobs
 {
-    /// <summary>SetoresShape: the shape map's settings (markers, stopped time, tools) per company and user, a vehicle's details and history, and the vehicle images.</summary>
+    /// <summary>SetoresShape: the shape map's sectors and its settings (markers, stopped time, tools) per company and user, a vehicle's details and history, and the vehicle images.</summary>
     public class SetoresShapeTests
     {
         private static void SemConfiguracoes(int codigoEmpresa) =>
@@ -95,6 +95,20 @@ namespace Enterprise.Tests.Jobs
 
             Assert.Equal(24, emMovimento[19]);
             Assert.False(emMovimento.SequenceEqual(imagem(false)));
+        }
+
+        [Fact]
+        public void MapaShape_SetorComAreaEAsCoordenadasEmOrdem()
+        {
+            Dados.Linha("SETORES_TIPO", "CODIGO", 310063, "CODIGOEMPRESA", 310001, "DESCRICAO", "TIPO SETOR H3", "APAGADO", "F");
+            Dados.Linha("SETORES", "CODIGO", 310063, "DESCRICAO", "SETOR SHAPE H3", "APAGADO", "F", "ATIVO", "T", "CODIGOMACROSETOR", 0, "CODIGOTIPO", 310063, "COR", 0);
+            Dados.Linha("SETORES_AREAS", "CODIGO", 310063, "CODIGOSETOR", 310063, "DESCRICAO", "AREA H3");
+            Dados.Linha("SETORES_AREAS_COORDENADAS", "CODIGO", 310064, "CODIGOAREA", 310063, "LATITUDE", -23.5, "LONGITUDE", -46.6);
+            Dados.Linha("SETORES_AREAS_COORDENADAS", "CODIGO", 310063, "CODIGOAREA", 310063, "LATITUDE", -23.4, "LONGITUDE", -46.5);
+
+            var setor = ServidorDadosApi.Get("SetoresShape/Consulta/CarregarSetoresAreasECoordenadas").Json().Single(x => (int)x["Codigo"] == 310063);
+
+            Assert.Equal(new[] { 310063, 310064 }, Assert.Single(setor["Areas"])["Coordenadas"].Select(c => (int)c["Codigo"]));
         }
     }
 }
