@@ -15,7 +15,7 @@ using static Enterprise.Tests.Jobs.Dados;
 
 namespace Enterprise.Tests.Jobs
 {
-    /// <summary>Operacao: the integration and journey APIs, the panel's filters, an FCV's alarms, RFID reads, vehicle swap, the exclusion list, vehicle images, the history of positions and the RalriLio bridge.</summary>
+    /// <summary>Operacao: the integration and journey APIs, the panel's filters and positions, an FCV's alarms, RFID reads, vehicle swap, the exclusion list, vehicle images, the history of positions and the RalriLio bridge.</summary>
     public class OperacaoTests
     {
         private static void VeiculoComPosicao(int codigo, DateTime quando)
@@ -144,6 +144,17 @@ namespace Enterprise.Tests.Jobs
             }
 
             Assert.Equal("LINHA BRIDGE H3", consulta.CarregarFCV(310071)?.DescricaoLinha);
+        }
+
+        [Fact]
+        public void PainelTempoReal_UltimaPosicaoDoVeiculo()
+        {
+            Linha("VEICULO_ULTIMA_POSICAO", "CODIGO", 310081, "CODIGOVEICULO", 310081, "CODIGODISPOSITIVO", 0, "DIRECAO", 90, "DATAHORA", new DateTime(2026, 1, 9, 10, 0, 0),
+                "LATITUDE", -23500000, "LONGITUDE", -46600000, "VELOCIDADE", 37);
+
+            var posicao = ServidorDadosApi.Get("Operacao/Consulta/CarregarVeiculoUltimaPosicao?$filter=CodigoVeiculo eq 310081").Json();
+
+            Assert.Equal(37, (int)Assert.Single(posicao)["Velocidade"]);
         }
     }
 }
