@@ -25,6 +25,17 @@ namespace Enterprise.Tests.Jobs
                 "SINALCELULAR", 0, "SINALGPS", 0, "CODIGO_PENDENCIA", 0, "PARADO", "F", "CODIGODISPOSITIVO", 0, "FRENAGEM", 0, "GIROMOTOR", 0);
         }
 
+        private static void AlarmesDaFcv(int fcv, params (int Codigo, string Status)[] alarmes)
+        {
+            Linha("TIPOS_USUARIOS", "CODIGO", 310011, "DESCRICAO", "TIPO H3", "APAGADO", "F", "NIVEL_ACESSO", 1);
+            Linha("ALARMES_EVENTOS", "CODIGO", 310011, "CODIGOEVENTO", 310011, "CODIGOTIPOUSUARIO", 310011, "ATIVAR_TELEMETRIA", "F", "NOTIFICAR_RAST_GERAL", "F",
+                "NOTIFICAR_RAST_SETORES", "F");
+            foreach (var (codigo, status) in alarmes)
+                Linha("VEICULOS_ALARMES", "CODIGO", codigo, "CODIGOVEICULO", 310011, "CODIGOAVL", 0, "CODIGODISPOSITIVO", 0, "CODIGOALARMEEVENTO", 310011,
+                    "CODIGOEMPRESA", 310001, "DATAHORA_ALARME", new DateTime(2026, 1, 6, 9, 0, 0), "DATAHORA_INSERCAO", new DateTime(2026, 1, 6, 9, 0, 0),
+                    "STATUS", status, "ESTORNADO", "F", "CODIGOLINHA", fcv, "CODIGO_OPERACAO", 1, "LATITUDE", 0, "LONGITUDE", 0, "PROCESSADO", "T", "AGUARDO_HISTORICO", "F");
+        }
+
         [Fact]
         public void ApiIntegracao_POS_DaAsPosicoesDoVeiculoNoPeriodo()
         {
@@ -59,12 +70,7 @@ namespace Enterprise.Tests.Jobs
         [Fact]
         public void DetalhesFcv_AlarmesDaFcvSemOsDescartados()
         {
-            Linha("TIPOS_USUARIOS", "CODIGO", 310011, "DESCRICAO", "TIPO H3", "APAGADO", "F", "NIVEL_ACESSO", 1);
-            Linha("ALARMES_EVENTOS", "CODIGO", 310011, "CODIGOEVENTO", 310011, "CODIGOTIPOUSUARIO", 310011);
-            foreach (var (codigo, status) in new[] { (310011, "P"), (310012, "D") })
-                Linha("VEICULOS_ALARMES", "CODIGO", codigo, "CODIGOVEICULO", 310011, "CODIGOAVL", 0, "CODIGODISPOSITIVO", 0, "CODIGOALARMEEVENTO", 310011,
-                    "CODIGOEMPRESA", 310001, "DATAHORA_ALARME", new DateTime(2026, 1, 6, 9, 0, 0), "DATAHORA_INSERCAO", new DateTime(2026, 1, 6, 9, 0, 0),
-                    "STATUS", status, "ESTORNADO", "F", "CODIGOLINHA", 310011, "CODIGO_OPERACAO", 1, "LATITUDE", 0, "LONGITUDE", 0);
+            AlarmesDaFcv(310011, (310011, "P"), (310012, "D"));
 
             var alarmes = ServidorDadosApi.Get("Operacao/Consulta/CarregarAlarmesPorFCV?codigoFCV=310011").Json();
 
@@ -155,6 +161,21 @@ namespace Enterprise.Tests.Jobs
             var posicao = ServidorDadosApi.Get("Operacao/Consulta/CarregarVeiculoUltimaPosicao?$filter=CodigoVeiculo eq 310081").Json();
 
             Assert.Equal(37, (int)Assert.Single(posicao)["Velocidade"]);
+        }
+
+        [Fact]
+        public void DetalhesAlarme_Tratar_GravaOStatusEAObservacao()
+        {
+            AlarmesDaFcv(310013, (310013, "P"));
+
+            Assert.True((bool)ServidorDadosApi.Post("Operacao/Comando/TratarAlarmes", new
+            {
+                Codigo = 310013, Status = "T", Observacao = "TRATADO H3", CodigoLinha = 310013, CodigoUsuario = 310001
+            }).Json());
+
+            var alarme = Assert.Single(ServidorDadosApi.Get("Operacao/Consulta/CarregarAlarmesPorFCV?codigoFCV=310013").Json());
+            Assert.Equal("T", (string)alarme["Status"]);
+            Assert.Equal("TRATADO H3", (string)alarme["Observacao"]);
         }
     }
 }
