@@ -1,12 +1,24 @@
 using System;
+using System.Collections.Generic;
 using System.Linq;
+using System.Runtime.Caching;
+using Dominio.VeiculosGenerico.Contratos.Aplicacao;
+using Dominio.VeiculosGenerico.Especificacao;
+using Dominio.VeiculosGenerico.ObjetoValor;
+using Dominio.VeiculosGenerico.Tasks;
+using Enterprise.Tests.ServidorDados;
+using Enterprise.Tests.Tarefas;
+using InfraEstrutura;
+using InfraEstrutura.Geral;
+using Unity;
+using Unity.Injection;
 using Enterprise.Tests.Site;
 using Xunit;
 using static Enterprise.Tests.Jobs.Dados;
 
 namespace Enterprise.Tests.Jobs
 {
-    /// <summary>VeiculosGenerico: the vehicles panel (grid, user filters) and a vehicle's details (latest positions, references, measuring tool).</summary>
+    /// <summary>VeiculosGenerico: the vehicles panel (grid, user filters) a vehicle's details (latest positions, references, measuring tool) and the grid's cache task.</summary>
     public class VeiculosGenericoTests
     {
         [Fact]
@@ -37,16 +49,21 @@ namespace Enterprise.Tests.Jobs
             Assert.Equal(new[] { 10, 20 }, posicoes.Select(p => (int)p["Velocidade"]));
         }
 
+        private static void VeiculoComDispositivo(int codigo)
+        {
+            Linha("VEICULOS", "CODIGO", codigo, "IDENTIFICADOR", "H3V" + codigo, "CODIGOEMPRESA", 310001, "APAGADO", "F", "CODIGOTIPO", 310001);
+            Linha("DISPOSITIVOS", "CODIGO", codigo, "NUMERO_SERIE", "SERIE-H3", "APAGADO", "F", "CODIGOTIPODISPOSITIVO", 1, "STATUS_IGNICAO", "L");
+            Linha("VEICULOS_DISPOSITIVOS", "CODIGO", codigo, "CODIGOVEICULO", codigo, "CODIGODISPOSITIVO", codigo, "REMOVIDO", "F", "DATAHORA_ATIVACAO", new DateTime(2026, 1, 1));
+        }
+
         [Fact]
         public void PainelVeiculos_Grid_VeiculoComSeuDispositivo()
         {
-            Linha("VEICULOS", "CODIGO", 310051, "IDENTIFICADOR", "H3V51", "CODIGOEMPRESA", 310001, "APAGADO", "F", "CODIGOTIPO", 310001);
-            Linha("DISPOSITIVOS", "CODIGO", 310051, "NUMERO_SERIE", "SERIE-H3", "APAGADO", "F", "CODIGOTIPODISPOSITIVO", 1, "STATUS_IGNICAO", "L");
-            Linha("VEICULOS_DISPOSITIVOS", "CODIGO", 310051, "CODIGOVEICULO", 310051, "CODIGODISPOSITIVO", 310051, "REMOVIDO", "F", "DATAHORA_ATIVACAO", new DateTime(2026, 1, 1));
+            VeiculoComDispositivo(310051);
 
             var veiculo = ServidorDadosApi.Get("VeiculosGenerico/Consulta/CarregarVeiculoGridSinVeiculosComPeriodico?codigoVeiculo=310051").Json();
 
-            Assert.Equal("H3V51", (string)veiculo["Identificador"]);
+            Assert.Equal("H3V310051", (string)veiculo["Identificador"]);
             Assert.Equal("SERIE-H3", (string)veiculo["NumeroSerie"]);
         }
 
@@ -75,6 +92,20 @@ namespace Enterprise.Tests.Jobs
 
             Assert.Equal(1200, (int)trena["Trena"]);
             Assert.Equal(35, (int)trena["TrenaDelta"]);
+        }
+
+        [Fact]
+        public void TarefaCacheGrid_RecarregaOGridQueOPainelLe()
+        {
+            VeiculoComDispositivo(310053);
+            var escopo = ServidorDadosTeste.Container.Value.CreateChildContainer();
+            escopo.RegisterType<IClienteGenerico, ClienteGenerico>(new InjectionConstructor(SiteTeste.Endereco + "api/"));
+            var consulta = escopo.Resolve<IVeiculosGenericoConsultaServico>();
+            MemoryCache.Default.Set(GerarChaveCache.GetKeyVeiculosGridSinVeiculos(), new List<VeiculoItemGrid>(), new CacheItemPolicy());
+
+            TarefaSemTimer.Criar<TaskRecycleCacheHelperVeiculosGrid>(consulta).run(null);
+
+            Assert.Contains(consulta.CarregarVeiculosPeriodicosGrid(), v => v.CodigoVeiculo == 310053);
         }
     }
 }
