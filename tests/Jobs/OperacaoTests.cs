@@ -27,11 +27,11 @@ namespace Enterprise.Tests.Jobs
 
         private static void AlarmesDaFcv(int fcv, params (int Codigo, string Status)[] alarmes)
         {
-            Linha("TIPOS_USUARIOS", "CODIGO", 310011, "DESCRICAO", "TIPO H3", "APAGADO", "F", "NIVEL_ACESSO", 1);
-            Linha("ALARMES_EVENTOS", "CODIGO", 310011, "CODIGOEVENTO", 310011, "CODIGOTIPOUSUARIO", 310011, "ATIVAR_TELEMETRIA", "F", "NOTIFICAR_RAST_GERAL", "F",
+            Linha("TIPOS_USUARIOS", "CODIGO", fcv, "DESCRICAO", "TIPO H3", "APAGADO", "F", "NIVEL_ACESSO", 1);
+            Linha("ALARMES_EVENTOS", "CODIGO", fcv, "CODIGOEVENTO", fcv, "CODIGOTIPOUSUARIO", fcv, "ATIVAR_TELEMETRIA", "F", "NOTIFICAR_RAST_GERAL", "F",
                 "NOTIFICAR_RAST_SETORES", "F");
             foreach (var (codigo, status) in alarmes)
-                Linha("VEICULOS_ALARMES", "CODIGO", codigo, "CODIGOVEICULO", 310011, "CODIGOAVL", 0, "CODIGODISPOSITIVO", 0, "CODIGOALARMEEVENTO", 310011,
+                Linha("VEICULOS_ALARMES", "CODIGO", codigo, "CODIGOVEICULO", 310011, "CODIGOAVL", 0, "CODIGODISPOSITIVO", 0, "CODIGOALARMEEVENTO", fcv,
                     "CODIGOEMPRESA", 310001, "DATAHORA_ALARME", new DateTime(2026, 1, 6, 9, 0, 0), "DATAHORA_INSERCAO", new DateTime(2026, 1, 6, 9, 0, 0),
                     "STATUS", status, "ESTORNADO", "F", "CODIGOLINHA", fcv, "CODIGO_OPERACAO", 1, "LATITUDE", 0, "LONGITUDE", 0, "PROCESSADO", "T", "AGUARDO_HISTORICO", "F");
         }
