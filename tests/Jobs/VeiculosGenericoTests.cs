@@ -18,7 +18,7 @@ using static Enterprise.Tests.Jobs.Dados;
 
 namespace Enterprise.Tests.Jobs
 {
-    /// <summary>VeiculosGenerico: the vehicles panel (grid, user filters) a vehicle's details (latest positions, references, measuring tool) and the grid's cache task.</summary>
+    /// <summary>VeiculosGenerico: the vehicles panel (grid, user filters) a vehicle's details (latest positions, alarm treatment, references, measuring tool) and the grid's cache task.</summary>
     public class VeiculosGenericoTests
     {
         [Fact]
@@ -106,6 +106,26 @@ namespace Enterprise.Tests.Jobs
             TarefaSemTimer.Criar<TaskRecycleCacheHelperVeiculosGrid>(consulta).run(null);
 
             Assert.Contains(consulta.CarregarVeiculosPeriodicosGrid(), v => v.CodigoVeiculo == 310053);
+        }
+
+        [Fact]
+        public void DetalhesVeiculo_TratarAlarmes_GravaOStatusEAObservacao()
+        {
+            Linha("TIPOS_USUARIOS", "CODIGO", 310055, "DESCRICAO", "TIPO H3", "APAGADO", "F", "NIVEL_ACESSO", 1);
+            Linha("ALARMES_EVENTOS", "CODIGO", 310055, "CODIGOEVENTO", 310055, "CODIGOTIPOUSUARIO", 310055, "ATIVAR_TELEMETRIA", "F", "NOTIFICAR_RAST_GERAL", "F",
+                "NOTIFICAR_RAST_SETORES", "F");
+            Linha("VEICULOS_ALARMES", "CODIGO", 310055, "CODIGOVEICULO", 310051, "CODIGOAVL", 0, "CODIGODISPOSITIVO", 0, "CODIGOALARMEEVENTO", 310055,
+                "CODIGOEMPRESA", 310001, "DATAHORA_ALARME", new DateTime(2026, 1, 6, 9, 0, 0), "DATAHORA_INSERCAO", new DateTime(2026, 1, 6, 9, 0, 0),
+                "STATUS", "P", "ESTORNADO", "F", "CODIGO_OPERACAO", 1, "LATITUDE", 0, "LONGITUDE", 0, "PROCESSADO", "T", "AGUARDO_HISTORICO", "F");
+
+            ServidorDadosApi.Post("VeiculosGenerico/Comando/TratarAlarmesVeiculo", new
+            {
+                Codigos = new[] { 310055 }, Status = "T", Observacao = "TRATADO H3", CodigoUsuario = 310001
+            }).Json();
+
+            var alarme = Assert.Single(ServidorDadosApi.Get("VeiculosGenerico/Consulta/CarregarVeiculosAlarmes?$filter=Codigo eq 310055").Json());
+            Assert.Equal("T", (string)alarme["Status"]);
+            Assert.Equal("TRATADO H3", (string)alarme["Observacao"]);
         }
     }
 }
