@@ -1,6 +1,7 @@
 using System;
 using System.Linq;
 using Newtonsoft.Json.Linq;
+using Enterprise.Tests.Site;
 using Xunit;
 using static Enterprise.Tests.Jobs.Dados;
 
@@ -19,12 +20,54 @@ namespace Enterprise.Tests.Jobs
                 "NOME_STATUS", "AGENDADA", "OBSERVACAO", "TAREFA H8", "DATA_HORA_INICIO", DateTime.Today, "DATA_HORA_FIM", DateTime.Today.AddHours(8),
                 "STATUS_AGENDAMENTO", "F", "GUID", "H8" + codigo, "QTD_APONTAMENTOS", 0);
 
+        /// <summary>A demand with one time entry (same code) and its photos.</summary>
+        private static void DemandaComFotos(int codigo, params int[] fotos)
+        {
+            Demanda(codigo);
+            Linha("DEMANDAS_APONTAMENTOS", "CODIGO", codigo, "CODIGO_DEMANDA", codigo, "DATA", DateTime.Today, "CODIGO_TIPO_SERVICO", 0, "CODIGO_SUB_TIPO_SERVICO", 0,
+                "STATUS", 3, "CODIGO_FISCAL", 0, "ENDERECO_PROSPECTADO", 0, "GUID", "H8A" + codigo);
+            foreach (var foto in fotos)
+                Linha("DEMANDAS_APONTAMENTOS_FOTOS", "CODIGO", foto, "DATA", DateTime.Today, "CODIGO_APONTAMENTO_DEMANDA", codigo, "URL", "h8-" + foto + ".jpg", "LATITUDE", 0, "LONGITUDE", 0,
+                    "CODIGO_TIPO_SERVICO", 0, "CODIGO_SUB_TIPO_SERVICO", 0, "ENDERECO_PROSPECTADO", 0, "RELATORIO", 0);
+        }
+
+        /// <summary>Company, group and code of the reports' rows.</summary>
+        private const int Grupo = Base + 12;
+
+        /// <summary>
+        /// The company's field-app configuration (APL_SDT) with one group (Grupo) in each vertical table the reports
+        /// join: a key field holding Grupo and a text field describing it ("TBL_BAI H8").
+        /// </summary>
+        private static void TabelasVerticais()
+        {
+            Linha("CONFIG_APP", "CODIGO", Grupo, "NOME_APLICATIVO", "APL_SDT", "CODIGO_EMPRESA", Grupo);
+            var tabelas = new[] { "TBL_MAC", "TBL_REG", "TBL_SET", "TBL_BAI", "TBL_EQU", "TBL_TSE", "TBL_SUB" };
+            for (var i = 0; i < tabelas.Length; i++)
+            {
+                int tabela = Base + 100 + i, chave = Base + 110 + 2 * i, retorno = chave + 1;
+                Linha("CONFIG_APP_TABELAS", "CODIGO", tabela, "CODIGO_TABELAS_VERTICAIS", tabela, "IDENTIFICADOR", tabelas[i], "CODIGO_CONFIG_APP", Grupo);
+                Linha("CONFIG_APP_TABELAS_CAMPOS", "CODIGO", chave, "CODIGO_CONFIG_APP_TABELA", tabela, "CODIGO_CAMPO_TABELA_VERTICAL", chave, "TIPO_CAMPO_CHAVE_RETORNO", 2, "TIPO_CAMPO_TABELA_VERTICAL", 0);
+                Linha("CONFIG_APP_TABELAS_CAMPOS", "CODIGO", retorno, "CODIGO_CONFIG_APP_TABELA", tabela, "CODIGO_CAMPO_TABELA_VERTICAL", retorno, "TIPO_CAMPO_CHAVE_RETORNO", 1, "TIPO_CAMPO_TABELA_VERTICAL", 1);
+                Linha("TAB_VERT_REPOSITORIO", "CODIGO", chave, "CODIGO_GRUPO", Grupo, "APAGADO", "F", "VALOR_INTEIRO", Grupo, "CODIGO_CAMPO", chave, "CODIGO_TABELA", tabela);
+                Linha("TAB_VERT_REPOSITORIO", "CODIGO", retorno, "CODIGO_GRUPO", Grupo, "APAGADO", "F", "VALOR_STRING", tabelas[i] + " H8", "CODIGO_CAMPO", retorno, "CODIGO_TABELA", tabela);
+            }
+        }
+
+        private static void DemandaDoRelatorio()
+        {
+            TabelasVerticais();
+            Linha("USUARIOS", "CODIGO", Grupo, "NOME", "RESPONSAVEL H8", "CODIGOEMPRESA", Grupo, "NIVEL_ACESSO", 0, "APAGADO", "F");
+            Linha("DEMANDAS", "CODIGO", Grupo, "CODIGO_BAIRRO", Grupo, "CODIGO_MACRO_SETOR", Grupo, "CODIGO_SETOR", Grupo, "CODIGO_REGIAO", Grupo, "CODIGO_TIPO_SERVICO", Grupo,
+                "CODIGO_SUB_TIPO_SERVICO", Grupo, "CODIGO_RESPONSAVEL", Grupo, "QTD_APONTAMENTOS", 0, "CODIGO_EMPRESA", Grupo, "CODIGO_FISCAL", 0, "STATUS", 3, "NOME_STATUS", "ABERTA",
+                "PRIORIDADE", "BAIXA", "DATA_ABERTURA", DateTime.Today, "ORIGEM", "W", "LATITUDE", -23500000, "LONGITUDE", -46600000);
+        }
+
         private static JToken TarefaDoBairro(int codigo) =>
             ServidorDadosApi.Get("DemandaTarefa/Consulta/CarregarTarefasPorBairro?codigoBairro=" + (Base + 2)).Json()
                 .Children().FirstOrDefault(t => (int)t["Codigo"] == codigo);
 
         private static object CampoDemanda(string coluna, int codigo) =>
-            Enterprise.Tests.Site.SiteTeste.Sql("select \"" + coluna + "\" from \"DEMANDAS\" where \"CODIGO\" = @p0", codigo);
+            SiteTeste.Sql("select \"" + coluna + "\" from \"DEMANDAS\" where \"CODIGO\" = @p0", codigo);
 
         [Fact]
         public void Demandas_Excluir_CancelaADemanda()
@@ -96,6 +139,63 @@ namespace Enterprise.Tests.Jobs
             var tarefa = TarefaDoBairro(Base + 4);
             Assert.Equal("T", (string)tarefa["StatusAgendamento"]);
             Assert.Equal(fim, (DateTime)tarefa["DataHoraFim"]);
+        }
+
+        [Fact]
+        public void Demandas_Detalhe_ContaAsFotosDosApontamentos()
+        {
+            DemandaComFotos(Base + 6, Base + 6, Base + 7);
+
+            var detalhe = ServidorDadosApi.Get("DemandaTarefa/Consulta/CarregarDetalheDemanda?codigoDemanda=" + (Base + 6)).Json();
+
+            Assert.Equal(2, (int)detalhe["QuantidadeApontamentos"]);
+            Assert.Equal(Base + 6, (int)Assert.Single(detalhe["ApontamentoDemandas"])["Codigo"]);
+        }
+
+        [Fact]
+        public void Demandas_Fotos_AlternaAVisibilidadeNoRelatorio()
+        {
+            DemandaComFotos(Base + 7, Base + 8);
+
+            Assert.True((bool)ServidorDadosApi.Post("DemandaTarefa/Comando/AlterarVisibilidadeFotoDemanda", new { CodigoFoto = Base + 8 }).Json()["Sucesso"]);
+
+            var foto = Assert.Single(ServidorDadosApi.Get("DemandaTarefa/Consulta/CarregarFotosDemanda?codigoDemanda=" + (Base + 7) + "&codigoEmpresa=" + (Base + 1)).Json());
+            Assert.Equal(1, (int)foto["Relatorio"]);
+        }
+
+        [Fact]
+        public void Demandas_Relatorio_JuntaAsTabelasVerticaisDaEmpresa()
+        {
+            DemandaDoRelatorio();
+
+            var demanda = Assert.Single(ServidorDadosApi.Get("DemandaTarefa/Consulta/RelatorioDemanda?listaDemandas=" + Grupo + "&codigoEmpresa=" + Grupo).Json());
+
+            Assert.Equal("TBL_BAI H8", (string)demanda["Bairro"]);
+            Assert.Equal("RESPONSAVEL H8", (string)demanda["Responsavel"]);
+        }
+
+        [Fact]
+        public void Demandas_RelatorioExcel_JuntaOResponsavelEOBairro()
+        {
+            DemandaDoRelatorio();
+
+            var linha = Assert.Single(ServidorDadosApi.Get("DemandaTarefa/Consulta/RelatorioDemandaExcel?codigoEmpresa=" + Grupo + "&listaDemandas=" + Grupo).Json());
+
+            Assert.Equal("RESPONSAVEL H8", (string)linha["ResponsavelAbertura"]);
+            Assert.Equal("TBL_BAI H8", (string)linha["Bairro"]);
+        }
+
+        [Fact]
+        public void Tarefas_Relatorio_JuntaAsTabelasVerticaisDaEmpresa()
+        {
+            TabelasVerticais();
+            Linha("TAREFAS", "CODIGO", Grupo, "CODIGO_BAIRRO", Grupo, "CODIGO_MACRO_SETOR", Grupo, "CODIGO_SETOR", Grupo, "CODIGO_REGIAO", Grupo, "CODIGO_EQUIPE", Grupo,
+                "CODIGO_EMPRESA", Grupo, "CODIGO_FISCAL", 0, "STATUS", 3, "NOME_STATUS", "AGENDADA", "DATA_HORA_INICIO", DateTime.Today, "STATUS_AGENDAMENTO", "F", "QTD_APONTAMENTOS", 0);
+
+            var tarefa = Assert.Single(ServidorDadosApi.Get("DemandaTarefa/Consulta/RelatorioTarefa?listaTarefas=" + Grupo + "&codigoEmpresa=" + Grupo).Json());
+
+            Assert.Equal("TBL_EQU H8", (string)tarefa["Equipe"]);
+            Assert.Equal("TBL_BAI H8", (string)tarefa["Bairro"]);
         }
 
         [Theory]
