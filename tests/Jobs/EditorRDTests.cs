@@ -47,5 +47,37 @@ namespace Enterprise.Tests.Jobs
 
             Assert.Equal(0, ModelosDaMacro());
         }
+
+        /// <summary>A daily report (manual sector) of the company Macro, executed today.</summary>
+        private static void RD(int codigo, int homologado, int? setorRealizado = null)
+        {
+            Dados.Apagar("SETORES_MANUAIS", "CODIGO", codigo);
+            SiteTeste.Sql("insert into SETORES_MANUAIS (CODIGO, CODIGO_SETOR, CODIGO_VEICULO, CODIGO_EMPRESA, CODIGO_MACRO, DATA_EXECUCAO, DATAHORA_INSERCAO, DATAHORA_FIM, APAGADO, "
+                + "HOMOLOGADO, REPROVADO, VERSAO_RECUPERACAO, RECUPERAR_RD_ORIGINAL, CODIGO_OPERACAO, CODIGO_SETOR_REALIZADO) "
+                + "values (@p0, @p0, @p0, @p1, @p1, current_timestamp, current_timestamp, current_timestamp, 0, @p2, 'F', 0, 0, 0, @p3)", codigo, Macro, homologado, setorRealizado);
+        }
+
+        [Fact]
+        public void RelatoriosDiarios_Grid_FiltraAsHomologadasDoDia()
+        {
+            RD(Macro + 1, 1);
+            RD(Macro + 2, 0);
+            var filtro = new { DataExecucao = DateTime.Today, Homologada = true, NaoHomologada = false };
+
+            var pagina = Newtonsoft.Json.Linq.JObject.Parse((string)ServidorDadosApi.Post("EditorRD/Consulta/CarregarRelatoriosDiarios?codigoEmpresa=" + Macro + "&take=10&skip=0&codigoUsuario=1", filtro).Json());
+
+            Assert.Equal(1, (int)pagina["Quantidade"]);
+            Assert.Equal(Macro + 1, (int)Assert.Single(pagina["Grid"])["Codigo"]);
+        }
+
+        [Fact]
+        public void RD_TelaValidar_ComparaAOrigemDoSetorRealizado()
+        {
+            Dados.Linha("SETORES_REALIZADOS", "CODIGO", Macro + 3, "CODIGOVEICULO", Macro + 3, "DATA_EXECUCAO", DateTime.Today, "DATAHORA_INSERCAO", DateTime.Today, "STATUS", "F");
+            RD(Macro + 3, 0, Macro + 3);
+
+            Assert.Contains("\"Validado\":true", SiteTeste.Get("EditorRD/ValidarRD?codigo=" + (Macro + 3) + "&origem=3").Texto());
+            Assert.Contains("\"Validado\":false", SiteTeste.Get("EditorRD/ValidarRD?codigo=" + (Macro + 3) + "&origem=1").Texto());
+        }
     }
 }
