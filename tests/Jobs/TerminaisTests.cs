@@ -4,7 +4,7 @@ using static Enterprise.Tests.Jobs.Dados;
 
 namespace Enterprise.Tests.Jobs
 {
-    /// <summary>Terminais: a panel's activation through its device, and a device's edition.</summary>
+    /// <summary>Terminais: panels and their devices, the installer, the final panel's logo and the service API.</summary>
     public class TerminaisTests
     {
         private const int Painel = Base + 61;
@@ -14,6 +14,16 @@ namespace Enterprise.Tests.Jobs
             Linha("DISPOSITIVOS_TERMINAL", "CODIGO", Painel, "CODIGO_EMPRESA", Base + 1, "DESCRICAO", "DISPOSITIVO H8", "IDENTIFICADOR", "H8-D", "ATIVO", ativo,
                 "APAGADO", 0, "DATA_ATUALIZACAO_STATUS", DateTime.Today);
             Linha("PAINEL_DISPOSITIVOS", "CODIGO", Painel, "CODIGO_PAINEL", Painel, "CODIGO_DISPOSITIVO", Painel);
+        }
+
+        /// <summary>A panel of its own company (Painel), at local "H8", with its template configuration and company row (no logo yet).</summary>
+        private static void PainelConfigurado()
+        {
+            PainelComDispositivo(1);
+            Linha("PAINEIS", "CODIGO", Painel, "CODIGO_EMPRESA", Painel, "CODIGO_LOCAL", "H8", "DESCICAO_LOCAL", "LOCAL H8", "CONFIG_SERIAL", "H8-P", "APAGADO", 0);
+            Linha("TEMPLATE_CONFIG", "CODIGO", Painel, "CODIGO_TEMPLATE", 0, "CUSTOMIZADO", 0);
+            Linha("PAINEL_TEMPLATE", "CODIGO_PAINEL", Painel, "CODIGO_TEMPLATE_CONFIG", Painel, "CODIGO_TURNO", 0);
+            Linha("TEMPLATE_CONFIG_EMPRESA", "CODIGO", Painel, "CODIGO_TEMPLATE_CONFIG", Painel, "NOME_ARQUIVO", "");
         }
 
         private static Newtonsoft.Json.Linq.JToken Dispositivo() =>
@@ -61,6 +71,55 @@ namespace Enterprise.Tests.Jobs
             Assert.True((bool)resposta["Sucesso"]);
             Assert.Equal(0, AtivoDoDispositivo());
             Assert.Equal(1, Convert.ToInt32(Enterprise.Tests.Site.SiteTeste.Sql("select \"APAGADO\" from \"DISPOSITIVOS_TERMINAL\" where \"CODIGO\" = @p0", Painel)));
+        }
+
+        [Fact]
+        public void Paineis_Carregar_ListaOsDaEmpresaComODispositivo()
+        {
+            PainelConfigurado();
+
+            var painel = Assert.Single(ServidorDadosApi.Get("Terminais/Consulta/CarregarPaineis?codigoEmpresa=" + Painel).Json());
+
+            Assert.Equal("LOCAL H8", (string)painel["DescricaoLocal"]);
+            Assert.Equal("DISPOSITIVO H8", (string)painel["DescricaoDispositivo"]);
+        }
+
+        [Fact]
+        public void Instalador_AtivarDispositivoPainel_DeixaODispositivoPendente()
+        {
+            PainelConfigurado();
+            Linha("DISPOSITIVOS_TERMINAL", "CODIGO", Painel + 1, "CODIGO_EMPRESA", Painel, "DESCRICAO", "NOVO H8", "IDENTIFICADOR", "H8-N", "ATIVO", 0, "APAGADO", 0, "DATA_ATUALIZACAO_STATUS", DateTime.Today);
+
+            var resposta = ServidorDadosApi.Post("Terminais/Comando/AtivarDispositivoPainel", new { CodigoDispositivo = Painel + 1, CodigoDispositivoInstalado = 0, CodigoPainel = Painel }).Json();
+
+            Assert.True((bool)resposta["Sucesso"], (string)resposta["MensagemErro"]);
+            Assert.Equal(2, Convert.ToInt32(Enterprise.Tests.Site.SiteTeste.Sql("select \"ATIVO\" from \"DISPOSITIVOS_TERMINAL\" where \"CODIGO\" = @p0", Painel + 1)));
+        }
+
+        [Fact]
+        public void PainelFinal_LogoEnviadaESalvaViraAImagemDaEmpresa()
+        {
+            PainelConfigurado();
+            var logo = new byte[] { 0xFF, 0xD8, 0xFF, 0xE0, 8, 0, 0, 8 };
+            var arquivo = new System.Net.Http.ByteArrayContent(logo);
+            arquivo.Headers.ContentType = new System.Net.Http.Headers.MediaTypeHeaderValue("image/jpeg");
+
+            Assert.Equal(System.Net.HttpStatusCode.OK, Enterprise.Tests.Site.SiteTeste.Post("Terminais/PainelFinal/UploadLogo?tipoConfiguracao=E",
+                new System.Net.Http.MultipartFormDataContent { { arquivo, "file", "\"h8.jpg\"" } }).StatusCode);
+            Enterprise.Tests.Site.SiteTeste.Post("Terminais/PainelFinal/SalvarConfiguracaoEmpresa", "Codigo", Painel.ToString(), "CodigoTemplateConfig", Painel.ToString(),
+                "CodigoPainel", Painel.ToString(), "NomeArquivo", "h8.jpg", "EstadoImg", "true");
+
+            Assert.Equal(logo, Enterprise.Tests.Site.SiteTeste.Get("Terminais/SourceTerminais/ImagemEmpresa?alterou=1&codigoPainel=" + Painel).Content.ReadAsByteArrayAsync().Result);
+        }
+
+        [Fact]
+        public void Servico_PaineisAtivos_DaOTerminalDoPainel()
+        {
+            PainelConfigurado();
+
+            var paineis = ServidorDadosApi.Get("Terminais/Service/CarregarPaineisAtivos").Json();
+
+            Assert.Equal("H8", (string)Assert.Single(paineis, p => (string)p["CodigoPainel"] == Painel.ToString())["CodigoTerminal"]);
         }
     }
 }
