@@ -12,6 +12,17 @@ namespace Enterprise.Tests.Jobs
         private static Newtonsoft.Json.Linq.JToken MensagensRapidas() =>
             ServidorDadosApi.Get("Controle/Consulta/CarregarMensagensRapidas?take=10&skip=0&typeOrder=Descricao&orderAsc=true&codigoEmpresa=" + Empresa).Json();
 
+        private static Newtonsoft.Json.Linq.JToken Aplicacoes(int empresa) =>
+            ServidorDadosApi.Get("Controle/Consulta/CarregarAplicacoes?codigoEmpresa=" + empresa).Json();
+
+        /// <summary>The company's only application, saved anew by the job's own command; its code.</summary>
+        private static int NovaAplicacao(int empresa)
+        {
+            SiteTeste.Sql("delete from \"CONFIG_APP\" where \"CODIGO_EMPRESA\" = @p0", empresa);
+            Assert.True((bool)ServidorDadosApi.Post("Controle/Comando/SalvarAplicacao", new { Identificador = "APP_H8", Descricao = "APLICACAO H8", CodigoEmpresa = empresa }).Json()["IsSucesso"]);
+            return (int)Assert.Single(Aplicacoes(empresa))["Codigo"];
+        }
+
         [Fact]
         public void AssistenteOperacao_MensagensRapidas_SalvarEExcluir()
         {
@@ -63,6 +74,33 @@ namespace Enterprise.Tests.Jobs
 
             Assert.True((bool)Telas.Json(tela.ExcluirAlerta(codigo))["IsSucesso"]);
             Assert.DoesNotContain(Telas.Json(tela.CarregarAlertas(1000, 0, "Descricao", true))["ListaAlertas"], a => (int)a["Codigo"] == codigo);
+        }
+
+        [Fact]
+        public void ConfiguracaoAplicacoes_Excluir_SaiDaEmpresa()
+        {
+            var aplicacao = NovaAplicacao(Empresa + 3);
+
+            Assert.True((bool)ServidorDadosApi.Post("Controle/Comando/ExcluirAplicacao", new { CodigoAplicacao = aplicacao }).Json()["IsSucesso"]);
+
+            Assert.Empty(Aplicacoes(Empresa + 3));
+        }
+
+        [Fact]
+        public void ConfiguracaoTabelasVerticais_Salvar_OCampoPKViraAChave()
+        {
+            var aplicacao = NovaAplicacao(Empresa + 2);
+            Dados.Linha("TABELAS_VERTICAIS", "CODIGO", Empresa + 2, "DESCRICAO", "TABELA H8", "APAGADO", "F", "CODIGO_EMPRESA", Empresa + 2, "CODIGO_TIPO", 0);
+            var tabela = new
+            {
+                CodigoTabelaVertical = Empresa + 2, Identificador = "TBL_H8", Descricao = "TABELA H8",
+                CamposTabelaConfiguracao = new[] { new { Codigo = Empresa + 10, Identificador = "NOME", CodigoCampoTipo = 1 }, new { Codigo = Empresa + 11, Identificador = "ID", CodigoCampoTipo = 2 } }
+            };
+
+            Assert.True((bool)ServidorDadosApi.Post("Controle/Comando/SalvarTabelasVerticais", new { Aplicacao = new { Codigo = aplicacao, TabelasAplicacao = new[] { tabela } } }).Json()["IsSucesso"]);
+
+            var campos = Assert.Single(Assert.Single(Aplicacoes(Empresa + 2))["ConfiguracaoAppTabela"])["ConfiguracaoAppTabelaCampo"];
+            Assert.Equal(Empresa + 11, (int)Assert.Single(campos, c => (int)c["TipoCampoChaveRetorno"] == 2)["CodigoCampoTabelaVertical"]);
         }
     }
 }
