@@ -4,7 +4,7 @@ using Xunit;
 
 namespace Enterprise.Tests.Jobs
 {
-    /// <summary>Controle: the application configuration and the operation assistant's quick messages.</summary>
+    /// <summary>Controle: the application and vertical-table configuration, and the operation assistant's messages and alerts.</summary>
     public class ControleTests
     {
         private const int Empresa = Dados.Base + 31;

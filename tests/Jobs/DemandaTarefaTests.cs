@@ -7,7 +7,7 @@ using static Enterprise.Tests.Jobs.Dados;
 
 namespace Enterprise.Tests.Jobs
 {
-    /// <summary>DemandaTarefa: demands and tasks (save, delete, send, detail, grid) and the field app's API.</summary>
+    /// <summary>DemandaTarefa: demands and tasks (save, delete, send, detail, photos, reports) and the field app's API.</summary>
     public class DemandaTarefaTests
     {
         private static void Demanda(int codigo) =>

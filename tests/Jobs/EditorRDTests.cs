@@ -4,7 +4,7 @@ using Xunit;
 
 namespace Enterprise.Tests.Jobs
 {
-    /// <summary>EditorRD: the RD models (save, its name rule, remove).</summary>
+    /// <summary>EditorRD: the RD models (save, its name rule, remove), the daily-report grid and the RD validation.</summary>
     public class EditorRDTests
     {
         private const int Macro = Dados.Base + 41;
