@@ -82,7 +82,7 @@ namespace Enterprise.Tests.Jobs
         [Fact]
         public void FerramentaTrena_DistanciasDoVeiculoComODelta()
         {
-            Linha("VEICULOS", "CODIGO", 310052, "IDENTIFICADOR", "H3V52", "CODIGOEMPRESA", 310001, "APAGADO", "F");
+            Linha("VEICULOS", "CODIGO", 310052, "IDENTIFICADOR", "H3V52", "CODIGOEMPRESA", 310001, "APAGADO", "F", "CODIGOTIPO", 310001);
             Linha("RASTREAMENTO_HISTORICO", "CODIGO", 310052, "CODIGOVEICULO", 310052, "DATAHORA", new DateTime(2026, 1, 8, 10, 0, 0), "TRENA", 1200,
                 "VELOCIDADE", 0, "LATITUDE", 0, "LONGITUDE", 0, "SINALCELULAR", 0, "SINALGPS", 0, "CODIGO_PENDENCIA", 0, "PARADO", "F", "CODIGODISPOSITIVO", 0,
                 "FRENAGEM", 0, "GIROMOTOR", 0);

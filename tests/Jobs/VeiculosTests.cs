@@ -60,7 +60,7 @@ namespace Enterprise.Tests.Jobs
         [Fact]
         public void DetalhesVeiculo_HistoricoNoPeriodo()
         {
-            Linha("VEICULOS", "CODIGO", 310042, "IDENTIFICADOR", "H3V42", "CODIGOEMPRESA", 310001, "APAGADO", "F");
+            Linha("VEICULOS", "CODIGO", 310042, "IDENTIFICADOR", "H3V42", "CODIGOEMPRESA", 310001, "APAGADO", "F", "CODIGOTIPO", 310001);
             for (var i = 0; i < 2; i++)
                 Linha("RASTREAMENTO_HISTORICO", "CODIGO", 310042 + i, "CODIGOVEICULO", 310042, "DATAHORA", new DateTime(2026, 1, 7 + i, 10, 0, 0),
                     "VELOCIDADE", 50 + i, "LATITUDE", 0, "LONGITUDE", 0, "SINALCELULAR", 0, "SINALGPS", 0, "CODIGO_PENDENCIA", 0, "PARADO", "F",
@@ -74,7 +74,7 @@ namespace Enterprise.Tests.Jobs
         [Fact]
         public void DetalhesVeiculo_EstatisticasDasSessoesDeMotoristas()
         {
-            Linha("VEICULOS", "CODIGO", 310044, "IDENTIFICADOR", "H3V44", "CODIGOEMPRESA", 310001, "APAGADO", "F");
+            Linha("VEICULOS", "CODIGO", 310044, "IDENTIFICADOR", "H3V44", "CODIGOEMPRESA", 310001, "APAGADO", "F", "CODIGOTIPO", 310001);
             Linha("ESTATISTICOS_AVLS_SESSOES_MOTOR", "CODIGO", 310044, "CODIGOVEICULO", 310044, "MOTORISTA", "C310", "DATAHORA", DateTime.Today);
 
             var sessoes = ServidorDadosApi.Get("Veiculos/Consulta/CarregarEstatisticosSessoesMotoristasEventos").Json();
