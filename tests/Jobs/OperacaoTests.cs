@@ -130,6 +130,18 @@ namespace Enterprise.Tests.Jobs
             Assert.Equal(4, png[19]);
         }
 
+        private static bool LinhaNoServicoDeLinhas(int codigo)
+        {
+            try
+            {
+                return CyraVanController.Instancia.CarregarChaves().Exists(c => c.CodigoFCV == codigo);
+            }
+            catch (InvalidOperationException)
+            {
+                return false;
+            }
+        }
+
         [Fact]
         public void Bridge_LinhaTabelaDoServicoDeLinhasChegaAoCacheDaOperacao()
         {
@@ -138,16 +150,13 @@ namespace Enterprise.Tests.Jobs
             var container = ServidorDadosTeste.Container.Value;
             var consulta = container.Resolve<IOperacaoConsultaServicoDados>();
             consulta.RemoverFcv(310071);
-            // the bridge loads every line table when it connects: it connects again until the line service has read the new one
-            for (var i = 0; i < 60 && consulta.CarregarFCV(310071) == null; i++)
-            {
-                if (i % 15 == 0)
-                {
-                    CyraVanController.Instancia.Dispose();
-                    new BridgeConector(container.Resolve<IOperacaoRalriLioCache>(), consulta, container.Resolve<ICacheRedis>(), container.Resolve<IConnectionRabbitMQ>());
-                }
+            // the bridge loads every line table when it connects: once the line service has read the new one, it connects again
+            for (var i = 0; i < 60 && !LinhaNoServicoDeLinhas(310071); i++)
                 Thread.Sleep(1000);
-            }
+            CyraVanController.Instancia.Dispose();
+            new BridgeConector(container.Resolve<IOperacaoRalriLioCache>(), consulta, container.Resolve<ICacheRedis>(), container.Resolve<IConnectionRabbitMQ>());
+            for (var i = 0; i < 60 && consulta.CarregarFCV(310071) == null; i++)
+                Thread.Sleep(1000);
 
             Assert.Equal("LINHA BRIDGE H3", consulta.CarregarFCV(310071)?.DescricaoLinha);
         }
