@@ -7,6 +7,7 @@ namespace Enterprise.Tests.Operacao
     /// <summary>
     /// The Operacao screens on the running data server, signed in as the sign-in stand-in's user.
     /// </summary>
+    [Collection("DadosOperacao")]
     public class OperacaoTests
     {
         [Fact]

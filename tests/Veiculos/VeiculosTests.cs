@@ -7,6 +7,7 @@ namespace Enterprise.Tests.Veiculos
     /// <summary>
     /// The Veiculos and VeiculosGenerico screens on the running data server.
     /// </summary>
+    [Collection("DadosOperacao")]
     public class VeiculosTests
     {
         [Theory]
