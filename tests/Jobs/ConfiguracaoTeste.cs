@@ -13,19 +13,16 @@ namespace Enterprise.Tests.Jobs
     /// </summary>
     internal static class ConfiguracaoTeste
     {
-        private static readonly Lazy<bool> Feito = new Lazy<bool>(() =>
+        /// <summary>Runs once, when the test assembly loads, before any test touches System.Web.</summary>
+        [System.Runtime.CompilerServices.ModuleInitializer]
+        public static void ManterAppConfig()
         {
             var dominio = AppDomain.CurrentDomain;
             File.Copy(dominio.SetupInformation.ConfigurationFile, Path.Combine(dominio.BaseDirectory, "Web.config"), true);
             dominio.SetData(".:!MonoAspNetHostedApp!:.", "yes");
             dominio.SetData(".appPath", dominio.BaseDirectory.TrimEnd('/') + "/");
             dominio.SetData(".appVPath", "/");
-            return true;
-        });
-
-        /// <summary>Runs when the test assembly loads, before any test touches System.Web.</summary>
-        [System.Runtime.CompilerServices.ModuleInitializer]
-        public static void ManterAppConfig() => _ = Feito.Value;
+        }
     }
 }
 

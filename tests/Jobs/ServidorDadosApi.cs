@@ -21,7 +21,6 @@ namespace Enterprise.Tests.Jobs
     {
         private static readonly Lazy<HttpClient> Cliente = new Lazy<HttpClient>(() =>
         {
-            ConfiguracaoTeste.ManterAppConfig();
             var container = ServidorDadosTeste.Container.Value;
             var config = new HttpConfiguration();
             BootstrapperGenerico.RegistrarWebApi(config);

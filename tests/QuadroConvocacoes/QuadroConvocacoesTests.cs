@@ -76,11 +76,8 @@ namespace Enterprise.Tests.QuadroConvocacoes
         public void AnexosConvocacao_DownloadDevolveOArquivoEAExclusaoOApaga()
         {
             var conteudo = Encoding.UTF8.GetBytes("termo da convocacao 300001 " + Guid.NewGuid());
-            using (var cliente = new HttpClient { BaseAddress = new Uri(SiteTeste.Endereco) })
-            {
-                var formulario = new MultipartFormDataContent { { new StringContent("300001"), "codigo" }, { new ByteArrayContent(conteudo), "arquivo", "termo300001.pdf" } };
-                Assert.Contains("\"Sucesso\":true", cliente.PostAsync("QuadroConvocacoes/QuadroConvocacoes/SalvarAnexosConvocacao", formulario).Result.Texto());
-            }
+            var formulario = new MultipartFormDataContent { { new StringContent("300001"), "codigo" }, { new ByteArrayContent(conteudo), "arquivo", "termo300001.pdf" } };
+            Assert.Contains("\"Sucesso\":true", SiteTeste.Post("QuadroConvocacoes/QuadroConvocacoes/SalvarAnexosConvocacao", formulario).Texto());
             const string download = "QuadroConvocacoes/QuadroConvocacoes/Download?nome=conv_300001_termo300001.pdf";
             Assert.Equal(conteudo, SiteTeste.Get(download).Content.ReadAsByteArrayAsync().Result);
 

@@ -16,7 +16,6 @@ namespace Enterprise.Tests.ServidorDados
     {
         public static readonly Lazy<IUnityContainer> Container = new Lazy<IUnityContainer>(() =>
         {
-            Enterprise.Tests.Jobs.ConfiguracaoTeste.ManterAppConfig();
             foreach (var area in Areas)
                 BootstrapperGenerico.PluginAssemblies.Add(area);
             // every *Dominio*.dll and *Contexto*.dll beside the tests, as the start takes them from bin/

@@ -33,7 +33,6 @@ namespace Enterprise.Tests.Site
         /// <summary>Runs one parameterised statement (@p0, @p1, ...) and gives the first column of its first row.</summary>
         public static object Sql(string sql, params object[] valores)
         {
-            Jobs.ConfiguracaoTeste.ManterAppConfig();
             using (var conexao = new FbConnection(ConfigurationManager.ConnectionStrings["ServidorDadosContexto"].ConnectionString))
             using (var comando = new FbCommand(sql, conexao))
             {
