@@ -66,8 +66,8 @@ namespace InfraEstrutura.Geral
         /// </summary>
         public void Dispose()
         {
-            _transacao.Dispose();
-            _conexao?.Close();
+            try { _transacao.Dispose(); }
+            finally { _conexao?.Close(); }
             _contexto = null;
         }
     }

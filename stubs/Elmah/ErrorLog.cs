@@ -23,7 +23,8 @@ namespace Elmah
             if (string.IsNullOrEmpty(logPath))
                 throw new ArgumentNullException(nameof(logPath));
             LogPath = logPath;
-            ConnectionString = "Data Source=" + Path.Combine(logPath, "Elmah.db");
+            // apart from any ambient transaction: an error logged inside a scope that rolls back stays
+            ConnectionString = "Data Source=" + Path.Combine(logPath, "Elmah.db") + ";Enlist=False";
             Directory.CreateDirectory(LogPath);
             Executar("CREATE TABLE IF NOT EXISTS Error (ErrorId TEXT NOT NULL PRIMARY KEY, Host TEXT NOT NULL, Type TEXT NOT NULL, " +
                 "Source TEXT NOT NULL, Message TEXT NOT NULL, User TEXT NOT NULL, TimeUtc DATETIME NOT NULL, AllXml TEXT NOT NULL)", c => c.ExecuteNonQuery());

@@ -14,6 +14,7 @@ namespace Enterprise.Tests.Comandos24
     /// scope: the points of step 1 are saved, and the route advances to its segments and then to
     /// its pacmans (a new live route).
     /// </summary>
+    [Collection("BarramentoDados")]
     public class EditorRotasTests
     {
         [Fact]

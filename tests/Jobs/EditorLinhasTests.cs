@@ -41,13 +41,17 @@ namespace Enterprise.Tests.Jobs
         [InlineData("T")]
         public void Linhas_AtivarSemTabelaVerticalOuJaAtiva_RecusaENaoMuda(string ativo)
         {
+            // a clone of line Base + 4, which holds a journey table
             Linha(Base + 3, ativo);
+            SiteTeste.Sql("update LINHAS set CODIGO_LINHA_ORIGEM = @p0 where CODIGO = @p1", Base + 4, Base + 3);
+            Dados.Linha("LINHAS_TABELAS_JORNADAS", "CODIGO", Base + 3, "CODIGO_LINHA", Base + 4);
 
             Assert.False((bool)ServidorDadosApi.Post("EditorLinhas/Comando/AtivarLinha", new { CodigoLinha = Base + 3 }).Json()["Sucesso"]);
 
             var linha = CarregarLinha(Base + 3);
             Assert.Equal(ativo, (string)linha["Ativo"]);
             Assert.Null((string)linha["VigenciaDe"]);
+            Assert.Equal(Base + 4, SiteTeste.Sql("select CODIGO_LINHA from LINHAS_TABELAS_JORNADAS where CODIGO = @p0", Base + 3));
         }
 
         [Fact]

@@ -30,8 +30,10 @@ namespace InfraEstrutura.Dapper
             get
             {
                 // Outside the command's TransactionScope (Enlist false): the handlers open their own
-                // transaction on it, and the one that disposed it gets a new one.
-                if (_connection == null || string.IsNullOrEmpty(_connection.ConnectionString))
+                // transaction on it, and one that a handler closed or disposed (which a disposed
+                // connection does not refuse: it can be opened again, and a second Dispose leaves it
+                // open) is replaced by a new one.
+                if (_connection == null || _connection.State == ConnectionState.Closed)
                     _connection = NovaConexao();
                 return _connection;
             }

@@ -59,8 +59,8 @@ namespace InfraEstrutura.Geral.CQRS
         
         public void Dispose()
         {
-            _transacao.Dispose();
-            _conexao?.Close();
+            try { _transacao.Dispose(); }
+            finally { _conexao?.Close(); }
             _contexto = null;            
         }
     }

@@ -2010,13 +2010,6 @@ namespace Dominio.EditorLinhas.Servicos.Dados
 
                 repositorioLinha.Atualizar(linhaBanco);
 
-                // A line activated as a clone takes over the journey tables of its origin line.
-                // The codes are integers formatted into the SQL text.
-                if (linhaBanco.Ativo == "T" && linhaBanco.Codigo > 0 && linhaBanco.CodigoLinhaOrigem > 0)
-                {
-                    _repositoryDapper.Execute($"UPDATE LINHAS_TABELAS_JORNADAS SET CODIGO_LINHA = {linhaBanco.Codigo} WHERE CODIGO_LINHA = {linhaBanco.CodigoLinhaOrigem}");
-                }
-
                 TabelaVerticalRepositorioLinha tabVertRepositorioLinha = null;
                 IEspecificacao<TabelaVerticalRepositorioLinha> especificacao = EditorLinhasEspecificacao.CarregarTabVertRepLinhasPorLinha(linhaBanco.Codigo);
                 tabVertRepositorioLinha = _servicoConsulta.CarregarPorEspecificacoes(especificacao).FirstOrDefault();
@@ -2074,6 +2067,13 @@ namespace Dominio.EditorLinhas.Servicos.Dados
                     };
                 }
                 
+                // A line activated as a clone takes over the journey tables of its origin line.
+                // The codes are integers formatted into the SQL text. It is written on a connection of
+                // its own, so only once the activation can no longer be refused.
+                if (linhaBanco.Ativo == "T" && linhaBanco.Codigo > 0 && linhaBanco.CodigoLinhaOrigem > 0)
+                {
+                    _repositoryDapper.Execute($"UPDATE LINHAS_TABELAS_JORNADAS SET CODIGO_LINHA = {linhaBanco.Codigo} WHERE CODIGO_LINHA = {linhaBanco.CodigoLinhaOrigem}");
+                }
                 // The links, entities and current segments of the line get the same activation
                 // time as the line itself.
                 AtivarObjetosDaLinha(linhaBanco, dtAtivacao);

@@ -33,8 +33,8 @@ namespace InfraEstrutura.Geral.CQRS.Dominio
 
         public void Dispose()
         {
-            _transacao.Dispose();
-            _conexao?.Close();
+            try { _transacao.Dispose(); }
+            finally { _conexao?.Close(); }
             _contexto = null;            
         }
     }
