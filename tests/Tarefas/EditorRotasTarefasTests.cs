@@ -1,9 +1,13 @@
 using Contexto.EditorRotas.DB;
+using Dominio.EditorRotas.Comandos;
 using Dominio.EditorRotas.Contratos.Dados;
+using Dominio.EditorRotas.ObjetoValor;
 using Dominio.EditorRotas.Task;
 using Enterprise.Tests.ServidorDados;
 using Enterprise.Tests.Site;
+using InfraEstrutura.BarramentoComando.Contratos;
 using InfraEstrutura.Geral.CQRS.Comando;
+using System;
 using Unity;
 using Xunit;
 
@@ -13,6 +17,7 @@ namespace Enterprise.Tests.Tarefas
     /// The route editor's tasks, run once on rows of codes 600001 and 600002 through the data server's
     /// services.
     /// </summary>
+    [Collection("BarramentoDados")]
     public class EditorRotasTarefasTests
     {
         private static void Setor()
@@ -46,17 +51,30 @@ namespace Enterprise.Tests.Tarefas
         }
 
         [Fact]
-        public void AtivacaoRota_AtivaARotaAgendadaParaHoje()
+        public void AtivacaoRota_AtivaARotaQueOEditorAgendouParaHoje()
         {
             Setor();
-            SiteTeste.Sql("delete from setores_rotas where codigo = 600002");
-            SiteTeste.Sql("insert into setores_rotas (codigo, codigosetor, descricao, apelido, apagado, ativo, data_ativacao, codigo_usuario_ativacao, rota_mobile) " +
-                "values (600002, 600001, 'Rota H6 agendada', 'H6A', 'F', 'F', current_date, 1, 'F')");
+            SiteTeste.Sql("delete from rotas_pontos_tmp where codigo_rota_tmp = 600002");
+            SiteTeste.Sql("delete from rotas_trechos_tmp where codigo_rota_tmp = 600002");
+            SiteTeste.Sql("delete from rotas_temp where codigo = 600002");
+            SiteTeste.Sql("delete from setores_rotas where codigosetor = 600001");
+            SiteTeste.Sql("insert into rotas_temp (codigo, codigosetor, descricao, apelido, apagado, estado, ultimoponto) values (600002, 600001, 'Rota H6 agendada', 'H6A', 'F', 'T', 1)");
             var container = ServidorDadosTeste.Container.Value;
+            var barramento = container.Resolve<IBarramentoComando>();
+            var pontos = new[] {
+                new PontosTrecho { Latitude = -23550000, Longitude = -46630000 },
+                new PontosTrecho { Latitude = -23551000, Longitude = -46631000, Trecho = 1, Distancia = 150 } };
+            Assert.True(barramento.EnviarComandoGenerico(new SalvarEtapa1Comando(pontos, 600002, "T")).IsSucesso);
+            Assert.True(barramento.EnviarComandoGenerico(new AvancarEtapaComando(600002)).IsSucesso);
+            Assert.True(barramento.EnviarComandoGenerico(new AvancarEtapaComando(600002)).IsSucesso);
+            // step 4 schedules it for tomorrow; the day then comes
+            Assert.True(barramento.EnviarComandoGenerico(new AtivarSetorRotaComando(600002, true, 2, 1, DateTime.Today.AddDays(1))).IsSucesso);
+            Assert.Equal("F", SiteTeste.Sql("select cast(ativo as varchar(1)) from setores_rotas where codigosetor = 600001"));
+            SiteTeste.Sql("update setores_rotas set data_ativacao = current_date where codigosetor = 600001");
 
             TarefaSemTimer.Criar<AtivacaoRotaTask>(container.Resolve<IEditorRotasComandoServicoDados>(), container.Resolve<IEditorRotasConsultaServicoDados>()).run(null);
 
-            Assert.Equal("T", SiteTeste.Sql("select cast(ativo as varchar(1)) from setores_rotas where codigo = 600002"));
+            Assert.Equal("T", SiteTeste.Sql("select cast(ativo as varchar(1)) from setores_rotas where codigosetor = 600001"));
         }
     }
 }

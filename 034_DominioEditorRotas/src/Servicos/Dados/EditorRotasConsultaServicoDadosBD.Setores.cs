@@ -169,9 +169,10 @@ namespace Dominio.EditorRotas.Servicos.Dados
         }
 
         /// <summary>
-        /// Rotas inativas e não apagadas cuja data de ativação agendada já chegou. Uma rota que
-        /// veio de uma rota temporária viva é devolvida pela temporária (RotasTemp), que é quem a
-        /// ativação copia para a rota definitiva.
+        /// Rotas inativas cuja data de ativação agendada já chegou: as não apagadas e as que o editor
+        /// agendou (apagadas até a ativação, com uma rota temporária viva). Uma rota que veio de uma
+        /// rota temporária viva é devolvida pela temporária (RotasTemp), que é quem a ativação copia
+        /// para a rota definitiva.
         /// </summary>
         public IEnumerable<GridEditorRotas> CarregarSetorRotaPorDataAgendada()
         {
@@ -180,11 +181,13 @@ namespace Dominio.EditorRotas.Servicos.Dados
             IQueryable<SetorRota> rotas = this._servicoBD.CarregarTodos<SetorRota>().AsQueryable();
             IQueryable<Setor> setores = this._servicoBD.CarregarTodos<Setor>().AsQueryable();
             IQueryable<MacroSetor> macroSetores = this._servicoBD.CarregarTodos<MacroSetor>().AsQueryable();
+            IQueryable<SetorRotaTemp> temporarias = this._servicoBD.CarregarTodos<SetorRotaTemp>().AsQueryable();
 
             var agendadas = (from r in rotas
                              join s in setores on r.CodigoSetor equals s.Codigo
                              join m in macroSetores on s.CodigoMacroSetor equals m.Codigo
-                             where r.Ativo == "F" && r.Apagado == "F" && r.DataAtivacao != null && r.DataAtivacao < amanha
+                             where r.Ativo == "F" && (r.Apagado == "F" || temporarias.Any(t => t.Apagado == "F" && t.CodigoNovaRota == r.Codigo))
+                                && r.DataAtivacao != null && r.DataAtivacao < amanha
                              select new { Rota = r, Setor = s, MacroSetor = m }).ToList();
 
             List<int> codigos = agendadas.Select(x => x.Rota.Codigo).ToList();
