@@ -41,7 +41,7 @@ namespace Enterprise.Tests.Jobs
         private static void TabelasVerticais()
         {
             Linha("CONFIG_APP", "CODIGO", Grupo, "NOME_APLICATIVO", "APL_SDT", "CODIGO_EMPRESA", Grupo);
-            var tabelas = new[] { "TBL_MAC", "TBL_REG", "TBL_SET", "TBL_BAI", "TBL_EQU", "TBL_TSE", "TBL_SUB" };
+            var tabelas = new[] { "TBL_MAC", "TBL_REG", "TBL_SET", "TBL_BAI", "TBL_EQU", "TBL_TSE", "TBL_SUB", "TBL_UNM" };
             for (var i = 0; i < tabelas.Length; i++)
             {
                 int tabela = Base + 100 + i, chave = Base + 110 + 2 * i, retorno = chave + 1;
@@ -196,6 +196,31 @@ namespace Enterprise.Tests.Jobs
 
             Assert.Equal("TBL_EQU H8", (string)tarefa["Equipe"]);
             Assert.Equal("TBL_BAI H8", (string)tarefa["Bairro"]);
+        }
+
+        [Fact]
+        public void Demandas_DetalheComMedida_SegueRespondendoAposASincronizacaoDoAppDeCampo()
+        {
+            DemandaDoRelatorio();
+            // the company's unit of measure (group Grupo) linked to its service type (group Grupo), an entry measured in it
+            // and an inspector's field-app session
+            Linha("CONFIG_APP_VINCULACAO", "CODIGO", Grupo, "CODIGO_VINCULACOES_TABELAS", Grupo, "IDENTIFICADOR", "VIN_UMT", "CODIGO_CONFIGURACAO_APP", Grupo);
+            Linha("VINCULACOES_AGRUPAMENTOS", "CODIGO", Grupo, "CODIGO_VINCULACAO_TABELA", Grupo, "APAGADO", "F");
+            Linha("VINCULACOES_REGISTROS", "CODIGO", Grupo, "CODIGO_GRUPO_PAI", Grupo, "CODIGO_GRUPO_FILHO", Grupo, "CODIGO_VINCULACAO_AGRUPAMENTO", Grupo, "APAGADO", "F");
+            Linha("DEMANDAS_APONTAMENTOS", "CODIGO", Grupo, "CODIGO_DEMANDA", Grupo, "DATA", DateTime.Today, "CODIGO_TIPO_SERVICO", Grupo, "CODIGO_SUB_TIPO_SERVICO", 0,
+                "STATUS", 3, "CODIGO_FISCAL", 0, "ENDERECO_PROSPECTADO", 0, "CODIGO_MEDIDA", Grupo, "MEDIDA", 2.5);
+            Linha("FISCOLAPP_SESSOES", "CODIGO", Grupo, "TOKEN", "H8" + Grupo, "CODIGO_USUARIO", Grupo, "CODIGO_EMPRESA", Grupo, "DATA_HORA_LOGIN", DateTime.Now, "DATA_HORA_ULTIMO_ACESSO", DateTime.Now);
+            var detalhe = "DemandaTarefa/Demanda/CarregarDetalheDemanda?codigoDemanda=" + Grupo;
+            Assert.Contains("TBL_UNM H8", SiteTeste.Get(detalhe).Texto());
+
+            var sincronizacao = new System.Net.Http.HttpRequestMessage(System.Net.Http.HttpMethod.Get, "api/DemandaTarefa/DadosApoio/Get");
+            sincronizacao.Headers.TryAddWithoutValidation("Authorization", "Bearer=H8" + Grupo + ", id=H8");
+            var medida = SiteTeste.Enviar(sincronizacao).Json()["Medidas"].Single();
+            Assert.NotNull(medida["TiposServicos"][Grupo.ToString()]);
+
+            var resposta = SiteTeste.Get(detalhe);
+            Assert.Equal(System.Net.HttpStatusCode.OK, resposta.StatusCode);
+            Assert.Contains("TBL_UNM H8", resposta.Texto());
         }
 
         [Theory]

@@ -28,6 +28,8 @@ namespace Enterprise.Tests.Site
 
         public static HttpResponseMessage Post(string caminho, HttpContent conteudo) => Cliente.Value.PostAsync(caminho, conteudo).Result;
 
+        public static HttpResponseMessage Enviar(HttpRequestMessage pedido) => Cliente.Value.SendAsync(pedido).Result;
+
         public static string Texto(this HttpResponseMessage resposta) => resposta.Content.ReadAsStringAsync().Result;
 
         /// <summary>Runs one parameterised statement (@p0, @p1, ...) and gives the first column of its first row.</summary>

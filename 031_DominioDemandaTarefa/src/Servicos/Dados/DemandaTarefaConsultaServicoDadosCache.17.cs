@@ -32,7 +32,8 @@ namespace Dominio.DemandaTarefa.Servicos.Dados
 
             var equipes = CarregarEquipesEmCache(codigoEmpresa);
 
-            var medidas = CarregarMedidasEmCache(codigoEmpresa);
+            // copies: the service types set on them below stay out of the cached units
+            var medidas = CarregarMedidasEmCache(codigoEmpresa).Select(m => new Medidas { CodigoGrupo = m.CodigoGrupo, Descricao = m.Descricao, Codigo = m.Codigo });
 
             // Each geographic list keeps only the items whose code appears in at least one of the
             // user's access rows.
@@ -134,9 +135,8 @@ namespace Dominio.DemandaTarefa.Servicos.Dados
             if (cacheMedidas == null)
             {
                 IEnumerable<Medidas> medidas = CarregarMedidas(codigoEmpresa);
-                // The list returned on a miss is the same one used to build the cached dictionary.
-                // Later mutation of items, as in CarregarDadosDeApoioV2, then reaches whatever
-                // shares those instances.
+                // The list returned on a miss is the same one used to build the cached dictionary:
+                // a change to its items reaches whatever shares those instances.
                 _cache.Adicionar(GerarChaveCache.GetChaveMedidasCodigoGrupo(codigoEmpresa), medidas.ToDictionary(c => c.CodigoGrupo, d => d));
 
                 return medidas;
