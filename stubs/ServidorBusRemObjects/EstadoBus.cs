@@ -127,7 +127,8 @@ namespace ServidorBusRemObjects
 
         /// <summary>
         /// The schedule as carregarLinhasTabelas gives it: the update's fields, its stops as
-        /// linhasTerminais, its vehicle in ListaVeiculos and the last position already known.
+        /// linhasTerminais, its vehicle in ListaVeiculos, its crews (motoristas, cobradores: empty
+        /// when the update names none) and the last position already known.
         /// </summary>
         private JObject ParaLinha(JObject atualizacao)
         {
@@ -141,6 +142,8 @@ namespace ServidorBusRemObjects
                 ["identificadorVeiculo"] = linha["identificadorVeiculo"],
                 ["dataHoraInicio"] = linha["dataHoraInicio"]
             });
+            linha["motoristas"] = linha["motoristas"] ?? new JArray();
+            linha["cobradores"] = linha["cobradores"] ?? new JArray();
             JObject anterior;
             if (linhas.TryGetValue((int)linha["codigo"], out anterior) && anterior["linhasHistorico"] != null)
                 linha["linhasHistorico"] = anterior["linhasHistorico"];
@@ -157,6 +160,8 @@ namespace ServidorBusRemObjects
             atualizacao.Remove("linhasTerminais");
             atualizacao.Remove("ListaVeiculos");
             atualizacao.Remove("linhasHistorico");
+            atualizacao.Remove("motoristas");
+            atualizacao.Remove("cobradores");
             return atualizacao;
         }
     }

@@ -42,7 +42,8 @@ namespace Enterprise.Tests.Geocode
         {
             var sugestoes = Servico().ConsultaLocalidade("av pa");
 
-            Assert.Equal(new[] { "Avenida Paulista" }, sugestoes.Select(e => e.Rua));
+            // each listed by its label
+            Assert.Equal(new[] { "Avenida Paulista, 1578, Bela Vista, São Paulo - SP" }, sugestoes.Select(e => e.Descricao));
         }
 
         [Fact]

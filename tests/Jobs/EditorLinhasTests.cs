@@ -100,5 +100,16 @@ namespace Enterprise.Tests.Jobs
 
             Assert.Equal("T", (string)CarregarLinha(Base + 8)["Apagado"]);
         }
+
+        [Fact]
+        public void Linhas_TelaGet_RespondeAsLinhasDaEmpresaEmJson()
+        {
+            SiteTeste.Sql("update or insert into linhas (codigo, codigoempresa, descricao, identificador, apagado, ativo, data_ultima_alteracao) values (700001, 2, 'Linha 700001', 'L700001', 'F', 'T', current_timestamp) matching (codigo)");
+
+            var texto = SiteTeste.Get("EditorLinhas/EditorLinhas/Get").Texto();
+
+            Assert.StartsWith("[", texto);
+            Assert.Contains("\"Identificador\":\"L700001\"", texto);
+        }
     }
 }

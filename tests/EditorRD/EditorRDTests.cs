@@ -3,7 +3,7 @@ using Newtonsoft.Json.Linq;
 using System;
 using Xunit;
 
-namespace Enterprise.Tests.Comandos24
+namespace Enterprise.Tests.EditorRD
 {
     /// <summary>
     /// The RD editor's commands that write on their own Dapper transaction inside the command's

@@ -7,7 +7,7 @@ using System;
 using Unity;
 using Xunit;
 
-namespace Enterprise.Tests.Comandos24
+namespace Enterprise.Tests.Comandos
 {
     /// <summary>
     /// The route editor's commands that write on their own Dapper transaction inside the command's

@@ -7,7 +7,7 @@ using System;
 using Unity;
 using Xunit;
 
-namespace Enterprise.Tests.Comandos24
+namespace Enterprise.Tests.Comandos
 {
     /// <summary>
     /// A panel save that fails part way (the template's default configuration has no company

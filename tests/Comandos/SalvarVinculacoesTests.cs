@@ -9,7 +9,7 @@ using Unity;
 using Xunit;
 using AplicacaoControle = Dominio.Controle.ObjetoValor.Aplicacao;
 
-namespace Enterprise.Tests.Comandos24
+namespace Enterprise.Tests.Comandos
 {
     /// <summary>
     /// Saving an application's link of two vertical tables answers the link response the

@@ -4,11 +4,12 @@ using System.Net;
 using System.Text;
 using Xunit;
 
-namespace Enterprise.Tests.Telas19
+namespace Enterprise.Tests.Site
 {
     /// <summary>
-    /// One screen of each controller of DemandaTarefa, QuadroConvocacoes, EditorLinhas, EditorRotas and Terminais,
-    /// rendered by its action on the running site with what the action hands to its view.
+    /// One screen of each controller of DemandaTarefa, QuadroConvocacoes, EditorLinhas, EditorRotas, Terminais, Setores,
+    /// SetoresShape, Veiculos, VeiculosGenerico, EditorRD, Autenticador and AssistenteDeOperacao, rendered by its action
+    /// on the running site with what the action hands to its view.
     /// </summary>
     public class TelasTests
     {
@@ -26,6 +27,20 @@ namespace Enterprise.Tests.Telas19
         [InlineData("Terminais/Instalador/Index", "<h1>Instalador</h1>")]
         [InlineData("Terminais/Paineis/Index", "<h1>Painéis</h1>")]
         [InlineData("Terminais/PainelFinal/Index?p=", "Painel: 300004;1")]
+        [InlineData("Setores/Contestacao/Detalhes?codigoSetor=400031&dt=2026-12-13", "(400031)</p>")]
+        [InlineData("Setores/Error/Index?message=Erro%20400031", "<h2>Erro 400031</h2>")]
+        [InlineData("Setores/Setores/Detalhes?codigoSetor=400031&dt=2026-12-13", "<h1>Setor - ")]
+        [InlineData("Setores/SetoresSource/Index", "/Setores/SetoresSource/MontarIconeMarkerAzul")]
+        [InlineData("SetoresShape/SetoresShapeDetalhes/Detalhes?codigoVeiculo=400031", "Veículo: 400031")]
+        [InlineData("Veiculos/Veiculos/Index?Visao=Veiculos&Acao=Detalhes&Data=400031", "Perspectiva: SinoticoVeiculosDetalhesPerspectiva")]
+        [InlineData("Veiculos/VeiculoDetalhes/DetalheHistoricoVeiculos", "<h1>Histórico de veículos</h1>")]
+        [InlineData("VeiculosGenerico/VeiculoGenericoDetalhes/Index?Data=400031", "Dados: 400031")]
+        [InlineData("VeiculosGenerico/VeiculosGenerico/Index?Visao=Veiculos&Acao=Detalhes&Data=400031", "Data: 400031")]
+        [InlineData("EditorRD/VisualizarRD?codigo=400031&origem=2", "RD: 400031")]
+        [InlineData("Autenticador/DadosLogin/Index", "<h1>Dados de login</h1>")]
+        [InlineData("Alertas/Index", "/Alertas/CarregarAlertas?")]
+        [InlineData("Configuracoes/Index", "/Configuracoes/ConsultaVersao")]
+        [InlineData("Mensagens/Index", "/Mensagens/CarregarMensagensRapidas?")]
         public void Tela_MostraOQueSuaAcaoEntrega(string caminho, string esperado)
         {
             if (caminho.EndsWith("p="))
