@@ -30,9 +30,8 @@ namespace InfraEstrutura.Dapper
             get
             {
                 // Outside the command's TransactionScope (Enlist false): the handlers open their own
-                // transaction on it, and one that a handler closed or disposed (which a disposed
-                // connection does not refuse: it can be opened again, and a second Dispose leaves it
-                // open) is replaced by a new one.
+                // transaction on it. A closed one is replaced, as a handler may have disposed it: a
+                // disposed connection can still be opened, and disposing it again leaves it open.
                 if (_connection == null || _connection.State == ConnectionState.Closed)
                     _connection = NovaConexao();
                 return _connection;

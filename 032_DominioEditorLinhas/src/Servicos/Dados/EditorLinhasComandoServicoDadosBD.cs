@@ -2074,6 +2074,7 @@ namespace Dominio.EditorLinhas.Servicos.Dados
                 {
                     _repositoryDapper.Execute($"UPDATE LINHAS_TABELAS_JORNADAS SET CODIGO_LINHA = {linhaBanco.Codigo} WHERE CODIGO_LINHA = {linhaBanco.CodigoLinhaOrigem}");
                 }
+
                 // The links, entities and current segments of the line get the same activation
                 // time as the line itself.
                 AtivarObjetosDaLinha(linhaBanco, dtAtivacao);
