@@ -32,7 +32,7 @@ namespace InfraEstrutura.Geral
             // outer scope must then use a compatible isolation level.
             _transacao = new TransactionScope(TransactionScopeOption.Required, options);
             _contexto = contexto;
-            _conexao = AbrirConexao(contexto);
+            _conexao = AbrirConexao(contexto, _transacao);
         }
 
         /// <summary>
@@ -40,14 +40,23 @@ namespace InfraEstrutura.Geral
         /// its own, and Serializable makes it lock whole tables without waiting; EF closes the
         /// connection after each operation and the pool may then hand another one over. The
         /// context's connection is therefore opened here and kept until the scope ends, so all its
-        /// work runs in one Firebird transaction.
+        /// work runs in one Firebird transaction. A connection that cannot be opened ends the scope,
+        /// so it is not left ambient on the thread.
         /// </summary>
-        internal static DbConnection AbrirConexao(object contexto)
+        internal static DbConnection AbrirConexao(object contexto, TransactionScope transacao)
         {
             var conexao = (contexto as DbContext)?.Database.Connection;
             if (conexao == null || conexao.State == System.Data.ConnectionState.Open)
                 return null;
-            conexao.Open();
+            try
+            {
+                conexao.Open();
+            }
+            catch
+            {
+                transacao.Dispose();
+                throw;
+            }
             return conexao;
         }
 

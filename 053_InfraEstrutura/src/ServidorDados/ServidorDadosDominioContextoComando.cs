@@ -4,7 +4,9 @@ using InfraEstrutura.Geral.Dominio.Contexto;
 using System;
 using System.Collections.Generic;
 using System.Data;
+using System.Data.Common;
 using System.Data.Entity;
+using System.Transactions;
 
 namespace InfraEstrutura.ServidorDados
 {
@@ -119,13 +121,16 @@ namespace InfraEstrutura.ServidorDados
         {
             T scalar;
 
-            // Opens its own Firebird connection from the context's connection string. The
-            // procedure therefore runs outside any transaction of this context and does not see
-            // changes that are not yet saved.
-            using (FbConnection connection = new FbConnection(this.Database.Connection.ConnectionString))
+            // Inside a transaction the procedure runs on the context's own connection, which the
+            // scope opened and enlisted, so it takes part in the command's work and the context
+            // sees what it writes. Outside one it opens a Firebird connection of its own.
+            bool conexaoPropria = Transaction.Current == null;
+            DbConnection connection = conexaoPropria ? new FbConnection(this.Database.Connection.ConnectionString) : this.Database.Connection;
+            try
             {
-                connection.Open();
-                using (FbCommand myCommand = connection.CreateCommand())
+                if (connection.State != ConnectionState.Open)
+                    connection.Open();
+                using (DbCommand myCommand = connection.CreateCommand())
                 {
                     myCommand.CommandText = SPName;
                     myCommand.CommandType = CommandType.StoredProcedure;
@@ -136,6 +141,11 @@ namespace InfraEstrutura.ServidorDados
                     // int), and a DBNull value fails unless T is object.
                     scalar = (T)myCommand.ExecuteScalar();
                 }
+            }
+            finally
+            {
+                if (conexaoPropria)
+                    connection.Dispose();
             }
 
             return scalar;

@@ -25,7 +25,7 @@ namespace InfraEstrutura.Geral.CQRS
             // The default isolation is Serializable.
             _transacao = new TransactionScope(TransactionScopeOption.Required, opcoes);
             _contexto = contexto;
-            _conexao = InfraEstrutura.Geral.ContextoTransacao.AbrirConexao(contexto);
+            _conexao = InfraEstrutura.Geral.ContextoTransacao.AbrirConexao(contexto, _transacao);
         }
 
         public ContextoTransacao(IContextoComandoDominio<TContexto> contexto, IsolationLevel nivelIsolamento = IsolationLevel.Serializable)
@@ -38,7 +38,7 @@ namespace InfraEstrutura.Geral.CQRS
             _transacao = new TransactionScope(TransactionScopeOption.Required, opcoes);
 
             _contextoDominio = contexto;
-            _conexao = InfraEstrutura.Geral.ContextoTransacao.AbrirConexao(contexto);
+            _conexao = InfraEstrutura.Geral.ContextoTransacao.AbrirConexao(contexto, _transacao);
         }
 
         public void Commit()

@@ -63,7 +63,7 @@ namespace Dominio.VeiculosGenerico.Servicos.Dados
 
         public IEnumerable<VeiculoAlarme> EditarAlarmeVeiculo(EditarAlarmeComando comando)
         {
-            var respComando = _barramentoComando.EnviarComandoGenerico<EditarAlarmeComando>(comando) as RespostaComandoGenerico<IEnumerable<VeiculoAlarme>>;
+            var respComando = _barramentoComando.EnviarComandoGenerico<EditarAlarmeComando>(comando) as RespostaComandoGenerico<List<VeiculoAlarme>>;
             return respComando.Resposta;
         }
 

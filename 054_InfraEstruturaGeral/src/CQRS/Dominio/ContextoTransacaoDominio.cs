@@ -20,7 +20,7 @@ namespace InfraEstrutura.Geral.CQRS.Dominio
             opcoes.IsolationLevel = nivelIsolamento;            
             _transacao = new TransactionScope(TransactionScopeOption.Required, opcoes);
             _contexto = contexto;
-            _conexao = InfraEstrutura.Geral.ContextoTransacao.AbrirConexao(contexto);
+            _conexao = InfraEstrutura.Geral.ContextoTransacao.AbrirConexao(contexto, _transacao);
         }
 
         public void Commit()
