@@ -223,6 +223,20 @@ namespace Enterprise.Tests.Jobs
             Assert.Contains("TBL_UNM H8", resposta.Texto());
         }
 
+        [Fact]
+        public void Demandas_FormaDaEntidade_TrazAsCoordenadas()
+        {
+            Linha("FORMAS", "CODIGO", Base + 90, "COR", "#FF0000", "TIPO", 0, "APAGADO", "F", "CODIGOEMPRESA", Base + 1, "DESCRICAO", "FORMA H8");
+            for (var i = 1; i <= 3; i++)
+                Linha("FORMAS_COORDENADAS", "CODIGO", Base + 90 + i, "CODIGOFORMA", Base + 90, "LATITUDE", -23.5 - i / 100.0, "LONGITUDE", -46.6, "SEQUENCIA", i, "AGRUPAMENTO", 1);
+            Linha("TAB_VERT_REP_FORMAS", "CODIGO", Base + 90, "CODIGO_FORMA", Base + 90, "CODIGO_GRUPO", Base + 90, "APAGADO", "F");
+
+            var forma = JArray.Parse(SiteTeste.Get("DemandaTarefa/Demanda/CarregarFormaPorEntidade?codigoGrupo=" + (Base + 90)).Texto()).Single();
+
+            Assert.Equal("FORMA H8", (string)forma["Descricao"]);
+            Assert.Equal(3, forma["Coordenadas"].Count());
+        }
+
         [Theory]
         [InlineData("Status/Post", System.Net.HttpStatusCode.Unauthorized)]
         [InlineData("DadosApoio/Get", System.Net.HttpStatusCode.Forbidden)]

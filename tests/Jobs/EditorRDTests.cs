@@ -71,6 +71,18 @@ namespace Enterprise.Tests.Jobs
         }
 
         [Fact]
+        public void RelatoriosDiarios_Grid_FiltraPeloVeiculoEscolhido()
+        {
+            RD(Macro + 4, 0);
+            RD(Macro + 5, 0);
+            var filtro = new { DataExecucao = DateTime.Today, Placa = new[] { Macro + 4 } };
+
+            var pagina = Newtonsoft.Json.Linq.JObject.Parse((string)ServidorDadosApi.Post("EditorRD/Consulta/CarregarRelatoriosDiarios?codigoEmpresa=" + Macro + "&take=10&skip=0&codigoUsuario=1", filtro).Json());
+
+            Assert.Equal(Macro + 4, (int)Assert.Single(pagina["Grid"])["Codigo"]);
+        }
+
+        [Fact]
         public void RD_TelaValidar_ComparaAOrigemDoSetorRealizado()
         {
             Dados.Linha("SETORES_REALIZADOS", "CODIGO", Macro + 3, "CODIGOVEICULO", Macro + 3, "DATA_EXECUCAO", DateTime.Today, "DATAHORA_INSERCAO", DateTime.Today, "STATUS", "F");

@@ -46,6 +46,16 @@ namespace Enterprise.Tests.Jobs
         }
 
         [Fact]
+        public void Alarmes_ManterVideo_GuardaOLinkDoVideo()
+        {
+            Apagar("VEICULOS_ALARMES_INTEGRACAO", "CODIGOVEICULO", Base + 24);
+
+            SiteTeste.Post("Veiculos/Veiculos/ManterVideo", "Token", "fleetify-local", "CodigoVeiculo", (Base + 24).ToString(), "Data", DateTime.Today.ToString("yyyy-MM-dd"), "Url", "http://video/h8.mp4");
+
+            Assert.Equal("http://video/h8.mp4", SiteTeste.Sql("select URL from VEICULOS_ALARMES_INTEGRACAO where CODIGOVEICULO = @p0", Base + 24));
+        }
+
+        [Fact]
         public void ControlePassagem_GruposDosUsuariosDoTipo()
         {
             Linha("USUARIOS", "CODIGO", 310041, "NOME", "USUARIO H3", "CODIGOTIPOUSUARIO", 310041, "APAGADO", "F", "NIVEL_ACESSO", 1, "CODIGOEMPRESA", 310001);

@@ -100,5 +100,21 @@ namespace Enterprise.Tests.QuadroConvocacoes
             Assert.Equal(convocacao, SiteTeste.Sql("SELECT CODIGO_CONVOCACAO FROM VINCULOS_CONVOCACOES_ALARMES WHERE CODIGO_ALARME = 300001"));
             Assert.Null(SiteTeste.Sql("SELECT CODIGO FROM PROCESSO_CONVOCACAO WHERE CODIGO = 300001"));
         }
+
+        [Fact]
+        public void TaskProcessoConvocacao_VinculaNaRodadaSeguinteOAlarmeQueGanhouMotorista()
+        {
+            SiteTeste.Sql("INSERT INTO VEICULOS_ALARMES (CODIGO, CODIGOVEICULO, CODIGOALARMEEVENTO, CODIGOEMPRESA, DATAHORA_ALARME, STATUS, ESTORNADO, NAOTELEMETRIA) VALUES (300002, 300001, 300002, 2, CURRENT_TIMESTAMP, 'F', 'F', 'F')");
+            SiteTeste.Sql("INSERT INTO PROCESSO_CONVOCACAO (CODIGO, CODIGO_ALARME, PROCESSANDO) VALUES (300002, 300002, 'F')");
+            var tarefa = TaskProcessoConvocacao.CreateInstance(ServidorDadosTeste.Container.Value.Resolve<IMotoristaComandoServicoDados>());
+            tarefa.run(null);
+            Assert.NotNull(SiteTeste.Sql("SELECT CODIGO FROM PROCESSO_CONVOCACAO WHERE CODIGO = 300002"));
+
+            SiteTeste.Sql("UPDATE VEICULOS_ALARMES SET MOTORISTA = '300002' WHERE CODIGO = 300002");
+            tarefa.run(null);
+
+            Assert.NotNull(SiteTeste.Sql("SELECT CODIGO_CONVOCACAO FROM VINCULOS_CONVOCACOES_ALARMES WHERE CODIGO_ALARME = 300002"));
+            Assert.Null(SiteTeste.Sql("SELECT CODIGO FROM PROCESSO_CONVOCACAO WHERE CODIGO = 300002"));
+        }
     }
 }

@@ -533,6 +533,7 @@ namespace Area.DemandaTarefa.Controllers
                 });
 
                 var response = _servicoComando.SalvarTarefa(tarefa, usuario.CodigoUsuario);
+                response.Objeto = JsonConvert.DeserializeObject<Tarefa>(response.Objeto.ToJson());
                 return Json(response, JsonRequestBehavior.AllowGet);
             }
             else

@@ -5279,7 +5279,7 @@ BEGIN
 END^
 
 /* PROC_CARREGAR_RELATORIOS_DIARIO: the daily reports (SETORES_MANUAIS) of a company, newest first, filtered as
-   the editor's grid asks: date, report number, plates/fleet numbers and sector codes (';'-separated lists),
+   the editor's grid asks: date, report number, vehicle codes (the plate and fleet choices) and sector codes (';'-separated lists),
    finished only, homologated / not homologated, rejected / not rejected (a pair of equal flags filters
    nothing); SKIP_ and TAKE_ page the result, NULL takes all (Dominio.EditorRD). */
 CREATE PROCEDURE PROC_CARREGAR_RELATORIOS_DIARIO (CODIGO_EMPRESA INTEGER, CODIGO_USUARIO INTEGER, DATA_PARAMETRO TIMESTAMP,
@@ -5308,8 +5308,7 @@ BEGIN
     WHERE SM."CODIGO_EMPRESA" = :CODIGO_EMPRESA AND COALESCE(SM."APAGADO", 0) = 0
       AND (:DATA_PARAMETRO IS NULL OR CAST(SM."DATA_EXECUCAO" AS DATE) = CAST(:DATA_PARAMETRO AS DATE))
       AND (COALESCE(:NUMERO_RD, '') = '' OR CAST(SM."CODIGO" AS VARCHAR(20)) = :NUMERO_RD)
-      AND (COALESCE(:VEICULOS, '') = '' OR POSITION(';' || V."PLACA" || ';' IN ';' || :VEICULOS || ';') > 0
-        OR POSITION(';' || V."IDENTIFICADOR" || ';' IN ';' || :VEICULOS || ';') > 0)
+      AND (COALESCE(:VEICULOS, '') = '' OR POSITION(';' || SM."CODIGO_VEICULO" || ';' IN ';' || :VEICULOS || ';') > 0)
       AND (COALESCE(:SETORES, '') = '' OR POSITION(';' || SM."CODIGO_SETOR" || ';' IN ';' || :SETORES || ';') > 0)
       AND (:FINALIZADA IS DISTINCT FROM 'T' OR SM."DATAHORA_FIM" IS NOT NULL)
       AND (:HOMOLOGADA IS NOT DISTINCT FROM :NAO_HOMOLOGADA OR (:HOMOLOGADA = 'T' AND SM."HOMOLOGADO" = 1)
@@ -5390,13 +5389,13 @@ BEGIN
 END^
 
 /* CARREGAR_PROCESSO_CONVOCACAO: up to TAKE pending rows of PROCESSO_CONVOCACAO, marked as being processed
-   (PROCESSANDO = 'T'; LimparProcessoConvocacao turns them back to 'F') (Dominio.Motoristas). */
+   (PROCESSANDO = 'T'; LimparProcessoConvocacao turns them back to 'F'); a row a run leaves (its alarm still without
+   a driver) is handed out again by the next run (Dominio.Motoristas). */
 CREATE PROCEDURE CARREGAR_PROCESSO_CONVOCACAO (TAKE INTEGER)
 RETURNS (CODIGO INTEGER, CODIGOALARME INTEGER)
 AS
 BEGIN
-  FOR SELECT FIRST (:TAKE) "CODIGO", "CODIGO_ALARME" FROM "PROCESSO_CONVOCACAO"
-    WHERE "PROCESSANDO" IS DISTINCT FROM 'T' ORDER BY "CODIGO"
+  FOR SELECT FIRST (:TAKE) "CODIGO", "CODIGO_ALARME" FROM "PROCESSO_CONVOCACAO" ORDER BY "CODIGO"
     INTO :CODIGO, :CODIGOALARME
   DO
   BEGIN

@@ -53,6 +53,8 @@ namespace Dominio.DemandaTarefa.Servicos.Aplicacao
 			Mapper.CreateMap<Demanda, DemandaEdicao>();
             Mapper.CreateMap<Contexto.DemandaTarefa.Entidades.Tarefa, Dominio.DemandaTarefa.ObjetoValor.TarefaOV>();
 			Mapper.CreateMap<RastreamentoHistorico, Historico>();
+			Mapper.CreateMap<Forma, FormaColeta>();
+			Mapper.CreateMap<FormaCoordenada, FormaColetaCoordenada>().ForMember(c => c.Forma, opt => opt.Ignore());
 		}
 
 		public void Dispose()

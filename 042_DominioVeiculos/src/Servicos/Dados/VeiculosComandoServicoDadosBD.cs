@@ -177,15 +177,15 @@ namespace Dominio.Veiculos.Servicos.Dados
         }
 
         /// <summary>
-        /// Stores a video URL for an alarm, with the vehicle code passed as the placa parameter.
+        /// Stores a video URL for an alarm of the vehicle.
         /// </summary>
         public void ManterVideo(VeiculoAlarmeVideoComando veiculoAlarmeVideo)
         {
             _repositoryDapper.Execute(QueryDapper.Veiculos.InsertVeiculosAlarmesIntegracao(), new
             {
-                placa = veiculoAlarmeVideo.CodigoVeiculo,
-                data = veiculoAlarmeVideo.Data,
-                url = veiculoAlarmeVideo.Url
+                CODIGOVEICULO = veiculoAlarmeVideo.CodigoVeiculo,
+                DATAHORA = veiculoAlarmeVideo.Data,
+                URL = veiculoAlarmeVideo.Url
             });
         }
 
