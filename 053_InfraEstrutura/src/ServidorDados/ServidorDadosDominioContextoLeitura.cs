@@ -1,4 +1,5 @@
 using EntityFramework.BulkInsert.Extensions;
+using FirebirdSql.Data.FirebirdClient;
 using InfraEstrutura.Geral.Dominio.Contexto;
 using System.Data.Entity;
 
@@ -25,6 +26,10 @@ namespace InfraEstrutura.ServidorDados
 
             // this is an optional setting the enables null-semantics in Entity Framework
             Configuration.UseDatabaseNullSemantics = true;
+
+            // The reads stay out of a command's transaction: the Firebird client returns a connection
+            // closed while enlisted to the pool with the scope's transaction still open.
+            Database.Connection.ConnectionString = new FbConnectionStringBuilder(Database.Connection.ConnectionString) { Enlist = false }.ToString();
         }
 
         protected override void OnModelCreating(DbModelBuilder modelBuilder)
