@@ -56,7 +56,7 @@ namespace Aplicacao.Geral.Componente.Filtro
             {
                 // DateTime columns return null and get no filter item.
                 List<string> distinctValues = DistinctValue(grid.Data, column.field);
-                if(distinctValues != null &&distinctValues.Any())
+                if(distinctValues != null &&distinctValues.Any() && !itens.ContainsKey(column.field))
                     itens.Add(column.field, new ItemFiltroDalnolia(column.field, column.name, 
                         distinctValues.Where(x => !string.IsNullOrEmpty(x))
                        , TipoFiltro.Lista));
