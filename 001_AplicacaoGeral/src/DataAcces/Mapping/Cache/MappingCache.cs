@@ -50,7 +50,7 @@ namespace DataAcces.Mapping.Cache
                 {
                     if (destField.Name.ToUpper() == sourceName)
                     {
-                        if (sourceField.PropertyType.Equals(destField.PropertyType))
+                        if (sourceField.PropertyType.Equals(destField.PropertyType) && sourceField.CanRead && destField.CanWrite)
                         {
                             m_SourceProps.Add(sourceField);
                             m_DestProps.Add(destField);
@@ -123,12 +123,14 @@ namespace DataAcces.Mapping.Cache
             // destination pair is built only once.
             string TypeName = SourceType.FullName + "$" + DestType.FullName;
             MappingCache item = null;
-            // A plain Dictionary with no lock, so two threads reaching this at the same time can
-            // corrupt it.
-            if (!Cache.TryGetValue(TypeName, out item))
+            // A plain Dictionary, so every access is made under a lock on it.
+            lock (Cache)
             {
-                item = new MappingCache(SourceType, DestType);
-                Cache[TypeName] = item;
+                if (!Cache.TryGetValue(TypeName, out item))
+                {
+                    item = new MappingCache(SourceType, DestType);
+                    Cache[TypeName] = item;
+                }
             }
             return item;
         }
