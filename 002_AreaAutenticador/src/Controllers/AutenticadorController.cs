@@ -242,8 +242,8 @@ namespace Area.Autenticador.Controllers
         {
             var usuarioLogado = (System.Web.Security.Membership.GetUser() as UsuarioMembership).UsuarioAutenticador.Codigo;
             var usuario = _autenticadorConsulta.CarregarUsuario(codigoUsuario);
-            var log = usuario.Bloqueado == GeralEnum.Nao ? UsuarioAutenticadorLogHelper.PrepararLog(usuario, usuarioLogado, Request.UserHostAddress, Request.UserHostName, OperacaoUsuarioLog.Desbloqueio) :
-                                                           UsuarioAutenticadorLogHelper.PrepararLog(usuario, usuarioLogado, Request.UserHostAddress, Request.UserHostName, OperacaoUsuarioLog.Bloqueio);
+            var log = usuario.Bloqueado == GeralEnum.Nao ? UsuarioAutenticadorLogHelper.PrepararLog(usuario, usuarioLogado, Request.UserHostAddress, Request.UserHostName, OperacaoUsuarioLog.Bloqueio) :
+                                                           UsuarioAutenticadorLogHelper.PrepararLog(usuario, usuarioLogado, Request.UserHostAddress, Request.UserHostName, OperacaoUsuarioLog.Desbloqueio);
             _sessao.RemoverUsuariosBloqueio(codigoUsuario);
             var retorno = _autenticadorComando.BloquearUsuario(codigoUsuario);
             if (retorno.Sucesso && log != null)
@@ -466,7 +466,7 @@ namespace Area.Autenticador.Controllers
                 var token = Convert.ToBase64String(Encoding.UTF8.GetBytes(string.Format("{0}{1}{2}{3}{4}{5}{6}", usuario.NomeDoUsuario, Separador[0], url, Separador[0], codigoEmpresa, Separador[0], guid)));
                 GuidsValidos.Add(guid, DateTime.Now);
                 AtualizarListaGuidsValidos();
-                return RedirectPermanent(string.Format("{0}/Autenticador/Autenticador/LiberarRecursoExterno?token={1}", redirect_uri, token));
+                return Redirect(string.Format("{0}/Autenticador/Autenticador/LiberarRecursoExterno?token={1}", redirect_uri, token));
             }
         }
 
@@ -617,7 +617,7 @@ namespace Area.Autenticador.Controllers
         private bool CheckUrlToken(string url)
         {
             Uri uri;
-            return Uri.TryCreate(url, UriKind.Absolute, out uri) && uri.Scheme.Equals(Uri.UriSchemeHttp);
+            return Uri.TryCreate(url, UriKind.Absolute, out uri) && (uri.Scheme.Equals(Uri.UriSchemeHttp) || uri.Scheme.Equals(Uri.UriSchemeHttps));
         }
 
         private RespostaComando ImportarAplicativosAutenticador(int codigoAutenticadorPai, string url)
