@@ -126,7 +126,11 @@ namespace Area.Autenticador.Tasks
                     // anything later throws, the catch block sets them back to not processed so
                     // the next night picks them up again.
                     if (eventos != null && eventos.Any())
+                    {
                         sucesso = AlterarEventosLoginSumarizados(eventos, true);
+                        if (!sucesso)
+                            throw new Exception("Falha ao marcar eventos de login como sumarizados.");
+                    }
 
                     var usuarios = eventos.Select(s => s.CodigoUsuario).Distinct().ToList();
                     usuarios.ForEach(u =>
@@ -162,7 +166,11 @@ namespace Area.Autenticador.Tasks
                         });
                     });
                     if (acessosUsuario != null && acessosUsuario.Any())
+                    {
                         sucesso = Salvar(acessosUsuario);
+                        if (!sucesso)
+                            AlterarEventosLoginSumarizados(eventos, false);
+                    }
                 }
 
             }
