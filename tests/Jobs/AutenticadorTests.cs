@@ -4,6 +4,7 @@ using static Enterprise.Tests.Jobs.Dados;
 namespace Enterprise.Tests.Jobs
 {
     /// <summary>Autenticador: user administration, passwords, map options, the application portal's folders and login events.</summary>
+    [Collection("EventosLogin")]
     public class AutenticadorTests
     {
 

@@ -12,8 +12,10 @@ namespace Enterprise.Tests.Tarefas
 {
     /// <summary>
     /// The login summarising task, run once through the application services, which reach the running
-    /// data server, on the login events of user 600001.
+    /// data server, on the login events of user 600001. It takes every event not yet summarised, so it runs
+    /// apart from the tests that write login events.
     /// </summary>
+    [Collection("EventosLogin")]
     public class SumarizacaoEventosLoginTaskTests
     {
         [Fact]

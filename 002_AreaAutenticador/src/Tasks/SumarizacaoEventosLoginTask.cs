@@ -113,7 +113,11 @@ namespace Area.Autenticador.Tasks
                 int intervaloLoginLogout = TempoOciosidadeParaLogout();
                 bool sucesso = false;
                 if (eventos != null && eventos.Any())
+                {
                     sucesso = AlterarEventosLoginSumarizados(eventos, true); //temporariamente fica com sim.
+                    if (!sucesso)
+                        throw new Exception("Falha ao marcar eventos de login como sumarizados.");
+                }
 
                 var usuarios = eventos.Select(s => s.CodigoUsuario).Distinct().ToList(); //Agrupa pro usuario
                 usuarios.ForEach(u =>
@@ -182,10 +186,9 @@ namespace Area.Autenticador.Tasks
                                     // at the following event.
                                     if (refDate.Value.Date != si.DataEvento.Date || quebraPorIntervalo)
                                     {
-                                        // minDate is set at this point for any event after the
-                                        // day's first, because the previous step always fills it
-                                        // or it is reassigned from proximoEvento.
-                                        evento.Login = minDate.Value;
+                                        // minDate is empty on the first event of a URL group, and
+                                        // the session then starts at this event.
+                                        evento.Login = minDate ?? si.DataEvento;
                                         evento.Logout = si.DataEvento;
                                         eventosParaSumarizar.Add(evento);
 
@@ -247,7 +250,11 @@ namespace Area.Autenticador.Tasks
                 });
 
                 if (eventosParaSumarizar != null && eventosParaSumarizar.Any())
+                {
                     sucesso = Salvar(eventosParaSumarizar);
+                    if (!sucesso)
+                        throw new Exception("Falha ao salvar eventos de login sumarizados.");
+                }
 
             }
             catch (System.Exception ex)
