@@ -26,11 +26,11 @@ namespace Area.Autenticador.ViewModel
 
 					// A URL that already holds u={0} is returned as it is, so it is never rebuilt
 					// twice.
-					if (url.Contains("u={0}"))
+					if (url == null || url.Contains("u={0}") || !url.Contains("?"))
 						return url;
 
-				    // This expects a "?" in the URL. Without one, index 1 does not exist and the
-				    // getter throws.
+				    // This expects a "?" in the URL. A URL without one is returned as it is
+				    // above.
 				    string[] pastaAppSilver = url.Split('?');
 
 					return pastaAppSilver[0] + "?u={0}&wb=http://" + pastaAppSilver[1] + "/Bin";
