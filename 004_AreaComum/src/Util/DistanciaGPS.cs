@@ -106,7 +106,7 @@ namespace Area.Comum.Util
                 else
                     C = cσ - 2 * sʎ * Sin2σm / B;
                 factorC = B * 2.09550666546246773E-4 * (4 + F * (4 - 3 * B));
-                sσ = Math.Sqrt(C);
+                sσ = C * C;
                 ʎ = L + (1 - factorC) * F * sΘ * (
                         z + factorC * y * (
                             C + factorC * cσ * (
@@ -120,7 +120,7 @@ namespace Area.Comum.Util
             OmegaSq = ep_Sqr * B;
             Θ = 1 + OmegaSq / 16384 * (4096 + OmegaSq * (-768 + OmegaSq * (320 - 175 * OmegaSq)));
             cΘ = OmegaSq / 1024 * (256 + OmegaSq * (-128 + OmegaSq * (74 - 47 * OmegaSq)));
-            Movimento = cΘ * y * (C + cΘ / 4 * ((-1 + 2 * sσ) * cσ - cΘ / 6 * (-3 + 4 * Math.Sqrt(y)) * (-3 + 4 * sσ) * C));
+            Movimento = cΘ * y * (C + cΘ / 4 * ((-1 + 2 * sσ) * cσ - cΘ / 6 * (-3 + 4 * y * y) * (-3 + 4 * sσ) * C));
             // Scaled by the polar semi-axis b, so the result is in meters.
             DistMetros = b * Θ * (z - Movimento);
 
@@ -144,7 +144,7 @@ namespace Area.Comum.Util
             if (lat1 == lat2 && lon1 == lon2)
                 return 0;
 
-            return System.Math.Acos(System.Math.Sin(lat1) * Math.Sin(lat2) + Math.Cos(lat1) * Math.Cos(lat2) * Math.Cos(lon2 - lon1)) * 6371 * 1000;
+            return System.Math.Acos(Math.Max(-1.0, Math.Min(1.0, System.Math.Sin(lat1) * Math.Sin(lat2) + Math.Cos(lat1) * Math.Cos(lat2) * Math.Cos(lon2 - lon1)))) * 6371 * 1000;
         }
 
 
