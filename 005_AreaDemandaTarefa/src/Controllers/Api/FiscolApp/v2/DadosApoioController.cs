@@ -54,7 +54,7 @@ namespace Area.DemandaTarefa.Controllers.Api.FiscolApp.v2
 
                             // Strictly greater: a change stamped exactly at the client's sync time
                             // is treated as already seen, so the client gets 304.
-                            bool existeModificacao = dtVerificacaoDados.HasValue && dtVerificacaoDados.Value > ultimaSincronizacao;
+                            bool existeModificacao = dtVerificacaoDados.HasValue && new DateTime(dtVerificacaoDados.Value.Ticks - dtVerificacaoDados.Value.Ticks % (TimeSpan.TicksPerMillisecond * 10), dtVerificacaoDados.Value.Kind) > ultimaSincronizacao;
 
                             if (existeModificacao)
                             {
