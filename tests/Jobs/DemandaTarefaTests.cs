@@ -10,9 +10,9 @@ namespace Enterprise.Tests.Jobs
     /// <summary>DemandaTarefa: demands and tasks (save, delete, send, detail, photos, reports) and the field app's API.</summary>
     public class DemandaTarefaTests
     {
-        private static void Demanda(int codigo) =>
+        private static void Demanda(int codigo, int empresa = Base + 1) =>
             Linha("DEMANDAS", "CODIGO", codigo, "CODIGO_BAIRRO", Base + 1, "CODIGO_MACRO_SETOR", 0, "CODIGO_SETOR", 0, "CODIGO_REGIAO", 0,
-                "CODIGO_TIPO_SERVICO", 0, "CODIGO_SUB_TIPO_SERVICO", 0, "CODIGO_RESPONSAVEL", 0, "QTD_APONTAMENTOS", 0, "CODIGO_EMPRESA", Base + 1, "CODIGO_FISCAL", 0, "STATUS", 3,
+                "CODIGO_TIPO_SERVICO", 0, "CODIGO_SUB_TIPO_SERVICO", 0, "CODIGO_RESPONSAVEL", 0, "QTD_APONTAMENTOS", 0, "CODIGO_EMPRESA", empresa, "CODIGO_FISCAL", 0, "STATUS", 3,
                 "NOME_STATUS", "ABERTA", "OBSERVACAO", "DEMANDA H8", "PRIORIDADE", "BAIXA", "DATA_ABERTURA", DateTime.Today, "GUID", "H8" + codigo, "ORIGEM", "W");
 
         private static void Tarefa(int codigo, int status = 3) =>
@@ -82,12 +82,24 @@ namespace Enterprise.Tests.Jobs
         [Fact]
         public void Demandas_TelaExcluir_CancelaPeloServidorDeDados()
         {
-            Demanda(Base + 5);
+            // a demand of the signed-in company (2), in a neighbourhood the user has access to
+            Demanda(Base + 5, 2);
+            var tela = Telas.Controller<Area.DemandaTarefa.Controllers.DemandaController>();
+            var usuario = (global::InfraEstrutura.Acesso.UsuarioMembership)System.Web.Security.Membership.GetUser();
+            var niveis = usuario.NivelAcessoBairros;
+            usuario.NivelAcessoBairros = new System.Collections.Generic.List<global::Contexto.DemandaTarefa.ObjetoValor.ControleAcesso.NivelAcessoBairro>(niveis)
+                { new global::Contexto.DemandaTarefa.ObjetoValor.ControleAcesso.NivelAcessoBairro { CodigoBairro = Base + 1 } };
+            try
+            {
+                var resposta = Telas.Json(tela.ExcluirDemanda(Base + 5));
 
-            var resposta = Telas.Json(Telas.Controller<Area.DemandaTarefa.Controllers.DemandaController>().ExcluirDemanda(Base + 5));
-
-            Assert.True((bool)resposta["Sucesso"]);
-            Assert.Equal("DELETADA", CampoDemanda("NOME_STATUS", Base + 5));
+                Assert.True((bool)resposta["Sucesso"]);
+                Assert.Equal("DELETADA", CampoDemanda("NOME_STATUS", Base + 5));
+            }
+            finally
+            {
+                usuario.NivelAcessoBairros = niveis;
+            }
         }
 
         [Fact]

@@ -511,6 +511,10 @@ namespace Area.DemandaTarefa.Controllers
         [HttpPost]
         public string ExcluirDemanda(int codigoDemanda)
         {
+            var usuario = Membership.GetUser() as UsuarioMembership;
+            var demanda = _servico.CarregarGridDemandaPorCodigo(codigoDemanda, usuario.CodigoEmpresa);
+            if (demanda == null || !usuario.NivelAcessoBairros.Select(x => x.CodigoBairro).Contains(demanda.CodigoBairro))
+                return string.Empty;
             var resultado = _servicoComando.ExcluirDemanda(codigoDemanda);
             return resultado?.ToJson() ?? string.Empty;
         }
@@ -795,10 +799,13 @@ namespace Area.DemandaTarefa.Controllers
                             indice = i;
                         }
                         //Calculo Distancia
-                        var posicao1 = new Area.Comum.Util.Posicao(listaPontosAux[indice].Posicao.Latitude, listaPontosAux[indice].Posicao.Longitude);
-                        var posicao2 = new Area.Comum.Util.Posicao(listaPontosAux[i].Posicao.Latitude, listaPontosAux[i].Posicao.Longitude);
-                        double distancia = DistanciaGPS.LeiCosenos(posicao1, posicao2);
-                        ponto.Distancia = distancia;
+                        if (listaPontosAux[indice].Posicao != null && listaPontosAux[i].Posicao != null)
+                        {
+                            var posicao1 = new Area.Comum.Util.Posicao(listaPontosAux[indice].Posicao.Latitude, listaPontosAux[indice].Posicao.Longitude);
+                            var posicao2 = new Area.Comum.Util.Posicao(listaPontosAux[i].Posicao.Latitude, listaPontosAux[i].Posicao.Longitude);
+                            double distancia = DistanciaGPS.LeiCosenos(posicao1, posicao2);
+                            ponto.Distancia = distancia;
+                        }
 
                         //Calculo Duração de parada
                         TimeSpan diferenca = listaPontosAux[i].DataHora.Value - listaPontosAux[indice].DataHora.Value;
