@@ -51,14 +51,14 @@ namespace Area.DemandaTarefa.Tasks
         {
             try
             {
-                string quantidadeItens = ConfigurationManager.AppSettings["QuantidadeItensGeocodeDemandasTarefas"].ToString();
+                string quantidadeItens = ConfigurationManager.AppSettings["QuantidadeItensGeocodeDemandasTarefas"]?.ToString();
                 int qtItens;
                 int.TryParse(quantidadeItens, out qtItens);
                 // A missing, non-numeric, zero or negative setting falls back to a batch size of
                 // 50.
                 QuantidadeItens = qtItens > 0 ? qtItens : 50;
 
-                string tempoExec = ConfigurationManager.AppSettings["TempoMinutosGeocodeDemandasTarefas"].ToString();
+                string tempoExec = ConfigurationManager.AppSettings["TempoMinutosGeocodeDemandasTarefas"]?.ToString();
                 int tempoEmMinutos;
                 int.TryParse(tempoExec, out tempoEmMinutos);
 
