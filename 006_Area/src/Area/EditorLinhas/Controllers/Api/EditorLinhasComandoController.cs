@@ -32,6 +32,13 @@ namespace Area.EditorLinhas.Controllers.Api
         /// </summary>
         private readonly IEditorLinhasComandoServico _comando;
 
+        /// <summary>
+        /// Guarda a criação única do mapa de pontos de ônibus
+        /// </summary>
+        private static readonly object _mapaPontoOnibusLock = new object();
+
+        private static bool _mapaPontoOnibusCriado;
+
         #endregion
 
         #region Construtores
@@ -243,8 +250,15 @@ namespace Area.EditorLinhas.Controllers.Api
                 if (enlace.PontosOnibus != null && enlace.PontosOnibus.Count > 0)
                 {
                     // This leaves the LinhaEnlace back-reference of each mapped stop unset. The
-                    // map is defined again for every enlace that has bus stops.
-                    Mapper.CreateMap<PontoOnibusOV, LinhaEnlacePontoOnibus>().ForMember(x => x.LinhaEnlace, opt => opt.Ignore());
+                    // map is defined only once, under a lock shared by all enlaces.
+                    lock (_mapaPontoOnibusLock)
+                    {
+                        if (!_mapaPontoOnibusCriado)
+                        {
+                            Mapper.CreateMap<PontoOnibusOV, LinhaEnlacePontoOnibus>().ForMember(x => x.LinhaEnlace, opt => opt.Ignore());
+                            _mapaPontoOnibusCriado = true;
+                        }
+                    }
                     // objPosicao1 is passed only as scratch space. Its previous contents are
                     // overwritten before use.
                     SetarDistanciaPontosOnibus(enlace, objPosicao1);
@@ -364,7 +378,7 @@ namespace Area.EditorLinhas.Controllers.Api
 
                     distancia += DistanciaGPS.LeiCosenos(objPosicao1, objPosicao2);
 
-                    if (itinerarios[indiceSequenciao].Sequencia == objItinerario.Sequencia || indiceSequenciao == itinerarios.FirstOrDefault().Sequencia)
+                    if (itinerarios[indiceSequenciao].Sequencia == objItinerario.Sequencia || indiceSequenciao == 0)
                     {
                         break;
                     }
