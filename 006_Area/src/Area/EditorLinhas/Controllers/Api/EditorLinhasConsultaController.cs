@@ -128,7 +128,7 @@ namespace Area.EditorLinhas.Controllers.Api
                         if (enlacesOV != null)
                             objGestaoLinhaViewModel.Enlaces = getValoresTolerancias(enlacesOV);
 
-                        linhaOV.LinhasEntidades = linhaOV.LinhasEntidades.Where(a => a.Apagado == "F").ToList();
+                        linhaOV.LinhasEntidades = linhaOV.LinhasEntidades?.Where(a => a.Apagado == "F").ToList();
                         if (linhaOV.LinhasEntidades != null && linhaOV.LinhasEntidades.Count > 0)
                         {
                             IEnumerable<LinhaEntidade> entidade = linhaOV.LinhasEntidades.Where(le => le.Tipo != null && (le.Tipo.Value == 1) && "F".Equals(le.Apagado));
