@@ -10,8 +10,8 @@ namespace Enterprise.Tests.Jobs
     /// <summary>EditorLinhas: the lines of a company (list, activate, delete, clone) and their screenshot.</summary>
     public class EditorLinhasTests
     {
-        private static void Linha(int codigo, string ativo = "F") =>
-            Dados.Linha("LINHAS", "CODIGO", codigo, "CODIGOEMPRESA", Base + 1, "DESCRICAO", "LINHA H8 " + codigo, "IDENTIFICADOR", "H8-" + codigo,
+        private static void Linha(int codigo, string ativo = "F", int empresa = Base + 1) =>
+            Dados.Linha("LINHAS", "CODIGO", codigo, "CODIGOEMPRESA", empresa, "DESCRICAO", "LINHA H8 " + codigo, "IDENTIFICADOR", "H8-" + codigo,
                 "APAGADO", "F", "ATIVO", ativo, "TIPOCOMBOIO", "N", "ATUALIZADO", "F");
 
         private static JToken CarregarLinha(int codigo) =>
@@ -94,7 +94,8 @@ namespace Enterprise.Tests.Jobs
         [Fact]
         public void Linhas_TelaExcluir_ApagaPeloServidorDeDados()
         {
-            Linha(Base + 8);
+            // a line of the signed-in company (2)
+            Linha(Base + 8, empresa: 2);
 
             Assert.True((bool)Telas.Json(Telas.Controller<Area.EditorLinhas.Controllers.EditorLinhasController>().ExcluirLinha(Base + 8))["Sucesso"]);
 

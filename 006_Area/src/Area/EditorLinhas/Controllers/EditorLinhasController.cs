@@ -29,6 +29,7 @@ namespace Area.EditorLinhas.Controllers
         private readonly IEditorLinhasConsultaServico _consulta;
         private readonly IEditorLinhasComandoServico _comando;
         private readonly IEditorLinhasCache _cacheLinhas;
+        private static readonly object _bloqueioMapeamento = new object();
 
         public EditorLinhasController(IEditorLinhasComandoServico servicoEditorLinhas, IEditorLinhasComandoServico comando, IEditorLinhasConsultaServico consulta
             , IEditorLinhasCache cacheLinhas)
@@ -278,11 +279,14 @@ namespace Area.EditorLinhas.Controllers
                     enlace.LinhasEnlacesItinerarios = listItinerarios.ToArray();
                     if (enlace.PontosOnibus != null && enlace.PontosOnibus.Any())
                     {
-                        Mapper.CreateMap<PontoOnibusOV, LinhaEnlacePontoOnibus>()
-                        .ForMember(x => x.LinhaEnlace, opt => opt.Ignore());
+                        lock (_bloqueioMapeamento)
+                        {
+                            Mapper.CreateMap<PontoOnibusOV, LinhaEnlacePontoOnibus>()
+                            .ForMember(x => x.LinhaEnlace, opt => opt.Ignore());
 
-                        SetarDistanciaPontosOnibus(enlace, posicaoPonto1);
-                        enlace.LinhasEnlacesPontosOnibus = enlace.PontosOnibus.MapearListaPara<LinhaEnlacePontoOnibus>().ToArray();
+                            SetarDistanciaPontosOnibus(enlace, posicaoPonto1);
+                            enlace.LinhasEnlacesPontosOnibus = enlace.PontosOnibus.MapearListaPara<LinhaEnlacePontoOnibus>().ToArray();
+                        }
                     }
 
                     if (enlace.Desvios != null && enlace.Desvios.Count > 0)
@@ -342,7 +346,7 @@ namespace Area.EditorLinhas.Controllers
                         distancia += DistanciaGPS.LeiCosenos(objPosicao1, objPosicao2);
 
                         if (itinerarios[codigoItinerarioAtual].Sequencia == objItinerario.Sequencia
-                            || codigoItinerarioAtual == itinerarios.FirstOrDefault().Sequencia)
+                            || codigoItinerarioAtual == 0)
                         {
                             break;
                         }
@@ -588,6 +592,8 @@ namespace Area.EditorLinhas.Controllers
         [HttpPost]
         public string ExcluirLinha(int codigoLinha)
         {
+            if (!LinhaPertenceEmpresaUsuario(codigoLinha))
+                return new RespostaComando() { MensagemErro = RecursosEditorLinhas.RespostaSalvarLinhaErro, Sucesso = false }.ToJson();
             var resposta = _comando.ExcluirLinha(codigoLinha);
             return resposta.ToJson();
         }
@@ -595,8 +601,19 @@ namespace Area.EditorLinhas.Controllers
         [HttpPost]
         public string Ativar(int id)
         {
+            if (!LinhaPertenceEmpresaUsuario(id))
+                return new RespostaComando() { MensagemErro = RecursosEditorLinhas.RespostaSalvarLinhaErro, Sucesso = false }.ToJson();
             var resposta = _comando.AtivarLinha(id);
             return resposta.ToJson();
+        }
+
+        private bool LinhaPertenceEmpresaUsuario(int codigoLinha)
+        {
+            var usuario = Membership.GetUser() as UsuarioMembership;
+            if (usuario == null)
+                return false;
+            var linhas = _consulta.CarregarLinhas(usuario.CodigoEmpresa);
+            return linhas != null && linhas.Any(l => l.Codigo == codigoLinha);
         }
 
         public string Get()
