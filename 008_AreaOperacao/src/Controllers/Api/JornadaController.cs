@@ -131,6 +131,7 @@ namespace Area.Operacao.Controllers.Api
                 {
                     RespostaComandoTrocaVeiculo resultado = _comando.TrocarVeiculoPorLinhaTabela(resposta.Comando);
                     if (!resultado.Erro) mensagem = App_GlobalResources.GestaoFrotaGeral.TrocaEfetuadaComSucesso;
+                    else mensagem = "Não foi possível efetuar a troca do veículo!";
                 }
             }
             return mensagem;
