@@ -189,7 +189,7 @@ namespace Area.Operacao.Controllers
             if (retornoTerminais != null) 
             {
                 // An entry found on the first read is removed so it is served only once; an entry
-                // found while polling is left in place until its three-minute expiry.
+                // found while polling is removed likewise.
                 cacheTerminais.Remove(key);
                 return retornoTerminais.ToJson();
             }
@@ -203,6 +203,8 @@ namespace Area.Operacao.Controllers
                     retornoTerminais = cacheTerminais.Get(key);
                     Thread.Sleep(100);
                 }
+                if (retornoTerminais != null)
+                    cacheTerminais.Remove(key);
                 return retornoTerminais == null 
                         ? System.String.Empty 
                         : retornoTerminais.ToJson();
@@ -291,9 +293,8 @@ namespace Area.Operacao.Controllers
             {
                 int codigoTerminalInicio = int.Parse(informacoes[1]);
                 alarme.TerminalInicio = this._servicoConsulta.CarregarLinhaTerminalPorCodigo(codigoTerminalInicio);
-                // The end terminal is taken as the code right after the start, e.g. start 4512
-                // gives end 4513, regardless of informacoes[2].
-                alarme.TerminalFim = this._servicoConsulta.CarregarLinhaTerminalPorCodigo(codigoTerminalInicio + 1);
+                // The end terminal is taken from informacoes[2].
+                alarme.TerminalFim = this._servicoConsulta.CarregarLinhaTerminalPorCodigo(int.Parse(informacoes[2]));
             }
 
             // Requires exactly three items, so informacoes is filled here; codigoFCV and
