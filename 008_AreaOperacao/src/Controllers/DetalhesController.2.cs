@@ -86,7 +86,7 @@ namespace Area.Operacao.Controllers
                         // This line filter runs after the operation filter, so an alarm must pass
                         // both. Unlike the operation filter, it drops alarms whose terminal has no
                         // line code.
-                        fcvDE.VeiculosAlarmes = fcvDE.VeiculosAlarmes.Where(va => va.TerminalOcorrencia.CodigoLinha != null && codigosLinhas.Contains(va.TerminalOcorrencia.CodigoLinha.Value)).ToList();
+                        fcvDE.VeiculosAlarmes = fcvDE.VeiculosAlarmes.Where(va => va.TerminalOcorrencia?.CodigoLinha != null && codigosLinhas.Contains(va.TerminalOcorrencia.CodigoLinha.Value)).ToList();
                         detalhesViewModels.LinhasUsuario = codigosLinhas;
                     }
                     else
