@@ -48,7 +48,7 @@ namespace Area.Operacao.Controllers
                 var listaOperacoesUsuario = usuario.VeiculosOperacoes.Select(vo => vo.Key).ToList();
                 if (listaOperacoesUsuario != null)
                 {
-                    fcv_detalhes.VeiculosAlarmes = fcv_detalhes.VeiculosAlarmes.Where(va => va.TerminalOcorrencia.CodigoOperacao != null && va.TerminalOcorrencia.CodigoOperacao != 0 ? va.TerminalOcorrencia.CodigoOperacao != null && listaOperacoesUsuario.Contains(va.TerminalOcorrencia.CodigoOperacao.Value) : true).ToList();
+                    fcv_detalhes.VeiculosAlarmes = fcv_detalhes.VeiculosAlarmes.Where(va => va.TerminalOcorrencia?.CodigoOperacao != null && va.TerminalOcorrencia.CodigoOperacao != 0 ? va.TerminalOcorrencia.CodigoOperacao != null && listaOperacoesUsuario.Contains(va.TerminalOcorrencia.CodigoOperacao.Value) : true).ToList();
                 }
             }
 
@@ -97,13 +97,13 @@ namespace Area.Operacao.Controllers
             {
                 var listaOperacoesUsuario = usuario.VeiculosOperacoes.Select(vo => vo.Key).ToList();
                 if (listaOperacoesUsuario != null)
-                    fcv_detalhes.VeiculosAlarmes = fcv_detalhes.VeiculosAlarmes.Where(va => va.TerminalOcorrencia.CodigoOperacao != null && va.TerminalOcorrencia.CodigoOperacao != 0 ? va.TerminalOcorrencia.CodigoOperacao != null && listaOperacoesUsuario.Contains(va.TerminalOcorrencia.CodigoOperacao.Value) : true).ToList();
+                    fcv_detalhes.VeiculosAlarmes = fcv_detalhes.VeiculosAlarmes.Where(va => va.TerminalOcorrencia?.CodigoOperacao != null && va.TerminalOcorrencia.CodigoOperacao != 0 ? va.TerminalOcorrencia.CodigoOperacao != null && listaOperacoesUsuario.Contains(va.TerminalOcorrencia.CodigoOperacao.Value) : true).ToList();
             }
 
             // Filtra apenas os alarmes das linhas que o usuario logado tem permissao
             var linhasUsuario = usuario.LinhasUsuario.Select(e => e.CodigoLinha).ToList();
             if (linhasUsuario != null && linhasUsuario.Count > 0)
-                fcv_detalhes.VeiculosAlarmes = fcv_detalhes.VeiculosAlarmes.Where(va => va.TerminalOcorrencia.CodigoLinha == null || (va.TerminalOcorrencia.CodigoLinha != null && linhasUsuario.Contains(va.TerminalOcorrencia.CodigoLinha.Value))).ToList();
+                fcv_detalhes.VeiculosAlarmes = fcv_detalhes.VeiculosAlarmes.Where(va => va.TerminalOcorrencia?.CodigoLinha == null || (va.TerminalOcorrencia.CodigoLinha != null && linhasUsuario.Contains(va.TerminalOcorrencia.CodigoLinha.Value))).ToList();
             fcv_detalhes.VeiculosAlarmes.ToList().ForEach(a => fcv_detalhes.AddInformacoesAdicionaisAlarme(a.Codigo, HelperDetalhes.processaInformacaoAdicional(a, _servicoConsulta)));
             AssociaMotoristaAlarmes(fcv, fcv_detalhes.AlarmesDetalhes);
 
@@ -117,15 +117,15 @@ namespace Area.Operacao.Controllers
             {
                 if (status.Equals(FiltroStatusAlarmes.APendente))
                 {
-                    alarmesViewModel = fcv_detalhes.AlarmesPendentes.Where(ap => usuario.TipoUsuario.NivelAcesso <= ap.AlarmesEventos.TipoUsuario.NivelAcesso).Select(a => new AlarmeViewModel(a)).ToList();
+                    alarmesViewModel = fcv_detalhes.AlarmesPendentes.Where(ap => usuario.TipoUsuario == null || usuario.TipoUsuario.NivelAcesso <= ap.AlarmesEventos.TipoUsuario.NivelAcesso).Select(a => new AlarmeViewModel(a)).ToList();
                 }
                 else if (status.Equals(FiltroStatusAlarmes.Valido))
                 {
-                    alarmesViewModel = fcv_detalhes.AlarmesValidos.Where(ap => usuario.TipoUsuario.NivelAcesso <= ap.AlarmesEventos.TipoUsuario.NivelAcesso).Select(a => new AlarmeViewModel(a)).ToList();
+                    alarmesViewModel = fcv_detalhes.AlarmesValidos.Where(ap => usuario.TipoUsuario == null || usuario.TipoUsuario.NivelAcesso <= ap.AlarmesEventos.TipoUsuario.NivelAcesso).Select(a => new AlarmeViewModel(a)).ToList();
                 }
                 else if (status.Equals(FiltroStatusAlarmes.Invalido))
                 {
-                    alarmesViewModel = fcv_detalhes.AlarmesInvalidados.Where(ap => usuario.TipoUsuario.NivelAcesso <= ap.AlarmesEventos.TipoUsuario.NivelAcesso).Select(a => new AlarmeViewModel(a)).ToList();
+                    alarmesViewModel = fcv_detalhes.AlarmesInvalidados.Where(ap => usuario.TipoUsuario == null || usuario.TipoUsuario.NivelAcesso <= ap.AlarmesEventos.TipoUsuario.NivelAcesso).Select(a => new AlarmeViewModel(a)).ToList();
                 }
             }
 
