@@ -36,7 +36,7 @@ namespace Area.Operacao.Controllers
 
                 if (listaOperacoesUsuario != null)
                     fcvDe.VeiculosAlarmes = (fcvDe.VeiculosAlarmes
-                        .Where(va => !va.TerminalOcorrencia.CodigoOperacao.HasValue || va.TerminalOcorrencia.CodigoOperacao.Value == 0
+                        .Where(va => va.TerminalOcorrencia?.CodigoOperacao == null || va.TerminalOcorrencia.CodigoOperacao.Value == 0
                                         || (va.TerminalOcorrencia.CodigoOperacao.HasValue && listaOperacoesUsuario.Contains(va.TerminalOcorrencia.CodigoOperacao.Value)))).ToList();
 
             }
@@ -90,13 +90,13 @@ namespace Area.Operacao.Controllers
 
                 if (listaOperacoesUsuario != null)
                     fcvDe.VeiculosAlarmes = (fcvDe.VeiculosAlarmes
-                        .Where(va => !va.TerminalOcorrencia.CodigoOperacao.HasValue || va.TerminalOcorrencia.CodigoOperacao.Value == 0
+                        .Where(va => va.TerminalOcorrencia?.CodigoOperacao == null || va.TerminalOcorrencia.CodigoOperacao.Value == 0
                                         || (va.TerminalOcorrencia.CodigoOperacao.HasValue && listaOperacoesUsuario.Contains(va.TerminalOcorrencia.CodigoOperacao.Value)))).ToList();
 
                 if (usuario.LinhasUsuario.Any())
                 {
                     var codigosLinhas = usuario.LinhasUsuario.Select(e => e.CodigoLinha);
-                    fcvDe.VeiculosAlarmes = fcvDe.VeiculosAlarmes.Where(va => codigosLinhas.Contains(va.TerminalOcorrencia.CodigoLinha.Value)).ToList();
+                    fcvDe.VeiculosAlarmes = fcvDe.VeiculosAlarmes.Where(va => va.TerminalOcorrencia?.CodigoLinha != null && codigosLinhas.Contains(va.TerminalOcorrencia.CodigoLinha.Value)).ToList();
                 }
             }
 
@@ -146,7 +146,7 @@ namespace Area.Operacao.Controllers
                 if (usuario.LinhasUsuario.Any())
                 {
                     var codigosLinhas = usuario.LinhasUsuario.Select(e => e.CodigoLinha);
-                    alarmes = alarmes.Where(va => codigosLinhas.Contains((int)va.TerminalOcorrencia.CodigoLinha)).ToList();
+                    alarmes = alarmes.Where(va => va.TerminalOcorrencia != null && va.TerminalOcorrencia.CodigoLinha != null && codigosLinhas.Contains((int)va.TerminalOcorrencia.CodigoLinha)).ToList();
                 }
 
 
