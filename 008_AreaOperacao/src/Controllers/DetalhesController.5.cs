@@ -206,13 +206,15 @@ namespace Area.Operacao.Controllers
 
                 for (int i = 0; i < terminais.Count - 1; i++)
                 {
-                    // The line's segments are loaded again for each pair. The match needs only the
-                    // start or the end group to fit, so one segment can be added for several
-                    // pairs, and a pair with no match adds null.
-                    enlaces.Add(_servicoConsulta.CarregarEnlacesPorCodigoLinhaFcv(codigoLinha)
-                                               .Where(e => (e.CodigoGrupoEntidadeIni.Equals(terminais[i].CodigoGrupoEntidade) || e.CodigoGrupoEntidadeFim.Equals(terminais[i + 1].CodigoGrupoEntidade))
+                    // The line's segments are loaded again for each pair. The match needs both the
+                    // start group of this terminal and the end group of the next one, and a pair
+                    // with no match adds nothing.
+                    LinhaEnlace enlacePar = _servicoConsulta.CarregarEnlacesPorCodigoLinhaFcv(codigoLinha)
+                                               .Where(e => (e.CodigoGrupoEntidadeIni.Equals(terminais[i].CodigoGrupoEntidade) && e.CodigoGrupoEntidadeFim.Equals(terminais[i + 1].CodigoGrupoEntidade))
                                                                             && e.CodigoLinha.Value.Equals(codigoLinha) && e.VigenciaDe.HasValue)
-                                               .OrderBy(e => e.Codigo).FirstOrDefault());
+                                               .OrderBy(e => e.Codigo).FirstOrDefault();
+                    if (enlacePar != null)
+                        enlaces.Add(enlacePar);
                 }
 
                 IList<EnlaceDesvio> desvios = _servicoConsulta.CarregarEnlacesDesviosPorEnlaces(enlaces.Select(e => e.Codigo).ToList()); // recupera os desvios da linha
