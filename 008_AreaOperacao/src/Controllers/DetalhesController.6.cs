@@ -77,7 +77,7 @@ namespace Area.Operacao.Controllers
             var arquivo = alarme.VeiculosAlarmesInfDin.OrderBy(t => t.Codigo).Select(t => t.Informacao).ToList();
             // The info list is padded to at least three entries so that lines[2] can be read. The
             // padding adds only one entry, so with fewer than two entries lines[1] still throws.
-            // When padded, lines[2] is empty and int.Parse further down throws.
+            // When padded, lines[2] is empty and is read as 0 further down.
             if (arquivo.Count < 3) arquivo.Add(string.Empty);
             lines = arquivo.ToArray();
 
@@ -187,7 +187,7 @@ namespace Area.Operacao.Controllers
             alarme.VeiculoPrincipal = null;
             alarme.LinhasTabelas = null;
 
-            var itineraioOrigemDestino = int.Parse(lines[2]);
+            var itineraioOrigemDestino = string.IsNullOrEmpty(lines[2]) ? 0 : int.Parse(lines[2]);
             // Point speeding alarms use the speed limit with rain, and every other type uses the
             // limit without rain.
             var velocidadeViaAssociada = (tipo == TiposAlarme.ExcessoVelocidadePonto) ? rotograma.VelocidadeComChuva : rotograma.VelocidadeSemChuva;
