@@ -202,11 +202,12 @@ namespace Area.Operacao.Controllers
 
             // Cleared so serialization skips the company and table graphs; this mutates the
             // passed-in alarme, so it must stay after every use of alarme.Empresa above
-            // (tempoTelaDetalhes and ProcessarHistoricoComboio). VeiculoPrincipal is dereferenced
-            // here before the null check in the anonymous object below.
+            // (tempoTelaDetalhes and ProcessarHistoricoComboio). VeiculoPrincipal is cleared
+            // only when it is loaded.
             alarme.Empresa = null;
             alarme.LinhasTabelas = null;
-            alarme.VeiculoPrincipal.Empresa = null;
+            if (alarme.VeiculoPrincipal != null)
+                alarme.VeiculoPrincipal.Empresa = null;
 
             var parameters = new
             {
