@@ -92,7 +92,7 @@ namespace Area.Operacao.Controllers
 
                 // Route links are ordered by Codigo before the deviation text is built from them;
                 // the null-conditional yields null when the service returns no list.
-                var rotasPercursasLinha = _servicoConsulta.CarregarItinerarioEnlaces(codigoLinha, alarme.TerminalOcorrencia.CodigoGrupoEntidade)?.OrderBy(e => e.Codigo).ToList();
+                var rotasPercursasLinha = _servicoConsulta.CarregarItinerarioEnlaces(codigoLinha, (alarme.TerminalOcorrencia ?? terminalInicial).CodigoGrupoEntidade)?.OrderBy(e => e.Codigo).ToList();
 
                 var informacaoAfastamento = default(string);
 
