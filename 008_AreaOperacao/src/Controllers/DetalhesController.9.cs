@@ -87,7 +87,7 @@ namespace Area.Operacao.Controllers
                         // For route adherence, the window starts at the actual departure from the
                         // occurrence stop when there is one, else at alarm time - tempoMinimo, and
                         // it ends at the alarm time itself.
-                        dataMinima = alarme.TerminalOcorrencia.SaidaRealizada.HasValue ? alarme.TerminalOcorrencia.SaidaRealizada.Value : dataMinima;
+                        dataMinima = alarme.TerminalOcorrencia?.SaidaRealizada ?? dataMinima;
 
                         dataMaxima = alarme.DataHoraAlarme.Value;
 
@@ -137,6 +137,8 @@ namespace Area.Operacao.Controllers
                     if (informacaoPlotagemHistorico.Count() == 1)
                         codigoLinha = Convert.ToInt32(informacaoPlotagemHistorico[0]);
 
+                    if (alarme.TerminalOcorrencia != null)
+                    {
                     var linhaEnlace = _servicoConsulta.CarregarItinerarioEnlaces(codigoLinha, alarme.TerminalOcorrencia.CodigoGrupoEntidade);
 
                     // For route deviation alarms the last link is dropped, but only when at least
@@ -146,17 +148,18 @@ namespace Area.Operacao.Controllers
 
                     if (HelperDetalhes.InformarAfastamento(alarme.RegraOrigem.Value))
                         informacoes = HelperDetalhes.GerarInformacaoAfastamento(alarme, linhaEnlace);
+                    }
 
                 }
                 //configura marker de início e fim
-                if (alarme.RegraOrigem.Value.Equals((int)TiposAlarme.IniAdiantadoViagem) || alarme.RegraOrigem.Value.Equals((int)TiposAlarme.IniAtrasadoViagem))
+                if (alarme.TerminalOcorrencia != null && (alarme.RegraOrigem.Value.Equals((int)TiposAlarme.IniAdiantadoViagem) || alarme.RegraOrigem.Value.Equals((int)TiposAlarme.IniAtrasadoViagem)))
                 {
                     ChegadaPlotarMarker = alarme.TerminalOcorrencia.ChegadaPrevista;
                     SaidaPlotarMarker = alarme.TerminalOcorrencia.SaidaPrevista;
                     informacaoTempoAderenciaExcesso = HelperDetalhes.processaFormatoPadraoDiffHoras(alarme.TerminalOcorrencia.ChegadaPrevista, alarme.TerminalOcorrencia.ChegadaRealizada, "", "");
 
                 }
-                else if (alarme.RegraOrigem.Value.Equals((int)TiposAlarme.FimAdiantadoViagem) || alarme.RegraOrigem.Value.Equals((int)TiposAlarme.FimAtrasadoViagem))
+                else if (alarme.TerminalOcorrencia != null && (alarme.RegraOrigem.Value.Equals((int)TiposAlarme.FimAdiantadoViagem) || alarme.RegraOrigem.Value.Equals((int)TiposAlarme.FimAtrasadoViagem)))
                 {
                     ChegadaPlotarMarker = alarme.TerminalOcorrencia.ChegadaPrevista;
                     SaidaPlotarMarker = alarme.TerminalOcorrencia.SaidaPrevista;
@@ -165,7 +168,8 @@ namespace Area.Operacao.Controllers
                 }
                 else
                 {
-                    ChegadaPlotarMarker = alarme.TerminalOcorrencia.ChegadaPrevista;
+                    if (alarme.TerminalOcorrencia != null)
+                        ChegadaPlotarMarker = alarme.TerminalOcorrencia.ChegadaPrevista;
                     informacaoTempoAderenciaExcesso = string.Format("{0:dd/MM HH:mm:ss} ", alarme.DataHoraAlarme);
                 }
                 // Distance threshold for history processing: the company setting, or 1000 when it
@@ -192,10 +196,10 @@ namespace Area.Operacao.Controllers
                 if (alarme.RegraOrigem.Value.Equals((int)TiposAlarme.IniAdiantadoViagem) || alarme.RegraOrigem.Value.Equals((int)TiposAlarme.IniAtrasadoViagem) || alarme.RegraOrigem.Value.Equals((int)TiposAlarme.FimAdiantadoViagem) || alarme.RegraOrigem.Value.Equals((int)TiposAlarme.FimAtrasadoViagem))
                 {
                     var consultaFCV = _servicoConsulta.CarregarEnlacesPorCodigoLinhaFcv(codigoLinha);
-                    // Uses t1 and t2 without a null check. It keeps links that run from the
+                    // Keeps nothing when t1 or t2 is null. Otherwise it keeps links that run from the
                     // occurrence stop to the next one on this route and have a start date, and
                     // takes the one with the lowest Codigo.
-                    var enlaces = consultaFCV.Where(e => e.CodigoGrupoEntidadeIni.Equals(t1.CodigoGrupoEntidade) && e.CodigoGrupoEntidadeFim.Equals(t2.CodigoGrupoEntidade) && e.CodigoLinha.Value.Equals(codigoLinha) && e.VigenciaDe.HasValue).OrderBy(e => e.Codigo).ToList();
+                    var enlaces = consultaFCV.Where(e => t1 != null && t2 != null && e.CodigoGrupoEntidadeIni.Equals(t1.CodigoGrupoEntidade) && e.CodigoGrupoEntidadeFim.Equals(t2.CodigoGrupoEntidade) && e.CodigoLinha.Value.Equals(codigoLinha) && e.VigenciaDe.HasValue).OrderBy(e => e.Codigo).ToList();
 
                     if (enlaces != null && enlaces.Count > 0)
                     {
@@ -207,13 +211,13 @@ namespace Area.Operacao.Controllers
 
 
                 // Split point between the "Antes" and "Depois" histories. It defaults to the alarm
-                // time; trip start alarms use the actual arrival and trip end alarms the actual
-                // departure, and these need a value there (.Value).
+                // time; trip start alarms with an occurrence stop use its actual arrival and trip
+                // end alarms its actual departure, and these need a value there (.Value).
                 long ticksLimite = alarme.DataHoraAlarme.Value.Ticks;
 
-                if (alarme.RegraOrigem.Value.Equals((int)TiposAlarme.IniAdiantadoViagem) || alarme.RegraOrigem.Value.Equals((int)TiposAlarme.IniAtrasadoViagem))
+                if (alarme.TerminalOcorrencia != null && (alarme.RegraOrigem.Value.Equals((int)TiposAlarme.IniAdiantadoViagem) || alarme.RegraOrigem.Value.Equals((int)TiposAlarme.IniAtrasadoViagem)))
                     ticksLimite = alarme.TerminalOcorrencia.ChegadaRealizada.Value.Ticks;
-                else if (alarme.RegraOrigem.Value.Equals((int)TiposAlarme.FimAdiantadoViagem) || alarme.RegraOrigem.Value.Equals((int)TiposAlarme.FimAtrasadoViagem))
+                else if (alarme.TerminalOcorrencia != null && (alarme.RegraOrigem.Value.Equals((int)TiposAlarme.FimAdiantadoViagem) || alarme.RegraOrigem.Value.Equals((int)TiposAlarme.FimAtrasadoViagem)))
                     ticksLimite = alarme.TerminalOcorrencia.SaidaRealizada.Value.Ticks;
 
     
@@ -244,8 +248,8 @@ namespace Area.Operacao.Controllers
                     InformacaoTempoAderenciaExcesso = informacaoTempoAderenciaExcesso,
                     PlotarHistoricoBloqueado = HelperDetalhes.PlotarHighlightHistorico(alarme.RegraOrigem.Value),
                     IdentificaTemplateAlarme = HelperDetalhes.IdentificaTemplateAlarme(tipoAlarme),
-                    ChegadaPrevistaTerminalDEStr = t1.ChegadaRealizada.HasValue ? t1.ChegadaRealizada.Value.ToString() : t1.ChegadaPrevista.ToString(),
-                    SaidaPrevistaTerminalDEStr = t1.SaidaRealizada.HasValue ? t1.SaidaRealizada.Value.ToString() : t1.SaidaPrevista.ToString(),
+                    ChegadaPrevistaTerminalDEStr = t1 == null ? null : (t1.ChegadaRealizada.HasValue ? t1.ChegadaRealizada.Value.ToString() : t1.ChegadaPrevista.ToString()),
+                    SaidaPrevistaTerminalDEStr = t1 == null ? null : (t1.SaidaRealizada.HasValue ? t1.SaidaRealizada.Value.ToString() : t1.SaidaPrevista.ToString()),
                     FormasPlotagem = CarregarFormasPlotagemAlarme(informacaoPlotagemHistorico, tipoAlarme)
                 };
 
