@@ -86,7 +86,7 @@ namespace Area.Operacao.Controllers
                 var enlacesDesvios = new List<EnlaceDesvio>();
                 // Detours are collected from active links only, because this runs after the
                 // inactive ones are removed.
-                enlaces.ForEach(e => enlacesDesvios.AddRange(e.EnlacesDesvios?.ToList()));
+                enlaces.ForEach(e => enlacesDesvios.AddRange(e.EnlacesDesvios?.ToList() ?? new List<EnlaceDesvio>()));
                 var terminais = fcv.Terminais.OrderBy(t => t.Codigo).ToList();
                 var terminaisOperacao = terminais;
 
@@ -250,10 +250,11 @@ namespace Area.Operacao.Controllers
                 for (var i = 0; i < terminais.Count - 1; i++)
                 {
                     // For each consecutive pair of terminals, this takes the dated link that
-                    // starts at the first terminal or ends at the second, choosing the lowest
-                    // Codigo. Matching either end lets a pair whose link is only partly recorded
-                    // still produce a segment.
-                    enlaces.Add(todosEnlaces.Where(e => (e.CodigoGrupoEntidadeIni.Equals(terminais[i].CodigoGrupoEntidade) || e.CodigoGrupoEntidadeFim.Equals(terminais[i + 1].CodigoGrupoEntidade)) && e.VigenciaDe != null).OrderBy(e => e.Codigo).FirstOrDefault());
+                    // starts at the first terminal and ends at the second, choosing the lowest
+                    // Codigo. A pair with no such link adds nothing.
+                    var enlaceTerminal = todosEnlaces.Where(e => (e.CodigoGrupoEntidadeIni.Equals(terminais[i].CodigoGrupoEntidade) && e.CodigoGrupoEntidadeFim.Equals(terminais[i + 1].CodigoGrupoEntidade)) && e.VigenciaDe != null).OrderBy(e => e.Codigo).FirstOrDefault();
+                    if (enlaceTerminal != null)
+                        enlaces.Add(enlaceTerminal);
                 }
 
                 // Detours are loaded for exactly the links that were selected above.
