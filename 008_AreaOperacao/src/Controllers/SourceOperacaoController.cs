@@ -59,9 +59,12 @@ namespace Area.Operacao.Controllers
                         {
                             bt = veiculo.Tipo.Icone;
                         }
-                        myCache.Set(key, bt, DateTime.Now.AddMinutes(20));
-                        Response.ContentType = "image/jpeg";
-                        return File(bt, "image/jpeg");
+                        if (bt != null)
+                        {
+                            myCache.Set(key, bt, DateTime.Now.AddMinutes(20));
+                            Response.ContentType = "image/jpeg";
+                            return File(bt, "image/jpeg");
+                        }
                     }
                 }
             }
@@ -164,10 +167,13 @@ namespace Area.Operacao.Controllers
                 {
                     bt = tipos.Icone;
                 }
-                myCache.Set(key, bt, DateTime.Now.AddMinutes(20));
-                Response.ContentType = "image/png";
+                if (bt != null)
+                {
+                    myCache.Set(key, bt, DateTime.Now.AddMinutes(20));
+                    Response.ContentType = "image/png";
 
-                return File(Area.Comum.Helpers.HelperSources.resizeImageWithBackground(bt, porcentagem.Value, background), "image/png");
+                    return File(Area.Comum.Helpers.HelperSources.resizeImageWithBackground(bt, porcentagem.Value, background), "image/png");
+                }
             }
 
             String path = String.Empty;
