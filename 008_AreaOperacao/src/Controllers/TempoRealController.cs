@@ -141,7 +141,7 @@ namespace Area.Operacao.Controllers
                     }
                     else
                     {
-                        var result = EnviarFiltro(connectionId, terminais, linhas, linhasOrigens, veiculos, tabelas, tiposAlarmes, statusFCV, statusAlarme, motoristas, operacoes, estadosFCVAtiva, estadosFCVInativa, string.Empty);
+                        var result = EnviarFiltro(connectionId, terminais, linhas, linhasOrigens, veiculos, tabelas, tiposAlarmes, statusFCV, statusAlarme, motoristas, operacoes, estadosFCVAtiva, estadosFCVInativa, ordernar);
                         return result;
                     }
                 }
