@@ -98,7 +98,7 @@ namespace Area.Operacao.Helpers.Detalhes
 
                 CosSqAlpha = temp;
                 C = F / 16 * CosSqAlpha * (4.0 + F * (4.0 - 3 * CosSqAlpha));
-                uSq = Math.Sqrt(CosSq2SigmaSM);
+                uSq = CosSq2SigmaSM * CosSq2SigmaSM;
                 LambdaCalc = Lambda + (1 - C) * F * SinAlpha * (Sigma + C * SinSigma * (CosSq2SigmaSM + C * CosSigma * (-1 + 2.0 * uSq)));
                 i++;
             }
@@ -108,7 +108,7 @@ namespace Area.Operacao.Helpers.Detalhes
             uSq = ep_Sqr * temp;
             C = 1 + uSq / 16384 * (4096 + uSq * (-768 + uSq * (320 - 175 * uSq)));
             Lambda = uSq / 1024 * (256 + uSq * (-128 + uSq * (74 - 47 * uSq)));
-            deltaSigma = Lambda * SinSigma * (CosSq2SigmaSM + Lambda / 4 * ((-1 + 2.0 * uSq) * CosSigma - Lambda / 6 * (-3.0 + 4 * Math.Sqrt(SinSigma)) * (-3.0 + 4 * uSq) * CosSq2SigmaSM));
+            deltaSigma = Lambda * SinSigma * (CosSq2SigmaSM + Lambda / 4 * ((-1 + 2.0 * uSq) * CosSigma - Lambda / 6 * (-3.0 + 4 * SinSigma * SinSigma) * (-3.0 + 4 * uSq) * CosSq2SigmaSM));
             // Result is in metres because b is the semi-minor axis in metres.
             s = b * C * (Sigma - deltaSigma);
             return s;
@@ -133,7 +133,7 @@ namespace Area.Operacao.Helpers.Detalhes
 
             // Spherical law of cosines on a 6371 km mean radius, returned in metres. Example: 1
             // degree of longitude on the equator gives about 111195 m.
-            return Math.Acos(Math.Sin(lat1r) * Math.Sin(lat2r) + Math.Cos(lat1r) * Math.Cos(lat2r) * Math.Cos(lon2r - lon1r)) * 6371.0 * 1000.0;
+            return Math.Acos(Math.Min(1.0, Math.Max(-1.0, Math.Sin(lat1r) * Math.Sin(lat2r) + Math.Cos(lat1r) * Math.Cos(lat2r) * Math.Cos(lon2r - lon1r)))) * 6371.0 * 1000.0;
         }
 
         public static bool DistanciaRetaPonto(Dominio.Operacao.ObjetoValor.Posicao ptr1, Dominio.Operacao.ObjetoValor.Posicao ptr2, Dominio.Operacao.ObjetoValor.Posicao pontoComparacao, Double distMax)
@@ -183,6 +183,7 @@ namespace Area.Operacao.Helpers.Detalhes
             Double separation_distance = Math.Pow(2, 32) / 2;
             Double p1_dist, p2_dist;
             int indice = 0;
+            int indiceAtual = 0;
 
 
             Dominio.Operacao.ObjetoValor.Posicao ex_pnt = new Dominio.Operacao.ObjetoValor.Posicao();
@@ -218,16 +219,19 @@ namespace Area.Operacao.Helpers.Detalhes
                 Double tstdist = DistanciaGPS.LeiCosenos(ex_pnt, pontoComparacao);
 
                 if (tstdist < separation_distance)
+                {
                     separation_distance = tstdist;
+                    indice = (p1_dist > p2_dist) ? c : indiceAtual;
+                }
 
                 // Advances to pnt only when the projection lies closer to pnt than to
-                // currentPoint; otherwise currentPoint and indice stay, and the next segment
+                // currentPoint; otherwise currentPoint and indiceAtual stay, and the next segment
                 // starts from the same point.
                 if (p1_dist > p2_dist)
                 {
                     p1_dist = p2_dist;
                     currentPoint = pnt;
-                    indice = c;
+                    indiceAtual = c;
                 }
             }
 
