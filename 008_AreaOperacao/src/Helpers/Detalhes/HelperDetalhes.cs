@@ -469,7 +469,7 @@ namespace Area.Operacao.Helpers.Detalhes
                     }
                     else
                     {
-                        foraPadrao = valor > configuracaoEnlace.ToleranciaChegadaAtrasada;
+                        foraPadrao = -valor > configuracaoEnlace.ToleranciaChegadaAtrasada;
                         situacao = Detalhes.LabelAtrasado;
                     }
                 }
@@ -483,7 +483,7 @@ namespace Area.Operacao.Helpers.Detalhes
                     }
                     else
                     {
-                        foraPadrao = valor > configuracaoEnlace.ToleranciaSaidaAtrasada;
+                        foraPadrao = -valor > configuracaoEnlace.ToleranciaSaidaAtrasada;
                         situacao = Detalhes.LabelAtrasado;
                     }
                 }
@@ -589,15 +589,14 @@ namespace Area.Operacao.Helpers.Detalhes
                         if (dif >= 0)
                         {
                             // dif is planned minus actual in milliseconds, so a positive value
-                            // means early. The late branch compares a negative dif with the late
-                            // tolerance, so foraPadrao there is true only if that tolerance is
-                            // itself negative and exceeded.
+                            // means early. The late branch flips the sign of dif before comparing
+                            // it with the late tolerance.
                             foraPadrao = dif > configuracaoEnlace.ToleranciaChegadaAdiantada;
                             info = Detalhes.LabelAdiantado;
                         }
                         else
                         {
-                            foraPadrao = dif > configuracaoEnlace.ToleranciaChegadaAtrasada;
+                            foraPadrao = -dif > configuracaoEnlace.ToleranciaChegadaAtrasada;
                             info = Detalhes.LabelAtrasado;
                         }
                         valorLabel = Detalhes.LabelChegada + " ";
@@ -613,7 +612,7 @@ namespace Area.Operacao.Helpers.Detalhes
                         }
                         else
                         {
-                            foraPadrao = dif > configuracaoEnlace.ToleranciaSaidaAtrasada;
+                            foraPadrao = -dif > configuracaoEnlace.ToleranciaSaidaAtrasada;
                             info = Detalhes.LabelAtrasado;
                         }
                         valorLabel = Detalhes.LabelSaida + " ";
@@ -628,7 +627,7 @@ namespace Area.Operacao.Helpers.Detalhes
                         }
                         else
                         {
-                            foraPadrao = dif > configuracaoEnlace.ToleranciaSaidaAtrasada;
+                            foraPadrao = -dif > configuracaoEnlace.ToleranciaSaidaAtrasada;
                             info = Detalhes.LabelAtrasado;
                         }
                         // outro caso, quando é rotograma, é classificado como saida mas no caso de comboio o calculo é igual a chegada
@@ -704,10 +703,9 @@ namespace Area.Operacao.Helpers.Detalhes
                     // forward or i-1 when inverted. When there is none, the point is paired with
                     // itself and the result is "0s".
                     var index = invertido ? i - 1 : i + 1;
-                    // The test is on i+1 even when inverted, so the last row always falls back to
-                    // itself and the first inverted row reaches index -1 and is handled by the
-                    // index check.
-                    if (i + 1 < retorno.Count && index > -1)
+                    // The index itself is bounds-checked in both directions, so only a row with
+                    // no next sample (index -1 or past the end) falls back to itself.
+                    if (index < retorno.Count && index > -1)
                     {
                         item.TempoParado = ProcessaInfoPontoParado(retorno[i], retorno[index]);
                         item.DataHoraFim = retorno[index].DataHora.Value.ToString("dd/MM HH:mm:ss");
