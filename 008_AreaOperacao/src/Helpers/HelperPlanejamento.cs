@@ -19,10 +19,13 @@ namespace Area.Operacao.Helpers
         /// </summary>
         public static string GetCorPorLinha(int codigo)
         {
-            if (!LinhasCores.ContainsKey(codigo))
-                LinhasCores.Add(codigo, String.Format("#{0:X6}", random.Next(0x1000000)));
+            lock (LinhasCores)
+            {
+                if (!LinhasCores.ContainsKey(codigo))
+                    LinhasCores.Add(codigo, String.Format("#{0:X6}", random.Next(0x1000000)));
 
-            return LinhasCores[codigo];
+                return LinhasCores[codigo];
+            }
         }
 
         /// <summary>
