@@ -204,9 +204,9 @@ namespace Area.Operacao.Helpers.Historico
                             }
                             else
                             {
-                                // Here the difference is negative, so comparing it with a
-                                // tolerance is only true if the tolerance is also negative.
-                                foraPadrao = diferencaNoMomento > configuracaoEnlace.ToleranciaChegadaAtrasada && diferencaNoMomento.HasValue;
+                                // Here the difference is negative, so its magnitude is
+                                // compared with the tolerance.
+                                foraPadrao = -diferencaNoMomento > configuracaoEnlace.ToleranciaChegadaAtrasada && diferencaNoMomento.HasValue;
                                 adiantadoAtrasadoDescricao = Area.Operacao.App_GlobalResources.Detalhes.LabelAtrasado;
                             }
 
@@ -222,7 +222,7 @@ namespace Area.Operacao.Helpers.Historico
                             }
                             else
                             {
-                                foraPadrao = diferencaNoMomento > configuracaoEnlace.ToleranciaSaidaAtrasada && diferencaNoMomento.HasValue;
+                                foraPadrao = -diferencaNoMomento > configuracaoEnlace.ToleranciaSaidaAtrasada && diferencaNoMomento.HasValue;
                                 adiantadoAtrasadoDescricao = Area.Operacao.App_GlobalResources.Detalhes.LabelAtrasado;
                             }
 
@@ -255,13 +255,12 @@ namespace Area.Operacao.Helpers.Historico
 
                     modelTemp.isSaidaRealizada = false;
                     // indiceIntervalo counts positions in the sorted full history, while i counts
-                    // within the filtered list. The two only match when the kept run starts at
-                    // index 0.
-                    if (i == (indiceIntervalo - 1))
+                    // within the filtered list, so indiceIni is subtracted to line them up.
+                    if (i == (indiceIntervalo - indiceIni - 1))
                         modelTemp.isSaidaRealizada = true;
 
                     modelTemp.isMaxTempoDistancia = false;
-                    if (i == indiceFim)
+                    if (i == (indiceFim - indiceIni))
                         modelTemp.isMaxTempoDistancia = true;
 
                     historicoRetorno.Add(modelTemp);
@@ -377,7 +376,7 @@ namespace Area.Operacao.Helpers.Historico
                         }
                         else
                         {
-                            foraPadrao = diferencaNoMomento > configuracaoEnlace.ToleranciaChegadaAtrasada && diferencaNoMomento.HasValue;
+                            foraPadrao = -diferencaNoMomento > configuracaoEnlace.ToleranciaChegadaAtrasada && diferencaNoMomento.HasValue;
                             adiantadoAtrasadoDescricao = Area.Operacao.App_GlobalResources.Detalhes.LabelAtrasado;
                         }
 
@@ -393,7 +392,7 @@ namespace Area.Operacao.Helpers.Historico
                         }
                         else
                         {
-                            foraPadrao = diferencaNoMomento > configuracaoEnlace.ToleranciaSaidaAtrasada && diferencaNoMomento.HasValue;
+                            foraPadrao = -diferencaNoMomento > configuracaoEnlace.ToleranciaSaidaAtrasada && diferencaNoMomento.HasValue;
                             adiantadoAtrasadoDescricao = Area.Operacao.App_GlobalResources.Detalhes.LabelAtrasado;
                         }
 
