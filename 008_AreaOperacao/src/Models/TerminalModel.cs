@@ -35,7 +35,7 @@ namespace Area.Operacao.Models
         {
             get
             {
-                if (_forma == null && _linhaTerminal.LinhasTerminaisFormas != null)
+                if (_forma == null && _linhaTerminal.LinhasTerminaisFormas != null && _linhaTerminal.LinhasTerminaisFormas.Any())
                     _forma = new FormaModel(_linhaTerminal.LinhasTerminaisFormas.SingleOrDefault());
 
                 return _forma;
