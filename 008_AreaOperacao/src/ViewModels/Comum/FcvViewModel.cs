@@ -99,8 +99,8 @@ namespace Area.Operacao.ViewModels.Comum
         {
             get
             {
-                // Unlike IdentificadorVeiculo, this reads Veiculo with no null check.
-                return this.ComumFcv.Veiculo.CodigoVeiculo;
+                // Like IdentificadorVeiculo, a missing Veiculo is allowed; it shows as zero.
+                return this.ComumFcv.Veiculo != null ? this.ComumFcv.Veiculo.CodigoVeiculo : 0;
             }
         }
 
