@@ -69,9 +69,11 @@ namespace Area.Operacao.ViewModels.Detalhes
                 {
                     case TiposAlarme.AtrasoChegada:
                     case TiposAlarme.AdiantamentoChegada:
+                        if (Model.TerminalOcorrencia == null || !Model.TerminalOcorrencia.ChegadaRealizada.HasValue) return string.Empty;
                         return Model.TerminalOcorrencia.ChegadaPrevista.ToShortTimeString() + " / " + Model.TerminalOcorrencia.ChegadaRealizada.Value.ToShortTimeString();
                     case TiposAlarme.AtrasoSaida:
                     case TiposAlarme.AdiantamentoSaida:
+                        if (Model.TerminalOcorrencia == null || !Model.TerminalOcorrencia.SaidaRealizada.HasValue) return string.Empty;
                         return Model.TerminalOcorrencia.SaidaPrevista.ToShortTimeString() + " / " + Model.TerminalOcorrencia.SaidaRealizada.Value.ToShortTimeString();
                 }
             }
