@@ -19,7 +19,7 @@ namespace Area.Operacao.ViewModels.ListaExclusao
 
         /// <summary>
         /// Looking up Terminal repeatedly scans the list and copies the match each time. If no
-        /// terminal has this group code, Terminal is null and these assignments throw.
+        /// terminal has this group code, Terminal is null and the terminal fields are left unset.
         /// </summary>
         public ProjetoExclusaoViewModel(ProjetoListaExclusaoFCV pee, List<TerminalViewModel> terminais)
         {
@@ -27,6 +27,8 @@ namespace Area.Operacao.ViewModels.ListaExclusao
             Codigo = pee.Codigo;
             CodigoGrupoEntidade = pee.CodigoGrupo;
             this.terminais = terminais;
+            if (Terminal == null)
+                return;
             Coordenadas = Terminal.Coordenadas;
             Descricao = Terminal.Descricao;
             Tipo = Terminal.Tipo;
