@@ -155,7 +155,7 @@ namespace Area.Operacao.ViewModels.TempoReal
 					&& !ComumFcv.EnlaceAtual.SaidaRealizada.IsNull())) {
 						// PosicaoAtual is read from ComumFcv directly here, not through the
 						// property, so it is not created on demand.
-						if(ComumFcv.PosicaoAtual.ChegaEm > 0 && 
+						if(ComumFcv.PosicaoAtual != null && ComumFcv.PosicaoAtual.ChegaEm > 0 && 
 							ComumFcv.PosicaoAtual.DistanciaPercentual > _empresa.BusPercentualCalcPrevisao.Value ) {
 						if(ComumFcv.PosicaoAtual.InconformidadeChegada)
 							_sinalizadorTerminalFinal = "terminal-vermelho";
@@ -167,7 +167,7 @@ namespace Area.Operacao.ViewModels.TempoReal
 				} else {
 					if(ComumFcv.Status.Equals(StatusFCV.Ativa) &&
 					ComumFcv.EnlaceAtual != null && ComumFcv.ProximoEnlace != null
-					&& !ComumFcv.EnlaceAtual.SaidaRealizada.IsNull()) {
+					&& !ComumFcv.EnlaceAtual.SaidaRealizada.IsNull() && ComumFcv.PosicaoAtual != null) {
 						if(ComumFcv.PosicaoAtual.InconformidadeChegada)
 							_sinalizadorTerminalFinal = "terminal-vermelho";
 						else
