@@ -190,7 +190,7 @@ namespace Area.Setores.Controllers
 
             if (contestacoes == null || contestacoes.Count == 0) return contestacao;
 
-            return GetContestacaoSetor(contestacoes, contestacaoPontos);
+            return GetContestacaoSetor(contestacoes, contestacaoPontos) ?? contestacao;
         }
 
         [CompressFilter]
