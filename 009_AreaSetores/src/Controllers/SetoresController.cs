@@ -79,7 +79,7 @@ namespace Area.Setores.Controllers
 
             var detalhes = new Area.Setores.ViewModel.DetalhesSetorViewModel();
             var pacmans = CarregarPacmans(codigoSetor, data);
-            if (pacmans.Count > 0)
+            if (pacmans != null && pacmans.Count > 0)
                 pacmans = pacmans.Where(x => x.Cumprido.Equals("F")).ToList();
             detalhes.Pacmans = pacmans;
             detalhes.HistoricoVeiculos = BuscarHistorico(codigoSetor, data);
@@ -248,7 +248,7 @@ namespace Area.Setores.Controllers
                 _servico.CarregarGridSetores(usuario.CodigoUsuario, data, listaOperacoes)?.Where(x => x.CodigoEmpresa == usuario.CodigoEmpresa) :
                 _servico.CarregarSetoresUsuario(usuario.CodigoUsuario, usuario.CodigoEmpresa, listaOperacoes);
 
-            setores = setores.Where(x => listaOperacoes.Contains(x.CodigoOperacao) && (x.CodigoVeiculo != null && x.CodigoVeiculo != 0 ? usuario.ListaVeiculos.Contains(x.CodigoVeiculo.Value): true))
+            setores = setores?.Where(x => listaOperacoes.Contains(x.CodigoOperacao) && (x.CodigoVeiculo != null && x.CodigoVeiculo != 0 ? usuario.ListaVeiculos.Contains(x.CodigoVeiculo.Value): true))
                 .DistinctBy(x => x.id)
                 .OrderBy(s => s.Setor).ToList();
 
@@ -515,7 +515,7 @@ namespace Area.Setores.Controllers
 
                 foreach( var pacman in listaJustPacman)
                 {                    
-                    if (pacman.JustificativaTrechoSelecionada.Equals(justificativa.CodigoJustificativa))
+                    if (this.ParseInt(pacman.JustificativaTrechoSelecionada) == justificativa.CodigoJustificativa)
                     {
                         item.Selected = false;
                         itemJustificativa.Selected = true;
@@ -908,7 +908,7 @@ namespace Area.Setores.Controllers
             var setoresVM = setores != null ? setores.Select(x => new { count = x.Areas.Sum(y => y.Coordenadas != null && y.Coordenadas.Any() ? y.Coordenadas.Count : 0), setor = x })
                 .OrderByDescending(x => x.count).ToList() : null;
 
-            return setoresVM.Select(x => x.setor).ToJson();
+            return setoresVM != null ? setoresVM.Select(x => x.setor).ToJson() : null;
         }
 
         [HttpGet]
