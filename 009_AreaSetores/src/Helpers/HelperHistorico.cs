@@ -64,7 +64,7 @@ namespace Area.Setores.Helpers
                     int proximoPonto = invertido ? i - 1 : i + 1;
                     // Stopped time runs until the next point in time. With no such point it is
                     // zero and ends at the point itself.
-                    if ((i + 1) < retorno.Count && proximoPonto > -1)
+                    if (proximoPonto < retorno.Count && proximoPonto > -1)
                     {
                         ponto.TempoParado = ProcessaInfoPontoParado(retorno[i], retorno[proximoPonto]);
                         ponto.DataHoraFim = retorno[proximoPonto].DataHora.Value;
