@@ -18,10 +18,14 @@ namespace Area.SetoresShape.Controllers.Api
 	{
 		readonly ISetoresShapeConsultaServicoDados _servico;
 
+		static ConsultaController()
+		{
+			Mapper.CreateMap<VeiculoPeriodico, VeiculoItemGrid>();
+		}
+
 		public ConsultaController(ISetoresShapeConsultaServicoDados servico)
 		{
 			_servico = servico;
-			Mapper.CreateMap<VeiculoPeriodico, VeiculoItemGrid>();
 		}
 
 		[HttpGet]
@@ -54,7 +58,7 @@ namespace Area.SetoresShape.Controllers.Api
 						v.DataHora = periodicos.Where(x => x.CodigoVeiculo == v.CodigoVeiculo).Max(x => x.DataHora);
 						if (v.DataHora != null)
 						{
-							var p = periodicos.FirstOrDefault(y => y.DataHora == v.DataHora);
+							var p = periodicos.FirstOrDefault(y => y.CodigoVeiculo == v.CodigoVeiculo && y.DataHora == v.DataHora);
 							v.Latitude = p?.Latitude;
 							v.Longitude = p?.Longitude;
 						}
