@@ -206,7 +206,7 @@ namespace Area.SetoresShape.Controllers
                     stats.VelocidadeMedia += retorno[i].Velocidade.Value;
                     retorno2.Add(item);
                 }
-                stats.VelocidadeMedia = stats.VelocidadeMedia / retorno.Count - 1;
+                stats.VelocidadeMedia = stats.VelocidadeMedia / retorno.Count;
                 stats.DistanciaTotal = Math.Round(stats.DistanciaTotal / 1000, 2);
             }
             stats.TempoParadoConsiderado = stats.TempoParadoTotal;
