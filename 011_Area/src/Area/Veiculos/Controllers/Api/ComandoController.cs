@@ -33,16 +33,16 @@ namespace Area.Veiculos.Controllers.Api
                 var token = ConfigurationManager.AppSettings["TokenFleetify"];
 
                 if (model.Token != token)
-                    return new { Erro = false, Mensagem = "Invalid Token" };
+                    return new { Erro = true, Mensagem = "Invalid Token" };
                 
                 _servico.ManterVideo(model);
 
-                return new { Erro = true };
+                return new { Erro = false };
             }
             catch (Exception ex) 
             {
                 Logger.Error(ex);    
-                return new { Erro = false, Mensagem = "Exception", Exception = new { Message = ex.Message, Stack = ex.StackTrace } };
+                return new { Erro = true, Mensagem = "Exception" };
             }
         }
 
