@@ -22,13 +22,17 @@ namespace Area.Veiculos.Controllers.Api
     {
         private IVeiculosConsultaServicoDados _servicoDados;
 
+        static ConsultaController()
+        {
+            // Mapper.CreateMap is the static AutoMapper configuration and is run once, when the
+            // controller type is first used. The grid mapping below relies on
+            // it, copying VeiculoPeriodico fields onto an existing VeiculoItemGrid.
+            Mapper.CreateMap<VeiculoPeriodico, VeiculoItemGrid>();
+        }
+
         public ConsultaController(IVeiculosConsultaServicoDados servicoDados)
         {
             _servicoDados = servicoDados;
-            // Mapper.CreateMap is the static AutoMapper configuration and is run again on every
-            // controller construction, that is, on every request. The grid mapping below relies on
-            // it, copying VeiculoPeriodico fields onto an existing VeiculoItemGrid.
-            Mapper.CreateMap<VeiculoPeriodico, VeiculoItemGrid>();
         }
 
         [HttpPost]
@@ -314,10 +318,8 @@ namespace Area.Veiculos.Controllers.Api
                             v.DataHora = periodicos.Where(x => x.CodigoVeiculo == v.CodigoVeiculo).Max(x => x.DataHora);
                             if (v.DataHora != null)
                             {
-                                // This looks the record up again by timestamp alone, not by
-                                // vehicle. If two vehicles report at the same instant, the first
-                                // match wins, and its coordinates may belong to the other vehicle.
-                                var p = periodicos.FirstOrDefault(y => y.DataHora == v.DataHora);
+                                // This looks the record up again by vehicle code and timestamp.
+                                var p = periodicos.FirstOrDefault(y => y.CodigoVeiculo == v.CodigoVeiculo && y.DataHora == v.DataHora);
                                 v.Latitude = p?.Latitude;
                                 v.Longitude = p?.Longitude;
                             }
