@@ -3,6 +3,7 @@
 using System;
 using System.Collections.Generic;
 using System.Configuration;
+using System.Globalization;
 using System.Linq;
 using System.Web;
 using System.Web.Mvc;
@@ -125,11 +126,12 @@ namespace Area.Veiculos.Controllers
             }
             catch (Exception e)
             {
+                Logger.Error(e);
                 retorno =
                 JsonConvert.SerializeObject(new
                 {
                     Mensagem = Resources.ResourcesVeiculos.ErroCarregarVeiculo,
-                    Exception = e,
+                    Exception = (string)null,
                     VeiculoAlarmesVM = modelView,
                     quadroOperacoesVeiculosVM = gridVeiculo
                 });
@@ -350,7 +352,7 @@ namespace Area.Veiculos.Controllers
                     objHistoricoModel.Velocidade = retorno[i].Velocidade.Value;
                     objHistoricoModel.Hodometro =
                         retorno[i].Hodometro != null || retorno[i].HodometroSobra != null
-                            ? Convert.ToDouble(((retorno[i].Hodometro ?? 0).ToString() + "," + (retorno[i].HodometroSobra ?? 0).ToString().PadLeft(3, '0').Substring(0, 3)))
+                            ? Convert.ToDouble(((retorno[i].Hodometro ?? 0).ToString(CultureInfo.InvariantCulture) + "." + (retorno[i].HodometroSobra ?? 0).ToString(CultureInfo.InvariantCulture).PadLeft(3, '0').Substring(0, 3)), CultureInfo.InvariantCulture)
                             : (double?)null;
                     objHistoricoModel.Motorista = retorno[i].Motorista;
                     objHistoricoModel.Parado = retorno[i].Parado == "T";
@@ -378,7 +380,7 @@ namespace Area.Veiculos.Controllers
                             var tempoParado = dataHora.Subtract(retorno[i].DataHora.Value);
                             estatisticasModel.TempoParadoTotal = estatisticasModel.TempoParadoTotal.Add(tempoParado);
 
-                            if (tempoParado.Minutes > QTD_MAX_PER_REQUEST_ALARMES)
+                            if (tempoParado.TotalMinutes > QTD_MAX_PER_REQUEST_ALARMES)
                                 estatisticasModel.TempoParadoConsiderado = estatisticasModel.TempoParadoConsiderado.Add(tempoParado);
                         }
 
@@ -396,7 +398,7 @@ namespace Area.Veiculos.Controllers
 
                         estatisticasModel.TempoMovimentoTotal = estatisticasModel.TempoMovimentoTotal.Add(tempoMovimento);
 
-                        if (tempoMovimento.Minutes > QTD_MAX_PER_REQUEST_ALARMES)
+                        if (tempoMovimento.TotalMinutes > QTD_MAX_PER_REQUEST_ALARMES)
                             estatisticasModel.TempoMovimentoConsiderado = estatisticasModel.TempoMovimentoConsiderado.Add(tempoMovimento);
 
                         objHistoricoModel.InfoWindow = new PainelHistorico(objHistoricoModel);
@@ -411,7 +413,7 @@ namespace Area.Veiculos.Controllers
 
 
                 //Processa os dados estatísticos
-                estatisticasModel.VelocidadeMedia = estatisticasModel.VelocidadeMedia / retorno.Count - 1;
+                estatisticasModel.VelocidadeMedia = estatisticasModel.VelocidadeMedia / retorno.Count;
                 estatisticasModel.DistanciaTotal = Math.Round(estatisticasModel.DistanciaTotal / 1000, 2);
             }
             estatisticasModel.VelocidadeMediaConsiderada = estatisticasModel.VelocidadeMedia;
@@ -460,7 +462,8 @@ namespace Area.Veiculos.Controllers
                 return tratarAlarmesVM.ToJson(false);
             }
 
-            var sucesso = _veiculosComando.TravarAlarmeVeiculoUsuario(objTratarTodosAlarmesVM.ConnectionId, objTratarTodosAlarmesVM.CodigosAlarmes);
+            var travados = objTratarTodosAlarmesVM.CodigosAlarmes.Where(codigo => _veiculosComando.TravarAlarmeVeiculoUsuario(objTratarTodosAlarmesVM.ConnectionId, new List<int> { codigo })).ToList();
+            var sucesso = travados.Count == objTratarTodosAlarmesVM.CodigosAlarmes.Count;
             tratarAlarmesVM.CodigosAlarmes = objTratarTodosAlarmesVM.CodigosAlarmes;
             tratarAlarmesVM.MensagemTravaAlarme = string.Empty;
 
@@ -471,12 +474,8 @@ namespace Area.Veiculos.Controllers
             }
             else
             {
-                objTratarTodosAlarmesVM.CodigosAlarmes.ForEach(
-                    codigo =>
-                    {
-                        _veiculosComando.RemoverTravaAlarmeVeiculo(codigo);
-                    }
-                    );
+                // Releases only the locks this call took; other users' locks are kept.
+                _veiculosComando.RemoverTravaAlarmeVeiculoUsuario(objTratarTodosAlarmesVM.ConnectionId, travados);
 
                 tratarAlarmesVM.MensagemTravaAlarme = Resources.ResourcesVeiculos.Alarmes_Em_Tratamento;
                 return tratarAlarmesVM.ToJson(false);
