@@ -690,7 +690,7 @@ namespace Area.Veiculos.Controllers
                 ViewBag.UrlMaps = "https://maps.google.com/maps/api/js?librarie=places&key=" + usuario.Empresa.ChaveGoogle;
                 bool.TryParse(ConfigurationManager.AppSettings["UsarGMTHistorico"], out var UsarGMTHistorico);
                 ViewBag.UsarGMTOperacao = UsarGMTHistorico.ToString().ToLower();
-                return View(_historico);
+                return View(Session["HistoricoPassagem"] as Passagens);
             }
             else
             {
@@ -705,6 +705,7 @@ namespace Area.Veiculos.Controllers
                 Veiculo = historico.First().CodigoVeiculo,
                 Historico = historico.ToList()
             };
+            Session["HistoricoPassagem"] = _historico;
             return null;
         }
 
