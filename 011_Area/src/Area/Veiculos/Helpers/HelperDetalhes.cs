@@ -95,7 +95,7 @@ namespace Area.Veiculos.Helpers
                         }
                         else
                         {
-                            ForaPadrao = diferencaHoras > configuracaoEnlace.ToleranciaChegadaAtrasada; ;
+                            ForaPadrao = -diferencaHoras > configuracaoEnlace.ToleranciaChegadaAtrasada; ;
                             strAdiantadoAtrasado = Resources.DetalhesVeiculos.LabelAtrasado;
                         }
                         strChegadaOuSaida = Resources.DetalhesVeiculos.LabelChegada + " ";
@@ -112,7 +112,7 @@ namespace Area.Veiculos.Helpers
                             }
                             else
                             {
-                                ForaPadrao = diferencaHoras > configuracaoEnlace.ToleranciaSaidaAtrasada;
+                                ForaPadrao = -diferencaHoras > configuracaoEnlace.ToleranciaSaidaAtrasada;
                                 strAdiantadoAtrasado = Resources.DetalhesVeiculos.LabelAtrasado;
                             }
                             strChegadaOuSaida = Resources.DetalhesVeiculos.LabelSaida + " ";
@@ -129,7 +129,7 @@ namespace Area.Veiculos.Helpers
                             }
                             else
                             {
-                                ForaPadrao = diferencaHoras > configuracaoEnlace.ToleranciaSaidaAtrasada;
+                                ForaPadrao = -diferencaHoras > configuracaoEnlace.ToleranciaSaidaAtrasada;
                                 strAdiantadoAtrasado = Resources.DetalhesVeiculos.LabelAtrasado;
                             }
                             strChegadaOuSaida = Resources.DetalhesVeiculos.LabelChegada + " ";
@@ -173,7 +173,7 @@ namespace Area.Veiculos.Helpers
                     var ii = invertido ? i - 1 : i + 1;
                     // The stop lasts until the neighbouring point in time order; the last point
                     // has no neighbour, so its stop time is zero.
-                    if (i + 1 < retorno.Count && ii > -1)
+                    if (ii < retorno.Count && ii > -1)
                     {
                         historicoModel.TempoParado = ProcessaInfoPontoParado(retorno[i], retorno[ii]);
                         historicoModel.DataHoraFim = retorno[ii].DataHoraHistorico.Value;
