@@ -23,7 +23,7 @@ namespace Area.Veiculos.Helpers
                 _operacoes = value;
                 // isFeriado is computed once, when the list is assigned, against the clock at that
                 // moment; it is not updated as time passes.
-                _operacoes.ForEach(o => o.isFeriado = o.HoraInicioVerao >= DateTime.Now && o.HoraFimVerao <= DateTime.Now);
+                _operacoes.ForEach(o => o.isFeriado = o.HoraInicioVerao <= DateTime.Now && o.HoraFimVerao >= DateTime.Now);
             }
         }
     }
