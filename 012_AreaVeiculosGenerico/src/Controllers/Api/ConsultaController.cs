@@ -26,11 +26,14 @@ namespace Area.VeiculosGenerico.Controllers.Api
     {
         private readonly IVeiculosGenericoConsultaServicoDados _servico;
 
+        static ConsultaController()
+        {
+            Mapper.CreateMap<VeiculoPeriodico, VeiculoItemGrid>();
+        }
+
         public ConsultaController(IVeiculosGenericoConsultaServicoDados servico)
         {
             _servico = servico;
-
-            Mapper.CreateMap<VeiculoPeriodico, VeiculoItemGrid>();
         }
 
         [HttpPost]
@@ -172,7 +175,7 @@ namespace Area.VeiculosGenerico.Controllers.Api
                                 v.DataHora = periodicos.Where(x => x.CodigoVeiculo == v.CodigoVeiculo).Max(x => x.DataHora);
                                 if (v.DataHora != null)
                                 {
-                                    var pont = periodicos.FirstOrDefault(y => (y.DataHora == v.DataHora));
+                                    var pont = periodicos.FirstOrDefault(y => (y.CodigoVeiculo == v.CodigoVeiculo && y.DataHora == v.DataHora));
                                     v.Latitude = pont?.Latitude;
                                     v.Longitude = pont?.Longitude;
                                 }
