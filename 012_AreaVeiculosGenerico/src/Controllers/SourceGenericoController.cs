@@ -3,6 +3,7 @@ using System.Drawing;
 using System.IO;
 using System.Linq;
 using System.Net;
+using System.Net.Sockets;
 using System.Runtime.Caching;
 using System.Text.RegularExpressions;
 using System.Web;
@@ -183,6 +184,7 @@ namespace Area.VeiculosGenerico.Controllers
             Uri destino;
             if (!Uri.TryCreate(url, UriKind.Absolute, out destino)
                 || (destino.Scheme != Uri.UriSchemeHttp && destino.Scheme != Uri.UriSchemeHttps)
+                || EnderecoInterno(destino)
                 || !NomeCallbackValido(callback))
             {
                 response.StatusCode = 400;
@@ -192,6 +194,7 @@ namespace Area.VeiculosGenerico.Controllers
 
             HttpWebRequest request = WebRequest.Create(destino) as HttpWebRequest;
             request.Method = Request.HttpMethod;
+            request.AllowAutoRedirect = false;
             request.UserAgent = "Mozilla/5.0 (Windows NT 6.1; WOW64) AppleWebKit/537.36 (KHTML, like Gecko) Chrome/31.0.1650.63 Safari/537.36";
 
             WebResponse httpResponse = null;
@@ -262,6 +265,47 @@ namespace Area.VeiculosGenerico.Controllers
         {
             return string.IsNullOrEmpty(callback)
                 || Regex.IsMatch(callback, @"^[A-Za-z_$][0-9A-Za-z_$]*(\.[A-Za-z_$][0-9A-Za-z_$]*)*$");
+        }
+
+        private static bool EnderecoInterno(Uri destino)
+        {
+            IPAddress[] enderecos;
+            try
+            {
+                enderecos = Dns.GetHostAddresses(destino.DnsSafeHost);
+            }
+            catch (Exception)
+            {
+                return true;
+            }
+
+            if (enderecos.Length == 0)
+                return true;
+
+            foreach (IPAddress ip in enderecos)
+            {
+                IPAddress endereco = ip.IsIPv4MappedToIPv6 ? ip.MapToIPv4() : ip;
+                byte[] b = endereco.GetAddressBytes();
+
+                if (IPAddress.IsLoopback(endereco) || endereco.IsIPv6LinkLocal || endereco.IsIPv6SiteLocal || endereco.IsIPv6Multicast)
+                    return true;
+
+                if (endereco.AddressFamily == AddressFamily.InterNetworkV6)
+                {
+                    if ((b[0] & 0xFE) == 0xFC || b.All(x => x == 0))
+                        return true;
+                    continue;
+                }
+
+                if (b[0] == 0 || b[0] == 10 || b[0] == 127 || b[0] >= 224
+                    || (b[0] == 169 && b[1] == 254)
+                    || (b[0] == 172 && (b[1] & 0xF0) == 16)
+                    || (b[0] == 192 && b[1] == 168)
+                    || (b[0] == 100 && (b[1] & 0xC0) == 64))
+                    return true;
+            }
+
+            return false;
         }
 
         [OutputCache(Duration = 1200)]
