@@ -19,6 +19,7 @@ using Newtonsoft.Json;
 using System;
 using System.Collections.Generic;
 using System.Configuration;
+using System.Globalization;
 using System.Linq;
 using System.Web.Mvc;
 using System.Web.Security;
@@ -380,16 +381,14 @@ namespace Area.VeiculosGenerico.Controllers
             }
             else
             {
-                bool podeEditar = _veiculosComando.TravarAlarmeVeiculoUsuario(objTratarTodosAlarmesVM.ConnectionId, objTratarTodosAlarmesVM.CodigosAlarmes);
+                var travados = objTratarTodosAlarmesVM.CodigosAlarmes.Where(codigo => _veiculosComando.TravarAlarmeVeiculoUsuario(objTratarTodosAlarmesVM.ConnectionId, new List<int> { codigo })).ToList();
+                bool podeEditar = travados.Count == objTratarTodosAlarmesVM.CodigosAlarmes.Count;
                 tratarAlarmeVM.CodigosAlarmes = objTratarTodosAlarmesVM.CodigosAlarmes;
                 tratarAlarmeVM.MensagemTravaAlarme = string.Empty;
 
                 if (!podeEditar)
                 {
-                    objTratarTodosAlarmesVM.CodigosAlarmes.ForEach(codigo =>
-                    {
-                        _veiculosComando.RemoverTravaAlarmeVeiculo(codigo);//Remove a trava dos alarmes caso já esteja travado algum dos alarmes selecionados
-                    });
+                    _veiculosComando.RemoverTravaAlarmeVeiculoUsuario(objTratarTodosAlarmesVM.ConnectionId, travados);//Remove só as travas feitas por esta chamada; a trava de outros usuários é mantida
                     tratarAlarmeVM.MensagemTravaAlarme = Resources.VeiculosGenerico.Alarmes_Em_Tratamento;
                 }
                 else LoadViewModelTratarAlarmeVeiculo(tratarAlarmeVM, objTratarTodosAlarmesVM.EditarAlarme, objTratarTodosAlarmesVM.RegraOrigem);
@@ -508,7 +507,7 @@ namespace Area.VeiculosGenerico.Controllers
                     historicoModel.Parado = retorno[i].Parado == "T";
 
                     historicoModel.Hodometro = retorno[i].Hodometro != null || retorno[i].HodometroSobra != null ?
-                        Convert.ToDouble((retorno[i].Hodometro ?? 0).ToString() + "," + (retorno[i].HodometroSobra ?? 0).ToString().PadLeft(3, '0').Substring(0, 3)) : (double?)null;
+                        Convert.ToDouble((retorno[i].Hodometro ?? 0).ToString(CultureInfo.InvariantCulture) + "." + (retorno[i].HodometroSobra ?? 0).ToString(CultureInfo.InvariantCulture).PadLeft(3, '0').Substring(0, 3), CultureInfo.InvariantCulture) : (double?)null;
 
                     if (retorno[i].Horimetro != null)
                     {
@@ -546,7 +545,7 @@ namespace Area.VeiculosGenerico.Controllers
                             var tempoRegistroPonto = proxHora.Subtract(retorno[i].DataHora.Value);
                             estatisticas.TempoParadoTotal = estatisticas.TempoParadoTotal.Add(tempoRegistroPonto);
 
-                            if (tempoRegistroPonto.Minutes > QTD_MAX_PER_REQUEST_ALARMES)
+                            if (tempoRegistroPonto.TotalMinutes > QTD_MAX_PER_REQUEST_ALARMES)
                             {
                                 estatisticas.TempoParadoConsiderado = estatisticas.TempoParadoConsiderado.Add(tempoRegistroPonto);
                             }
@@ -574,7 +573,7 @@ namespace Area.VeiculosGenerico.Controllers
 
                         estatisticas.TempoMovimentoTotal = estatisticas.TempoMovimentoTotal.Add(tempoAndando);
 
-                        if (tempoAndando.Minutes > QTD_MAX_PER_REQUEST_ALARMES)
+                        if (tempoAndando.TotalMinutes > QTD_MAX_PER_REQUEST_ALARMES)
                         {
                             estatisticas.TempoMovimentoConsiderado = estatisticas.TempoMovimentoConsiderado.Add(tempoAndando);
                         }
@@ -585,7 +584,7 @@ namespace Area.VeiculosGenerico.Controllers
                     listaHistoricoModel.Add(historicoModel);
                 }
 
-                estatisticas.VelocidadeMedia = estatisticas.VelocidadeMedia / retorno.Count - 1;
+                estatisticas.VelocidadeMedia = estatisticas.VelocidadeMedia / retorno.Count;
                 estatisticas.DistanciaTotal = Math.Round(estatisticas.DistanciaTotal / 1000, 2);
             }
 
