@@ -48,7 +48,7 @@ namespace Area.VeiculosGenerico.Helpers
                 {
                     var posicaoProximo = invertido ? incrementador - 1 : incrementador + 1;
 
-                    if (incrementador + 1 < retorno.Count && posicaoProximo > -1)
+                    if (posicaoProximo < retorno.Count && posicaoProximo > -1)
                     {
                         viewModel.TempoParado = ProcessaInfoPontoParado(retorno[incrementador], retorno[posicaoProximo]);
                         viewModel.DataHoraFim = retorno[posicaoProximo].DataHora.Value;
