@@ -60,7 +60,10 @@ namespace RalriLio.AreaSombra
                     LinhaTerminalOP terminalMenor = fcv.TerminaisTR.FirstOrDefault(x => x.Codigo == evt.CodigoEnlace - 1);
                     LinhaTerminalOP terminalMaior = fcv.TerminaisTR.FirstOrDefault(x => x.Codigo == evt.CodigoEnlace);
 
-                    // Both lookups must find a terminal, otherwise these assignments throw.
+                    // Both lookups must find a terminal; otherwise the message is dropped without changes.
+                    if (terminalMenor == null || terminalMaior == null)
+                        return;
+
                     fcv.CodigoEnlaceVigente = terminalMenor.Codigo;
                     fcv.CodigoProximoTerminal = terminalMaior.Codigo;
                     fcv.EnlaceAtual = terminalMenor;
