@@ -763,6 +763,8 @@ namespace RalriLio.Processo
 						foreach (PontoOnibusTR item in container.PontosOnibus)
 						{
 							FcvOP fcvAtual = fcvs.FirstOrDefault(x => x.Codigo == item.CodigoLinhaTabela);
+							if (fcvAtual == null)
+								continue;
 							Boolean recarregarReferencia = false;
 
 							LinhaTerminalOP terminal = fcvAtual.TerminaisTR.FirstOrDefault(t => t.Codigo == item.CodigoLinhaTerminal);
@@ -786,7 +788,7 @@ namespace RalriLio.Processo
 											DistanciaPercentual = pto.DistanciaPercentual ?? 0
 										});
 									});
-									terminal.PontosOnibus.AddRange(listaPontos);
+									terminal.PontosOnibus = listaPontos;
 								}
 
 								// A zero percentage is taken as unknown and filled in from the
