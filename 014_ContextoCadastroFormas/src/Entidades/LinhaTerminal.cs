@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.ComponentModel.DataAnnotations.Schema;
 
 namespace Contexto.CadastroFormas.Entidades
@@ -113,14 +114,14 @@ namespace Contexto.CadastroFormas.Entidades
 
                     // The odometer is stored as two integers, the whole part in Hodometro1 and the
                     // first three decimal digits in Hodometro2. For example, 1234 and 56 give
-                    // "1234,056", which is 1234.056.
-                    string hodometroConcatenado = (Hodometro1 == null ? 0 : (int)Hodometro1).ToString()
-                            + "," + (Hodometro2 == null ? 0 : (int)Hodometro2).ToString().PadLeft(3, '0').Substring(0, 3);
+                    // "1234.056", which is 1234.056.
+                    string hodometroConcatenado = (Hodometro1 == null ? 0 : (int)Hodometro1).ToString(CultureInfo.InvariantCulture)
+                            + "." + (Hodometro2 == null ? 0 : (int)Hodometro2).ToString(CultureInfo.InvariantCulture).PadLeft(3, '0').Substring(0, 3);
 
-                    // The parse uses the current culture, so the comma is read as the decimal
-                    // separator only where the culture uses a comma. Any parse failure falls to
+                    // The parse uses the invariant culture, so the dot is always read as the
+                    // decimal separator. Any parse failure falls to
                     // the catch, which returns null.
-                    return Convert.ToDouble(hodometroConcatenado);
+                    return Convert.ToDouble(hodometroConcatenado, CultureInfo.InvariantCulture);
                 }
                 catch
                 {
@@ -138,16 +139,16 @@ namespace Contexto.CadastroFormas.Entidades
                     }
                     else
                     {
-                        // The split below looks for a comma in ToString(). Under a culture with a
-                        // dot separator, no comma is found and the whole string goes to
-                        // Convert.ToInt32.
-                        var s = value.Value.ToString();
+                        // The split below looks for a comma. The value is formatted with the
+                        // invariant culture and its dot replaced by a comma, so the split works
+                        // under any current culture.
+                        var s = value.Value.ToString(CultureInfo.InvariantCulture).Replace('.', ',');
 
                         Hodometro1 = Convert.ToInt32(s.Contains(",") ? s.Substring(0, s.IndexOf(',')) : s);
                         // The fraction is right-padded to three digits, so ",5" becomes 500 and
                         // matches the getter's three-digit reading. If the fraction has more than
-                        // three digits, it keeps all of them.
-                        Hodometro2 = Convert.ToInt32(s.Contains(",") ? s.Substring(s.IndexOf(',') + 1).PadRight(3, '0') : 0.ToString());
+                        // three digits, only the first three are kept.
+                        Hodometro2 = Convert.ToInt32(s.Contains(",") ? s.Substring(s.IndexOf(',') + 1).PadRight(3, '0').Substring(0, 3) : 0.ToString());
                     }
                 }
                 catch
