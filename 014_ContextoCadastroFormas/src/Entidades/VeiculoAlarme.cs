@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 
 namespace Contexto.CadastroFormas.Entidades
 {
@@ -69,12 +70,11 @@ namespace Contexto.CadastroFormas.Entidades
                         return null;
                     }
 
-                    // Rebuilds the reading as "<Hodometro1>,<Hodometro2>" and parses it with the
-                    // current culture, so it only yields a number where the comma is the decimal
-                    // separator. Any other culture throws and returns null. Example: 1234 and 5
-                    // give "1234,005", which is 1234.005. Hodometro2 is cut to its first three
-                    // digits, so 1234 becomes 123.
-                    return Convert.ToDouble((Hodometro1 != null ? Hodometro1.Value : 0) + "," + (Hodometro2 != null ? Hodometro2.Value : 0).ToString().PadLeft(3, '0').Substring(0, 3));
+                    // Rebuilds the reading as "<Hodometro1>.<Hodometro2>" and parses it with the
+                    // invariant culture, so the result does not depend on the current culture.
+                    // Example: 1234 and 5 give "1234.005", which is 1234.005. Hodometro2 is cut
+                    // to its first three digits, so 1234 becomes 123.
+                    return Convert.ToDouble((Hodometro1 != null ? Hodometro1.Value : 0) + "." + (Hodometro2 != null ? Hodometro2.Value : 0).ToString().PadLeft(3, '0').Substring(0, 3), CultureInfo.InvariantCulture);
                 }
                 catch
                 {
@@ -92,17 +92,16 @@ namespace Contexto.CadastroFormas.Entidades
                     }
                     else
                     {
-                        // Uses the current culture's formatting, so the comma split only finds a
-                        // fraction where that culture prints one.
-                        string hodometroStr = value.Value.ToString();
+                        // Uses invariant formatting, so any fraction follows a period.
+                        string hodometroStr = value.Value.ToString(CultureInfo.InvariantCulture);
 
-                        // The integer part is the text before the comma, or the whole text when
+                        // The integer part is the text before the period, or the whole text when
                         // there is no fraction.
-                        Hodometro1 = Convert.ToInt32(hodometroStr.Contains(",") ? hodometroStr.Substring(0, hodometroStr.IndexOf(',')) : hodometroStr);
-                        // The fraction is right-padded to three digits. Example: 1234.5 prints as
-                        // "1234,5", giving Hodometro1 = 1234 and Hodometro2 = 500, which the
-                        // getter reads back as 1234.500.
-                        Hodometro2 = Convert.ToInt32(hodometroStr.Contains(",") ? hodometroStr.Substring(hodometroStr.IndexOf(',') + 1).PadRight(3, '0') : 0.ToString());
+                        Hodometro1 = Convert.ToInt32(hodometroStr.Contains(".") ? hodometroStr.Substring(0, hodometroStr.IndexOf('.')) : hodometroStr);
+                        // The fraction is right-padded and cut to three digits. Example: 1234.5
+                        // prints as "1234.5", giving Hodometro1 = 1234 and Hodometro2 = 500, which
+                        // the getter reads back as 1234.500.
+                        Hodometro2 = Convert.ToInt32(hodometroStr.Contains(".") ? hodometroStr.Substring(hodometroStr.IndexOf('.') + 1).PadRight(3, '0').Substring(0, 3) : 0.ToString());
                     }
                 }
                 catch
