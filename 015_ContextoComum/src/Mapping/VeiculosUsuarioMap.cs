@@ -14,12 +14,12 @@ namespace Contexto.Comum.Mapping
         public VeiculosUsuarioMap()
         {
             // Chave primária
-            HasKey(t => t.CodigoUsuario);
+            HasKey(t => new { t.CodigoUsuario, t.CodigoVeiculo });
 
             // Nome da view
             ToTable("VIEW_VEICULOS_USUARIO", "Firebird");
-            // CodigoUsuario is the only key of this view. EF's identity tracking then treats rows
-            // with the same user as one entity, so one query returns at most one vehicle per user.
+            // CodigoUsuario and CodigoVeiculo together form the key of this view. EF's identity tracking
+            // then treats each user/vehicle row as its own entity, so a query returns every vehicle of a user.
             Property(t => t.CodigoUsuario).HasColumnName("CODIGO_USUARIO");
             // CodigoVeiculo reads the view column named CODIGO. The Veiculo relationship below
             // joins on that column.
