@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.ComponentModel.DataAnnotations.Schema;
+using System.Globalization;
 
 namespace Contexto.DemandaTarefa.Entidades
 {
@@ -49,10 +50,9 @@ namespace Contexto.DemandaTarefa.Entidades
                         return null;
 
                     // The whole part and the first three digits of the fraction are joined with a
-                    // comma and parsed under the current culture, so 1234 and 56 become 1234,056
-                    // only where the comma is the decimal separator; any parse failure yields
-                    // null.
-                    return Convert.ToDouble((Hodometro1.HasValue ? Hodometro1.Value : 0).ToString() + "," + (Hodometro2.HasValue ? Hodometro2.Value : 0).ToString().PadLeft(3, '0').Substring(0, 3));
+                    // point and parsed under the invariant culture, so 1234 and 56 become
+                    // 1234.056; any parse failure yields null.
+                    return Convert.ToDouble((Hodometro1.HasValue ? Hodometro1.Value : 0).ToString(CultureInfo.InvariantCulture) + "." + (Hodometro2.HasValue ? Hodometro2.Value : 0).ToString(CultureInfo.InvariantCulture).PadLeft(3, '0').Substring(0, 3), CultureInfo.InvariantCulture);
                 }
                 catch{
                     return null;
@@ -68,15 +68,14 @@ namespace Contexto.DemandaTarefa.Entidades
                     }
                     else
                     {
-                        var hodometro = value.Value.ToString();
+                        var hodometro = value.Value.ToString(CultureInfo.InvariantCulture).Replace('.', ',');
                         // The integer part is the text before the comma, or the whole string when
-                        // there is none; a value printed with a point instead of a comma fails to
-                        // convert and clears both halves.
+                        // there is none; the value is printed under the invariant culture with its
+                        // decimal point turned into a comma.
                         Hodometro1 = Convert.ToInt32(hodometro.Contains(",") ? hodometro.Substring(0, hodometro.IndexOf(',')) : hodometro);
                         // The fraction is right-padded to three digits, so 1234,5 stores
-                        // Hodometro2 as 500; longer fractions are kept whole and may overflow
-                        // Int32, which clears both halves.
-                        Hodometro2 = Convert.ToInt32(hodometro.Contains(",") ? hodometro.Substring(hodometro.IndexOf(',') + 1).PadRight(3, '0') : 0.ToString() );
+                        // Hodometro2 as 500; longer fractions keep only their first three digits.
+                        Hodometro2 = Convert.ToInt32(hodometro.Contains(",") ? hodometro.Substring(hodometro.IndexOf(',') + 1).PadRight(3, '0').Substring(0, 3) : 0.ToString() );
                     }
 
                 }
