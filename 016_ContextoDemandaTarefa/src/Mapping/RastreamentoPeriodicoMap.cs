@@ -32,7 +32,7 @@ namespace Contexto.DemandaTarefa.Mapping
 
             this.Property(t => t.UF)
                 .IsFixedLength()
-                .HasMaxLength(1);
+                .HasMaxLength(2);
 
             // Address, district and city are capped at 64 characters each, so longer values fail
             // validation before reaching the database.
