@@ -18,6 +18,7 @@ namespace Contexto.Operacao.Entidades
     {
         public Alarme()
         {
+            this.AlarmesEventos = new HashSet<AlarmeEvento>();
         }
     
         public int Codigo { get; set; }
