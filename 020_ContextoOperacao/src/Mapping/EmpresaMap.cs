@@ -235,8 +235,8 @@ namespace Contexto.Operacao.Mapping
 			// Each property is bound by the column name string, not by the property name. Swapping
 			// a string moves data between properties without any error.
 			this.Property(t => t.BusTolerDeltaChegAtrasada).HasColumnName("BUS_TOLER_DELTA_CHEG_ATRASADA");
-			this.Property(t => t.BusTolerDeltaSaidaAtrasada).HasColumnName("BUS_TOLER_DELTA_SAIDA_ADIANTADA");
-			this.Property(t => t.BusTolerDeltaSaidaAdiantada).HasColumnName("BUS_TOLER_DELTA_SAIDA_ATRASADA");
+			this.Property(t => t.BusTolerDeltaSaidaAtrasada).HasColumnName("BUS_TOLER_DELTA_SAIDA_ATRASADA");
+			this.Property(t => t.BusTolerDeltaSaidaAdiantada).HasColumnName("BUS_TOLER_DELTA_SAIDA_ADIANTADA");
 			this.Property(t => t.BusTolerDeltaChegAdiantada).HasColumnName("BUS_TOLER_DELTA_CHEG_ADIANTADA");
 			this.Property(t => t.BusToleranciaChegAtrasada).HasColumnName("BUS_TOLERANCIA_CHEG_ATRASADA");
 			this.Property(t => t.BusToleranciaSaidaAdiantada).HasColumnName("BUS_TOLERANCIA_SAIDA_ADIANTADA");
