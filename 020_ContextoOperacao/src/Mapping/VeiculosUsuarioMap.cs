@@ -8,8 +8,8 @@ using Contexto.Operacao.Entidades;
 namespace Contexto.Operacao.Mapping
 {
     /// <summary>
-    /// Maps the per-user vehicle list view. The key is the user code alone, so Entity Framework
-    /// keeps one entity per user even when the view returns several vehicles for that user.
+    /// Maps the per-user vehicle list view. The key is the user code together with the vehicle code,
+    /// so Entity Framework keeps one entity for each vehicle the view returns for a user.
     /// </summary>
     public class VeiculosUsuarioMap : EntityTypeConfiguration<VeiculosUsuario>
     {
@@ -17,7 +17,7 @@ namespace Contexto.Operacao.Mapping
 
         public VeiculosUsuarioMap()
         {
-            HasKey(t => t.CodigoUsuario);
+            HasKey(t => new { t.CodigoUsuario, t.CodigoVeiculo });
 
             ToTable("VIEW_VEICULOS_USUARIO", "Firebird");
             Property(t => t.CodigoUsuario).HasColumnName("CODIGO_USUARIO");
