@@ -66,7 +66,7 @@ namespace Contexto.Setores.Entidades
         [NotMapped]
         public bool QueimaPorSequencia
         {
-            get { return QueimaPlanejamento.Equals("T"); }
+            get { return "T".Equals(QueimaPlanejamento); }
             set { QueimaPlanejamento = value ? "T" : "F"; }
         }
     }
