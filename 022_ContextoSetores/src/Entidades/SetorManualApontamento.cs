@@ -1,5 +1,6 @@
 using System;
 using System.ComponentModel.DataAnnotations.Schema;
+using System.Globalization;
 using Contexto.Setores.Tipos;
 
 namespace Contexto.Setores.Entidades
@@ -148,8 +149,8 @@ namespace Contexto.Setores.Entidades
         [NotMapped]
         public double? Hodometro
         {
-            // Rebuilds the split odometer under the current culture. Example: 500 and 12 give
-            // "500,012", which is 500.012.
+            // Rebuilds the split odometer independent of the current culture. Example: 500 and 12 give
+            // "500.012", which is 500.012.
             get
             {
                 try
@@ -159,7 +160,7 @@ namespace Contexto.Setores.Entidades
                         return null;
 
                     return
-                        Convert.ToDouble($"{this.Hodometro1.GetValueOrDefault().ToString()},{this.Hodometro2.GetValueOrDefault().ToString().PadLeft(3, '0').Substring(0, 3)}");
+                        Convert.ToDouble($"{this.Hodometro1.GetValueOrDefault().ToString()}.{this.Hodometro2.GetValueOrDefault().ToString().PadLeft(3, '0').Substring(0, 3)}", CultureInfo.InvariantCulture);
                 }
                 catch
                 {
@@ -168,7 +169,7 @@ namespace Contexto.Setores.Entidades
                 }
             }
 
-            // Under a culture with a dot decimal separator the comma split fails, and the catch
+            // The value is split at its decimal separator independent of culture; on failure the catch
             // clears both parts.
             set
             {
@@ -181,11 +182,11 @@ namespace Contexto.Setores.Entidades
                     }
                     else
                     {
-                        var hodometro = value.Value.ToString();
+                        var hodometro = value.Value.ToString(CultureInfo.InvariantCulture).Replace('.', ',');
 
                         this.Hodometro1 = Convert.ToInt32(hodometro.Contains(",") ? hodometro.Substring(0, hodometro.IndexOf(',')) : hodometro);
-                        // Fraction right-padded to three digits, so 7.25 stores 7 and 250.
-                        this.Hodometro2 = Convert.ToInt32(hodometro.Contains(",") ? hodometro.Substring(hodometro.IndexOf(',') + 1).PadRight(3, '0') : 0.ToString());
+                        // Fraction right-padded and cut to three digits, so 7.25 stores 7 and 250.
+                        this.Hodometro2 = Convert.ToInt32(hodometro.Contains(",") ? hodometro.Substring(hodometro.IndexOf(',') + 1).PadRight(3, '0').Substring(0, 3) : 0.ToString());
                     }
                 }
                 catch
