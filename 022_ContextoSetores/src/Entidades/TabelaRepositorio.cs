@@ -1,5 +1,6 @@
 using System;
 using System.ComponentModel.DataAnnotations.Schema;
+using System.Globalization;
 
 namespace Contexto.Setores.Entidades
 {
@@ -20,8 +21,8 @@ namespace Contexto.Setores.Entidades
         public Nullable<int> CodigoMacroArvore { get; set; }
 
         /// <summary>
-        /// Same culture-dependent conversion as the position entity: Hodometro1 = 10 and Hodometro2
-        /// = 7 read as 10.007 under a comma-decimal culture.
+        /// Conversion independent of the thread culture: Hodometro1 = 10 and Hodometro2
+        /// = 7 read as 10.007.
         /// </summary>
         [NotMapped]
         public double? Hodometro
@@ -35,7 +36,7 @@ namespace Contexto.Setores.Entidades
                         return null;
 
                     return
-                        Convert.ToDouble($"{this.Hodometro1.GetValueOrDefault().ToString()},{this.Hodometro2.GetValueOrDefault().ToString().PadLeft(3, '0').Substring(0, 3)}");
+                        Convert.ToDouble($"{this.Hodometro1.GetValueOrDefault().ToString(CultureInfo.InvariantCulture)}.{this.Hodometro2.GetValueOrDefault().ToString(CultureInfo.InvariantCulture).PadLeft(3, '0').Substring(0, 3)}", CultureInfo.InvariantCulture);
                 }
                 catch
                 {
@@ -54,12 +55,12 @@ namespace Contexto.Setores.Entidades
                     }
                     else
                     {
-                        var hodometro = value.Value.ToString();
+                        var hodometro = value.Value.ToString(CultureInfo.InvariantCulture).Replace('.', ',');
 
                         // Integer part before the comma; with no comma the whole string is parsed.
                         this.Hodometro1 = Convert.ToInt32(hodometro.Contains(",") ? hodometro.Substring(0, hodometro.IndexOf(',')) : hodometro);
                         // Fraction padded right to three digits, so ",5" is stored as 500.
-                        this.Hodometro2 = Convert.ToInt32(hodometro.Contains(",") ? hodometro.Substring(hodometro.IndexOf(',') + 1).PadRight(3, '0') : 0.ToString());
+                        this.Hodometro2 = Convert.ToInt32(hodometro.Contains(",") ? hodometro.Substring(hodometro.IndexOf(',') + 1).PadRight(3, '0').Substring(0, 3) : 0.ToString());
                     }
                 }
                 catch
