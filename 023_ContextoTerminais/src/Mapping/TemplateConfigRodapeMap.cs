@@ -42,10 +42,10 @@ namespace Contexto.Terminais.Mapping
             // The message columns are paired to properties by the strings below, not by position
             // or name. Check the table before reordering or editing any of these lines.
             this.Property(t => t.ImagemUmMensagensCustomizaveis).HasColumnName("IMAGEM_1_MENS_CUSTO");
-            this.Property(t => t.NomeImagemDoisMensagensCustomizaveis).HasColumnName("NOME_IMAGEM_1_MENS_CUSTO");
-            this.Property(t => t.ImagemTresMensagensCustomizaveis).HasColumnName("IMAGEM_2_MENS_CUSTO");
-            this.Property(t => t.NomeImagemUmMensagensCustomizaveis).HasColumnName("NOME_IMAGEM_2_MENS_CUSTO");
-            this.Property(t => t.ImagemDoisMensagensCustomizaveis).HasColumnName("IMAGEM_3_MENS_CUSTO");
+            this.Property(t => t.NomeImagemUmMensagensCustomizaveis).HasColumnName("NOME_IMAGEM_1_MENS_CUSTO");
+            this.Property(t => t.ImagemDoisMensagensCustomizaveis).HasColumnName("IMAGEM_2_MENS_CUSTO");
+            this.Property(t => t.NomeImagemDoisMensagensCustomizaveis).HasColumnName("NOME_IMAGEM_2_MENS_CUSTO");
+            this.Property(t => t.ImagemTresMensagensCustomizaveis).HasColumnName("IMAGEM_3_MENS_CUSTO");
             this.Property(t => t.NomeImagemTresMensagensCustomizaveis).HasColumnName("NOME_IMAGEM_3_MENS_CUSTO");
 
             // Relationships
