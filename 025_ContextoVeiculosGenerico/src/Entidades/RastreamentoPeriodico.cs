@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.ComponentModel.DataAnnotations.Schema;
+using System.Globalization;
 using System.Linq;
 
 namespace Contexto.VeiculosGenerico.Entidades
@@ -29,8 +30,8 @@ namespace Contexto.VeiculosGenerico.Entidades
         public string Cidade { get; set; }
         public string UF { get; set; }
         /// <summary>
-        /// Joins the whole part and three fractional digits with a comma, so parsing depends on a
-        /// culture whose decimal separator is a comma. Example: 1234 and 5 give "1234,005", which
+        /// Joins the whole part and three fractional digits with a point and parses it under the
+        /// invariant culture. Example: 1234 and 5 give "1234.005", which
         /// reads as 1234.005. Any parse failure returns null; it returns null only when both parts
         /// are null.
         /// </summary>
@@ -39,7 +40,7 @@ namespace Contexto.VeiculosGenerico.Entidades
         {
             get
             {
-                try { return (Hodometro1 == null && Hodometro2 == null) ? (Double?)null : Convert.ToDouble((Hodometro1 ?? 0) + "," + (Hodometro2 ?? 0).ToString().PadLeft(3, '0').Substring(0, 3)); }
+                try { return (Hodometro1 == null && Hodometro2 == null) ? (Double?)null : Convert.ToDouble((Hodometro1 ?? 0) + "." + (Hodometro2 ?? 0).ToString().PadLeft(3, '0').Substring(0, 3), CultureInfo.InvariantCulture); }
                 catch { return null; }
             }
             set
@@ -53,14 +54,13 @@ namespace Contexto.VeiculosGenerico.Entidades
                     }
                     else
                     {
-                        // Splits the culture-formatted text at the comma. The fraction is
-                        // right-padded to at least three digits, so 1234.5 stores 1234 and 500.
-                        // Longer fractions keep every digit, and the getter later cuts them to
-                        // three. Under a culture without a comma separator the text is parsed
-                        // whole and fails, which clears both parts.
-                        var obj = value.Value.ToString();
+                        // Splits the invariant text, its point turned into a comma, at the comma.
+                        // The fraction is right-padded to at least three digits, so 1234.5 stores
+                        // 1234 and 500. Longer fractions are cut to their first three digits
+                        // before storing.
+                        var obj = value.Value.ToString(CultureInfo.InvariantCulture).Replace('.', ',');
                         Hodometro1 = Convert.ToInt32(obj.Contains(",") ? obj.Substring(0, obj.IndexOf(',')) : obj);
-                        Hodometro2 = Convert.ToInt32(obj.Contains(",") ? obj.Substring(obj.IndexOf(',') + 1).PadRight(3, '0') : (0).ToString());
+                        Hodometro2 = Convert.ToInt32(obj.Contains(",") ? obj.Substring(obj.IndexOf(',') + 1).PadRight(3, '0').Substring(0, 3) : (0).ToString());
                     }
                 }
                 catch
