@@ -37,7 +37,7 @@ namespace Contexto.VeiculosGenerico.Entidades
 			get
 			{
 				var sb = new StringBuilder();
-                if (Parametros != null)
+                if (Parametros != null && InformacoesDinamicas != null)
                 {
                     // Parameters and dynamic informations are paired by position after sorting
                     // each by its code, so the i-th parameter description labels the i-th
