@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.ComponentModel.DataAnnotations.Schema;
+using System.Globalization;
 using System.Linq;
 using System.Text;
 
@@ -60,16 +61,16 @@ namespace Contexto.VeiculosGenerico.Entidades
         }
 
 		/// <summary>
-		/// Same split odometer encoding as RastreamentoPeriodico. The getter joins whole,fraction
-		/// with a comma, cut to three digits, so 80 and 12 read as 80.012; it relies on a comma
-		/// decimal culture and returns null on failure.
+		/// Same split odometer encoding as RastreamentoPeriodico. The getter joins whole.fraction
+		/// with a point, cut to three digits, so 80 and 12 read as 80.012; it parses under the
+		/// invariant culture and returns null on failure.
 		/// </summary>
 		[NotMapped]
 		public Double? Hodometro
 		{
 			get
 			{
-				try { return (Hodometro1 == null && Hodometro2 == null) ? (Double?)null : Convert.ToDouble((Hodometro1 ?? 0) + "," + (Hodometro2 ?? 0).ToString().PadLeft(3, '0').Substring(0, 3)); }
+				try { return (Hodometro1 == null && Hodometro2 == null) ? (Double?)null : Convert.ToDouble((Hodometro1 ?? 0) + "." + (Hodometro2 ?? 0).ToString().PadLeft(3, '0').Substring(0, 3), CultureInfo.InvariantCulture); }
 				catch { return null; }
 			}
 			set
@@ -83,11 +84,11 @@ namespace Contexto.VeiculosGenerico.Entidades
 					}
 					else
 					{
-						// 80.5 formats as "80,5" and stores 80 and 500. Without a comma the
+						// 80.5 becomes "80,5" and stores 80 and 500. Without a comma the
 						// fraction is 0. On any failure both parts become null.
-						var obj = value.Value.ToString();
+						var obj = value.Value.ToString(CultureInfo.InvariantCulture).Replace('.', ',');
 						Hodometro1 = Convert.ToInt32(obj.Contains(",") ? obj.Substring(0, obj.IndexOf(',')) : obj);
-						Hodometro2 = Convert.ToInt32(obj.Contains(",") ? obj.Substring(obj.IndexOf(',') + 1).PadRight(3, '0') : (0).ToString());
+						Hodometro2 = Convert.ToInt32(obj.Contains(",") ? obj.Substring(obj.IndexOf(',') + 1).PadRight(3, '0').Substring(0, 3) : (0).ToString());
 					}
 				}
 				catch
