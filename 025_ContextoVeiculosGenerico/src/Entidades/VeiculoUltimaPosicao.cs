@@ -1,5 +1,6 @@
 using System;
 using System.ComponentModel.DataAnnotations.Schema;
+using System.Globalization;
 using System.Linq;
 using InfraEstrutura.Geral.Helpers.Extensions;
 
@@ -27,8 +28,7 @@ namespace Contexto.VeiculosGenerico.Entidades
 
 		/// <summary>
 		/// The odometer is stored as an integer part and a three-digit fractional part. Parsing
-		/// splits on ',', so it relies on the current culture writing a comma as the decimal
-		/// separator.
+		/// uses the invariant culture, so it does not depend on the current culture.
 		/// </summary>
 		[NotMapped]
 		public double? Hodometro
@@ -39,7 +39,7 @@ namespace Contexto.VeiculosGenerico.Entidades
 				{
 					if (value.HasValue)
 					{
-						var hodometro = value.Value.ToString();
+						var hodometro = value.Value.ToString(CultureInfo.InvariantCulture).Replace('.', ',');
 
 						// For example, 1234,5 gives Hodometro1 = 1234 and Hodometro2 = 500,
 						// because "5" is right-padded to "500".
@@ -47,7 +47,7 @@ namespace Contexto.VeiculosGenerico.Entidades
 							? hodometro.Substring(0, hodometro.IndexOf(','))
 							: hodometro);
 						Hodometro2 = Convert.ToInt32(hodometro.Contains(",")
-							? hodometro.Substring(hodometro.IndexOf(',')+1).PadRight(3, '0')
+							? hodometro.Substring(hodometro.IndexOf(',')+1).PadRight(3, '0').Substring(0, 3)
 							: (0).ToString());
 					}
 					else
@@ -67,11 +67,11 @@ namespace Contexto.VeiculosGenerico.Entidades
 				try
 				{
 					// The getter left-pads the fraction to three digits and keeps only the first
-					// three. So 7 reads back as ,007, and 5678 is cut to ,567.
+					// three. So 7 reads back as .007, and 5678 is cut to .567.
 					return Hodometro1 == null && Hodometro2 == null
 						? (double?)null
-						: Convert.ToDouble((Hodometro1 ?? 0).ToString() + "," + 
-                        (Hodometro2 ?? 0).ToString().PadLeft(3, '0').Substring(0,3));
+						: Convert.ToDouble((Hodometro1 ?? 0).ToString() + "." + 
+                        (Hodometro2 ?? 0).ToString().PadLeft(3, '0').Substring(0,3), CultureInfo.InvariantCulture);
 				}
 				catch
 				{
