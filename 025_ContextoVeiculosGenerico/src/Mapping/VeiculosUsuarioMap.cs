@@ -6,9 +6,9 @@ namespace Contexto.VeiculosGenerico.Mapping
     {
         public VeiculosUsuarioMap()
         {
-            // CodigoUsuario is the key, so one user linked to several vehicles yields rows that
-            // share a key and collapse into a single tracked entity per user.
-            this.HasKey(t => t.CodigoUsuario);
+            // CodigoUsuario and CodigoVeiculo form the key, so each user-vehicle row
+            // materializes as its own tracked entity.
+            this.HasKey(t => new { t.CodigoUsuario, t.CodigoVeiculo });
 
             this.ToTable("VIEW_VEICULOS_USUARIO", "Firebird");
             this.Property(t => t.CodigoUsuario).HasColumnName("CODIGO_USUARIO");
