@@ -35,8 +35,18 @@ namespace Dominio.Autenticador.Especificacao.Comandos.ManipulacaoComando
 
                 if (pastaAutenticador != null)
                 {
-                    // Nothing here checks that the destination exists or is not the folder itself
-                    // or one of its descendants.
+                    // The destination must not be the folder itself or one of its descendants.
+                    if (object.Equals(comando.CodigoPastaDestino, comando.CodigoPastaOrigem))
+                        return new RespostaComando() { Sucesso = false };
+                    PastaAutenticador ancestral = PastaAutenticadors.CarregarPorCodigo(comando.CodigoPastaDestino);
+                    while (ancestral != null)
+                    {
+                        if (ancestral == pastaAutenticador)
+                            return new RespostaComando() { Sucesso = false };
+                        if (ancestral.CodigoPastaPai == null)
+                            break;
+                        ancestral = PastaAutenticadors.CarregarPorCodigo(ancestral.CodigoPastaPai.Value);
+                    }
                     pastaAutenticador.CodigoPastaPai = comando.CodigoPastaDestino;
                     PastaAutenticadors.Atualizar(pastaAutenticador);
                 }
