@@ -74,7 +74,8 @@ namespace Dominio.Autenticador.Especificacao.Comandos.ManipulacaoComando
                             {
                                 usuarioAtual.Nome = comando.Usuario.Nome.ToUpper();
                                 usuarioAtual.Login = comando.Usuario.Login.ToUpper();
-                                usuarioAtual.Senha = comando.Usuario.Senha;
+                                if (comando.Usuario.Senha != usuarioAtual.Senha)
+                                    usuarioAtual.Senha = comando.Usuario.Senha.GerarMD5();
                                 usuarioAtual.Apagado = "F";
                                 usuarioAtual.Bloqueado = "F";
                                 usuarioAtual.Supervisor = comando.Usuario.Supervisor;
