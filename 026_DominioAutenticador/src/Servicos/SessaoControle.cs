@@ -143,7 +143,8 @@ namespace Dominio.Autenticador.Servicos
 
             int tempoParaBloqueio = 5;
 
-            int.TryParse(ConfigurationManager.AppSettings["TempoParaBloqueio"], out tempoParaBloqueio);
+            if (!int.TryParse(ConfigurationManager.AppSettings["TempoParaBloqueio"], out tempoParaBloqueio))
+                tempoParaBloqueio = 5;
 
             if (tentativas.HasValue)
             {
