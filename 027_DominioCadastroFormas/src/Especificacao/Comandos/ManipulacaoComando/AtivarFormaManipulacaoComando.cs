@@ -60,6 +60,8 @@ namespace Dominio.CadastroFormas.Especificacao.Comandos.ManipulacaoComando
                 // fixed message.
                 if (forma != null && forma.StatusForma.Equals((int)StatusForma.Edicao))
                 {
+                    using (var transacao = BeginTransaction())
+                    {
                     // A new version replaces its source shape, which is archived and stamped with
                     // the finish time.
                     if (forma.CodigoFormaOrigem != null)
@@ -134,6 +136,9 @@ namespace Dominio.CadastroFormas.Especificacao.Comandos.ManipulacaoComando
                     }
 
                     repositorioForma.SaveChanges();
+
+                    transacao.Commit();
+                    }
                 }
                 else
                     return new RespostaComando()
@@ -152,7 +157,8 @@ namespace Dominio.CadastroFormas.Especificacao.Comandos.ManipulacaoComando
             catch (Exception ex)
             {
                 // Every failure is reported as an unsuccessful response rather than thrown.
-                // Changes already saved by the earlier SaveChanges calls are not rolled back here.
+                // Changes saved by the earlier SaveChanges calls are rolled back when the
+                // transaction is left without being committed.
                 Logger.Error(ex);
 
                 return new RespostaComando()
