@@ -93,10 +93,9 @@ namespace Dominio.CadastroFormas.Especificacao.Comandos.ManipulacaoComando
                             RepositorioComandoDominio<TabelaVerticalRepositorioForma, ContextoCadastroFormas> repositorioTabela = new RepositorioComandoDominio<TabelaVerticalRepositorioForma, ContextoCadastroFormas>(_contextoAtual);
                             var specTabela = CadastroFormasEspecificacao.CarregarVinculoEntidadeFormaPorForma(entidade.Codigo);
                             // Only links not marked deleted ("F") are used. The list is never
-                            // null, so an empty result makes FirstOrDefault return null and the
-                            // next line throws.
+                            // null, so the copy is made only when at least one link exists.
                             var listaFormaVinculoTabela = repositorioTabela.CarregarPorEspecificacoes(specTabela).Where(a => a.Apagado == "F");
-                            if (listaFormaVinculoTabela != null)
+                            if (listaFormaVinculoTabela.Any())
                             {
                                 TabelaVerticalRepositorioForma registroInativa = new TabelaVerticalRepositorioForma();
                                 registroInativa.CodigoForma = versao.Codigo;
@@ -107,6 +106,10 @@ namespace Dominio.CadastroFormas.Especificacao.Comandos.ManipulacaoComando
                                 registroInativa.Apagado = "T";
                                 repositorioTabela.Adicionar(registroInativa);
                                 repositorioTabela.SaveChanges();
+                            }
+                            else
+                            {
+                                repositorioFormaCo.SaveChanges();
                             }
                             #endregion
 
