@@ -127,8 +127,10 @@ namespace Dominio.CadastroFormas.Servicos.Dados
                                                     .Select(c => c.Trim())
                                                     .Where(c => int.TryParse(c, out numero)));
 
-            // If no entry survives, the IN list is empty and the statement is not valid SQL, so
-            // the call throws.
+            // If no entry survives, there is nothing to look up and an empty list is returned.
+            if (string.IsNullOrEmpty(codigosSeguros))
+                return retorno;
+
             string query =
                 $@"SELECT 
                         CODIGO AS CODIGO, 
