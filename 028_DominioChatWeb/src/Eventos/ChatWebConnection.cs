@@ -57,17 +57,23 @@ namespace Dominio.ChatWeb.Eventos
         protected override void RemoverIdUsuario(string connectionId, IRequest request)
         {
             if (!String.IsNullOrWhiteSpace(connectionId))
+            {
                 UsuariosSingalROnline.Instance(tipoPc).Remove(connectionId);
+                ChatWebMQObserver.Instance().RemoverUsuario(connectionId);
+            }
         }
 
         protected override void doOnDisconnected(string connectionId)
         {
+            lock (conversasAtivas)
+            {
             var ativa = conversasAtivas.FirstOrDefault(x => x.ConnectionID == connectionId);
             if (ativa != null)
             {
                 var conversa = ativa.TipoIdentificador;
                 conversasAtivas.Remove(ativa);
                 SendMessageAll<string>("D" + ativa.CodigoUsuario + "|" + conversa, connectionId);
+            }
             }
 
         }
@@ -100,6 +106,8 @@ namespace Dominio.ChatWeb.Eventos
                         break;
                     case TipoMensagemPacote.AbrirConversa:
                         var conversa = recebido.Objeto.ToString().JsonToObject<Conversa>();
+                        lock (conversasAtivas)
+                        {
                         var ativa = conversasAtivas.Where(x => x.CodigoUsuario == usuario.CodigoUsuario).FirstOrDefault();
                         if (ativa != null)
                         {
@@ -122,6 +130,7 @@ namespace Dominio.ChatWeb.Eventos
                         });
                         var conversaAtiva = conversasAtivas.Where(x => x.TipoIdentificador == conversa.Tipo + conversa.Identificador).FirstOrDefault();
                         SendMessageAll<string>("C" + conversaAtiva.CodigoUsuario + "|" + conversa.Tipo + conversa.Identificador, connectionId);
+                        }
                         break;
                     case TipoMensagemPacote.MensagemLidaRecebida:
                         var lidas = recebido.Objeto.ToString().JsonToObject<MensagensStatusWeb>();
