@@ -39,6 +39,18 @@ namespace Dominio.ChatWeb.Eventos
             }
         }
 
+        public void RemoverUsuario(String connectionId)
+        {
+            lock (_lock)
+            {
+                foreach (var consumidor in _consumidores.Where(x => x.ConnectionId == connectionId).ToList())
+                {
+                    _consumidores.Remove(consumidor);
+                    consumidor.Dispose();
+                }
+            }
+        }
+
         public void AtualizarGuid(String connectionId, String newGuid)
         {
             try

@@ -21,6 +21,7 @@ namespace Dominio.ChatWeb.Eventos
         public ISignalRController connection;
         public int codigoUsuario;
         public Produtor Produtor = null;
+        private ConsumidorMQHandler[] consumidores;
 
         public ConsumidorChatWeb(int codigoUsuario, String connectionid, ISignalRController connection)
         {
@@ -29,10 +30,13 @@ namespace Dominio.ChatWeb.Eventos
             this.codigoUsuario = codigoUsuario;
 
 
-            new ConsumidorMQHandler(Processar, FilaMQ.FilaMensagemRecebida());
-            new ConsumidorMQHandler(Processar, FilaMQ.FilaMensagemEnviada());
-            new ConsumidorMQHandler(ProcessarStatus, FilaMQ.FilaStatusPublisher());
-            new ConsumidorMQHandler(ProcessarMotoristaOnline, FilaMQ.FilaMotoristaOnline());
+            Consumidor = new ConsumidorMQHandler(Processar, FilaMQ.FilaMensagemRecebida());
+            consumidores = new ConsumidorMQHandler[] {
+                Consumidor,
+                new ConsumidorMQHandler(Processar, FilaMQ.FilaMensagemEnviada()),
+                new ConsumidorMQHandler(ProcessarStatus, FilaMQ.FilaStatusPublisher()),
+                new ConsumidorMQHandler(ProcessarMotoristaOnline, FilaMQ.FilaMotoristaOnline())
+            };
 
         }
 
@@ -61,7 +65,10 @@ namespace Dominio.ChatWeb.Eventos
 
         public void Dispose()
         {
-            Consumidor.Dispose();
+            foreach (ConsumidorMQHandler consumidor in consumidores)
+            {
+                consumidor.Dispose();
+            }
         }
     }
 
