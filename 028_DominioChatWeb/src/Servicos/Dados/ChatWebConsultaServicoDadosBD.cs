@@ -188,11 +188,11 @@ namespace Dominio.ChatWeb.Servicos.Dados
 
                 if (integrantesGrupo != null)
                 {
-                    // This keeps a member when any existing receipt belongs to someone else, so
-                    // with no receipts at all nobody is kept; the loop below adds only members who
-                    // still have no receipt.
+                    // This keeps every member who has no receipt yet, including when there are no
+                    // receipts at all; the loop below adds only members who still have no
+                    // receipt.
                     var integrantesVisualizacao = integrantesGrupo
-                        .Where(inte => mensagem.Visualizacoes.Any(c => inte.Matricula != c.Identificador))
+                        .Where(inte => !mensagem.Visualizacoes.Any(c => inte.Matricula == c.Identificador))
                         .Select(inte => new MensagemVisualizacao { Codigo = mensagem.Codigo, Identificador = inte.Matricula })
                         .ToList();
 
