@@ -32,10 +32,10 @@ namespace Dominio.ChatWeb.Servicos.Dados
         
         public IEnumerable<Motorista> CarregarMotoristasPorEmpresa(int codigoEmpresa,int take, int skip)
         {
-            // The cache key is built from the company code alone, so take and skip play no part in
-            // it. Whichever page is loaded first is stored and then returned for every later page
-            // request of that company.
-            var motoristas = _cache.Carregar<IEnumerable<Motorista>>(GerarChaveCache.GetKeyMotoristasTabelaVertical(codigoEmpresa));
+            // The cache key is built from the company code together with take and skip, so each
+            // page of a company is stored and returned on its own.
+            var chave = GerarChaveCache.GetKeyMotoristasTabelaVertical(codigoEmpresa) + "_" + take + "_" + skip;
+            var motoristas = _cache.Carregar<IEnumerable<Motorista>>(chave);
 
             if (motoristas == null)
             {
@@ -44,7 +44,7 @@ namespace Dominio.ChatWeb.Servicos.Dados
                 // A null result is not cached, so the next call asks the wrapped service again
                 // instead of keeping the miss.
                 if (motoristas != null)
-                    _cache.Adicionar(GerarChaveCache.GetKeyMotoristasTabelaVertical(codigoEmpresa), motoristas);
+                    _cache.Adicionar(chave, motoristas);
             }
 
             return motoristas;
