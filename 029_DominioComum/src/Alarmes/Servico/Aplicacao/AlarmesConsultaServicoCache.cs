@@ -128,17 +128,19 @@ namespace Dominio.Comum.Alarmes.Servico.Aplicacao
                     {
                         // Example: three raw rows for event 10, op 1, vehicle 5 become one cached
                         // entry with TotalAlarmes 3.
-                        _cache.Adicionar<List<OperacaoVeiculoAlarmeResumo>>(Dominio.Comum.Especificacao.GerarChaveCache.GetKeyVeiculosAlarmesResumo(), _resumo.GroupBy(x => new { x.CodigoAlarmeEvento, x.CodigoOperacao, x.CodigoVeiculo, x.Critico }).Select(grp => new OperacaoVeiculoAlarmeResumo
+                        var _agrupado = _resumo.GroupBy(x => new { x.CodigoAlarmeEvento, x.CodigoOperacao, x.CodigoVeiculo, x.Critico }).Select(grp => new OperacaoVeiculoAlarmeResumo
                         {
                             CodigoAlarmeEvento = grp.Key.CodigoAlarmeEvento,
                             CodigoOperacao = grp.Key.CodigoOperacao,
                             CodigoVeiculo = grp.Key.CodigoVeiculo,
+                            Critico = grp.Key.Critico,
                             TotalAlarmes = grp.Count()
-                        }).ToList());
+                        }).ToList();
+                        _cache.Adicionar<List<OperacaoVeiculoAlarmeResumo>>(Dominio.Comum.Especificacao.GerarChaveCache.GetKeyVeiculosAlarmesResumo(), _agrupado);
 
-                        this.CarregarDescricaoAlarmeEvento(_resumo);
-                        // Returns the ungrouped query rows, not the grouped list that was cached.
-                        return _resumo;
+                        this.CarregarDescricaoAlarmeEvento(_agrupado);
+                        // Returns the grouped list that was cached.
+                        return _agrupado;
                     }
                 }
                 else
@@ -211,8 +213,10 @@ namespace Dominio.Comum.Alarmes.Servico.Aplicacao
                 // list rather than to a list holding it alone.
                 if (_resumo == null)
                 {
-                    _resumo = this.CarregarVeiculosAlarmesResumo(false).ToList();
-                    _cache.Adicionar<List<OperacaoVeiculoAlarmeResumo>>(Dominio.Comum.Especificacao.GerarChaveCache.GetKeyVeiculosAlarmesResumo(), _resumo);
+                    this.CarregarVeiculosAlarmesResumo(false);
+                    _resumo = _cache.Carregar<List<OperacaoVeiculoAlarmeResumo>>(Dominio.Comum.Especificacao.GerarChaveCache.GetKeyVeiculosAlarmesResumo());
+                    if (_resumo == null)
+                        return;
                 }
 
                 AdicionarVeiculoAlarmeResumoCache(novosAlarme, _resumo);
@@ -226,8 +230,10 @@ namespace Dominio.Comum.Alarmes.Servico.Aplicacao
                 var _resumo = _cache.Carregar<List<OperacaoVeiculoAlarmeResumo>>(Dominio.Comum.Especificacao.GerarChaveCache.GetKeyVeiculosAlarmesResumo());
                 if (_resumo == null)
                 {
-                    _resumo = this.CarregarVeiculosAlarmesResumo(false).ToList();
-                    _cache.Adicionar<List<OperacaoVeiculoAlarmeResumo>>(Dominio.Comum.Especificacao.GerarChaveCache.GetKeyVeiculosAlarmesResumo(), _resumo);
+                    this.CarregarVeiculosAlarmesResumo(false);
+                    _resumo = _cache.Carregar<List<OperacaoVeiculoAlarmeResumo>>(Dominio.Comum.Especificacao.GerarChaveCache.GetKeyVeiculosAlarmesResumo());
+                    if (_resumo == null)
+                        return;
                 }
 
                 foreach (var item in novosAlarmes)
