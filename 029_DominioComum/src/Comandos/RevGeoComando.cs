@@ -10,8 +10,8 @@ namespace Dominio.Comum.Comandos
     {
         public RevGeoComando(double lat, double lng, Endereco end)
         {
-            Longitude = lat;
-            Latitude = lng;
+            Longitude = lng;
+            Latitude = lat;
             Endereco = end;
         }
 
