@@ -141,7 +141,7 @@ namespace Dominio.Comum.Especificacao
         /// "KEY_VEICULOS_GRID_SIN_VEICULOS_Codigo_9".
         /// </summary>
         public static string GetKeyVeiculosGridSinVeiculo(int codigo) => $"{_chaveKeyVeiculosGridSinVeiculos}_Codigo_{codigo}";
-        public static string GetKeyTerminaisFCV(int codigo,DateTime data) => string.Format(_chaveFcvTerminais,codigo);
+        public static string GetKeyTerminaisFCV(int codigo,DateTime data) => string.Format(_chaveFcvTerminais,codigo) + "_" + data.ToString("yyyyMMdd", System.Globalization.CultureInfo.InvariantCulture);
 
         private const string _chaveAlarmesEventosSom = "KEY_ALARMES_EVENTOS_SOM";
         public static string GetKeyAlarmesEventosSom() => _chaveAlarmesEventosSom;
