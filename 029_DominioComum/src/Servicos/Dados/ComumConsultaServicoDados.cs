@@ -109,13 +109,13 @@ namespace Dominio.Comum.Servicos.Dados
 
         public Endereco ConsultaGeocode(string endereco)
         {
-            var url = _dalnoliaGeocodeApiUrl + "/Map/" + _dalnoliaGeocodeService + "/Geocode/" + endereco;
+            var url = _dalnoliaGeocodeApiUrl + "/Map/" + _dalnoliaGeocodeService + "/Geocode/" + Uri.EscapeDataString(endereco ?? string.Empty);
             return BuscarEndereco(url);
         }
 
         public Endereco BuscarCidade(string cidade)
         {
-            var url = _dalnoliaGeocodeApiUrl + "/Map/" + _dalnoliaGeocodeService + "/Cidade/" + cidade;
+            var url = _dalnoliaGeocodeApiUrl + "/Map/" + _dalnoliaGeocodeService + "/Cidade/" + Uri.EscapeDataString(cidade ?? string.Empty);
 
             return BuscarEndereco(url);
         }
@@ -155,7 +155,7 @@ namespace Dominio.Comum.Servicos.Dados
         {
             try
             {
-                var url = _dalnoliaGeocodeApiUrl + "/Map/" + _dalnoliaGeocodeService + "/GeocodeAutoComplete/" + endereco;
+                var url = _dalnoliaGeocodeApiUrl + "/Map/" + _dalnoliaGeocodeService + "/GeocodeAutoComplete/" + Uri.EscapeDataString(endereco ?? string.Empty);
                 using (var wc = new WebClient())
                 {
                     PrepareWebClient(wc);
