@@ -356,11 +356,12 @@ namespace Dominio.Comum.Servicos.Dados
                     // Leading zeros are stripped from the stored badge before it is compared with
                     // the converted input, e.g. a stored "00A1" is compared as "A1". Blank badges
                     // are skipped.
+                    var crachaHex = int.TryParse(cracha, out int crachaDec) ? crachaDec.ToString("X") : null;
                     retorno =
                         motoristas.FirstOrDefault(
                             r =>
                                 !string.IsNullOrWhiteSpace(r.Cracha) &&
-                                r.Cracha.TrimStart('0') == cracha.FromHexToDec());
+                                r.Cracha.TrimStart('0') == crachaHex);
 
                     if (retorno != null)
                         return retorno;
