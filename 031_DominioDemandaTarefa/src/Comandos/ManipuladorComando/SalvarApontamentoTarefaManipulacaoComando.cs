@@ -26,8 +26,8 @@ namespace Dominio.DemandaTarefa.Comandos.ManipuladorComando
         {
             Tarefa entidade = Repositorio.CarregarPorCodigo<Tarefa>((int)comando.Apontamento.IdTarefa);
             IQueryable<TarefaApontamento> apontamentosDasTarefas = Repositorio.CarregarTodos<TarefaApontamento>().AsQueryable();
-            // Existing entries are loaded before the new one is added, so the new entry's Data is
-            // not counted in the end time below.
+            // Existing entries are loaded before the new one is added; the new entry's Data is
+            // added to them when computing the end time below.
             List<TarefaApontamento> apontamentosDaTarefa = apontamentosDasTarefas.Where(ap => ap.CodigoTarefa == comando.Apontamento.IdTarefa).ToList();
 
             // A finished task never changes status again; later entries copy the Finalizada
@@ -39,10 +39,10 @@ namespace Dominio.DemandaTarefa.Comandos.ManipuladorComando
             }
             
             // Checks the incoming status, not the task's, so a repeated finishing entry sets the
-            // end time again. If the task has no earlier entries, Max on the empty list throws and
-            // the command fails.
+            // end time again. The end time covers the earlier entries and the incoming one.
             if (comando.Apontamento.Status.GetEnumFromString<StatusTarefa>() == StatusTarefa.Finalizada)
-                entidade.DataHoraFim = apontamentosDaTarefa.Max(x => x.Data);
+                entidade.DataHoraFim = apontamentosDaTarefa.Select(x => x.Data)
+                    .Concat(new[] { (DateTime)comando.Apontamento.DataHora }).Max();
 
             // The count grows by photos, not by entries: an entry with three photos adds 3 and one
             // with no photos adds 0.
