@@ -112,13 +112,13 @@ namespace Dominio.DemandaTarefa.Comandos.ManipuladorComando
                         CodigoUsuario = comando.CodigoUsuario,
                         MotivoAlteracoes = comando.Tarefa.MotivoAlteracoes
                     };
-                    // OldValue and ActualValue are turned into text here, so a difference holding
-                    // null throws and sends the whole save to the generic error path.
+                    // OldValue and ActualValue are turned into text here; a null value is logged
+                    // as "Nulo", as the collaborator entries do.
                     log.Alteracoes = retorno.Select(x => new DemandaTarefaLogAlteracoes
                     {
                         Campo = x.PropertyName,
-                        ValorAnterior = x.OldValue.ToString(),
-                        ValorAtual = x.ActualValue.ToString(),
+                        ValorAnterior = x.OldValue?.ToString() ?? "Nulo",
+                        ValorAtual = x.ActualValue?.ToString() ?? "Nulo",
                         DemandaTarefaLog = log
                     }).ToList();
 
