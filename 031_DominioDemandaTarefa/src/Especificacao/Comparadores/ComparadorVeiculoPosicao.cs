@@ -4,7 +4,7 @@ namespace Dominio.DemandaTarefa.Especificacao.Comparadores
 {
     /// <summary>
     /// Drops repeated positions for the same vehicle, for example with Distinct. Two positions
-    /// count as equal when the vehicle matches and x's time is at or after y's.
+    /// count as equal when the vehicle matches, so Distinct keeps each vehicle's first position.
     /// </summary>
     public class ComparadorVeiculoPosicao : IEqualityComparer<Dominio.DemandaTarefa.ObjetoValor.VeiculoPosicao>
     {
@@ -12,8 +12,7 @@ namespace Dominio.DemandaTarefa.Especificacao.Comparadores
 
         public bool Equals(Dominio.DemandaTarefa.ObjetoValor.VeiculoPosicao x, Dominio.DemandaTarefa.ObjetoValor.VeiculoPosicao y)
         {
-            // DataHora.Value throws if either position has no time.
-            return x.CodigoVeiculo == y.CodigoVeiculo && x.DataHora.Value >= y.DataHora.Value;
+            return x.CodigoVeiculo == y.CodigoVeiculo;
         }
         /// <summary>
         /// The hash uses only the vehicle code, so all positions of one vehicle share a bucket and
