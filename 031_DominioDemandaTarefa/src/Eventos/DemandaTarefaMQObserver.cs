@@ -100,12 +100,22 @@ namespace Dominio.DemandaTarefa.Eventos
 
         public void RemoverListener(IDemandaTarefaListener listener)
         {
-            listeners.Remove(listener);
+            lock (_lock)
+            {
+                var novos = new List<IDemandaTarefaListener>(listeners);
+                novos.Remove(listener);
+                listeners = novos;
+            }
         }
 
         public void RegistrarListener(IDemandaTarefaListener listener)
         {
-            listeners.Add(listener);
+            lock (_lock)
+            {
+                var novos = new List<IDemandaTarefaListener>(listeners);
+                novos.Add(listener);
+                listeners = novos;
+            }
         }
 
         public void Dispose()
