@@ -365,8 +365,13 @@ namespace Dominio.DemandaTarefa.Servicos.Dados
 
         public GridTarefa CarregarGridTarefaPorCodigo(int codigoTarefa, int codigoEmpresa)
         {
-            // The task is fetched by code alone; codigoEmpresa is not applied to this lookup.
+            // The task is fetched by code; a task of another company yields no result.
             var tarefa = _servicoBD.CarregarPorCodigo<Tarefa>(codigoTarefa);
+
+            if (tarefa != null && tarefa.CodigoEmpresa != codigoEmpresa)
+            {
+                return null;
+            }
 
             var especificacaoColaborador = DemandaTarefaEspecificacao.CarregarColaboradoresTarefa(codigoTarefa);
 
