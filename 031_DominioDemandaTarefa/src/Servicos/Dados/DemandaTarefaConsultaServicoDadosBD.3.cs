@@ -232,9 +232,12 @@ namespace Dominio.DemandaTarefa.Servicos.Dados
         public TarefaApontamentos CarregarApontamentosTarefa(int codigoTarefa, int codigoSetor)
         {
             IEspecificacao<TabelaVerticalRepositorioForma> especificacao =  DemandaTarefaEspecificacao.CarregarVinculacaoForma(codigoSetor);
-            // The first shape linked to the sector is used. With no link, retorno is null and the
-            // next line throws.
+            // The first shape linked to the sector is used. With no link, retorno is null and only
+            // the task's records are returned, without a shape.
             var retorno = _servicoBD.CarregarPorEspecificacoes(especificacao).AsEnumerable().FirstOrDefault();
+
+            if (retorno == null)
+                return new TarefaApontamentos { Apontamentos = CarregarApontamentosTarefa(codigoTarefa) };
 
             var forma = _servicoBD.CarregarPorCodigo<Forma>(retorno.CodigoForma);
 
