@@ -108,10 +108,10 @@ namespace Dominio.DemandaTarefa.Servicos.Dados
             {
                 var colaboradoresDemanda = _servicoBD.CarregarPorEspecificacoes(
                      Dominio.DemandaTarefa.Especificacao.DemandaTarefaEspecificacao.CarregarColaboradoresDemandas(itens.Select(x => x.Codigo).ToList())).ToList();
-                // Entries are grouped by registration number across the whole group of demands,
-                // and only the newest entry per collaborator is kept. That collaborator counts as
+                // Entries are grouped by registration number and demand, and only the newest entry
+                // per collaborator and demand is kept. That collaborator counts as
                 // active only when this newest action is Incluiu.
-                var result2 = colaboradoresDemanda.GroupBy(x => x.MatriculaColaborador).
+                var result2 = colaboradoresDemanda.GroupBy(x => new { x.MatriculaColaborador, x.CodigoDemanda }).
                     Select(x => x.OrderByDescending(y => y.DataHora).First()).Where(x => x.TipoAcao == (int)TipoAcoesColadorador.Incluiu).
                     Select(item => new ColaboradoresRelatorioDemanda()
                     {
@@ -142,10 +142,10 @@ namespace Dominio.DemandaTarefa.Servicos.Dados
                  Dominio.DemandaTarefa.Especificacao.DemandaTarefaEspecificacao.CarregarColaboradoresTarefa(tarefas.Select(x => x.Codigo).ToList())).ToList();
 
 
-            // The same rule as for demands applies here: one entry per registration number, the
+            // The same rule as for demands applies here: one entry per registration number and task, the
             // newest by DataHora, kept only if it is Incluiu. The task codes go into a single
             // query, without splitting them into groups.
-            var ativos = colaboradoresTarefa.GroupBy(x => x.MatriculaColaborador).
+            var ativos = colaboradoresTarefa.GroupBy(x => new { x.MatriculaColaborador, x.CodigoTarefa }).
                 Select(x => x.OrderByDescending(y => y.DataHora).First()).Where(x => x.TipoAcao == (int)TipoAcoesColadorador.Incluiu).
                 Select(item => new ColaboradoresRelatorioTarefa()
                 {
