@@ -203,10 +203,10 @@ namespace Dominio.DemandaTarefa.Servicos.Dados
                                       CodigoTipo = v.CodigoTipo
                                   }).ToList();
 
-            // LastOrDefault takes the last row of an unordered join, so "latest" depends on the
-            // store's row order, not on DataHora.
+            // Rows are ordered by DataHora, so LastOrDefault takes the most recent
+            // position of the vehicle.
             if (veiculoPosicao != null && veiculoPosicao.Count > 0)
-                return veiculoPosicao.LastOrDefault();
+                return veiculoPosicao.OrderBy(p => p.DataHora).LastOrDefault();
             else
                 return null;
 
