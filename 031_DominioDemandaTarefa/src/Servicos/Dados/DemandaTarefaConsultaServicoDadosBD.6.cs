@@ -118,11 +118,11 @@ namespace Dominio.DemandaTarefa.Servicos.Dados
                 DemandaTarefaEspecificacao.CarregarColaboradoresDemandas(listaCodigos));
 
 
-            // Collaborators are grouped by registration number and only each one's latest action
-            // counts; a collaborator is listed as active only when that latest action is ENTROU,
+            // Collaborators are grouped by demand and registration number and only each one's latest
+            // action per demand counts; a collaborator is listed as active only when that latest action is ENTROU,
             // so a later exit hides an earlier entry.
             var ativos = listaColaboradores
-              .GroupBy(x => x.MatriculaColaborador)
+              .GroupBy(x => new { x.CodigoDemanda, x.MatriculaColaborador })
               .Select(x =>
                  x.OrderByDescending(y => y.DataHora)
                  .First())
