@@ -70,15 +70,14 @@ namespace Dominio.DemandaTarefa.Servicos.Dados
             }).ToList();
 
             // The workers for every task are loaded in one query, not one query per task. Here the
-            // same grouping by worker number covers all of those tasks together, not each task on
-            // its own.
+            // grouping is by task and worker number, so each task is handled on its own.
             var colaboradores = _servicoBD.CarregarPorEspecificacoes(DemandaTarefaEspecificacao.CarregarColaboradoresTarefa(tarefas.Select(x => x.Codigo).ToList()));
 
             // Only each worker's latest record decides: grouping by worker number and taking the
             // newest DataHora means a worker who was added and later removed is left out, even
             // though an older record shows them as active.
             var ativos = colaboradores
-               .GroupBy(x => x.MatriculaColaborador)
+               .GroupBy(x => new { x.CodigoTarefa, x.MatriculaColaborador })
                .Select(x => x.OrderByDescending(y => y.DataHora).First())
                .Where(x => x.TipoAcao == (int)TipoAcoesColadorador.Ativo)
                .Select(item => new ColaboradoresRelatorioTarefa { Nome = item.NomeColaborador, Matricula = item.MatriculaColaborador, CodigoTarefa = item.CodigoTarefa });
@@ -126,9 +125,15 @@ namespace Dominio.DemandaTarefa.Servicos.Dados
 
         public GridDemanda CarregarGridDemandaPorCodigo(int codigoDemanda, int codigoEmpresa)
         {
+            // The demand is fetched by code; a missing demand or one of another company yields no
+            // result. A missing responsible user is allowed and gives an empty ResponsavelAbertura.
             var demanda = _servicoBD.CarregarPorCodigo<Demanda>(codigoDemanda);
-            // This dereferences demanda with no null check, so an unknown codigoDemanda fails
-            // here. A missing responsible user is allowed and gives an empty ResponsavelAbertura.
+
+            if (demanda == null || demanda.CodigoEmpresa != codigoEmpresa)
+            {
+                return null;
+            }
+
             var usuario = _servicoBD.CarregarPorCodigo<Usuario>(demanda.CodigoResponsavel);
 
             return new GridDemanda
@@ -238,7 +243,7 @@ namespace Dominio.DemandaTarefa.Servicos.Dados
                         {
                             CodigoGrupo = item.CodigoGrupo,
                             Matricula = item.ValorInteiro.Value,
-                            Nome = tabelaColaboradorDesc.FirstOrDefault(x => x.CodigoGrupo == item.CodigoGrupo).ValorString
+                            Nome = tabelaColaboradorDesc.FirstOrDefault(x => x.CodigoGrupo == item.CodigoGrupo)?.ValorString
                         });
                     }
                 }
