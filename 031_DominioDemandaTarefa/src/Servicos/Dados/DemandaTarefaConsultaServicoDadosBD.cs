@@ -236,6 +236,9 @@ namespace Dominio.DemandaTarefa.Servicos.Dados
                                             x => x.ApontamentoDemandas,
                                             x => x.ApontamentoDemandas.Select(y => y.FotoDemandas)).FirstOrDefault();
 
+            if (detalheDemanda == null)
+                return null;
+
             // Sorting happens in memory after the eager load of entries and their photos, so the
             // mapped result lists entries oldest first.
             detalheDemanda.ApontamentoDemandas = detalheDemanda.ApontamentoDemandas.OrderBy(x => x.Data).ToList();
@@ -464,7 +467,7 @@ namespace Dominio.DemandaTarefa.Servicos.Dados
 
         public IEnumerable<Fiscal> CarregarVinculacao_Fiscal_Regiao(int codigoEmpresa, int codigoGrupoPai)
         {
-            var vinculacao = CarregarVinculacaoFiscal(codigoEmpresa, codigoGrupoPai, VinculacaoDemandaTarefa.Fiscal_Regiao);
+            var vinculacao = CarregarVinculacaoFiscalInvertido(codigoEmpresa, codigoGrupoPai, VinculacaoDemandaTarefa.Fiscal_Regiao);
             return CarregarFiscais(codigoEmpresa).Where(x => vinculacao.Contains(x.CodigoGrupo)).ToList();
         }
 

@@ -39,9 +39,11 @@ namespace Dominio.DemandaTarefa.Servicos.Dados
         public Dominio.DemandaTarefa.ObjetoValor.DetalheDemanda CarregarDetalheDemanda(int codigoDemanda)
         {
             var demanda = _servico.CarregarDetalheDemanda(codigoDemanda);
+            if (demanda == null)
+                return null;
 
             // All three lookup tables are keyed by the demand's company, so the demand must be
-            // loaded first. A null demand from the wrapped service throws here.
+            // loaded first.
             IEnumerable<EntidadeTipoServico> tipoServicos = CarregarTiposServicosEmCache(demanda.CodigoEmpresa);
             IEnumerable<EntidadeSubTipoServico> subTipoServicos = CarregarSubTiposServicosEmCache(demanda.CodigoEmpresa);
             IEnumerable<EntidadeFiscal> fiscais = CarregarFiscaisEmCache(demanda.CodigoEmpresa);
