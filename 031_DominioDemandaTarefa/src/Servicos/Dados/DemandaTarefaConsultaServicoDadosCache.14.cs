@@ -21,6 +21,8 @@ namespace Dominio.DemandaTarefa.Servicos.Dados
         public GridTarefa CarregarGridTarefaPorCodigo(int codigoTarefa, int codigoEmpresa)
         {
             var tarefa = _servico.CarregarGridTarefaPorCodigo(codigoTarefa, codigoEmpresa);
+            if (tarefa == null)
+                return null;
 
             // Each lookup matches on CodigoGrupo and takes the first hit, so duplicate codes in a
             // cached table resolve to whichever entry comes first.
@@ -35,19 +37,19 @@ namespace Dominio.DemandaTarefa.Servicos.Dados
             {
                 Codigo = tarefa.Codigo,
                 CodigoMacroSetor = tarefa.CodigoMacroSetor,
-                MacroSetor = macroSetor.Descricao,
+                MacroSetor = macroSetor?.Descricao ?? "",
                 CodigoSetor = tarefa.CodigoSetor,
-                Setor = setor.Descricao,
+                Setor = setor?.Descricao ?? "",
                 CodigoRegiao = tarefa.CodigoRegiao,
-                Regiao = regiao.Descricao,
+                Regiao = regiao?.Descricao ?? "",
                 CodigoBairro = tarefa.CodigoBairro,
-                Bairro = bairro.Descricao,
+                Bairro = bairro?.Descricao ?? "",
                 CodigoFiscal = tarefa.CodigoFiscal,
                 Fiscal = fiscal.Count > 0 ? fiscal.FirstOrDefault().Descricao : "",
                 Status = tarefa.Status,
                 NomeStatus = tarefa.NomeStatus,
                 CodigoEquipe = tarefa.CodigoEquipe,
-                Equipe = equipe.Descricao,
+                Equipe = equipe?.Descricao ?? "",
                 QuantidadeApontamentos = tarefa.QuantidadeApontamentos,
                 StatusAgendamento = tarefa.StatusAgendamento,
                 DataHoraInicio = tarefa.DataHoraInicio,
@@ -65,6 +67,8 @@ namespace Dominio.DemandaTarefa.Servicos.Dados
         public GridDemanda CarregarGridDemandaPorCodigo(int codigoDemanda, int codigoEmpresa)
         {
             var demanda = _servico.CarregarGridDemandaPorCodigo(codigoDemanda, codigoEmpresa);
+            if (demanda == null)
+                return null;
 
             var macroSetor = CarregarMacroSetoresEmCache(codigoEmpresa).Where(a => a.CodigoGrupo == demanda.CodigoMacroSetor).FirstOrDefault();
             var setor = CarregarSetoresEmCache(codigoEmpresa).Where(a => a.CodigoGrupo == demanda.CodigoSetor).FirstOrDefault();
@@ -78,20 +82,20 @@ namespace Dominio.DemandaTarefa.Servicos.Dados
             {
                 Codigo = demanda.Codigo, 
                 CodigoMacroSetor = demanda.CodigoMacroSetor, 
-                MacroSetor = macroSetor.Descricao,
+                MacroSetor = macroSetor?.Descricao ?? "",
                 CodigoSetor = demanda.CodigoSetor,
-                Setor = setor.Descricao,
+                Setor = setor?.Descricao ?? "",
                 CodigoRegiao = demanda.CodigoRegiao,
-                Regiao = regiao.Descricao,
+                Regiao = regiao?.Descricao ?? "",
                 CodigoBairro = demanda.CodigoBairro,
-                Bairro = bairro.Descricao,
+                Bairro = bairro?.Descricao ?? "",
                 CodigoFiscal = demanda.CodigoFiscal,
                 Fiscal = fiscal.Count > 0 ? fiscal.FirstOrDefault().Descricao : "",
                 CodigoTipoServico = demanda.CodigoTipoServico,
                 CodigoSubTipoServico = demanda.CodigoSubTipoServico,
-                TipoServico = tiposServicos.Descricao + ", " + subtipoServico.Descricao,
-                Operacao = tiposServicos.Descricao,
-                SubTipoServico = subtipoServico.Descricao,
+                TipoServico = (tiposServicos?.Descricao ?? "") + ", " + (subtipoServico?.Descricao ?? ""),
+                Operacao = tiposServicos?.Descricao ?? "",
+                SubTipoServico = subtipoServico?.Descricao ?? "",
                 NomeSolicitante = demanda.NomeSolicitante,
                 EmailSolicitante = demanda.EmailSolicitante,
                 TelefoneSolicitante = demanda.TelefoneSolicitante, 
