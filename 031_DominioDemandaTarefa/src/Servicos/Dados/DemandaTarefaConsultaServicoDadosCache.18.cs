@@ -40,10 +40,9 @@ namespace Dominio.DemandaTarefa.Servicos.Dados
             IClienteGenerico client,
             int codigoMacroSetor)
         {
-            // The key holds no part of codigoMacroSetor, so a list loaded for one macro sector is
-            // returned for any other macro sector while the entry is cached.
+            // The key holds codigoMacroSetor, so each macro sector has its own cached list.
             var regioes = ServicoCache.Default
-                .ObterCacheDb("TabelaDinamica.Regioes.{0}", () => ObterTabelaDinamicaRegiaoNaoCache(client, codigoMacroSetor));
+                .ObterCacheDb("TabelaDinamica.Regioes.{0}." + codigoMacroSetor, () => ObterTabelaDinamicaRegiaoNaoCache(client, codigoMacroSetor));
             return regioes.Select(x => new Regiao(x.Item1, x.Item2)).ToList();
         }
 
@@ -56,10 +55,10 @@ namespace Dominio.DemandaTarefa.Servicos.Dados
             int codigoMacroSetor,
             int codigoRegiao)
         {
-            // The key ignores codigoMacroSetor and codigoRegiao, so the first filtered result is
-            // what later calls receive whatever codes they pass.
+            // The key holds codigoMacroSetor and codigoRegiao, so each combination has its own
+            // cached result.
             var setores = ServicoCache.Default
-                .ObterCacheDb("TabelaDinamica.Setores.{0}", () => ObterTabelaDinamicaSetorNaoCache(client, codigoMacroSetor, codigoRegiao));
+                .ObterCacheDb("TabelaDinamica.Setores.{0}." + codigoMacroSetor + "." + codigoRegiao, () => ObterTabelaDinamicaSetorNaoCache(client, codigoMacroSetor, codigoRegiao));
             return setores.Select(x => new Setor(x.Item1, x.Item2)).ToList();
         }
 
@@ -73,11 +72,10 @@ namespace Dominio.DemandaTarefa.Servicos.Dados
             int codigoRegiao,
             int codigoSetor)
         {
-            // The key ignores all three codes, and the same key is read by
-            // RetornarDescricaoMacroSetorRegiaoSetorBairro with a loader that takes no filters, so
-            // whichever runs first decides the cached list.
+            // The key holds all three codes, so it is kept apart from the unfiltered entry read by
+            // RetornarDescricaoMacroSetorRegiaoSetorBairro and from other combinations.
             var bairros = ServicoCache.Default
-                .ObterCacheDb("TabelaDinamica.Bairros.{0}", () => ObterTabelaDinamicaBairroNaoCache(client, codigoMacroSetor, codigoRegiao, codigoSetor));
+                .ObterCacheDb("TabelaDinamica.Bairros.{0}." + codigoMacroSetor + "." + codigoRegiao + "." + codigoSetor, () => ObterTabelaDinamicaBairroNaoCache(client, codigoMacroSetor, codigoRegiao, codigoSetor));
             return bairros.Select(x => new Bairro(x.Item1, x.Item2)).ToList();
         }
 
@@ -92,11 +90,10 @@ namespace Dominio.DemandaTarefa.Servicos.Dados
             int codigoSetor,
             int codigoBairro)
         {
-            // The key ignores all four codes and is shared with
-            // RetornarDescricaoMacroSetorRegiaoSetorBairro, so the first filtered or unfiltered
-            // load is what both methods see.
+            // The key holds all four codes, so it is kept apart from the unfiltered entry read by
+            // RetornarDescricaoMacroSetorRegiaoSetorBairro and from other combinations.
             var equipes = ServicoCache.Default
-                .ObterCacheDb("TabelaDinamica.Equipes.{0}", () => ObterTabelaDinamicaEquipeNaoCache(client, codigoMacroSetor, codigoRegiao, codigoSetor, codigoBairro));
+                .ObterCacheDb("TabelaDinamica.Equipes.{0}." + codigoMacroSetor + "." + codigoRegiao + "." + codigoSetor + "." + codigoBairro, () => ObterTabelaDinamicaEquipeNaoCache(client, codigoMacroSetor, codigoRegiao, codigoSetor, codigoBairro));
             return equipes.Select(x => new Equipe(x.Item1, x.Item2)).ToList();
         }
 
@@ -112,10 +109,10 @@ namespace Dominio.DemandaTarefa.Servicos.Dados
             int codigoBairro,
             int codigoEquipe)
         {
-            // This key is shared with ObterTabelaDinamicaSubtipoServico and takes none of the five
-            // codes, so both methods return the first list cached under it.
+            // This key is shared with ObterTabelaDinamicaSubtipoServico and holds all five codes,
+            // so both methods return the list cached for the codes passed.
             var tiposServicos = ServicoCache.Default.ObterCacheDb(
-                "TabelaDinamica.TiposServico.{0}",
+                "TabelaDinamica.TiposServico.{0}." + codigoMacroSetor + "." + codigoRegiao + "." + codigoSetor + "." + codigoBairro + "." + codigoEquipe,
                 () => ObterTabelaDinamicaTipoServicoNaoCache(client, codigoMacroSetor, codigoRegiao,
                                                                     codigoSetor, codigoBairro, codigoEquipe));
 
@@ -143,10 +140,9 @@ namespace Dominio.DemandaTarefa.Servicos.Dados
             int codigoBairro,
             int codigoEquipe)
         {
-            // The key ignores the five filter codes, so the first channel list loaded stays in
-            // place for every combination.
+            // The key holds the five filter codes, so each combination has its own channel list.
             var result = ServicoCache.Default.ObterCacheDb(
-                "TabelaDinamica.Canais.{0}",
+                "TabelaDinamica.Canais.{0}." + codigoMacroSetor + "." + codigoRegiao + "." + codigoSetor + "." + codigoBairro + "." + codigoEquipe,
                 () => ObterTabelaDinamicaCanaisNaoCache(client, codigoMacroSetor, codigoRegiao,
                                                                     codigoSetor, codigoBairro, codigoEquipe));
 
@@ -166,10 +162,9 @@ namespace Dominio.DemandaTarefa.Servicos.Dados
             int codigoBairro,
             int codigoEquipe)
         {
-            // The key ignores the five filter codes, so note types cached for one combination are
-            // returned for all of them.
+            // The key holds the five filter codes, so each combination has its own note types.
             var result = ServicoCache.Default.ObterCacheDb(
-                "TabelaDinamica.TiposNota.{0}",
+                "TabelaDinamica.TiposNota.{0}." + codigoMacroSetor + "." + codigoRegiao + "." + codigoSetor + "." + codigoBairro + "." + codigoEquipe,
                 () => ObterTabelaDinamicaTipoNotaNaoCache(client, codigoMacroSetor, codigoRegiao,
                                                                     codigoSetor, codigoBairro, codigoEquipe));
 
@@ -190,9 +185,9 @@ namespace Dominio.DemandaTarefa.Servicos.Dados
             int codigoEquipe)
         {
             // The key text names demand codes rather than doc origin; it must stay in step with
-            // any other reader of this entry, and it ignores the filter codes.
+            // any other reader of this entry, and it holds the filter codes.
             var result = ServicoCache.Default.ObterCacheDb(
-                "TabelaDinamica.CodigosDemanda.{0}",
+                "TabelaDinamica.CodigosDemanda.{0}." + codigoMacroSetor + "." + codigoRegiao + "." + codigoSetor + "." + codigoBairro + "." + codigoEquipe,
                 () => ObterTabelaDinamicaDocOrigemNaoCache(client, codigoMacroSetor, codigoRegiao,
                                                                     codigoSetor, codigoBairro, codigoEquipe));
 
@@ -212,10 +207,10 @@ namespace Dominio.DemandaTarefa.Servicos.Dados
             int codigoBairro,
             int codigoEquipe)
         {
-            // The key ignores the five filter codes, so the first tracking channel list loaded is
-            // returned for every combination.
+            // The key holds the five filter codes, so each combination has its own tracking
+            // channel list.
             var result = ServicoCache.Default.ObterCacheDb(
-                "TabelaDinamica.CanaisRastreio.{0}",
+                "TabelaDinamica.CanaisRastreio.{0}." + codigoMacroSetor + "." + codigoRegiao + "." + codigoSetor + "." + codigoBairro + "." + codigoEquipe,
                 () => ObterTabelaDinamicaCanalRastreioNaoCache(client, codigoMacroSetor, codigoRegiao,
                                                                     codigoSetor, codigoBairro, codigoEquipe));
 
@@ -251,10 +246,9 @@ namespace Dominio.DemandaTarefa.Servicos.Dados
             int codigoBairro,
             int codigoEquipe)
         {
-            // The key ignores the five filter codes, so measures cached for one combination are
-            // returned for all of them.
+            // The key holds the five filter codes, so each combination has its own measures.
             var medidas = ServicoCache.Default
-                .ObterCacheDb("TabelaDinamica.Medidas.{0}", () => ObterTabelaDinamicaMedidasNaoCache(client, codigoMacroSetor, codigoRegiao, codigoSetor, codigoBairro, codigoEquipe));
+                .ObterCacheDb("TabelaDinamica.Medidas.{0}." + codigoMacroSetor + "." + codigoRegiao + "." + codigoSetor + "." + codigoBairro + "." + codigoEquipe, () => ObterTabelaDinamicaMedidasNaoCache(client, codigoMacroSetor, codigoRegiao, codigoSetor, codigoBairro, codigoEquipe));
             return medidas.Select(x => new Medidas(x.Item1, x.Item2, x.Item3)).ToList();
         }
 
@@ -268,8 +262,8 @@ namespace Dominio.DemandaTarefa.Servicos.Dados
             // no rows, every filtered list below comes out empty.
             var niveisAcesso = client.GetObject<IEnumerable<NivelAcessoBairro>>("DemandaTarefa/Consulta/NivelAcessoBairro?usuario={0}".FormatoParaUrl(usuarioLogado));
 
-            // These loaders take no filter codes, but an entry already cached by a filtered method
-            // would be reused as is; the Where clauses below only shrink that list further.
+            // These loaders take no filter codes, and filtered methods cache under their own keys;
+            // the Where clauses below only shrink the full list.
             var macrosetores = ServicoCache.Default
                 .ObterCacheDb("TabelaDinamica.MacroSetores.{0}", () => ObterTabelaDinamicaMacroSetorNaoCache(client));
             var regioes = ServicoCache.Default
@@ -324,7 +318,7 @@ namespace Dominio.DemandaTarefa.Servicos.Dados
             // This reads the same key as ObterTabelaDinamicaTipoServicoSubtipo and returns the
             // bare list rather than the ESESG50Ov wrapper.
             var tiposServicos = ServicoCache.Default.ObterCacheDb(
-                "TabelaDinamica.TiposServico.{0}",
+                "TabelaDinamica.TiposServico.{0}." + codigoMacroSetor + "." + codigoRegiao + "." + codigoSetor + "." + codigoBairro + "." + codigoEquipe,
                 () => ObterTabelaDinamicaTipoServicoNaoCache(client, codigoMacroSetor, codigoRegiao,
                                                                     codigoSetor, codigoBairro, codigoEquipe));
 
