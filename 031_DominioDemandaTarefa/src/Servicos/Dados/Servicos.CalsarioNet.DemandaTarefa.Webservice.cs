@@ -168,7 +168,7 @@ namespace Dominio.DemandaTarefa.Servicos.Dados
         {
             // The link kind is Fiscal_Regiao, yet the result is filtered from the inspectors
             // cache, so the codes returned are matched against inspector group codes.
-            var vinculacao = _servico.CarregarVinculacaoFiscal(codigoEmpresa, codigoGrupoPai, Enumeradores.VinculacaoDemandaTarefa.Fiscal_Regiao);
+            var vinculacao = _servico.CarregarVinculacaoFiscalInvertido(codigoEmpresa, codigoGrupoPai, Enumeradores.VinculacaoDemandaTarefa.Fiscal_Regiao);
 
             if (vinculacao != null)
             {
