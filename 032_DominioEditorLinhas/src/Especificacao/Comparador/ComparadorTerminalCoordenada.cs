@@ -4,8 +4,8 @@ using System.Collections.Generic;
 namespace Dominio.EditorLinhas.Especificacao.Comparador
 {
     /// <summary>
-    /// Two terminals count as equal when CodigoGrupoEntidade matches, but the hash is taken from
-    /// Codigo. A null argument throws.
+    /// Two terminals count as equal when CodigoGrupoEntidade matches, and the hash is taken from
+    /// CodigoGrupoEntidade. A null argument throws.
     /// </summary>
     public class ComparadorTerminalCoordenada : IEqualityComparer<TerminalOV>
     {
@@ -18,7 +18,7 @@ namespace Dominio.EditorLinhas.Especificacao.Comparador
 
         public int GetHashCode(TerminalOV obj)
         {
-            return obj.Codigo.GetHashCode();
+            return obj.CodigoGrupoEntidade.GetHashCode();
         }
     }
 }
