@@ -126,12 +126,12 @@ namespace Dominio.EditorLinhas.Servicos.Aplicacao
         }
 
         /// <summary>
-        /// Disposes the client it was given, which its owner also disposes.
+        /// Releases its references; the client it was given is disposed by its owner.
         /// </summary>
         public void Dispose()
         {
             _cache = null;
-            _client.Dispose();
+            _client = null;
         }
     }
 }
