@@ -85,6 +85,8 @@ namespace Dominio.EditorRD.Especificacao.Comandos.Manipuladores
                         // have just been soft-deleted.
                         Repositorio.Adicionar(historico);
 
+                        transaction.Commit();
+
                         return new RespostaComandoGenerico<string>
                         {
                             IsSucesso = true,
