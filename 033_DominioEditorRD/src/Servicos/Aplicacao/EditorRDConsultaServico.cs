@@ -483,8 +483,8 @@ namespace Dominio.EditorRD.Servicos.Aplicacao
             {
                 // Requisição para obter o token
                 var nvc = new List<KeyValuePair<string, string>>{
-                        new KeyValuePair<string, string>("client_id", "<client-id>"),
-                        new KeyValuePair<string, string>("client_secret", "<client-secret>"),
+                        new KeyValuePair<string, string>("client_id", ConfigurationManager.AppSettings["HistoricoRastreamentoClientId"]),
+                        new KeyValuePair<string, string>("client_secret", ConfigurationManager.AppSettings["HistoricoRastreamentoClientSecret"]),
                         new KeyValuePair<string, string>("grant_type", "client_credentials"),
                         new KeyValuePair<string, string>("scope", "Dalnolia.Services.ProCollect.HistoricoRastreamento.Api")
                             };
