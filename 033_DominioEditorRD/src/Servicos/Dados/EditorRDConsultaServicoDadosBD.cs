@@ -800,9 +800,8 @@ namespace Dominio.EditorRD.Servicos.Dados
 
                 var apontamentos = _servicoBD.CarregarPorEspecificacoes(EspecificacaoEditorRD.CarregarApontamentos(setorRealizado.CodigoVeiculo.Value, setorRealizado.DataHoraInicio.Value, data)).ToList();
 
-                // Max throws when the window holds no apontamentos, because the list is never
-                // null.
-                return apontamentos != null && apontamentos.Max(a => a.DataHora) < DateTime.Now.AddDays(-1) ? true : false;
+                // A window without apontamentos returns false.
+                return apontamentos != null && apontamentos.Any() && apontamentos.Max(a => a.DataHora) < DateTime.Now.AddDays(-1) ? true : false;
             }
 
             return true;
