@@ -254,6 +254,9 @@ namespace Dominio.EditorRotas.Comandos.ManipuladorComandos
                                 INTO :CODIGOPACMAN, :CODIGOTRECHOTEMP
                             DO
                             BEGIN
+                                PTINICIO = NULL;
+                                PTFIM = NULL;
+                                CODIGOTRECHO = NULL;
                                 SELECT PT_INICIO, PT_FIM 
                                 FROM ROTAS_TRECHOS_TMP 
                                 WHERE CODIGO = :CODIGOTRECHOTEMP
