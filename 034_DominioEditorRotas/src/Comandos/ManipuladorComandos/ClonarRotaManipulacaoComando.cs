@@ -82,11 +82,10 @@ namespace Dominio.EditorRotas.Comandos.ManipuladorComandos
                     {
                         if (string.IsNullOrEmpty(trecho.Instrucao))
                         {
-                            // Instruction lists are indexed by point order, so a segment with
-                            // Sequencia n takes the instruction of the n-th distinct point; this
-                            // relies on segment sequences starting at 1 and matching point
-                            // sequences.
-                            trecho.Instrucao = trecho.Sequencia.HasValue ? instrucoes[trecho.Sequencia.Value - 1].ToString() : null;
+                            // instrucoes holds one entry per distinct point, the first point
+                            // included, so the segment's last point is read at PtFim-1. A segment
+                            // with no PtFim gets no instruction.
+                            trecho.Instrucao = trecho.PtFim.HasValue ? instrucoes[trecho.PtFim.Value - 1].ToString() : null;
                             Repositorio.Atualizar(trecho);
                         }
                     }
@@ -179,13 +178,13 @@ namespace Dominio.EditorRotas.Comandos.ManipuladorComandos
                 {
                     var isToRight = IsToRight(next, previous);
                     if (angle > 0 && angle <= 10)
-                        stop = (isToRight ? EnumRotasTrechosInstrucoes.SigaLevementeADireita : EnumRotasTrechosInstrucoes.SigaLevementeAEsquerda);
+                        stop = (isToRight ? EnumRotasTrechosInstrucoes.VireAcentuadamenteADireita : EnumRotasTrechosInstrucoes.VireAcentuadamenteAEsquerda);
                     else if (angle > 10 && angle <= 45)
                         stop = (isToRight ? EnumRotasTrechosInstrucoes.SigaDiagonalDireita : EnumRotasTrechosInstrucoes.SigaDiagonalEsquerda);
                     else if (angle > 45 && angle <= 135)
                         stop = isToRight ? EnumRotasTrechosInstrucoes.VireADireita : EnumRotasTrechosInstrucoes.VireAEsquerda;
                     else if (angle > 135 && angle <= 170)
-                        stop = isToRight ? EnumRotasTrechosInstrucoes.VireAcentuadamenteADireita : EnumRotasTrechosInstrucoes.VireAcentuadamenteAEsquerda;
+                        stop = isToRight ? EnumRotasTrechosInstrucoes.SigaLevementeADireita : EnumRotasTrechosInstrucoes.SigaLevementeAEsquerda;
                     else if (angle > 170 && angle <= 180)
                         stop = EnumRotasTrechosInstrucoes.SigaEmFrente;
                 }
