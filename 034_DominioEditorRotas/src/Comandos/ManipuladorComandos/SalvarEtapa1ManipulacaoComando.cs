@@ -248,9 +248,9 @@ namespace Dominio.EditorRotas.Comandos.ManipuladorComandos
                 x.TransversalInicio = string.Empty;
                 x.TransversalFim = string.Empty;
                 x.PossuiGeocode = "F";
-                // Sequencia is 1-based, so instrucoes is read at Sequencia-1. A segment with no
-                // Sequencia gets the literal NULL.
-                x.Instrucao = x.Sequencia.HasValue ? string.Format("'{0}'", instrucoes[x.Sequencia.Value - 1]) : "NULL";
+                // instrucoes excludes the first point, so the segment's last point is read at
+                // PtFim-2. A segment with no PtFim gets the literal NULL.
+                x.Instrucao = x.PtFim.HasValue ? string.Format("'{0}'", instrucoes[x.PtFim.Value - 2]) : "NULL";
 
                 // Single quotes are doubled because the value is placed inside a quoted SQL
                 // literal.
