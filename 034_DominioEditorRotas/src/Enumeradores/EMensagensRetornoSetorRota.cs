@@ -204,10 +204,10 @@ namespace Dominio.EditorRotas.Enumeradores
         ProibidaPermissaoEditarRota = 44,
 
         /// <summary>
-        /// This member shares its key with Etapa2ParaEtapa3. A key lookup therefore returns the
-        /// same translation for both, even though their Description texts differ.
+        /// This member has its own key, separate from Etapa2ParaEtapa3, since their Description
+        /// texts differ.
         /// </summary>
-        [ChaveXmlAttribute("/bus_coleta/dominio/editor_rotas/Etapa2ParaEtapa3")]
+        [ChaveXmlAttribute("/bus_coleta/dominio/editor_rotas/Etapa1ParaEtapa2")]
         [Description("Classifique os trechos da rota para avançar.")]
         Etapa1ParaEtapa2 = 45,
 
