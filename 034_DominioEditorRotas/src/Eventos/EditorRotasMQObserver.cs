@@ -30,7 +30,9 @@ namespace Dominio.EditorRotas.Eventos {
 
         private Object ProcessarEventos(MensagemMQ mensagem)
         {
-            listeners.ForEach(l =>
+            List<IEditorRotasListener> copia;
+            lock (_lock) copia = new List<IEditorRotasListener>(listeners);
+            copia.ForEach(l =>
             {
                 // The message is deserialized once per listener, so each listener gets its own
                 // event object; with no listeners nothing is deserialized.
@@ -39,9 +41,9 @@ namespace Dominio.EditorRotas.Eventos {
 
             return mensagem;
         }
-        public void RemoverListener(IEditorRotasListener listener) => listeners.Remove(listener);
+        public void RemoverListener(IEditorRotasListener listener) { lock (_lock) listeners.Remove(listener); }
 
-        public void RegistrarListener(IEditorRotasListener listener) => listeners.Add(listener);
+        public void RegistrarListener(IEditorRotasListener listener) { lock (_lock) listeners.Add(listener); }
 
         /// <summary>
         /// Caso for preciso manter subscribes, isso irá manter.
@@ -51,7 +53,7 @@ namespace Dominio.EditorRotas.Eventos {
         {
             // Copy the listeners first, because Dispose sets the list to null.
             var temporario = new List<IEditorRotasListener>();
-            temporario.AddRange(this.listeners);
+            lock (_lock) temporario.AddRange(this.listeners);
             Dispose();
             lock (_lock)
             {
@@ -60,7 +62,7 @@ namespace Dominio.EditorRotas.Eventos {
                 if (instance == this) instance = null;
             }
             Instance();
-            instance.listeners.AddRange(temporario);
+            lock (_lock) instance.listeners.AddRange(temporario);
         }
 
         #region IDisposable Support
