@@ -69,9 +69,9 @@ namespace Dominio.EditorRotas.ObjetoValor
         public double KmManualValue { get { return _KmManual.HasValue ? (_KmManual.Value / 1000.0) : 0; } }
 
         /// <summary>
-        /// Divides by 1000 and keeps the same number, only swapping the suffix: 1500 gives "1.500
-        /// km", 800 gives "0.800 m". Exactly 1000 gives "1.000 m" because the test is strictly
-        /// greater than 1.
+        /// Divides by 1000 for the km suffix and keeps the raw value for the m suffix: 1500 gives
+        /// "1.500 km", 800 gives "800.000 m". Exactly 1000 gives "1000.000 m" because the test is
+        /// strictly greater than 1.
         /// </summary>
         private string CalculoKm(long? valor)
         {
@@ -81,7 +81,7 @@ namespace Dominio.EditorRotas.ObjetoValor
             if (valConvertido > 1)
                 return string.Format("{0:0.000} km", valConvertido);
             else
-                return string.Format("{0:0.000} m", valConvertido);
+                return string.Format("{0:0.000} m", valor.Value);
         }
 
         public int EficienciaSetor { get; set; }
