@@ -149,8 +149,8 @@ namespace Dominio.EditorRotas.ObjetoValor
         }
 
         /// <summary>
-        /// Same rule as the grid row: value divided by 1000, "km" only above 1, otherwise the same
-        /// number labelled "m".
+        /// Value divided by 1000 and labelled "km" only above 1, otherwise the raw value labelled
+        /// "m".
         /// </summary>
         private string CalculoKm(int? valor)
         {
@@ -160,7 +160,7 @@ namespace Dominio.EditorRotas.ObjetoValor
             if (valConvertido > 1)
                 return string.Format("{0:0.000} km", valConvertido);
             else
-                return string.Format("{0:0.000} m", valConvertido);
+                return string.Format("{0} m", valor.Value);
         }
 
         private string FormataData(DateTime? data)
