@@ -33,7 +33,7 @@ namespace Dominio.EditorRotas.Util
         /// A point is kept only when the heading from the last kept point to it differs from its
         /// onward heading by more than toleranciaAngulacao degrees. The first and last points are
         /// always kept. Example: last kept point (0,0), point (0,1), next point (1,1): the headings
-        /// are 180 and -90, a difference of 270, so the point is kept.
+        /// are 180 and -90, a wrapped difference of 90, so the point is kept for smaller tolerances.
         /// </summary>
         public static IEnumerable<PontosRota> ComprimirPontos(this IEnumerable<PontosRota> pontosRota, double toleranciaAngulacao)
         {
@@ -61,9 +61,11 @@ namespace Dominio.EditorRotas.Util
                 anguloInicial = GetAngulo(pontoInicial, pontosRota.ElementAt(i));
                 double anguloFinal = GetAngulo(pontosRota.ElementAt(i), pontosRota.ElementAt(i + 1));
 
-                // The difference is taken as a plain absolute value, with no wrapping at 360
+                // The difference is taken as an absolute value wrapped into the range 0 to 180
                 // degrees.
-                if (Math.Abs(anguloInicial - anguloFinal) > toleranciaAngulacao)
+                double diferencaAngulo = Math.Abs(anguloInicial - anguloFinal);
+                if (diferencaAngulo > 180.0) diferencaAngulo = 360.0 - diferencaAngulo;
+                if (diferencaAngulo > toleranciaAngulacao)
                 {
                     pontosComprimidos.Add(pontosRota.ElementAt(i));
                     // Later headings are measured from this newly kept point, so small turns build
