@@ -357,8 +357,8 @@ namespace Dominio.Motoristas.Especificacao
         }
 
         /// <summary>
-        /// Matches alarm types whose event code is in the list. An empty list leaves the expression
-        /// null.
+        /// Matches alarm types whose event code is in the list. An empty list matches no alarm
+        /// type.
         /// </summary>
         public static IEspecificacao<TipoAlarmeMotorista> CarregarTiposAlarmesMotoristasPorCodigo(IEnumerable<int> listaAlarmes)
         {
@@ -373,6 +373,9 @@ namespace Dominio.Motoristas.Especificacao
                 else
                     exp2 = exp2.Compose(v => v.CodigoAlarmeEvento.Equals(codev), Expression.Or);
             }
+
+            if (exp2 == null)
+                exp2 = v => false;
 
             if (porTodos == null)
                 porTodos = new EspecificacaoDireta<TipoAlarmeMotorista>(exp2);
