@@ -465,8 +465,7 @@ namespace Dominio.Motoristas.Servicos.Dados
         }
 
         /// <summary>
-        /// Always returns a fresh RespostaComando, even when an exception was caught and logged.
-        /// Callers cannot tell success from failure.
+        /// An exception is logged and returned as a failed response with its message.
         /// </summary>
         private RespostaComando TratarMultiplasVinculacoesAlarmes(List<int> comando, IEnumerable<VeiculoAlarme> veiculosAlarme)
         {
@@ -494,9 +493,14 @@ namespace Dominio.Motoristas.Servicos.Dados
             catch (Exception ex)
             {
                 Logger.Error(ex);
+                RespostaComando retornoErro = new RespostaComando();
+                retornoErro.Sucesso = false;
+                retornoErro.MensagemErro = ex.Message;
+                return retornoErro;
             }
 
             RespostaComando retorno = new RespostaComando();
+            retorno.Sucesso = true;
             return retorno;
         }
 
