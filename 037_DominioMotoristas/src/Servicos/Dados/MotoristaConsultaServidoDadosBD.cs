@@ -482,14 +482,14 @@ namespace Dominio.Motoristas.Servicos.Dados
                     }
                     else
                     {
-                        x.Ocorrencia = listOcorrencia.FirstOrDefault(z => z.CODIGO == x.CodigoAlarmeEvento).DESCRICAO;
+                        x.Ocorrencia = listOcorrencia.FirstOrDefault(z => z.CODIGO == x.CodigoAlarmeEvento)?.DESCRICAO;
                     }
 
                     var seconds = alarmeVeiculo.DataHoraFim != null ? tempoAlarme.TotalSeconds : 0;
                     // The "mm\:ss" format drops hours, so a 1h05m alarm shows as "05:00s".
                     x.TempoTotalAlarme = seconds > 0 ? TimeSpan.FromSeconds(seconds).ToString("mm\\:ss") + "s" : "";
                     x.ObservacaoTratamento = string.IsNullOrEmpty(alarmeVeiculo.Observacao) ? "Sem observações de tratamento para esse alarme" : alarmeVeiculo.Observacao;
-                    if (alarmeVeiculo.CodigoLinha.HasValue)
+                    if (alarmeVeiculo.CodigoLinha.HasValue && alarmeVeiculo.CodigoRegistroTerminal.HasValue)
                         x.CodigoRegistroTerminal = alarmeVeiculo.CodigoRegistroTerminal.Value;
 
                     if (string.IsNullOrEmpty(x.InformacoesAdicionais))
