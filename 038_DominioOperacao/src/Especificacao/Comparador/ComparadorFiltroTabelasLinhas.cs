@@ -14,6 +14,6 @@ namespace Dominio.Operacao.Especificacao.Comparador {
 		/// </summary>
 		public bool Equals(FiltroTabelasLinhas x, FiltroTabelasLinhas y) => x.IdentificadorLinha == y.IdentificadorLinha && x.IdentificadorTabela == y.IdentificadorTabela;
 
-		public int GetHashCode(FiltroTabelasLinhas obj) => obj.Codigo.GetHashCode() + obj.IdentificadorTabela.GetHashCode();
+		public int GetHashCode(FiltroTabelasLinhas obj) => obj.IdentificadorLinha.GetHashCode() + obj.IdentificadorTabela.GetHashCode();
 	}
 }
