@@ -17,7 +17,7 @@ namespace Dominio.Operacao.Especificacao.Comparador {
 			else
 				if (!string.IsNullOrWhiteSpace(x.Identificador))
 				return x.Codigo.Equals(y.Codigo) && x.Identificador.Equals(y.Identificador) && x.Descricao.Equals(y.Descricao);
-			else return x.Codigo < y.Codigo;
+			else return x.Codigo.Equals(y.Codigo);
 		}
 
 		public int GetHashCode(LinhaDE obj) => obj.Codigo.GetHashCode();
