@@ -11,6 +11,6 @@ namespace Dominio.Operacao.Especificacao.Comparador {
 		/// </summary>
 		public bool Equals(Linha x, Linha y) => x.Descricao.Equals(y.Descricao) && x.Identificador.Equals(y.Identificador);
 
-		public int GetHashCode(Linha obj) => obj.Codigo.GetHashCode() + obj.Identificador.GetHashCode();
+		public int GetHashCode(Linha obj) => obj.Descricao.GetHashCode() + obj.Identificador.GetHashCode();
 	}
 }
