@@ -12,6 +12,6 @@ namespace Dominio.Operacao.Especificacao.Comparador {
 		/// </summary>
 		public bool Equals(PontosOnibusCoordenadas x, PontosOnibusCoordenadas y) => x.CodigoGrupoEntidade == y.CodigoGrupoEntidade;
 
-		public int GetHashCode(PontosOnibusCoordenadas obj) => obj.Codigo.GetHashCode();
+		public int GetHashCode(PontosOnibusCoordenadas obj) => obj.CodigoGrupoEntidade.GetHashCode();
 	}
 }
