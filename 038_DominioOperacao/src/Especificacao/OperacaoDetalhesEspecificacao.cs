@@ -267,12 +267,16 @@ namespace Dominio.Operacao.Especificacao
         {
             Especificacao<LinhaEnlace> esp = new VerdadeiroEspecificacao<LinhaEnlace>();
 
-            // Each code is ANDed, so every code in the list must equal the same CodigoLinha for a
-            // row to match.
+            // The codes are ORed, so a row matches when its CodigoLinha equals any code in the list.
+            Especificacao<LinhaEnlace> filtroCodigos = null;
             foreach (var codigoLinha in codigosLinhas)
             {
-                esp &= new EspecificacaoDireta<LinhaEnlace>(t => t.CodigoLinha == codigoLinha);
+                Especificacao<LinhaEnlace> porCodigo = new EspecificacaoDireta<LinhaEnlace>(t => t.CodigoLinha == codigoLinha);
+                filtroCodigos = filtroCodigos == null ? porCodigo : filtroCodigos | porCodigo;
             }
+
+            if (filtroCodigos != null)
+                esp &= filtroCodigos;
 
             // Rows flagged as deleted are excluded, and the active flag is not checked here.
             esp &= new EspecificacaoDireta<LinhaEnlace>(t => t.Apagado.Equals("F"));
