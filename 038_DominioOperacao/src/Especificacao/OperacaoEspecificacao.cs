@@ -302,7 +302,7 @@ namespace Dominio.Operacao.Especificacao
                 }
                 else if (statusFcv.Equals(StatusFCV.Finalizada) && fcv.Status.Equals(StatusFCV.Finalizada) && dataFimRealizado.HasValue)
                 {
-                    var arrayEstados = estadosFCVFinalizada.Split(',');
+                    var arrayEstados = (estadosFCVFinalizada ?? string.Empty).Split(',');
                     // Split on an empty string returns one empty element, so an empty state list
                     // arrives here as [""]. Checking only the first element sends that case to a
                     // date-only match.
