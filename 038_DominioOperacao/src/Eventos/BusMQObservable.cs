@@ -92,7 +92,14 @@ namespace Dominio.Operacao.Eventos
         {
             while (!notificadoServidorDados)
             {
-                CarregarFCVsServidorDados();                
+                try
+                {
+                    CarregarFCVsServidorDados();
+                }
+                catch (Exception ex)
+                {
+                    Logger.Error(ex);
+                }
                 Thread.Sleep(10 * 1000);
             }
         }
@@ -362,8 +369,8 @@ namespace Dominio.Operacao.Eventos
 							resumoFcv.IdentificadorLinha = fcvOP.IdentificadorLinha;
 							resumoFcv.IdentificadorTabela = fcvOP.IdentificadorTabela;
 							resumoFcv.IdentificadorVeiculo = fcvOP.Veiculo.IdentificadorVeiculo;
-							resumoFcv.ViagensPrevistas = fcvOP.ViagensPrevistas.Value;
-							resumoFcv.ViagensRealizadas = fcvOP.ViagensRealizadas.Value;
+							resumoFcv.ViagensPrevistas = (fcvOP.ViagensPrevistas.HasValue ? fcvOP.ViagensPrevistas.Value : 0);
+							resumoFcv.ViagensRealizadas = (fcvOP.ViagensRealizadas.HasValue ? fcvOP.ViagensRealizadas.Value : 0);
 							resumoFcv.DescricaoLinha = fcvOP.DescricaoLinha;
 						}
 						listeners?.ForEach(l => { if (l == null) return; l.AoAtualizarFcvPorAlarme(resumoFcv); });
@@ -400,12 +407,22 @@ namespace Dominio.Operacao.Eventos
 		#region Methods
 		public void RegistrarListener(IRalriLioListener listener)
 		{
-			listeners = listeners ?? new List<IRalriLioListener>();
-			listeners.Add(listener);
+			lock (_lock)
+			{
+				// A new list is published so that a dispatch already iterating the old one is not disturbed.
+				listeners = new List<IRalriLioListener>(listeners ?? new List<IRalriLioListener>()) { listener };
+			}
 		}
 		public void RemoverListener(IRalriLioListener listener)
 		{
-			listeners?.Remove(listener);
+			lock (_lock)
+			{
+				if (listeners == null)
+					return;
+				var copia = new List<IRalriLioListener>(listeners);
+				copia.Remove(listener);
+				listeners = copia;
+			}
 		}
 		public void Dispose()
 		{
