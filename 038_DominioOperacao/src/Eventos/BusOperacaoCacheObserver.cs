@@ -259,6 +259,8 @@ namespace Dominio.Operacao.Eventos
                 }
                 else
                 {
+                    if (fcv.EnlaceAtual.PontosOnibus == null)
+                        fcv.EnlaceAtual.PontosOnibus = new List<PontoOnibusTR>();
                     fcv.EnlaceAtual.PontosOnibus.Add(pontoOnibus);
                 }
             }
