@@ -31,6 +31,11 @@ namespace Dominio.Operacao.Eventos
         /// </summary>
         private readonly FbRemoteEvent events;
 
+        /// <summary>
+        /// Indica se a escuta dos eventos foi iniciada com sucesso
+        /// </summary>
+        private readonly bool ativo;
+
         #endregion Variáveis
 
         #region Construtores
@@ -68,12 +73,15 @@ namespace Dominio.Operacao.Eventos
 
                     instance = instance ?? new LinhasEventos(connection);
                 };
+
+                ativo = true;
             }
             catch (Exception ex)
             {
-                // Construction errors are only logged. The object is still stored by Instance, so
-                // later calls do not retry.
+                // Construction errors are logged and the connection is released. Instance does not
+                // keep an inactive object, so later calls try again.
                 Logger.Error(ex);
+                conn?.Dispose();
             }
         }
 
@@ -89,7 +97,8 @@ namespace Dominio.Operacao.Eventos
         {
             // Only the first call's connection is used, and later calls return the stored
             // instance.
-            instance = instance ?? new LinhasEventos(connection);
+            if (instance == null || !instance.ativo)
+                instance = new LinhasEventos(connection);
 
             return instance;
         }
