@@ -192,8 +192,8 @@ namespace Dominio.Operacao.Eventos
                                 break;
                             }
                         } else {
-                            if (CodigoFcv == fcv.Codigo) {
-                                var contador = _servico.CarregarContadorPorFCV(fcv.Codigo, CodigoUsuario);
+                            if (!listaFcvs.Any(f => f != null && f.Codigo == CodigoFcv)) {
+                                var contador = _servico.CarregarContadorPorFCV(CodigoFcv, CodigoUsuario);
                                 var valor = new {
                                     codigo = contador.CodigoLinhaTabela,
                                     qtdPendentes = contador.QtdAlarmesPendentes,
