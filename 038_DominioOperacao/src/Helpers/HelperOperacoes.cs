@@ -24,7 +24,7 @@ namespace Dominio.Operacao.Helpers
 
                 // Flags are recomputed each time the list is assigned, against the clock at that
                 // moment.
-                _operacoes?.ForEach(o => o.isFeriado = (o.HoraInicioVerao >= DateTime.Now && o.HoraFimVerao <= DateTime.Now));
+                _operacoes?.ForEach(o => o.isFeriado = (o.HoraInicioVerao <= DateTime.Now && o.HoraFimVerao >= DateTime.Now));
 
             }
         }
