@@ -99,7 +99,7 @@ namespace Dominio.Operacao.ObjetoValor
                         return null;
 
                     if (CodigoRegistroTerminal.HasValue && LinhasTabelas.Terminais != null && LinhasTabelas.Terminais.Count > 0)
-                        _terminalInicio = LinhasTabelas.Terminais.FirstOrDefault(x => x.Codigo == CodigoRegistroTerminal.Value);
+                        _terminalInicio = LinhasTabelas.Terminais.FirstOrDefault(x => x != null && x.Codigo == CodigoRegistroTerminal.Value);
                     
                 }
 
@@ -124,7 +124,7 @@ namespace Dominio.Operacao.ObjetoValor
                     // End terminal is the one whose code is the start code plus one, so it relies
                     // on consecutive terminal codes.
                     if (CodigoRegistroTerminal.HasValue && LinhasTabelas.Terminais != null && LinhasTabelas.Terminais.Count > 0 )
-                        _terminalFim = LinhasTabelas.Terminais.FirstOrDefault(x => x.Codigo == CodigoRegistroTerminal.Value + 1);
+                        _terminalFim = LinhasTabelas.Terminais.FirstOrDefault(x => x != null && x.Codigo == CodigoRegistroTerminal.Value + 1);
                 }
 
                 return _terminalFim;
