@@ -25,11 +25,11 @@ namespace Dominio.Operacao.ObjetoValor.Cortex
         /// </summary>
         public string DDATA { get { return (this._datahora.HasValue ? "D" + (this._datahora.Value).ToString("yyyyMMddHHmmss") : "NULL"); } }
         /// <summary>
-        /// The text fields are not null-checked; an unset value throws on read.
+        /// The text fields are sent as the literal NULL when unset.
         /// </summary>
-        public string CAMPO1 { get { return (this._motorista).ToString(); } }
-        public string CAMPO2 { get { return (this._cobrador).ToString(); } }
-        public string CAMPO3 { get { return (this._linha).ToString(); } }
+        public string CAMPO1 { get { return (this._motorista ?? "NULL").ToString(); } }
+        public string CAMPO2 { get { return (this._cobrador ?? "NULL").ToString(); } }
+        public string CAMPO3 { get { return (this._linha ?? "NULL").ToString(); } }
         public string SOLICITACAO { get { return "INF"; } }
     }
 }
