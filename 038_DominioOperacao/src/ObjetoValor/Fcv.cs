@@ -186,9 +186,9 @@ namespace Dominio.Operacao.ObjetoValor
         public List<LinhaTerminal> BuscaTerminaisPorDataCorte(DateTime dtDe, DateTime dtAte)
         {
 
-            // The third clause needs SaidaPrevista before dtDe and after dtAte, so it matches only
-            // when dtDe is later than dtAte.
-            List<LinhaTerminal> t = (from x in LinhasTerminaisOrigem where (x.ChegadaPrevista >= dtDe && x.ChegadaPrevista <= dtAte) || (x.SaidaPrevista >= dtDe && x.SaidaPrevista <= dtAte) || ((x.SaidaPrevista < dtDe) && (x.SaidaPrevista > dtAte)) select x).ToList();
+            // The third clause matches terminals whose ChegadaPrevista is before dtDe and whose
+            // SaidaPrevista is after dtAte, spanning the whole range.
+            List<LinhaTerminal> t = (from x in LinhasTerminaisOrigem where (x.ChegadaPrevista >= dtDe && x.ChegadaPrevista <= dtAte) || (x.SaidaPrevista >= dtDe && x.SaidaPrevista <= dtAte) || ((x.ChegadaPrevista < dtDe) && (x.SaidaPrevista > dtAte)) select x).ToList();
             return t;
         }
 
