@@ -189,7 +189,7 @@ namespace Dominio.Operacao.ObjetoValor
                     {
                         Value = v.CodigoVeiculo.ToString(),
                         Text = v.identificadorVeiculo,
-                    }).Distinct().OrderBy(i => i.Text);
+                    }).Distinct().OrderBy(i => i.Text).ToList();
                     #endregion
                     #region Tabelas
                     var tabelasList = fcvs.Select(fcv => new
