@@ -195,7 +195,7 @@ namespace Dominio.Operacao.ObjetoValor
 
 			// Uses the operation's corrected clock when one matches the starting terminal,
 			// otherwise the local clock.
-			if (HelperOperacoes.Operacoes != null && HelperOperacoes.Operacoes.Count > 0)
+			if (termVigenteInicio != null && HelperOperacoes.Operacoes != null && HelperOperacoes.Operacoes.Count > 0)
 			{
 				var operacao = HelperOperacoes.Operacoes.FirstOrDefault(o => o.Codigo == termVigenteInicio.CodigoOperacao);
 				if (operacao != null)
@@ -208,7 +208,7 @@ namespace Dominio.Operacao.ObjetoValor
 
 			// A terminal already due by now but planned after the current end terminal means the
 			// vehicle is behind the timetable.
-			var terminalPrevistoAnterior = terminais.LastOrDefault(t => t.ChegadaPrevista <= dataComparacao && t.ChegadaPrevista > termVigenteFim.ChegadaPrevista);
+			var terminalPrevistoAnterior = termVigenteFim == null ? null : terminais.LastOrDefault(t => t.ChegadaPrevista <= dataComparacao && t.ChegadaPrevista > termVigenteFim.ChegadaPrevista);
 			// When no terminal is still ahead, the last one closes the range; an empty list makes
 			// Last throw.
 			var terminalPrevistoProximo = terminais.FirstOrDefault(t => t.ChegadaPrevista > dataComparacao) ?? terminais.Last();
