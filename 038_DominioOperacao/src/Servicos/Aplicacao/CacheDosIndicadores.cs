@@ -54,9 +54,12 @@ namespace Dominio.Operacao.Servicos.Aplicacao
 
         public int BuscarQdtComAtraso()
         {
-            // Reads without taking the lock. A null list means nothing was ever added, so the
+            // Reads under the same lock as the writers. A null list means nothing was ever added, so the
             // count is 0.
-            return ComAtraso != null ? ComAtraso.Distinct().Count() : 0;
+            lock (blockComAtraso)
+            {
+                return ComAtraso != null ? ComAtraso.Distinct().Count() : 0;
+            }
         }
 
         public void RemoveComAtraso(int codigoFCV)
@@ -96,7 +99,10 @@ namespace Dominio.Operacao.Servicos.Aplicacao
 
         public int BuscarQdtNaoExecutadas()
         {
-            return NaoExecutadas != null ? NaoExecutadas.Distinct().Count() : 0;
+            lock (blockNaoExecutadas)
+            {
+                return NaoExecutadas != null ? NaoExecutadas.Distinct().Count() : 0;
+            }
         }
 
         public void RemoveNaoExecutadas(int codigoFCV)
@@ -132,7 +138,10 @@ namespace Dominio.Operacao.Servicos.Aplicacao
 
         public int BuscarQdtNaoIniciadas()
         {
-            return NaoIniciadas != null ? NaoIniciadas.Distinct().Count() : 0;
+            lock (blockNaoiniciadas)
+            {
+                return NaoIniciadas != null ? NaoIniciadas.Distinct().Count() : 0;
+            }
         }
 
         public void RemoveNaoIniciadas(int codigoFCV)
