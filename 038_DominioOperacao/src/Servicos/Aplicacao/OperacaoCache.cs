@@ -171,9 +171,9 @@ namespace Dominio.Operacao.Servicos.Aplicacao
                     posicao.Latitude = fcv.PosicaoAtual.Latitude;
                     posicao.Longitude = fcv.PosicaoAtual.Longitude;
                 }
-                // Copies into the existing position object in place. No write back to the cache is
-                // done here.
-                Mapper.Map(posicao, fcv.PosicaoAtual);
+                // Copies into the existing position object in place, or creates one when there is
+                // none. No write back to the cache is done here.
+                fcv.PosicaoAtual = Mapper.Map(posicao, fcv.PosicaoAtual);
             }
         }
         #endregion
@@ -237,8 +237,9 @@ namespace Dominio.Operacao.Servicos.Aplicacao
 
                     if (usuarios != null && usuarios.Contains(lastGuid))
                     {
-                        // Drops the old identifier only. The new connectionId is not added here.
+                        // Replaces the old identifier with the new connectionId.
                         usuarios.Remove(lastGuid);
+                        usuarios.Add(connectionId);
                         _cache.Adicionar<List<string>>(GerarChaveCache.ChaveFcvOPUsuario(f.Codigo), usuarios);
                     }
                 });
@@ -365,7 +366,7 @@ namespace Dominio.Operacao.Servicos.Aplicacao
                         DescricaoLinha = linha.Key.DescricaoLinha,
                         IdentificadorJornada = linha.Key.IdentificadorJornada,
                         IdentificadorTabela = linha.Key.IdentificadorTabela,
-                        Veiculos = linha.Select(v => new Contexto.Operacao.Entidades.Veiculo
+                        Veiculos = linha.Where(v => v.Veiculo != null).Select(v => new Contexto.Operacao.Entidades.Veiculo
                         {
                             Identificador = v.Veiculo.IdentificadorVeiculo,
                             Codigo = v.Veiculo.CodigoVeiculo
