@@ -144,10 +144,10 @@ namespace Dominio.Operacao.Servicos.Dados
             if (codigoVeiculo.HasValue && min != null && max != null)
                 historicos = repositorioHistorico.CarregarPorEspecificacoes(OperacaoDetalhesEspecificacao.CarregarHistoricoPorData(codigoVeiculo.Value, min, max)).ToList();
 
-            // The loop walks from the last terminal to the first. The terminal next in planned
+            // The loop walks from the first terminal to the last. The terminal next in planned
             // arrival time, held in linha, gets its fuel recomputed against the terminal being
             // edited.
-            for (int i = comandosOrdenados.Count() - 1; i >= 0; i--)
+            for (int i = 0; i < comandosOrdenados.Count(); i++)
             {
                 var comando = comandosOrdenados[i];
                 var linhaAnteriorAtualizar = repositorio.CarregarPorCodigo(comando.Codigo);
@@ -204,7 +204,7 @@ namespace Dominio.Operacao.Servicos.Dados
             }
 
             // After the loop, the average speed of the last next terminal found is recomputed
-            // against the last terminal processed, which is the lowest code.
+            // against the last terminal processed, which is the highest code.
             if (linha != null)
             {
                 var linhaTerminal = repositorio.CarregarPorCodigo(linha.Codigo);
@@ -519,10 +519,10 @@ namespace Dominio.Operacao.Servicos.Dados
                 terminal.ChegadaRealizada = correcao.HoraRealizadaChegada;
                 terminal.SaidaRealizada = correcao.HoraRealizadaSaida;
                 terminal = CalcularVelocidadeMedia(terminalAnterior, terminal);
-                // Consumption and absolute consumption are assigned crosswise from the snapshot
-                // fields here.
-                terminal.ConsumoAbsoluto = correcao.Consumo;
-                terminal.Consumo = correcao.ConsumoAbsoluto;
+                // Consumption and absolute consumption are restored from the snapshot fields
+                // here.
+                terminal.ConsumoAbsoluto = correcao.ConsumoAbsoluto;
+                terminal.Consumo = correcao.Consumo;
                 terminal.ChegadaQuebraPlanejamento = correcao.ChegadaQuebraPlanejamento;
                 terminal.ChegadaAnulada = correcao.ChegadaAnulada;
                 terminal.ChegadaSuprimida = correcao.ChegadaSuprimida;
@@ -539,11 +539,11 @@ namespace Dominio.Operacao.Servicos.Dados
                 terminalAnterior = terminal;
             }
 
-            // The terminal after the last restored one gets its speed recomputed. This update has
-            // no SaveChanges call in this method.
+            // The terminal after the last restored one gets its speed recomputed and saved.
             var terminalPosterior = ctxLinhaTerminal.CarregarPorEspecificacoes(OperacaoEspecificacao.CarregarTerminalPosteriorPorCodigoELinha(terminalAnterior.Codigo, terminalAnterior.CodigoLinhasTabelas)).FirstOrDefault();
             terminalPosterior = CalcularVelocidadeMedia(terminalAnterior, terminalPosterior);
             ctxLinhaTerminal.Atualizar(terminalPosterior);
+            ctxLinhaTerminal.SaveChanges();
 
             return true;
         }
@@ -623,7 +623,7 @@ namespace Dominio.Operacao.Servicos.Dados
             }
 
             GerarAlarmesFilhosComboio(comandoEditarComboio, novoAlarme);
-            novoAlarme.StatusAntigo = novoAlarme.Status;
+            novoAlarme.StatusAntigo = alarmePreEditado.Status;
             return novoAlarme;
         }
 
@@ -704,6 +704,7 @@ namespace Dominio.Operacao.Servicos.Dados
             foreach (var comando in comandos)
             {
                 var alarme = ctxVeiculoAlarme.CarregarPorCodigo(comando.Codigo);
+                alarme.StatusAntigo = alarme.Status;
                 VerificarAtualizaçãoFcv(alarme);
 
                 Mapper.Map<TratarAlarmeComando, VeiculoAlarme>(comando, alarme);
@@ -712,7 +713,6 @@ namespace Dominio.Operacao.Servicos.Dados
                 ctxVeiculoAlarme.Atualizar(alarme);
                 ctxVeiculoAlarme.SaveChanges();
 
-                alarme.StatusAntigo = alarme.Status;
                 listaRetorno.Add(alarme);
             }
 
@@ -761,7 +761,7 @@ namespace Dominio.Operacao.Servicos.Dados
 
                 VerificarAtualizaçãoFcv(alarme);
 
-                alarme.StatusAntigo = alarme.Status;
+                alarme.StatusAntigo = alarmeEditado.Status;
                 listaretorno.Add(new VeiculosAlarmesEditadosDE() { AlarmeEditado = alarme, AlarmeEstornado = alarmeEditado });
 
                 if (informacoesDinamicasAlarme != null && informacoesDinamicasAlarme.Count() > 0)
