@@ -705,7 +705,7 @@ namespace Dominio.Operacao.Servicos.Dados
                 tupleOrigem = _repositoryDapper.GetList<DtoGaragem>(query).ToList();
             }
 
-            fcv?.LinhasTerminaisOrigem?.Each(t => t.Garagem = tupleOrigem?.FirstOrDefault(g => g.CodigoTerminal == fcv.Codigo && g.CodigoTerminal == t.Codigo)?.Garagem);
+            fcv?.LinhasTerminaisOrigem?.Each(t => t.Garagem = tupleOrigem?.FirstOrDefault(g => g.CodigoTerminal == t.Codigo)?.Garagem);
 
             return fcv;
         }
@@ -829,7 +829,7 @@ namespace Dominio.Operacao.Servicos.Dados
                             .ToList();
 
             //// Adiciona as informações de parametros dinamicos de cada alarme
-            veiculosAlarmes.AsParallel().ForAll(item =>
+            veiculosAlarmes.ToList().ForEach(item =>
             {
                 // Each alarm runs its own queries for dynamic info, terminal and forms.
                 item.VeiculosAlarmesInfDin = veiculosAlarmesInfDin.Where(v => v.CodigoVeiculosAlarmes == item.Codigo).ToList();
@@ -844,7 +844,7 @@ namespace Dominio.Operacao.Servicos.Dados
                     item.TerminalOcorrencia.LinhasTerminaisFormas = linhaTerminalForma.Where(l => l.CodigoTerminal == item.TerminalOcorrencia.Codigo).ToList();
                 }
 
-                item.TerminalOcorrencia.LinhasTerminaisFormas.AsParallel().ForAll(formaTerminal =>
+                item.TerminalOcorrencia?.LinhasTerminaisFormas?.AsParallel().ForAll(formaTerminal =>
                 {
                     // FIRST (2) limits the read to two rows, and only the first is used.
                     var query = $@"SELECT FIRST (2) 
