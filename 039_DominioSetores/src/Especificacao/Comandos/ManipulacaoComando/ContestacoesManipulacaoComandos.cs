@@ -49,7 +49,7 @@ namespace Dominio.Setores.Especificacao.Comandos.ManipulacaoComando
                 // The history row is saved first because trechos and attachments need its
                 // generated Codigo. That key only exists after SaveChanges.
                 ContestacaoHistorico historico = SalvarHistorico(comando, contestacao);
-                if (comando.Trechos != null)
+                if (comando.Trechos != null || comando.AcaoContestar)
                     SalvarTrechos(comando.Trechos, historico.Codigo, comando);
                 if (comando.Files != null)
                     SalvarArquivos(comando.Files, historico.Codigo, (DateTime)comando.Data);
