@@ -246,7 +246,7 @@ namespace Dominio.Setores.Especificacao.Comandos.ManipulacaoComando
             var valorMacroInicioColeta = GetMacroArvore(macrosArvores, Contexto.Setores.Tipos.MacroTipo.Valor.GetEnumDescription(), 12 /*inicioColeta*/);
             var valorMacroFimColeta = GetMacroArvore(macrosArvores, Contexto.Setores.Tipos.MacroTipo.Valor.GetEnumDescription(), 13 /*FimColeta*/);
             var macroArvoreSetorExecucao = GetMacroArvore(macrosArvores, Contexto.Setores.Tipos.MacroTipo.MacroArvoreAtividade.GetEnumDescription(), 18);
-            var funcaoAtividadeMacroExecucao = this.Repositorio.CarregarPorEspecificacoes(SetoresEspecificacao.CarergarMacroArvorePorPosicao(macroArvoreSetorExecucao.Codigo, macroArvoreSetorExecucao.Posicao.Substring(0, 2))).FirstOrDefault();
+            var funcaoAtividadeMacroExecucao = this.Repositorio.CarregarPorEspecificacoes(SetoresEspecificacao.CarergarMacroArvorePorPosicao(macroConfiguracao.CodigoMacro, macroArvoreSetorExecucao.Posicao.Substring(0, 2))).FirstOrDefault();
             var valorMacroVeiculoPrefixo = GetMacroArvore(macrosArvores, Contexto.Setores.Tipos.MacroTipo.Valor.GetEnumDescription(), 11 /*PrefixoVeiculo*/);
             var macroRegiao = this.Repositorio.CarregarPorEspecificacoes(SetoresEspecificacao.CarergarMacroArvorePorPosicao(macroConfiguracao.CodigoMacro, valorMacroVeiculoPrefixo.Posicao.Substring(0, 4))).FirstOrDefault();
             var macroOperacao = this.Repositorio.CarregarPorEspecificacoes(SetoresEspecificacao.CarergarMacroArvorePorPosicao(macroConfiguracao.CodigoMacro, valorMacroVeiculoPrefixo.Posicao.Substring(0, 2))).FirstOrDefault();
@@ -334,9 +334,10 @@ namespace Dominio.Setores.Especificacao.Comandos.ManipulacaoComando
 
             setorManual.Apontamentos = apontamentos.MapearListaPara<SetorManualApontamento>().ToList();
 
-            // Not saved here. The caller's SaveChanges persists the sheet together with its
-            // entries, collections and history.
+            // Saved here together with its entries, collections and history, so that the next
+            // controle number generated for this vehicle sees this sheet.
             this.Repositorio.Adicionar(setorManual);
+            this.Repositorio.SaveChanges();
         }
 
         /// <summary>
@@ -435,7 +436,7 @@ namespace Dominio.Setores.Especificacao.Comandos.ManipulacaoComando
                apontamentos.FirstOrDefault(x => x.CodigoMacroArvore == macrosArvores.FirstOrDefault().CodigoMacroArvoreSetor);
 
             if (primeiroApontamentoIme != null)
-                primeiroApontamentoIme.Valor = Regex.Replace(setor.ChaveEstrangeira.Trim(), $"^{regiaoFuncao.Valor}", "");
+                primeiroApontamentoIme.Valor = regiaoFuncao != null ? Regex.Replace(setor.ChaveEstrangeira.Trim(), $"^{regiaoFuncao.Valor}", "") : string.Empty;
 
             foreach (var item in apontamentos)
             {
@@ -543,6 +544,7 @@ namespace Dominio.Setores.Especificacao.Comandos.ManipulacaoComando
 
             setorManual.Apontamentos = apontamentos.MapearListaPara<SetorManualApontamento>().ToList();
             this.Repositorio.Adicionar(setorManual);
+            this.Repositorio.SaveChanges();
         }
 
         private void GerarNovaVersaoSetorManual(List<VeiculosColetaReprocessamento> veiculosColeta, SetorManual setorManual, SetorRealizado setorRealizadoNovo, ReprocessarSetorComando comando, OperacoesStatusSetores operacaoStatusSetor)
@@ -601,7 +603,7 @@ namespace Dominio.Setores.Especificacao.Comandos.ManipulacaoComando
             var primeiroApontamentoIme = newApontamentos.FirstOrDefault(x => x.CodigoMacroArvore == macrosArvores.FirstOrDefault().CodigoMacroArvoreSetor);
 
             if (primeiroApontamentoIme != null)
-                primeiroApontamentoIme.Valor = Regex.Replace(setor.ChaveEstrangeira.Trim(), $"^{regiaoFuncao.Valor}", "");
+                primeiroApontamentoIme.Valor = regiaoFuncao != null ? Regex.Replace(setor.ChaveEstrangeira.Trim(), $"^{regiaoFuncao.Valor}", "") : string.Empty;
 
             foreach (var item in newApontamentos)
             {
@@ -928,7 +930,7 @@ namespace Dominio.Setores.Especificacao.Comandos.ManipulacaoComando
             IEnumerable<SetorRealizado> setorsRealizadosAfetados = Enumerable.Empty<SetorRealizado>();
 
             comando.VeiculosColetas
-                .DistinctBy(x => x.CodigoSetorRealizado)
+                .DistinctBy(x => new { x.CodigoVeiculo, x.DataHoraInicio })
                 .ToList()
                 .ForEach(x =>
                 {
