@@ -243,13 +243,13 @@ namespace Dominio.Setores.Eventos
 						setoresGrid.Add(setorEvento.MapearPara<GridSetores>());
 					});
 
-				// The whole grid is sent if at least one sector is in the user's operations. Its
-				// vehicle must also be absent (null or 0) or in the user's vehicles. Sectors that
-				// match neither list still go out with the batch. An empty grid sends nothing.
-				var existeEvento = setoresGrid.Any(x => listaOperacoes.Contains(x.CodigoOperacao) && (x.CodigoVeiculo == null || x.CodigoVeiculo == 0 || listaVeiculos.Contains((int)x.CodigoVeiculo)));
+				// Only sectors in the user's operations are sent. Their vehicle must also be
+				// absent (null or 0) or in the user's vehicles. An empty result sends nothing.
+				var setoresUsuario = setoresGrid.Where(x => listaOperacoes.Contains(x.CodigoOperacao) && (x.CodigoVeiculo == null || x.CodigoVeiculo == 0 || listaVeiculos.Contains((int)x.CodigoVeiculo))).ToList();
+				var existeEvento = setoresUsuario.Any();
 
 				if (existeEvento)
-					_signalController.SendMessage(new PacoteEventosUsuario<PacoteEventoSetor>(TiposEventos.AtualizacaoSetores, new PacoteEventoSetor(setoresGrid, funcao)), ConnectionID);
+					_signalController.SendMessage(new PacoteEventosUsuario<PacoteEventoSetor>(TiposEventos.AtualizacaoSetores, new PacoteEventoSetor(setoresUsuario, funcao)), ConnectionID);
 			}
 			catch (Exception exception)
 			{
