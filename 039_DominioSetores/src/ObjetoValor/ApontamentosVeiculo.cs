@@ -161,11 +161,12 @@ namespace Dominio.Setores.ObjetoValor
                         return;
                     }
 
-                    var valorString = value.Value.ToString();
-                    // Splits the decimal on ',', so this only separates the parts when the current
-                    // culture writes a comma; 152.5 under pt-BR gives 152 and "5" padded to "500".
+                    var valorString = value.Value.ToString(culture);
+                    // Splits the decimal on ',', which the fixed pt-BR culture writes whatever the
+                    // server culture; 152.5 gives 152 and "5" padded to "500", and a longer
+                    // fraction keeps only its first three digits.
                     Hodometro1 = Convert.ToInt32(valorString.Contains(",") ? valorString.Substring(0, valorString.IndexOf(',')) : valorString);
-                    Hodometro2 = Convert.ToInt32(valorString.Contains(",") ? valorString.Substring(valorString.IndexOf(',') + 1).PadRight(3, '0') : 0.ToString());
+                    Hodometro2 = Convert.ToInt32(valorString.Contains(",") ? valorString.Substring(valorString.IndexOf(',') + 1).PadRight(3, '0').Substring(0, 3) : 0.ToString());
                 }
                 catch
                 {
