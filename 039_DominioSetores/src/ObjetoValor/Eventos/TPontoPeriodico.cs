@@ -127,9 +127,9 @@ namespace Dominio.Setores.ObjetoValor.Eventos
         /// </summary>
         public string TimestampUltimoPeriodico
         {
-            // "hh" is the 12-hour clock with no AM/PM, so 02:07 and 14:07 give the same timestamp;
-            // values do not sort by time across noon. Example: 14:07:09 gives ...020709.
-            get { return DataHora.ToString("yyyyMMddhhmmss"); }
+            // "HH" is the 24-hour clock, so 02:07 and 14:07 give different timestamps;
+            // values sort by time across noon. Example: 14:07:09 gives ...140709.
+            get { return DataHora.ToString("yyyyMMddHHmmss"); }
         }
 
         #endregion
