@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 
 namespace Dominio.Setores.ObjetoValor
 {
@@ -30,10 +31,10 @@ namespace Dominio.Setores.ObjetoValor
             DataHoraFim = historico.DataHoraFim.ToString("dd/MM HH:mm:ss");
             Trena = historico.Trena.HasValue ? string.Format("{0}%", historico.Trena.Value) : string.Empty;
 
-            // Same integer-plus-thousandths layout as ApontamentosVeiculo.Hodometro, but parsed
-            // with the current culture instead of pt-BR.
+            // Same integer-plus-thousandths layout as ApontamentosVeiculo.Hodometro, parsed
+            // with pt-BR.
             if (historico.Hodometro != null || historico.HodometroSobra != null)            
-                Hodometro = Convert.ToDouble(historico.Hodometro.GetValueOrDefault() + "," + historico.HodometroSobra.GetValueOrDefault().ToString().PadLeft(3, '0').Substring(0, 3));
+                Hodometro = Convert.ToDouble(historico.Hodometro.GetValueOrDefault() + "," + historico.HodometroSobra.GetValueOrDefault().ToString().PadLeft(3, '0').Substring(0, 3), new CultureInfo("pt-BR"));
             else
                 Hodometro = null;
 
