@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Linq;
 using System.ComponentModel.DataAnnotations.Schema;
 
@@ -46,7 +47,7 @@ namespace Contexto.CadastroFormas.Entidades
 
         /// <summary>
         /// Same two-column odometer encoding as LinhaTerminal.Hodometro. For example, 500 and 7
-        /// read as 500.007, and the conversions depend on the culture in the same way.
+        /// read as 500.007, and the conversions do not depend on the current culture.
         /// </summary>
         [NotMapped]
         public double? Hodometro
@@ -58,10 +59,10 @@ namespace Contexto.CadastroFormas.Entidades
                     if (Hodometro1 == null && Hodometro2 == null)
                         return null;
 
-                    string hodometroConcatenado = (Hodometro1 == null ? 0 : (int)Hodometro1).ToString() 
-                            + "," + (Hodometro2 == null ? 0 : (int)Hodometro2).ToString().PadLeft(3, '0').Substring(0, 3);
+                    string hodometroConcatenado = (Hodometro1 == null ? 0 : (int)Hodometro1).ToString(CultureInfo.InvariantCulture)
+                            + "." + (Hodometro2 == null ? 0 : (int)Hodometro2).ToString(CultureInfo.InvariantCulture).PadLeft(3, '0').Substring(0, 3);
 
-                    return Convert.ToDouble(hodometroConcatenado);
+                    return Convert.ToDouble(hodometroConcatenado, CultureInfo.InvariantCulture);
                 }
                 catch
                 {
@@ -79,12 +80,12 @@ namespace Contexto.CadastroFormas.Entidades
                     }
                     else
                     {
-                        var s = value.Value.ToString();
+                        var s = value.Value.ToString(CultureInfo.InvariantCulture).Replace('.', ',');
 
                         Hodometro1 = Convert.ToInt32(s.Contains(",") ? s.Substring(0, s.IndexOf(',')) : s);
                         // A fraction such as "25" is padded to "250" so the getter reads it back
                         // as ,250.
-                        Hodometro2 = Convert.ToInt32(s.Contains(",") ? s.Substring(s.IndexOf(',') + 1).PadRight(3, '0') : 0.ToString());
+                        Hodometro2 = Convert.ToInt32(s.Contains(",") ? s.Substring(s.IndexOf(',') + 1).PadRight(3, '0').Substring(0, 3) : 0.ToString());
                     }
                 }
                 catch

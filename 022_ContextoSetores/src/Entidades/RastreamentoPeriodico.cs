@@ -1,5 +1,6 @@
 using System;
 using System.ComponentModel.DataAnnotations.Schema;
+using System.Globalization;
 
 namespace Contexto.Setores.Entidades
 {
@@ -105,9 +106,9 @@ namespace Contexto.Setores.Entidades
         [NotMapped]
         public double? Hodometro
         {
-            // Rebuilds the value as text "integer,fraction" and parses it with the current
-            // culture. The comma only acts as the decimal separator under a culture that uses it.
-            // Example: Hodometro1 = 1234 and Hodometro2 = 5 gives "1234,005", which is 1234.005.
+            // Rebuilds the value as text "integer.fraction" and parses it with the invariant
+            // culture, independent of the thread culture.
+            // Example: Hodometro1 = 1234 and Hodometro2 = 5 gives "1234.005", which is 1234.005.
             get
             {
                 try
@@ -120,7 +121,7 @@ namespace Contexto.Setores.Entidades
                     // The fraction is padded to three digits and cut to the first three, so at
                     // most three decimal places survive. A Hodometro2 of 1234 becomes "123".
                     return
-                        Convert.ToDouble($"{this.Hodometro1.GetValueOrDefault().ToString()},{this.Hodometro2.GetValueOrDefault().ToString().PadLeft(3, '0').Substring(0, 3)}");
+                        Convert.ToDouble($"{this.Hodometro1.GetValueOrDefault().ToString(CultureInfo.InvariantCulture)}.{this.Hodometro2.GetValueOrDefault().ToString(CultureInfo.InvariantCulture).PadLeft(3, '0').Substring(0, 3)}", CultureInfo.InvariantCulture);
                 }
                 catch
                 {
@@ -129,9 +130,9 @@ namespace Contexto.Setores.Entidades
                 }
             }
 
-            // Splits the double at its current-culture string form. The text after the comma is
-            // right-padded to three digits. Example: 1234.5 prints as "1234,5", which gives
-            // Hodometro1 = 1234 and Hodometro2 = 500.
+            // Splits the double's invariant string form, its dot turned into a comma. The text
+            // after the comma is right-padded and cut to three digits. Example: 1234.5 becomes
+            // "1234,5", which gives Hodometro1 = 1234 and Hodometro2 = 500.
             set
             {
                 try
@@ -143,15 +144,11 @@ namespace Contexto.Setores.Entidades
                     }
                     else
                     {
-                        // ToString uses the current culture. Under a culture with a dot separator
-                        // no comma is found, so Convert.ToInt32 fails on "1234.5" and the catch
-                        // clears both parts.
-                        var hodometro = value.Value.ToString();
+                        var hodometro = value.Value.ToString(CultureInfo.InvariantCulture).Replace('.', ',');
 
                         this.Hodometro1 = Convert.ToInt32(hodometro.Contains(",") ? hodometro.Substring(0, hodometro.IndexOf(',')) : hodometro);
-                        // A fraction longer than three digits is kept whole here, but the getter
-                        // reads back only its first three digits.
-                        this.Hodometro2 = Convert.ToInt32(hodometro.Contains(",") ? hodometro.Substring(hodometro.IndexOf(',') + 1).PadRight(3, '0') : 0.ToString());
+                        // A fraction longer than three digits keeps only its first three digits.
+                        this.Hodometro2 = Convert.ToInt32(hodometro.Contains(",") ? hodometro.Substring(hodometro.IndexOf(',') + 1).PadRight(3, '0').Substring(0, 3) : 0.ToString());
                     }
                 }
                 catch

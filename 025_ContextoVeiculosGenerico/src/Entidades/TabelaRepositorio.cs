@@ -1,5 +1,6 @@
 using System;
 using System.ComponentModel.DataAnnotations.Schema;
+using System.Globalization;
 using System.Linq;
 
 namespace Contexto.VeiculosGenerico.Entidades
@@ -21,15 +22,15 @@ namespace Contexto.VeiculosGenerico.Entidades
         public String IdFuncao { get; set; }
 
         /// <summary>
-        /// Reads the parts as "whole,fraction" padded and cut to three digits, so it depends on a
-        /// comma decimal separator. Both parts null gives null, and any parse error gives null.
+        /// Reads the parts as "whole.fraction" padded and cut to three digits, under the invariant
+        /// culture. Both parts null gives null, and any parse error gives null.
         /// </summary>
         [NotMapped]
         public Double? Hodometro 
         { 
             get
             {                
-                try { return (Hodometro1 == null && Hodometro2 == null) ? (Double?)null : Convert.ToDouble((Hodometro1 ?? 0) + "," + (Hodometro2 ?? 0).ToString().PadLeft(3, '0').Substring(0, 3)); }
+                try { return (Hodometro1 == null && Hodometro2 == null) ? (Double?)null : Convert.ToDouble((Hodometro1 ?? 0) + "." + (Hodometro2 ?? 0).ToString().PadLeft(3, '0').Substring(0, 3), CultureInfo.InvariantCulture); }
                 catch { return null; }
             }
             set
@@ -43,11 +44,12 @@ namespace Contexto.VeiculosGenerico.Entidades
                     }
                     else
                     {
-                        // 12.75 becomes "12,75", stored as 12 and 750. A value with no comma
-                        // stores a fraction of 0. Any failure clears both parts.
-                        var obj = value.Value.ToString();
+                        // 12.75 becomes "12,75", stored as 12 and 750; longer fractions keep their
+                        // first three digits. A value with no comma stores a fraction of 0. Any
+                        // failure clears both parts.
+                        var obj = value.Value.ToString(CultureInfo.InvariantCulture).Replace('.', ',');
                         Hodometro1 = Convert.ToInt32(obj.Contains(",") ? obj.Substring(0, obj.IndexOf(',')) : obj);
-                        Hodometro2 = Convert.ToInt32(obj.Contains(",") ? obj.Substring(obj.IndexOf(',') + 1).PadRight(3, '0') : (0).ToString());
+                        Hodometro2 = Convert.ToInt32(obj.Contains(",") ? obj.Substring(obj.IndexOf(',') + 1).PadRight(3, '0').Substring(0, 3) : (0).ToString());
                     }
                 }
                 catch

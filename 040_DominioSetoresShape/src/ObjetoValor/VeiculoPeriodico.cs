@@ -1,6 +1,7 @@
 #region Usings
 
 using System;
+using System.Globalization;
 
 #endregion
 
@@ -23,10 +24,11 @@ namespace Dominio.SetoresShape.ObjetoValor
         public int CodigoDispositivo { get; set; }
         public int Codigo { get; set; }
         public int? Horimetro { get; set; }
+        private static readonly NumberFormatInfo FormatoHodometro = new NumberFormatInfo { NumberDecimalSeparator = ",", NumberGroupSeparator = "." };
         /// <summary>
         /// The odometer is split into an integer part (Hodometro1) and three decimal digits
-        /// (Hodometro2). Both parts use a comma as decimal separator, so the result depends on the
-        /// current culture; any conversion failure yields null.
+        /// (Hodometro2). Both parts use a comma as decimal separator whatever the current culture;
+        /// any conversion failure yields null.
         /// </summary>
         public double? Hodometro
         {
@@ -42,7 +44,7 @@ namespace Dominio.SetoresShape.ObjetoValor
                     return Convert.ToDouble(
                     (Hodometro1.HasValue ? Hodometro1.Value : 0).ToString() +
                     "," +
-                    (Hodometro2.HasValue ? Hodometro2.Value : 0).ToString().PadLeft(3, '0').Substring(0, 3));
+                    (Hodometro2.HasValue ? Hodometro2.Value : 0).ToString().PadLeft(3, '0').Substring(0, 3), FormatoHodometro);
                 }
                 catch
                 {
@@ -60,11 +62,11 @@ namespace Dominio.SetoresShape.ObjetoValor
                         return;
                     }
 
-                    var ho = value.Value.ToString();
+                    var ho = value.Value.ToString(FormatoHodometro);
                     // Decimals are right-padded to three digits: "12,5" gives Hodometro1 12 and
                     // Hodometro2 500.
                     Hodometro1 = Convert.ToInt32(ho.Contains(",") ? ho.Substring(0, ho.IndexOf(',')) : ho);
-                    Hodometro2 = Convert.ToInt32(ho.Contains(",") ? ho.Substring(ho.IndexOf(',') + 1).PadRight(3, '0') : 0.ToString());
+                    Hodometro2 = Convert.ToInt32(ho.Contains(",") ? ho.Substring(ho.IndexOf(',') + 1).PadRight(3, '0').Substring(0, 3) : 0.ToString());
                 }
                 catch
                 {

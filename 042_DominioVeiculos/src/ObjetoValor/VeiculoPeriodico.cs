@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 
 namespace Dominio.Veiculos.ObjetoValor
 {
@@ -14,17 +15,17 @@ namespace Dominio.Veiculos.ObjetoValor
         public int CodigoDispositivo { get; set; }
         public int Codigo { get; set; }
         public int? Horimetro { get; set; }
+        private static readonly NumberFormatInfo FormatoHodometro = new NumberFormatInfo { NumberDecimalSeparator = ",", NumberGroupSeparator = "." };
         public double? Hodometro
         {
             get
             {
                 try
                 {
-                    // Joins Hodometro1 and Hodometro2 around a comma and parses with the current
-                    // culture, so the comma only acts as the decimal separator under a
-                    // comma-decimal culture. Hodometro2 is padded and cut to three digits: 5 gives
-                    // ",005", 12345 gives ",123".
-                    return Hodometro1 == null && Hodometro2 == null ? default(double?) : Convert.ToDouble((Hodometro1 == null ? 0 : Hodometro1.Value).ToString() + "," + (Hodometro2 == null ? 0 : Hodometro2.Value).ToString().PadLeft(3, '0').Substring(0, 3));
+                    // Joins Hodometro1 and Hodometro2 around a comma and parses it with a comma as
+                    // decimal separator, whatever the current culture. Hodometro2 is padded and
+                    // cut to three digits: 5 gives ",005", 12345 gives ",123".
+                    return Hodometro1 == null && Hodometro2 == null ? default(double?) : Convert.ToDouble((Hodometro1 == null ? 0 : Hodometro1.Value).ToString() + "," + (Hodometro2 == null ? 0 : Hodometro2.Value).ToString().PadLeft(3, '0').Substring(0, 3), FormatoHodometro);
                 }
                 catch
                 {
@@ -43,13 +44,14 @@ namespace Dominio.Veiculos.ObjetoValor
                         return;
                     }
 
-                    // Splitting on ',' also depends on the current culture. 12,5 gives Hodometro1
-                    // 12 and "5" padded to "500", so Hodometro2 is 500.
-                    var val = value.Value.ToString();
+                    // The text is written with a comma as decimal separator. 12,5 gives Hodometro1
+                    // 12 and "5" padded to "500", so Hodometro2 is 500; a longer fraction keeps
+                    // only its first three digits.
+                    var val = value.Value.ToString(FormatoHodometro);
 
                     Hodometro1 = Convert.ToInt32(val.Contains(",") ? val.Substring(0, val.IndexOf(',')) : val);
                     // With no comma in the text, the fractional part is zero.
-                    Hodometro2 = Convert.ToInt32(val.Contains(",") ? val.Substring(val.IndexOf(',') + 1).PadRight(3, '0') : 0.ToString());
+                    Hodometro2 = Convert.ToInt32(val.Contains(",") ? val.Substring(val.IndexOf(',') + 1).PadRight(3, '0').Substring(0, 3) : 0.ToString());
                 }
                 catch
                 {

@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.Linq;
 using Dominio.ObjetosDeValor;
 using Dominio.ObjetosDeValor.Embarcador.GrupoPessoas;
@@ -20,6 +21,7 @@ namespace Dominio.VeiculosGenerico.ObjetoValor
         public int? Longitude { get; set; }
         public string Parado { get; set; }
         public int? Velocidade { get; set; }
+        private static readonly NumberFormatInfo FormatoHodometro = new NumberFormatInfo { NumberDecimalSeparator = ",", NumberGroupSeparator = "." };
         /// <summary>
         /// Retorna o campo Hodometro(numeric(12,2) para esse objeto, separando ele em duas colunas inteiras Hodometro1 e Hodometro2 para ser convertido no WebService
         /// </summary>
@@ -31,7 +33,7 @@ namespace Dominio.VeiculosGenerico.ObjetoValor
                 {
                     if (!Hodometro1.HasValue && !Hodometro2.HasValue)
                         return null;
-                    return Convert.ToDouble(((Hodometro1.HasValue ? Hodometro1.Value : 0).ToString() + "," + ((Hodometro2.HasValue ? Hodometro2.Value : 0).ToString().PadLeft(3, '0').Substring(0, 3))));
+                    return Convert.ToDouble(((Hodometro1.HasValue ? Hodometro1.Value : 0).ToString() + "," + ((Hodometro2.HasValue ? Hodometro2.Value : 0).ToString().PadLeft(3, '0').Substring(0, 3))), FormatoHodometro);
                 }
                 catch
                 {
@@ -50,13 +52,13 @@ namespace Dominio.VeiculosGenerico.ObjetoValor
                     }
                     else
                     {
-                        var valor = value.Value.ToString();
+                        var valor = value.Value.ToString(FormatoHodometro);
                         // Integer part: the text before the comma, or the whole text when there is
                         // no comma.
                         Hodometro1 = Convert.ToInt32(valor.Contains(",") ? valor.Substring(0, valor.IndexOf(',')) : valor);
                         // Fraction part is padded on the right to three digits, so 0,5 is stored
                         // as 500 and reads back as 0,500.
-                        Hodometro2 = Convert.ToInt32(valor.Contains(",") ? valor.Substring(valor.IndexOf(',') + 1).PadRight(3, '0') : 0.ToString());
+                        Hodometro2 = Convert.ToInt32(valor.Contains(",") ? valor.Substring(valor.IndexOf(',') + 1).PadRight(3, '0').Substring(0, 3) : 0.ToString());
                     }
                 }
                 catch

@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.Linq;
 
 namespace Dominio.VeiculosGenerico.ObjetoValor
@@ -18,6 +19,7 @@ namespace Dominio.VeiculosGenerico.ObjetoValor
         public int CodigoDispositivo { get; set; }
         public int Codigo { get; set; }
         public int? Horimetro { get; set; }
+        private static readonly NumberFormatInfo FormatoHodometro = new NumberFormatInfo { NumberDecimalSeparator = ",", NumberGroupSeparator = "." };
         /// <summary>
         /// Retorna o campo Hodometro(numeric(12,2) para esse objeto, separando ele em duas colunas inteiras Hodometro1 e Hodometro2 para ser convertido no WebService
         /// </summary>
@@ -30,8 +32,8 @@ namespace Dominio.VeiculosGenerico.ObjetoValor
 					if (!Hodometro1.HasValue && !Hodometro2.HasValue)
 						return null;
 					// The same odometer split as VeiculoAtualizado: the number is rebuilt as
-					// "int,fff" text and parsed by the current culture.
-					return Convert.ToDouble(((Hodometro1.HasValue ? Hodometro1.Value : 0).ToString() + "," + ((Hodometro2.HasValue ? Hodometro2.Value : 0).ToString().PadLeft(3, '0').Substring(0, 3))));
+					// "int,fff" text and parsed with a comma as decimal separator.
+					return Convert.ToDouble(((Hodometro1.HasValue ? Hodometro1.Value : 0).ToString() + "," + ((Hodometro2.HasValue ? Hodometro2.Value : 0).ToString().PadLeft(3, '0').Substring(0, 3))), FormatoHodometro);
 				}
 				catch
 				{
@@ -49,12 +51,12 @@ namespace Dominio.VeiculosGenerico.ObjetoValor
 					}
 					else
 					{
-						var valor = value.Value.ToString();
+						var valor = value.Value.ToString(FormatoHodometro);
 						// Integer part: the text before the comma, or the whole text when there is
 						// no comma.
 						Hodometro1 = Convert.ToInt32(valor.Contains(",") ? valor.Substring(0, valor.IndexOf(',')) : valor);
 						// The fraction is padded on the right to three digits, so 0,5 becomes 500.
-						Hodometro2 = Convert.ToInt32(valor.Contains(",") ? valor.Substring(valor.IndexOf(',') + 1).PadRight(3, '0') : 0.ToString());
+						Hodometro2 = Convert.ToInt32(valor.Contains(",") ? valor.Substring(valor.IndexOf(',') + 1).PadRight(3, '0').Substring(0, 3) : 0.ToString());
 					}
 				}
 				catch
