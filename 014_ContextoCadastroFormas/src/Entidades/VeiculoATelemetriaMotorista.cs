@@ -28,7 +28,7 @@ namespace Contexto.CadastroFormas.Entidades
                 System.Text.StringBuilder informacoes = new System.Text.StringBuilder();
                 // Parameters and values are paired one to one. A count mismatch yields an empty
                 // string instead of a partial list.
-                if (Parametros != null && Parametros.Count == InformacoesDinamicas.Count)
+                if (Parametros != null && InformacoesDinamicas != null && Parametros.Count == InformacoesDinamicas.Count)
                 {
                     // Both lists are sorted by their keys so that the i-th parameter matches the
                     // i-th value. The pairing depends only on that ordering.

@@ -24,7 +24,7 @@ namespace Contexto.EditorLinhas.Mapping
                 .HasMaxLength(2);
             this.Property(t => t.UF)
                 .IsFixedLength()
-                .HasMaxLength(1);
+                .HasMaxLength(2);
             this.Property(t => t.Endereco)
                 .HasMaxLength(64);
             this.Property(t => t.Bairro)

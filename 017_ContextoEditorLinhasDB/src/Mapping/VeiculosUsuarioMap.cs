@@ -9,7 +9,7 @@ namespace Contexto.EditorLinhas.Mapping
     {
         public VeiculosUsuarioMap()
         {
-            this.HasKey(t => t.CodigoUsuario);
+            this.HasKey(t => new { t.CodigoUsuario, t.CodigoVeiculo });
 
             this.ToTable("VIEW_VEICULOS_USUARIO", "Firebird");
             this.Property(t => t.CodigoUsuario).HasColumnName("CODIGO_USUARIO");

@@ -36,7 +36,7 @@ namespace Contexto.Veiculos.Entidades
 			get
 			{
 				var sb = new StringBuilder();
-                if (Parametros != null)
+                if (Parametros != null && InformacoesDinamicas != null)
                 {
                     // Parameters and dynamic informations are paired by position after sorting
                     // each by its code, so the i-th parameter description labels the i-th

@@ -145,8 +145,8 @@ namespace Contexto.Veiculos.Mapping
             this.Property(t => t.BusPrevisaoDeltaChegadaAD).HasColumnName("BUS_PREVISAO_DELTA_CHEGADA_AD");
             this.Property(t => t.BusPrevisaoDeltaChegadaAT).HasColumnName("BUS_PREVISAO_DELTA_CHEGADA_AT");
             this.Property(t => t.BusTolerDeltaChegAtrasada).HasColumnName("BUS_TOLER_DELTA_CHEG_ATRASADA");
-            this.Property(t => t.BusTolerDeltaSaidaAtrasada).HasColumnName("BUS_TOLER_DELTA_SAIDA_ADIANTADA");
-            this.Property(t => t.BusTolerDeltaSaidaAdiantada).HasColumnName("BUS_TOLER_DELTA_SAIDA_ATRASADA");
+            this.Property(t => t.BusTolerDeltaSaidaAtrasada).HasColumnName("BUS_TOLER_DELTA_SAIDA_ATRASADA");
+            this.Property(t => t.BusTolerDeltaSaidaAdiantada).HasColumnName("BUS_TOLER_DELTA_SAIDA_ADIANTADA");
             this.Property(t => t.BusTolerDeltaChegAdiantada).HasColumnName("BUS_TOLER_DELTA_CHEG_ADIANTADA");
             this.Property(t => t.BusToleranciaChegAtrasada).HasColumnName("BUS_TOLERANCIA_CHEG_ATRASADA");
             this.Property(t => t.BusToleranciaSaidaAdiantada).HasColumnName("BUS_TOLERANCIA_SAIDA_ADIANTADA");

@@ -33,7 +33,7 @@ namespace Contexto.Veiculos.Mapping
                 .HasMaxLength(2);
             this.Property(t => t.UF)
                 .IsFixedLength()
-                .HasMaxLength(1);
+                .HasMaxLength(2);
             // Address parts are capped at 64 characters. Longer strings fail validation on
             // SaveChanges.
             this.Property(t => t.Endereco)

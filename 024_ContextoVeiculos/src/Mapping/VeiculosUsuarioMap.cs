@@ -13,7 +13,7 @@ namespace Contexto.Veiculos.Mapping
         public VeiculosUsuarioMap()
         {
             // Primary Key
-            this.HasKey(t => t.CodigoUsuario);
+            this.HasKey(t => new { t.CodigoUsuario, t.CodigoVeiculo });
 
             // Table & Column Mappings
             this.ToTable("VIEW_VEICULOS_USUARIO", "Firebird");
