@@ -119,12 +119,20 @@ namespace Dominio.Setores.Eventos {
 			return mensagem;
 		}
 		public void RegistrarListener(IDBClientListener listener) {
-			if (listeners == null) listeners = new List<IDBClientListener>();
-			listeners.Add(listener);
+			lock (_lock) {
+				var novos = listeners == null ? new List<IDBClientListener>() : new List<IDBClientListener>(listeners);
+				novos.Add(listener);
+				listeners = novos;
+			}
 		}
 
 		public void RemoverListener(IDBClientListener listener) {
-			listeners?.Remove(listener);
+			lock (_lock) {
+				if (listeners == null) return;
+				var novos = new List<IDBClientListener>(listeners);
+				novos.Remove(listener);
+				listeners = novos;
+			}
 		}
 
 		private object ProcessarSetoresRecebidos(MensagemMQ mensagem) {

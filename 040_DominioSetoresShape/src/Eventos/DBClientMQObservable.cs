@@ -153,12 +153,22 @@ namespace Dominio.SetoresShape.Eventos
 
         public void RemoverListener(IDBClientListener listener)
         {
-            listeners.Remove(listener);
+            lock (_lock)
+            {
+                var novos = new List<IDBClientListener>(listeners);
+                novos.Remove(listener);
+                listeners = novos;
+            }
         }
 
         public void RegistrarListener(IDBClientListener listener)
         {
-            listeners.Add(listener);
+            lock (_lock)
+            {
+                var novos = new List<IDBClientListener>(listeners);
+                novos.Add(listener);
+                listeners = novos;
+            }
         }
 
         /// <summary>

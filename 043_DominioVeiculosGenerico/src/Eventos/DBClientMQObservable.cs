@@ -15,7 +15,7 @@ namespace Dominio.VeiculosGenerico.Eventos
    public class DBClientMQObservable:IDisposable
     {
         private static object _lock = new object();
-        private readonly List<IDBClientListener> listeners = null;
+        private List<IDBClientListener> listeners = null;
         private static DBClientMQObservable instance = null;
         private readonly ConsumidorMQHandler handlerStatus = null;
         private readonly ConsumidorMQHandler handlerAlarmes = null;
@@ -184,16 +184,26 @@ namespace Dominio.VeiculosGenerico.Eventos
         
 
         /// <summary>
-        /// The list is not locked. Adding or removing a listener during a dispatch makes
-        /// List.ForEach throw.
+        /// Copy-on-write under the lock: a dispatch in progress keeps iterating the list it started
+        /// with.
         /// </summary>
         public void RemoverListener(IDBClientListener listener)
         {
-            listeners.Remove(listener);
+            lock (_lock)
+            {
+                var novos = new List<IDBClientListener>(listeners);
+                novos.Remove(listener);
+                listeners = novos;
+            }
         }
         public void RegistrarListener(IDBClientListener listener)
         {
-            listeners.Add(listener);
+            lock (_lock)
+            {
+                var novos = new List<IDBClientListener>(listeners);
+                novos.Add(listener);
+                listeners = novos;
+            }
         }
         /// <summary>
         /// Rebuilds the shared instance with new consumers while keeping the registered listeners.
