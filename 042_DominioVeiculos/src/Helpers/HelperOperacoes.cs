@@ -16,7 +16,7 @@ namespace Dominio.Veiculos.Helpers
                 _operacoes = value;
 
                 // The flag is only computed on assignment, against the clock at that moment.
-                _operacoes.ForEach(o => o.isFeriado = o.HoraInicioVerao >= DateTime.Now && o.HoraFimVerao <= DateTime.Now);
+                _operacoes.ForEach(o => o.isFeriado = o.HoraInicioVerao <= DateTime.Now && o.HoraFimVerao >= DateTime.Now);
             }
         }
     }

@@ -889,7 +889,7 @@ namespace Dominio.Veiculos.ObjetoValor
 
 
 
-            if (HelperOperacoes.Operacoes.Count > 0)
+            if (termVigenteInicio != null && HelperOperacoes.Operacoes.Count > 0)
             {
                 Contexto.Veiculos.Entidades.Operacoes operacaoAtual = HelperOperacoes.Operacoes.FirstOrDefault(o => o.Codigo == termVigenteInicio.CodigoOperacao);
 
@@ -902,7 +902,7 @@ namespace Dominio.Veiculos.ObjetoValor
             // This is the latest terminal that should already have been reached by now and lies
             // beyond the end terminal currently in force. If one exists, the vehicle is behind the
             // plan across links.
-            var terminalPrevistoAtual = terminais.LastOrDefault(t => (t.ChegadaPrevista <= dataComparacao &&
+            var terminalPrevistoAtual = termVigenteFim == null ? null : terminais.LastOrDefault(t => (t.ChegadaPrevista <= dataComparacao &&
                                                                       t.ChegadaPrevista > termVigenteFim.ChegadaPrevista));
 
             // The next terminal due after the reference time. If every terminal is already past,

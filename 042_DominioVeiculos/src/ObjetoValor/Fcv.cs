@@ -62,11 +62,11 @@ namespace Dominio.Veiculos.ObjetoValor
         public List<LinhaTerminal> BuscaTerminaisPorDataCorte(DateTime dtDe, DateTime dtAte)
         {
             // Keeps terminals whose planned arrival or departure falls inside the inclusive range.
-            // The last clause needs departure both before dtDe and after dtAte, so it matches only
-            // when dtDe is later than dtAte.
+            // The last clause keeps terminals that arrive before dtDe and depart after dtAte,
+            // spanning the whole range.
             List<LinhaTerminal> terminais =
                 (from t in this.LinhasTerminaisOrigem
-                 where ((t.ChegadaPrevista >= dtDe && t.ChegadaPrevista <= dtAte) || (t.SaidaPrevista >= dtDe && t.SaidaPrevista <= dtAte)) || ((t.SaidaPrevista < dtDe) && (t.SaidaPrevista > dtAte))
+                 where ((t.ChegadaPrevista >= dtDe && t.ChegadaPrevista <= dtAte) || (t.SaidaPrevista >= dtDe && t.SaidaPrevista <= dtAte)) || ((t.ChegadaPrevista < dtDe) && (t.SaidaPrevista > dtAte))
                  select t).ToList();
 
             return terminais;

@@ -19,9 +19,9 @@ namespace Dominio.VeiculosGenerico.Helpers
             set
             {
                 _operacoes = value;
-                // Assigning null throws here; isFeriado is set only when the start is at or after
-                // now and the end is at or before now.
-                _operacoes.ForEach(o => o.isFeriado = (o.HoraInicioVerao >= System.DateTime.Now && o.HoraFimVerao <= System.DateTime.Now));
+                // Assigning null throws here; isFeriado is set only when the start is at or before
+                // now and the end is at or after now.
+                _operacoes.ForEach(o => o.isFeriado = (o.HoraInicioVerao <= System.DateTime.Now && o.HoraFimVerao >= System.DateTime.Now));
             }
         }
     }

@@ -145,7 +145,7 @@ namespace InfraEstrutura.Util {
                         cos2SigmaM = cosSigma - 2 * sinU1 * sinU2 / cosSqAlpha;
                     }
                     C = F / 16 * cosSqAlpha * (4 + F * (4 - 3 * cosSqAlpha));
-                    raizCos2SigmaM = Math.Sqrt(cos2SigmaM);
+                    raizCos2SigmaM = cos2SigmaM * cos2SigmaM;
                     lambda = L + (1 - C) * F * sinAlpha * (Sigma + C * sinSigma * (cos2SigmaM + C * cosSigma * (-1 + 2 * raizCos2SigmaM)));
                     i = i + 1;
                     // Stops when lambda moves by no more than epsilon or the cap is reached. The
@@ -156,7 +156,7 @@ namespace InfraEstrutura.Util {
                 u_sq = ep_Sqr * cosSqAlpha;
                 A = 1 + u_sq / 16384 * (4096 + u_sq * (-768 + u_sq * (320 - 175 * u_sq)));
                 B = u_sq / 1024 * (256 + u_sq * (-128 + u_sq * (74 - 47 * u_sq)));
-                deltaSigma = B * sinSigma * (cos2SigmaM + B / 4 * ((-1 + 2 * raizCos2SigmaM) * cosSigma - B / 6 * (-3 + 4 * Math.Sqrt(sinSigma)) * (-3 + 4 * raizCos2SigmaM) * cos2SigmaM));
+                deltaSigma = B * sinSigma * (cos2SigmaM + B / 4 * ((-1 + 2 * raizCos2SigmaM) * cosSigma - B / 6 * (-3 + 4 * sinSigma * sinSigma) * (-3 + 4 * raizCos2SigmaM) * cos2SigmaM));
                 
                 // Result is in the units of b.
                 result = b * A * (Sigma - deltaSigma);
@@ -185,8 +185,8 @@ namespace InfraEstrutura.Util {
                 // above 1, which would give NaN.
                 if (lat1 == lat2 && lng1 == lng2) return 0;
                 // The central angle in radians is scaled by 6371*1000, so the result is in metres.
-                return Math.Acos(Math.Sin(lat1)*Math.Sin(lat2) +
-                                 Math.Cos(lat1)*Math.Cos(lat2)*Math.Cos(lng2 - lng1))*6371*1000;
+                return Math.Acos(Math.Max(-1.0, Math.Min(1.0, Math.Sin(lat1)*Math.Sin(lat2) +
+                                 Math.Cos(lat1)*Math.Cos(lat2)*Math.Cos(lng2 - lng1))))*6371*1000;
             }
         }
 
@@ -206,8 +206,8 @@ namespace InfraEstrutura.Util {
             lng2 = DegToRad(lng2/1000000);
 
             if (lat == lat2 && lng == lng2) return 0;
-            return Math.Acos(Math.Sin(lat)*Math.Sin(lat2) +
-                             Math.Cos(lat)*Math.Cos(lat2)*Math.Cos(lng2 - lng))*6371*1000;
+            return Math.Acos(Math.Max(-1.0, Math.Min(1.0, Math.Sin(lat)*Math.Sin(lat2) +
+                             Math.Cos(lat)*Math.Cos(lat2)*Math.Cos(lng2 - lng))))*6371*1000;
         }
 
 

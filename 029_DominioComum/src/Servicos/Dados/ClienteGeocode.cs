@@ -66,12 +66,12 @@ namespace Dominio.Comum.Servicos.Dados
 
         public Endereco ConsultaGeocode(string endereco)
         {
-            return Consultar<Endereco>("Geocode/" + endereco);
+            return Consultar<Endereco>("Geocode/" + System.Uri.EscapeDataString(endereco ?? string.Empty));
         }
 
         public Endereco BuscarCidade(string cidade)
         {
-            return Consultar<Endereco>("Cidade/" + cidade);
+            return Consultar<Endereco>("Cidade/" + System.Uri.EscapeDataString(cidade ?? string.Empty));
         }
 
         /// <summary>
@@ -91,7 +91,7 @@ namespace Dominio.Comum.Servicos.Dados
         /// </summary>
         public List<Endereco> ConsultaLocalidade(string endereco)
         {
-            return Consultar<Endereco[]>("GeocodeAutoComplete/" + endereco).Take(5).ToList();
+            return Consultar<Endereco[]>("GeocodeAutoComplete/" + System.Uri.EscapeDataString(endereco ?? string.Empty)).Take(5).ToList();
         }
     }
 }

@@ -126,12 +126,11 @@ namespace Dominio.DemandaTarefa.Comandos.ManipuladorComando
                         CodigoUsuario = comando.CodigoUsuario,
                         MotivoAlteracoes = comando.Demanda.MotivoAlteracoes
                     };
-                    // Assumes every difference has non-null old and current values; a null here
-                    // throws and the whole save is reported as failed.
+                    // A null old or current value is logged as "Nulo", as the collaborator entries do.
                     log.Alteracoes = alteracoes.Select(x => new DemandaTarefaLogAlteracoes {
                         Campo = x.PropertyName,
-                        ValorAnterior = x.OldValue.ToString(),
-                        ValorAtual = x.ActualValue.ToString(),
+                        ValorAnterior = x.OldValue?.ToString() ?? "Nulo",
+                        ValorAtual = x.ActualValue?.ToString() ?? "Nulo",
                         DemandaTarefaLog = log
                     }).ToList();
                     repositorioLog.Adicionar(log);

@@ -85,9 +85,9 @@ namespace Dominio.ListaExclusao.Servicos.Aplicacao
 
         public void Dispose()
         {
-            // Disposes the client that the owning service also disposes, so it is disposed twice.
+            // Releases its references; the client it was given is disposed by its owner.
             _cache = null;
-            _client.Dispose();
+            _client = null;
         }
 
         public IEnumerable<ProjetoLinha> CarregarProjetoLinhasEnlacesComListaExclusaoEntidades(int codigoProjetoFCV)

@@ -406,8 +406,10 @@ namespace Dominio.VeiculosGenerico.Servicos.Aplicacao
                 List<OperacaoVeiculoAlarmeResumo> alarmesResumo = _cache.Carregar<List<OperacaoVeiculoAlarmeResumo>>(GerarChaveCache.GetKeyVeiculosAlarmesResumo());
                 if (alarmesResumo == null)
                 {
-                    alarmesResumo = CarregarVeiculosAlarmesResumo().ToList();
-                    _cache.Adicionar(GerarChaveCache.GetKeyVeiculosAlarmesResumo(), alarmesResumo);
+                    CarregarVeiculosAlarmesResumo();
+                    alarmesResumo = _cache.Carregar<List<OperacaoVeiculoAlarmeResumo>>(GerarChaveCache.GetKeyVeiculosAlarmesResumo());
+                    if (alarmesResumo == null)
+                        return;
                 }
 
                 AdicionarVeiculoAlarmeResumoCache(novosAlarme, alarmesResumo);
@@ -421,8 +423,10 @@ namespace Dominio.VeiculosGenerico.Servicos.Aplicacao
                 List<OperacaoVeiculoAlarmeResumo> alarmesResumo = _cache.Carregar<List<OperacaoVeiculoAlarmeResumo>>(GerarChaveCache.GetKeyVeiculosAlarmesResumo());
                 if (alarmesResumo == null)
                 {
-                    alarmesResumo = CarregarVeiculosAlarmesResumo().ToList();
-                    _cache.Adicionar(GerarChaveCache.GetKeyVeiculosAlarmesResumo(), alarmesResumo);
+                    CarregarVeiculosAlarmesResumo();
+                    alarmesResumo = _cache.Carregar<List<OperacaoVeiculoAlarmeResumo>>(GerarChaveCache.GetKeyVeiculosAlarmesResumo());
+                    if (alarmesResumo == null)
+                        return;
                 }
                 foreach (OperacaoVeiculoAlarmeResumo novosAlarme in novosAlarmes)
                     AdicionarVeiculoAlarmeResumoCache(novosAlarme, alarmesResumo);

@@ -10,8 +10,11 @@ namespace Area.Veiculos.Helpers
 
         public static string GetCorPorLinha(int codigo)
         {
-            if (!LinhasCores.ContainsKey(codigo)) LinhasCores.Add(codigo, "#" + string.Format("{0:X6}", random.Next(0x1000000)));
-            return LinhasCores[codigo];
+            lock (LinhasCores)
+            {
+                if (!LinhasCores.ContainsKey(codigo)) LinhasCores.Add(codigo, "#" + string.Format("{0:X6}", random.Next(0x1000000)));
+                return LinhasCores[codigo];
+            }
         }
 
         private static Dictionary<int, string> DetalhesLinhasCores = new Dictionary<int, string>();
