@@ -63,5 +63,12 @@ namespace Enterprise.Tests.Comandos
             Assert.True(resposta.IsSucesso);
             Assert.Equal(2, Convert.ToInt32(SiteTeste.Sql("select count(*) from rotas_pontos_tmp p join rotas_temp r on r.codigo = p.codigo_rota_tmp where r.codigo_rota_ativa = @p0", codigo)));
         }
+
+        /// <summary>A route's length up to a kilometre is shown in metres as stored.</summary>
+        [Fact]
+        public void InformacaoRota_KmTotal_MostraOsMetros()
+        {
+            Assert.Equal("800 m", new InformacaoRota { _KmTotal = 800 }.KmTotal);
+        }
     }
 }

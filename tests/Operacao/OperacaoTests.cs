@@ -1,3 +1,4 @@
+using System.Linq;
 using System.Net;
 using Enterprise.Tests.Site;
 using Xunit;
@@ -59,6 +60,15 @@ namespace Enterprise.Tests.Operacao
 
             Assert.Equal(HttpStatusCode.OK, resposta.StatusCode);
             Assert.Contains("Detalhes da FCV", resposta.Texto());
+        }
+
+        /// <summary>A sheet's line listed twice is shown once.</summary>
+        [Fact]
+        public void LinhasDaFcv_MesmaLinhaRepetida_FicaUmaSo()
+        {
+            var linhas = new[] { new Dominio.Operacao.ObjetoValor.LinhaDE { Codigo = 5 }, new Dominio.Operacao.ObjetoValor.LinhaDE { Codigo = 5 } };
+
+            Assert.Single(linhas.Distinct(Dominio.Operacao.Especificacao.Comparador.ComparadorLinhaDE.Instance));
         }
     }
 }
