@@ -10,10 +10,14 @@ using Xunit;
 
 namespace Enterprise.Tests.Tarefas
 {
+    [CollectionDefinition("EventosLogin", DisableParallelization = true)]
+    public class EventosLogin { }
+
     /// <summary>
     /// The login summarising task, run once through the application services, which reach the running
     /// data server, on the login events of user 600001. It takes every event not yet summarised, so it runs
-    /// apart from the tests that write login events.
+    /// apart from the tests that write login events, and after the screens' tests, whose application containers
+    /// start the same task once on its timer.
     /// </summary>
     [Collection("EventosLogin")]
     public class SumarizacaoEventosLoginTaskTests
