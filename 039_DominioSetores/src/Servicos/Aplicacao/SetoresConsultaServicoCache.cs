@@ -104,7 +104,7 @@ namespace Dominio.Setores.Servicos.Aplicacao
                     // added. Older events are dropped.
                     AdicionaSetorCache(setorEvento, statusSetor, setorCache);
                 }
-                else if ((statusSetor != null ? statusSetor.DataHora : setorEvento.Veiculo.DataHora) > DateTime.Now.Date.AddDays(-1))
+                else if (setorEvento.Codigo <= 0 && (statusSetor != null ? statusSetor.DataHora : setorEvento.Veiculo.DataHora) > DateTime.Now.Date.AddDays(-1))
                 {
                     // For code-0 events, the freshness test uses the status time if a status
                     // exists, else the vehicle time. Both must be after yesterday's midnight.
