@@ -99,16 +99,19 @@ namespace Dominio.Setores.Servicos.Dados
             // Strips trailing NUL characters left in fixed-width text values. A null value becomes
             // an empty string.
             lista.AsParallel().ForAll(x => x.ValorString = (x.ValorString ?? string.Empty).TrimEnd('\0'));
-            // setor.CodigoVeiculo.Value throws when the sector has no vehicle.
-            CarregarMotoristasApontamentos(lista, setor.CodigoVeiculo.Value);
+            // Driver labels are loaded only when the sector has a vehicle.
+            if (setor.CodigoVeiculo.HasValue)
+                CarregarMotoristasApontamentos(lista, setor.CodigoVeiculo.Value);
 
             return lista;
         }
 
         private void CarregarMotoristasApontamentos(List<ApontamentosVeiculo> lista, int codigoVeiculo)
         {
-            // First() throws when the list is empty. This also assumes every record shares the
+            // An empty list has no records to label. This also assumes every record shares the
             // CodigoMacro of the first record.
+            if (lista.Count == 0)
+                return;
             var codigo = lista.Select(v => v.CodigoMacro).First();
             var codsApontamentoMotora = CarregarCodigosApontamentosMotoristas(codigo);
 
