@@ -38,10 +38,11 @@ namespace Dominio.Setores.Servicos.Dados
 
         private List<ApontamentosVeiculo> CarregarApontamentosManuais(List<SetorManual> setorManual)
         {
-            // Apontamentos are loaded only for the first SetorManual's Codigo. The join below
-            // therefore matches only that record, even when the list holds several. An empty list
-            // makes FirstOrDefault() null and throws here.
-            IEnumerable<SetorManualApontamento> setoresManuaisApontamento = _servicoBD.CarregarPorEspecificacoes<SetorManualApontamento>(SetoresEspecificacao.CarregarSetorManualApontamentoPorCodigoSetorManual(setorManual.FirstOrDefault().Codigo));
+            // Apontamentos are loaded for every SetorManual's Codigo, so the join below matches
+            // each record in the list. An empty list yields no apontamentos.
+            if (!setorManual.Any())
+                return new List<ApontamentosVeiculo>();
+            IEnumerable<SetorManualApontamento> setoresManuaisApontamento = setorManual.SelectMany(sm => _servicoBD.CarregarPorEspecificacoes<SetorManualApontamento>(SetoresEspecificacao.CarregarSetorManualApontamentoPorCodigoSetorManual(sm.Codigo))).ToList();
             // Manual entries carry their value only as text. ValorInteiro and ValorFloat are fixed
             // at 0, and Manual marks them apart from telemetry entries.
             List<ApontamentosVeiculo> apontamentos = setorManual.Join(setoresManuaisApontamento, sm => sm.Codigo, sma => sma.CodigoSetorManual, (sm, sma) => new ApontamentosVeiculo
