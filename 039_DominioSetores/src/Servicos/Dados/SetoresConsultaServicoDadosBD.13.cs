@@ -105,7 +105,7 @@ namespace Dominio.Setores.Servicos.Dados
 
             if (viaObstruidaDapper.Pacman.Equals("F") || viaObstruidaDapper.Tipo.Equals(TipoColeta.Deslocamento))
                 icone = TipoIconeViaObstruida.Amarelo;
-            else if (viaObstruidaDapper.PacmanCumprido.Equals("T"))
+            else if ("T".Equals(viaObstruidaDapper.PacmanCumprido))
                 icone = TipoIconeViaObstruida.Verde;
             else
                 icone = TipoIconeViaObstruida.Vermelho;
