@@ -140,13 +140,14 @@ namespace Dominio.Setores.Servicos.Dados
                 // empty literal.
                 List<string> sessoes = setoresVeiculos.Select(x => "'" + x.Controle?.Replace("'", "''") + "'").Distinct().ToList();
 
-                // The lower bound is one day before the earliest activity start among all sectors,
-                // so a session that began the previous evening still finds its drivers; for a
-                // start of 2024-05-10 06:00 the window opens at 2024-05-09 06:00 and ends now.
-                string query = string.Format(Query.Query.QueryMotoristasSetores, string.Join(",", veiculos), string.Join(",", sessoes), resultado.Where(x => x.DataInicioAtividade.HasValue).Min(x => x.DataInicioAtividade).Value.AddDays(-1).ToString("yyyy-MM-dd HH:mm"), DateTime.Now.ToString("yyyy-MM-dd HH:mm") );
+                // The lower bound is one day before the earliest activity start among all sectors
+                // (or before today when none has one), so a session that began the previous
+                // evening still finds its drivers; for a start of 2024-05-10 06:00 the window
+                // opens at 2024-05-09 06:00 and ends now.
+                string query = string.Format(Query.Query.QueryMotoristasSetores, string.Join(",", veiculos), string.Join(",", sessoes), (resultado.Where(x => x.DataInicioAtividade.HasValue).Min(x => x.DataInicioAtividade) ?? DateTime.Now.Date).AddDays(-1).ToString("yyyy-MM-dd HH:mm"), DateTime.Now.ToString("yyyy-MM-dd HH:mm") );
                 var motoristas = _repositoryDapper.GetList<MotoristaTabelaRepositorio>(query, null, true)?.ToList();
 
-                string queryManuais = string.Format(Query.Query.QueryMotoristasSetoresManuais, string.Join(",", veiculos), string.Join(",", sessoes), resultado.Where(x => x.DataInicioAtividade.HasValue).Min(x => x.DataInicioAtividade).Value.AddDays(-1).ToString("yyyy-MM-dd HH:mm"), DateTime.Now.ToString("yyyy-MM-dd HH:mm") );
+                string queryManuais = string.Format(Query.Query.QueryMotoristasSetoresManuais, string.Join(",", veiculos), string.Join(",", sessoes), (resultado.Where(x => x.DataInicioAtividade.HasValue).Min(x => x.DataInicioAtividade) ?? DateTime.Now.Date).AddDays(-1).ToString("yyyy-MM-dd HH:mm"), DateTime.Now.ToString("yyyy-MM-dd HH:mm") );
                 var motoristasManuais = _repositoryDapper.GetList<MotoristaTabelaRepositorio>(queryManuais, null, true)?.ToList();
 
                 motoristasSetores.AddRange(motoristasManuais);
