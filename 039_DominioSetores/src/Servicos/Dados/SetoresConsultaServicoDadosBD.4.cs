@@ -179,8 +179,7 @@ namespace Dominio.Setores.Servicos.Dados
 
         private bool VerificarSeSetorPodeSerExibido(IEnumerable<SetorGrupoSetorHistorico> historicoSetores, DateTime data)
         {
-            // Only the newest history entry decides in most cases. Moving on to older entries
-            // happens only when the newest was removed on or after the date.
+            // Only the newest history entry decides.
             var historicoOrdenado = historicoSetores.OrderByDescending(x => x.DataAtivacao).AsEnumerable();
 
             foreach (var item in historicoOrdenado)
@@ -192,7 +191,7 @@ namespace Dominio.Setores.Servicos.Dados
                 if (!item.DataRemocao.HasValue) return true;
                 // A removal on the date itself still shows the sector; only a removal before it
                 // hides it.
-                if (item.DataRemocao.Value.Date < data.Date) return false;
+                return item.DataRemocao.Value.Date >= data.Date;
             }
             // With no history at all, the sector is shown.
             return true;
@@ -201,9 +200,9 @@ namespace Dominio.Setores.Servicos.Dados
         private void AtualizarCumprimentoEContestacaoSetorGrid(List<GridSetores> lista, DateTime data, int codigoUsuario)
         {
             var dataAtual = data.Date;
-            // The end of the window is one minute before the next midnight counted from data
-            // itself, so it equals 23:59 only when data has no time part.
-            var dataFinal = data.AddDays(1).AddMinutes(-1);
+            // The end of the window is one minute before the next midnight, so it equals 23:59
+            // of the requested day.
+            var dataFinal = dataAtual.AddDays(1).AddMinutes(-1);
 
             var porcentagens = CarregarPorcentagemSetores(data);
             var pacmans = CarregarPacmansSetores(string.Join(",", lista.Where(x => x.CodigoSetor.HasValue).Select(x => x.CodigoSetor.Value)), data);
