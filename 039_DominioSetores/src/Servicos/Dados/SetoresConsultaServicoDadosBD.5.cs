@@ -130,10 +130,10 @@ namespace Dominio.Setores.Servicos.Dados
             var rastreamentosHistorico = this._servicoBD.CarregarTodos<RastreamentoHistorico>().AsQueryable();
 
             // The points before the alarm are the newest first, so they come out in descending
-            // time order. The points after it are appended with no ordering, so the list is not in
+            // time order. The points after it are appended oldest first, so the list is not in
             // time order overall.
             contextos.AddRange(rastreamentosHistorico.Where(v => v.CodigoVeiculo.Equals(codigoVeiculo) && v.DataHora <= dataHoraAlarme).OrderByDescending(r => r.DataHoraGMT).Take(qtdPontosHistorico));
-            contextos.AddRange(rastreamentosHistorico.Where(v => v.CodigoVeiculo.Equals(codigoVeiculo) && v.DataHora > dataHoraAlarme).Take(qtdPontosHistorico));
+            contextos.AddRange(rastreamentosHistorico.Where(v => v.CodigoVeiculo.Equals(codigoVeiculo) && v.DataHora > dataHoraAlarme).OrderBy(r => r.DataHoraGMT).Take(qtdPontosHistorico));
 
             return contextos;
         }
