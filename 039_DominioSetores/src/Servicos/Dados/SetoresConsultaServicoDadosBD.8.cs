@@ -38,6 +38,9 @@ namespace Dominio.Setores.Servicos.Dados
                                select tp.DataHora).ToList();
 
             // Verificando e obtendo o mínimo e máximo de datas, garantindo que os valores são não nulos
+            if (!queryResult.Any(x => x.HasValue))
+                return Enumerable.Empty<AlarmeSetor>();
+
             var dtMin = queryResult.Where(x => x.HasValue).Min(x => x.Value);
             var dtMax = queryResult.Where(x => x.HasValue).Max(x => x.Value);
 
