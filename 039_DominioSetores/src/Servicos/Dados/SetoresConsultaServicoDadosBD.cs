@@ -130,7 +130,7 @@ namespace Dominio.Setores.Servicos.Dados
                 string query = string.Format(Query.Query.ConsultaGridContestacao, 
                     data.ToString("yyyy-MM-dd"),
                     data.Date.ToString("yyyy-MM-dd HH:mm:ss"),
-                    data.AddDays(1).AddSeconds(-1).ToString("yyyy-MM-dd HH:mm:ss"),
+                    data.Date.AddDays(1).AddSeconds(-1).ToString("yyyy-MM-dd HH:mm:ss"),
                     codigoUsuario,
                     GetDayOfWeekQuery(data));
 
