@@ -6,8 +6,8 @@ using System.Collections.Generic;
 namespace Dominio.SetoresShape.ObjetoValor.Helpers
 {
     /// <summary>
-    /// Process-wide singleton holding stopped-time settings per company code. Only the Instance
-    /// getter is locked; reads and writes of the dictionary are not.
+    /// Process-wide singleton holding stopped-time settings per company code. The Instance
+    /// getter is locked, and reads and writes of the dictionary are locked on the dictionary.
     /// </summary>
     public class HelperTempoParado
     {
@@ -57,10 +57,13 @@ namespace Dominio.SetoresShape.ObjetoValor.Helpers
         /// </summary>
         public void SetarConfiguracoesVeiculosParados(TempoParado tempoParado, int codigoEmpresa)
         {
-            if (this._tiposVeiculosIgnorados.ContainsKey(codigoEmpresa))
-                _tiposVeiculosIgnorados[codigoEmpresa] = tempoParado;
-            else
-                _tiposVeiculosIgnorados.Add(codigoEmpresa, tempoParado);
+            lock (this._tiposVeiculosIgnorados)
+            {
+                if (this._tiposVeiculosIgnorados.ContainsKey(codigoEmpresa))
+                    _tiposVeiculosIgnorados[codigoEmpresa] = tempoParado;
+                else
+                    _tiposVeiculosIgnorados.Add(codigoEmpresa, tempoParado);
+            }
         }
 
         /// <summary>
@@ -69,9 +72,12 @@ namespace Dominio.SetoresShape.ObjetoValor.Helpers
         /// </summary>
         public string GetColorTempoParado(TimeSpan? tempoVerificacao, int codigoEmpresa, int codigoTipoVeiculo)
         {
-            if (this._tiposVeiculosIgnorados.ContainsKey(codigoEmpresa))
+            TempoParado tempoParado;
+            bool encontrado;
+            lock (this._tiposVeiculosIgnorados)
+                encontrado = this._tiposVeiculosIgnorados.TryGetValue(codigoEmpresa, out tempoParado);
+            if (encontrado)
             {
-                var tempoParado = this._tiposVeiculosIgnorados[codigoEmpresa];
                 if (tempoParado.TiposVeiculosIgnorados != null && tempoParado.TiposVeiculosIgnorados.Count > 0)
                 {
                     if (tempoParado.TiposVeiculosIgnorados.Exists(r => r.Codigo.Equals(codigoTipoVeiculo)))
@@ -115,9 +121,12 @@ namespace Dominio.SetoresShape.ObjetoValor.Helpers
         /// </summary>
         public bool VerificarTipoVeiculoIgnorarTempoParado(int codigoEmpresa, int codigoTipoVeiculo)
         {
-            if (this._tiposVeiculosIgnorados.ContainsKey(codigoEmpresa))
+            TempoParado tempoParado;
+            bool encontrado;
+            lock (this._tiposVeiculosIgnorados)
+                encontrado = this._tiposVeiculosIgnorados.TryGetValue(codigoEmpresa, out tempoParado);
+            if (encontrado)
             {
-                var tempoParado = this._tiposVeiculosIgnorados[codigoEmpresa];
                 if (tempoParado.TiposVeiculosIgnorados != null && tempoParado.TiposVeiculosIgnorados.Count > 0)
                 {
                     if (tempoParado.TiposVeiculosIgnorados.Exists(r => r.Codigo.Equals(codigoTipoVeiculo)))
