@@ -104,11 +104,12 @@ namespace Dominio.SetoresShape.Servicos.Dados
 
             // Each pass reads at most 50 positions. Latitude and Longitude must have values, or
             // .Value throws InvalidOperationException.
-            List<RastreamentoHistorico> rs = rhs.Where(r => r.CodigoVeiculo == codigoVeiculo).OrderByDescending(c => c.DataHora).Take(50).ToList();
+            List<RastreamentoHistorico> rs = rhs.Where(r => r.CodigoVeiculo == codigoVeiculo && (dataHora == null || r.DataHora < dataHora)).OrderByDescending(c => c.DataHora).Take(50).ToList();
             if (rs.Count > 0)
             {
                 RastreamentoHistorico r1 = rs.First();
                 rHistorico.Add(r1);
+                dataHora = r1.DataHora;
                 // On a recursive pass, rhLast links the previous pass's last point to this pass's
                 // first point.
                 if (rhLast != null)
@@ -147,7 +148,7 @@ namespace Dominio.SetoresShape.Servicos.Dados
             if (distancia < metros && !stop)
             {
                 fator++;
-                IEnumerable<RastreamentoHistorico> result = CarregarRastreamentoHistoricoPorMetros(metros, codigoVeiculo, distancia, fator, dt, dataHoraMax, rhLast);
+                IEnumerable<RastreamentoHistorico> result = CarregarRastreamentoHistoricoPorMetros(metros, codigoVeiculo, distancia, fator, dataHora, dataHoraMax, rhLast);
                 rHistorico.AddRange(result);
             }
             IEnumerable<RastreamentoHistorico> resultFinal = rHistorico.OrderBy(r => r.DataHora);
