@@ -9,13 +9,12 @@ namespace Dominio.Terminais.Helpers
     /// </summary>
     public class AtivacaoPainel
     {
-        private static AtivacaoPainel _instance;
+        private static readonly AtivacaoPainel _instance = new AtivacaoPainel();
         private List<int> painelInstalando = new List<int>();
         private object _lock = new object();
 
         public static AtivacaoPainel Instance()
         {
-            _instance =_instance==null? new AtivacaoPainel():_instance;
             return _instance;
         }
 

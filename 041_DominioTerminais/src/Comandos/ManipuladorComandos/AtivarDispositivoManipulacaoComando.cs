@@ -37,6 +37,7 @@ namespace Dominio.Terminais.Comandos.ManipuladorComandos
         /// </summary>
         public object Executar(AtivarDispositivoPainelComando comando)
         {
+            bool marcado = false;
             try
             {
                 RepositorioComandoDominio<DispositivosTerminal, ContextoTerminais> repositorioDispositivo = new RepositorioComandoDominio<DispositivosTerminal, ContextoTerminais>(_contexto);
@@ -47,19 +48,26 @@ namespace Dominio.Terminais.Comandos.ManipuladorComandos
 
                 // Rejects when activation for this device is already in progress in memory, or
                 // when it is the installed device and is still active.
-                if (AtivacaoPainel.Instance().ValidaInstalacao(comando.CodigoDispositivo) || (dispositivoInstalado != null && comando.CodigoDispositivo == dispositivoInstalado.Codigo && dispositivoInstalado.Ativo != 0))
-                    return new RespostaComando() { MensagemErro = XMLResourceReader.ReadXML(Enumeradores.EMensagensRetornoPainel.PainelJaAtivo), Sucesso = false, Objeto = null };
+                lock (AtivacaoPainel.Instance())
+                {
+                    if (AtivacaoPainel.Instance().ValidaInstalacao(comando.CodigoDispositivo) || (dispositivoInstalado != null && comando.CodigoDispositivo == dispositivoInstalado.Codigo && dispositivoInstalado.Ativo != 0))
+                        return new RespostaComando() { MensagemErro = XMLResourceReader.ReadXML(Enumeradores.EMensagensRetornoPainel.PainelJaAtivo), Sucesso = false, Objeto = null };
 
-                // Marks the device in memory before touching the database, so a second concurrent
-                // request fails the check above.
-                AtivacaoPainel.Instance().NovoPainel(comando.CodigoDispositivo);
+                    // Marks the device in memory before touching the database, so a second concurrent
+                    // request fails the check above.
+                    AtivacaoPainel.Instance().NovoPainel(comando.CodigoDispositivo);
+                    marcado = true;
+                }
 
                 DispositivosTerminal dispositivo = repositorioDispositivo.CarregarPorCodigo(comando.CodigoDispositivo);
 
-                // An already active device is refused; the in-memory mark set above is left as is
+                // An already active device is refused; the in-memory mark set above is released
                 // on this path.
                 if (dispositivo != null && dispositivo.Ativo > 0)
+                {
+                    AtivacaoPainel.Instance().Instalado(comando.CodigoDispositivo);
                     return new RespostaComando() { MensagemErro = XMLResourceReader.ReadXML(Enumeradores.EMensagensRetornoPainel.PainelJaAtivo), Sucesso = false, Objeto = null };
+                }
 
                 if (dispositivo != null)
                 {
@@ -78,14 +86,17 @@ namespace Dominio.Terminais.Comandos.ManipuladorComandos
                 Paineis painel = repositorioPainel.CarregarPorCodigo(comando.CodigoPainel);
 
                 // When replacing, the panel records which panel held the installed device; this
-                // assumes that device has a panel link and the target panel exists.
+                // is skipped when that device has no panel link and assumes the target panel exists.
                 if (comando.CodigoDispositivoInstalado != 0 && dispositivoInstalado != null)
                 {
                     PainelDispositivos painelDispositivo = repositorioPainelDispositivo.CarregarPorEspecificacoes(EspecificacaoTerminais.CarregarPainelPorCodigoDispositivo(comando.CodigoDispositivoInstalado)).FirstOrDefault();
-                    Paineis painelInstalado = repositorioPainel.CarregarPorCodigo(painelDispositivo.CodigoPainel);
-                    // This assignment is not followed by SaveChanges here, so it only shows in the
-                    // returned object.
-                    painel.CodigoPainelInstalado = painelInstalado.Codigo;
+                    if (painelDispositivo != null)
+                    {
+                        Paineis painelInstalado = repositorioPainel.CarregarPorCodigo(painelDispositivo.CodigoPainel);
+                        // This assignment is not followed by SaveChanges here, so it only shows in the
+                        // returned object.
+                        painel.CodigoPainelInstalado = painelInstalado.Codigo;
+                    }
                 }
 
                 // Clears or finishes the in-memory activation state for this device.
@@ -96,6 +107,8 @@ namespace Dominio.Terminais.Comandos.ManipuladorComandos
             {
                 // Any failure is logged and turned into a generic activation failure message.
                 Logger.Error(exc);
+                if (marcado)
+                    AtivacaoPainel.Instance().Instalado(comando.CodigoDispositivo);
                 return new RespostaComando() { Sucesso = false, MensagemErro = XMLResourceReader.ReadXML(Enumeradores.EMensagensRetornoPainel.PainelAtivacaoFalha) };
             }
         }
