@@ -53,29 +53,33 @@ namespace Dominio.Terminais.Comandos.ManipuladorComandos
                 Mapper.Map(comando.Dispositivo, dispositivosTerminalPersistir);
                 
                 // A positive code means editing; zero or a negative value creates a new device.
-                if (comando.Dispositivo.Codigo > 0)
+                using (IContextoTransacao transacao = BeginTransaction())
                 {
-                    DispositivosTerminal dispositivosTerminalEditar = repositorioDispositivosTerminal.CarregarPorCodigo(dispositivosTerminalPersistir.Codigo);
-                    // Only the description is changed on edit; other fields sent in the command
-                    // are ignored.
-                    dispositivosTerminalEditar.Descricao = dispositivosTerminalPersistir.Descricao;
-                    repositorioDispositivosTerminal.Atualizar(dispositivosTerminalEditar);
-                    mensagemSucesso = XMLResourceReader.ReadXML(EMensagensRetornoDispositivo.DispositivoEditarSucesso);
-                }
-                else
-                {
-                    dispositivosTerminalPersistir.DataAtualizacaoStatus = DateTime.Now;
-                    repositorioDispositivosTerminal.Adicionar(dispositivosTerminalPersistir);
-                    // The first save is needed so the database assigns Codigo, which the
-                    // identifier generator takes as input.
-                    repositorioDispositivosTerminal.SaveChanges();
-                    // The identifier depends on the generated code, so it is stored by a second
-                    // update and saved at the shared SaveChanges below.
-                    dispositivosTerminalPersistir.Identificador = comando.GeradorIdentificador(dispositivosTerminalPersistir.Codigo);
-                    repositorioDispositivosTerminal.Atualizar(dispositivosTerminalPersistir);
-                }
+                    if (comando.Dispositivo.Codigo > 0)
+                    {
+                        DispositivosTerminal dispositivosTerminalEditar = repositorioDispositivosTerminal.CarregarPorCodigo(dispositivosTerminalPersistir.Codigo);
+                        // Only the description is changed on edit; other fields sent in the command
+                        // are ignored.
+                        dispositivosTerminalEditar.Descricao = dispositivosTerminalPersistir.Descricao;
+                        repositorioDispositivosTerminal.Atualizar(dispositivosTerminalEditar);
+                        mensagemSucesso = XMLResourceReader.ReadXML(EMensagensRetornoDispositivo.DispositivoEditarSucesso);
+                    }
+                    else
+                    {
+                        dispositivosTerminalPersistir.DataAtualizacaoStatus = DateTime.Now;
+                        repositorioDispositivosTerminal.Adicionar(dispositivosTerminalPersistir);
+                        // The first save is needed so the database assigns Codigo, which the
+                        // identifier generator takes as input.
+                        repositorioDispositivosTerminal.SaveChanges();
+                        // The identifier depends on the generated code, so it is stored by a second
+                        // update and saved at the shared SaveChanges below.
+                        dispositivosTerminalPersistir.Identificador = comando.GeradorIdentificador(dispositivosTerminalPersistir.Codigo);
+                        repositorioDispositivosTerminal.Atualizar(dispositivosTerminalPersistir);
+                    }
 
-                repositorioDispositivosTerminal.SaveChanges();
+                    repositorioDispositivosTerminal.SaveChanges();
+                    transacao.Commit();
+                }
 
                 // On edit, the returned object is the mapped copy, not the loaded and updated
                 // entity.
