@@ -211,7 +211,7 @@ namespace Dominio.Terminais.Enumeradores
         /// <summary>
         /// Mensagem de aviso que o dispositivo não está mais disponível
         /// </summary>
-        [ChaveXml("/bus_coleta/dominio/terminais/PainelFinalSalvarFalha")]
+        [ChaveXml("/bus_coleta/dominio/terminais/PainelSalvarDispositivoNaoDisponivel")]
         [DescriptionAttribute("Não é possivel salvar painel com esse dispositivo {0}, não está mais disponível")]
         PainelSalvarDispositivoNaoDisponivel = 13,
 
@@ -219,14 +219,14 @@ namespace Dominio.Terminais.Enumeradores
         /// <summary>
         /// Mensagem de aviso que o painel ja está ativo
         /// </summary>
-        [ChaveXml("/bus_coleta/dominio/terminais/PainelFinalSalvarFalha")]
+        [ChaveXml("/bus_coleta/dominio/terminais/PainelJaAtivo")]
         [DescriptionAttribute("Não é possivel ativar esse painel, ja foi ativado!")]
         PainelJaAtivo = 14,
 
         /// <summary>
         /// Mensagem de aviso que o painel já está sendo salvo por outro processo
         /// </summary>
-        [ChaveXml("/bus_coleta/dominio/terminais/PainelFinalSalvarFalha")]
+        [ChaveXml("/bus_coleta/dominio/terminais/SalvarConfiguracaoPainel")]
         [DescriptionAttribute("Painel já está sendo salvo por outro processo!")]
         SalvarConfiguracaoPainel = 15,
     }
