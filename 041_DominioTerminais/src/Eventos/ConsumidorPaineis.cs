@@ -412,7 +412,7 @@ namespace Dominio.Terminais.Eventos
                     Linhas = x.Select(y => y.Linha).Distinct().ToList()
                 }).ToList().ForEach(x => _cacheRedis.Adicionar<PanelTerminalModel>(KeysRedis.KeyPainelTerminalRegex(x.Terminal, Convert.ToInt32(x.CodigoPainel)), x));
                 #endregion
-                return CarregarConfiguracoes(codigoPainel);
+                return _cacheRedis.Carregar<PanelTerminalModel>(key);
             }
         }
         public void DesativarPainel()
