@@ -16,10 +16,10 @@ namespace Dominio.Terminais.Eventos
         #region Singleton
         private static TerminaisInstaladorObserver _instance;
         /// <summary>
-        /// Plain list with no locking; adds, removals and broadcasts from different threads can
-        /// overlap.
+        /// Guarded by _lockInstaladores; broadcasts enumerate a copy taken under the lock.
         /// </summary>
         private static List<InstaladorTerminaisSignal> _instaladoresConectados;
+        private static readonly object _lockInstaladores = new object();
         #endregion
 
         #region Métodos
@@ -39,22 +39,29 @@ namespace Dominio.Terminais.Eventos
 
         public void AdicionarInstalador(InstaladorTerminaisSignal instalador)
         {
-            _instaladoresConectados.Add(instalador);
+            lock (_lockInstaladores)
+                _instaladoresConectados.Add(instalador);
         }
 
         public void RemoverInstalador(string guid)
         {
             // Removes only the first match; when nothing matches, removing null leaves the list
             // unchanged.
-            var inst = _instaladoresConectados.FirstOrDefault(x => x.ConnectionID == guid);
-            _instaladoresConectados.Remove(inst);
+            lock (_lockInstaladores)
+            {
+                var inst = _instaladoresConectados.FirstOrDefault(x => x.ConnectionID == guid);
+                _instaladoresConectados.Remove(inst);
+            }
         }
 
         public void EnviarEventoInstalador(int codigoDispositivo, int codigoDispositivoInstalado, bool sucesso, string msgSucesso, string msgErro)
         {
             // A send error is caught and logged inside SendMessage, so one installer failing does
             // not stop the rest.
-            _instaladoresConectados.ForEach(x =>
+            List<InstaladorTerminaisSignal> instaladores;
+            lock (_lockInstaladores)
+                instaladores = _instaladoresConectados.ToList();
+            instaladores.ForEach(x =>
             {
                 x.EnviarMensagem(new PacoteEvento<EventoInstalador>(TipoEvento.Instalador, new EventoInstalador
                 {
@@ -68,7 +75,10 @@ namespace Dominio.Terminais.Eventos
 
         public void EnviarEventoPainelStatus(int CodigoPainel, int Status, DateTime data, int CodigoDispositivo)
         {
-            _instaladoresConectados.ForEach(x =>
+            List<InstaladorTerminaisSignal> instaladores;
+            lock (_lockInstaladores)
+                instaladores = _instaladoresConectados.ToList();
+            instaladores.ForEach(x =>
             {
                 x.EnviarMensagem(new PacoteEvento<EventoPaineis>(TipoEvento.Paineis, new EventoPaineis
                 {
@@ -86,7 +96,9 @@ namespace Dominio.Terminais.Eventos
             {
                 // Every installer with the old id is renamed; ToList never returns null, so an
                 // empty result simply does nothing.
-                var inst = _instaladoresConectados.Where(x => x.ConnectionID == connectionId).ToList();
+                List<InstaladorTerminaisSignal> inst;
+                lock (_lockInstaladores)
+                    inst = _instaladoresConectados.Where(x => x.ConnectionID == connectionId).ToList();
 
                 if (inst != null)
                 {
