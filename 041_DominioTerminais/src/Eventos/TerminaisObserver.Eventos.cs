@@ -17,6 +17,7 @@ namespace Dominio.Terminais.Eventos
         private readonly List<ConsumidorPaineis> _consumidores = null;
 
         private readonly object _lock = new object();
+        private readonly object _lockRedis = new object();
         private readonly System.Timers.Timer _task = null;
         private readonly System.Timers.Timer _task_20_miuntos;
 
@@ -67,6 +68,7 @@ namespace Dominio.Terminais.Eventos
         {
             try
             {
+                lock (_lock)
                 _consumidores?.ForEach((ConsumidorPaineis c) =>
                 {
                     // The old list is kept because CarregarInformacoes replaces _previsoes; lines
@@ -96,6 +98,7 @@ namespace Dominio.Terminais.Eventos
         private object ProcessarSaiuTerminal(MensagemMQ message)
         {
             var fcv = (message.GetConteudoEvento<EventoTerminal>());
+            lock (_lock)
             _consumidores?.ForEach(c =>
             {
                 // A vehicle leaving a terminal clears every forecast for that FCV whose connection
@@ -127,6 +130,7 @@ namespace Dominio.Terminais.Eventos
             try
             {
                 var fcv = (message.GetConteudoEvento<EventoTerminal>());
+                lock (_lock)
                 _consumidores?.ForEach(c =>
                 {
                     var previsoes = c._previsoes?.Where(x => x.IdentificadorTerminal == fcv.TerminalIdentifier && x.IdentificadorLinha == fcv.LineIdentifier);
@@ -164,6 +168,7 @@ namespace Dominio.Terminais.Eventos
 
         private object ProcessarAdicionar(MensagemMQ message)
         {
+            lock (_lockRedis)
             try
             {
                 string fcv = message.GetConteudoEvento<string>();
@@ -189,6 +194,7 @@ namespace Dominio.Terminais.Eventos
                     // Missing entries in the batch read come back null and are dropped here.
                     var todosHistoricos = _cacheRedis.Carregar<PainelTerminal>(keys).Where(x => x != null).ToList();
 
+                    lock (_lock)
                     _consumidores?.ForEach((ConsumidorPaineis c) =>
                     {
                         //buscar todos os historicos dentro dos paineis terminais do fcv atual
@@ -256,6 +262,7 @@ namespace Dominio.Terminais.Eventos
             try
             {
                 var objRemover = message.GetConteudoEvento<EventoTerminal>();
+                lock (_lock)
                 _consumidores.ForEach(y =>
                 {
                     if (y._previsoes != null)
@@ -301,6 +308,8 @@ namespace Dominio.Terminais.Eventos
 
         private void Task_Elapsed(object sender, System.Timers.ElapsedEventArgs e)
         {
+            lock (_lockRedis)
+            lock (_lock)
             try
             {
                 //Verifyca se tem algum Painel ativo
@@ -451,6 +460,7 @@ namespace Dominio.Terminais.Eventos
 
         public void DesativarPainel(string codigoPainel)
         {
+            lock (_lock)
             try
             {
                 List<ConsumidorPaineis> lista = new List<ConsumidorPaineis>();
