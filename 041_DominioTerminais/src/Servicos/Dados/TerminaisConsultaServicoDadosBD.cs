@@ -192,7 +192,7 @@ namespace Dominio.Terminais.Servicos.Dados
                 codigoEmpresa, Enumeradores.Mnemonicos.Tabelas.Terminais, "Codigo");
 
             var codTabela = configTabelaTerminal != null ? configTabelaTerminal.CodigoTabela : 0;
-            var codCampo = configTabelaTerminal.CodigosChave.First().Key;
+            var codCampo = configTabelaTerminal != null ? configTabelaTerminal.CodigosChave.First().Key : 0;
 
             #endregion
 
@@ -217,7 +217,7 @@ namespace Dominio.Terminais.Servicos.Dados
             {
                 // ToList forces the deferred table-vertical query here, so the whole line table is
                 // read once per call rather than once per group.
-                var linhasLinhasControle = CarregarTabelaVertical<ObjetoValor.Linhas>(codigoEmpresa, Enumeradores.Mnemonicos.Tabelas.Linhas, "Codigo").ToList();
+                var linhasLinhasControle = CarregarTabelaVertical<ObjetoValor.Linhas>(codigoEmpresa, Enumeradores.Mnemonicos.Tabelas.Linhas, "Codigo")?.ToList();
 
                 if (linhasLinhasControle != null)
                 {
@@ -878,13 +878,13 @@ namespace Dominio.Terminais.Servicos.Dados
             var visualizacao = _servicoBD.CarregarPorEspecificacoes<PainelTemplate>(
                Especificacao.EspecificacaoTerminais.CarregarConfiguracaoTemplate(codigoPainel), x => x.TemplateConfig.Visualizacao).FirstOrDefault();
 
-            // The panel and its company are read before the template null check and are used
-            // without a null test. CodigoEmpresa prefers the planning company code and falls back
+            // The panel and its company are read before the template null check. A missing panel
+            // returns null. CodigoEmpresa prefers the planning company code and falls back
             // to the panel's company.
             Paineis paineis = _servicoBD.CarregarPorCodigo<Paineis>(codigoPainel);
-            Empresa empresa = _servicoBD.CarregarPorCodigo<Empresa>(paineis.CodigoEmpresa);
+            Empresa empresa = paineis != null ? _servicoBD.CarregarPorCodigo<Empresa>(paineis.CodigoEmpresa) : null;
 
-            if (visualizacao == null)
+            if (visualizacao == null || paineis == null)
                 return null;
 
             // Carrega o limite máximo da Aplicação, se não existir carrega 4 por default
