@@ -480,7 +480,8 @@ namespace Dominio.Veiculos.Eventos
             if (veiculo != null)
             {
                 veiculo.DataHora = periodico.DataHoraHistorico;
-                veiculo.Hodometro = (int)periodico.Hodometro.Value;
+                if (periodico.Hodometro.HasValue)
+                    veiculo.Hodometro = (int)periodico.Hodometro.Value;
                 veiculo.Horimetro = periodico.Horimetro;
                 veiculo.Latitude = periodico.Latitude;
                 veiculo.Longitude = periodico.Longitude;
