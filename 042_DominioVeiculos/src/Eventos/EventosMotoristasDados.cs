@@ -15,6 +15,7 @@ namespace Dominio.Veiculos.Eventos
         private static EventosMotoristasDados instance;
         private readonly FbConnection conn;
         private readonly FbRemoteEvent events;
+        private readonly bool ativo;
 
         private EventosMotoristasDados(Dalnolia.Infra.RabbitMQ.interfaces.IConnectionRabbitMQ connection, IVeiculosConsultaServicoDados servico)
         {
@@ -47,19 +48,22 @@ namespace Dominio.Veiculos.Eventos
                         conn.Close();
                         instance = instance ?? new EventosMotoristasDados(connection, servico);
                     };
+                    ativo = true;
                 
             }
             catch (Exception ex)
             {
                 Logger.Error(ex);
+                conn?.Dispose();
             }
         }
 
         public static EventosMotoristasDados Instance(Dalnolia.Infra.RabbitMQ.interfaces.IConnectionRabbitMQ connection, IVeiculosConsultaServicoDados servico)
         {
-            // Arguments are used only on the first call. The constructor logs failures instead of
-            // throwing, so that call always stores an instance, whether it is listening or not.
-            instance = instance ?? new EventosMotoristasDados(connection,servico);
+            // Arguments are used only until a listening instance is stored. The constructor logs
+            // failures, and an instance that is not listening is replaced, so the next call tries again.
+            if (instance == null || !instance.ativo)
+                instance = new EventosMotoristasDados(connection,servico);
             return instance;
         }
     }
