@@ -51,12 +51,10 @@ namespace Dominio.Veiculos.Infra
         {
             try
             {
-                // The check and the add are separate steps, so two callers racing for the same new
-                // vehicle can both enqueue its code. The worker that dequeues the duplicate finds
-                // no entry and skips it.
-                if (!lista.ContainsKey(action.PeriodicoAtualizacao.CodigoVeiculo))
+                // Only the caller whose TryAdd succeeds enqueues the code. Others replace the stored
+                // action, and start over if a worker removed the entry in the meantime.
+                if (lista.TryAdd(action.PeriodicoAtualizacao.CodigoVeiculo, action))
                 {
-                    lista.TryAdd(action.PeriodicoAtualizacao.CodigoVeiculo, action);
                     Queue.Enqueue(action.PeriodicoAtualizacao.CodigoVeiculo);
                     _queueNotifier.Set();
 
@@ -64,7 +62,12 @@ namespace Dominio.Veiculos.Infra
                         Logger.Info("Muitas Actions no QueueTasks [" + Queue.Count + "]");
                 }
                 else
-                    lista[action.PeriodicoAtualizacao.CodigoVeiculo] = action;
+                {
+                    ExecuteAction atual;
+                    if (!lista.TryGetValue(action.PeriodicoAtualizacao.CodigoVeiculo, out atual)
+                        || !lista.TryUpdate(action.PeriodicoAtualizacao.CodigoVeiculo, action, atual))
+                        Add(action);
+                }
             }
             catch (Exception e)
             {
