@@ -153,9 +153,8 @@ namespace Dominio.Veiculos.Infra
         }
 
         /// <summary>
-        /// New alarms go to any user who has a filter and whose vehicle exists in the grid cache,
-        /// with no check against _listaVeiculos. Only the panic alert is limited to the user's
-        /// vehicles and company.
+        /// New alarms go to a user who has a filter, when the vehicle exists in the grid cache
+        /// and is in _listaVeiculos. The panic alert is further limited to the user's company.
         /// </summary>
         private void ValidaAlarmeNovoVeiculoEnviar(AlarmeVeiculoAtualizacao al)
         {
@@ -165,7 +164,7 @@ namespace Dominio.Veiculos.Infra
                 {
                     var veiculo = _veiculosConsulta.CarregarVeiculoPeriodicoGrid(al.CodigoVeiculo);
 
-                    if (veiculo != null)
+                    if (veiculo != null && _listaVeiculos.Contains(al.CodigoVeiculo))
                     {
                         _signalController.SendMessage(new PacoteEvento() { Codigo = al.CodigoVeiculo, CodigoAlarme = al.Codigo, Tipo = TipoPacoteEventoUsuario.AlarmeNovo, Objeto = new AlarmeModelo(al, true).ToJson() }.ToJson(), ConnectionID);
 
@@ -298,9 +297,9 @@ namespace Dominio.Veiculos.Infra
                 {
                     listaAtualizada.ForEach(x =>
                     {
-                        // The driver is overwritten only when the cached row already has a
-                        // registration. The new value still comes from the incoming item.
-                        if (!string.IsNullOrEmpty(x.InfoOperacao.MatriculaMotorista))
+                        // The driver is overwritten only when the incoming item has a
+                        // registration. The new value comes from the incoming item.
+                        if (!string.IsNullOrEmpty(item.MatriculaMotorista))
                             x.InfoOperacao.Motorista = item.MatriculaMotorista + " - " + item.Motorista;
                         // This marks previously removed vehicles as present again, reversing what
                         // AoRemoverVeiculos sets.
@@ -691,10 +690,9 @@ namespace Dominio.Veiculos.Infra
                         var habilitaAlarmePanico = Convert.ToBoolean(ConfigurationManager.AppSettings["HabilitaAlarmePanico"]);
                         
                         // Unlike the other panic paths, the company check here loads the vehicle
-                        // from the grid cache. A vehicle missing from the cache gives a null and
-                        // throws, which aborts the remaining alarms in this batch through the
-                        // outer catch.
-                        if (alarme.AlarmePanico && habilitaAlarmePanico && _veiculosConsulta.CarregarVeiculoPeriodicoGrid(alarme.CodigoVeiculo).CodigoEmpresa == CodigoEmpresa)
+                        // from the grid cache. A vehicle missing from the cache gets no panic
+                        // alert, and the remaining alarms in this batch are still processed.
+                        if (alarme.AlarmePanico && habilitaAlarmePanico && _veiculosConsulta.CarregarVeiculoPeriodicoGrid(alarme.CodigoVeiculo)?.CodigoEmpresa == CodigoEmpresa)
                         {
                             var alarmePanico = new Dominio.Veiculos.ObjetoValor.AlarmePanico
                             {
