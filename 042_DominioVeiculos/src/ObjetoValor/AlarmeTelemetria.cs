@@ -21,9 +21,9 @@ namespace Dominio.Veiculos.ObjetoValor
         {
             get
             {
-                // Throws when DataHora is null because Value is read unguarded. The setter ignores
+                // Yields an empty string when DataHora is null. The setter ignores
                 // input so serializers can round-trip the property.
-                return String.Format("{0:dd/MM/yyyy HH:mm:ss}", DataHora.Value);
+                return String.Format("{0:dd/MM/yyyy HH:mm:ss}", DataHora);
             }
             set
             {
