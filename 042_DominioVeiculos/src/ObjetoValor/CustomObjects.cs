@@ -562,7 +562,7 @@ namespace Dominio.Veiculos.ObjetoValor
 
                 if (!SaidaRealizada.IsNull())
                 {
-                    TimeSpan diff = (SaidaRealizada.Value - ChegadaPrevista);
+                    TimeSpan diff = (SaidaRealizada.Value - SaidaPrevista);
                     retorno = (int)Math.Round(diff.TotalMinutes);
 
                 }
