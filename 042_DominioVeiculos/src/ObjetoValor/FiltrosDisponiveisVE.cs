@@ -98,8 +98,8 @@ namespace Dominio.Veiculos.ObjetoValor
                        .Distinct(ComparadorItemSelecionavelTextValue.Instance)
                        .OrderBy(i => i.Text);
 
-                    // Unlike the filter above, every alarm is grouped and used here; any alarm
-                    // with a null ObjetoAlarme chain or null DispositivosEventos throws.
+                    // Unlike the filter above, every alarm is grouped here; any alarm with a null
+                    // ObjetoAlarme chain throws. Alarms without DispositivosEventos are not dependents.
                     var alrms = alarmesTelemetria.
                         GroupBy(a => new { a.ObjetoAlarme.OperacaoTecnologia.Operacao.Codigo, a.ObjetoAlarme.OperacaoTecnologia.Operacao.Descricao });
 
@@ -108,7 +108,7 @@ namespace Dominio.Veiculos.ObjetoValor
                        {
                            Value = v.Key.Codigo.ToString(),
                            Text = v.Key.Descricao,
-                           Dependentes = v.Select(fv => new ItemSelecionavel { Value = fv.DispositivosEventos.Identificador.Trim(), Text = fv.DescricaoUsuario ?? fv.DispositivosEventos.Descricao })
+                           Dependentes = v.Where(fv => fv.DispositivosEventos != null).Select(fv => new ItemSelecionavel { Value = fv.DispositivosEventos.Identificador.Trim(), Text = fv.DescricaoUsuario ?? fv.DispositivosEventos.Descricao })
                        })
                        .OrderBy(i => i.Text).ToList();
                 }
