@@ -15,24 +15,26 @@ namespace Dominio.Veiculos.Servicos.Aplicacao {
 
         private readonly ICache _cache;
 
-        private object _sync = new object();
+        private static readonly object _sync = new object();
 
         public VeiculosComandoServicoCache(ICache cache) {
             _cache = cache;
         }
 
         /// <summary>
-        /// Returns false when the alarm already has a lock entry; check and add are separate calls,
-        /// so two callers can both pass the check.
+        /// Returns false when the alarm already has a lock entry; check and add run under the same
+        /// sync object, so only one caller can pass the check.
         /// </summary>
         public bool TravarAlarmeVeiculo(int codigoAlarme) {
             var chave = GerarChaveCache.ChaveTravaAlarmeVeiculo(codigoAlarme);
-            if (!_cache.Validar(chave))
-            {
-                _cache.AdicionarComExpiracao(chave, codigoAlarme, DateTimeOffset.Now.AddMinutes(10));
-                return true;
+            lock (_sync) {
+                if (!_cache.Validar(chave))
+                {
+                    _cache.AdicionarComExpiracao(chave, codigoAlarme, DateTimeOffset.Now.AddMinutes(10));
+                    return true;
+                }
+                return false;
             }
-            return false;
         }
 
         /// <summary>
@@ -53,6 +55,7 @@ namespace Dominio.Veiculos.Servicos.Aplicacao {
             bool retorno = true;
             if (codigosAlarmes != null && codigosAlarmes.Count > 0)
             {
+                lock (_sync)
                 foreach (var codigoAlarme in codigosAlarmes)
                 {
                     string chave = GerarChaveCache.ChaveTravaAlarmeVeiculo(codigoAlarme);
