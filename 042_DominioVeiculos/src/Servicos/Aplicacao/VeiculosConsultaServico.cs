@@ -237,7 +237,7 @@ namespace Dominio.Veiculos.Servicos.Aplicacao
         {
             FiltrosDisponiveisVE filtrosDisponiveis = _servicoCache.CarregarFiltrosDisponiveisVeiculos();
 
-            if (filtrosDisponiveis == null)
+            if (filtrosDisponiveis == null || operacoes != null)
             {
                 IEnumerable<VeiculoItemGrid> gridPeriodico = CarregarVeiculosPeriodicosGrid();
 
