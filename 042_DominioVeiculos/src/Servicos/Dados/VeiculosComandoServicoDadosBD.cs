@@ -125,6 +125,8 @@ namespace Dominio.Veiculos.Servicos.Dados
                 foreach (var codigo in comando.Codigos)
                 {   
                     var alarme = repositorioComando.CarregarPorCodigo(codigo);
+                    if (alarme == null)
+                        continue;
                     // The original alarm's state comes from the command's history flags.
                     alarme.Estornado = comando.AlarmeHistoricoEstornado;
                     alarme.Processado = comando.AlarmeHistoricoProcessado;
