@@ -131,6 +131,8 @@ namespace Dominio.Veiculos.Servicos.Dados
             if (conf != null)
             {
                 var tabelaRe = conf.ConfiguracaoAppTabela.FirstOrDefault(x => x.Identificador.Equals(nomeTabela.Descricao()));
+                if (tabelaRe == null)
+                    return null;
                 ConfiguracaoConsultaTabelaVertical configuracao = new ConfiguracaoConsultaTabelaVertical()
                 {
                     CodigoTabela = tabelaRe.CodigoTabelaVertical,
