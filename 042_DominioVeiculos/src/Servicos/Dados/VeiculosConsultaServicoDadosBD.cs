@@ -73,10 +73,10 @@ namespace Dominio.Veiculos.Servicos.Dados
         {
             var listaRetorno = new List<VeiculoAlarmeRastreamentoGeral>();
 
-            // Veiculos must be a comma-separated list of integers such as "12,40,7". Split never
-            // returns null, so the check below never skips. A null Veiculos, an empty string or a
+            // Veiculos must be a comma-separated list of integers such as "12,40,7". Empty entries
+            // are dropped, so an empty string skips the query. A null Veiculos or a
             // non-numeric entry throws before any query runs.
-            var veiculos = filtro.Veiculos.Split(',');
+            var veiculos = filtro.Veiculos.Split(new[] { ',' }, StringSplitOptions.RemoveEmptyEntries);
             if (veiculos != null && veiculos.Any())
             {
                 var lstCodigoVeiculos = veiculos.Select(v => Int32.Parse(v)).ToList();
