@@ -56,8 +56,8 @@ namespace Dominio.VeiculosGenerico.Especificacao.Comandos.ManipuladorComando
 			{
 				Logger.LogError(ex);
 			}
-			// Reached only after an exception; IsSucesso is still true and Resposta is null.
-			return new RespostaComandoGenerico<IEnumerable<VeiculoAlarme>> { IsSucesso = true, Resposta = null };
+			// Reached only after an exception; IsSucesso is false and Resposta is null.
+			return new RespostaComandoGenerico<IEnumerable<VeiculoAlarme>> { IsSucesso = false, Resposta = null };
 		}
 
 		#endregion Metodo sobrescrito
