@@ -19,13 +19,13 @@ namespace Dominio.VeiculosGenerico.ObjetoValor
         public DateTime? DataHora {get;set;}
         
         /// <summary>
-        /// Throws when DataHora is null, since Value is read without a check.
+        /// Returns an empty string when DataHora is null.
         /// </summary>
         public string DataHoraFormatado 
         {
             get 
             {
-                return string.Format("{0:dd/MM/yyyy HH:mm:ss}", this.DataHora.Value);
+                return string.Format("{0:dd/MM/yyyy HH:mm:ss}", this.DataHora);
             }
             // The empty setter lets serializers write the property back; incoming values are
             // discarded.
