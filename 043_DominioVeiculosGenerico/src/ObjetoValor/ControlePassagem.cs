@@ -138,13 +138,13 @@ namespace Dominio.VeiculosGenerico.ObjetoValor
                     // Filtro de tipos de alarmes de telemetria operacoes
                     var grupoOperacaoAlarmes = alarmesTelemetria.GroupBy(a => new { Codigo = a.ObjetoAlarme.OperacaoTecnologia.Operacao.Codigo, Descricao = a.ObjetoAlarme.OperacaoTecnologia.Operacao.Descricao });
                     
-                    // Each operation carries its alarm types as dependents; these skip the
+                    // Each operation carries its alarm types as dependents; these use the
                     // DispositivosEventos null check used above.
                     this.OperacoesAlarmes = grupoOperacaoAlarmes.Select(v => new ItemSelecionavel()
                     {
                         Value = v.Key.Codigo.ToString(),
                         Text = v.Key.Descricao,
-                        Dependentes = v.Select(fv => new ItemSelecionavel()
+                        Dependentes = v.Where(fv => fv.DispositivosEventos != null).Select(fv => new ItemSelecionavel()
                         {
                             Value = fv.DispositivosEventos.Identificador.Trim(),
                             Text = fv.DescricaoUsuario ?? fv.DispositivosEventos.Descricao
