@@ -47,9 +47,8 @@ namespace Dominio.VeiculosGenerico.ObjetoValor.Eventos
 		{
 			get
 			{
-				// Throws when Conectado is null, unlike VeiculoPeriodico, which checks for null
-				// first.
-				if (Conectado.Equals("D") || StatusSensor1 == null)
+				// A null Conectado reads as unknown, as VeiculoConectado shows it.
+				if (Conectado == null || Conectado.Equals("D") || StatusSensor1 == null)
 					return "Desconhecido";
 
 				return StatusSensor1.Equals("L") ? "Ligado" : StatusSensor1.Equals("D") ? "Desligado" : "Desconhecido";
@@ -60,7 +59,7 @@ namespace Dominio.VeiculosGenerico.ObjetoValor.Eventos
 		{
 			get
 			{
-				if (Conectado.Equals("D") || StatusSensor2 == null)
+				if (Conectado == null || Conectado.Equals("D") || StatusSensor2 == null)
 					return "Desconhecido";
 
 				return StatusSensor2.Equals("L") ? "Ligado" : StatusSensor2.Equals("D") ? "Desligado" : "Desconhecido";
@@ -71,7 +70,7 @@ namespace Dominio.VeiculosGenerico.ObjetoValor.Eventos
 		{
 			get
 			{
-				if (Conectado.Equals("D") || StatusSensor3 == null)
+				if (Conectado == null || Conectado.Equals("D") || StatusSensor3 == null)
 					return "Desconhecido";
 
 				return StatusSensor3.Equals("L") ? "Ligado" : StatusSensor3.Equals("D") ? "Desligado" : "Desconhecido";
