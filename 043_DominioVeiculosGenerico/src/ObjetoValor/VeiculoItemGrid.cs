@@ -112,9 +112,9 @@ namespace Dominio.VeiculosGenerico.ObjetoValor
         public DateTime? DataUltimoAlarme { get; set; }
         public string Manutencao { get; set; }
         /// <summary>
-        /// Throws when Manutencao is null; "T" means Oficina, and anything else means Disponível.
+        /// "T" means Oficina, and anything else, including null, means Disponível.
         /// </summary>
-        public string ManutencaoDisplay { get { return Manutencao.Equals("T") ? "Oficina" : "Disponível"; } }
+        public string ManutencaoDisplay { get { return "T".Equals(Manutencao) ? "Oficina" : "Disponível"; } }
         public string DVR { get; set; }
     }
 }
