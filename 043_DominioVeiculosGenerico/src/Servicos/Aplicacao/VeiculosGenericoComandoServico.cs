@@ -161,8 +161,10 @@ namespace Dominio.VeiculosGenerico.Servicos.Aplicacao
                 comandoTempoReal.CodigoVeiculo = codigoVeiculo;
                 comandoTempoReal.Status = acao;
 
-                // A new producer is created on each call and replaces the field, so Dispose only
-                // reaches the latest one.
+                // A new producer is created on each call and replaces the field, after the
+                // previous one is disposed.
+                if (_produtor != null)
+                    _produtor.Dispose();
                 _produtor = Produtor.CreateInstance(TipoMQ.Telemetria);
                 // ToJson(false) builds the message body; the Telemetria queue with the
                 // ComandosTempoReal function routes it to the component that commands the
