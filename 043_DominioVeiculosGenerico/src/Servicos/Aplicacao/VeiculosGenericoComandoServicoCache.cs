@@ -25,6 +25,7 @@ namespace Dominio.VeiculosGenerico.Servicos.Aplicacao
     public class VeiculosGenericoComandoServicoCache : IVeiculosGenericoComandoServico
     {
         private readonly ICache _cache;
+        private static readonly object _travaAlarme = new object();
 
         public VeiculosGenericoComandoServicoCache(ICache cache) 
         {
@@ -52,16 +53,19 @@ namespace Dominio.VeiculosGenerico.Servicos.Aplicacao
         public bool TravarAlarmeVeiculo(int codigoAlarme)
         {
             var chave = GerarChaveCache.ChaveTravaAlarmeVeiculo(codigoAlarme);
-            // Check-then-add is not atomic: two callers that both pass this check can both take
-            // the same lock.
-            if (!_cache.Validar(chave))
+            // The check and the add run under one lock, so two callers in this process cannot
+            // both take the same lock.
+            lock (_travaAlarme)
             {
-                // The lock expires after 10 minutes, so an alarm left locked by a client that
-                // never releases it becomes free again.
-                _cache.AdicionarComExpiracao(chave, codigoAlarme, DateTimeOffset.Now.AddMinutes(10));
-                return true;
+                if (!_cache.Validar(chave))
+                {
+                    // The lock expires after 10 minutes, so an alarm left locked by a client that
+                    // never releases it becomes free again.
+                    _cache.AdicionarComExpiracao(chave, codigoAlarme, DateTimeOffset.Now.AddMinutes(10));
+                    return true;
+                }
+                return false;
             }
-            return false;
         }
 
         public bool RemoverTravaAlarmeVeiculo(int codigoAlarme)
@@ -77,6 +81,9 @@ namespace Dominio.VeiculosGenerico.Servicos.Aplicacao
             // A null or empty list locks nothing and still returns true.
             if (codigosAlarmes != null && codigosAlarmes.Count > 0)
             {
+                // Checks and adds run under the same lock as TravarAlarmeVeiculo, so two callers
+                // in this process cannot both take the same alarm.
+                lock (_travaAlarme)
                 foreach (var codigo in codigosAlarmes)
                 {
                     var chave = GerarChaveCache.ChaveTravaAlarmeVeiculo(codigo);
