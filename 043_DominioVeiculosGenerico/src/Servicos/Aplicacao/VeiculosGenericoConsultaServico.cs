@@ -485,7 +485,7 @@ namespace Dominio.VeiculosGenerico.Servicos.Aplicacao
             return retorno.OrderBy(rh => (DateTime?)rh.DataHora).ToList();
         }
 
-        public void CarregarDescricaoAlarmeEvento(IEnumerable<OperacaoVeiculoAlarmeResumo> resumo = null) => _servicoCache.CarregarDescricaoAlarmeEvento(null);
+        public void CarregarDescricaoAlarmeEvento(IEnumerable<OperacaoVeiculoAlarmeResumo> resumo = null) => _servicoCache.CarregarDescricaoAlarmeEvento(resumo);
 
         public Referencias CarregarReferenciasPorCodigoOperacao(int codigoOperacao)
         {
