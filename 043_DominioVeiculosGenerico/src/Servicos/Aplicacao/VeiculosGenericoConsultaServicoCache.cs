@@ -173,16 +173,19 @@ namespace Dominio.VeiculosGenerico.Servicos.Aplicacao
         }
 
         /// <summary>
-        /// Always queries the service and overwrites both the list key and every per-vehicle key.
+        /// Always queries the service; a non-null reply overwrites both the list key and every per-vehicle key.
         /// </summary>
         public IEnumerable<VeiculoItemGrid> CarregarVeiculosPeriodicosGrid(bool usarCache)
         {
             var retorno = _cliente.GetListaObjeto<VeiculoItemGrid>("VeiculosGenerico/Consulta/CarregarVeiculosGridSinVeiculosComPeriodico", new Dictionary<string, string>());
 
-            _cache.Adicionar<IEnumerable<VeiculoItemGrid>>(GerarChaveCache.GetKeyVeiculosGridSinVeiculos(), retorno);
+            if (retorno != null)
+            {
+                _cache.Adicionar<IEnumerable<VeiculoItemGrid>>(GerarChaveCache.GetKeyVeiculosGridSinVeiculos(), retorno);
 
-            foreach (VeiculoItemGrid item in retorno)
-                _cache.Adicionar<VeiculoItemGrid>(GerarChaveCache.GetKeyVeiculosGridSinVeiculo(item.CodigoVeiculo), item);
+                foreach (VeiculoItemGrid item in retorno)
+                    _cache.Adicionar<VeiculoItemGrid>(GerarChaveCache.GetKeyVeiculosGridSinVeiculo(item.CodigoVeiculo), item);
+            }
 
             return retorno;
         }
@@ -212,7 +215,8 @@ namespace Dominio.VeiculosGenerico.Servicos.Aplicacao
             if (veiculo == null)
             {
                 var lstVeiculos = _cache.Carregar<IEnumerable<VeiculoItemGrid>>(GerarChaveCache.GetKeyVeiculosGridSinVeiculos());
-                veiculo = lstVeiculos.FirstOrDefault(x => x.CodigoVeiculo == item.CodigoVeiculo);
+                if (lstVeiculos != null)
+                    veiculo = lstVeiculos.FirstOrDefault(x => x.CodigoVeiculo == item.CodigoVeiculo);
             }
 
             if (veiculo != null)
@@ -300,7 +304,7 @@ namespace Dominio.VeiculosGenerico.Servicos.Aplicacao
             var alarmesResumo = _cache.Carregar<List<OperacaoVeiculoAlarmeResumo>>(GerarChaveCache.GetKeyVeiculosAlarmesResumo());
             if (alarmesResumo != null)
             {
-                var veiculos = CarregarVeiculosPeriodicosGrid().Select(x => new { x.CodigoVeiculo, x.DataUltimoAlarme, x.Identificador });
+                var veiculos = (CarregarVeiculosPeriodicosGrid() ?? Enumerable.Empty<VeiculoItemGrid>()).Select(x => new { x.CodigoVeiculo, x.DataUltimoAlarme, x.Identificador });
                 // Only critical rows ("T") qualify. A null codigoOperacao means no operation
                 // filter, not an empty one. If the summary is not cached, nothing is fetched and
                 // the result is empty.
@@ -312,8 +316,8 @@ namespace Dominio.VeiculosGenerico.Servicos.Aplicacao
                 {
                     // Each summary row yields one PopUpVeiculo carrying its group's count. For
                     // example, three rows with the same event and vehicle give three popups, each
-                    // with Count 3. DataUltimoAlarme.Value throws if a joined vehicle has no
-                    // last-alarm date.
+                    // with Count 3. A joined vehicle with no last-alarm date gets the default
+                    // date.
                     var retorno = alarmesBuscarVeiculo
                         .Join(veiculos, v => v.CodigoVeiculo, t => t.CodigoVeiculo, (v, t) => new { v, t })
                         .GroupBy(a => new { a.v.CodigoAlarmeEvento, a.t.CodigoVeiculo }, a => a.v)
@@ -324,7 +328,7 @@ namespace Dominio.VeiculosGenerico.Servicos.Aplicacao
                             Count = a.g.Count(x => x.CodigoAlarme != 0),
                             AlertaCor = PopUpVeiculoAlerta.red.Descricao(),
                             CodigoVeiculo = a.g.Key.CodigoVeiculo,
-                            DataHora = t1.DataUltimoAlarme.Value,
+                            DataHora = t1.DataUltimoAlarme.GetValueOrDefault(),
                             DescricaoAlarmeEvento = HelperAlarmeEvento.GetDescricao(a.g.Key.CodigoAlarmeEvento),
                             Identificador = t1.Identificador,
                             Som = HelperAlarmeEvento.GetSom(a.g.Key.CodigoAlarmeEvento).Equals("T")
@@ -353,7 +357,7 @@ namespace Dominio.VeiculosGenerico.Servicos.Aplicacao
                         Count = g.Count(x => x.CodigoAlarme != 0),
                         AlertaCor = PopUpVeiculoAlerta.red.Descricao(),
                         CodigoVeiculo = codigoVeiculo,
-                        DataHora = veiculo.DataUltimoAlarme.Value,
+                        DataHora = veiculo != null ? veiculo.DataUltimoAlarme.GetValueOrDefault() : default(DateTime),
                         DescricaoAlarmeEvento = HelperAlarmeEvento.GetDescricao(g.Key.CodigoAlarmeEvento),
                         Identificador = veiculo != null ? veiculo.Identificador : "",
                         Som = HelperAlarmeEvento.GetSom(g.Key.CodigoAlarmeEvento).Equals("T")
@@ -384,7 +388,7 @@ namespace Dominio.VeiculosGenerico.Servicos.Aplicacao
                         Count = g.Count(x => x.CodigoAlarme != 0),
                         AlertaCor = PopUpVeiculoAlerta.red.Descricao(),
                         CodigoVeiculo = codigoVeiculo,
-                        DataHora = veiculo.DataUltimoAlarme.Value,
+                        DataHora = veiculo != null ? veiculo.DataUltimoAlarme.GetValueOrDefault() : default(DateTime),
                         DescricaoAlarmeEvento = HelperAlarmeEvento.GetDescricao(g.Key.CodigoAlarmeEvento),
                         Identificador = veiculo != null ? veiculo.Identificador : "",
                         Som = HelperAlarmeEvento.GetSom(g.Key.CodigoAlarmeEvento).Equals("T")
@@ -498,11 +502,17 @@ namespace Dominio.VeiculosGenerico.Servicos.Aplicacao
         public IEnumerable<UltimaDataAlarmeVeiculo> CarregarUltimasDatasAlarmesVeiculos(List<int> codigosAlarmes)
         {
             var retorno = _cliente.PostObject<IEnumerable<UltimaDataAlarmeVeiculo>, List<int>>("VeiculosGenerico/Consulta/CarregarUltimasDatasAlarmesVeiculos", codigosAlarmes);
-            var alarmes = _cache.Carregar<List<OperacaoVeiculoAlarmeResumo>>(GerarChaveCache.GetKeyVeiculosAlarmesResumo());
+            List<OperacaoVeiculoAlarmeResumo> alarmes;
+            lock (_lock)
+            {
+                alarmes = _cache.Carregar<List<OperacaoVeiculoAlarmeResumo>>(GerarChaveCache.GetKeyVeiculosAlarmesResumo());
+                if (alarmes != null)
+                    alarmes = alarmes.ToList();
+            }
             if (retorno != null)
             {
-                // Vehicles are updated in parallel, and the cached summary is read without taking
-                // _lock.
+                // Vehicles are updated in parallel, and they read a copy of the cached summary
+                // taken under _lock.
                 retorno.AsParallel().ForAll(u =>
                 {
                     var veiculo = _cache.Carregar<VeiculoItemGrid>(GerarChaveCache.GetKeyVeiculosGridSinVeiculo(u.CodigoVeiculo));
@@ -511,9 +521,10 @@ namespace Dominio.VeiculosGenerico.Servicos.Aplicacao
                     // can drop back to 0.
                     if (veiculo != null && (veiculo.DataUltimoAlarme == null || veiculo.DataUltimoAlarme.Value < u.UltimaAtualizacao))
                     {
-                        int possuiAlarmeCritico = alarmes.Count(v => v.CodigoVeiculo == veiculo.Codigo && v.Critico.Equals("T"));
+                        int possuiAlarmeCritico = alarmes != null ? alarmes.Count(v => v.CodigoVeiculo == veiculo.Codigo && v.Critico.Equals("T")) : 0;
                         veiculo.DataUltimoAlarme = u.UltimaAtualizacao;
-                        veiculo.PossuiAlarmeCritico = possuiAlarmeCritico > 0 ? 1 : 0;
+                        if (alarmes != null)
+                            veiculo.PossuiAlarmeCritico = possuiAlarmeCritico > 0 ? 1 : 0;
                     }
                 });
             }
@@ -590,7 +601,7 @@ namespace Dominio.VeiculosGenerico.Servicos.Aplicacao
                                 veiculo.Latitude = posicao.Lat;
                                 veiculo.Longitude = posicao.Lon;
 
-                                _cache.Adicionar<IEnumerable<VeiculoItemGrid>>(GerarChaveCache.GetKeyVeiculosGridSinVeiculo(veiculo.Codigo), veiculos);
+                                _cache.Adicionar<VeiculoItemGrid>(GerarChaveCache.GetKeyVeiculosGridSinVeiculo(veiculo.CodigoVeiculo), veiculo);
                             }
                         }
                     }
