@@ -519,7 +519,7 @@ namespace Dominio.VeiculosGenerico.Servicos.Dados
                 // not a list, so Where and Take run when the caller enumerates it, not inside this
                 // try.
                 return condicaoBuscaHistorico.Equals(Dominio.VeiculosGenerico.Enumeradores.CondicaoBuscaHistorico.Anterior) ? rastreamentoHistorico.Where(v => v.CodigoVeiculo.Equals(codigoVeiculo) && v.DataHora < dataBusca).OrderByDescending(r => r.DataHora).Take(quantidade) :
-                    rastreamentoHistorico.Where(v => v.CodigoVeiculo.Equals(codigoVeiculo) && v.DataHora > dataBusca).Take(quantidade);
+                    rastreamentoHistorico.Where(v => v.CodigoVeiculo.Equals(codigoVeiculo) && v.DataHora > dataBusca).OrderBy(r => r.DataHora).Take(quantidade);
             }
             catch (Exception ex)
             {
