@@ -142,11 +142,11 @@ namespace Dominio.VeiculosGenerico.Servicos.Dados
                     // This branch has no join, so no alert flag can be read.
                     if (maiorQue.Value)
                     {
-                        // Only vehicle, status, date and Estornado are filtered in the database.
-                        // The Take here is applied before any ordering, so which rows fill the cap
-                        // is left to the database.
+                        // Vehicle, status, date, Estornado, operation, event and line are filtered
+                        // in the database. The Take keeps the newest totalMaximo matching rows.
                         var consulta = veiculosAlarmes.Where(va => va.CodigoVeiculo == codigoVeiculo && status.Contains(va.Status)
-                        && va.DataHoraAlarme >= dataHora && va.Estornado.Equals("F"))
+                        && va.DataHoraAlarme >= dataHora && va.Estornado.Equals("F")
+                        && codigosOperacoes.Contains(va.CodigoOperacao) && codigosAlarmesEventos.Contains(va.IdentificadorDispositivoEvento) && va.CodigoLinha == null)
                             .Select(va => new
                             {
                                 va.Codigo,
@@ -155,13 +155,12 @@ namespace Dominio.VeiculosGenerico.Servicos.Dados
                                 va.CodigoLinha,
                                 va.IdentificadorDispositivoEvento
                             })
+                            .OrderByDescending(r => r.DataHoraAlarme)
                             .Take(totalMaximo)
                             .ToList();
 
-                        // The operation, event and line filters run in memory on at most
-                        // totalMaximo rows. A page can therefore come up short even when more
-                        // matching alarms exist. For example, with a cap of 30000 and 30000
-                        // fetched rows of other operations, the result is empty.
+                        // The operation, event and line filters are applied again in memory on at
+                        // most totalMaximo newest matching rows before paging.
                         codigos = consulta.Where(al => codigosOperacoes.Contains(al.CodigoOperacao) && codigosAlarmesEventos.Contains(al.IdentificadorDispositivoEvento) && !al.CodigoLinha.HasValue)
                             .OrderByDescending(r => r.DataHoraAlarme)
                             .Skip(skip)
@@ -174,7 +173,8 @@ namespace Dominio.VeiculosGenerico.Servicos.Dados
                         // This mirrors the query above with the bound reversed, keeping alarms at
                         // or before dataHora.
                         var consulta = veiculosAlarmes.Where(va => va.CodigoVeiculo == codigoVeiculo && status.Contains(va.Status)
-                        && va.DataHoraAlarme <= dataHora && va.Estornado.Equals("F"))
+                        && va.DataHoraAlarme <= dataHora && va.Estornado.Equals("F")
+                        && codigosOperacoes.Contains(va.CodigoOperacao) && codigosAlarmesEventos.Contains(va.IdentificadorDispositivoEvento) && va.CodigoLinha == null)
                             .Select(va => new
                             {
                                 va.Codigo,
@@ -183,6 +183,7 @@ namespace Dominio.VeiculosGenerico.Servicos.Dados
                                 va.CodigoLinha,
                                 va.IdentificadorDispositivoEvento
                             })
+                            .OrderByDescending(r => r.DataHoraAlarme)
                             .Take(totalMaximo)
                             .ToList();
 
@@ -244,7 +245,8 @@ namespace Dominio.VeiculosGenerico.Servicos.Dados
                     // This is the capped fetch with no date condition, so the 30000-row default
                     // limits the whole history of the vehicle.
                     var consulta = veiculosAlarmes.Where(va => va.CodigoVeiculo == codigoVeiculo && status.Contains(va.Status)
-                        && va.Estornado.Equals("F"))
+                        && va.Estornado.Equals("F")
+                        && codigosOperacoes.Contains(va.CodigoOperacao) && codigosAlarmesEventos.Contains(va.IdentificadorDispositivoEvento) && va.CodigoLinha == null)
                             .Select(va => new
                             {
                                 va.Codigo,
@@ -253,6 +255,7 @@ namespace Dominio.VeiculosGenerico.Servicos.Dados
                                 va.CodigoLinha,
                                 va.IdentificadorDispositivoEvento
                             })
+                            .OrderByDescending(r => r.DataHoraAlarme)
                             .Take(totalMaximo)
                             .ToList();
 
