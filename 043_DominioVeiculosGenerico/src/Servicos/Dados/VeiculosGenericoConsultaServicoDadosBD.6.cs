@@ -70,7 +70,7 @@ namespace Dominio.VeiculosGenerico.Servicos.Dados
                             StatusSessao = g.First().Observacao == tipoPassagemESTATISTICO.TNLG.ToString(),
                             DataUltimaSessaoAtiva = g.Where(c => c.Observacao == tipoPassagemESTATISTICO.TNLG.ToString()).OrderByDescending(e => e.Data).FirstOrDefault() != null ? (DateTime?)g.Where(e => e.Observacao == tipoPassagemESTATISTICO.TNLG.ToString()).OrderByDescending(e => e.Data).FirstOrDefault().Data : null,
                             DataUltimaSessao = g.Max(e => e.Data),
-                            CodigoOperadora = g.FirstOrDefault(e => e.CodigoOperadoraSessao > 0).CodigoOperadoraSessao
+                            CodigoOperadora = g.Any(e => e.CodigoOperadoraSessao > 0) ? g.FirstOrDefault(e => e.CodigoOperadoraSessao > 0).CodigoOperadoraSessao : 0
                         }).AsEnumerable();
             }
         }
@@ -352,7 +352,7 @@ namespace Dominio.VeiculosGenerico.Servicos.Dados
                     new SqlParameter("@Order", SqlDbType.VarChar) { Value = ordem.FirstOrDefault().Ordem ?? (object)DBNull.Value },
                     new SqlParameter("@Colunayy", SqlDbType.VarChar) { Value = ordem.FirstOrDefault().Coluna ?? (object)DBNull.Value },
                     new SqlParameter("@IdentificacaoIpRastreamento", SqlDbType.VarChar) { Value = filtro.ListaIpsRastreamento ?? (object)DBNull.Value },
-                    new SqlParameter("@Imeis", SqlDbType.VarChar) { Value = string.IsNullOrWhiteSpace(filtro.Imeis) ? null : filtro.Imeis },
+                    new SqlParameter("@Imeis", SqlDbType.VarChar) { Value = string.IsNullOrWhiteSpace(filtro.Imeis) ? (object)DBNull.Value : filtro.Imeis },
                     new SqlParameter("@DataInicio", SqlDbType.DateTime) { Value = filtro.DataInicio },
                     new SqlParameter("@DataFim", SqlDbType.DateTime) { Value = filtro.DataFim },
                     new SqlParameter("@TipoFiltroUltimoPosicionamento", SqlDbType.VarChar, 100) { Value = filtro.TipoFiltroUltimoPosicionamento ?? (object)DBNull.Value },
@@ -430,7 +430,7 @@ namespace Dominio.VeiculosGenerico.Servicos.Dados
                     new SqlParameter("@CodigosServico", SqlDbType.VarChar) { Value = filtro.ListaServicosPesquisa ?? (object)DBNull.Value },
                     new SqlParameter("@DispositivosPercurso", SqlDbType.VarChar) { Value = filtro.ListaDispositivosPercurso ?? (object)DBNull.Value },
                     new SqlParameter("@IdentificacaoIpRastreamento", SqlDbType.VarChar) { Value = filtro.ListaIpsRastreamento ?? (object)DBNull.Value },
-                    new SqlParameter("@Imeis", SqlDbType.VarChar) { Value = string.IsNullOrWhiteSpace(filtro.Imeis) ? null : filtro.Imeis },
+                    new SqlParameter("@Imeis", SqlDbType.VarChar) { Value = string.IsNullOrWhiteSpace(filtro.Imeis) ? (object)DBNull.Value : filtro.Imeis },
                     new SqlParameter("@DataInicio", SqlDbType.DateTime) { Value = filtro.DataInicio },
                     new SqlParameter("@DataFim", SqlDbType.DateTime) { Value = filtro.DataFim },
                     new SqlParameter("@TipoFiltroUltimoPosicionamento", SqlDbType.VarChar, 100) { Value = filtro.TipoFiltroUltimoPosicionamento ?? (object)DBNull.Value },
