@@ -67,13 +67,13 @@ namespace Dominio.VeiculosGenerico.Servicos.Dados {
                     // Without "P", the query skips the join, keeps only rows with Estornado equal
                     // to "F", and marks every result with Alertar "F".
                     if (maiorQue.Value) {
-                        // Take(limitatorValue) runs in the database before any ordering. The
-                        // operation and line filters, the sort, and paging then run in memory on
-                        // that subset. So a page comes from at most limitatorValue rows in the
-                        // order the database returns them. For example, with a cap of 30000 and
-                        // skip 0, first 50, the 50 newest are picked only from those 30000 rows.
+                        // The filters, the newest-first ordering (Codigo as tiebreaker) and
+                        // Take(limitatorValue) run in the database. The sort and paging then run
+                        // in memory on that subset. So a page comes from at most the
+                        // limitatorValue newest rows. For example, with a cap of 30000 and skip 0,
+                        // first 50, the 50 newest are picked from the 30000 newest rows.
                         codigosAlarmes = alarmeVeiculo
-                            .Where(va => va.CodigoVeiculo == codigoVeiculo && status.Contains(va.Status) && va.DataHoraAlarme >= dataHora && va.Estornado.Equals("F"))
+                            .Where(va => va.CodigoVeiculo == codigoVeiculo && status.Contains(va.Status) && va.DataHoraAlarme >= dataHora && va.Estornado.Equals("F") && codigosOperacoes.Contains(va.CodigoOperacao) && va.CodigoLinha == null)
                             .Select(va =>
                                 new {
                                     va.Codigo,
@@ -81,6 +81,8 @@ namespace Dominio.VeiculosGenerico.Servicos.Dados {
                                     va.CodigoOperacao,
                                     va.CodigoLinha
                                 })
+                            .OrderByDescending(r => r.DataHoraAlarme)
+                            .ThenByDescending(r => r.Codigo)
                             .Take(limitatorValue)
                             .ToList()
                             .Where(al => codigosOperacoes.Contains(al.CodigoOperacao) && !al.CodigoLinha.HasValue)
@@ -93,7 +95,7 @@ namespace Dominio.VeiculosGenerico.Servicos.Dados {
                         // This is the same capped, in-memory pipeline as above, but it keeps
                         // alarms at or before the moment.
                         codigosAlarmes = alarmeVeiculo
-                            .Where(va => va.CodigoVeiculo == codigoVeiculo && status.Contains(va.Status) && va.DataHoraAlarme <= dataHora && va.Estornado.Equals("F"))
+                            .Where(va => va.CodigoVeiculo == codigoVeiculo && status.Contains(va.Status) && va.DataHoraAlarme <= dataHora && va.Estornado.Equals("F") && codigosOperacoes.Contains(va.CodigoOperacao) && va.CodigoLinha == null)
                             .Select(va =>
                                 new {
                                     va.Codigo,
@@ -101,6 +103,8 @@ namespace Dominio.VeiculosGenerico.Servicos.Dados {
                                     va.CodigoOperacao,
                                     va.CodigoLinha
                                 })
+                            .OrderByDescending(r => r.DataHoraAlarme)
+                            .ThenByDescending(r => r.Codigo)
                             .Take(limitatorValue)
                             .ToList()
                             .Where(al => codigosOperacoes.Contains(al.CodigoOperacao) && !al.CodigoLinha.HasValue)
@@ -127,10 +131,10 @@ namespace Dominio.VeiculosGenerico.Servicos.Dados {
                         .ToDictionary(x => x.Codigo, y => y.Alertar);
                 } else {
                     // With no time filter, non-pending queries still read at most limitatorValue
-                    // rows before filtering and sorting in memory. Ties on DataHoraAlarme have no
-                    // Codigo tiebreaker here.
+                    // rows, newest first, before sorting and paging in memory. Codigo breaks ties
+                    // on DataHoraAlarme.
                     codigosAlarmes = alarmeVeiculo
-                              .Where(va => va.CodigoVeiculo == codigoVeiculo && status.Contains(va.Status) && va.Estornado.Equals("F"))
+                              .Where(va => va.CodigoVeiculo == codigoVeiculo && status.Contains(va.Status) && va.Estornado.Equals("F") && codigosOperacoes.Contains(va.CodigoOperacao) && va.CodigoLinha == null)
                               .Select(va =>
                                   new {
                                       va.Codigo,
@@ -138,6 +142,8 @@ namespace Dominio.VeiculosGenerico.Servicos.Dados {
                                       va.CodigoOperacao,
                                       va.CodigoLinha
                                   })
+                           .OrderByDescending(r => r.DataHoraAlarme)
+                           .ThenByDescending(r => r.Codigo)
                            .Take(limitatorValue)
                            .ToList()
                            .Where(al => codigosOperacoes.Contains(al.CodigoOperacao) && !al.CodigoLinha.HasValue)
