@@ -1,5 +1,6 @@
 using InfraEstrutura.ActiveMQ;
 using Newtonsoft.Json;
+using Newtonsoft.Json.Linq;
 using System;
 
 namespace Dalnolia.Infra.RabbitMQ
@@ -21,17 +22,21 @@ namespace Dalnolia.Infra.RabbitMQ
         {
             try
             {
-                // A plain payload is tried first, and the envelope is tried only if this throws.
-                return JsonConvert.DeserializeObject<T>(msg);
+                // The envelope is tried first (its Mensagem is the payload or, from the envelope
+                // overload, the payload's JSON text) unless T has a Mensagem of its own; a plain
+                // payload is read when there is no Mensagem.
+                var mensagem = typeof(T).GetProperty("Mensagem") == null ? JsonConvert.DeserializeObject<Pacote<object>>(msg)?.Mensagem : null;
+                if (mensagem is JToken token)
+                    return token.ToObject<T>();
+                if (mensagem is string texto && texto.Length > 0)
+                    return texto as T ?? JsonConvert.DeserializeObject<T>(texto);
             }
             catch (Exception)
             {
             }
             try
             {
-                var conteudo = JsonConvert.DeserializeObject<Pacote<T>>(msg);
-                // A null envelope or a missing Mensagem field gives null rather than an exception.
-                return conteudo == null ? default(T) : conteudo.Mensagem;
+                return JsonConvert.DeserializeObject<T>(msg);
             }
             catch (Exception)
             {
