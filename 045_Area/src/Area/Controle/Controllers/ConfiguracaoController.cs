@@ -36,6 +36,23 @@ namespace Area.Controle.Controllers
             AutoMapper.Mapper.CreateMap<ConfiguracaoAppVinculacao, AplicacaoVinculacao>();
         }
 
+        private static TabelaVerticalCampo CopiarCampo(TabelaVerticalCampo tvc)
+        {
+            return new TabelaVerticalCampo
+            {
+                Apagado = tvc.Apagado,
+                CampoPai = tvc.CampoPai,
+                Codigo = tvc.Codigo,
+                CodigoCampoTipo = tvc.CodigoCampoTipo,
+                CodigoTabela = tvc.CodigoTabela,
+                Descricao = tvc.Descricao,
+                Exclusivo = tvc.Exclusivo,
+                NomeAmigavel = tvc.NomeAmigavel,
+                Obrigatorio = tvc.Obrigatorio,
+                Identificador = tvc.Identificador,
+            };
+        }
+
         public ActionResult Index()
         {
             return View();
@@ -115,8 +132,8 @@ namespace Area.Controle.Controllers
                     VinculacaoTabela vinculacao = vinculacoesTabelas.FirstOrDefault(c => c.Codigo == tb.CodigoVinculacaoTabelas);
                     if (vinculacao != null)
                     {
-                        var campos = camposTabelasVinculacao.Where(c => c.CodigoTabela == vinculacao.CodigoTabelaPai);
-                        var camposFilho = camposTabelasVinculacao.Where(c => c.CodigoTabela == vinculacao.CodigoTabelaFilho);
+                        var campos = camposTabelasVinculacao.Where(c => c.CodigoTabela == vinculacao.CodigoTabelaPai).Select(c => CopiarCampo(c)).ToList();
+                        var camposFilho = camposTabelasVinculacao.Where(c => c.CodigoTabela == vinculacao.CodigoTabelaFilho).Select(c => CopiarCampo(c)).ToList();
 
                         List<TabelaVerticalCampo> camposTabelaDireitaPai = campos.Where(c => tb.ConfiguracaoAppVinculacaoCampo.Where(v => v.TipoCampoTabelaPai == "T").Select(v => v.CodigoCampoTabelaVertical).Contains(c.Codigo)).ToList();
                         List<TabelaVerticalCampo> camposTabelaDireitaFilho = camposFilho.Where(c => tb.ConfiguracaoAppVinculacaoCampo.Where(v => v.TipoCampoTabelaPai == "F").Select(v => v.CodigoCampoTabelaVertical).Contains(c.Codigo)).ToList();
