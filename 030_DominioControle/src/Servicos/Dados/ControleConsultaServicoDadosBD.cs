@@ -294,6 +294,7 @@ namespace Dominio.Controle.Servicos.Dados
                     DataInsercao = alerta.DataInsercao,
                     Descricao = alerta.Descricao,
                     Icone = alerta.Icone,
+                    CodigoEmpresa = alerta.CodigoEmpresa,
                 };
 
             return null;

@@ -35,6 +35,10 @@ namespace AssistenteDeOperacao.Controllers
         [HttpPost]
         public string ExcluirAlerta(int codigo)
         {
+            var user = Membership.GetUser() as UsuarioMembership;
+            var existente = _servico.CarregarAlertaPorCodigo(codigo);
+            if (existente != null && existente.CodigoEmpresa != user.CodigoEmpresa)
+                return null;
             var alertas = _servicoComando.ExcluirAlerta(codigo);
             return alertas.ToJson();
         }
@@ -51,7 +55,10 @@ namespace AssistenteDeOperacao.Controllers
         [HttpGet]
         public string CarregarAlertaPorCodigo(int codigo)
         {
+            var user = Membership.GetUser() as UsuarioMembership;
             var alerta = _servico.CarregarAlertaPorCodigo(codigo);
+            if (alerta != null && alerta.CodigoEmpresa != user.CodigoEmpresa)
+                return null;
             return alerta.ToJson();
         }
     }
