@@ -35,6 +35,10 @@ namespace AssistenteDeOperacao.Controllers
         [HttpPost]
         public string ExcluirMensagem(int codigo)
         {
+            var user = Membership.GetUser() as UsuarioMembership;
+            var mensagem = _servico.CarregarMensagemPorCodigo(codigo);
+            if (mensagem != null && mensagem.CodigoEmpresa != user.CodigoEmpresa)
+                throw new System.Web.HttpException(403, "Acesso negado");
             var excluiu = _servicoComando.ExcluirMensagem(codigo);
             return excluiu.ToJson();
         }
@@ -51,7 +55,10 @@ namespace AssistenteDeOperacao.Controllers
         [HttpGet]
         public string CarregarMensagemPorCodigo(int codigo)
         {
+            var user = Membership.GetUser() as UsuarioMembership;
             var mensagem = _servico.CarregarMensagemPorCodigo(codigo);
+            if (mensagem != null && mensagem.CodigoEmpresa != user.CodigoEmpresa)
+                return null;
             return mensagem.ToJson();
         }
     }
