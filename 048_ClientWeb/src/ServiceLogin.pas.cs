@@ -50,7 +50,7 @@ namespace Client.Web {
           __localMessage.WriteAnsiString("token", token);
           __localMessage.FinalizeMessage();
           this.__ClientChannel.Dispatch(__localMessage);
-          global::Client.Web.usuarioLogado __localResult = (global::Client.Web.usuarioLogado)this.__Message.Read("Result", typeof(global::Client.Web.usuarioLogado), RemObjects.SDK.StreamingFormat.Default);
+          global::Client.Web.usuarioLogado __localResult = (global::Client.Web.usuarioLogado)__localMessage.Read("Result", typeof(global::Client.Web.usuarioLogado), RemObjects.SDK.StreamingFormat.Default);
           __localMessage.Clear();
           return __localResult;
         }
