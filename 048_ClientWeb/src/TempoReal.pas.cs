@@ -59,7 +59,7 @@ namespace Client.Web {
           this.__ClientChannel.Dispatch(__localMessage);
           // The reply is read as "Result" and cast to the declared array type. If the reply holds
           // another type, the cast throws.
-          global::Client.Web.entidades2[] __localResult = (global::Client.Web.entidades2[])this.__Message.Read("Result", typeof(global::Client.Web.entidades2[]), RemObjects.SDK.StreamingFormat.Default);
+          global::Client.Web.entidades2[] __localResult = (global::Client.Web.entidades2[])__localMessage.Read("Result", typeof(global::Client.Web.entidades2[]), RemObjects.SDK.StreamingFormat.Default);
           // Clearing the message releases its contents, so the instance can be reused by the next
           // call on this proxy.
           __localMessage.Clear();
@@ -71,7 +71,7 @@ namespace Client.Web {
           __localMessage.InitializeRequestMessage(this.__ClientChannel, "WebService", this.__GetActiveInterfaceName(), "GetListaLinhasTabelas");
           __localMessage.FinalizeMessage();
           this.__ClientChannel.Dispatch(__localMessage);
-          global::Dominio.Operacao.ObjetoValor.FcvOP[] __localResult = (global::Dominio.Operacao.ObjetoValor.FcvOP[])this.__Message.Read("Result", typeof(global::Dominio.Operacao.ObjetoValor.FcvOP[]), RemObjects.SDK.StreamingFormat.Default);
+          global::Dominio.Operacao.ObjetoValor.FcvOP[] __localResult = (global::Dominio.Operacao.ObjetoValor.FcvOP[])__localMessage.Read("Result", typeof(global::Dominio.Operacao.ObjetoValor.FcvOP[]), RemObjects.SDK.StreamingFormat.Default);
           __localMessage.Clear();
           return __localResult;
         }
@@ -86,7 +86,7 @@ namespace Client.Web {
           __localMessage.WriteBoolean("finalizadas", finalizadas);
           __localMessage.FinalizeMessage();
           this.__ClientChannel.Dispatch(__localMessage);
-          global::Dominio.Operacao.ObjetoValor.FcvOP[] __localResult = (global::Dominio.Operacao.ObjetoValor.FcvOP[])this.__Message.Read("Result", typeof(global::Dominio.Operacao.ObjetoValor.FcvOP[]), RemObjects.SDK.StreamingFormat.Default);
+          global::Dominio.Operacao.ObjetoValor.FcvOP[] __localResult = (global::Dominio.Operacao.ObjetoValor.FcvOP[])__localMessage.Read("Result", typeof(global::Dominio.Operacao.ObjetoValor.FcvOP[]), RemObjects.SDK.StreamingFormat.Default);
           __localMessage.Clear();
           return __localResult;
         }
@@ -96,7 +96,7 @@ namespace Client.Web {
           __localMessage.InitializeRequestMessage(this.__ClientChannel, "WebService", this.__GetActiveInterfaceName(), "GetListaMetadados");
           __localMessage.FinalizeMessage();
           this.__ClientChannel.Dispatch(__localMessage);
-          global::Client.Web.metadadosTabelas2[] __localResult = (global::Client.Web.metadadosTabelas2[])this.__Message.Read("Result", typeof(global::Client.Web.metadadosTabelas2[]), RemObjects.SDK.StreamingFormat.Default);
+          global::Client.Web.metadadosTabelas2[] __localResult = (global::Client.Web.metadadosTabelas2[])__localMessage.Read("Result", typeof(global::Client.Web.metadadosTabelas2[]), RemObjects.SDK.StreamingFormat.Default);
           __localMessage.Clear();
           return __localResult;
         }
@@ -111,7 +111,7 @@ namespace Client.Web {
           __localMessage.WriteInt32("codigoLinha", codigoLinha);
           __localMessage.FinalizeMessage();
           this.__ClientChannel.Dispatch(__localMessage);
-          global::Client.Web.linhasEntidadesFormas2[] __localResult = (global::Client.Web.linhasEntidadesFormas2[])this.__Message.Read("Result", typeof(global::Client.Web.linhasEntidadesFormas2[]), RemObjects.SDK.StreamingFormat.Default);
+          global::Client.Web.linhasEntidadesFormas2[] __localResult = (global::Client.Web.linhasEntidadesFormas2[])__localMessage.Read("Result", typeof(global::Client.Web.linhasEntidadesFormas2[]), RemObjects.SDK.StreamingFormat.Default);
           __localMessage.Clear();
           return __localResult;
         }
@@ -122,7 +122,7 @@ namespace Client.Web {
           __localMessage.WriteInt32("codigoLinha", codigoLinha);
           __localMessage.FinalizeMessage();
           this.__ClientChannel.Dispatch(__localMessage);
-          global::Client.Web.linhasEnlacesItinerariosCoordenadas2[] __localResult = (global::Client.Web.linhasEnlacesItinerariosCoordenadas2[])this.__Message.Read("Result", typeof(global::Client.Web.linhasEnlacesItinerariosCoordenadas2[]), RemObjects.SDK.StreamingFormat.Default);
+          global::Client.Web.linhasEnlacesItinerariosCoordenadas2[] __localResult = (global::Client.Web.linhasEnlacesItinerariosCoordenadas2[])__localMessage.Read("Result", typeof(global::Client.Web.linhasEnlacesItinerariosCoordenadas2[]), RemObjects.SDK.StreamingFormat.Default);
           __localMessage.Clear();
           return __localResult;
         }
@@ -151,7 +151,7 @@ namespace Client.Web {
           __localMessage.WriteInt32("codigoLinhaTabela", codigoLinhaTabela);
           __localMessage.FinalizeMessage();
           this.__ClientChannel.Dispatch(__localMessage);
-          global::Dominio.Operacao.ObjetoValor.FcvOP __localResult = (global::Dominio.Operacao.ObjetoValor.FcvOP)this.__Message.Read("Result", typeof(global::Dominio.Operacao.ObjetoValor.FcvOP), RemObjects.SDK.StreamingFormat.Default);
+          global::Dominio.Operacao.ObjetoValor.FcvOP __localResult = (global::Dominio.Operacao.ObjetoValor.FcvOP)__localMessage.Read("Result", typeof(global::Dominio.Operacao.ObjetoValor.FcvOP), RemObjects.SDK.StreamingFormat.Default);
           __localMessage.Clear();
           return __localResult;
         }
