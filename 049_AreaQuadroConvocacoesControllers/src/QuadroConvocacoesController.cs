@@ -199,13 +199,13 @@ namespace Area.QuadroConvocacoes.Controllers
         public string GerarRelatorio(int codigoConvocacao)
         {
             var usuario = Membership.GetUser() as UsuarioMembership;
-            var convocacao = _motoristaConsultaServico.GerarRelatorio(codigoConvocacao,usuario.CodigoEmpresa );
 
             int? idEmpresa = null;
             if (!usuario.EmpresaIsNull)
                 idEmpresa = usuario.CodigoEmpresa;
             else if (usuario.ContemOpcoesEmpresa)
                 idEmpresa = usuario.EmpresaAtiva;
+            var convocacao = _motoristaConsultaServico.GerarRelatorio(codigoConvocacao, idEmpresa ?? usuario.CodigoEmpresa);
 
             string termoRelatorio = "";
             try
@@ -232,11 +232,18 @@ namespace Area.QuadroConvocacoes.Controllers
         public string GerarTermoConvocacao(int codigoConvocacao)
         {
             var usuario = Membership.GetUser() as UsuarioMembership;
-            var convocacao = _motoristaConsultaServico.GerarRelatorio(codigoConvocacao, usuario.CodigoEmpresa);
+            int? idEmpresa = null;
+            if (!usuario.EmpresaIsNull)
+                idEmpresa = usuario.CodigoEmpresa;
+            else if (usuario.ContemOpcoesEmpresa)
+                idEmpresa = usuario.EmpresaAtiva;
+            var codigoEmpresa = idEmpresa ?? usuario.CodigoEmpresa;
+
+            var convocacao = _motoristaConsultaServico.GerarRelatorio(codigoConvocacao, codigoEmpresa);
             var termo = "FAVOR COMPARECER AO SETOR DE TRÁFEGO OU TELEMETRIA";
 
 
-            var parametros = _motoristaConsultaServico.CarregarConfiguracoesConvocacao(usuario.CodigoEmpresa);
+            var parametros = _motoristaConsultaServico.CarregarConfiguracoesConvocacao(codigoEmpresa);
             if (parametros != null && parametros.FirstOrDefault() != null)
                 termo = parametros.FirstOrDefault().TermoConvocacao ?? termo;
             return new { usuario = usuario.NomeDoUsuario, convocacao = convocacao, termoconv=termo}.ToJson();//Retorna Termo de Convocacao
@@ -379,7 +386,7 @@ namespace Area.QuadroConvocacoes.Controllers
             for (int i = 0; i < files.Count; i++)
             {
                 HttpPostedFileBase file = files[i];
-                var fileExt = Path.GetExtension(file.FileName);
+                var fileExt = (Path.GetExtension(file.FileName) ?? string.Empty).ToLowerInvariant();
 
                 FileInfo fileInfo = new FileInfo(file.FileName);
 
