@@ -48,6 +48,11 @@ namespace Area.Terminais.Controllers
 
             var resultado = _servicoComando.SalvarDispositivo(dispositivo);
 
+            if (resultado?.Objeto == null)
+            {
+                return resultado.ToJson();
+            }
+
             DispositivosTerminal disp = resultado.Objeto.ToString().JsonToObject<DispositivosTerminal>();
 
             resultado.Objeto = _servico.CarregarDispositivoPorCodigo(disp.Codigo, user.CodigoEmpresa);
