@@ -291,9 +291,9 @@ namespace InfraEstrutura
             {
                 lock (sync)
                 {
-                    // If Del throws, the memory removal below is skipped.
-                    _cache.Del(chave);
+                    // The memory entry is removed first, so it is gone even if Del throws.
                     _memoryCache.Remove(chave);
+                    _cache.Del(chave);
                 }
             }
             catch (Exception erro)
@@ -338,8 +338,10 @@ namespace InfraEstrutura
             {
                 lock (sync)
                 {
-                    // An empty list does nothing. A null list throws, which is logged. All keys go
-                    // out in a single delete.
+                    // An empty list does nothing. A null list throws, which is logged. The memory
+                    // entries go first, so they are gone even if Redis fails; all Redis keys go out
+                    // in a single delete.
+                    itens.ForEach(i => _memoryCache.Remove(i));
                     if (itens.Any())
                         _cache.Del(itens.ToArray());
                 }
@@ -651,8 +653,11 @@ namespace InfraEstrutura
             try
             {
                 // This changes the database for every later call on the shared client, including
-                // the key listings. It does not take sync.
-                _cache.Db = db;
+                // the key listings. It takes sync.
+                lock (sync)
+                {
+                    _cache.Db = db;
+                }
             }
             catch (Exception erro)
             {
