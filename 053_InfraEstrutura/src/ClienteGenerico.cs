@@ -55,7 +55,8 @@ namespace InfraEstrutura
                     _clientGet = new HttpClient();
                     _clientGet.BaseAddress = new Uri(this._baseAddress);
 
-                    _clientGet.Timeout = new TimeSpan(0, timeout, 0);
+                    if (timeout > 0)
+                        _clientGet.Timeout = new TimeSpan(0, timeout, 0);
                     
                     // Only the GET client asks for JSON; the POST client sets the content type per
                     // request through the formatter.
@@ -75,7 +76,8 @@ namespace InfraEstrutura
                 if (_clientPost == null)
                 {
                     _clientPost = new HttpClient();
-                    _clientPost.Timeout = new TimeSpan(0, timeout, 0);
+                    if (timeout > 0)
+                        _clientPost.Timeout = new TimeSpan(0, timeout, 0);
                     _clientPost.BaseAddress = new Uri(this._baseAddress);
                 }
                 return _clientPost;
@@ -102,7 +104,7 @@ namespace InfraEstrutura
                     if (dados.Length > 1)
                         dados += "&";
 
-                    dados += i.Key + "=" + i.Value;
+                    dados += i.Key + "=" + Uri.EscapeDataString(i.Value ?? String.Empty);
                 });
                 // Incrementa token
                 dados += GetToken();
