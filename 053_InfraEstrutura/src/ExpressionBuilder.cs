@@ -62,7 +62,7 @@ namespace InfraEstrutura
                 else if (_values.Count > 1)
                 {
                     // compara com mais de 1 valor (igual ao in do SQL)
-                    filters.Add(Expression.Call(Expression.Constant(_values), _values.GetType().GetMethod("Contains"), new Expression[] { _p }));
+                    filters.Add(Expression.Call(Expression.Constant(_values), _values.GetType().GetMethod("Contains"), new Expression[] { Expression.Convert(_p, typeof(object)) }));
                 }
                 else
                 {
@@ -125,7 +125,7 @@ namespace InfraEstrutura
                 else if (_values.Count > 1)
                 {
                     // compara com mais de 1 valor (igual ao in do SQL)
-                    filters.Add(Expression.Call(Expression.Constant(_values), _values.GetType().GetMethod("Contains"), new Expression[] { _p }));
+                    filters.Add(Expression.Call(Expression.Constant(_values), _values.GetType().GetMethod("Contains"), new Expression[] { Expression.Convert(_p, typeof(object)) }));
                 }
                 else
                 {
