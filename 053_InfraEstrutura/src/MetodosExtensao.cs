@@ -415,7 +415,7 @@ namespace InfraEstrutura {
         /// </summary>
         public static T GetEnumFromString<T>(this string valor) where T : struct, IConvertible {
             foreach (var field in typeof(T).GetFields()) {
-                foreach (DescriptionAttribute attribute in field.GetCustomAttributes()) {
+                foreach (DescriptionAttribute attribute in field.GetCustomAttributes<DescriptionAttribute>()) {
                     if (attribute.Description.Equals(valor)) return (T)field.GetValue(null);
                 }
             }
