@@ -177,7 +177,7 @@ namespace InfraEstrutura.ServidorDados
         {
             // Calling this again replaces the stored transaction object, and only the latest one
             // is kept in _transacao.
-            _transacao = new ContextoTransacaoDominio<TContexto>(_contextoAtual, IsolationLevel.Serializable);
+            _transacao = new ContextoTransacaoDominio<TContexto>(_contextoAtual, nivelIsolamento);
             return _transacao;
         }
 
