@@ -6,8 +6,9 @@ namespace InfraEstrutura.Util
     {
         public static bool IsPointInPolygon(List<Posicao> poly, Posicao point, bool transformarLatLong = true)
         {
-            // This divides the caller's list in place, so passing the same list twice with the
-            // default true shrinks it twice.
+            // This divides the caller's list in place for the test and restores the original
+            // values before returning.
+            var originais = poly.ConvertAll(c => (c.Latitude, c.Longitude));
             if (transformarLatLong)
             {
                 foreach (Posicao coord in poly)
@@ -30,6 +31,15 @@ namespace InfraEstrutura.Util
                 if (((poly[i].Latitude <= point.Latitude && point.Latitude < poly[j].Latitude) || (poly[j].Latitude <= point.Latitude && point.Latitude < poly[i].Latitude)) && (point.Longitude < (poly[j].Longitude - poly[i].Longitude) * (point.Latitude - poly[i].Latitude) / (poly[j].Latitude - poly[i].Latitude) + poly[i].Longitude))
                 {
                     result = !result;
+                }
+            }
+
+            if (transformarLatLong)
+            {
+                for (int k = 0; k < poly.Count; k++)
+                {
+                    poly[k].Latitude = originais[k].Item1;
+                    poly[k].Longitude = originais[k].Item2;
                 }
             }
 
