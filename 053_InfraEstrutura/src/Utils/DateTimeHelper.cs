@@ -20,7 +20,7 @@ namespace InfraEstrutura.Utils
         public static DateTime FromUnixTimestampLongSecs(this long date)
         {
             // Adicionando DateTimeKind.Utc explicitamente
-            var ticks = new DateTime(((date / 1000) * 10_000_000L), DateTimeKind.Utc).Ticks;
+            var ticks = new DateTime((date * 10_000_000L), DateTimeKind.Utc).Ticks;
             return new DateTime(ticks + UnixEpochTicks, DateTimeKind.Utc);
         }
     }
