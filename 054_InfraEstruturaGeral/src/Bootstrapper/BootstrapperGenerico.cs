@@ -175,7 +175,7 @@ namespace InfraEstrutura.Geral.Bootstrapper
                     var res = Activator.CreateInstance(classeConfig);
                     object[] para = { conteiner };
                     
-                    conteiner = (UnityContainer)result.Invoke(result, para);
+                    conteiner = (UnityContainer)result.Invoke(res, para);
                 }
             });
             return conteiner;
@@ -194,8 +194,8 @@ namespace InfraEstrutura.Geral.Bootstrapper
                     var parms = ev.GetParameters();
                     var config = Activator.CreateInstance(classeConfig);
                     object[] para = { bundle };
-                    // RegisterBundles is invoked without an instance, so it has to be static.
-                    result = ev.Invoke(ev, para);
+                    // RegisterBundles is invoked on the created instance; a static one ignores it.
+                    result = ev.Invoke(config, para);
                 }
 
             });
