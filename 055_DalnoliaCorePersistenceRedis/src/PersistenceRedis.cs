@@ -163,12 +163,10 @@ namespace Dalnolia.Core.Persistence.Redis
                 var keysByte = keys.Select(x => this.GetBytes(x)).ToArray();
                 var resultado = client.HMGet(setId, keysByte);
 
-                // Missing fields come back null and are dropped here, so the result can be shorter
-                // than keys and its positions no longer line up with the keys. With three keys
-                // where the second is absent, two objects come back and the second one belongs to
-                // the third key.
-                var result = resultado.Where(l => l != null)
-                                     .Select(v => this.GetString(v.ToArray()).JsonToObject<T>())
+                // Missing fields come back null and are kept as null here, so the result has one
+                // entry per key at the same position. With three keys where the second is absent,
+                // three entries come back and the second one is null.
+                var result = resultado.Select(v => v == null ? null : this.GetString(v.ToArray()).JsonToObject<T>())
                                      .ToList();
 
                 return result;
