@@ -174,7 +174,8 @@ namespace ServicoRalriLio.Delphi.ServidorBus.Client
                     Desativar();
                     Ativar();
                 }
-                m_Conectado = false;
+                else
+                    m_Conectado = false;
                 // Wakes the thread blocked in Ativar, whether or not the connection could be
                 // re-established.
                 m_Sync.Notify();
