@@ -38,7 +38,7 @@ namespace CyraVan.Client
             {
                 // Only the value "true", in any letter case, selects HTTP. Any other value selects
                 // TCP.
-                return ConfigurationManager.AppSettings["EndpointServidorBusHttp"].ToLower() == "true";
+                return string.Equals(ConfigurationManager.AppSettings["EndpointServidorBusHttp"], "true", StringComparison.OrdinalIgnoreCase);
             }
         }
 
@@ -50,6 +50,7 @@ namespace CyraVan.Client
 
         private IServicoLinhas m_Servico;
         private IServicoLinhasChannel m_Channel;
+        private ChannelFactory<IServicoLinhasChannel> m_ChannelFactory;
 
         public WCFProxy()
         {
@@ -226,6 +227,7 @@ namespace CyraVan.Client
             httpBinding.Security.Mode = SecurityMode.None;
             EndpointAddress endpointAddress = new EndpointAddress(UriBus);
             ChannelFactory<IServicoLinhasChannel> channelFactory = new ChannelFactory<IServicoLinhasChannel>(httpBinding, endpointAddress);
+            m_ChannelFactory = channelFactory;
 
             // Lifts the per-operation object-graph limit so large results, such as the full line
             // list, can be deserialized.
@@ -260,6 +262,12 @@ namespace CyraVan.Client
                     m_Channel.Close();
             }
             catch { }
+            if (m_ChannelFactory != null)
+            {
+                try { m_ChannelFactory.Close(); }
+                catch { m_ChannelFactory.Abort(); }
+                m_ChannelFactory = null;
+            }
         }
 
         private void InnerChannel_Faulted(object sender, EventArgs e)
