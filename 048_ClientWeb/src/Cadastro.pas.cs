@@ -56,7 +56,7 @@ namespace Client.Web {
           this.__ClientChannel.Dispatch(__localMessage);
           // The result is cast to a sector array. A reply of any other shape throws here, after
           // the call has already completed on the server.
-          global::Client.Web.TGSetor[] __localResult = (global::Client.Web.TGSetor[])this.__Message.Read("Result", typeof(global::Client.Web.TGSetor[]), RemObjects.SDK.StreamingFormat.Default);
+          global::Client.Web.TGSetor[] __localResult = (global::Client.Web.TGSetor[])__localMessage.Read("Result", typeof(global::Client.Web.TGSetor[]), RemObjects.SDK.StreamingFormat.Default);
           __localMessage.Clear();
           return __localResult;
         }
@@ -70,7 +70,7 @@ namespace Client.Web {
           __localMessage.WriteInt32("CodigoSetor", CodigoSetor);
           __localMessage.FinalizeMessage();
           this.__ClientChannel.Dispatch(__localMessage);
-          global::Client.Web.TGRota[] __localResult = (global::Client.Web.TGRota[])this.__Message.Read("Result", typeof(global::Client.Web.TGRota[]), RemObjects.SDK.StreamingFormat.Default);
+          global::Client.Web.TGRota[] __localResult = (global::Client.Web.TGRota[])__localMessage.Read("Result", typeof(global::Client.Web.TGRota[]), RemObjects.SDK.StreamingFormat.Default);
           __localMessage.Clear();
           return __localResult;
         }
@@ -85,7 +85,7 @@ namespace Client.Web {
           __localMessage.WriteInt32("CodigoUsuario", CodigoUsuario);
           __localMessage.FinalizeMessage();
           this.__ClientChannel.Dispatch(__localMessage);
-          global::Client.Web.TRotasVeiculo[] __localResult = (global::Client.Web.TRotasVeiculo[])this.__Message.Read("Result", typeof(global::Client.Web.TRotasVeiculo[]), RemObjects.SDK.StreamingFormat.Default);
+          global::Client.Web.TRotasVeiculo[] __localResult = (global::Client.Web.TRotasVeiculo[])__localMessage.Read("Result", typeof(global::Client.Web.TRotasVeiculo[]), RemObjects.SDK.StreamingFormat.Default);
           __localMessage.Clear();
           return __localResult;
         }
@@ -104,7 +104,7 @@ namespace Client.Web {
           __localMessage.WriteDateTime("Fim", Fim);
           __localMessage.FinalizeMessage();
           this.__ClientChannel.Dispatch(__localMessage);
-          global::Client.Web.TGRota __localResult = (global::Client.Web.TGRota)this.__Message.Read("Result", typeof(global::Client.Web.TGRota), RemObjects.SDK.StreamingFormat.Default);
+          global::Client.Web.TGRota __localResult = (global::Client.Web.TGRota)__localMessage.Read("Result", typeof(global::Client.Web.TGRota), RemObjects.SDK.StreamingFormat.Default);
           __localMessage.Clear();
           return __localResult;
         }
@@ -121,7 +121,7 @@ namespace Client.Web {
           __localMessage.WriteDateTime("Fim", Fim);
           __localMessage.FinalizeMessage();
           this.__ClientChannel.Dispatch(__localMessage);
-          global::Client.Web.TGRota __localResult = (global::Client.Web.TGRota)this.__Message.Read("Result", typeof(global::Client.Web.TGRota), RemObjects.SDK.StreamingFormat.Default);
+          global::Client.Web.TGRota __localResult = (global::Client.Web.TGRota)__localMessage.Read("Result", typeof(global::Client.Web.TGRota), RemObjects.SDK.StreamingFormat.Default);
           __localMessage.Clear();
           return __localResult;
         }
@@ -140,7 +140,7 @@ namespace Client.Web {
           __localMessage.WriteInt32("CodigoSetor", CodigoSetor);
           __localMessage.FinalizeMessage();
           this.__ClientChannel.Dispatch(__localMessage);
-          int __localResult = this.__Message.ReadInt32("Result");
+          int __localResult = __localMessage.ReadInt32("Result");
           __localMessage.Clear();
           return __localResult;
         }
@@ -156,7 +156,7 @@ namespace Client.Web {
           __localMessage.WriteBoolean("Finalizada", Finalizada);
           __localMessage.FinalizeMessage();
           this.__ClientChannel.Dispatch(__localMessage);
-          bool __localResult = this.__Message.ReadBoolean("Result");
+          bool __localResult = __localMessage.ReadBoolean("Result");
           __localMessage.Clear();
           return __localResult;
         }
@@ -172,7 +172,7 @@ namespace Client.Web {
           __localMessage.WriteInt32("CodigoSetor", CodigoSetor);
           __localMessage.FinalizeMessage();
           this.__ClientChannel.Dispatch(__localMessage);
-          int __localResult = this.__Message.ReadInt32("Result");
+          int __localResult = __localMessage.ReadInt32("Result");
           __localMessage.Clear();
           return __localResult;
         }
@@ -186,7 +186,7 @@ namespace Client.Web {
           __localMessage.WriteInt32("CodigoRota", CodigoRota);
           __localMessage.FinalizeMessage();
           this.__ClientChannel.Dispatch(__localMessage);
-          global::Client.Web.TGPacman[] __localResult = (global::Client.Web.TGPacman[])this.__Message.Read("Result", typeof(global::Client.Web.TGPacman[]), RemObjects.SDK.StreamingFormat.Default);
+          global::Client.Web.TGPacman[] __localResult = (global::Client.Web.TGPacman[])__localMessage.Read("Result", typeof(global::Client.Web.TGPacman[]), RemObjects.SDK.StreamingFormat.Default);
           __localMessage.Clear();
           return __localResult;
         }
@@ -202,7 +202,7 @@ namespace Client.Web {
           __localMessage.WriteInt32("CodigoRota", CodigoRota);
           __localMessage.FinalizeMessage();
           this.__ClientChannel.Dispatch(__localMessage);
-          bool __localResult = this.__Message.ReadBoolean("Result");
+          bool __localResult = __localMessage.ReadBoolean("Result");
           __localMessage.Clear();
           return __localResult;
         }
@@ -218,7 +218,7 @@ namespace Client.Web {
           __localMessage.WriteDateTime("DataHora", DataHora);
           __localMessage.FinalizeMessage();
           this.__ClientChannel.Dispatch(__localMessage);
-          int __localResult = this.__Message.ReadInt32("Result");
+          int __localResult = __localMessage.ReadInt32("Result");
           __localMessage.Clear();
           return __localResult;
         }
@@ -232,7 +232,7 @@ namespace Client.Web {
           __localMessage.WriteInt32("CodigoRota", CodigoRota);
           __localMessage.FinalizeMessage();
           this.__ClientChannel.Dispatch(__localMessage);
-          bool __localResult = this.__Message.ReadBoolean("Result");
+          bool __localResult = __localMessage.ReadBoolean("Result");
           __localMessage.Clear();
           return __localResult;
         }
@@ -247,7 +247,7 @@ namespace Client.Web {
           __localMessage.WriteInt32("CodigoRota", CodigoRota);
           __localMessage.FinalizeMessage();
           this.__ClientChannel.Dispatch(__localMessage);
-          bool __localResult = this.__Message.ReadBoolean("Result");
+          bool __localResult = __localMessage.ReadBoolean("Result");
           __localMessage.Clear();
           return __localResult;
         }
@@ -261,7 +261,7 @@ namespace Client.Web {
           __localMessage.WriteInt32("CodigoRota", CodigoRota);
           __localMessage.FinalizeMessage();
           this.__ClientChannel.Dispatch(__localMessage);
-          global::Client.Web.TGRota __localResult = (global::Client.Web.TGRota)this.__Message.Read("Result", typeof(global::Client.Web.TGRota), RemObjects.SDK.StreamingFormat.Default);
+          global::Client.Web.TGRota __localResult = (global::Client.Web.TGRota)__localMessage.Read("Result", typeof(global::Client.Web.TGRota), RemObjects.SDK.StreamingFormat.Default);
           __localMessage.Clear();
           return __localResult;
         }
@@ -275,7 +275,7 @@ namespace Client.Web {
           __localMessage.InitializeRequestMessage(this.__ClientChannel, "WebService", this.__GetActiveInterfaceName(), "Ping");
           __localMessage.FinalizeMessage();
           this.__ClientChannel.Dispatch(__localMessage);
-          bool __localResult = this.__Message.ReadBoolean("Result");
+          bool __localResult = __localMessage.ReadBoolean("Result");
           __localMessage.Clear();
           return __localResult;
         }
@@ -289,7 +289,7 @@ namespace Client.Web {
           __localMessage.WriteInt32("CodigoGrupo", CodigoGrupo);
           __localMessage.FinalizeMessage();
           this.__ClientChannel.Dispatch(__localMessage);
-          bool __localResult = this.__Message.ReadBoolean("Result");
+          bool __localResult = __localMessage.ReadBoolean("Result");
           __localMessage.Clear();
           return __localResult;
         }
@@ -303,7 +303,7 @@ namespace Client.Web {
           __localMessage.WriteInt32("CodigoForma", CodigoForma);
           __localMessage.FinalizeMessage();
           this.__ClientChannel.Dispatch(__localMessage);
-          global::Client.Web.FormaIcone __localResult = (global::Client.Web.FormaIcone)this.__Message.Read("Result", typeof(global::Client.Web.FormaIcone), RemObjects.SDK.StreamingFormat.Default);
+          global::Client.Web.FormaIcone __localResult = (global::Client.Web.FormaIcone)__localMessage.Read("Result", typeof(global::Client.Web.FormaIcone), RemObjects.SDK.StreamingFormat.Default);
           __localMessage.Clear();
           return __localResult;
         }
@@ -317,7 +317,7 @@ namespace Client.Web {
           __localMessage.WriteInt32("CodigoTipo", CodigoTipo);
           __localMessage.FinalizeMessage();
           this.__ClientChannel.Dispatch(__localMessage);
-          global::Client.Web.FormaTipoVeiculo __localResult = (global::Client.Web.FormaTipoVeiculo)this.__Message.Read("Result", typeof(global::Client.Web.FormaTipoVeiculo), RemObjects.SDK.StreamingFormat.Default);
+          global::Client.Web.FormaTipoVeiculo __localResult = (global::Client.Web.FormaTipoVeiculo)__localMessage.Read("Result", typeof(global::Client.Web.FormaTipoVeiculo), RemObjects.SDK.StreamingFormat.Default);
           __localMessage.Clear();
           return __localResult;
         }
@@ -335,7 +335,7 @@ namespace Client.Web {
           __localMessage.Write("camposTabela", camposTabela, typeof(string[]), (RemObjects.SDK.StreamingFormat)3);
           __localMessage.FinalizeMessage();
           this.__ClientChannel.Dispatch(__localMessage);
-          string[] __localResult = (string[])this.__Message.Read("Result", typeof(string[]), (RemObjects.SDK.StreamingFormat)3);
+          string[] __localResult = (string[])__localMessage.Read("Result", typeof(string[]), (RemObjects.SDK.StreamingFormat)3);
           __localMessage.Clear();
           return __localResult;
         }
@@ -352,7 +352,7 @@ namespace Client.Web {
           __localMessage.WriteDateTime("ativacao", ativacao);
           __localMessage.FinalizeMessage();
           this.__ClientChannel.Dispatch(__localMessage);
-          bool __localResult = this.__Message.ReadBoolean("Result");
+          bool __localResult = __localMessage.ReadBoolean("Result");
           __localMessage.Clear();
           return __localResult;
         }

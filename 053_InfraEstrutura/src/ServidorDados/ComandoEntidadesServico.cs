@@ -118,7 +118,7 @@ namespace InfraEstrutura.ServidorDados
 
         public IContextoTransacao BeginTransaction(IsolationLevel nivelIsolamento = IsolationLevel.Serializable)
         {
-            _transacao = new ContextoTransacao(_contextoAtual, IsolationLevel.Serializable);
+            _transacao = new ContextoTransacao(_contextoAtual, nivelIsolamento);
             return _transacao;
         }
 

@@ -93,7 +93,7 @@ namespace InfraEstrutura.Util {
             double sinAlpha;            // sine of alpha
             double cosSqAlpha;          // cosine squared of alpha
             double cos2SigmaM;          // cosine of twice the midpoint sigma
-            double raizCos2SigmaM;      // square root of cos2SigmaM
+            double raizCos2SigmaM;      // square of cos2SigmaM
             double C;                   // Intermediate
             bool done;                  // Completion flag
             double u_sq;                // Intermediate for A, B
