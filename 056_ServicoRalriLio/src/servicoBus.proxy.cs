@@ -91,7 +91,7 @@ namespace ServicoRalriLio
 			__Message.WriteInt32("codigoLinhaTabela", codigoLinhaTabela);
 			__Message.FinalizeMessage();
 			__ClientChannel.Dispatch(__Message);
-			linhaTabela[] __Result = (linhaTabela[])base.__Message.Read("Result", typeof(linhaTabela[]), StreamingFormat.Default);
+			linhaTabela[] __Result = (linhaTabela[])__Message.Read("Result", typeof(linhaTabela[]), StreamingFormat.Default);
 			__Message.Clear();
 			return __Result;
 		}
@@ -106,7 +106,7 @@ namespace ServicoRalriLio
 			__Message.InitializeRequestMessage(__ClientChannel, "servidorBus", __GetActiveInterfaceName(), "carregarLinhasTabelasPk");
 			__Message.FinalizeMessage();
 			__ClientChannel.Dispatch(__Message);
-			LinhasTabelasAtualizacao[] __Result = (LinhasTabelasAtualizacao[])base.__Message.Read("Result", typeof(LinhasTabelasAtualizacao[]), StreamingFormat.Default);
+			LinhasTabelasAtualizacao[] __Result = (LinhasTabelasAtualizacao[])__Message.Read("Result", typeof(LinhasTabelasAtualizacao[]), StreamingFormat.Default);
 			__Message.Clear();
 			return __Result;
 		}
@@ -121,7 +121,7 @@ namespace ServicoRalriLio
 			__Message.InitializeRequestMessage(__ClientChannel, "servidorBus", __GetActiveInterfaceName(), "verificaLinhaTabela_Del_Add");
 			__Message.FinalizeMessage();
 			__ClientChannel.Dispatch(__Message);
-			bool __Result = base.__Message.ReadBoolean("Result");
+			bool __Result = __Message.ReadBoolean("Result");
 			__Message.Clear();
 			return __Result;
 		}
@@ -136,7 +136,7 @@ namespace ServicoRalriLio
 			__Message.InitializeRequestMessage(__ClientChannel, "servidorBus", __GetActiveInterfaceName(), "carregarMetadadosTabelasCampos");
 			__Message.FinalizeMessage();
 			__ClientChannel.Dispatch(__Message);
-			metadadosTabelas[] __Result = (metadadosTabelas[])base.__Message.Read("Result", typeof(metadadosTabelas[]), StreamingFormat.Default);
+			metadadosTabelas[] __Result = (metadadosTabelas[])__Message.Read("Result", typeof(metadadosTabelas[]), StreamingFormat.Default);
 			__Message.Clear();
 			return __Result;
 		}
@@ -164,7 +164,7 @@ namespace ServicoRalriLio
 			__Message.InitializeRequestMessage(__ClientChannel, "servidorBus", __GetActiveInterfaceName(), "getAll_ListasAtualizacoes");
 			__Message.FinalizeMessage();
 			__ClientChannel.Dispatch(__Message);
-			acumulaAtualizacoes __Result = (acumulaAtualizacoes)base.__Message.Read("Result", typeof(acumulaAtualizacoes), StreamingFormat.Default);
+			acumulaAtualizacoes __Result = (acumulaAtualizacoes)__Message.Read("Result", typeof(acumulaAtualizacoes), StreamingFormat.Default);
 			__Message.Clear();
 			return __Result;
 		}

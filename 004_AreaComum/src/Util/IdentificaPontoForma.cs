@@ -16,8 +16,9 @@ namespace Area.Comum.Util
             var j = poly.Count - 1;
             var oddNodes = false;
 
-            // Scales the caller's polygon objects in place, e.g. 23550000 to 23.55; the point is
-            // not scaled, and a repeat call on the same list scales again.
+            // Scales the caller's polygon objects in place, e.g. 23550000 to 23.55, for the test,
+            // and restores the original values before returning; the point is not scaled.
+            var originais = poly.ConvertAll(c => (c.Latitude, c.Longitude));
             if (transformarLatLong == true)
             {
                 //transforma as coordenadas em x = longitude e y = latitude
@@ -41,6 +42,15 @@ namespace Area.Comum.Util
                     {
                         oddNodes = !oddNodes;
                     }
+                }
+            }
+
+            if (transformarLatLong == true)
+            {
+                for (int k = 0; k < poly.Count; k++)
+                {
+                    poly[k].Latitude = originais[k].Item1;
+                    poly[k].Longitude = originais[k].Item2;
                 }
             }
 

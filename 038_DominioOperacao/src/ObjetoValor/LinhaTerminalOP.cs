@@ -107,7 +107,7 @@ namespace Dominio.Operacao.ObjetoValor
         }
 
         /// <summary>
-        /// Rounded whole minutes from the planned arrival to the actual departure; 0 when there is
+        /// Rounded whole minutes from the planned departure to the actual departure; 0 when there is
         /// no actual departure.
         /// </summary>
         public int SaidaTotalMinutes
@@ -117,7 +117,7 @@ namespace Dominio.Operacao.ObjetoValor
                 var response = 0;
                 if (!SaidaRealizada.IsNull())
                 {
-                    var time = SaidaRealizada.Value - ChegadaPrevista;
+                    var time = SaidaRealizada.Value - SaidaPrevista;
                     response = (int)Math.Round(time.TotalMinutes, 0);
                 }
                 return response;

@@ -709,11 +709,16 @@ namespace Dominio.Veiculos.Eventos
 
         /// <summary>
         /// Add does not check for duplicates, so a listener registered twice is notified twice.
-        /// After Dispose the list is null, and registering does nothing.
+        /// After Dispose the list is null, and registering does nothing. Copy-on-write under the
+        /// lock: a dispatch in progress keeps iterating the list it started with.
         /// </summary>
         public void RegistrarListener(IBridgeDBClientListener listener)
         {
-            listeners?.Add(listener);
+            lock (_lock)
+            {
+                if (listeners != null)
+                    listeners = new List<IBridgeDBClientListener>(listeners) { listener };
+            }
         }
 
         /// <summary>
@@ -722,7 +727,14 @@ namespace Dominio.Veiculos.Eventos
         /// </summary>
         public void RemoverListener(IBridgeDBClientListener listener)
         {
-            listeners?.Remove(listener);
+            lock (_lock)
+            {
+                if (listeners == null)
+                    return;
+                var novos = new List<IBridgeDBClientListener>(listeners);
+                novos.Remove(listener);
+                listeners = novos;
+            }
         }
 
         #endregion

@@ -244,9 +244,10 @@ namespace Dominio.ChatWeb.Servicos.Dados
 
             if (configAplicativo != null)
             {
-                // If no table entry matches the requested name, confTabela is null and the next
-                // lines fail.
+                // If no table entry matches the requested name, the method returns null.
                 ConfiguracaoAppTabela confTabela = configAplicativo.ConfiguracaoAppTabela.FirstOrDefault(x => x.Identificador.Equals(nomeTabela.Descricao()));
+                if (confTabela == null)
+                    return null;
 
                 ConfiguracaoConsultaTabelaVertical configConsulta = new ConfiguracaoConsultaTabelaVertical();
                 configConsulta.CodigoTabela = confTabela.CodigoTabelaVertical;

@@ -117,10 +117,10 @@ namespace Dominio.Setores.Especificacao.Comandos.ManipulacaoComando
                 {
                     lock (syncObj)
                     {
-                        // An unknown code throws here and the caller gets the generic error.
-                        // Alarms finished before it are already saved, because each alarm is saved
-                        // on its own.
+                        // An unknown code is skipped. Each alarm is saved on its own.
                         VeiculoAlarme alarmeConsulta = repositorio.CarregarPorCodigo(codigo);
+                        if (alarmeConsulta == null)
+                            return;
                         alarmeConsulta.Estornado = comando.AlarmeHistoricoEstornado;
                         alarmeConsulta.Processado = comando.AlarmeHistoricoProcessado;
                         alarmeConsulta.CodigoUsuario = comando.CodigoUsuario;

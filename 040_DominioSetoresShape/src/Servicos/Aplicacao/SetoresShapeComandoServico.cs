@@ -81,8 +81,10 @@ namespace Dominio.SetoresShape.Servicos.Aplicacao
                 cmdEvent.CodigoVeiculo = codigoVeiculo;
                 cmdEvent.Status = acao;
 
-                // Each call creates a new producer and overwrites the field, so only the most
-                // recent producer is left for Dispose to release.
+                // Each call creates a new producer and overwrites the field, after the previous
+                // one is disposed.
+                if (_produtor != null)
+                    _produtor.Dispose();
                 _produtor = Produtor.CreateInstance(TipoMQ.DBClientComandosTempoReal);
                 _produtor.SendMessageFuncao(cmdEvent.ToJson(), FuncaoProdutor.ComandosTempoReal);
                 return true;

@@ -248,9 +248,9 @@ namespace Dominio.VeiculosGenerico.Servicos.Aplicacao
         public FiltrosDisponiveisVE CarregarFiltrosDisponiveisVeiculos(List<int> operacoes)
         {
             var filtrosDisponiveisVE = _servicoCache.CarregarFiltrosDisponiveisVeiculos();
-            // When the cache holds filters they are returned as they are, and operacoes is applied
-            // only when the filters are rebuilt on a miss.
-            if (filtrosDisponiveisVE == null)
+            // The cached filters are returned as they are only when no operacoes are given;
+            // otherwise the filters are rebuilt for those operations.
+            if (filtrosDisponiveisVE == null || operacoes != null)
             {
                 var veiculos = CarregarVeiculosPeriodicosGrid();
                 var alarmes = _client.GetListaObjeto<AlarmeEvento>("VeiculosGenerico/Consulta/CarregarAlarmesTelemetria", null);

@@ -50,6 +50,8 @@ namespace Dominio.VeiculosGenerico.Especificacao.Comandos.ManipuladorComando
 				foreach (var al in comando.Codigos)
 				{
 					var alarme = Repositorio.CarregarPorCodigo<VeiculoAlarme>(al);
+					if (alarme == null)
+						continue;
 
 					//Passa estornado para T
 					alarme.Estornado = comando.AlarmeHistoricoEstornado;
