@@ -113,6 +113,21 @@ namespace Enterprise.Tests.Jobs
             Assert.False(string.IsNullOrEmpty((string)termo["termoconv"]));
         }
 
+        /// <summary>An attachment whose extension is in upper case (ANEXO.PDF) is taken by the summons screen.</summary>
+        [Fact]
+        public void Convocacoes_TelaAnexoComExtensaoMaiuscula_Salva()
+        {
+            Convocacao(Empresa + 7);
+            Dados.Apagar("CONVOCACOES_MOTORISTAS_ANEXOS", "CODIGO_CONVOCACAO", Empresa + 7);
+            var envio = new System.Net.Http.MultipartFormDataContent
+            {
+                { new System.Net.Http.StringContent((Empresa + 7).ToString()), "codigo" },
+                { new System.Net.Http.ByteArrayContent(System.Text.Encoding.UTF8.GetBytes("ANEXO H8")), "arquivo", "ANEXO.PDF" }
+            };
+
+            Assert.Contains("\"Sucesso\":true", SiteTeste.Post("QuadroConvocacoes/QuadroConvocacoes/SalvarAnexosConvocacao", envio).Texto());
+        }
+
         [Fact]
         public void Logos_SalvarMostraALogoDoUsuarioEARedefinicaoAApaga()
         {

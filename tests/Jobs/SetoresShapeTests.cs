@@ -64,6 +64,22 @@ namespace Enterprise.Tests.Jobs
             Assert.Equal(33, (int)Assert.Single(posicoes)["Velocidade"]);
         }
 
+        /// <summary>A vehicle whose positions span less than the metres asked gives each of them once.</summary>
+        [Fact]
+        public void HistoricoPorMetros_PosicoesAquemDosMetros_CadaUmaUmaVez()
+        {
+            Dados.Linha("VEICULOS", "CODIGO", 440401, "IDENTIFICADOR", "H44V401", "CODIGOEMPRESA", 310001, "APAGADO", "F");
+            Dados.Apagar("RASTREAMENTO_HISTORICO", "CODIGOVEICULO", 440401);
+            foreach (var n in new[] { 0, 1, 2 })
+                Dados.Linha("RASTREAMENTO_HISTORICO", "CODIGO", 440401 + n, "CODIGOVEICULO", 440401, "DATAHORA", new DateTime(2026, 1, 4, 8, n, 0),
+                    "VELOCIDADE", 10, "LATITUDE", -23550000 - 200 * n, "LONGITUDE", -46630000, "SINALCELULAR", 0, "SINALGPS", 0, "CODIGO_PENDENCIA", 0, "PARADO", "F",
+                    "CODIGODISPOSITIVO", 0, "FRENAGEM", 0, "GIROMOTOR", 0);
+
+            var posicoes = ServidorDadosApi.Get("SetoresShape/Consulta/CarregarRastreamentoHistoricoPorMetros?metros=100&codigoVeiculo=440401").Json();
+
+            Assert.Equal(new[] { 440401, 440402, 440403 }, posicoes.Select(p => (int)p["Codigo"]));
+        }
+
         private static void VeiculoComTipoSvg(int codigo)
         {
             Dados.Linha("TIPOS_VEICULOS", "CODIGO", codigo, "CODIGOEMPRESA", 310001, "APAGADO", "F", "DESCRICAO", "TIPO SHAPE H3", "ICONE",

@@ -151,6 +151,26 @@ namespace Enterprise.Tests.Jobs
             Assert.Equal(1, Convert.ToInt32(Campo("CONTESTACAO", "STATUS_CONTESTACAO", 310004)));
         }
 
+        /// <summary>A sector run without a vehicle gives the entries of all its manual sectors.</summary>
+        [Fact]
+        public void Apontamentos_SetorSemVeiculoComDoisManuais_DaOsDeTodos()
+        {
+            Linha("SETORES_REALIZADOS", "CODIGO", 440391, "CODIGOSETOR", 440391, "DATA_EXECUCAO", Coleta, "DATAHORA_INSERCAO", Coleta);
+            foreach (var codigo in new[] { 440391, 440392 })
+            {
+                Linha("SETORES_MANUAIS", "CODIGO", codigo, "CODIGO_SETOR", 440391, "CODIGO_SETOR_REALIZADO", 440391, "CODIGO_VEICULO", 0, "CODIGO_EMPRESA", 310001,
+                    "CODIGO_MACRO", 0, "DATA_EXECUCAO", Coleta, "DATAHORA_INSERCAO", Coleta, "APAGADO", 0, "HOMOLOGADO", 0, "VERSAO_RECUPERACAO", 0,
+                    "RECUPERAR_RD_ORIGINAL", 0, "CODIGO_OPERACAO", 0);
+                Linha("SETORES_MANUAIS_APONTAMENTOS", "CODIGO", codigo, "CODIGO_SETOR_MANUAL", codigo, "CODIGO_MACRO_ARVORE", 0, "TIPO_VALOR", 1, "VALOR", "VALOR H44",
+                    "DATAHORA_APONTAMENTO", Coleta.AddHours(8).AddMinutes(codigo - 440391), "APAGADO", 0, "MACRO_STATUS_CAMPO", 0, "VEICULO_HODOMETRO", 0, "VEICULO_HODOMETRO_PULSO_ACUM", 0,
+                    "VERSAO_RECUPERACAO", 0, "AGRUPAMENTO", 0, "LATITUDE", -23550000, "LONGITUDE", -46630000);
+            }
+
+            var apontamentos = ServidorDadosApi.Get("Setores/Consulta/CarregarApontamentosSetor?codigo=440391").Json();
+
+            Assert.Equal(new[] { 440391, 440392 }, apontamentos.Select(a => (int)a["Codigo"]));
+        }
+
         [Fact]
         public void Icones_MarkerAzul_DaUmPng()
         {

@@ -96,6 +96,34 @@ namespace Enterprise.Tests.Jobs
             Assert.Equal(2, Convert.ToInt32(Enterprise.Tests.Site.SiteTeste.Sql("select \"ATIVO\" from \"DISPOSITIVOS_TERMINAL\" where \"CODIGO\" = @p0", Painel + 1)));
         }
 
+        /// <summary>Activating a device that is still active is refused, and once it is off it can be activated again.</summary>
+        [Fact]
+        public void Instalador_AtivarDispositivoAindaAtivo_RecusaEDepoisAtiva()
+        {
+            PainelConfigurado();
+            Linha("DISPOSITIVOS_TERMINAL", "CODIGO", Painel + 2, "CODIGO_EMPRESA", Painel, "DESCRICAO", "ATIVO H8", "IDENTIFICADOR", "H8-A", "ATIVO", 1, "APAGADO", 0, "DATA_ATUALIZACAO_STATUS", DateTime.Today);
+            var ativar = new { CodigoDispositivo = Painel + 2, CodigoDispositivoInstalado = 0, CodigoPainel = Painel };
+
+            Assert.False((bool)ServidorDadosApi.Post("Terminais/Comando/AtivarDispositivoPainel", ativar).Json()["Sucesso"]);
+            Enterprise.Tests.Site.SiteTeste.Sql("update \"DISPOSITIVOS_TERMINAL\" set \"ATIVO\" = 0 where \"CODIGO\" = @p0", Painel + 2);
+
+            var resposta = ServidorDadosApi.Post("Terminais/Comando/AtivarDispositivoPainel", ativar).Json();
+            Assert.True((bool)resposta["Sucesso"], (string)resposta["MensagemErro"]);
+            Assert.Equal(2, Convert.ToInt32(Enterprise.Tests.Site.SiteTeste.Sql("select \"ATIVO\" from \"DISPOSITIVOS_TERMINAL\" where \"CODIGO\" = @p0", Painel + 2)));
+        }
+
+        /// <summary>The Dispositivos screen answers a failed save (a device code that does not exist) with its error result.</summary>
+        [Fact]
+        public void Dispositivos_TelaSalvarCodigoInexistente_DaOErro()
+        {
+            Apagar("DISPOSITIVOS_TERMINAL", "CODIGO", Painel + 3);
+
+            var resposta = Telas.Json(Telas.Controller<Area.Terminais.Controllers.DispositivosController>().SalvarDispositivo(
+                new Dominio.Terminais.ObjetoValor.DispositivoEdicao { Codigo = Painel + 3, Descricao = "DISPOSITIVO H8 EDITADO" }));
+
+            Assert.False((bool)resposta["Sucesso"]);
+        }
+
         [Fact]
         public void PainelFinal_LogoEnviadaESalvaViraAImagemDaEmpresa()
         {

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Runtime.Caching;
 using Dominio.VeiculosGenerico.Contratos.Aplicacao;
+using Dominio.VeiculosGenerico.Enumeradores;
 using Dominio.VeiculosGenerico.Especificacao;
 using Dominio.VeiculosGenerico.ObjetoValor;
 using Dominio.VeiculosGenerico.Tasks;
@@ -47,6 +48,22 @@ namespace Enterprise.Tests.Jobs
             var posicoes = ServidorDadosApi.Get("VeiculosGenerico/Consulta/CarregarUltimosHistoricosPorQuantidade?codigoVeiculo=" + (Base + 11) + "&quantidade=2").Json();
 
             Assert.Equal(new[] { 10, 20 }, posicoes.Select(p => (int)p["Velocidade"]));
+        }
+
+        /// <summary>The extra history after a date gives the points right after it, oldest first, even when the rows were stored out of time order.</summary>
+        [Fact]
+        public void DetalhesVeiculo_HistoricoAdicionalPosterior_OsPontosLogoAposAData()
+        {
+            Linha("VEICULOS", "CODIGO", Base + 4474, "IDENTIFICADOR", "H44V74", "CODIGOEMPRESA", 310001, "APAGADO", "F", "CODIGOTIPO", 310001);
+            foreach (var hora in new[] { 13, 12, 11, 10 })
+                Linha("RASTREAMENTO_HISTORICO", "CODIGO", Base + 4464 + hora, "CODIGOVEICULO", Base + 4474, "DATAHORA", new DateTime(2026, 1, 10, hora, 0, 0),
+                    "VELOCIDADE", hora, "LATITUDE", 0, "LONGITUDE", 0, "SINALCELULAR", 0, "SINALGPS", 0, "CODIGO_PENDENCIA", 0, "PARADO", "F",
+                    "CODIGODISPOSITIVO", 0, "FRENAGEM", 0, "GIROMOTOR", 0);
+
+            var posicoes = ServidorDadosApi.Get("VeiculosGenerico/Consulta/CarregarHistoricoAdicional?codigoVeiculo=" + (Base + 4474)
+                + "&dataBusca=2026-01-10T09:30:00&condicaoBuscaHistorico=" + (int)CondicaoBuscaHistorico.Posterior + "&quantidade=2").Json();
+
+            Assert.Equal(new[] { 10, 11 }, posicoes.Select(p => (int)p["Velocidade"]));
         }
 
         private static void VeiculoComDispositivo(int codigo)

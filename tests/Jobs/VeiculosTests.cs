@@ -55,6 +55,25 @@ namespace Enterprise.Tests.Jobs
             Assert.Equal("http://video/h8.mp4", SiteTeste.Sql("select URL from VEICULOS_ALARMES_INTEGRACAO where CODIGOVEICULO = @p0", Base + 24));
         }
 
+        /// <summary>Editing alarms skips a code with no alarm and still edits the next one: it is reversed and its clone carries the edit.</summary>
+        [Fact]
+        public void Alarmes_EditarAlarmes_CodigoSemAlarmeNaoParaOLote()
+        {
+            Apagar("VEICULOS_ALARMES", "CODIGO", Base + 4472);
+            Apagar("VEICULOS_ALARMES", "CODIGO_ALARME_ORIGEM", Base + 4471);
+            Linha("VEICULOS_ALARMES", "CODIGO", Base + 4471, "CODIGOVEICULO", Base + 4471, "CODIGOAVL", 0, "CODIGODISPOSITIVO", 0, "CODIGOALARMEEVENTO", 0,
+                "CODIGOEMPRESA", 310001, "DATAHORA_ALARME", new DateTime(2026, 1, 9, 9, 0, 0), "DATAHORA_INSERCAO", new DateTime(2026, 1, 9, 9, 0, 0),
+                "STATUS", "T", "OBSERVACAO", "TRATADO H44", "ESTORNADO", "F", "CODIGO_OPERACAO", 1, "LATITUDE", 0, "LONGITUDE", 0, "PROCESSADO", "T", "AGUARDO_HISTORICO", "F");
+
+            Assert.True((bool)ServidorDadosApi.Post("Veiculos/Comando/EditarAlarmesVeiculo", new
+            {
+                Codigos = new[] { Base + 4472, Base + 4471 }, Status = "I", Observacao = "EDITADO H44", CodigoUsuario = 310001
+            }).Json());
+
+            Assert.Equal("T", SiteTeste.Sql("select ESTORNADO from VEICULOS_ALARMES where CODIGO = @p0", Base + 4471));
+            Assert.Equal("EDITADO H44", SiteTeste.Sql("select OBSERVACAO from VEICULOS_ALARMES where CODIGO_ALARME_ORIGEM = @p0", Base + 4471));
+        }
+
         [Fact]
         public void ControlePassagem_GruposDosUsuariosDoTipo()
         {
@@ -90,6 +109,23 @@ namespace Enterprise.Tests.Jobs
             var sessoes = ServidorDadosApi.Get("Veiculos/Consulta/CarregarEstatisticosSessoesMotoristasEventos").Json();
 
             Assert.Equal("C310", (string)sessoes.Single(s => (int)s["Codigo"] == 310044)["CodigoMotorista"]);
+        }
+
+        /// <summary>Treating an alarm loads the justifications of its origin rule through the data server client: a rule named with '&' still finds its justification.</summary>
+        [Fact]
+        public void TratarAlarme_JustificativasDaRegraOrigem_NomeComEComercial()
+        {
+            const int empresa = Base + 4473;
+            Linha("CONFIG_APP", "CODIGO", empresa, "NOME_APLICATIVO", "APL_VEI", "CODIGO_EMPRESA", empresa);
+            Linha("CONFIG_APP_VINCULACAO", "CODIGO", empresa, "CODIGO_VINCULACOES_TABELAS", empresa, "IDENTIFICADOR", "VIN_OJU", "CODIGO_CONFIGURACAO_APP", empresa);
+            Linha("VIEW_JUSTIFICATIVAS", "CODIGO", empresa, "CODIGO_VINCULACAO", empresa, "REGRA_ORIGEM", "ALARME & FALHA", "CODIGO_JUSTIFICATIVA", empresa,
+                "DESCRICAO_JUSTIFICATIVA", "PNEU FURADO H44");
+            var escopo = ServidorDadosTeste.Container.Value.CreateChildContainer();
+            escopo.RegisterType<IClienteGenerico, ClienteGenerico>(new InjectionConstructor(SiteTeste.Endereco + "api/"));
+
+            var justificativas = escopo.Resolve<IVeiculosConsultaServico>().CarregarPorCodigoVinculacaoJustificativaRegraOrigem("ALARME & FALHA", empresa);
+
+            Assert.Single(justificativas.Justificativas);
         }
 
         [Fact]
