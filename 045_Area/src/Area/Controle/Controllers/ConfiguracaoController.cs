@@ -102,18 +102,7 @@ namespace Area.Controle.Controllers
                     var camposTabela = camposTabelas.Where(c => c.CodigoTabela == tb.CodigoTabelaVertical);
 
                     List<TabelaVerticalCampo> camposConfigApp = camposTabela.Where(c => tb.ConfiguracaoAppTabelaCampo.Select(v => v.CodigoCampoTabelaVertical).Contains(c.Codigo))
-                      .Select(tvc => new TabelaVerticalCampo
-                      {
-                          Apagado = tvc.Apagado,
-                          CampoPai = tvc.CampoPai,
-                          Codigo = tvc.Codigo,
-                          CodigoCampoTipo = tvc.CodigoCampoTipo,
-                          CodigoTabela = tvc.CodigoTabela,
-                          Descricao = tvc.Descricao,
-                          Exclusivo = tvc.Exclusivo,
-                          NomeAmigavel = tvc.NomeAmigavel,
-                          Obrigatorio = tvc.Obrigatorio,
-                      }).Where(y => y.Apagado.Equals("F")).ToList();
+                      .Select(tvc => CopiarCampo(tvc)).Where(y => y.Apagado.Equals("F")).ToList();
                     
                     camposConfigApp.ForEach(c => c.Identificador = tb.ConfiguracaoAppTabelaCampo.First(z => z.CodigoCampoTabelaVertical == c.Codigo).Identificador);
 
