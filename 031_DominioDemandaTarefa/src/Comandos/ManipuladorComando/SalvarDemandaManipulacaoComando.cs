@@ -9,6 +9,7 @@ namespace Dominio.DemandaTarefa.Comandos.ManipuladorComando
     using Dominio.DemandaTarefa.Eventos;
     using Dominio.DemandaTarefa.ObjetoValor;
     using Dominio.DemandaTarefa.ObjetoValor.Rest.GCM;
+    using Dominio.DemandaTarefa.ObjetoValor.Rest.Resposta.Enumeradores;
     using InfraEstrutura;
     using InfraEstrutura.Geral;
     using InfraEstrutura.Geral.CQRS.Dominio;
@@ -300,7 +301,7 @@ namespace Dominio.DemandaTarefa.Comandos.ManipuladorComando
                             Guid = Guid.NewGuid().ToString(),
                             MatriculaColaborador = colaborador.Matricula,
                             NomeColaborador = colaborador.Nome,
-                            TipoAcao = 1
+                            TipoAcao = (int)TipoAcoesColadorador.Inclusao
                         });
                         alteracoes.Add(new PropertyDifference {
                             PropertyName = "Colaboradores.Matricula.Inclusao",
@@ -323,7 +324,7 @@ namespace Dominio.DemandaTarefa.Comandos.ManipuladorComando
                         Guid = Guid.NewGuid().ToString(),
                         MatriculaColaborador = colaborador.MatriculaColaborador,
                         NomeColaborador = colaborador.NomeColaborador,
-                        TipoAcao = 2
+                        TipoAcao = (int)TipoAcoesColadorador.Exclusao
                     });
                     alteracoes.Add(new PropertyDifference
                     {

@@ -125,13 +125,13 @@ namespace Dominio.DemandaTarefa.Servicos.Aplicacao
 			lista = listaFotos.MapearListaPara<GaleriaFotoDemanda>();
 
 			// Both lookup tables are loaded once, before the loop, instead of once per photo.
-			var tipos1 = CarregarTiposServicosEmCache(codigoEmpresa);
+			var tipos = CarregarTiposServicosEmCache(codigoEmpresa);
 			var sub = CarregarSubTiposServicosEmCache(codigoEmpresa);
 			foreach (GaleriaFotoDemanda item in lista)
 			{
 				// Codes are matched against CodigoGrupo. A code missing from the lookup gives an
 				// empty name rather than null, so the view never receives null here.
-				var tipo = tipos1.FirstOrDefault(x => x.CodigoGrupo == item.CodigoTipoServico);
+				var tipo = tipos.FirstOrDefault(x => x.CodigoGrupo == item.CodigoTipoServico);
 				item.Tipo = tipo != null ? tipo.Descricao : String.Empty;
 
 				// Subtypes are resolved on their own, so a photo can have a known type with an
@@ -452,51 +452,51 @@ namespace Dominio.DemandaTarefa.Servicos.Aplicacao
 
 		public IEnumerable<SubTipoServico> CarregarVinculacao_TipoServico_SubTipoServico(int codigoEmpresa, int codigoGrupoPai)
 		{
-			var params1 = new Dictionary<string, string> { { "codigoEmpresa", codigoEmpresa.ToString() }, { "codigoGrupoPai", codigoGrupoPai.ToString() } };
-			var lista = _client.GetListaObjeto<SubTipoServico>("DemandaTarefa/Consulta/CarregarVinculacao_TipoServico_SubTipoServico", params1);
+			var param = new Dictionary<string, string> { { "codigoEmpresa", codigoEmpresa.ToString() }, { "codigoGrupoPai", codigoGrupoPai.ToString() } };
+			var lista = _client.GetListaObjeto<SubTipoServico>("DemandaTarefa/Consulta/CarregarVinculacao_TipoServico_SubTipoServico", param);
 			return lista;
 		}
 
 		public IEnumerable<Bairro> CarregarVinculacao_Fiscal_Bairro(int codigoEmpresa, int codigoGrupoPai)
 		{
-			var params1 = new Dictionary<string, string> { { "codigoEmpresa", codigoEmpresa.ToString() }, { "codigoGrupoPai", codigoGrupoPai.ToString() } };
-			IEnumerable<Bairro> lista = _client.GetListaObjeto<Bairro>("DemandaTarefa/Consulta/CarregarVinculacao_Fiscal_Bairro", params1);
+			var param = new Dictionary<string, string> { { "codigoEmpresa", codigoEmpresa.ToString() }, { "codigoGrupoPai", codigoGrupoPai.ToString() } };
+			IEnumerable<Bairro> lista = _client.GetListaObjeto<Bairro>("DemandaTarefa/Consulta/CarregarVinculacao_Fiscal_Bairro", param);
 			return lista;
 		}
 
 		public IEnumerable<Equipe> CarregarVinculacao_Bairro_Equipe(int codigoEmpresa, int codigoGrupoPai)
 		{
-			var params1 = new Dictionary<string, string> { { "codigoEmpresa", codigoEmpresa.ToString() }, { "codigoGrupoPai", codigoGrupoPai.ToString() } };
-			IEnumerable<Equipe> lista = _client.GetListaObjeto<Equipe>("DemandaTarefa/Consulta/CarregarVinculacao_Bairro_Equipe", params1);
+			var param = new Dictionary<string, string> { { "codigoEmpresa", codigoEmpresa.ToString() }, { "codigoGrupoPai", codigoGrupoPai.ToString() } };
+			IEnumerable<Equipe> lista = _client.GetListaObjeto<Equipe>("DemandaTarefa/Consulta/CarregarVinculacao_Bairro_Equipe", param);
 			return lista;
 		}
 
 
 		public IEnumerable<Fiscal> CarregarVinculacao_Equipe_Fiscal(int codigoEmpresa, int codigoGrupoPai)
 		{
-			var params1 = new Dictionary<string, string> { { "codigoEmpresa", codigoEmpresa.ToString() }, { "codigoGrupoPai", codigoGrupoPai.ToString() } };
-			IEnumerable<Fiscal> lista = _client.GetListaObjeto<Fiscal>("DemandaTarefa/Consulta/CarregarVinculacao_Equipe_Fiscal", params1);
+			var param = new Dictionary<string, string> { { "codigoEmpresa", codigoEmpresa.ToString() }, { "codigoGrupoPai", codigoGrupoPai.ToString() } };
+			IEnumerable<Fiscal> lista = _client.GetListaObjeto<Fiscal>("DemandaTarefa/Consulta/CarregarVinculacao_Equipe_Fiscal", param);
 			return lista;
 		}
 
 		public IEnumerable<Fiscal> CarregarVinculacao_Equipe_Fiscais(int codigoEmpresa, int codigoGrupoPai)
 		{
-			var params1 = new Dictionary<string, string> { { "codigoEmpresa", codigoEmpresa.ToString() }, { "codigoGrupoPai", codigoGrupoPai.ToString() } };
-			IEnumerable<Fiscal> lista = _client.GetListaObjeto<Fiscal>("DemandaTarefa/Consulta/CarregarVinculacao_Equipe_Fiscais", params1);
+			var param = new Dictionary<string, string> { { "codigoEmpresa", codigoEmpresa.ToString() }, { "codigoGrupoPai", codigoGrupoPai.ToString() } };
+			IEnumerable<Fiscal> lista = _client.GetListaObjeto<Fiscal>("DemandaTarefa/Consulta/CarregarVinculacao_Equipe_Fiscais", param);
 			return lista;
 		}
 
 		public IEnumerable<Fiscal> CarregarVinculacao_Fiscal_Regiao(int codigoEmpresa, int codigoGrupoPai)
 		{
-			var params1 = new Dictionary<string, string> { { "codigoEmpresa", codigoEmpresa.ToString() }, { "codigoGrupoPai", codigoGrupoPai.ToString() } };
-			IEnumerable<Fiscal> lista = _client.GetListaObjeto<Fiscal>("DemandaTarefa/Consulta/CarregarVinculacao_Fiscal_Regiao", params1);
+			var param = new Dictionary<string, string> { { "codigoEmpresa", codigoEmpresa.ToString() }, { "codigoGrupoPai", codigoGrupoPai.ToString() } };
+			IEnumerable<Fiscal> lista = _client.GetListaObjeto<Fiscal>("DemandaTarefa/Consulta/CarregarVinculacao_Fiscal_Regiao", param);
 			return lista;
 		}
 
 		public IEnumerable<Fiscal> CarregarVinculacao_Bairro_Fiscal(int codigoEmpresa, int codigoGrupoPai)
 		{
-			var params1 = new Dictionary<string, string> { { "codigoEmpresa", codigoEmpresa.ToString() }, { "codigoGrupoPai", codigoGrupoPai.ToString() } };
-			IEnumerable<Fiscal> lista = _client.GetListaObjeto<Fiscal>("DemandaTarefa/Consulta/CarregarVinculacao_Bairro_Fiscal", params1);
+			var param = new Dictionary<string, string> { { "codigoEmpresa", codigoEmpresa.ToString() }, { "codigoGrupoPai", codigoGrupoPai.ToString() } };
+			IEnumerable<Fiscal> lista = _client.GetListaObjeto<Fiscal>("DemandaTarefa/Consulta/CarregarVinculacao_Bairro_Fiscal", param);
 			return lista;
 		}
 
@@ -730,15 +730,15 @@ namespace Dominio.DemandaTarefa.Servicos.Aplicacao
 		/// </summary>
 		public IEnumerable<Medidas> CarregarVinculacao_TipoServico_Medidas(int codigoEmpresa, int codigoTipoServico)
 		{
-			var params1 = new Dictionary<string, string> { { "codigoEmpresa", codigoEmpresa.ToString() }, { "codigoGrupoPai", codigoTipoServico.ToString() } };
-			IEnumerable<Medidas> lista = _client.GetListaObjeto<Medidas>("DemandaTarefa/Consulta/CarregarVinculacao_TipoServico_Medidas", params1);
+			var param = new Dictionary<string, string> { { "codigoEmpresa", codigoEmpresa.ToString() }, { "codigoGrupoPai", codigoTipoServico.ToString() } };
+			IEnumerable<Medidas> lista = _client.GetListaObjeto<Medidas>("DemandaTarefa/Consulta/CarregarVinculacao_TipoServico_Medidas", param);
 			return lista;
 		}
 
 		public IEnumerable<Colaborador> CarregarColaboradores(int codigoEmpresa)
 		{
-			var params1 = new Dictionary<string, string> { { "codigoEmpresa", codigoEmpresa.ToString() } };
-			IEnumerable<Colaborador> lista = _client.GetListaObjeto<Colaborador>("DemandaTarefa/Consulta/CarregarColaboradores", params1);
+			var param = new Dictionary<string, string> { { "codigoEmpresa", codigoEmpresa.ToString() } };
+			IEnumerable<Colaborador> lista = _client.GetListaObjeto<Colaborador>("DemandaTarefa/Consulta/CarregarColaboradores", param);
 			return lista;
 		}
 

@@ -39,13 +39,13 @@ namespace Dominio.DemandaTarefa.Servicos.Dados
             // save can give the record its code, after which the event would always read as an
             // update. A code of 0 or less counts as new.
             bool novaDemanda = comando.Demanda.Codigo > 0 ? false : true;
-            RespostaComando rr = _servicoComandoDados.SalvarDemanda(comando);
-            if (rr.Sucesso)
+            RespostaComando resposta = _servicoComandoDados.SalvarDemanda(comando);
+            if (resposta.Sucesso)
             {
                 // On success the result object is taken to be the saved Demanda entity. The event
                 // carries the code it has after saving, so a new demand is published with its
                 // assigned code.
-                Contexto.DemandaTarefa.Entidades.Demanda demanda = (Contexto.DemandaTarefa.Entidades.Demanda)rr.Objeto;
+                Contexto.DemandaTarefa.Entidades.Demanda demanda = (Contexto.DemandaTarefa.Entidades.Demanda)resposta.Objeto;
                 DemandaEvento de = new DemandaEvento()
                 {
                     CodigoDemanda = demanda.Codigo,
@@ -63,17 +63,17 @@ namespace Dominio.DemandaTarefa.Servicos.Dados
                 demanda = null;
             }
 
-            return rr;
+            return resposta;
         }
 
         public RespostaComando ExcluirDemanda(ExcluirDemandaComando comando)
         {
-            RespostaComando rr = _servicoComandoDados.ExcluirDemanda(comando);
-            if (rr.Sucesso)
+            RespostaComando resposta = _servicoComandoDados.ExcluirDemanda(comando);
+            if (resposta.Sucesso)
             {
                 // The event is built from the entity returned by the delete, since the command
                 // alone may not carry the neighbourhood code.
-                Contexto.DemandaTarefa.Entidades.Demanda demanda = (Contexto.DemandaTarefa.Entidades.Demanda)rr.Objeto;
+                Contexto.DemandaTarefa.Entidades.Demanda demanda = (Contexto.DemandaTarefa.Entidades.Demanda)resposta.Objeto;
                 DemandaEvento de = new DemandaEvento()
                 {
                     CodigoDemanda = demanda.Codigo,
@@ -82,17 +82,17 @@ namespace Dominio.DemandaTarefa.Servicos.Dados
                 this._produtorDemandas.SendMessageFuncao(de.ToJson(), TipoEventoDemanda.DEMANDA_EXCLUIDA);
                 demanda = null;
             }
-            return rr;
+            return resposta;
         }
 
         public RespostaComando ExcluirTarefa(ExcluirTarefaComando comando)
         {
-            RespostaComando rr = _servicoComandoDados.ExcluirTarefa(comando);
-            if (rr.Sucesso)
+            RespostaComando resposta = _servicoComandoDados.ExcluirTarefa(comando);
+            if (resposta.Sucesso)
             {
                 // On success the result object is taken to be the deleted Tarefa, and its code and
                 // neighbourhood go into the TAREFA_EXCLUIDA event.
-                Contexto.DemandaTarefa.Entidades.Tarefa tarefa = (Contexto.DemandaTarefa.Entidades.Tarefa)rr.Objeto;
+                Contexto.DemandaTarefa.Entidades.Tarefa tarefa = (Contexto.DemandaTarefa.Entidades.Tarefa)resposta.Objeto;
                 TarefaEvento te = new TarefaEvento()
                 {
                     CodigoTarefa = tarefa.Codigo,
@@ -101,7 +101,7 @@ namespace Dominio.DemandaTarefa.Servicos.Dados
                 this._produtorTarefas.SendMessageFuncao(te.ToJson(), TipoEventoTarefa.TAREFA_EXCLUIDA);
                 tarefa = null;
             }
-            return rr;
+            return resposta;
         }
 
         public RespostaComando SalvarTarefa(SalvarTarefaComando comando)
@@ -109,10 +109,10 @@ namespace Dominio.DemandaTarefa.Servicos.Dados
             // The same rule applies as for demands: decide before saving, and a code of 0 or less
             // means a new task.
             bool novaTarefa = comando.Tarefa.Codigo > 0 ? false : true;
-            RespostaComando rr = _servicoComandoDados.SalvarTarefa(comando);
-            if (rr.Sucesso)
+            RespostaComando resposta = _servicoComandoDados.SalvarTarefa(comando);
+            if (resposta.Sucesso)
             {
-                Contexto.DemandaTarefa.Entidades.Tarefa tarefa = (Contexto.DemandaTarefa.Entidades.Tarefa)rr.Objeto;
+                Contexto.DemandaTarefa.Entidades.Tarefa tarefa = (Contexto.DemandaTarefa.Entidades.Tarefa)resposta.Objeto;
                 TarefaEvento te = new TarefaEvento()
                 {
                     CodigoTarefa = tarefa.Codigo,
@@ -123,7 +123,7 @@ namespace Dominio.DemandaTarefa.Servicos.Dados
                 else
                     this._produtorTarefas.SendMessageFuncao(te.ToJson(), TipoEventoTarefa.TAREFA_ATUALIZADA);
             }
-            return rr;
+            return resposta;
         }
 
         /// <summary>
