@@ -40,7 +40,7 @@ namespace Dominio.ChatWeb.Eventos
             var ipServidorCacheRedis = ConfigurationManager.AppSettings["IpServidorCacheRedis"];
             var RedisPort = Convert.ToInt32(ConfigurationManager.AppSettings["RedisPort"]);
 
-            _persistence = new PersistenceRedis(ipServidorCacheRedis, (int)RedisPort, null, (long)TipoPersistenteConnection.ChatWebPC);
+            _persistence = new PersistenceRedis(ipServidorCacheRedis, RedisPort, null, (long)TipoPersistenteConnection.ChatWebPC);
         }
 
         protected override void AdicionaIdUsuario(String connectionId, IRequest request)
@@ -191,7 +191,7 @@ namespace Dominio.ChatWeb.Eventos
                         retorno.Select(x => x.Matricula).ToList()
                         );
 
-                    msg.Codigo = JsonConvert.DeserializeObject<Contexto.ChatWeb.Entidades.Mensagem>(((object)incluirMensagem.Objeto).ToString()).Codigo;
+                    msg.Codigo = JsonConvert.DeserializeObject<Contexto.ChatWeb.Entidades.Mensagem>(incluirMensagem.Objeto.ToString()).Codigo;
 
                     using (var EnviaFila = InfraEstrutura.ActiveMQ.Produtor.CreateInstance(FilaMQ.FilaMensagemEnviada()))
                         EnviaFila.SendMessage(msg.ToJson());

@@ -99,12 +99,12 @@ namespace Dominio.CadastroFormas.Servicos.Aplicacao
             }
 
             var comando = new ImportarFormaComando(urlArquivo, CodigoEmpresa, CodigoEntidade);
-            var resposta2 = _client.PostObject<InfraEstrutura.RespostaComando, ImportarFormaComando>("CadastroFormas/Comando/ImportarForma", comando);
+            var respostaImportacao = _client.PostObject<InfraEstrutura.RespostaComando, ImportarFormaComando>("CadastroFormas/Comando/ImportarForma", comando);
             // The file is removed after the remote call whatever the response, so a failed import
             // can't be retried from it.
             if (File.Exists(urlArquivo))
                 File.Delete(urlArquivo);
-            return resposta2;
+            return respostaImportacao;
         }
 
         /// <summary>

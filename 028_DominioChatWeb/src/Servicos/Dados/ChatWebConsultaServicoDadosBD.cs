@@ -137,7 +137,7 @@ namespace Dominio.ChatWeb.Servicos.Dados
                 // Vehicle data is filled in only for type-2 senders whose cached message has no
                 // vehicle code, by matching the sender's Identificador to the registration of an
                 // open session.
-                if (ultimaMsgGrupo.CodigoTipoUsuario == 2 && ultimaMsgGrupo.CodigoVeiculo == 0)
+                if (ultimaMsgGrupo.CodigoTipoUsuario == (int)Contexto.ChatWeb.Tipos.TipoUsuario.Motorista && ultimaMsgGrupo.CodigoVeiculo == 0)
                 {
                     var motorista = _servicoBD.CarregarTodos<Sessao>().AsQueryable().FirstOrDefault(m => m.DataFim == null && m.CodigoEmpresa == codigoEmpresa && m.MatriculaMotorista.Equals(ultimaMsgGrupo.Identificador));
                     if (motorista != null)

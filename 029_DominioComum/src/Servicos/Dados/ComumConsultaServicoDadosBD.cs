@@ -181,9 +181,9 @@ namespace Dominio.Comum.Servicos.Dados
 
                 // Joins the field values to the record by CodigoGrupo. The list is scanned once
                 // per record, so cost grows with records times values.
-                var teste = especificacaoPorDescricao.Where(x => x.CodigoGrupo == item.CodigoGrupo);
+                var valores = especificacaoPorDescricao.Where(x => x.CodigoGrupo == item.CodigoGrupo);
 
-                foreach (var valor in teste)
+                foreach (var valor in valores)
                 {
                     var analisar = configuracao.ConfTabela.ConfiguracaoAppTabelaCampo.FirstOrDefault(x => x.CodigoCampoTabelaVertical == valor.CodigoCampo);
                     // The field is matched by its configured identifier. Values for identifiers

@@ -446,11 +446,11 @@ namespace Dominio.Comum.Servicos.Dados
                     // Each session's Motorista value is resolved through the
                     // badge/RFID/registration lookup for its own company. This may reload that
                     // company's driver table on a miss.
-                    var x = CarregarMotoristaPorCracha(mot.CodigoEmpresa, mot.Motorista);
+                    var motorista = CarregarMotoristaPorCracha(mot.CodigoEmpresa, mot.Motorista);
                     // A session with no matching driver keeps the NomeMotorista it already had. A
                     // match is shown as "Matricula - Nome", e.g. "1234 - Silva".
-                    if (x != null)
-                        mot.NomeMotorista = x.Matricula + " - " + x.Nome;
+                    if (motorista != null)
+                        mot.NomeMotorista = motorista.Matricula + " - " + motorista.Nome;
                     });
 
 

@@ -51,8 +51,7 @@ namespace Dominio.Controle.Servicos.Aplicacao
             var comando = new SalvarScriptsComando(scripts, codigoApp);
             // The whole script list is sent in one command along with the app code, so the service
             // receives every script in a single request.
-            var qq= _client.PostObject<RespostaComandoGenerico<List<ConfiguracaoAppScript>>, SalvarScriptsComando>("Controle/Comando/SalvarScripts", comando);
-            return qq;
+            return _client.PostObject<RespostaComandoGenerico<List<ConfiguracaoAppScript>>, SalvarScriptsComando>("Controle/Comando/SalvarScripts", comando);
         }
 
         /// <summary>

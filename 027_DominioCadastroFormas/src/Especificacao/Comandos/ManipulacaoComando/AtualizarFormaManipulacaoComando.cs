@@ -117,7 +117,7 @@ namespace Dominio.CadastroFormas.Especificacao.Comandos.ManipulacaoComando
                             // Only type 1 shapes are reloaded with their coordinates for the
                             // response. Other types come back without them.
                             if (versao.Tipo == 1)
-                                versao.Coordenadas = repositorioFormaCo.CarregarPorEspecificacoes(CadastroFormasEspecificacao.CarregarCoordenadas(versao.Codigo)).ToList().ToList();
+                                versao.Coordenadas = repositorioFormaCo.CarregarPorEspecificacoes(CadastroFormasEspecificacao.CarregarCoordenadas(versao.Codigo)).ToList();
                             #endregion
 
                             EnviarComandoAtualizarCacheForma(versao.Codigo);
@@ -162,7 +162,7 @@ namespace Dominio.CadastroFormas.Especificacao.Comandos.ManipulacaoComando
 
                             if (entidade.Tipo == 1)
                             {
-                                entidade.Coordenadas = repositorioFormaCo.CarregarPorEspecificacoes(CadastroFormasEspecificacao.CarregarCoordenadas(entidade.Codigo)).ToList().ToList();
+                                entidade.Coordenadas = repositorioFormaCo.CarregarPorEspecificacoes(CadastroFormasEspecificacao.CarregarCoordenadas(entidade.Codigo)).ToList();
                             }
 
                             EnviarComandoAtualizarCacheForma(entidade.Codigo);
