@@ -878,8 +878,7 @@ namespace Area.Setores.Controllers
         public string CarregarConfiguracaoEmpresa()
         {
             var usuario = Membership.GetUser() as InfraEstrutura.Acesso.UsuarioMembership;
-            var configuracao = _servico.CarregarConfiguracaoEmpresa(usuario.CodigoEmpresa).ToJson();
-            return configuracao;
+            return _servico.CarregarConfiguracaoEmpresa(usuario.CodigoEmpresa).ToJson();
         }
 
         [HttpPost]
@@ -887,8 +886,7 @@ namespace Area.Setores.Controllers
         {
             var usuario = Membership.GetUser() as InfraEstrutura.Acesso.UsuarioMembership;
             contestacaoSetorTipo.CodigoEmpresa = usuario.CodigoEmpresa;
-            var retorno = _servicoComando.SalvarEmpresaConfiguracao(contestacaoSetorTipo).ToJson();
-            return retorno;
+            return _servicoComando.SalvarEmpresaConfiguracao(contestacaoSetorTipo).ToJson();
         }
 
         [HttpGet]

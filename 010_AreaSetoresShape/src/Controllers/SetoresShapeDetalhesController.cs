@@ -126,7 +126,7 @@ namespace Area.SetoresShape.Controllers
 
         private HistoricoViewModel processaListaHistoricoModel(List<HistoricoVeiculo> retorno, int codigoVeiculo)
         {
-            List<HistoricoModel> retorno2 = new List<HistoricoModel>();
+            List<HistoricoModel> listaHistoricoModel = new List<HistoricoModel>();
             HistoricoModel item = null;
             EstatisticasViewModel stats = new EstatisticasViewModel();
             VeiculoItemGrid veiculoVelocidade = _servicoConsulta.CarregarVeiculoPeriodicoGrid(codigoVeiculo);
@@ -174,8 +174,8 @@ namespace Area.SetoresShape.Controllers
                         item.DataHoraInicio = retorno[i].DataHora.Value;
                         if (index < retorno.Count)
                         {
-                            DateTime datue = retorno[index].DataHora.Value;
-                            TimeSpan dif = datue.Subtract(retorno[i].DataHora.Value);
+                            DateTime proxHora = retorno[index].DataHora.Value;
+                            TimeSpan dif = proxHora.Subtract(retorno[i].DataHora.Value);
                             stats.TempoParadoTotal = stats.TempoParadoTotal.Add(dif);
                             if (dif.Minutes > 10)
                                 stats.TempoParadoConsiderado = stats.TempoParadoConsiderado.Add(dif);
@@ -189,14 +189,14 @@ namespace Area.SetoresShape.Controllers
                         TimeSpan dif = new TimeSpan();
                         if (i + 1 < retorno.Count && index > -1)
                         {
-                            DateTime datue = retorno[index].DataHora.Value;
-                            dif = datue.Subtract(retorno[i].DataHora.Value);
+                            DateTime proxHora = retorno[index].DataHora.Value;
+                            dif = proxHora.Subtract(retorno[i].DataHora.Value);
 
                         }
                         else
                         {
-                            DateTime datue = retorno[i].DataHora.Value;
-                            dif = datue.Subtract(retorno[i].DataHora.Value);
+                            DateTime proxHora = retorno[i].DataHora.Value;
+                            dif = proxHora.Subtract(retorno[i].DataHora.Value);
                         }
                         stats.TempoMovimentoTotal = stats.TempoMovimentoTotal.Add(dif);
                         if (dif.Minutes > 10)
@@ -204,7 +204,7 @@ namespace Area.SetoresShape.Controllers
                         item.InfoWindow = new InfoWindowHistorico(item, veiculoVelocidade);
                     }
                     stats.VelocidadeMedia += retorno[i].Velocidade.Value;
-                    retorno2.Add(item);
+                    listaHistoricoModel.Add(item);
                 }
                 stats.VelocidadeMedia = stats.VelocidadeMedia / retorno.Count;
                 stats.DistanciaTotal = Math.Round(stats.DistanciaTotal / 1000, 2);
@@ -212,13 +212,13 @@ namespace Area.SetoresShape.Controllers
             stats.TempoParadoConsiderado = stats.TempoParadoTotal;
             stats.TempoMovimentoConsiderado = stats.TempoMovimentoTotal;
             stats.VelocidadeMediaConsiderada = stats.VelocidadeMedia;
-            return new HistoricoViewModel(retorno2, stats);
+            return new HistoricoViewModel(listaHistoricoModel, stats);
         }
 
         public static TimeSpan processaInfoPontoParado(HistoricoVeiculo ponto, HistoricoVeiculo proximoPonto)
         {
-            DateTime datue = proximoPonto.DataHora.Value;
-            return datue.Subtract(ponto.DataHora.Value);
+            DateTime proxHora = proximoPonto.DataHora.Value;
+            return proxHora.Subtract(ponto.DataHora.Value);
         }
 
         [HttpGet]

@@ -242,14 +242,14 @@ namespace Area.VeiculosGenerico.Controllers
             httpResponse.Close();
             responseStream.Close();
 
-            Byte[] wnBuffer = new byte[ms.Length];
+            Byte[] imageBytes = new byte[ms.Length];
             read = 0;
             int totalBytesRead = 0;
             ms.Position = 0;
             do
             {
                 read = ms.Read(responseBuffer, 0, responseBuffer.Length);
-                Array.Copy(responseBuffer, 0, wnBuffer, totalBytesRead, read);
+                Array.Copy(responseBuffer, 0, imageBytes, totalBytesRead, read);
                 totalBytesRead += read;
             } while (totalBytesRead < ms.Length);
 
@@ -257,7 +257,7 @@ namespace Area.VeiculosGenerico.Controllers
 
             JavaScriptSerializer serializer = new JavaScriptSerializer();
 
-            string imageBase64 = Convert.ToBase64String(wnBuffer);
+            string imageBase64 = Convert.ToBase64String(imageBytes);
             return callback + "(" + serializer.Serialize("data:" + contentType + ";base64," + imageBase64) + ")";
         }
 

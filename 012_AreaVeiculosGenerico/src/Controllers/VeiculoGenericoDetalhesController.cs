@@ -716,13 +716,13 @@ namespace Area.VeiculosGenerico.Controllers
         {
             VeiculoDetalhesViewModel objVeicDetalhesViewModel = new VeiculoDetalhesViewModel();
             List<string> alarmesSelecionados = new List<string>();
-            DateTime? dtPar = null;
-            bool? chkPar = null;
+            DateTime? dataFiltro = null;
+            bool? ordenacaoData = null;
 
             if (filtro.Data.HasValue)
             {
-                dtPar = filtro.Data.Value;
-                chkPar = filtro.OrdenacaoData;
+                dataFiltro = filtro.Data.Value;
+                ordenacaoData = filtro.OrdenacaoData;
             }
             if (filtro.TiposAlarmesSelecionados != null && filtro.TiposAlarmesSelecionados.Count > 0)
                 alarmesSelecionados = filtro.TiposAlarmesSelecionados.ToList();
@@ -733,7 +733,7 @@ namespace Area.VeiculosGenerico.Controllers
                 if (usVeiculo != null && usVeiculo.Filtro != null)
                 {
                     var filtroVeiculos = usVeiculo.Filtro;
-                    filtroVeiculos.DataHora = dtPar;
+                    filtroVeiculos.DataHora = dataFiltro;
                     filtroVeiculos.QtdDiasAnteriores = filtro.QtdeDiasAnteriores;
                     if (filtro.TiposAlarmesSelecionados != null && filtro.TiposAlarmesSelecionados.Count > 0)
                     {
@@ -748,7 +748,7 @@ namespace Area.VeiculosGenerico.Controllers
             var usuario = Membership.GetUser() as UsuarioMembership;
             List<int> codigosOperacao = usuario.ListaOperacoes;
             var status = new List<string>() { "P" };
-            var listaAlarmes = _veiculosConsulta.CarregarVeiculosAlarmesTelemetriaComFiltros(filtro.CodigoVeiculo, codigosOperacao, alarmesSelecionados, status, dtPar, chkPar, QTD_MAX_PER_REQUEST_ALARMES, 0).ToList();
+            var listaAlarmes = _veiculosConsulta.CarregarVeiculosAlarmesTelemetriaComFiltros(filtro.CodigoVeiculo, codigosOperacao, alarmesSelecionados, status, dataFiltro, ordenacaoData, QTD_MAX_PER_REQUEST_ALARMES, 0).ToList();
             status.Clear();
             listaAlarmes.ForEach(i => objVeicDetalhesViewModel.Pendentes.Add(new AlarmeModel(i)));
 
@@ -759,13 +759,13 @@ namespace Area.VeiculosGenerico.Controllers
         {
             VeiculoDetalhesViewModel objVeicDetalhesViewModel = new VeiculoDetalhesViewModel();
             List<string> alarmesSelecionados = new List<string>();
-            DateTime? dtPar = null;
-            bool? chkPar = null;
+            DateTime? dataFiltro = null;
+            bool? ordenacaoData = null;
 
             if (filtro.Data.HasValue)
             {
-                dtPar = filtro.Data.Value;
-                chkPar = filtro.OrdenacaoData;
+                dataFiltro = filtro.Data.Value;
+                ordenacaoData = filtro.OrdenacaoData;
             }
             if (filtro.TiposAlarmesSelecionados != null && filtro.TiposAlarmesSelecionados.Count > 0)
                 alarmesSelecionados = filtro.TiposAlarmesSelecionados.ToList();
@@ -776,7 +776,7 @@ namespace Area.VeiculosGenerico.Controllers
                 if (usVeiculo != null && usVeiculo.Filtro != null)
                 {
                     var filtroVeiculos = usVeiculo.Filtro;
-                    filtroVeiculos.DataHora = dtPar;
+                    filtroVeiculos.DataHora = dataFiltro;
                     filtroVeiculos.QtdDiasAnteriores = filtro.QtdeDiasAnteriores;
                     if (filtro.TiposAlarmesSelecionados != null && filtro.TiposAlarmesSelecionados.Count > 0)
                     {
@@ -794,7 +794,7 @@ namespace Area.VeiculosGenerico.Controllers
             if (filtro.StatusAlarmeFiltro.Equals("P"))
             {
                 status.Add("P");
-                var listaAlarmes = _veiculosConsulta.CarregarVeiculosAlarmesTelemetriaComFiltros(filtro.CodigoVeiculo, codigosOperacao, alarmesSelecionados, status, dtPar, chkPar, QTD_MAX_PER_REQUEST_ALARMES, 0).ToList();
+                var listaAlarmes = _veiculosConsulta.CarregarVeiculosAlarmesTelemetriaComFiltros(filtro.CodigoVeiculo, codigosOperacao, alarmesSelecionados, status, dataFiltro, ordenacaoData, QTD_MAX_PER_REQUEST_ALARMES, 0).ToList();
                 status.Clear();
                 listaAlarmes.ForEach(i => objVeicDetalhesViewModel.Pendentes.Add(new AlarmeModel(i)));
             }
@@ -802,14 +802,14 @@ namespace Area.VeiculosGenerico.Controllers
             {
                 status.Add("F");
                 status.Add("A");
-                var listaAlarmes = _veiculosConsulta.CarregarVeiculosAlarmesTelemetriaComFiltros(filtro.CodigoVeiculo, codigosOperacao, alarmesSelecionados, status, dtPar, chkPar, QTD_MAX_PER_REQUEST_ALARMES, 0).ToList();
+                var listaAlarmes = _veiculosConsulta.CarregarVeiculosAlarmesTelemetriaComFiltros(filtro.CodigoVeiculo, codigosOperacao, alarmesSelecionados, status, dataFiltro, ordenacaoData, QTD_MAX_PER_REQUEST_ALARMES, 0).ToList();
                 status.Clear();
                 listaAlarmes.ForEach(i => objVeicDetalhesViewModel.Validos.Add(new AlarmeModel(i)));
             }
             else
             {
                 status.Add("I");
-                var listaAlarmes = _veiculosConsulta.CarregarVeiculosAlarmesTelemetriaComFiltros(filtro.CodigoVeiculo, codigosOperacao, alarmesSelecionados, status, dtPar, chkPar, QTD_MAX_PER_REQUEST_ALARMES, 0).ToList();
+                var listaAlarmes = _veiculosConsulta.CarregarVeiculosAlarmesTelemetriaComFiltros(filtro.CodigoVeiculo, codigosOperacao, alarmesSelecionados, status, dataFiltro, ordenacaoData, QTD_MAX_PER_REQUEST_ALARMES, 0).ToList();
                 listaAlarmes.ForEach(i => objVeicDetalhesViewModel.Invalidos.Add(new AlarmeModel(i)));
             }
 

@@ -90,7 +90,7 @@ namespace Area.VeiculosGenerico.Controllers
             //Exibir veiculos do usuario
             veiculosGrade = veiculosGrade.Where(v => listaVeiculos.Contains(v.CodigoVeiculo) && listaOperacoes.Any(op => v.OperacoesVinculadasVeiculo.Select(vop => vop.CodigoOperacao).Contains(op))).ToList();
             _veiculosConsulta.PopularMotorista(veiculosGrade);
-            var manutencaos = _veiculosConsulta.CarregarManutencaoVeiculo(veiculosGrade.Select(x => (int)x.CodigoVeiculo).ToList());
+            var manutencaos = _veiculosConsulta.CarregarManutencaoVeiculo(veiculosGrade.Select(x => x.CodigoVeiculo).ToList());
 
             veiculosGrade.ForEach(x =>
             {
@@ -523,16 +523,16 @@ namespace Area.VeiculosGenerico.Controllers
             var usuario = System.Web.Security.Membership.GetUser() as UsuarioMembership;
 
             //Obter Centro da área
-            var tmp = IdentificaPontoForma.GetCentroid(area.Coordenadas);
-            var tmpRaio = IdentificaPontoForma.GetBiggestDistance(area.Coordenadas, tmp);
+            var centro = IdentificaPontoForma.GetCentroid(area.Coordenadas);
+            var raio = IdentificaPontoForma.GetBiggestDistance(area.Coordenadas, centro);
             var consultaPassagem = new ConsultaPassagem()
             {
                 DataInicio = dataInicio,
                 DataFim = dataFim,
                 CodigoUsuario = usuario.CodigoUsuario,
-                Latitude = tmp.Latitude,
-                Longitude = tmp.Longitude,
-                Raio = tmpRaio,
+                Latitude = centro.Latitude,
+                Longitude = centro.Longitude,
+                Raio = raio,
                 Area = area
             };
 

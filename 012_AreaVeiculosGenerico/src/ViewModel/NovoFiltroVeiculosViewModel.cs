@@ -11,11 +11,11 @@ namespace Area.VeiculosGenerico.ViewModel
         /// Setters discard the value so model binding can write these properties without changing
         /// the fixed names.
         /// </summary>
-        public string Template { get { return "tool-novofiltro-tpl"; } set { var teste = value; } }
+        public string Template { get { return "tool-novofiltro-tpl"; } set { } }
 
-        public string ViewModelKnockout { get { return "FerramentaNovoFiltroVeiculosViewModel"; } set { var teste = value; } }
+        public string ViewModelKnockout { get { return "FerramentaNovoFiltroVeiculosViewModel"; } set { } }
 
-        public string FerramentaId { get { return "NovoFiltroVeiculos"; } set { var teste = value; } }
+        public string FerramentaId { get { return "NovoFiltroVeiculos"; } set { } }
 
         public string Nome { get { return Resources.VeiculosGenerico.FerramentaNovoFiltroNome; } }
 

@@ -231,9 +231,9 @@ namespace RalriLio.Processo
 				// Only codes not already in the working list go to the cache. This means repeated
 				// calls in one cycle for alarms, positions or stops do not fetch the same FCV
 				// twice.
-				List<int> lstEnviarRponsulta = fcvs.Except(localFcvs.Where(w => w != null).Select(x => x.Codigo)).ToList();
-				if(lstEnviarRponsulta.Any())
-					localFcvs.AddRange(m_Cache.CarregarFCVsPorCodigos(lstEnviarRponsulta));
+				List<int> lstEnviarConsulta = fcvs.Except(localFcvs.Where(w => w != null).Select(x => x.Codigo)).ToList();
+				if(lstEnviarConsulta.Any())
+					localFcvs.AddRange(m_Cache.CarregarFCVsPorCodigos(lstEnviarConsulta));
 
 				// Codes still missing after the cache lookup are fetched through the connector's
 				// bus keys. A code with no matching key is left out of the result rather than
@@ -277,7 +277,7 @@ namespace RalriLio.Processo
 						// current bus keys is an FCV that left the bus and must be removed.
 						Dictionary<string, FcvOP> indiceGuid = new Dictionary<string, FcvOP>();
 
-						List<ChaveFcvOP> enviarParaConsultaRponsulta = new List<ChaveFcvOP>();
+						List<ChaveFcvOP> enviarParaConsulta = new List<ChaveFcvOP>();
 						List<FcvOP> removerFCVs = new List<FcvOP>();
 						List<FcvOP> atualizarFCVs = new List<FcvOP>();
 						
@@ -297,13 +297,13 @@ namespace RalriLio.Processo
 								indiceGuid.Remove(chave.GuidFCV);
 							}
 							else
-								enviarParaConsultaRponsulta.Add(chave);
+								enviarParaConsulta.Add(chave);
 						}
 
 						foreach (var fcv in indiceGuid.Values)
 							removerFCVs.Add(fcv);
 
-						List<FcvOP> novosFCVs = m_Conector.CarregarFCVs(enviarParaConsultaRponsulta);
+						List<FcvOP> novosFCVs = m_Conector.CarregarFCVs(enviarParaConsulta);
 						fcvsDoCache = new List<FcvOP>(atualizarFCVs);
 						fcvsDoCache.AddRange(novosFCVs);
 

@@ -32,8 +32,7 @@ namespace Area.SetoresShape.Controllers.Api
 		[ActionName("CarregarSetoresAreasECoordenadas")]
 		public IEnumerable<Setor> CarregarSetoresAreasECoordenadas()
 		{
-			IEnumerable<Setor> setores = _servico.CarregarSetoresAreasECoordenadas();
-			return setores;
+			return _servico.CarregarSetoresAreasECoordenadas();
 		}
 
 		[HttpGet]
@@ -82,16 +81,14 @@ namespace Area.SetoresShape.Controllers.Api
 		[ActionName("CarregarVeiculoGridComPeriodico")]
 		public VeiculoItemGrid CarregarVeiculoGridComPeriodico(int codigoVeiculo)
 		{
-			var veiculo = _servico.CarregarVeiculosParaGridDetalhes(codigoVeiculo);
-			return veiculo;
+			return _servico.CarregarVeiculosParaGridDetalhes(codigoVeiculo);
 		}
 
 		[HttpGet]
 		[ActionName("CarregarConfiguracaoMarkerUsuario")]
 		public ConfiguracaoMarker CarregarConfiguracaoMarkerUsuario(int codigoUsuario, int codigoEmpresa)
 		{
-			var configuracaoMarker = _servico.CarregarConfiguracaoMarkerUsuario(codigoUsuario, codigoEmpresa);
-			return configuracaoMarker;
+			return _servico.CarregarConfiguracaoMarkerUsuario(codigoUsuario, codigoEmpresa);
 		}
 
 		[HttpGet]
@@ -113,8 +110,7 @@ namespace Area.SetoresShape.Controllers.Api
 		[ActionName("CarregarRastreamentoHistoricoPorMetros")]
 		public IEnumerable<RastreamentoHistorico> CarregarRastreamentoHistoricoPorMetros(int metros, int codigoVeiculo)
 		{
-			var historico = _servico.CarregarRastreamentoHistoricoPorMetros(metros, codigoVeiculo);
-			return historico;
+			return _servico.CarregarRastreamentoHistoricoPorMetros(metros, codigoVeiculo);
 		}
 
 		[HttpGet]

@@ -59,8 +59,7 @@ namespace Area.VeiculosGenerico.Controllers.Api
         [ActionName("CarregarRastreamentosHistoricosDataInferior")]
         public DateTime CarregarRastreamentosHistoricosDataInferior(int codigoVeiculo, DateTime dataMaxima)
         {
-            var data = _servico.BuscarDataRegistroInferior(codigoVeiculo, dataMaxima);
-            return data;
+            return _servico.BuscarDataRegistroInferior(codigoVeiculo, dataMaxima);
         }
 
         [HttpGet]
@@ -123,8 +122,7 @@ namespace Area.VeiculosGenerico.Controllers.Api
             var codigosOperacoesConvertidos = codigosOperacoes.Split(';').Select(x => int.Parse(x)).ToList();
             var resultado = _servico.CarregarVeiculosAlarmesTelemetriaPaginado(codigoVeiculo, codigosOperacoesConvertidos, alarmesSelecionados, status, dataHora, maiorQue, first, skip);
             
-            var resultadoQueryable = resultado.AsQueryable();
-            return resultadoQueryable;
+            return resultado.AsQueryable();
         }
 
         [HttpGet]
@@ -322,15 +320,13 @@ namespace Area.VeiculosGenerico.Controllers.Api
         [ActionName("ConsultaReferencias")]
         public IEnumerable<ReferenciaForma> ConsultaReferencias(string valor, int codigoEmpresa)
         {
-            var referencias = _servico.ConsultaReferencias(valor, codigoEmpresa);
-            return referencias;
+            return _servico.ConsultaReferencias(valor, codigoEmpresa);
         }
         [HttpGet]
         [ActionName("CarregarTipoReferenciaFormaPorCodigoDoTipo")]
         public TipoReferenciaForma CarregarTipoReferenciaFormaPorCodigoDoTipo(int codigoTipoReferencia, Dominio.VeiculosGenerico.Enumeradores.TipoReferencia tipoReferencia) 
         {
-            var retorno = _servico.CarregarTipoReferenciaFormaPorCodigoDoTipo(codigoTipoReferencia, tipoReferencia);
-            return retorno;
+            return _servico.CarregarTipoReferenciaFormaPorCodigoDoTipo(codigoTipoReferencia, tipoReferencia);
         }
 
         [HttpGet]
@@ -358,32 +354,28 @@ namespace Area.VeiculosGenerico.Controllers.Api
         [ActionName("CarregarSetoresComCoordenadas")]
         public IEnumerable<Setor> CarregarSetoresComCoordenadas(string valor, int codigoUsuario)
         {
-            var setores = _servico.CarregarSetoresComCoordenadas(valor, codigoUsuario);
-            return setores;
+            return _servico.CarregarSetoresComCoordenadas(valor, codigoUsuario);
         }
 
         [HttpGet]
         [ActionName("CarregarSetoresUsuario")]
         public IEnumerable<Setor> CarregarSetoresUsuario(int codigoUsuario)
         {
-            var setores = _servico.CarregarSetoresUsuario(codigoUsuario);
-            return setores;
+            return _servico.CarregarSetoresUsuario(codigoUsuario);
         }
 
         [HttpPost]
         [ActionName("CarregarPassagens")]
         public IEnumerable<Passagens> CarregarPassagens(ConsultaPassagem consultaPassagem)
         {
-            var passagens = _servico.CarregarPassagens(consultaPassagem);
-            return passagens;
+            return _servico.CarregarPassagens(consultaPassagem);
         }
 
         [HttpGet]
         [ActionName("CarregarDetalhesPassagens")]
         public DetalhesPassagem CarregarDetalhesPassagens(int codigoVeiculo, DateTime dataInicio, DateTime dataFim)
         {
-            var detalhesPassagem = _servico.CarregarDetalhesPassagens(codigoVeiculo, dataInicio, dataFim);
-            return detalhesPassagem;
+            return _servico.CarregarDetalhesPassagens(codigoVeiculo, dataInicio, dataFim);
         }
 
         [HttpGet]

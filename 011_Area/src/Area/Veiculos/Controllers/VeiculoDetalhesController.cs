@@ -74,9 +74,9 @@ namespace Area.Veiculos.Controllers
         {
             var UsuarioLogado = System.Web.Security.Membership.GetUser() as UsuarioMembership;
             ViewBag.ChaveMapa = ConfiguracoesGerais.GetKeyMap();
-            bool valorTeste;
-            bool.TryParse(ConfigurationManager.AppSettings["UsarGMTHistorico"], out valorTeste);
-            ViewBag.UsarGMTOperacao = valorTeste.ToString().ToLower();
+            bool usarGmtHistorico;
+            bool.TryParse(ConfigurationManager.AppSettings["UsarGMTHistorico"], out usarGmtHistorico);
+            ViewBag.UsarGMTOperacao = usarGmtHistorico.ToString().ToLower();
 
             FiltroUsuarioVeiculo statusAlarme = null;
             //Busca os dados do veículos
@@ -147,9 +147,9 @@ namespace Area.Veiculos.Controllers
             if (UsuarioLogado != null)
             {
                 ViewBag.ChaveMapa = ConfiguracoesGerais.GetKeyMap();
-                bool valorTeste;
-                bool.TryParse(ConfigurationManager.AppSettings["UsarGMTHistorico"], out valorTeste);
-                ViewBag.UsarGMTOperacao = valorTeste.ToString().ToLower();
+                bool usarGmtHistorico;
+                bool.TryParse(ConfigurationManager.AppSettings["UsarGMTHistorico"], out usarGmtHistorico);
+                ViewBag.UsarGMTOperacao = usarGmtHistorico.ToString().ToLower();
             }
 
             return UsuarioLogado == null
@@ -235,22 +235,22 @@ namespace Area.Veiculos.Controllers
         [HttpGet]
         public string FerramentaPosicionamento()
         {
-            var ferr = new FerramentaPosicionamento();
-            return ferr.ToJson(false);
+            var ferramenta = new FerramentaPosicionamento();
+            return ferramenta.ToJson(false);
         }
 
         [HttpGet]
         public string FerramentaLocalizacao()
         {
-            var ferr = new FerramentaLocalizacao();
-            return ferr.ToJson(false);
+            var ferramenta = new FerramentaLocalizacao();
+            return ferramenta.ToJson(false);
         }
 
         [HttpGet]
         public string FerramentaUltimasPosicoes()
         {
-            var ferr = new FerramentaUltimasPosicoes();
-            return ferr.ToJson(false);
+            var ferramenta = new FerramentaUltimasPosicoes();
+            return ferramenta.ToJson(false);
         }
 
         [HttpGet]
@@ -423,8 +423,7 @@ namespace Area.Veiculos.Controllers
 
         public static TimeSpan ProcessaInfoPontoParado(HistoricoPonto ponto, HistoricoPonto proximoPonto)
         {
-            var tempo = proximoPonto.DataHora.Value.Subtract(ponto.DataHora.Value);
-            return tempo;
+            return proximoPonto.DataHora.Value.Subtract(ponto.DataHora.Value);
         }
 
         [HttpGet]
@@ -486,8 +485,8 @@ namespace Area.Veiculos.Controllers
         [HttpGet]
         public string CarregarContextoAlarme(int codigoAlarme)
         {
-            bool valorTeste;
-            bool.TryParse(ConfigurationManager.AppSettings["UsarGMTHistorico"], out valorTeste);
+            bool usarGmtHistorico;
+            bool.TryParse(ConfigurationManager.AppSettings["UsarGMTHistorico"], out usarGmtHistorico);
 
             var configuracaoEnlace = default(ConfiguracaoEnlace);
             var dataMenor = default(DateTime?);
@@ -496,13 +495,13 @@ namespace Area.Veiculos.Controllers
             var retornoMenor = new List<HistoricoDE>();
 
             var veiculoAlarme = _veiculosConsulta.CarregarAlarmePlotagem(codigoAlarme);
-            if (valorTeste && veiculoAlarme.DatahoraGMT == null)
-                valorTeste = false;
+            if (usarGmtHistorico && veiculoAlarme.DatahoraGMT == null)
+                usarGmtHistorico = false;
 
-            var playbackAlarme = _veiculosConsulta.CarregarHistoricoAdicional(veiculoAlarme.CodigoVeiculo, valorTeste ? veiculoAlarme.DatahoraGMT.Value : veiculoAlarme.DataHoraAlarme.Value, CondicaoBuscaHistorico.TodosMenoresQueData, ConfiguracoesAdmin.Configuracoes.QuantidadeMinima, ConfiguracoesAdmin.Configuracoes.IntevaloHorasPontosHistorico, valorTeste);
+            var playbackAlarme = _veiculosConsulta.CarregarHistoricoAdicional(veiculoAlarme.CodigoVeiculo, usarGmtHistorico ? veiculoAlarme.DatahoraGMT.Value : veiculoAlarme.DataHoraAlarme.Value, CondicaoBuscaHistorico.TodosMenoresQueData, ConfiguracoesAdmin.Configuracoes.QuantidadeMinima, ConfiguracoesAdmin.Configuracoes.IntevaloHorasPontosHistorico, usarGmtHistorico);
 
-            var dataHoraTicksMaiores = valorTeste ? veiculoAlarme.DatahoraGMT.Value.Ticks : veiculoAlarme.DataHoraAlarme.Value.Ticks;
-            if (valorTeste)
+            var dataHoraTicksMaiores = usarGmtHistorico ? veiculoAlarme.DatahoraGMT.Value.Ticks : veiculoAlarme.DataHoraAlarme.Value.Ticks;
+            if (usarGmtHistorico)
             {
                 retornoMenor = playbackAlarme.AsParallel().Where(h => h.DataHoraGMT.Value.Ticks <= dataHoraTicksMaiores).OrderByDescending(h => h.DataHoraGMT).ToList();
                 retornoMaior = playbackAlarme.AsParallel().Where(h => h.DataHoraGMT.Value.Ticks >= dataHoraTicksMaiores).OrderBy(h => h.DataHoraGMT).ToList();
@@ -519,7 +518,7 @@ namespace Area.Veiculos.Controllers
             if (historicoMenorModel.Count == 50 && historicoMaiorModel.Count == 50)
             {
                 var historicoMenorBusca =
-                valorTeste
+                usarGmtHistorico
                     ? Helpers.HelperDetalhes.ProcessaListaHistorico2Model(playbackAlarme.OrderBy(h => h.DataHoraGMT).ToList(), int.MaxValue, false, configuracaoEnlace, tipoAlarme, dataMenor, dataMaior).OrderBy(c => c.DataHoraGMT).ToList()
                     : Helpers.HelperDetalhes.ProcessaListaHistorico2Model(playbackAlarme.OrderBy(h => h.DataHora).ToList(), int.MaxValue, false, configuracaoEnlace, tipoAlarme, dataMenor, dataMaior).OrderBy(c => c.DataHora).ToList();
 

@@ -257,8 +257,7 @@ namespace Area.Veiculos.Controllers
 
         public List<ItemSelecionavel> CarregarLinhasVeiculos(int codigoEmpresa)
         {
-            var items = _veiculosConsulta.CarregarLinhasVeiculos(codigoEmpresa);
-            return items;
+            return _veiculosConsulta.CarregarLinhasVeiculos(codigoEmpresa);
         }
 
         #endregion
@@ -712,8 +711,7 @@ namespace Area.Veiculos.Controllers
         [HttpGet]
         public string BuscarHodometroVeiculo(int codigoVeiculo)
         {
-            var retorno = _veiculosConsulta.BuscarHodometroVeiculo(codigoVeiculo);
-            return retorno;
+            return _veiculosConsulta.BuscarHodometroVeiculo(codigoVeiculo);
         }
 
         #endregion

@@ -16,7 +16,7 @@ namespace Area.Veiculos.ViewModel
         public string Template
         {
             get { return "grid-alarmes-veiculos-tpl"; }
-            set { var son = value;}
+            set { }
         }
 
         public VeiculosAlarmesModel Data { get; set; }

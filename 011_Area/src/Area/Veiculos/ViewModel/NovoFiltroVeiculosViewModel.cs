@@ -19,19 +19,19 @@ namespace Area.Veiculos.ViewModel
         public string Template
         {
             get { return "tool-novofiltro-tpl"; }
-            set { var son = value; }
+            set { }
         }
 
         public string ViewModelKnockout
         {
             get { return "FerramentaNovoFiltroVeiculosViewModel"; }
-            set { var son = value; }
+            set { }
         }
 
         public string FerramentaId
         {
             get { return "NovoFiltroVeiculos"; }
-            set { var son = value; }
+            set { }
         }
 
         public string Nome

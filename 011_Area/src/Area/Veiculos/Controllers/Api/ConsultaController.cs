@@ -50,8 +50,7 @@ namespace Area.Veiculos.Controllers.Api
         [ActionName("CarregarPermissoesControlePassagemTipoUsuario")]
         public PermissoesControlePassagem CarregarPermissoesControlePassagemTipoUsuario(int codigoTipoUsuario)
         {
-            var result = _servicoDados.CarregarPermissoesControlePassagemTipoUsuario(codigoTipoUsuario);
-            return result;
+            return _servicoDados.CarregarPermissoesControlePassagemTipoUsuario(codigoTipoUsuario);
         }
 
 
@@ -95,8 +94,7 @@ namespace Area.Veiculos.Controllers.Api
         [ActionName("CarregarRastreamentosHistoricos")]
         public IEnumerable<RastreamentoHistorico> CarregarRastreamentosHistoricos(int codigoVeiculo, DateTime? dataInicio, DateTime? dataFim, int? timezoneInicial, int? timezoneFinal)
         {
-            var rastreamentosHistoricos = _servicoDados.CarregarRastreamentosHistoricos(codigoVeiculo, dataInicio, dataFim, timezoneInicial, timezoneFinal);
-            return rastreamentosHistoricos;
+            return _servicoDados.CarregarRastreamentosHistoricos(codigoVeiculo, dataInicio, dataFim, timezoneInicial, timezoneFinal);
         }
 
         [HttpGet]
@@ -136,8 +134,7 @@ namespace Area.Veiculos.Controllers.Api
             // here.
             string[] tipos = statusSelecionado.Split(';');
             var alarmesSelecionados = tipos.Where(x => !string.IsNullOrWhiteSpace(x)).ToList();
-            var itens = _servicoDados.CarregarAlarmesTelemetriaPorVeiculo(codigoVeiculo, alarmesSelecionados);
-            return itens;
+            return _servicoDados.CarregarAlarmesTelemetriaPorVeiculo(codigoVeiculo, alarmesSelecionados);
         }
 
         [HttpGet]
@@ -176,8 +173,7 @@ namespace Area.Veiculos.Controllers.Api
         [ActionName("CarregarLinhas")]
         public IEnumerable<Linha> CarregarLinhas(int codigoEmpresa)
         {
-            var linhas = _servicoDados.CarregarLinhas(codigoEmpresa);
-            return linhas;
+            return _servicoDados.CarregarLinhas(codigoEmpresa);
         }
 
         [HttpGet]
@@ -197,8 +193,7 @@ namespace Area.Veiculos.Controllers.Api
             // [3,7]. A non-numeric entry makes Convert.ToInt32 throw a FormatException, and a null
             // argument throws too.
             var operacoes = codigosOperacoesSelecionadas.Split(';').Where(v => !string.IsNullOrWhiteSpace(v)).Select(v => Convert.ToInt32(v)).ToList();
-            var alarmes = _servicoDados.CarregarAlarmesPendentesVeiculos(operacoes);
-            return alarmes;
+            return _servicoDados.CarregarAlarmesPendentesVeiculos(operacoes);
         }
 
         [HttpGet]
@@ -214,8 +209,7 @@ namespace Area.Veiculos.Controllers.Api
         [ActionName("CarregarAtualizacaoAlarme")]
         public AlarmesPendentes CarregarAtualizacaoAlarme(int codigoEmpresa)
         {
-            var result = _servicoDados.CarregarAtualizacaoAlarme(codigoEmpresa);
-            return result;
+            return _servicoDados.CarregarAtualizacaoAlarme(codigoEmpresa);
         }
 
         [HttpGet]
@@ -264,8 +258,7 @@ namespace Area.Veiculos.Controllers.Api
         [ActionName("CarregarJustificativas")]
         public ListaJustificativas CarregarJustificativas(string regraOrigem, int codigoEmpresa)
         {
-            var veiculosJustificativas = _servicoDados.CarregarJustificativas(regraOrigem, codigoEmpresa);
-            return veiculosJustificativas;
+            return _servicoDados.CarregarJustificativas(regraOrigem, codigoEmpresa);
         }
 
         [HttpGet]
@@ -374,32 +367,28 @@ namespace Area.Veiculos.Controllers.Api
         [ActionName("CarregarVeiculoGridSinVeiculosComPeriodico")]
         public VeiculoItemGrid CarregarVeiculoGridSinVeiculosComPeriodico(int codigoVeiculo)
         {
-            var veiculo = _servicoDados.CarregarVeiculoComPeriodicos(codigoVeiculo);
-            return veiculo;
+            return _servicoDados.CarregarVeiculoComPeriodicos(codigoVeiculo);
         }
 
         [HttpGet]
         [ActionName("CarregarAlarmesPendentesVeiculos")]
         public IEnumerable<VeiculoAlarmeResumo> CarregarAlarmesPendentesVeiculos()
         {
-            var alarmes = _servicoDados.CarregarAlarmesPendentesVeiculos();
-            return alarmes;
+            return _servicoDados.CarregarAlarmesPendentesVeiculos();
         }
 
         [HttpGet]
         [ActionName("CarregarVeiculosOperacoesAlarmesPendentes")]
         public IEnumerable<OperacaoVeiculoAlarmePendentes> CarregarVeiculosOperacoesAlarmesPendentes()
         {
-            var alarmes = _servicoDados.CarregarVeiculosOperacoesAlarmesPendentes();
-            return alarmes;
+            return _servicoDados.CarregarVeiculosOperacoesAlarmesPendentes();
         }
 
         [HttpGet]
         [ActionName("RecalcularTotalAlarmesPendentesReprocessamento")]
         public IEnumerable<OperacaoVeiculoAlarmePendentes> RecalcularTotalAlarmesPendentesReprocessamento([FromUri]List<int> veiculos)
         {
-            var alarmes = _servicoDados.RecalcularTotalAlarmesPendentesReprocessamento(veiculos);
-            return alarmes;
+            return _servicoDados.RecalcularTotalAlarmesPendentesReprocessamento(veiculos);
         }
 
         [HttpGet]
@@ -416,24 +405,21 @@ namespace Area.Veiculos.Controllers.Api
         [ActionName("CarregarTiposVeiculosPorCodigo")]
         public TipoVeiculo CarregarTiposVeiculosPorCodigo(int codigoTipoVeiculo)
         {
-            var tipoVeiculo = _servicoDados.CarregarTiposVeiculosPorCodigo(codigoTipoVeiculo);
-            return tipoVeiculo;
+            return _servicoDados.CarregarTiposVeiculosPorCodigo(codigoTipoVeiculo);
         }
 
         [HttpGet]
         [ActionName("CarregarSonsAlarmes")]
         public IEnumerable<AlarmeEventoSom> CarregarSonsAlarmes()
         {
-            var sons = _servicoDados.CarregarSonsAlarmes();
-            return sons;
+            return _servicoDados.CarregarSonsAlarmes();
         }
 
         [HttpGet]
         [ActionName("CarregarUltimosHistoricosPorQuantidade")]
         public IEnumerable<RastreamentoHistorico> CarregarUltimosHistoricosPorQuantidade(int codigoVeiculo, int quantidade)
         {
-            var historicos = _servicoDados.CarregarUltimosHistoricosPorQuantidade(codigoVeiculo, quantidade);
-            return historicos;
+            return _servicoDados.CarregarUltimosHistoricosPorQuantidade(codigoVeiculo, quantidade);
         }
 
         [HttpGet]
@@ -458,40 +444,35 @@ namespace Area.Veiculos.Controllers.Api
         [ActionName("CarregarPassagens")]
         public IEnumerable<Passagens> CarregarPassagens(ConsultaPassagem consultaPassagem)
         {
-            var passagens = _servicoDados.CarregarPassagens(consultaPassagem);
-            return passagens;
+            return _servicoDados.CarregarPassagens(consultaPassagem);
         }
 
         [HttpGet]
         [ActionName("CarregarDetalhesPassagem")]
         public DetalhesPassagem CarregarDetalhesPassagem(int codigoVeiculo, DateTime dataInicio, DateTime dataFim)
         {
-            var detalhes = _servicoDados.CarregarDetalhesPassagem(codigoVeiculo, dataInicio, dataFim);
-            return detalhes;
+            return _servicoDados.CarregarDetalhesPassagem(codigoVeiculo, dataInicio, dataFim);
         }
 
         [HttpGet]
         [ActionName("CarregarLinhaVeiculo")]
         public IEnumerable<LinhaDE> CarregarLinhaVeiculo(string codigos)
         {
-            var itens = _servicoDados.CarregarLinhaVeiculo(codigos);
-            return itens;
+            return _servicoDados.CarregarLinhaVeiculo(codigos);
         }
 
         [HttpGet]
         [ActionName("CarregarMotoristasVeiculosTempoReal")]
         public IEnumerable<EstatisticosAvlsSessoes> CarregarMotoristasVeiculosTempoReal()
         {
-            var itens = _servicoDados.CarregarMotoristasVeiculosTempoReal();
-            return itens;
+            return _servicoDados.CarregarMotoristasVeiculosTempoReal();
         }
 
         [HttpGet]
         [ActionName("CarregarLinhasOperacoesTempoRealSinoticoVeiculos")]
         public IEnumerable<LinhaTabelaAtualInfo> CarregarLinhasOperacoesTempoRealSinoticoVeiculos()
         {
-            var itens = _servicoDados.CarregarLinhasOperacoesTempoRealSinoticoVeiculos();
-            return itens;
+            return _servicoDados.CarregarLinhasOperacoesTempoRealSinoticoVeiculos();
         }
 
 
@@ -499,8 +480,7 @@ namespace Area.Veiculos.Controllers.Api
         [ActionName("BuscarHodometroVeiculo")]
         public string BuscarHodometroVeiculo(int codigoVeiculo)
         {
-            var ultimaQuilometragem = _servicoDados.BuscarHodometroVeiculo(codigoVeiculo);
-            return ultimaQuilometragem;
+            return _servicoDados.BuscarHodometroVeiculo(codigoVeiculo);
         }
 
         [HttpPost]
