@@ -194,15 +194,15 @@ namespace Dominio.EditorRotas.Task
                             #region trecho de tamanho impar - calcula pontomedioimpar entre os dois pontosrota do meio do trecho e cria pacman
 
                             var pontoRota = pontosRota.FirstOrDefault(x => x.Sequencia == pontoMedio);
-                            var pontoRota2 = pontosRota.FirstOrDefault(x => x.Sequencia == pontoMedio + 1);
-                            if (pontoRota != null && pontoRota2 != null)
+                            var pontoRotaSeguinte = pontosRota.FirstOrDefault(x => x.Sequencia == pontoMedio + 1);
+                            if (pontoRota != null && pontoRotaSeguinte != null)
                             {
                                 var pacman = new SetorRotaPacman()
                                 {
                                     Ativo = "T",
                                     CodigoRota = pontoRota.CodigoNovaRota.Value,
-                                    Latitude = (pontoRota.Latitude + pontoRota2.Latitude) / 2,
-                                    Longitude = (pontoRota.Longitude + pontoRota2.Longitude) / 2,
+                                    Latitude = (pontoRota.Latitude + pontoRotaSeguinte.Latitude) / 2,
+                                    Longitude = (pontoRota.Longitude + pontoRotaSeguinte.Longitude) / 2,
                                     Raio = 20,
                                     Sequencia = pacmansCriados,
                                     CodigoTrecho = trecho.Codigo,

@@ -26,7 +26,7 @@ namespace Dominio.EditorRotas.Util
         {
 
             return (Math.Atan2(ponto1.Latitude.Value - ponto2.Latitude.Value,
-                (double)(ponto1.Longitude.Value - ponto2.Longitude.Value)) * 180.0) / Math.PI;
+                ponto1.Longitude.Value - ponto2.Longitude.Value) * 180.0) / Math.PI;
         }
         
         /// <summary>

@@ -63,13 +63,13 @@ namespace Dominio.Motoristas.Configuracoes
             {
                 switch (alarme.RegraOrigem)
                 {
-                    case 10:
-                    case 11:
+                    case (int) TiposAlarme.ChegadaAdiantada:
+                    case (int) TiposAlarme.ChegadaAtrasada:
                         if (terminal.ChegadaRealizada.HasValue)
                             informacaoAdicional = ProcessaFormatoPadraoDiffHoras(terminal.ChegadaPrevista, terminal.ChegadaRealizada, true);
                         break;
-                    case 12:
-                    case 13:
+                    case (int) TiposAlarme.SaidaAdiantada:
+                    case (int) TiposAlarme.SaidaAtrasada:
                         if (terminal.SaidaRealizada.HasValue)
                             informacaoAdicional = ProcessaFormatoPadraoDiffHoras(terminal.SaidaPrevista, terminal.SaidaRealizada, true);
                         break;
@@ -106,26 +106,26 @@ namespace Dominio.Motoristas.Configuracoes
 
             if (horaFinal.HasValue)
             {
-                string SATing;
+                string sufixoDiferenca;
                 TimeSpan difference;
 
                 if ((horaFinal > horaInicial))
                 {
                     difference = horaFinal.Value - horaInicial;
-                    SATing = " AT";
+                    sufixoDiferenca = " AT";
                 }
                 else
                 {
                     difference = horaInicial - horaFinal.Value;
-                    SATing = " AD";
+                    sufixoDiferenca = " AD";
                 }
 
                 // A gap of zero, or one made only of whole hours or minutes with zero remainder,
                 // appends no gap text.
                 if (difference.Minutes > 0)
-                    informacaoAdicional += string.Format("${0}min {1}s", difference.Minutes, difference.Seconds) + SATing;
+                    informacaoAdicional += string.Format("${0}min {1}s", difference.Minutes, difference.Seconds) + sufixoDiferenca;
                 else if (difference.Seconds > 0)
-                    informacaoAdicional += string.Format("${0}s", difference.Seconds) + SATing;
+                    informacaoAdicional += string.Format("${0}s", difference.Seconds) + sufixoDiferenca;
             }
 
             return informacaoAdicional;

@@ -146,8 +146,7 @@ namespace Dominio.EditorLinhas.Servicos.Aplicacao
             AtivarLinhaComando comando = new AtivarLinhaComando();
             comando.CodigoLinha = codigoLinha;
 
-            var execute = _client.PostObject<RespostaComando, AtivarLinhaComando>("EditorLinhas/Comando/AtivarLinha", comando);
-            return execute;
+            return _client.PostObject<RespostaComando, AtivarLinhaComando>("EditorLinhas/Comando/AtivarLinha", comando);
         }
 
         /// <summary>
@@ -159,8 +158,7 @@ namespace Dominio.EditorLinhas.Servicos.Aplicacao
             ExcluirLinhaComando comando = new ExcluirLinhaComando();
             comando.CodigoLinha = codigoLinha;
 
-            var execute = _client.PostObject<RespostaComando, ExcluirLinhaComando>("EditorLinhas/Comando/ExcluirLinha", comando);
-            return execute;
+            return _client.PostObject<RespostaComando, ExcluirLinhaComando>("EditorLinhas/Comando/ExcluirLinha", comando);
         }
 
         /// <summary>

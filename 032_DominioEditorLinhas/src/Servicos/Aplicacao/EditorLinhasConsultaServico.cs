@@ -84,8 +84,7 @@ namespace Dominio.EditorLinhas.Servicos.Aplicacao
 
         public LinhaOV CarregarLinhaPorCodigo(int codigoEmpresa, int codigoLinha)
         {
-            var linha = _servicoCache.CarregarLinhaPorCodigo(codigoEmpresa, codigoLinha);
-            return linha;
+            return _servicoCache.CarregarLinhaPorCodigo(codigoEmpresa, codigoLinha);
         }
 
         /// <summary>

@@ -299,8 +299,7 @@ namespace Dominio.EditorLinhas.Servicos.Dados
             var pCloneOrigem = new FbParameter("CLONE_ORIGEM", comando.IsCloneOrigem ? "T":"F");
 
             // Cloning happens fully inside the database procedure.
-            int resposta = _servicoBD.ExecutarProcedure<int>("PROC_CLONARLINHA", pCodigoLinha, pCloneOrigem);
-            return resposta;
+            return _servicoBD.ExecutarProcedure<int>("PROC_CLONARLINHA", pCodigoLinha, pCloneOrigem);
         }
 
         public RespostaComando AtualizarLinha(AtualizarLinhaComando comando)

@@ -67,14 +67,12 @@ namespace Dominio.EditorLinhas.Servicos.Dados
         {
             // Distinct relies on the equality of TerminalCoordenadas; with reference equality it
             // only removes repeated instances.
-            var terminais = this._servicoBD.CarregarPorEspecificacoes(EditorLinhasEspecificacao.CarregarTerminais(codigoEmpresa)).Distinct().ToList();
-            return terminais;
+            return this._servicoBD.CarregarPorEspecificacoes(EditorLinhasEspecificacao.CarregarTerminais(codigoEmpresa)).Distinct().ToList();
         }
 
         public IEnumerable<TerminaisLinhas> CarregarTerminais(int codigoEmpresa, int codigoLinha)
         {
-            var terminaisLinhas = this._servicoBD.CarregarPorEspecificacoes(EditorLinhasEspecificacao.CarregarTerminais(codigoEmpresa, codigoLinha)).ToList();
-            return terminaisLinhas;
+            return this._servicoBD.CarregarPorEspecificacoes(EditorLinhasEspecificacao.CarregarTerminais(codigoEmpresa, codigoLinha)).ToList();
         }
 
         public IEnumerable<LinhaEnlace> CarregarEnlaces(int codigoLinha)
@@ -169,8 +167,7 @@ namespace Dominio.EditorLinhas.Servicos.Dados
 
         public Empresa CarregarParametrosEmpresa(int codigoEmpresa)
         {
-            var empresa = this._servicoBD.CarregarPorCodigo<Empresa>(codigoEmpresa);
-            return empresa;
+            return this._servicoBD.CarregarPorCodigo<Empresa>(codigoEmpresa);
         }
 
         public void Dispose() => _servicoBD.Dispose();

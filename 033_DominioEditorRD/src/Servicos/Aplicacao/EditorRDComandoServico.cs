@@ -107,8 +107,7 @@ namespace Dominio.EditorRD.Servicos.Aplicacao
             if (modelo.IsValid)
             {
                 SalvarModeloRDComando comando = new SalvarModeloRDComando(modelo);
-                var resp = _client.PostObject<RespostaComandoGenerico<object>, SalvarModeloRDComando>("EditorRD/Comando/SalvarModeloRD", comando);
-                return resp;
+                return _client.PostObject<RespostaComandoGenerico<object>, SalvarModeloRDComando>("EditorRD/Comando/SalvarModeloRD", comando);
             }
             // This reply is built locally, so its message never comes from the back end.
             return new RespostaComandoGenerico<string>() { IsSucesso = false, Mensagem = "Existem campos obrigatórios não preenchidos" };
@@ -121,8 +120,7 @@ namespace Dominio.EditorRD.Servicos.Aplicacao
         {
             RemoverModeloRDComando comando = new RemoverModeloRDComando() { CodigoModelo = codigoModeloRd };
 
-            var resp = _client.PostObject<RespostaComandoGenerico<object>, RemoverModeloRDComando>("EditorRD/Comando/RemoverModeloRD", comando);
-            return resp;
+            return _client.PostObject<RespostaComandoGenerico<object>, RemoverModeloRDComando>("EditorRD/Comando/RemoverModeloRD", comando);
         }
 
 

@@ -46,8 +46,7 @@ namespace Dominio.EditorRD.Servicos.Aplicacao
         {
             try
             {
-                var retorno = _servico.CarregarRelatoriosDiarios(codigoEmpresa, take, skip, filtroCache, ordenacao, asc, codigoUsuario);
-                return retorno;
+                return _servico.CarregarRelatoriosDiarios(codigoEmpresa, take, skip, filtroCache, ordenacao, asc, codigoUsuario);
             }
             catch (Exception ex)
             {
@@ -340,8 +339,7 @@ namespace Dominio.EditorRD.Servicos.Aplicacao
         {
             try
             {
-                var retorno = _servico.CarregarModelosItemGrid(codigoEmpresa, take, skip, useTakeSkip);
-                return retorno;
+                return _servico.CarregarModelosItemGrid(codigoEmpresa, take, skip, useTakeSkip);
             }
             catch (Exception ex)
             {
@@ -354,8 +352,7 @@ namespace Dominio.EditorRD.Servicos.Aplicacao
         {
             try
             {
-                var retorno = _servico.CarregarModeloRD(codigo);
-                return retorno;
+                return _servico.CarregarModeloRD(codigo);
             }
             catch (Exception ex)
             {
@@ -368,8 +365,7 @@ namespace Dominio.EditorRD.Servicos.Aplicacao
         {
             try
             {
-                var retorno = _servico.ValidarFinalizacaoSetor(codigoSetorRealizado);
-                return retorno;
+                return _servico.ValidarFinalizacaoSetor(codigoSetorRealizado);
             }
             catch (Exception ex)
             {
@@ -382,8 +378,7 @@ namespace Dominio.EditorRD.Servicos.Aplicacao
         {
             try
             {
-                var retorno = _servico.CarregarModelo(codigo);
-                return retorno;
+                return _servico.CarregarModelo(codigo);
             }
             catch (Exception ex)
             {

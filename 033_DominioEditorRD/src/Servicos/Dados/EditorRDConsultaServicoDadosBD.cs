@@ -351,8 +351,8 @@ namespace Dominio.EditorRD.Servicos.Dados
 
                 var veiculos = CarregarVeiculos(codigoEmpresa);
 
-                var opordem = CarregarOperacoes(codigoEmpresa);
-                var opercao = opordem.FirstOrDefault(x => x.Codigo == setorManual.CodigoOperacao);
+                var operacoes = CarregarOperacoes(codigoEmpresa);
+                var operacao = operacoes.FirstOrDefault(x => x.Codigo == setorManual.CodigoOperacao);
                 var funcoes = CarregarFuncoes(setorManual.CodigoMacro);
                 var veiculo = veiculos.FirstOrDefault(x => x.Codigo == setorManual.CodigoVeiculo);
 
@@ -366,7 +366,7 @@ namespace Dominio.EditorRD.Servicos.Dados
                         Codigo = setorManual.CodigoMacro,
                         Descricao = setorManual.MacroDescricao
                     },
-                    Operacao = opercao,
+                    Operacao = operacao,
                     Veiculo = veiculo,
                     CodigoRDManual = setorManual.Codigo,
                     CodigoSetorRealizado = setorManual.CodigoSetorRealizado,
@@ -375,13 +375,13 @@ namespace Dominio.EditorRD.Servicos.Dados
                     CodigoTurno = setorManual.CodigoTurno
                 };
 
-                var t1 = setorManual.Apontamentos.Where(x => x.MacroPosicaoCampo != null).Select(x => x.MacroPosicaoCampo).Distinct();
-                var t2 = setorManual.Apontamentos.Where(x => x.PosicaoMacroFuncao != null).Select(x => x.PosicaoMacroFuncao).Distinct();
-                var t3 = setorManual.Apontamentos.Where(x => x.ValorValidoPosicaoCampo != null).Select(x => x.ValorValidoPosicaoCampo).Distinct();
+                var posicoesCampos = setorManual.Apontamentos.Where(x => x.MacroPosicaoCampo != null).Select(x => x.MacroPosicaoCampo).Distinct();
+                var posicoesFuncoes = setorManual.Apontamentos.Where(x => x.PosicaoMacroFuncao != null).Select(x => x.PosicaoMacroFuncao).Distinct();
+                var posicoesValoresValidos = setorManual.Apontamentos.Where(x => x.ValorValidoPosicaoCampo != null).Select(x => x.ValorValidoPosicaoCampo).Distinct();
 
-                lista.AddRange(t1);
-                lista.AddRange(t2);
-                lista.AddRange(t3);
+                lista.AddRange(posicoesCampos);
+                lista.AddRange(posicoesFuncoes);
+                lista.AddRange(posicoesValoresValidos);
 
                 var posicaoApontamento = new Dictionary<string, IEnumerable<RDApontamento>>();
                 lista.ToList().ForEach(p =>
@@ -746,8 +746,8 @@ namespace Dominio.EditorRD.Servicos.Dados
         {
             if (origem == TipoOrigem.Manual)
             {
-                var setorManualRDotado = _servicoBD.CarregarPorCodigo<SetorManual>(codigo);
-                return new SetorRealizadoDetalhe { CodigoVeiculo = setorManualRDotado.CodigoVeiculo, Origem = origem };
+                var setorManual = _servicoBD.CarregarPorCodigo<SetorManual>(codigo);
+                return new SetorRealizadoDetalhe { CodigoVeiculo = setorManual.CodigoVeiculo, Origem = origem };
             }
             else
             {
@@ -837,7 +837,7 @@ namespace Dominio.EditorRD.Servicos.Dados
                 var aptos_sem_pai = modeloRD.Apontamentos.Where(x => !x.CodigoPai.HasValue).ToList();
                 var aptos_com_pai = modeloRD.Apontamentos.Where(x => x.CodigoPai.HasValue).GroupBy(x => x.CodigoPai);
 
-                var funcoesModelo2 = aptos_com_pai.Select(filhos =>
+                var funcoesModelo = aptos_com_pai.Select(filhos =>
                 {
                     var apto = aptos_sem_pai.FirstOrDefault(x => x.Codigo == filhos.Key);
                     var funcaoResult = PreencherDadosAptoEdicao(apto, null, modeloRD, macrosArvores);
@@ -849,7 +849,7 @@ namespace Dominio.EditorRD.Servicos.Dados
                 return new ModeloRDEdicao()
                 {
                     DadosOperacao = dadosOperacao,
-                    Funcoes = funcoesModelo2.OrderBy(x => x.Codigo),
+                    Funcoes = funcoesModelo.OrderBy(x => x.Codigo),
                     Descricao = modeloRD.Descricao,
                     CodigoMacro = modeloRD.CodigoMacro,
                     CodigoModelo = modeloRD.Codigo,

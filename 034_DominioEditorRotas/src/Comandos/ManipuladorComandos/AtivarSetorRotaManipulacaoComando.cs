@@ -556,8 +556,7 @@ namespace Dominio.EditorRotas.Comandos.ManipuladorComandos
             }
 
             // Midpoint values round away from zero, so 12.5 gives 13.
-            var distanciaTrecho = (int)Math.Round(distancia, MidpointRounding.AwayFromZero);
-            return distanciaTrecho;
+            return (int)Math.Round(distancia, MidpointRounding.AwayFromZero);
 
         }
 
@@ -566,7 +565,7 @@ namespace Dominio.EditorRotas.Comandos.ManipuladorComandos
             return Util.DistanciaGPS.LeiCosenos(pontoInicialSegmentoPacman.Latitude.Value,
                 pontoInicialSegmentoPacman.Longitude.Value,
                 pontoFinalSegmentoPacman.Latitude.Value,
-                (double)pontoFinalSegmentoPacman.Longitude.Value);
+                pontoFinalSegmentoPacman.Longitude.Value);
         }
 
         #endregion

@@ -116,8 +116,8 @@ namespace Dominio.EditorRotas.Comandos.ManipuladorComandos
                     CopiarAgendaRotaAtiva(codigoNovaRota.Value, rota.CodigoRotaAtiva.Value, connection, transaction);
                 }
 
-                string query2 = $"UPDATE ROTAS_TEMP SET ESTADO = 'I', CODIGO_NOVA_ROTA = {codigoNovaRota}, PACMANS_CRIADOS = 'T' WHERE CODIGO = {rota.Codigo}";
-                connection.Execute(query2, transaction: transaction);
+                string queryAtualizacaoRotaTemp = $"UPDATE ROTAS_TEMP SET ESTADO = 'I', CODIGO_NOVA_ROTA = {codigoNovaRota}, PACMANS_CRIADOS = 'T' WHERE CODIGO = {rota.Codigo}";
+                connection.Execute(queryAtualizacaoRotaTemp, transaction: transaction);
 
                 transaction.Commit();
             }
@@ -286,7 +286,7 @@ namespace Dominio.EditorRotas.Comandos.ManipuladorComandos
         /// <returns>Retorna a distancia em metros entre os dois pontos informados</returns>
         private static double GetDistanciaEntrePontos(PontosRota pontoInicialSegmentoPacman, PontosRota pontoFinalSegmentoPacman) =>
             DistanciaGPS.LeiCosenos(pontoInicialSegmentoPacman.Latitude.Value, pontoInicialSegmentoPacman.Longitude.Value,
-                                    pontoFinalSegmentoPacman.Latitude.Value, (double)pontoFinalSegmentoPacman.Longitude.Value);
+                                    pontoFinalSegmentoPacman.Latitude.Value, pontoFinalSegmentoPacman.Longitude.Value);
 
         /// <summary>
         /// Retorna o tipo do pacman conforme o tipo do trecho

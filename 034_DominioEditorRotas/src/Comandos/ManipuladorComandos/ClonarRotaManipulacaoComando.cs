@@ -163,7 +163,7 @@ namespace Dominio.EditorRotas.Comandos.ManipuladorComandos
         {
             double previous = 0;
             double next = 0;
-            var stop = EnumRotasTrechosInstrucoes.SigaEmFrente;
+            var instrucao = EnumRotasTrechosInstrucoes.SigaEmFrente;
 
 
             // Turns need both neighbours; the first point keeps the SigaEmFrente default.
@@ -178,29 +178,29 @@ namespace Dominio.EditorRotas.Comandos.ManipuladorComandos
                 {
                     var isToRight = IsToRight(next, previous);
                     if (angle > 0 && angle <= 10)
-                        stop = (isToRight ? EnumRotasTrechosInstrucoes.VireAcentuadamenteADireita : EnumRotasTrechosInstrucoes.VireAcentuadamenteAEsquerda);
+                        instrucao = (isToRight ? EnumRotasTrechosInstrucoes.VireAcentuadamenteADireita : EnumRotasTrechosInstrucoes.VireAcentuadamenteAEsquerda);
                     else if (angle > 10 && angle <= 45)
-                        stop = (isToRight ? EnumRotasTrechosInstrucoes.SigaDiagonalDireita : EnumRotasTrechosInstrucoes.SigaDiagonalEsquerda);
+                        instrucao = (isToRight ? EnumRotasTrechosInstrucoes.SigaDiagonalDireita : EnumRotasTrechosInstrucoes.SigaDiagonalEsquerda);
                     else if (angle > 45 && angle <= 135)
-                        stop = isToRight ? EnumRotasTrechosInstrucoes.VireADireita : EnumRotasTrechosInstrucoes.VireAEsquerda;
+                        instrucao = isToRight ? EnumRotasTrechosInstrucoes.VireADireita : EnumRotasTrechosInstrucoes.VireAEsquerda;
                     else if (angle > 135 && angle <= 170)
-                        stop = isToRight ? EnumRotasTrechosInstrucoes.SigaLevementeADireita : EnumRotasTrechosInstrucoes.SigaLevementeAEsquerda;
+                        instrucao = isToRight ? EnumRotasTrechosInstrucoes.SigaLevementeADireita : EnumRotasTrechosInstrucoes.SigaLevementeAEsquerda;
                     else if (angle > 170 && angle <= 180)
-                        stop = EnumRotasTrechosInstrucoes.SigaEmFrente;
+                        instrucao = EnumRotasTrechosInstrucoes.SigaEmFrente;
                 }
                 else
-                    stop = EnumRotasTrechosInstrucoes.SigaEmFrente;
+                    instrucao = EnumRotasTrechosInstrucoes.SigaEmFrente;
             }
             // Only the last point has a previous point and no next point. A single point has
             // neither, so it keeps SigaEmFrente.
             if (positionPrevious != null && positionCurrent != null && positionNext == null)
             {
-                stop = EnumRotasTrechosInstrucoes.FimRota;
+                instrucao = EnumRotasTrechosInstrucoes.FimRota;
             }
 
             // GetHashCode on an enum returns its underlying integer value, so callers receive the
             // numeric code of the instruction.
-            return stop.GetHashCode();
+            return instrucao.GetHashCode();
         }
         private bool IsToRight(double next, double previous)
         {
@@ -239,8 +239,7 @@ namespace Dominio.EditorRotas.Comandos.ManipuladorComandos
 
             // Acos returns NaN when two points coincide (division by zero) or when rounding pushes
             // the ratio outside -1..1; the caller treats NaN as straight ahead.
-            var angle = Math.Acos(doubleResult) * (180 / Math.PI);
-            return angle;
+            return Math.Acos(doubleResult) * (180 / Math.PI);
         }
 
         private double ComputeAngleBasedOnTrueNorth(PontosTrecho latLngA, PontosTrecho latLngB)

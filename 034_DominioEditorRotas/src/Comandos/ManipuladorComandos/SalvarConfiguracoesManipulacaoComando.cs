@@ -73,7 +73,7 @@ namespace Dominio.EditorRotas.Comandos.ManipuladorComandos
                                       EficienciaOperacao = comando.Configuracoes.EficienciaOperacao,
                                       EficienciaSetor = comando.Configuracoes.EficienciaSetor,
                                       PaginacaoGrid = comando.Configuracoes.PaginacaoGrid,
-                                      StyleMapa = 1
+                                      StyleMapa = (int)EStyleMapa.StantardAll
                                   };
                     this.Repositorio.Adicionar(retorno);
                 }

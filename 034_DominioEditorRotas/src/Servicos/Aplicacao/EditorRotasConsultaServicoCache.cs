@@ -67,8 +67,7 @@ namespace Dominio.EditorRotas.Servicos.Aplicacao
         {
             Dictionary<string, string> route = new Dictionary<string, string>();
             route["codigoUsuario"] = codigoUsuario.ToString();
-            IEnumerable<GridEditorRotas> lstSetoresUsuario = _client.GetListaObjeto<GridEditorRotas>("EditorRotas/Consulta/CarregarSetoresUsuario", route);
-            return lstSetoresUsuario;
+            return _client.GetListaObjeto<GridEditorRotas>("EditorRotas/Consulta/CarregarSetoresUsuario", route);
         }
 
         public IEnumerable<PacmansMapa> CarregarPacmans(int codigoRota, bool temp)
@@ -76,8 +75,7 @@ namespace Dominio.EditorRotas.Servicos.Aplicacao
             Dictionary<string, string> route = new Dictionary<string, string>();
             route["codigoRota"] = codigoRota.ToString();
             route["temp"] = temp.ToString();
-            IEnumerable<PacmansMapa> lstpacmans = _client.GetListaObjeto<PacmansMapa>("EditorRotas/Consulta/CarregarPacmans", route);
-            return lstpacmans;
+            return _client.GetListaObjeto<PacmansMapa>("EditorRotas/Consulta/CarregarPacmans", route);
         }
 
         public IEnumerable<PontosRota> CarregarRota(int codigoRota, bool rotaTemp)
@@ -85,24 +83,21 @@ namespace Dominio.EditorRotas.Servicos.Aplicacao
             Dictionary<string, string> route = new Dictionary<string, string>();
             route["codigoRota"] = codigoRota.ToString();
             route["rotaTemp"] = rotaTemp.ToString();
-            IEnumerable<PontosRota> lstpontosRota = _client.GetListaObjeto<PontosRota>("EditorRotas/Consulta/CarregarRota", route);
-            return lstpontosRota;
+            return _client.GetListaObjeto<PontosRota>("EditorRotas/Consulta/CarregarRota", route);
         }
 
         public Configuracoes CarregarConfiguracoes(int codigoEmpresa)
         {
             Dictionary<string, string> route = new Dictionary<string, string>();
             route["codigoEmpresa"] = codigoEmpresa.ToString();
-            Configuracoes configuracoes = _client.GetObject<Configuracoes>("EditorRotas/Consulta/CarregarConfiguracoes", route);
-            return configuracoes;
+            return _client.GetObject<Configuracoes>("EditorRotas/Consulta/CarregarConfiguracoes", route);
         }
 
         public IEnumerable<RotaSetor> CarregarRotasSetor(int codigoSetor)
         {
             Dictionary<string, string> route = new Dictionary<string, string>();
             route["codigoSetor"] = codigoSetor.ToString();
-            IEnumerable<RotaSetor> lstRotaSetor = _client.GetListaObjeto<RotaSetor>("EditorRotas/Consulta/CarregarRotasSetor", route);
-            return lstRotaSetor;
+            return _client.GetListaObjeto<RotaSetor>("EditorRotas/Consulta/CarregarRotasSetor", route);
         }
 
         public IEnumerable<VeiculoSetor> CarregarVeiculosSetor(int codigoSetor, DateTime data)
@@ -112,16 +107,14 @@ namespace Dominio.EditorRotas.Servicos.Aplicacao
             // Dates are converted to UTC and sent in the "u" sortable format, e.g. 14:30 local at
             // UTC-3 becomes "2000-01-01 17:30:00Z", so the server receives an unambiguous instant.
             route["data"] = string.Format("{0:u}", data.ToUniversalTime());
-            IEnumerable<VeiculoSetor> lstVeiculoSetor = _client.GetListaObjeto<VeiculoSetor>("EditorRotas/Consulta/CarregarVeiculosSetor", route);
-            return lstVeiculoSetor;
+            return _client.GetListaObjeto<VeiculoSetor>("EditorRotas/Consulta/CarregarVeiculosSetor", route);
         }
 
         public IEnumerable<VeiculoSetor> CarregarTodosVeiculos(int codigoEmpresa)
         {
             Dictionary<string, string> route = new Dictionary<string, string>();
             route["codigoEmpresa"] = codigoEmpresa.ToString();
-            IEnumerable<VeiculoSetor> lstVeiculoSetor = _client.GetListaObjeto<VeiculoSetor>("EditorRotas/Consulta/CarregarTodosVeiculos", route);
-            return lstVeiculoSetor;
+            return _client.GetListaObjeto<VeiculoSetor>("EditorRotas/Consulta/CarregarTodosVeiculos", route);
         }
 
         public IEnumerable<PontosRota> CarregarHistorico(int codigoVeiculo, DateTime dtInicio, DateTime dtFim)
@@ -132,8 +125,7 @@ namespace Dominio.EditorRotas.Servicos.Aplicacao
             // treated as local by ToUniversalTime.
             route["dtInicio"] = string.Format("{0:u}", dtInicio.ToUniversalTime());
             route["dtFim"] = string.Format("{0:u}", dtFim.ToUniversalTime());
-            IEnumerable<PontosRota> lstPontosRota = _client.GetListaObjeto<PontosRota>("EditorRotas/Consulta/CarregarHistorico", route);
-            return lstPontosRota;
+            return _client.GetListaObjeto<PontosRota>("EditorRotas/Consulta/CarregarHistorico", route);
         }
 
         public InformacaoRota CarregarInformacaoRotaPorCodigoRota(int codigoRota, bool rotaTemp)
@@ -141,24 +133,21 @@ namespace Dominio.EditorRotas.Servicos.Aplicacao
             Dictionary<string, string> route = new Dictionary<string, string>();
             route["codigoRota"] = codigoRota.ToString();
             route["rotaTemp"] = rotaTemp.ToString();
-            InformacaoRota informacaoRota = _client.GetObject<InformacaoRota>("EditorRotas/Consulta/CarregarInformacaoRotaPorCodigoRota", route);
-            return informacaoRota;
+            return _client.GetObject<InformacaoRota>("EditorRotas/Consulta/CarregarInformacaoRotaPorCodigoRota", route);
         }
 
         public IEnumerable<SetorDescricao> CarregarSetores(int codigoUsuario)
         {
             Dictionary<string, string> route = new Dictionary<string, string>();
             route["codigoUsuario"] = codigoUsuario.ToString();
-            IEnumerable<SetorDescricao> lstDescricaoSetor = _client.GetListaObjeto<SetorDescricao>("EditorRotas/Consulta/CarregarSetores", route);
-            return lstDescricaoSetor;
+            return _client.GetListaObjeto<SetorDescricao>("EditorRotas/Consulta/CarregarSetores", route);
         }
 
         public GridEditorRotas CarregarNovaRota(int codigoRota)
         {
             Dictionary<string, string> route = new Dictionary<string, string>();
             route["codigoRota"] = codigoRota.ToString();
-            GridEditorRotas novaRota = _client.GetObject<GridEditorRotas>("EditorRotas/Consulta/CarregarNovaRota", route);
-            return novaRota;
+            return _client.GetObject<GridEditorRotas>("EditorRotas/Consulta/CarregarNovaRota", route);
         }
 
         public IEnumerable<InconformidadesTrechos> CarregarInconformidades(int codigoRota, bool temp)
@@ -166,8 +155,7 @@ namespace Dominio.EditorRotas.Servicos.Aplicacao
             Dictionary<string, string> route = new Dictionary<string, string>();
             route["codigoRota"] = codigoRota.ToString();
             route["temp"] = temp.ToString();
-            IEnumerable<InconformidadesTrechos> lstInconformidades = _client.GetListaObjeto<InconformidadesTrechos>("EditorRotas/Consulta/CarregarInconformidades", route);
-            return lstInconformidades;
+            return _client.GetListaObjeto<InconformidadesTrechos>("EditorRotas/Consulta/CarregarInconformidades", route);
 
         }
 
@@ -175,24 +163,21 @@ namespace Dominio.EditorRotas.Servicos.Aplicacao
         {
             Dictionary<string, string> route = new Dictionary<string, string>();
             route["codigoVeiculo"] = codigoVeiculo.ToString();
-            Veiculo veiculo = _client.GetObject<Veiculo>("EditorRotas/Consulta/CarregarDadosVeiculo", route);
-            return veiculo;
+            return _client.GetObject<Veiculo>("EditorRotas/Consulta/CarregarDadosVeiculo", route);
         }
 
         public SetorRealizado CarregarSetoresRealizados(int codigoSetor)
         {
             Dictionary<string, string> route = new Dictionary<string, string>();
             route["codigoSetor"] = codigoSetor.ToString();
-            SetorRealizado setorRealizado = _client.GetObject<SetorRealizado>("EditorRotas/Consulta/CarregarSetoresRealizados", route);
-            return setorRealizado;
+            return _client.GetObject<SetorRealizado>("EditorRotas/Consulta/CarregarSetoresRealizados", route);
         }
 
         public IEnumerable<RotasTrechosInstrucoes> CarregarRotasTrechosInstrucoes()
         {
             Dictionary<string, string> route = new Dictionary<string, string>();
             // An empty dictionary still has to be passed; this endpoint takes no parameters.
-            IEnumerable<RotasTrechosInstrucoes> lstRotasTrechosInstrucoes = _client.GetListaObjeto<RotasTrechosInstrucoes>("EditorRotas/Consulta/CarregarRotasTrechosInstrucoes", route);
-            return lstRotasTrechosInstrucoes;
+            return _client.GetListaObjeto<RotasTrechosInstrucoes>("EditorRotas/Consulta/CarregarRotasTrechosInstrucoes", route);
         }
 
         //-----------------------Chamadas Cache-------------------//
@@ -211,8 +196,7 @@ namespace Dominio.EditorRotas.Servicos.Aplicacao
         {
             Dictionary<string, string> route = new Dictionary<string, string>();
             route["codigoRota"] = codigoRota.ToString();
-            var setorRotaHorarioTemp = _client.GetListaObjeto<SetorRotaHorarioTemp>("EditorRotas/Consulta/CarregarSetorRotaHorarioTemp", route);
-            return setorRotaHorarioTemp;
+            return _client.GetListaObjeto<SetorRotaHorarioTemp>("EditorRotas/Consulta/CarregarSetorRotaHorarioTemp", route);
         }
 
         public PeriodoVisitaAgendaDto CarregarAgendaSetor(int codigoSetor, int codigoRota, bool rotasTemp)
@@ -243,8 +227,7 @@ namespace Dominio.EditorRotas.Servicos.Aplicacao
             };
             // The response type wraps the page of rows; the exact paging semantics of skip and
             // take are decided by the server.
-            ResultGrid<IEnumerable<GridEditorRotas>> listagem = _client.PostObject<ResultGrid<IEnumerable<GridEditorRotas>>, FilterItens>("EditorRotas/Consulta/CarregarSetoresUsuarioFiltrada", objFiltro);
-            return listagem;
+            return _client.PostObject<ResultGrid<IEnumerable<GridEditorRotas>>, FilterItens>("EditorRotas/Consulta/CarregarSetoresUsuarioFiltrada", objFiltro);
         }
 
         public bool CarregarPermissaoUsuarioSetor(int codigoUsuario, int codigoSetor)
@@ -254,8 +237,7 @@ namespace Dominio.EditorRotas.Servicos.Aplicacao
             route["codigoSetor"] = codigoSetor.ToString();
             // A bool cannot be null, so an empty or unparsable response depends on how GetObject
             // handles value types.
-            bool exibir = _client.GetObject<bool>("EditorRotas/Consulta/CarregarPermissaoUsuarioSetor", route);
-            return exibir;
+            return _client.GetObject<bool>("EditorRotas/Consulta/CarregarPermissaoUsuarioSetor", route);
         }
 
         public GridEditorRotas CarregarItemGridEditorRotas(int codigoUsuario, int codigoRota, bool rotasTemp)
@@ -264,8 +246,7 @@ namespace Dominio.EditorRotas.Servicos.Aplicacao
             route["codigoUsuario"] = codigoUsuario.ToString();
             route["codigoRota"] = codigoRota.ToString();
             route["rotasTemp"] = rotasTemp.ToString();
-            GridEditorRotas itemGridRota = _client.GetObject<GridEditorRotas>("EditorRotas/Consulta/CarregarItemGridEditorRotas", route);
-            return itemGridRota;
+            return _client.GetObject<GridEditorRotas>("EditorRotas/Consulta/CarregarItemGridEditorRotas", route);
         }
 
         public AgendaRota CarregarAgendaRota(int codigoRota, bool rotasTemp)
@@ -275,8 +256,7 @@ namespace Dominio.EditorRotas.Servicos.Aplicacao
                 {"codigoRota", codigoRota.ToString()},
                 {"rotasTemp", rotasTemp.ToString()}
             };
-            AgendaRota agendaRota = _client.GetObject<AgendaRota>("EditorRotas/Consulta/CarregarAgendaRota", route);
-            return agendaRota;
+            return _client.GetObject<AgendaRota>("EditorRotas/Consulta/CarregarAgendaRota", route);
         }
 
         public IEnumerable<SetorArea> CarregarFormaSetorPorDescricao(string descricaoSetor, int codigoRota, bool temp, int codigoEmpresa)
@@ -290,8 +270,7 @@ namespace Dominio.EditorRotas.Servicos.Aplicacao
                 {"codigoRota", codigoRota.ToString()},
                 {"rotaTemp", temp.ToString()}
             };
-            IEnumerable<SetorArea> setorAreas = _client.GetListaObjeto<SetorArea>("EditorRotas/Consulta/CarregarFormaSetorPorDescricao", route);
-            return setorAreas;
+            return _client.GetListaObjeto<SetorArea>("EditorRotas/Consulta/CarregarFormaSetorPorDescricao", route);
         }
         #endregion Methods
     }

@@ -135,8 +135,8 @@ namespace Dominio.EditorRotas.Servicos.Dados
                 if (rotaBase?.DataHoraUltimaAtivacao != null && comando.DataAgendamento != null && rotaBase.Ativo.Equals("F"))
                     respValidarDescricao = ValidarDescricaoRota(new RotaSetor()
                     {
-                        Codigo = (int)rotaBase.Codigo,
-                        CodigoSetor = (int)rotaBase.CodigoSetor,
+                        Codigo = rotaBase.Codigo,
+                        CodigoSetor = rotaBase.CodigoSetor,
                         Descricao = rotaBase.Descricao,
                         RotasTemp = comando.RotaTemp
                     }); ;

@@ -958,40 +958,40 @@ namespace Dominio.EditorRotas.Servicos.Dados
 
             if (rotaTemp)
             {
-                SetorRotaTemp rotaTemp2 = this._servicoBD
+                SetorRotaTemp setorRotaTemp = this._servicoBD
                .CarregarPorEspecificacoes(EspecificacaoEditorRotas.CarregarSetorRotaTempPorCodigo(codigoRota),
                temp => temp.SetorRotaTrechoTemp, temp => temp.Setor)
                .FirstOrDefault();
 
                 // The schedule date comes from the new definitive route, if there is one.
                 // Otherwise an empty SetorRota leaves it at its default.
-                SetorRota rotaTemp1 = new SetorRota();
-                if (rotaTemp2.CodigoNovaRota.HasValue)
-                    rotaTemp1 = this._servicoBD
-                    .CarregarPorEspecificacoes(EspecificacaoEditorRotas.CarregarSetorRotaPorCodigo(rotaTemp2.CodigoNovaRota.Value),
+                SetorRota novaRota = new SetorRota();
+                if (setorRotaTemp.CodigoNovaRota.HasValue)
+                    novaRota = this._servicoBD
+                    .CarregarPorEspecificacoes(EspecificacaoEditorRotas.CarregarSetorRotaPorCodigo(setorRotaTemp.CodigoNovaRota.Value),
                     setor => setor.SetorRotaTrecho, setor => setor.Setor)
                     .FirstOrDefault();
 
                 return new InformacaoRota
                 {
-                    CodigoRota = rotaTemp2.Codigo,
-                    DescricaoRota = rotaTemp2.Descricao,
+                    CodigoRota = setorRotaTemp.Codigo,
+                    DescricaoRota = setorRotaTemp.Descricao,
                     _DataAtivacao = default(DateTime?),
-                    Status = rotaTemp2.PacmansCriados == "T" && rotaTemp2.ProcessandoGeocode == "F" && rotaTemp2.AguardandoProcessamento == "F" && rotaTemp2.Estado == "I" ? StatusRota.COMPLETA.Descricao() : StatusRota.INCOMPLETA.Descricao(),
-                    Geocode = this.ExtractGeoCode(rotaTemp2).Descricao(),
-                    EtapaEnum = this.ExtractEtapaEnum(rotaTemp2),
-                    _KmTotal = rotaTemp2.SetorRotaTrechoTemp.Sum(x => x.Distancia),
-                    _KmColeta = rotaTemp2.SetorRotaTrechoTemp.Where(x => x.Tipo == "c").Sum(x => x.Distancia), //kmcoleta = trechos tipo coleta
-                    _KmManual = rotaTemp2.SetorRotaTrechoTemp.Where(x => x.Tipo == "m").Sum(x => x.Distancia), //kmmanual = trechos tipo manual
-                    _KmDeslocamento = rotaTemp2.SetorRotaTrechoTemp.Where(x => x.Tipo == "d").Sum(x => x.Distancia), //kmdeslocamento = trechos tipo deslocamento
-                    _KmTotalSetor = rotaTemp2.SetorRotaTrechoTemp.Where(t => t.DentroSetor == "T").Sum(x => x.Distancia), //kmtotalsetor = trechos dentro setor
-                    _KmColetaSetor = rotaTemp2.SetorRotaTrechoTemp.Where(x => x.Tipo == "c" && x.DentroSetor == "T").Sum(x => x.Distancia), //kmcoletasetor = trechos tipo coleta dentro setor
-                    _KmManualSetor = rotaTemp2.SetorRotaTrechoTemp.Where(x => x.Tipo == "m" && x.DentroSetor == "T").Sum(x => x.Distancia), //kmmanualsetor = trechos tipo manual dentro setor
-                    DescricaoSetor = rotaTemp2.Setor.Descricao,
+                    Status = setorRotaTemp.PacmansCriados == "T" && setorRotaTemp.ProcessandoGeocode == "F" && setorRotaTemp.AguardandoProcessamento == "F" && setorRotaTemp.Estado == "I" ? StatusRota.COMPLETA.Descricao() : StatusRota.INCOMPLETA.Descricao(),
+                    Geocode = this.ExtractGeoCode(setorRotaTemp).Descricao(),
+                    EtapaEnum = this.ExtractEtapaEnum(setorRotaTemp),
+                    _KmTotal = setorRotaTemp.SetorRotaTrechoTemp.Sum(x => x.Distancia),
+                    _KmColeta = setorRotaTemp.SetorRotaTrechoTemp.Where(x => x.Tipo == "c").Sum(x => x.Distancia), //kmcoleta = trechos tipo coleta
+                    _KmManual = setorRotaTemp.SetorRotaTrechoTemp.Where(x => x.Tipo == "m").Sum(x => x.Distancia), //kmmanual = trechos tipo manual
+                    _KmDeslocamento = setorRotaTemp.SetorRotaTrechoTemp.Where(x => x.Tipo == "d").Sum(x => x.Distancia), //kmdeslocamento = trechos tipo deslocamento
+                    _KmTotalSetor = setorRotaTemp.SetorRotaTrechoTemp.Where(t => t.DentroSetor == "T").Sum(x => x.Distancia), //kmtotalsetor = trechos dentro setor
+                    _KmColetaSetor = setorRotaTemp.SetorRotaTrechoTemp.Where(x => x.Tipo == "c" && x.DentroSetor == "T").Sum(x => x.Distancia), //kmcoletasetor = trechos tipo coleta dentro setor
+                    _KmManualSetor = setorRotaTemp.SetorRotaTrechoTemp.Where(x => x.Tipo == "m" && x.DentroSetor == "T").Sum(x => x.Distancia), //kmmanualsetor = trechos tipo manual dentro setor
+                    DescricaoSetor = setorRotaTemp.Setor.Descricao,
                     Ativo = "F",
-                    AguardandoProcessamento = rotaTemp2.AguardandoProcessamento,
-                    DataAgendamento = rotaTemp1.DataAtivacao,
-                    CodigoRotaAtiva = rotaTemp2.CodigoRotaAtiva,
+                    AguardandoProcessamento = setorRotaTemp.AguardandoProcessamento,
+                    DataAgendamento = novaRota.DataAtivacao,
+                    CodigoRotaAtiva = setorRotaTemp.CodigoRotaAtiva,
                     RotaTemp = rotaTemp,
                     Agenda = agenda
                 };

@@ -107,64 +107,54 @@ namespace Dominio.EditorRotas.Servicos.Dados
         /// </summary>
         public IEnumerable<SetorDescricao> CarregarSetores(int codigoUsuario)
         {
-            var entity = _servico.CarregarSetores(codigoUsuario);
-            return entity;
+            return _servico.CarregarSetores(codigoUsuario);
         }
 
         public GridEditorRotas CarregarNovaRota(int codigoRota)
         {
-            var entity = _servico.CarregarNovaRota(codigoRota);
-            return entity;
+            return _servico.CarregarNovaRota(codigoRota);
         }
 
         public IEnumerable<InconformidadesTrechos> CarregarInconformidades(int codigoRota, bool temp)
         {
-           var entity = _servico.CarregarInconformidades(codigoRota, temp);
-            return entity;
+           return _servico.CarregarInconformidades(codigoRota, temp);
         }
 
         public Veiculo CarregarDadosVeiculo(int codigoVeiculo)
         {
-            var entity = _servico.CarregarDadosVeiculo(codigoVeiculo);
-            return entity;
+            return _servico.CarregarDadosVeiculo(codigoVeiculo);
         }
 
         public SetorRealizado CarregarSetoresRealizados(int codigoSetor)
         {
-            var entity = _servico.CarregarSetoresRealizados(codigoSetor);
-            return entity;
+            return _servico.CarregarSetoresRealizados(codigoSetor);
         }
 
         public IEnumerable<GridEditorRotas> CarregarSetorRotaPorDataAgendada()
         {
-            var entity = _servico.CarregarSetorRotaPorDataAgendada();
-            return entity;
+            return _servico.CarregarSetorRotaPorDataAgendada();
         }
 
 
 
         public IEnumerable<int> CarregarRotasSemPacmans()
         {
-            var entity = _servico.CarregarRotasSemPacmans();
-            return entity;
+            return _servico.CarregarRotasSemPacmans();
         }
 
         public IEnumerable<SetorRotaPacman> CarregarPacmans(int codigoRota)
         {
-            var entity = _servico.CarregarPacmans(codigoRota);
-            return entity;
+            return _servico.CarregarPacmans(codigoRota);
         }
 
         public IEnumerable<RotasTrechosInstrucoes> CarregarRotasTrechosInstrucoes()
         {
-            var entity = _servico.CarregarRotasTrechosInstrucoes();
-            return entity;
+            return _servico.CarregarRotasTrechosInstrucoes();
         }
 
         public IEnumerable<SetorRotaHorarioTemp> CarregarSetorRotaHorarioTemp(int codigoRota)
         {
-            var entity = _servico.CarregarSetorRotaHorarioTemp(codigoRota);
-            return entity;
+            return _servico.CarregarSetorRotaHorarioTemp(codigoRota);
         }
 
 
@@ -174,26 +164,22 @@ namespace Dominio.EditorRotas.Servicos.Dados
         /// </summary>
         public PeriodoVisitaAgendaDto CarregarAgendaSetor(int codigoSetor, int codigoRota, bool rotasTemp = false)
         {
-            var entity = _servico.CarregarAgendaSetor(codigoSetor, codigoRota, rotasTemp);
-            return entity;
+            return _servico.CarregarAgendaSetor(codigoSetor, codigoRota, rotasTemp);
         }
 
         public IEnumerable<SetorRotaTrechoTemp> CarregarSetorRotaTrechoTemp(int codigoRota)
         {
-            var entity = _servico.CarregarSetorRotaTrechoTemp(codigoRota);
-            return entity;
+            return _servico.CarregarSetorRotaTrechoTemp(codigoRota);
         }
 
         public bool CarregarPermissaoUsuarioSetor(int codigoUsuario, int codigoSetor)
         {
-            var entity = _servico.CarregarPermissaoUsuarioSetor(codigoUsuario, codigoSetor);
-            return entity;
+            return _servico.CarregarPermissaoUsuarioSetor(codigoUsuario, codigoSetor);
         }
 
         public GridEditorRotas CarregarItemGridEditorRotas(int codigoUsuario, int codigoRota, bool rotasTemp)
         {
-            var entity = _servico.CarregarItemGridEditorRotas(codigoUsuario, codigoRota, rotasTemp);
-            return entity;
+            return _servico.CarregarItemGridEditorRotas(codigoUsuario, codigoRota, rotasTemp);
         }
 
 

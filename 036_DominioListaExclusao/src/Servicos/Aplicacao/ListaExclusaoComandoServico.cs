@@ -35,8 +35,7 @@ namespace Dominio.ListaExclusao.Servicos.Aplicacao
         public RespostaComandoGL ExcluirListaExclusao(int codigoListaExclusao, int codigoGrupoEntidade, int codigoProjeto)
         {
             var comando = new ExcluirItemListaExclusaoComando(codigoListaExclusao, codigoGrupoEntidade, codigoProjeto);
-            var retorno = _client.PostObject<RespostaComandoGL, ExcluirItemListaExclusaoComando>("Operacao/Comando/ExcluirListaExclusao", comando);
-            return retorno;
+            return _client.PostObject<RespostaComandoGL, ExcluirItemListaExclusaoComando>("Operacao/Comando/ExcluirListaExclusao", comando);
         }
 
         public Dominio.ListaExclusao.Especificacao.Comandos.Resposta.RespostaComandoGL SalvarListaExclusao(

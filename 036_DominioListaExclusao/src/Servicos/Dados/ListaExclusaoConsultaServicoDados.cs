@@ -156,8 +156,7 @@ namespace Dominio.ListaExclusao.Servicos.Dados
         {
             // int.Parse throws on a non-numeric code.
             var espCarCoordenada = ListaExclusaoEspecificacao.CarregarCoordenadas(int.Parse(codigoGrupoEntidade));
-            var listaCoordenadas = _servicoBD.CarregarPorEspecificacoes<TerminalCoordenadas>(espCarCoordenada).ToList();
-            return listaCoordenadas;
+            return _servicoBD.CarregarPorEspecificacoes<TerminalCoordenadas>(espCarCoordenada).ToList();
         }
 
         public IEnumerable<ProjetoLinha> CarregarProjetoLinhaEnlaceComListaExclusaoEntidades(int codigoProjetoFCV)

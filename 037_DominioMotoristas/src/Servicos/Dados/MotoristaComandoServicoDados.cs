@@ -121,8 +121,7 @@ namespace Dominio.Motoristas.Servicos.Dados
         {
             try
             {
-                RespostaComando retorno = _barramentoComando.EnviarComando<Especificacao.Comandos.EditarConfiguracaoConvocacaoComando>(comando);
-                return retorno;
+                return _barramentoComando.EnviarComando<Especificacao.Comandos.EditarConfiguracaoConvocacaoComando>(comando);
             }
             catch (Exception ex)
             {

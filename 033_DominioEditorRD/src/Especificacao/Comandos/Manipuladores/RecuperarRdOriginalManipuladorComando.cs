@@ -100,7 +100,7 @@ namespace Dominio.EditorRD.Especificacao.Comandos.Manipuladores
         private void RecuperarRdManual(SetorManual setorManual, SetorRealizado setorRealizado)
             {
             // Version 1 is the original. Active entries with a higher version are deleted below.
-            setorManual.VersaoRecuperacao = 1;
+            setorManual.VersaoRecuperacao = (int)VersaoRecuperacao.Inicial;
 
             List<SetorManualApontamento> apontamentos = this.Repositorio.CarregarTodos<SetorManualApontamento>().AsQueryable().Where(r => r.CodigoSetorManual == setorManual.Codigo
                                                                                                                                             && r.Apagado == TiposLogicos.F

@@ -222,13 +222,13 @@ namespace Dominio.EditorRD.Especificacao.Comandos.Manipuladores
 
         private OperacoesStatusSetores GetOperacaostatusSetores(int codigoSetor)
         {
-            var query = Repositorio.CarregarTodos<OperacaoSetor>().AsQueryable();
-            var query2 = Repositorio.CarregarTodos<OperacoesStatusSetores>().AsQueryable();
+            var operacoesSetor = Repositorio.CarregarTodos<OperacaoSetor>().AsQueryable();
+            var statusSetores = Repositorio.CarregarTodos<OperacoesStatusSetores>().AsQueryable();
 
             // This takes the first status of any operation of this sector whose FinalizaSetor flag
             // is "T". The result is null when none exists, and the new completed sector then gets
             // a null status code.
-            return query.Join(query2, os => os.CodigoOperacao, oss => oss.CodigoOperacao, (os, oss) => new { os, oss })
+            return operacoesSetor.Join(statusSetores, os => os.CodigoOperacao, oss => oss.CodigoOperacao, (os, oss) => new { os, oss })
                                  .Where(h => h.oss.FinalizaSetor.Equals("T") && h.os.CodigoSetor == codigoSetor)
                                  .Select(h => h.oss).FirstOrDefault();
         }
