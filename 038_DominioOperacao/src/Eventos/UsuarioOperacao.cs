@@ -949,16 +949,15 @@ namespace Dominio.Operacao.Eventos
             fcv.QtdAlarmesInvalidosNAcesso = fcv.QtdAlarmesInvalidosNivelAcesso(NivelAcesso);
             fcv.QtdAlarmesPendentesNAcesso = fcv.QtdAlarmesPendentesNivelAcesso(NivelAcesso);
             fcv.QtdAlarmesValidosNAcesso = fcv.QtdAlarmesValidosNivelAcesso(NivelAcesso);
-            var fvc = fcv;
             // Alarms are filtered only when the user has operation restrictions and the trip has
             // alarms. An alarm with no occurrence terminal, or with operation code 0 or null, is
             // always kept. Only alarms tied to an operation outside OperacoesPermitidas are
             // dropped. The list on the passed object itself is replaced, and the counters above
             // are computed before this filter.
-            if (OperacoesPermitidas != null && OperacoesPermitidas.Count > 0 && fvc.VeiculosAlarmes != null && fvc.VeiculosAlarmes.Count > 0)
-                fvc.VeiculosAlarmes = fvc.VeiculosAlarmes.Where(va => va.TerminalOcorrencia?.CodigoOperacao != null && va.TerminalOcorrencia.CodigoOperacao != 0 ? OperacoesPermitidas.Contains(va.TerminalOcorrencia.CodigoOperacao.Value) : true).ToList();
+            if (OperacoesPermitidas != null && OperacoesPermitidas.Count > 0 && fcv.VeiculosAlarmes != null && fcv.VeiculosAlarmes.Count > 0)
+                fcv.VeiculosAlarmes = fcv.VeiculosAlarmes.Where(va => va.TerminalOcorrencia?.CodigoOperacao != null && va.TerminalOcorrencia.CodigoOperacao != 0 ? OperacoesPermitidas.Contains(va.TerminalOcorrencia.CodigoOperacao.Value) : true).ToList();
 
-            return fvc;
+            return fcv;
         }
 
         #endregion

@@ -148,8 +148,8 @@ namespace Dominio.Operacao.Servicos.Dados
 
             // Full rows are loaded again only for the chosen codes. The in-memory list becomes an
             // IN filter.
-            var temp = rastreamentos.Where(rh => listCod.Contains(rh.Codigo)).ToList();
-            return temp.OrderBy(rh => rh.DataHora);
+            var rastreamentosSelecionados = rastreamentos.Where(rh => listCod.Contains(rh.Codigo)).ToList();
+            return rastreamentosSelecionados.OrderBy(rh => rh.DataHora);
         }
 
         /// <summary>
@@ -867,7 +867,7 @@ FROM ""FORMAS"" AS ""B""
 WHERE ""B"".""CODIGO"" = {formaTerminal.CodigoForma}";
 
                     formaTerminal.Forma = _repositoryDapper.GetList<Forma>(query).AsQueryable().AsNoTracking().FirstOrDefault();
-                    var query2 = $@"SELECT 
+                    var queryCoordenadas = $@"SELECT 
 ""B"".""CODIGO"" AS ""CODIGO"", 
 ""B"".""CODIGOFORMA"" AS ""CODIGOFORMA"", 
 ""B"".""LATITUDE"" AS ""LATITUDE"", 
@@ -877,7 +877,7 @@ FROM ""FORMAS_COORDENADAS"" AS ""B""
 WHERE ""B"".""CODIGOFORMA"" = {formaTerminal.CodigoForma}";
 
                     // A form code with no row leaves Forma null, and this assignment throws.
-                    formaTerminal.Forma.Coordenadas = _repositoryDapper.GetList<FormaCoordenada>(query2).AsQueryable().AsNoTracking().ToList();
+                    formaTerminal.Forma.Coordenadas = _repositoryDapper.GetList<FormaCoordenada>(queryCoordenadas).AsQueryable().AsNoTracking().ToList();
                 });
             });
 

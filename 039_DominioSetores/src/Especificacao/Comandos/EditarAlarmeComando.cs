@@ -132,7 +132,7 @@ namespace Dominio.Setores.Especificacao.Comandos.ManipulacaoComando
                                };
 
                         // The procedure copies the alarm row and returns the new row's code.
-                        var codigoInserido = (int)_contexto.ExecutarProcedure<int>("PROC_CLONAR_ALARME", parameters);
+                        var codigoInserido = _contexto.ExecutarProcedure<int>("PROC_CLONAR_ALARME", parameters);
 
                         VeiculoAlarme alarmeClonado = repositorio.CarregarPorCodigo(codigoInserido);
                         if (alarmeClonado != null)

@@ -194,10 +194,10 @@ namespace Dominio.Setores.Servicos.Aplicacao
             }
             else
             {
-                var dicKeyAlarmes1 = new Dictionary<string, List<int>>();
+                var novoDicKeyAlarmes = new Dictionary<string, List<int>>();
                 var listaAlarmesEmAlteracao = new List<int>() { codigoAlarme };
-                dicKeyAlarmes1.Add(connectionId, listaAlarmesEmAlteracao);
-                _cache.Adicionar(chaveTravaAlarmeConnectionID, dicKeyAlarmes1);
+                novoDicKeyAlarmes.Add(connectionId, listaAlarmesEmAlteracao);
+                _cache.Adicionar(chaveTravaAlarmeConnectionID, novoDicKeyAlarmes);
             }
         }
 

@@ -214,10 +214,10 @@ namespace Dominio.Setores.Servicos.Aplicacao
         {
             // The specification is turned into a query object and sent with DataHora as the
             // ordering key.
-            var ceta = SetoresEspecificacao.CarregarHistoricoPorData(codigoVeiculo, dataInicio, dataFim).Satisfeita();
+            var filtro = SetoresEspecificacao.CarregarHistoricoPorData(codigoVeiculo, dataInicio, dataFim).Satisfeita();
 
             IEnumerable<RastreamentoHistorico> lista =
-                _client.GetQuery<RastreamentoHistorico>("Setores/Consulta/CarregarRastreamentosHistoricos", ceta, h => h.DataHora, true);
+                _client.GetQuery<RastreamentoHistorico>("Setores/Consulta/CarregarRastreamentosHistoricos", filtro, h => h.DataHora, true);
 
             var retorno = new List<Historico>();
             
@@ -252,20 +252,20 @@ namespace Dominio.Setores.Servicos.Aplicacao
 
         public VeiculoAlarme CarregarAlarmePorCodigoDetalhes(int codigoAlarme)
         {
-            var ceta = SetoresEspecificacao.CarregarAlarmePorCodigo(codigoAlarme).Satisfeita();
+            var filtro = SetoresEspecificacao.CarregarAlarmePorCodigo(codigoAlarme).Satisfeita();
 
-            IEnumerable<VeiculoAlarme> veoculoAlarme = _client.GetQuery<VeiculoAlarme>("Setores/Consulta/CarregarVeiculosAlarmes", ceta);
+            IEnumerable<VeiculoAlarme> veiculoAlarme = _client.GetQuery<VeiculoAlarme>("Setores/Consulta/CarregarVeiculosAlarmes", filtro);
 
             // SingleOrDefault returns null when nothing matches and throws when the query returns
             // more than one alarm for the code.
-            return veoculoAlarme.SingleOrDefault();
+            return veiculoAlarme.SingleOrDefault();
         }
 
         public IEnumerable<Justificativas> CarregarPorCodigoVinculacaoJustificativaRegraOrigem(string regraOrigem, List<int> listaVinculacaoJustificava)
         {
-            var ceta = SetoresEspecificacao.CarregarPorCodigoVinculacaoJustificativaRegraOrigem(regraOrigem, listaVinculacaoJustificava).Satisfeita();
+            var filtro = SetoresEspecificacao.CarregarPorCodigoVinculacaoJustificativaRegraOrigem(regraOrigem, listaVinculacaoJustificava).Satisfeita();
 
-            IEnumerable<Justificativas> justificativas = _client.GetQuery<Justificativas>("Setores/Consulta/CarregarJustificativas", ceta);
+            IEnumerable<Justificativas> justificativas = _client.GetQuery<Justificativas>("Setores/Consulta/CarregarJustificativas", filtro);
 
             return justificativas;
         }
@@ -280,8 +280,7 @@ namespace Dominio.Setores.Servicos.Aplicacao
                 { "codigoEmpresa", codigoEmpresa.ToString() }
             };
 
-            var detAlhe = _client.GetObject<DetalheSetor>("Setores/Consulta/CarregarDetalhesPlanejamentoSetor", parametros);
-            return detAlhe;
+            return _client.GetObject<DetalheSetor>("Setores/Consulta/CarregarDetalhesPlanejamentoSetor", parametros);
         }
 
         public SetoresDescumpridosAlarmes CarregarSetoresDescumpridosAlarmes(int codigoSetor, DateTime data)
@@ -429,11 +428,11 @@ namespace Dominio.Setores.Servicos.Aplicacao
 
         public IEnumerable<Justificativas> CarregarJustificativaTrechos(int codigoVinculacaoJustTrechos)
         {
-            var ceta = SetoresEspecificacao.CarregarJustificativaTrechosPorCodigoVinculacao(codigoVinculacaoJustTrechos).Satisfeita();
+            var filtro = SetoresEspecificacao.CarregarJustificativaTrechosPorCodigoVinculacao(codigoVinculacaoJustTrechos).Satisfeita();
 
-            IEnumerable<Justificativas> justificativasTres = _client.GetQuery<Justificativas>("Setores/Consulta/CarregarJustificativas", ceta);
+            IEnumerable<Justificativas> justificativasTrechos = _client.GetQuery<Justificativas>("Setores/Consulta/CarregarJustificativas", filtro);
 
-            return justificativasTres;
+            return justificativasTrechos;
         }
 
         public IEnumerable<Pacman> CarregaOcorrenciasPacmanPorAlarme(int codigoAlarme)
@@ -474,9 +473,9 @@ namespace Dominio.Setores.Servicos.Aplicacao
 
         public TipoVeiculo CarregarTiposVeiculosPorCodigo(int codigoTipo)
         {
-            var ceta = SetoresEspecificacao.CarregarTipoVeiculoPorCodigo(codigoTipo).Satisfeita();
+            var filtro = SetoresEspecificacao.CarregarTipoVeiculoPorCodigo(codigoTipo).Satisfeita();
 
-            IEnumerable<TipoVeiculo> tiposVeiculos = _client.GetQuery<TipoVeiculo>("Setores/Consulta/CarregarTiposVeiculos", ceta);
+            IEnumerable<TipoVeiculo> tiposVeiculos = _client.GetQuery<TipoVeiculo>("Setores/Consulta/CarregarTiposVeiculos", filtro);
 
             // If several vehicle types match, the first one returned is used and the rest are
             // ignored.

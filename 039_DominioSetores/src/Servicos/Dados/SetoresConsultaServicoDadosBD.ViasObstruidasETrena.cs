@@ -158,13 +158,11 @@ namespace Dominio.Setores.Servicos.Dados
         {
             // Only the date part of the day is passed, and the pacman occurrences are loaded
             // eagerly with it. The result is null when nothing matches.
-            var teste = _servicoBD.CarregarPorEspecificacoes(SetoresEspecificacao.CarregarOcorrenciaPorSetorEData(codigoSetor, data.Date),
+            return _servicoBD.CarregarPorEspecificacoes(SetoresEspecificacao.CarregarOcorrenciaPorSetorEData(codigoSetor, data.Date),
                 new Expression<Func<Ocorrencia, object>>[]
             {
                 x => x.OcorrenciaPacmans
             }).FirstOrDefault();
-
-            return teste;
         }
 
         /// <summary>

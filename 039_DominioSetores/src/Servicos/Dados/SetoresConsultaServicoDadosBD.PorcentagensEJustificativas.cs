@@ -211,9 +211,7 @@ namespace Dominio.Setores.Servicos.Dados
 
             if (resultado != null)
             {
-                ConfiguracaoAppVinculacao listaConfiguracaoAppVinculacao = resultado.ConfiguracaoAppVinculacao.FirstOrDefault(x => x.Identificador.Equals(nomeVinculacao.Descricao()));
-
-                return listaConfiguracaoAppVinculacao;
+                return resultado.ConfiguracaoAppVinculacao.FirstOrDefault(x => x.Identificador.Equals(nomeVinculacao.Descricao()));
             }
             else
                 return null;
@@ -309,11 +307,11 @@ namespace Dominio.Setores.Servicos.Dados
             }
             else
             {
-                ReferenciaTipo tipoReferencia2 = _servicoBD.CarregarPorCodigo<ReferenciaTipo>(codigoTipoReferencia);
+                ReferenciaTipo referenciaTipo = _servicoBD.CarregarPorCodigo<ReferenciaTipo>(codigoTipoReferencia);
                 return new TipoReferenciaForma()
                 {
-                    Codigo = tipoReferencia2.Codigo,
-                    Icone = tipoReferencia2.Icone
+                    Codigo = referenciaTipo.Codigo,
+                    Icone = referenciaTipo.Icone
                 };
             }
         }

@@ -80,11 +80,11 @@ namespace Dominio.Setores.Servicos.Dados
                 .ToList();
             porset.ForEach(x =>
             {
-                var teste = GetContestacao(x.itens, contestacaoPontos);
+                var contestacao = GetContestacao(x.itens, contestacaoPontos);
                 SetorUsuario destino = new SetorUsuario()
                 {
                     CodigoSetor = x.Setor,
-                    Contestacao = teste
+                    Contestacao = contestacao
                 };
                 lista.Add(destino);
 

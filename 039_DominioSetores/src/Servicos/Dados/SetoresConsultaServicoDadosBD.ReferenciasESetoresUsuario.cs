@@ -210,9 +210,7 @@ namespace Dominio.Setores.Servicos.Dados
             var lista = _repositoryDapper.GetList<SetorPermissaoUsuario>(query)?.ToList();
 
             var setoresUsuarios = CarregarContestacaoSetoresUsuarios(lista, codigoUsuario);
-            var setoresUsuarios2 = VerificaSetoresAgendaEspecificaSetores(setoresUsuarios);
-
-            return setoresUsuarios2;
+            return VerificaSetoresAgendaEspecificaSetores(setoresUsuarios);
         }
 
         private IEnumerable<SetorUsuario> VerificaSetoresAgendaEspecificaSetores(IEnumerable<SetorUsuario> lista)
