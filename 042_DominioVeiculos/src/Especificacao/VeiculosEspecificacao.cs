@@ -42,8 +42,7 @@ namespace Dominio.Veiculos.Especificacao
 
             // Both bounds are inclusive; fractions of a second after 23:59:59 fall outside the
             // window.
-            EspecificacaoDireta<VeiculoAlarmeRastreamentoGeral> spec = new EspecificacaoDireta<VeiculoAlarmeRastreamentoGeral>(e => e.DataHoraAlarme >= dtDeFiltro && e.DataHoraAlarme <= dtAteFiltro);
-            return spec;
+            return new EspecificacaoDireta<VeiculoAlarmeRastreamentoGeral>(e => e.DataHoraAlarme >= dtDeFiltro && e.DataHoraAlarme <= dtAteFiltro);
         }
         public static IEspecificacao<AlarmeEvento> CarregarAlarmesTelemetria()
         {
@@ -58,8 +57,7 @@ namespace Dominio.Veiculos.Especificacao
 
         public static IEspecificacao<FiltroUsuarioVeiculo> CarregarFiltroUsuarioVeiculoPorUsuario(int codigoUsuario)
         {
-            Especificacao<FiltroUsuarioVeiculo> spec = new EspecificacaoDireta<FiltroUsuarioVeiculo>(id => id.CodigoUsuario == codigoUsuario);
-            return spec;
+            return new EspecificacaoDireta<FiltroUsuarioVeiculo>(id => id.CodigoUsuario == codigoUsuario);
         }
 
         public static IEspecificacao<VeiculoAlarmeRastreamentoGeral> CarregarAlarmesVeiculosRastreamentoGeral(List<int> list, DateTime dataHora, int? qtdDiasAnteriores, string statusAlarme, string tiposAlarmesTelemetria)
@@ -175,13 +173,11 @@ namespace Dominio.Veiculos.Especificacao
         }
         public static IEspecificacao<VeiculoRastreamentoGeral> CarregarVeiculosRastreamentoGeralPorCodigo(int codigoVeiculo)
         {
-            EspecificacaoDireta<VeiculoRastreamentoGeral> spec = new EspecificacaoDireta<VeiculoRastreamentoGeral>(v => v.CodigoVeiculo.Equals(codigoVeiculo));
-            return spec;
+            return new EspecificacaoDireta<VeiculoRastreamentoGeral>(v => v.CodigoVeiculo.Equals(codigoVeiculo));
         }
         public static IEspecificacao<VeiculoATelemetriaMotorista> CarregarVeiculosAlarmesTelemetriaPorCodigoAlarme(int codigoAlarme)
         {
-            EspecificacaoDireta<VeiculoATelemetriaMotorista> spec = new EspecificacaoDireta<VeiculoATelemetriaMotorista>(v => v.CodigoAlarme.Equals(codigoAlarme));
-            return spec;
+            return new EspecificacaoDireta<VeiculoATelemetriaMotorista>(v => v.CodigoAlarme.Equals(codigoAlarme));
         }
         public static IEspecificacao<VeiculoUltimaPosicao> CarregarVeiculosUltimaPosicaoPorCodigoVeiculo(List<int> listaCodigoVeiculos)
         {
@@ -441,8 +437,7 @@ namespace Dominio.Veiculos.Especificacao
         }
         public static IEspecificacao<VeiculoAlarme> CarregarAlarmePorCodigo(int codigoAlarme)
         {
-            Especificacao<VeiculoAlarme> spec = new EspecificacaoDireta<VeiculoAlarme>(lt => lt.Codigo == codigoAlarme);
-            return spec;
+            return new EspecificacaoDireta<VeiculoAlarme>(lt => lt.Codigo == codigoAlarme);
         }
         public static IEspecificacao<TabelaVerticalRepositorio> CarregarCodigosFiscaisPorEmpresaTabelaCampoChave(int codigoTabela, int codigoCampoChave)
         {

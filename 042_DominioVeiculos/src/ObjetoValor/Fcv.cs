@@ -64,12 +64,10 @@ namespace Dominio.Veiculos.ObjetoValor
             // Keeps terminals whose planned arrival or departure falls inside the inclusive range.
             // The last clause keeps terminals that arrive before dtDe and depart after dtAte,
             // spanning the whole range.
-            List<LinhaTerminal> terminais =
+            return 
                 (from t in this.LinhasTerminaisOrigem
                  where ((t.ChegadaPrevista >= dtDe && t.ChegadaPrevista <= dtAte) || (t.SaidaPrevista >= dtDe && t.SaidaPrevista <= dtAte)) || ((t.ChegadaPrevista < dtDe) && (t.SaidaPrevista > dtAte))
                  select t).ToList();
-
-            return terminais;
         }
 
         /// <summary>

@@ -320,13 +320,12 @@ namespace Dominio.Terminais.Comandos.ManipuladorComandos
 
             // Each platform starts with the same fixed background and font colours, which the user
             // can then change on the panel edit screen.
-            var PlataformasCustomizadas = CodigosPlataformas.Select(l => new TemplateConfigPlataforma()
+            return CodigosPlataformas.Select(l => new TemplateConfigPlataforma()
             {
                 CodigoPlatafoma = l,
                 CorFundo = "#4B8CAD",
                 CorFonte = "#FFFFFF"
             }).ToList();
-            return PlataformasCustomizadas;
         }
 
         private TemplateConfig BuscarTemplateConfigPadraoDoTemplate(int codigoTemplate)
@@ -339,14 +338,14 @@ namespace Dominio.Terminais.Comandos.ManipuladorComandos
                 x => x.Colunas, x => x.Empresa, x => x.Plataforma
             ).FirstOrDefault();
 
-            var templateConfig2 = Repositorio.CarregarPorEspecificacoes<TemplateConfig>(
+            var templateConfigComplementar = Repositorio.CarregarPorEspecificacoes<TemplateConfig>(
                 EspecificacaoTerminais.CarregarTemplateConfigPadraoDoTemplate(codigoTemplate),
                 x => x.Visualizacao, x => x.Rodape, x => x.Layout
             ).FirstOrDefault();
 
             // Either read returns null when the template has no default config, and these
             // assignments then fail.
-            templateConfig.Rodape = templateConfig2.Rodape;
+            templateConfig.Rodape = templateConfigComplementar.Rodape;
             templateConfig.Rodape.ToList().ForEach(x => { x.TemplateConfig.CodigoTemplate = codigoTemplate;
                 // The images are cleared so copies made from this config do not duplicate the
                 // default's image data.
@@ -354,8 +353,8 @@ namespace Dominio.Terminais.Comandos.ManipuladorComandos
                 x.ImagemTresMensagensCustomizaveis = null;
                 x.ImagemUmMensagensCustomizaveis = null; });
             templateConfig.Empresa.ToList().ForEach(x => x.TemplateConfig.CodigoTemplate = codigoTemplate);
-            templateConfig.Visualizacao = templateConfig2.Visualizacao;
-            templateConfig.Layout = templateConfig2.Layout;
+            templateConfig.Visualizacao = templateConfigComplementar.Visualizacao;
+            templateConfig.Layout = templateConfigComplementar.Layout;
             //templateConfig.Plataforma deve ser buscado de acordo com as plataformas de todas as linhas existentes, já que pode acontecer que o painel seja criado sem template e que as novas linhas o faguam;
             templateConfig.Plataforma = templateConfig.Plataforma ?? new List<TemplateConfigPlataforma>();
             return templateConfig;

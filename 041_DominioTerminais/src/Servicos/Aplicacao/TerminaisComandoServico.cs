@@ -168,16 +168,16 @@ namespace Dominio.Terminais.Servicos.Aplicacao
         {
             // An empty or null list skips the backend call and returns a local success response.
             // Screens are still told to reload "Plataforma" either way.
-            var respostaTemp = new RespostaComando() { Sucesso = true, MensagemSucesso = "Salvo", Objeto = new List<ConfiguracaoPlataforma>() };
+            var resposta = new RespostaComando() { Sucesso = true, MensagemSucesso = "Salvo", Objeto = new List<ConfiguracaoPlataforma>() };
 
             if (configuracaoPlataforma != null && configuracaoPlataforma.Any())
             {
                 var cmd = new SalvarConfiguracaoPlataformaComando(configuracaoPlataforma);
-                respostaTemp = _client.PostObject<RespostaComando, SalvarConfiguracaoPlataformaComando>("Terminais/Comando/SalvarConfiguracaoPlataforma", cmd);
+                resposta = _client.PostObject<RespostaComando, SalvarConfiguracaoPlataformaComando>("Terminais/Comando/SalvarConfiguracaoPlataforma", cmd);
             }
             TerminaisMQObserver.Instance().EventoSalvarConfiguracao(codigoPainel, "Plataforma");
 
-            return respostaTemp;
+            return resposta;
         }
 
         public RespostaComando SalvarConfiguracaoRodaPe(ConfiguracaoRodaPe configuracaoRodaPe)
@@ -226,8 +226,7 @@ namespace Dominio.Terminais.Servicos.Aplicacao
         public RespostaComando SalvarConfiguracoes(Configuracao configuracao)
         {
             var comando = new SalvarConfiguracoesComando(configuracao);
-            var retorno = _client.PostObject<RespostaComando, SalvarConfiguracoesComando>("Terminais/Comando/SalvarConfiguracoes", comando);
-            return retorno;
+            return _client.PostObject<RespostaComando, SalvarConfiguracoesComando>("Terminais/Comando/SalvarConfiguracoes", comando);
         }
     }
 }

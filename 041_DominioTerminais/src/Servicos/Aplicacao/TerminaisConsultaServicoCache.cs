@@ -34,9 +34,7 @@ namespace Dominio.Terminais.Servicos.Aplicacao
         {
             var parametros = new Dictionary<string, string> { { "codigoEmpresa", codigoEmpresa.ToString() } };
             
-            var paineis = _client.GetListaObjeto<Template>("Terminais/Consulta/CarregarTemplates", parametros);
-
-            return paineis;
+            return _client.GetListaObjeto<Template>("Terminais/Consulta/CarregarTemplates", parametros);
         }
 
         /// <summary>
@@ -48,17 +46,14 @@ namespace Dominio.Terminais.Servicos.Aplicacao
         {
             var parametros = new Dictionary<string, string>{ { "codigoEmpresa", codEmpresa.ToString() }, { "take", take.ToString() }, { "skip", skip.ToString() }, { "typeOrder", typeOrder }, { "asc", asc.ToString() } };
             
-            var paineis = _client.GetListaObjeto<PainelAdministrativo>("Terminais/Consulta/CarregarPaineis", parametros);
-            return paineis;
+            return _client.GetListaObjeto<PainelAdministrativo>("Terminais/Consulta/CarregarPaineis", parametros);
         }
         
         public IEnumerable<PainelAdministrativo> CarregarPaineis(int codigoEmpresa)
         {
             var parametros = new Dictionary<string, string>{ { "codigoEmpresa", codigoEmpresa.ToString() } };
             
-            var paineis = _client.GetListaObjeto<PainelAdministrativo>("Terminais/Consulta/CarregarPaineis", parametros);
-
-            return paineis;
+            return _client.GetListaObjeto<PainelAdministrativo>("Terminais/Consulta/CarregarPaineis", parametros);
         }
 
         /// <summary>
@@ -68,15 +63,13 @@ namespace Dominio.Terminais.Servicos.Aplicacao
         public DispositivoGrid CarregarDispositivos(int codigoEmpresa, int take, int skip, string typeOrder, bool asc)
         {
             var parametros = new Dictionary<string, string>{ { "codigoEmpresa", codigoEmpresa.ToString() }, { "take", take.ToString() }, { "skip", skip.ToString() }, { "typeOrder", typeOrder}, { "asc", asc.ToString()  } };
-            var painel = _client.GetObject<DispositivoGrid>("Terminais/Consulta/CarregarDispositivos", parametros);
-            return painel;
+            return _client.GetObject<DispositivoGrid>("Terminais/Consulta/CarregarDispositivos", parametros);
         }
 
         public DispositivoGrid CarregarDispositivos(int codigoEmpresa)
         {
             var parametros = new Dictionary<string, string> { { "codigoEmpresa", codigoEmpresa.ToString() } };
-            var painel = _client.GetObject<DispositivoGrid>("Terminais/Consulta/CarregarDispositivos", parametros);
-            return painel;
+            return _client.GetObject<DispositivoGrid>("Terminais/Consulta/CarregarDispositivos", parametros);
         }
 
         /// <summary>
@@ -136,22 +129,19 @@ namespace Dominio.Terminais.Servicos.Aplicacao
         public IEnumerable<DispositivoEdicao> CarregarTodosDispositivos(int codigoEmpresa)
         {
             var parametros = new Dictionary<string, string> { { "codigoEmpresa", codigoEmpresa.ToString() } }; 
-            var parametrosObjeto = _client.GetListaObjeto<DispositivoEdicao>("Terminais/Consulta/CarregarTodosDispositivos", parametros);
-            return parametrosObjeto;
+            return _client.GetListaObjeto<DispositivoEdicao>("Terminais/Consulta/CarregarTodosDispositivos", parametros);
         }
 
         public IEnumerable<Dominio.Terminais.ObjetoValor.Terminais> CarregarTerminais(int codigoEmpresa)
         {
             var parametros = new Dictionary<string, string> { { "codigoEmpresa", codigoEmpresa.ToString() } };
-            var objetos = _client.GetListaObjeto<Dominio.Terminais.ObjetoValor.Terminais>("Terminais/Consulta/CarregarTerminais", parametros);
-            return objetos;
+            return _client.GetListaObjeto<Dominio.Terminais.ObjetoValor.Terminais>("Terminais/Consulta/CarregarTerminais", parametros);
         }
 
         public IEnumerable<LinhaTerminal> CarregarLinhasTerminais(int codigoEmpresa, string terminal)
         {
             var parametros = new Dictionary<string, string> { { "codigoEmpresa", codigoEmpresa.ToString() } ,{ "terminal", terminal } };
-            var objetos = _client.GetListaObjeto<LinhaTerminal>("Terminais/Consulta/CarregarLinhasTerminais", parametros);
-            return objetos;
+            return _client.GetListaObjeto<LinhaTerminal>("Terminais/Consulta/CarregarLinhasTerminais", parametros);
 
         }
 
@@ -210,8 +200,7 @@ namespace Dominio.Terminais.Servicos.Aplicacao
         public int CarregarTotalPaineis(int codigoEmpresa)
         {
             var parametros = new Dictionary<string, string> { { "codigoEmpresa", codigoEmpresa.ToString() } };
-            var total = _client.GetObject<int>("Terminais/Consulta/CarregarTotalPaineis", parametros);
-            return total;
+            return _client.GetObject<int>("Terminais/Consulta/CarregarTotalPaineis", parametros);
         }
 
         /// <summary>
@@ -221,8 +210,7 @@ namespace Dominio.Terminais.Servicos.Aplicacao
         public IEnumerable<DispositivoEdicao> CarregarDispositivosInstalador(int codigoEmpresa, string codigoLocal, int take, int skip, string typeOrder, bool asc)
         {
             var parametros = new Dictionary<string, string> { { "codigoEmpresa", codigoEmpresa.ToString() }, { "codigoLocal", codigoLocal.ToString() }, { "take", take.ToString() }, { "skip", skip.ToString() }, { "typeOrder", typeOrder }, { "asc", asc.ToString() } };
-            var painel = _client.GetListaObjeto<DispositivoEdicao>("Terminais/Consulta/CarregarDispositivosInstalador", parametros);
-            return painel;
+            return _client.GetListaObjeto<DispositivoEdicao>("Terminais/Consulta/CarregarDispositivosInstalador", parametros);
 
         }
 
@@ -232,8 +220,7 @@ namespace Dominio.Terminais.Servicos.Aplicacao
         public IEnumerable<DispositivoEdicao> CarregarDispositivosInstalador(int codigoEmpresa, string codigoLocal)
         {
             var parametros = new Dictionary<string, string> { { "codigoEmpresa", codigoEmpresa.ToString() }, { "codigoLocal", codigoLocal.ToString() } };
-            var painel = _client.GetListaObjeto<DispositivoEdicao>("Terminais/Consulta/CarregarDispositivosInstalador", parametros);
-            return painel;
+            return _client.GetListaObjeto<DispositivoEdicao>("Terminais/Consulta/CarregarDispositivosInstalador", parametros);
         }
 
         /// <summary>
@@ -243,8 +230,7 @@ namespace Dominio.Terminais.Servicos.Aplicacao
         public int CarregarTotalDispositivosInstalador(int codigoEmpresa, string codigoLocal)
         {
             var parametros = new Dictionary<string, string> { { "codigoEmpresa", codigoEmpresa.ToString() }, { "codigoLocal", codigoLocal.ToString() } };
-            var total = _client.GetObject<int>("Terminais/Consulta/CarregarTotalDispositivosInstalador", parametros);
-            return total;
+            return _client.GetObject<int>("Terminais/Consulta/CarregarTotalDispositivosInstalador", parametros);
 
         }
 
@@ -252,8 +238,7 @@ namespace Dominio.Terminais.Servicos.Aplicacao
         public IEnumerable<Dominio.Terminais.ObjetoValor.Terminais> CarregarLocaisInstalador(int codigoEmpresa)
         {
             var parametros = new Dictionary<string, string> { { "codigoEmpresa", codigoEmpresa.ToString() } };
-            var terminais = _client.GetListaObjeto<Dominio.Terminais.ObjetoValor.Terminais>("Terminais/Consulta/CarregarLocaisInstalador", parametros);
-            return terminais;
+            return _client.GetListaObjeto<Dominio.Terminais.ObjetoValor.Terminais>("Terminais/Consulta/CarregarLocaisInstalador", parametros);
 
 
         }
@@ -261,22 +246,19 @@ namespace Dominio.Terminais.Servicos.Aplicacao
         public ObjetoValor.PainelFinal.ConfiguracaoColunas CarregarConfiguracaoColunasPorCodigoPainel(int codigoPainel)
         {
             var parametros = new Dictionary<string, string> { { "codigoPainel", codigoPainel.ToString() } };
-            var configuracao = _client.GetObject<ObjetoValor.PainelFinal.ConfiguracaoColunas>("Terminais/Consulta/CarregarConfiguracaoColunasPorCodigoPainel", parametros);
-            return configuracao;
+            return _client.GetObject<ObjetoValor.PainelFinal.ConfiguracaoColunas>("Terminais/Consulta/CarregarConfiguracaoColunasPorCodigoPainel", parametros);
         }
 
         public ObjetoValor.PainelFinal.ConfiguracaoEmpresa CarregarConfiguracaoEmpresaPorCodigoPainel(int codigoPainel)
         {
             var parametros = new Dictionary<string, string> { { "codigoPainel", codigoPainel.ToString() } };
-            var configuracao = _client.GetObject<ObjetoValor.PainelFinal.ConfiguracaoEmpresa>("Terminais/Consulta/CarregarConfiguracaoEmpresaPorCodigoPainel", parametros);
-            return configuracao;
+            return _client.GetObject<ObjetoValor.PainelFinal.ConfiguracaoEmpresa>("Terminais/Consulta/CarregarConfiguracaoEmpresaPorCodigoPainel", parametros);
         }
         
         public ObjetoValor.PainelFinal.ConfiguracaoVisualizacao CarregarConfiguracaoVisualizacaoPorCodigoPainel(int codigoPainel)
         {
             var parametros = new Dictionary<string, string> { { "codigoPainel", codigoPainel.ToString() } };
-            var configuracao = _client.GetObject<ObjetoValor.PainelFinal.ConfiguracaoVisualizacao>("Terminais/Consulta/CarregarConfiguracaoVisualizacaoPorCodigoPainel", parametros);
-            return configuracao;
+            return _client.GetObject<ObjetoValor.PainelFinal.ConfiguracaoVisualizacao>("Terminais/Consulta/CarregarConfiguracaoVisualizacaoPorCodigoPainel", parametros);
         }
 
         /// <summary>
@@ -286,80 +268,69 @@ namespace Dominio.Terminais.Servicos.Aplicacao
         public IEnumerable<ObjetoValor.PainelFinal.ConfiguracaoPlataforma> CarregarConfiguracaoPlataformaPorCodigoPainel(int codigoPainel)
         {
             var parametros = new Dictionary<string, string> { { "codigoPainel", codigoPainel.ToString() } };
-            var configuracao = _client.GetObject<IEnumerable<ObjetoValor.PainelFinal.ConfiguracaoPlataforma>>("Terminais/Consulta/CarregarConfiguracaoPlataformaPorCodigoPainel", parametros);
-            return configuracao;
+            return _client.GetObject<IEnumerable<ObjetoValor.PainelFinal.ConfiguracaoPlataforma>>("Terminais/Consulta/CarregarConfiguracaoPlataformaPorCodigoPainel", parametros);
         }
 
         public ObjetoValor.PainelFinal.ConfiguracaoRodaPe CarregarConfiguracaoRodaPePorCodigoPainel(int codigoPainel)
         {
             var parametros = new Dictionary<string, string> { { "codigoPainel", codigoPainel.ToString() } };
-            var configuracao = _client.GetObject<ObjetoValor.PainelFinal.ConfiguracaoRodaPe>("Terminais/Consulta/CarregarConfiguracaoRodaPePorCodigoPainel", parametros);
-            return configuracao;
+            return _client.GetObject<ObjetoValor.PainelFinal.ConfiguracaoRodaPe>("Terminais/Consulta/CarregarConfiguracaoRodaPePorCodigoPainel", parametros);
         }
 
         public ObjetoValor.PainelFinal.ConfiguracaoLayout CarregarConfiguracaoLayoutPorCodigoPainel(int codigoPainel)
         {
             var parametros = new Dictionary<string, string> { { "codigoPainel", codigoPainel.ToString() } };
-            var layout = _client.GetObject<ObjetoValor.PainelFinal.ConfiguracaoLayout>("Terminais/Consulta/CarregarConfiguracaoLayoutPorCodigoPainel", parametros);
-            return layout;
+            return _client.GetObject<ObjetoValor.PainelFinal.ConfiguracaoLayout>("Terminais/Consulta/CarregarConfiguracaoLayoutPorCodigoPainel", parametros);
         }
 
         public List<LinhaPlataforma> CarregarPlataformas()
         {
             // The route takes no parameters, so an empty dictionary is passed.
             var parametros = new Dictionary<string, string> {};
-            var plataformas = _client.GetObject<List<LinhaPlataforma>>("Terminais/Consulta/CarregarPlataformas", parametros);
-            return plataformas;
+            return _client.GetObject<List<LinhaPlataforma>>("Terminais/Consulta/CarregarPlataformas", parametros);
         }
 
         public PainelTemplate ConsultaConfiguracoesPainel(int codigoPainel)
         {
             var parametros = new Dictionary<string, string> { { "codigoPainel", codigoPainel.ToString() } };
-            var configuracao = _client.GetObject<PainelTemplate>("Terminais/Consulta/ConsultaConfiguracoesPainel", parametros);
-            return configuracao;
+            return _client.GetObject<PainelTemplate>("Terminais/Consulta/ConsultaConfiguracoesPainel", parametros);
         }
 
         public byte[] CarregarImagemEmpresaConfig(int codigoPainel)
         {
             var parametros = new Dictionary<string, string> { { "codigoPainel", codigoPainel.ToString() } };
-            var logomarca = _client.GetObject<byte[]>("Terminais/Consulta/CarregarImagemEmpresaConfig", parametros);
-            return logomarca;
+            return _client.GetObject<byte[]>("Terminais/Consulta/CarregarImagemEmpresaConfig", parametros);
         }
 
         public byte[] CarregarImagemTipoVeiculo(int codigoTipoVeiculo, int codigoEmpresa)
         {
             var parametros = new Dictionary<string, string> { { "codigoTipoVeiculo", codigoTipoVeiculo.ToString() }, { "codigoEmpresa", codigoEmpresa.ToString() } };
-            var imagem = _client.GetObject<byte[]>("Terminais/Consulta/CarregarImagemTipoVeiculo", parametros);
-            return imagem;
+            return _client.GetObject<byte[]>("Terminais/Consulta/CarregarImagemTipoVeiculo", parametros);
         }
 
         public byte[] CarregarImagemRodaPe(int img, int codigoPainel)
         {
             var parametros = new Dictionary<string, string> { { "img", img.ToString() }, { "codigoPainel", codigoPainel.ToString() } };
-            var imagem = _client.GetObject<byte[]>("Terminais/Consulta/CarregarImagemRodaPe", parametros);
-            return imagem;
+            return _client.GetObject<byte[]>("Terminais/Consulta/CarregarImagemRodaPe", parametros);
         }
 
         public IEnumerable<PainelLinha> CarregarLinhasPainel(int codigoPainel)
         {
             var parametros = new Dictionary<string, string> { { "codigoPainel", codigoPainel.ToString() } };
-            var darLinhaPainelList = _client.GetListaObjeto<PainelLinha>("Terminais/Consulta/CarregarLinhasPainel", parametros);
-            return darLinhaPainelList;
+            return _client.GetListaObjeto<PainelLinha>("Terminais/Consulta/CarregarLinhasPainel", parametros);
         }
 
         public byte[] CarregarImagemTipoVeiculoPainel(int codigoTipoVeiculo, int codigoPainel)
         {
             var parametros = new Dictionary<string, string> { { "codigoTipoVeiculo", codigoTipoVeiculo.ToString() }, { "codigoPainel", codigoPainel.ToString() } };
-            var imagem = _client.GetObject<byte[]>("Terminais/Consulta/CarregarImagemTipoVeiculoPainel", parametros);
-            return imagem;
+            return _client.GetObject<byte[]>("Terminais/Consulta/CarregarImagemTipoVeiculoPainel", parametros);
         }
 
         public string CarregarIdentificadorPainelPorCodigoPainel(int codigoPainel)
         {
             var parametros = new Dictionary<string, string> { { "codigoPainel", codigoPainel.ToString() } };
             // GetString returns the response as a raw string with no object deserialization.
-            var identificador = _client.GetString("Terminais/Consulta/CarregarIdentificadorPainelPorCodigoPainel", parametros);
-            return identificador;
+            return _client.GetString("Terminais/Consulta/CarregarIdentificadorPainelPorCodigoPainel", parametros);
         }
 
         /// <summary>
@@ -434,8 +405,7 @@ namespace Dominio.Terminais.Servicos.Aplicacao
         public IEnumerable<Dominio.Terminais.ObjetoValor.Terminais> CarregarConfiguracoes(int codigoEmpresa)
         {
             var parametros = new Dictionary<string, string> { { "codigoEmpresa", codigoEmpresa.ToString() } };
-            var objetos = _client.GetListaObjeto<Dominio.Terminais.ObjetoValor.Terminais>("Terminais/Consulta/CarregarConfiguracoes", parametros);
-            return objetos;
+            return _client.GetListaObjeto<Dominio.Terminais.ObjetoValor.Terminais>("Terminais/Consulta/CarregarConfiguracoes", parametros);
         }
 
 

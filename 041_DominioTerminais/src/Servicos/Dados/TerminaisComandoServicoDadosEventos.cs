@@ -163,14 +163,12 @@ namespace Dominio.Terminais.Servicos.Dados
 
         public RespostaComando DesativarPainel(DesativarPainelComando comando)
         {
-            var retorno = _servico.DesativarPainel(comando);
-            return retorno;
+            return _servico.DesativarPainel(comando);
         }
 
         public RespostaComando AtivarPainel(AtivarPainelComando comando)
         {
-            var retorno = _servico.AtivarPainel(comando);
-            return retorno;
+            return _servico.AtivarPainel(comando);
         }
 
         public RespostaComando SalvarConfiguracaoLayout(SalvarConfiguracaoLayoutComando comando)

@@ -67,7 +67,7 @@ namespace Dominio.Terminais.Servicos.Dados
             if (dispositivoEncontrado.Any())
             {
 
-                var ret = dispositivoEncontrado
+                return dispositivoEncontrado
                     .Select(x => new ObjetoValor.DispositivoEdicao()
                     {
                         Codigo = x.Codigo,
@@ -75,8 +75,6 @@ namespace Dominio.Terminais.Servicos.Dados
                         CodigoEmpresa = x.CodigoEmpresa
                     })
                     .FirstOrDefault();
-
-                return ret;
             }
 
 
@@ -321,15 +319,12 @@ namespace Dominio.Terminais.Servicos.Dados
                     break;
             }
 
-            List<ObjetoValor.PainelAdministrativo> linhaAdministrativa = qryPainel.ToList();
-
-            return linhaAdministrativa;
+            return qryPainel.ToList();
         }
 
         public IEnumerable<ObjetoValor.PainelAdministrativo> CarregarPaineis(int codigoEmpresa)
         {
-            List<ObjetoValor.PainelAdministrativo> linhaAdministrativa = LoadQueryPaineis().Where(x => x.CodigoEmpresa == codigoEmpresa).ToList();
-            return linhaAdministrativa;
+            return LoadQueryPaineis().Where(x => x.CodigoEmpresa == codigoEmpresa).ToList();
         }
 
         public ObjetoValor.PainelAdministrativo CarregarPainelPorCodigo(int codigoPainel)
@@ -370,8 +365,7 @@ namespace Dominio.Terminais.Servicos.Dados
 
         public IEnumerable<Template> CarregarTemplates(int codigoEmpresa)
         {
-            List<ContextoTerminais.Entidades.Template> template = _servicoBD.CarregarPorEspecificacoes<ContextoTerminais.Entidades.Template>(Especificacao.EspecificacaoTerminais.CarregarTemplatesPorEmpresa(codigoEmpresa)).ToList();
-            return template;
+            return _servicoBD.CarregarPorEspecificacoes<ContextoTerminais.Entidades.Template>(Especificacao.EspecificacaoTerminais.CarregarTemplatesPorEmpresa(codigoEmpresa)).ToList();
         }
 
         public IEnumerable<ObjetoValor.Terminais> CarregarTerminais(int codigoEmpresa)
@@ -392,7 +386,7 @@ namespace Dominio.Terminais.Servicos.Dados
             // An empty list is returned instead of null when the company has no devices.
             if (dispositivos.Any())
             {
-                var dispMapeados = dispositivos
+                return dispositivos
                     .Select(x => new ObjetoValor.DispositivoEdicao()
                     {
                         Codigo = x.Codigo,
@@ -403,8 +397,6 @@ namespace Dominio.Terminais.Servicos.Dados
                     })
                     .OrderBy(x => x.Descricao)
                     .ToList();
-
-                return dispMapeados;
             }
 
             return new List<DispositivoEdicao>();
@@ -439,7 +431,7 @@ namespace Dominio.Terminais.Servicos.Dados
         /// </summary>
         public IEnumerable<ObjetoValor.Terminais> CarregarLocaisInstalador(int codigoEmpresa)
         {
-            var locais = _servicoBD.CarregarPorEspecificacoes<Paineis>(Especificacao.EspecificacaoTerminais.CarregarTodosPaineis())
+            return _servicoBD.CarregarPorEspecificacoes<Paineis>(Especificacao.EspecificacaoTerminais.CarregarTodosPaineis())
                 .Where(x => x.CodigoEmpresa == codigoEmpresa && !string.IsNullOrEmpty(x.CodigoLocal))
                 .ToList()
                 .GroupBy(x => x.CodigoLocal)
@@ -451,8 +443,6 @@ namespace Dominio.Terminais.Servicos.Dados
                 })
                 .OrderBy(x => x.Descricao)
                 .ToList();
-
-            return locais;
         }
 
         /// <summary>
@@ -477,13 +467,11 @@ namespace Dominio.Terminais.Servicos.Dados
                 .Select(x => x.CodigoPainel)
                 .ToList();
 
-            var codigosTerminais = _servicoBD.CarregarPorEspecificacoes<Paineis>(Especificacao.EspecificacaoTerminais.CarregarTodosPaineis())
+            return _servicoBD.CarregarPorEspecificacoes<Paineis>(Especificacao.EspecificacaoTerminais.CarregarTodosPaineis())
                 .Where(x => codigosPaineis.Contains(x.Codigo) && !string.IsNullOrEmpty(x.CodigoLocal))
                 .Select(x => x.CodigoLocal)
                 .Distinct()
                 .ToList();
-
-            return codigosTerminais;
         }
 
         /// <summary>
@@ -621,15 +609,15 @@ namespace Dominio.Terminais.Servicos.Dados
             // The search returns the first configuration whose application name is the Terminais
             // mnemonic for the given company. Without one the method returns null, and callers
             // must treat that as "table not configured".
-            var testTb = _servicoBD
+            var configuracaoApp = _servicoBD
               .CarregarTodos<EntidadesConfigTabelas.ConfiguracaoApp>(x => x.ConfiguracaoAppTabela.Select(y => y.ConfiguracaoAppTabelaCampo))
               .FirstOrDefault(x => x.NomeAplicativo.Equals(Enumeradores.Mnemonicos.Aplicacao.Terminais.Descricao()) && x.CodigoEmpresa == codigoEmpresa);
 
-            if (testTb != null)
+            if (configuracaoApp != null)
             {
                 // The identifier is trimmed before comparing, because the stored value may be
                 // padded. The match with the enum description is exact and case-sensitive.
-                var tbTabelaVertical = testTb.ConfiguracaoAppTabela.FirstOrDefault(x => x.Identificador.Trim().Equals(nomeTabela.Descricao()));
+                var tbTabelaVertical = configuracaoApp.ConfiguracaoAppTabela.FirstOrDefault(x => x.Identificador.Trim().Equals(nomeTabela.Descricao()));
                 if (tbTabelaVertical != null)
                 {
                     var config = new Dominio.Terminais.ObjetoValor.ConfiguracaoConsultaTabelaVertical() { ConfiguracaoAppTabela = tbTabelaVertical, CodigoTabela = tbTabelaVertical.CodigoTabelaVertical };
@@ -637,11 +625,11 @@ namespace Dominio.Terminais.Servicos.Dados
                     // A TipoCampoChaveRetorno of 2 marks the key field and 1 marks the return
                     // fields. First throws InvalidOperationException when the table has no key
                     // field. Only one key is stored, so later callers read CodigosChave.First().
-                    var campoChave = tbTabelaVertical.ConfiguracaoAppTabelaCampo.First(x => x.TipoCampoChaveRetorno == 2);
+                    var campoChave = tbTabelaVertical.ConfiguracaoAppTabelaCampo.First(x => x.TipoCampoChaveRetorno == (int)TipoCampoChaveRetorno.Chave);
                     config.CodigosChave[campoChave.CodigoCampoTabelaVertical] = campoChave.TipoCampoTabelaVertical;
 
                     var codigosRetorno = tbTabelaVertical.ConfiguracaoAppTabelaCampo
-                    .Where(x => x.TipoCampoChaveRetorno == 1)
+                    .Where(x => x.TipoCampoChaveRetorno == (int)TipoCampoChaveRetorno.Retorno)
                     .ToDictionary(x => x.CodigoCampoTabelaVertical, x => x.TipoCampoTabelaVertical);
 
                     config.CodigosRetorno = codigosRetorno;
@@ -795,7 +783,7 @@ namespace Dominio.Terminais.Servicos.Dados
             if (colunas == null)
                 return null;
 
-            var retorno = colunas.TemplateConfig.Colunas
+            return colunas.TemplateConfig.Colunas
                 .Select((_TemplateConfigColunas) =>
                     new ConfiguracaoColunas
                     {
@@ -840,8 +828,6 @@ namespace Dominio.Terminais.Servicos.Dados
                         Ordem = _TemplateConfigColunas.Ordem,
                         Ordenacao = _TemplateConfigColunas.Ordenacao
                     }).Last();
-
-            return retorno;
         }
 
         public Dominio.Terminais.ObjetoValor.PainelFinal.ConfiguracaoEmpresa CarregarConfiguracaoEmpresaPorCodigoPainel(int codigoPainel)
@@ -894,7 +880,7 @@ namespace Dominio.Terminais.Servicos.Dados
             if (!int.TryParse(ConfigurationManager.AppSettings["LimiteMaxChegadaPrevisaoHoraTerminal"], out limiteMaxChegadaPrevisaoHora))
                 limiteMaxChegadaPrevisaoHora = 4;
 
-            var retorno = visualizacao.TemplateConfig.Visualizacao
+            return visualizacao.TemplateConfig.Visualizacao
                 .Select((_TemplateConfigVisualizacao) => new Dominio.Terminais.ObjetoValor.PainelFinal.ConfiguracaoVisualizacao
                 {
                     Codigo = _TemplateConfigVisualizacao.Codigo,
@@ -910,8 +896,6 @@ namespace Dominio.Terminais.Servicos.Dados
                     ExibeDataPrevisao = _TemplateConfigVisualizacao.ExibeDataPrevisao == Contexto.Terminais.Tipos.TiposLogicos.Verdadeiro
                 }
                 ).Last();
-
-            return retorno;
         }
 
         public IEnumerable<ObjetoValor.PainelFinal.ConfiguracaoPlataforma> CarregarConfiguracaoPlataformaPorCodigoPainel(int codigoPainel)
@@ -919,14 +903,14 @@ namespace Dominio.Terminais.Servicos.Dados
             var plataformas = _servicoBD.CarregarPorEspecificacoes<PainelTemplate>(
                 Especificacao.EspecificacaoTerminais.CarregarConfiguracaoTemplate(codigoPainel), x => x.TemplateConfig.Plataforma).FirstOrDefault();
 
-            #region Chamado de Suporte #43269 - Registros duplicados sendo retornados Painel 25.18.09.01
+            #region Registros duplicados sendo retornados Painel 25.18.09.01
 
             // The platform list comes from the active lines, not from the template. Platforms with
             // no template entry still appear, and template entries for platforms with no active
             // line are dropped.
             List<LinhaPlataforma> linhaPlataformas = CarregarPlataformas();
 
-            #endregion Chamado de Suporte #43269 - Registros duplicados sendo retornados Painel 25.18.09.01
+            #endregion Registros duplicados sendo retornados Painel 25.18.09.01
 
             if (plataformas == null || linhaPlataformas == null)
                 return null;
@@ -934,7 +918,7 @@ namespace Dominio.Terminais.Servicos.Dados
             // This is a left join keyed on the platform code as a string. Unmatched platforms get
             // Codigo 0, CodigoTemplateConfig 0 and the default colours #4B8CAD and #FFFFFF.
             // Template rows with a null platform code never match.
-            var retorno = (from tp in linhaPlataformas
+            return (from tp in linhaPlataformas
                            join p in plataformas.TemplateConfig.Plataforma.Where(x => x.CodigoPlatafoma != null) on tp.IdentificacaoPlataforma equals p.CodigoPlatafoma.ToString() into leftjoin
                            from p in leftjoin.DefaultIfEmpty()
                            select new ObjetoValor.PainelFinal.ConfiguracaoPlataforma()
@@ -946,8 +930,6 @@ namespace Dominio.Terminais.Servicos.Dados
                                CorFonte = p != null ? p.CorFonte : "#FFFFFF"
                            }).OrderBy(p => p.CodigoPlatafoma)
                 .ToList();
-
-            return retorno;
         }
 
         public Dominio.Terminais.ObjetoValor.PainelFinal.ConfiguracaoRodaPe CarregarConfiguracaoRodaPePorCodigoPainel(int codigoPainel)
@@ -1052,9 +1034,7 @@ namespace Dominio.Terminais.Servicos.Dados
               .Distinct()
               .ToList();
 
-            var linhaPlataformas = plataformas.Select(l => new LinhaPlataforma() { IdentificacaoPlataforma = l }).ToList();
-
-            return linhaPlataformas;
+            return plataformas.Select(l => new LinhaPlataforma() { IdentificacaoPlataforma = l }).ToList();
         }
 
         public ContextoTerminais.Entidades.PainelTemplate ConsultaConfiguracoesPainel(int codigoPainel)
@@ -1069,18 +1049,18 @@ namespace Dominio.Terminais.Servicos.Dados
                 x => x.TemplateConfig.Layout,
                 x => x.TemplateConfig.Plataforma).FirstOrDefault();
 
-            var template2 = _servicoBD.CarregarPorEspecificacoes<ContextoTerminais.Entidades.PainelTemplate>(
+            var templateComplementar = _servicoBD.CarregarPorEspecificacoes<ContextoTerminais.Entidades.PainelTemplate>(
                 Especificacao.EspecificacaoTerminais.CarregarConfiguracaoTemplate(codigoPainel),
                 x => x.TemplateConfig.Rodape,
                 x => x.TemplateConfig.Template,
                 x => x.TemplateConfig.Visualizacao).FirstOrDefault();
 
-            if (template == null || template2 == null)
+            if (template == null || templateComplementar == null)
                 return null;
 
             #region Rodape
 
-            template.TemplateConfig.Rodape = template2.TemplateConfig.Rodape;
+            template.TemplateConfig.Rodape = templateComplementar.TemplateConfig.Rodape;
             // The Exibe flags for footer images are recomputed from the byte arrays: true only for
             // non-null, non-empty images.
             template.TemplateConfig.Rodape.ToList().ForEach(x =>
@@ -1105,13 +1085,13 @@ namespace Dominio.Terminais.Servicos.Dados
 
             #region Template
 
-            template.TemplateConfig.Template = template2.TemplateConfig.Template;
+            template.TemplateConfig.Template = templateComplementar.TemplateConfig.Template;
 
             #endregion Template
 
             #region Visualizacao
 
-            template.TemplateConfig.Visualizacao = template2.TemplateConfig.Visualizacao;
+            template.TemplateConfig.Visualizacao = templateComplementar.TemplateConfig.Visualizacao;
 
             #endregion Visualizacao
 
@@ -1120,11 +1100,11 @@ namespace Dominio.Terminais.Servicos.Dados
             // This guarantees a non-null collection before the left join below.
             template.TemplateConfig.Plataforma = template.TemplateConfig.Plataforma ?? new List<TemplateConfigPlataforma>();
 
-            #region Chamado de Suporte #43269 - Registros duplicados sendo retornados Painel 25.18.09.01
+            #region Registros duplicados sendo retornados Painel 25.18.09.01
 
             List<LinhaPlataforma> linhaPlataformas = CarregarPlataformas();
 
-            #endregion Chamado de Suporte #43269 - Registros duplicados sendo retornados Painel 25.18.09.01
+            #endregion Registros duplicados sendo retornados Painel 25.18.09.01
 
             if (template == null || linhaPlataformas == null)
                 return null;
@@ -1181,9 +1161,8 @@ namespace Dominio.Terminais.Servicos.Dados
 
         public List<PainelLinha> CarregarLinhasPainel(int codigoPainel)
         {
-            var template = _servicoBD.CarregarPorEspecificacoes<ContextoTerminais.Entidades.PainelLinha>(
+            return _servicoBD.CarregarPorEspecificacoes<ContextoTerminais.Entidades.PainelLinha>(
                 Especificacao.EspecificacaoTerminais.CarregarPainelLinhasPorCodigoPainel(codigoPainel)).ToList();
-            return template;
         }
 
         public byte[] CarregarImagemRodaPe(int img, int codigoPainel)
@@ -1229,14 +1208,12 @@ namespace Dominio.Terminais.Servicos.Dados
                 <ContextoTerminais.Entidades.TerminalIgnorar>(t => t.CodigoEmpresa == codigoEmpresa)).
                 ToList();
 
-            var ignoreOperadora = ignoreOperadore != null ? ignoreOperadore.Select(
+            return ignoreOperadore != null ? ignoreOperadore.Select(
                     x => new Dominio.Terminais.ObjetoValor.Terminais
                     {
                         CodigoGrupo = x.CodigoGrupoTerminal,
                     }
                 ) : null;
-
-            return ignoreOperadora;
         }
 
         #endregion

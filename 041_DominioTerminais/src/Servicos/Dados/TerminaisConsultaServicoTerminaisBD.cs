@@ -252,18 +252,15 @@ namespace Dominio.Terminais.Servicos.Dados
                                             Distancia = linhaEnlace.DistanciaTotal
                                       }
                                       );
-            var result = plataformadistacia.FirstOrDefault();
-            return result;
+            return plataformadistacia.FirstOrDefault();
         }
 
         public IEnumerable<FcvInativa> CarregarFcvInativasTerminais(int tempoLimite)
         {
             Dictionary<string, object> parametros = new Dictionary<string, object> {{ "TEMPO_LIMITE", tempoLimite.ToString() }};
-            var retorno =
+            return 
             _servicoBD.ExecutarProcedure<FcvInativa>(
                 "PROC_CONSULTA_FCV_INATIVA", parametros);
-
-            return retorno;
         }
 
         /// <summary>

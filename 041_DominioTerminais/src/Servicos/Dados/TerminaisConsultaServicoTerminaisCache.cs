@@ -75,8 +75,7 @@ namespace Dominio.Terminais.Servicos.Dados
             {
                 // Returns an empty list when no group matches, and null only when the terminal
                 // list itself is null.
-                var retorno = lista.Where(x => codigoGrupoEntidade.Contains(x.CodigoGrupo)).ToList();
-                return retorno;
+                return lista.Where(x => codigoGrupoEntidade.Contains(x.CodigoGrupo)).ToList();
             }
             return null;
         }

@@ -123,9 +123,7 @@ namespace Dominio.Veiculos.Servicos.Aplicacao
         public VeiculoRastreamentoGeral CarregarVeiculoRastreamentoGeralPorCodigo(int codigoVeiculo)
         {
             // Served from the cache only, with no fallback to the API.
-            VeiculoRastreamentoGeral veiculo = _servicoCache.CarregarVeiculoRastreamentoGeralPorCodigo(codigoVeiculo);
-
-            return veiculo;
+            return _servicoCache.CarregarVeiculoRastreamentoGeralPorCodigo(codigoVeiculo);
         }
 
         public void LimparCacheVeiculoAlarmeRastreamentoGeral()
@@ -188,9 +186,7 @@ namespace Dominio.Veiculos.Servicos.Aplicacao
             parametros["first"] = first.ToString();
             parametros["skip"] = skip.ToString();
 
-            var alarmes = _client.GetListaObjeto<VeiculoATelemetriaMotorista>("Veiculos/Consulta/CarregarVeiculosAlarmesTelemetriaPaginado", parametros);
-
-            return alarmes;
+            return _client.GetListaObjeto<VeiculoATelemetriaMotorista>("Veiculos/Consulta/CarregarVeiculosAlarmesTelemetriaPaginado", parametros);
         }
 
         #endregion Consulta
@@ -218,14 +214,12 @@ namespace Dominio.Veiculos.Servicos.Aplicacao
 
         public IEnumerable<VeiculoItemGrid> CarregarVeiculosPeriodicosGrid()
         {
-            var veiculos = _servicoCache.CarregarVeiculosPeriodicosGrid();
-            return veiculos;
+            return _servicoCache.CarregarVeiculosPeriodicosGrid();
         }
 
         public VeiculoItemGrid CarregarVeiculoPeriodicoGrid(int codigoVeiculo)
         {
-            var veiculo = _servicoCache.CarregarVeiculoPeriodicoGrid(codigoVeiculo);
-            return veiculo;
+            return _servicoCache.CarregarVeiculoPeriodicoGrid(codigoVeiculo);
         }
 
         public void SetarAtualizacaoAlarmes()
@@ -255,8 +249,7 @@ namespace Dominio.Veiculos.Servicos.Aplicacao
 
         public IEnumerable<VeiculoItemGrid> RecarregarVeiculosPeriodicosGrid()
         {
-            var veiculos = _servicoCache.RecarregarVeiculosPeriodicosGrid();
-            return veiculos;
+            return _servicoCache.RecarregarVeiculosPeriodicosGrid();
         }
 
         #endregion Grid
@@ -284,8 +277,7 @@ namespace Dominio.Veiculos.Servicos.Aplicacao
         public AlarmesPendentes CarregarAtualizacaoAlarme(int codigoEmpresa)
         {
             var param = new Dictionary<string, string> { { "codigoEmpresa", codigoEmpresa.ToString() } };
-            var alarmes = _client.GetObject<AlarmesPendentes>("Veiculos/Consulta/CarregarAtualizacaoAlarme", param);
-            return alarmes;
+            return _client.GetObject<AlarmesPendentes>("Veiculos/Consulta/CarregarAtualizacaoAlarme", param);
         }
 
         #endregion Alarme
@@ -359,9 +351,7 @@ namespace Dominio.Veiculos.Servicos.Aplicacao
         {
             var parametros = new Dictionary<string, string>() { { "codigoAlarme", codigoAlarme.ToString() } };
 
-            var alarme = _client.GetObject<VeiculoAlarme>("Veiculos/Consulta/CarregarAlarmePlotagem", parametros);
-
-            return alarme;
+            return _client.GetObject<VeiculoAlarme>("Veiculos/Consulta/CarregarAlarmePlotagem", parametros);
         }
 
         public IEnumerable<HistoricoDE> CarregarHistoricoAdicional(int codigoVeiculo, DateTime dataBusca, CondicaoBuscaHistorico condicaoBuscaHistorico, int quantidade, int intevaloHorasPontosHistorico, bool usarGMT)
@@ -380,9 +370,7 @@ namespace Dominio.Veiculos.Servicos.Aplicacao
 
             var listaRetorno = _client.GetListaObjeto<RastreamentoHistorico>("Veiculos/Consulta/CarregarHistoricoAdicional", parametros);
 
-            var listaConvertida = listaRetorno.MapearListaPara<HistoricoDE>();
-
-            return listaConvertida;
+            return listaRetorno.MapearListaPara<HistoricoDE>();
         }
         #endregion Carregar
 
@@ -394,9 +382,7 @@ namespace Dominio.Veiculos.Servicos.Aplicacao
                 {  "codigoEmpresa", codigoEmpresa.ToString()}
             };
 
-            var listaRetorno = _client.GetObject<ListaJustificativas>("Veiculos/Consulta/CarregarJustificativas", parametros);
-
-            return listaRetorno;
+            return _client.GetObject<ListaJustificativas>("Veiculos/Consulta/CarregarJustificativas", parametros);
         }
 
         public VeiculoAlarme CarregarAlarmePorCodigoDetalhes(int codigoAlarme)
@@ -407,9 +393,7 @@ namespace Dominio.Veiculos.Servicos.Aplicacao
 
             // Throws if the API returns more than one alarm for the code, and returns null if it
             // returns none.
-            var alarme = alarmes.SingleOrDefault();
-
-            return alarme;
+            return alarmes.SingleOrDefault();
         }
 
         public List<Operacoes> CarregarOperacoes()
@@ -450,9 +434,7 @@ namespace Dominio.Veiculos.Servicos.Aplicacao
             var parametros = new Dictionary<string, string>();
             parametros["codigoTipoVeiculo"] = codigo.ToString();
 
-            var retorno = _client.GetObject<TipoVeiculo>("Veiculos/Consulta/CarregarTiposVeiculosPorCodigo", parametros);
-
-            return retorno;
+            return _client.GetObject<TipoVeiculo>("Veiculos/Consulta/CarregarTiposVeiculosPorCodigo", parametros);
         }
 
         public IEnumerable<HistoricoPonto> CarregarUltimosHistoricosPorQuantidade(int codigoVeiculo, int quantidade)
@@ -461,9 +443,7 @@ namespace Dominio.Veiculos.Servicos.Aplicacao
 
             var listaRetorno = _client.GetListaObjeto<RastreamentoHistorico>("Veiculos/Consulta/CarregarUltimosHistoricosPorQuantidade", parametros);
 
-            var listaConvertida = listaRetorno.MapearListaPara<HistoricoPonto>();
-
-            return listaConvertida;
+            return listaRetorno.MapearListaPara<HistoricoPonto>();
         }
 
         public List<HistoricoPonto> CarregarHistoricoPorData(int codigoVeiculo, DateTime dataInicio, DateTime dataFim, int? timezoneInicial, int? timezoneFinal)
@@ -479,9 +459,7 @@ namespace Dominio.Veiculos.Servicos.Aplicacao
             var histo = _client.GetListaObjeto<RastreamentoHistorico>("Veiculos/Consulta/CarregarRastreamentosHistoricos", parametros).ToList();
 
             // Points are ordered by Codigo, not by their timestamp.
-            var listaConvertida = histo.MapearListaPara<HistoricoPonto>().OrderBy(c => c.Codigo).ToList();
-
-            return listaConvertida;
+            return histo.MapearListaPara<HistoricoPonto>().OrderBy(c => c.Codigo).ToList();
         }
 
         public List<ItemSelecionavel> CarregarLinhasVeiculos(int codigoEmpresa)
@@ -498,25 +476,19 @@ namespace Dominio.Veiculos.Servicos.Aplicacao
         {
             var filtroPesquisa = VeiculosEspecificacao.CarregarFormas(valor, codigoEmpresa).Satisfeita();
 
-            var retorno = _client.GetQuery<Forma>("Veiculos/Consulta/ConsultarFormasComCoordenadas", filtroPesquisa);
-
-            return retorno;
+            return _client.GetQuery<Forma>("Veiculos/Consulta/ConsultarFormasComCoordenadas", filtroPesquisa);
         }
 
         public IEnumerable<Referencia> ConsultaReferencia(string valor, int codigoEmpresa)
         {
             var filtroPesquisa = VeiculosEspecificacao.CarregarReferencias(valor, codigoEmpresa).Satisfeita();
 
-            var retorno = _client.GetQuery<Referencia>("Veiculos/Consulta/ConsultaReferencia", filtroPesquisa);
-
-            return retorno;
+            return _client.GetQuery<Referencia>("Veiculos/Consulta/ConsultaReferencia", filtroPesquisa);
         }
 
         public IEnumerable<Passagens> CarregarPassagens(ConsultaPassagem consultaPassagem)
         {
-            var retorno = _client.PostObject<IEnumerable<Passagens>, ConsultaPassagem>("Veiculos/Consulta/CarregarPassagens", consultaPassagem);
-
-            return retorno;
+            return _client.PostObject<IEnumerable<Passagens>, ConsultaPassagem>("Veiculos/Consulta/CarregarPassagens", consultaPassagem);
         }
 
         public DetalhesPassagem CarregarDetalhesPassagem(int codigoVeiculo, DateTime dataInicio, DateTime dataFim)
@@ -528,9 +500,7 @@ namespace Dominio.Veiculos.Servicos.Aplicacao
                 { "dataFim", String.Format("{0:u}", dataFim.ToUniversalTime()) }
             };
 
-            var retorno = _client.GetObject<DetalhesPassagem>("Veiculos/Consulta/CarregarDetalhesPassagem", parametros);
-
-            return retorno;
+            return _client.GetObject<DetalhesPassagem>("Veiculos/Consulta/CarregarDetalhesPassagem", parametros);
         }
 
         public PermissoesControlePassagem CarregarPermissoesControlePassagemTipoUsuario(int codigoTipoUsuario)
@@ -540,9 +510,7 @@ namespace Dominio.Veiculos.Servicos.Aplicacao
                 { "codigoTipoUsuario", codigoTipoUsuario.ToString() }
             };
 
-            var retorno = _client.GetObject<PermissoesControlePassagem>("Veiculos/Consulta/CarregarPermissoesControlePassagemTipoUsuario", parametros);
-
-            return retorno;
+            return _client.GetObject<PermissoesControlePassagem>("Veiculos/Consulta/CarregarPermissoesControlePassagemTipoUsuario", parametros);
         }
 
         public IEnumerable<LinhaDE> CarregarLinhaVeiculo(string codigos)
@@ -552,9 +520,7 @@ namespace Dominio.Veiculos.Servicos.Aplicacao
                 { "codigos", codigos }
             };
 
-            var retorno = _client.GetListaObjeto<LinhaDE>("Veiculos/Consulta/CarregarLinhaVeiculo", parametros);
-
-            return retorno;
+            return _client.GetListaObjeto<LinhaDE>("Veiculos/Consulta/CarregarLinhaVeiculo", parametros);
         }
 
         public List<EstatisticosAvlsSessoes> CarregarMotoristasVeiculosTempoReal()
@@ -574,9 +540,7 @@ namespace Dominio.Veiculos.Servicos.Aplicacao
                 { "codigoVeiculo", codigoVeiculo.ToString() }
             };
 
-            var retorno = _client.GetObject<string>("Veiculos/Consulta/BuscarHodometroVeiculo", parametros);
-
-            return retorno;
+            return _client.GetObject<string>("Veiculos/Consulta/BuscarHodometroVeiculo", parametros);
         }
 
         public IEnumerable<LinhaTabelaAtualInfo> CarregarLinhasOperacoesTempoRealSinoticoVeiculos()
@@ -605,9 +569,7 @@ namespace Dominio.Veiculos.Servicos.Aplicacao
                 {
                     try
                     {
-                        var linhas = cliente.GetListaObjeto<LinhaDE>("");
-
-                        return linhas;
+                        return cliente.GetListaObjeto<LinhaDE>("");
                     }
                     catch (Exception ex)
                     {

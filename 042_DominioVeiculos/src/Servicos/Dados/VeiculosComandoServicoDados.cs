@@ -54,8 +54,7 @@ namespace Dominio.Veiculos.Servicos.Dados
         {
             try
             {
-                bool result = _servicoComumBD.ManterFiltroUsuarioVeiculo(filtroComando);
-                return result;
+                return _servicoComumBD.ManterFiltroUsuarioVeiculo(filtroComando);
             }
             catch (Exception ex)
             {
@@ -71,9 +70,7 @@ namespace Dominio.Veiculos.Servicos.Dados
         {
             try
             {
-                IEnumerable<VeiculoAlarme> alarmesTratados = _servicoComumEventos.TratarAlarmeVeiculo(tratarAlarme);
-
-                return alarmesTratados;
+                return _servicoComumEventos.TratarAlarmeVeiculo(tratarAlarme);
             }
             catch (Exception ex)
             {
@@ -87,8 +84,7 @@ namespace Dominio.Veiculos.Servicos.Dados
         {
             try
             {
-                IEnumerable<VeiculoAlarme> alarmesTratados = _servicoComumEventos.EditarAlarmeVeiculo(editarAlarme);
-                return alarmesTratados;
+                return _servicoComumEventos.EditarAlarmeVeiculo(editarAlarme);
             }
             catch (Exception ex)
             {

@@ -55,8 +55,7 @@ namespace Dominio.Veiculos.Servicos.Dados
         public IEnumerable<VeiculoAlarme> EditarAlarmeVeiculo(EditarAlarmeComando comando)
         {
             // Edits are passed through without publishing any event.
-            var retorno = _servico.EditarAlarmeVeiculo(comando);
-            return retorno;
+            return _servico.EditarAlarmeVeiculo(comando);
         }
 
 

@@ -427,11 +427,9 @@ namespace Dominio.Veiculos.Servicos.Dados
         {
             try
             {
-                var vinculoConvocacaoAlarmes = this._servicoBD
+                return this._servicoBD
                                                     .CarregarPorODataQuery<VinculoConvocacaoAlarme>
                                                     (queryOptions);
-
-                return vinculoConvocacaoAlarmes;
             }
             catch (Exception ex)
             {
@@ -497,18 +495,18 @@ namespace Dominio.Veiculos.Servicos.Dados
             {
                 // Fetching Posterior first does not affect the result, because the merged list is
                 // sorted afterwards.
-                var r1 = CarregarHistoricoPorIntervalo(codigoVeiculo, dataBusca, quantidade, intevaloHorasPontosHistorico, CondicaoBuscaHistorico.Posterior, usarGMT, incluiData: true)
+                var historicos = CarregarHistoricoPorIntervalo(codigoVeiculo, dataBusca, quantidade, intevaloHorasPontosHistorico, CondicaoBuscaHistorico.Posterior, usarGMT, incluiData: true)
                     .Take(quantidade)
                     .ToList();
 
-                r1.AddRange(CarregarHistoricoPorIntervalo(codigoVeiculo, dataBusca, quantidade, intevaloHorasPontosHistorico, CondicaoBuscaHistorico.Anterior, usarGMT, incluiData: true)
+                historicos.AddRange(CarregarHistoricoPorIntervalo(codigoVeiculo, dataBusca, quantidade, intevaloHorasPontosHistorico, CondicaoBuscaHistorico.Anterior, usarGMT, incluiData: true)
                     .Take(quantidade));
 
                 // Anterior rows arrive newest first, so without this sort the result would not be
                 // in chronological order.
                 return usarGMT
-                    ? r1.OrderBy(r => r.DataHoraGMT).ToList<RastreamentoHistorico>()
-                    : r1.OrderBy(r => r.DataHora).ToList<RastreamentoHistorico>();
+                    ? historicos.OrderBy(r => r.DataHoraGMT).ToList<RastreamentoHistorico>()
+                    : historicos.OrderBy(r => r.DataHora).ToList<RastreamentoHistorico>();
             }
             catch (Exception ex)
             {
@@ -661,10 +659,9 @@ namespace Dominio.Veiculos.Servicos.Dados
         {
             try
             {
-                var entidades = this._servicoBD
+                return this._servicoBD
                                             .CarregarPorODataQuery<VeiculoAlarme>(
                                                 queryOptions);
-                return entidades;
             }
             catch (Exception ex)
             {
@@ -677,10 +674,9 @@ namespace Dominio.Veiculos.Servicos.Dados
         {   
             try
             {
-                var entidades = this._servicoBD
+                return this._servicoBD
                                             .CarregarPorODataQuery<VeiculoRastreamentoGeral>(
                                                 queryOptions);
-                return entidades;
             }
             catch (Exception ex)
             {
@@ -693,10 +689,9 @@ namespace Dominio.Veiculos.Servicos.Dados
         {
             try
             {
-                var entidades = this._servicoBD
+                return this._servicoBD
                                             .CarregarPorODataQuery<FiltroUsuarioVeiculo>
                                                 (queryOptions);
-                return entidades;
             }
             catch (Exception ex)
             {
@@ -769,11 +764,9 @@ namespace Dominio.Veiculos.Servicos.Dados
         {
             try
             {
-                var entidades = this._servicoBD
+                return this._servicoBD
                                             .CarregarPorODataQuery<TipoVeiculo>(
                                                 queryOptions);
-
-                return entidades;
             }
             catch (Exception ex)
             {
@@ -799,9 +792,7 @@ namespace Dominio.Veiculos.Servicos.Dados
         {
             try
             {
-                var entidades = this._servicoBD.CarregarPorODataQuery<RastreamentoHistorico>(queryOptions);
-
-                return entidades;
+                return this._servicoBD.CarregarPorODataQuery<RastreamentoHistorico>(queryOptions);
             }
             catch (Exception ex)
             {

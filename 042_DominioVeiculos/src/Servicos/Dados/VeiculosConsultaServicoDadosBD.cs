@@ -96,16 +96,13 @@ namespace Dominio.Veiculos.Servicos.Dados
         public IEnumerable<VeiculoATelemetriaMotorista> CarregarVeiculosAlarmesTelemetriaPorParametro(int codigoVeiculo, DateTime dtAte, int diasAnteriores, List<string> list)
         {
             var especificacao = VeiculosEspecificacao.CarregarVeiculosAlarmesTelemetriaPorVeiculoEData(codigoVeiculo,dtAte,diasAnteriores,list);
-            IEnumerable<VeiculoATelemetriaMotorista> listaRetorno = _servicoBD.CarregarPorEspecificacoes(especificacao, v => v.InformacoesDinamicas, v => v.Parametros).ToList();
-
-            return listaRetorno;
+            return _servicoBD.CarregarPorEspecificacoes(especificacao, v => v.InformacoesDinamicas, v => v.Parametros).ToList();
         }
 
         public VeiculoATelemetriaMotorista CarregarVeiculosAlarmesTelemetriaPorCodigoAlarme(int codigoAlarme)
         {
             // Null when no alarm has this code.
-            VeiculoATelemetriaMotorista v = _servicoBD.CarregarPorEspecificacoes(VeiculosEspecificacao.CarregarVeiculosAlarmesTelemetriaPorCodigoAlarme(codigoAlarme), x => x.Parametros, y => y.InformacoesDinamicas).FirstOrDefault();
-            return v;
+            return _servicoBD.CarregarPorEspecificacoes(VeiculosEspecificacao.CarregarVeiculosAlarmesTelemetriaPorCodigoAlarme(codigoAlarme), x => x.Parametros, y => y.InformacoesDinamicas).FirstOrDefault();
         }
     }
 }

@@ -151,15 +151,12 @@ namespace Dominio.Veiculos.Servicos.Dados
 
         public IEnumerable<VeiculoItemGrid> CarregarVeiculosParaGrid()
         {
-            var veiculos = _servico.CarregarVeiculosParaGrid();
-            return veiculos;
+            return _servico.CarregarVeiculosParaGrid();
         }
 
         public IEnumerable<VeiculoPeriodico> CarregarUltimosPeriodicos()
         {
-            var veiculos = _servico.CarregarUltimosPeriodicos();
-
-            return veiculos;
+            return _servico.CarregarUltimosPeriodicos();
         }
 
         /// <summary>
@@ -183,8 +180,7 @@ namespace Dominio.Veiculos.Servicos.Dados
 
         public IEnumerable<OperacaoVeiculoAlarmePendentes> CarregarVeiculosOperacoesAlarmesPendentes()
         {
-            var veiculos = _servico.CarregarVeiculosOperacoesAlarmesPendentes();
-            return veiculos;
+            return _servico.CarregarVeiculosOperacoesAlarmesPendentes();
         }
         public IEnumerable<OperacaoVeiculoAlarmePendentes> RecalcularTotalAlarmesPendentesReprocessamento(List<int> veiculos)
         {
@@ -296,8 +292,7 @@ namespace Dominio.Veiculos.Servicos.Dados
                     motorista = motoristasCache.FirstOrDefault(r => !string.IsNullOrWhiteSpace(r.Cracha) && r.Cracha.TrimStart('0') == cracha.FromHexToDec());
                     // RFID and registration number are only tried when no badge matched. Both must
                     // equal the argument exactly, and blank stored values are never matched.
-                    var retorno = motorista ?? (motoristasCache.FirstOrDefault(r => (!string.IsNullOrWhiteSpace(r.Rfid) && r.Rfid.Equals(cracha)) || (!string.IsNullOrWhiteSpace(r.Matricula) && r.Matricula.Equals(cracha))));
-                    return retorno;
+                    return motorista ?? (motoristasCache.FirstOrDefault(r => (!string.IsNullOrWhiteSpace(r.Rfid) && r.Rfid.Equals(cracha)) || (!string.IsNullOrWhiteSpace(r.Matricula) && r.Matricula.Equals(cracha))));
                 }
                 return null;
             }

@@ -69,7 +69,7 @@ namespace Dominio.VeiculosGenerico.Especificacao.Comandos
         /// </summary>
         public FiltroUsuarioVeiculo ToFiltroUsuarioVeiculo()
         {
-            var obj = new FiltroUsuarioVeiculo
+            return new FiltroUsuarioVeiculo
             {
                 Codigo = Codigo,
                 CodigoUsuario = CodigoUsuario,
@@ -86,8 +86,6 @@ namespace Dominio.VeiculosGenerico.Especificacao.Comandos
                 ZoomClicar = ZoomClicar,
                 QtdDeslize = QtdDeslize,
             };
-
-            return obj;
         }
         #endregion
 

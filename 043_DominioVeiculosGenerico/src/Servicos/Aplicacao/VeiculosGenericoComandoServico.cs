@@ -80,8 +80,7 @@ namespace Dominio.VeiculosGenerico.Servicos.Aplicacao
                 codigoUsuario);
 
             // A direct cast: a null or non-boolean reply throws here instead of returning false.
-            var sucesso = (bool)_client.PostObject<object>("VeiculosGenerico/Comando/EditarAlarmesVeiculo", comando);
-            return sucesso;
+            return (bool)_client.PostObject<object>("VeiculosGenerico/Comando/EditarAlarmesVeiculo", comando);
         }
 
         public bool TravarAlarmeVeiculo(int codigoAlarme)

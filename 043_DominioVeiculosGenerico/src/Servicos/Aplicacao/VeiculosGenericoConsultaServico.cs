@@ -126,8 +126,7 @@ namespace Dominio.VeiculosGenerico.Servicos.Aplicacao
             { 
                 var veiculos = CarregarVeiculosPeriodicosGrid();
                 var alarmes = _client.GetListaObjeto<AlarmeEvento>("VeiculosGenerico/Consulta/CarregarAlarmesTelemetria", null);
-                var filtros = new FiltrosDisponiveisVE(veiculos, alarmes, CarregarOperacoes());
-                return filtros;
+                return new FiltrosDisponiveisVE(veiculos, alarmes, CarregarOperacoes());
             }
             else
                 return filtrosDisponiveis;
@@ -194,9 +193,7 @@ namespace Dominio.VeiculosGenerico.Servicos.Aplicacao
             parametros["first"] = first.ToString();
             parametros["skip"] = skip.ToString();
 
-            var retorno = _client.GetListaObjeto<VeiculoATelemetriaMotorista>("VeiculosGenerico/Consulta/CarregarVeiculosAlarmesTelemetriaPaginado", parametros);
-
-            return retorno;
+            return _client.GetListaObjeto<VeiculoATelemetriaMotorista>("VeiculosGenerico/Consulta/CarregarVeiculosAlarmesTelemetriaPaginado", parametros);
 
 
         }
@@ -204,22 +201,17 @@ namespace Dominio.VeiculosGenerico.Servicos.Aplicacao
 
         public IEnumerable<VeiculoItemGrid> CarregarVeiculosPeriodicosGrid()
         {
-            var veiculoGrid = _servicoCache.CarregarVeiculosPeriodicosGrid();
-
-            return veiculoGrid;
+            return _servicoCache.CarregarVeiculosPeriodicosGrid();
         }
 
         public IEnumerable<VeiculoItemGrid> RecarregarVeiculosPeriodicosGrid()
         {
-            var grid = _servicoCache.RecarregarVeiculosPeriodicosGrid();
-            return grid;
+            return _servicoCache.RecarregarVeiculosPeriodicosGrid();
         }
 
         public VeiculoItemGrid CarregarVeiculoPeriodicoGrid(int codigoVeiculo)
         {
-            var veiculo = _servicoCache.CarregarVeiculoPeriodicoGrid(codigoVeiculo);
-
-            return veiculo;
+            return _servicoCache.CarregarVeiculoPeriodicoGrid(codigoVeiculo);
         }
 
         public List<Operacoes> CarregarOperacoes()
@@ -240,9 +232,7 @@ namespace Dominio.VeiculosGenerico.Servicos.Aplicacao
                 {"codigosOperacoesSelecionadas", operacoes }
             };
 
-            var listaAlarmeResumo = _client.GetListaObjeto<VeiculoAlarmeResumo>("VeiculosGenerico/Consulta/CarregarVeiculosAlarmesResumos", parametros);
-
-            return listaAlarmeResumo;
+            return _client.GetListaObjeto<VeiculoAlarmeResumo>("VeiculosGenerico/Consulta/CarregarVeiculosAlarmesResumos", parametros);
         }
 
         public FiltrosDisponiveisVE CarregarFiltrosDisponiveisVeiculos(List<int> operacoes)
@@ -255,8 +245,7 @@ namespace Dominio.VeiculosGenerico.Servicos.Aplicacao
                 var veiculos = CarregarVeiculosPeriodicosGrid();
                 var alarmes = _client.GetListaObjeto<AlarmeEvento>("VeiculosGenerico/Consulta/CarregarAlarmesTelemetria", null);
                 // The alarm list is narrowed to alarms whose operation code is in operacoes.
-                var filtros = new FiltrosDisponiveisVE(veiculos, alarmes.Where(al => operacoes.Contains(al.ObjetoAlarme.OperacaoTecnologia.Operacao.Codigo)), CarregarOperacoes());
-                return filtros;
+                return new FiltrosDisponiveisVE(veiculos, alarmes.Where(al => operacoes.Contains(al.ObjetoAlarme.OperacaoTecnologia.Operacao.Codigo)), CarregarOperacoes());
             }
             else
                 return filtrosDisponiveisVE;
@@ -264,9 +253,7 @@ namespace Dominio.VeiculosGenerico.Servicos.Aplicacao
         
         public IEnumerable<VeiculoItemGrid> CarregarVeiculosPeriodicosGrid(bool usarCache)
         {
-            var grid = _servicoCache.CarregarVeiculosPeriodicosGrid(usarCache);
-
-            return grid;
+            return _servicoCache.CarregarVeiculosPeriodicosGrid(usarCache);
         }
 
         public IEnumerable<OperacaoVeiculoAlarmePendentes> CarregarVeiculosOperacoesAlarmesPendentes() => _servicoCache.CarregarVeiculosOperacoesAlarmesPendentes();
@@ -280,9 +267,7 @@ namespace Dominio.VeiculosGenerico.Servicos.Aplicacao
                 { "codigoAlarme", codigoAlarme.ToString()},
             };
 
-            var veiculosAlarme = _client.GetObject<VeiculoAlarme>("VeiculosGenerico/Consulta/CarregarAlarmePlotagem", parametros);
-
-            return veiculosAlarme;
+            return _client.GetObject<VeiculoAlarme>("VeiculosGenerico/Consulta/CarregarAlarmePlotagem", parametros);
         }
 
         public VeiculoAlarme CarregarAlarmePorCodigoDetalhes(int codigoAlarme)
@@ -306,8 +291,7 @@ namespace Dominio.VeiculosGenerico.Servicos.Aplicacao
                 { "codigoEmpresa", codigoEmpresa.ToString() }
             };
 
-            var justificativa = _client.GetObject<ListaJustificativas>("VeiculosGenerico/Consulta/CarregarJustificativas", parametros);
-            return justificativa;
+            return _client.GetObject<ListaJustificativas>("VeiculosGenerico/Consulta/CarregarJustificativas", parametros);
         }
 
         public IEnumerable<HistoricoPonto> CarregarHistoricoAdicional(int codigoVeiculo, DateTime dataBusca, Enumeradores.CondicaoBuscaHistorico condicaoBuscaHistorico, int quantidade)
@@ -321,9 +305,7 @@ namespace Dominio.VeiculosGenerico.Servicos.Aplicacao
             };
 
             var retorno = _client.GetListaObjeto<RastreamentoHistorico>("VeiculosGenerico/Consulta/CarregarHistoricoAdicional", parametros);
-            var ret = retorno.MapearListaPara<HistoricoPonto>();
-
-            return ret;
+            return retorno.MapearListaPara<HistoricoPonto>();
         }
 
 
@@ -343,9 +325,7 @@ namespace Dominio.VeiculosGenerico.Servicos.Aplicacao
         {
             var parametros = new Dictionary<string, string>() { ["codigoVeiculo"] = codigoVeiculo.ToString() };
 
-            var tipoVeiculo = _client.GetObject<TipoVeiculo>("VeiculosGenerico/Consulta/CarregarTipoVeiculosPorCodigoVeiculo", parametros);
-
-            return tipoVeiculo;
+            return _client.GetObject<TipoVeiculo>("VeiculosGenerico/Consulta/CarregarTipoVeiculosPorCodigoVeiculo", parametros);
         }
 
         public void AtualizarVeiculoOrigemEventoPeriodico(TPontoPeriodico item) => _servicoCache.AtualizarVeiculoOrigemEventoPeriodico(item);
@@ -385,9 +365,7 @@ namespace Dominio.VeiculosGenerico.Servicos.Aplicacao
             };
 
             var retorno = _client.GetListaObjeto<RastreamentoHistorico>("VeiculosGenerico/Consulta/CarregarUltimosHistoricosPorQuantidade", parametros);
-            var ret = retorno.MapearListaPara<HistoricoPonto>();
-
-            return ret;
+            return retorno.MapearListaPara<HistoricoPonto>();
         }
 
         public List<HistoricoPonto> CarregarHistoricoPorData(int codigoVeiculo, DateTime dataInicio, DateTime dataFim)
@@ -400,9 +378,7 @@ namespace Dominio.VeiculosGenerico.Servicos.Aplicacao
 
             // Results are re-sorted locally by DataHoraGMT. The nullable cast puts records without
             // a date first.
-            var retorno = output.MapearListaPara<HistoricoPonto>().OrderBy(h => (DateTime?)h.DataHoraGMT).ToList();
-
-            return retorno;
+            return output.MapearListaPara<HistoricoPonto>().OrderBy(h => (DateTime?)h.DataHoraGMT).ToList();
         }
 
         /// <summary>
@@ -494,8 +470,7 @@ namespace Dominio.VeiculosGenerico.Servicos.Aplicacao
                 {"codigoOperacao", codigoOperacao.ToString()},
             };
 
-            var referencias = _client.GetObject<Referencias>("VeiculosGenerico/Consulta/CarregarReferenciasPorCodigoOperacao", parametros);
-            return referencias;
+            return _client.GetObject<Referencias>("VeiculosGenerico/Consulta/CarregarReferenciasPorCodigoOperacao", parametros);
         }
 
         public TipoReferenciaForma CarregarTipoReferenciaFormaPorCodigoDoTipo(int codigoTipoReferencia, Enumeradores.TipoReferencia tipoReferencia)
@@ -504,9 +479,7 @@ namespace Dominio.VeiculosGenerico.Servicos.Aplicacao
             parametros["codigoTipoReferencia"] = codigoTipoReferencia.ToString();
             parametros["tipoReferencia"] = tipoReferencia.ToString();
 
-            var tipoRefForma = _client.GetObject<TipoReferenciaForma>("VeiculosGenerico/Consulta/CarregarTipoReferenciaFormaPorCodigoDoTipo", parametros);
-
-            return tipoRefForma;
+            return _client.GetObject<TipoReferenciaForma>("VeiculosGenerico/Consulta/CarregarTipoReferenciaFormaPorCodigoDoTipo", parametros);
         }
 
         public void SetarAtualizacaoStatusComandosTempoReal(TStatusComandoTempoReal statusComandosTempoReal)
@@ -522,9 +495,7 @@ namespace Dominio.VeiculosGenerico.Servicos.Aplicacao
                 { "codigoEmpresa", codigoEmpresa.ToString()},
             };
 
-            var sensores = _client.GetObject<Sensores>("VeiculosGenerico/Consulta/CarregarSensoresPorEmpresa", parametros);
-
-            return sensores;
+            return _client.GetObject<Sensores>("VeiculosGenerico/Consulta/CarregarSensoresPorEmpresa", parametros);
         }
 
         public List<VeiculoManutencao> CarregarManutencaoVeiculo(List<int> codigosVeiculos)
@@ -550,9 +521,7 @@ namespace Dominio.VeiculosGenerico.Servicos.Aplicacao
                 { "codigoUsuario", codigoUsuario.ToString()}
             };
 
-            var setores = _client.GetListaObjeto<Setor>("VeiculosGenerico/Consulta/CarregarSetoresComCoordenadas", parametros);
-
-            return setores;
+            return _client.GetListaObjeto<Setor>("VeiculosGenerico/Consulta/CarregarSetoresComCoordenadas", parametros);
         }
 
         public IEnumerable<Setor> CarregarSetoresUsuario(int codigoUsuario)
@@ -562,9 +531,7 @@ namespace Dominio.VeiculosGenerico.Servicos.Aplicacao
                 { "codigoUsuario", codigoUsuario.ToString()}
             };
 
-            var setores = _client.GetListaObjeto<Setor>("VeiculosGenerico/Consulta/CarregarSetoresUsuario", parametros);
-
-            return setores;
+            return _client.GetListaObjeto<Setor>("VeiculosGenerico/Consulta/CarregarSetoresUsuario", parametros);
         }
 
         public IEnumerable<MacroSetor> CarregarMacroSetores(int codigoEmpresa)
@@ -605,9 +572,7 @@ namespace Dominio.VeiculosGenerico.Servicos.Aplicacao
                 { "codigoEmpresa", codigoEmpresa.ToString() }
             };
 
-            var refForma = _client.GetListaObjeto<ReferenciaForma>("VeiculosGenerico/Consulta/ConsultaReferencias", parametros);
-
-            return refForma;
+            return _client.GetListaObjeto<ReferenciaForma>("VeiculosGenerico/Consulta/ConsultaReferencias", parametros);
         }
 
         public IEnumerable<Passagens> CarregarPassagens(DateTime dataInicio, DateTime dataFim, int codigoUsuario, double lat, double lng, double raio)
@@ -623,9 +588,7 @@ namespace Dominio.VeiculosGenerico.Servicos.Aplicacao
 
             };
 
-            var output = _client.GetListaObjeto<Passagens>("VeiculosGenerico/Consulta/CarregarPassagens", parametros);
-
-            return output;
+            return _client.GetListaObjeto<Passagens>("VeiculosGenerico/Consulta/CarregarPassagens", parametros);
         }
 
         public IEnumerable<Passagens> CarregarPassagens(ConsultaPassagem consultaPassagem)
@@ -633,9 +596,7 @@ namespace Dominio.VeiculosGenerico.Servicos.Aplicacao
             var parametros = consultaPassagem;
             // The whole query object is sent as the POST body to the same route the GET overload
             // uses.
-            var output = _client.PostObject<IEnumerable<Passagens>, ConsultaPassagem>("VeiculosGenerico/Consulta/CarregarPassagens", parametros);
-
-            return output;
+            return _client.PostObject<IEnumerable<Passagens>, ConsultaPassagem>("VeiculosGenerico/Consulta/CarregarPassagens", parametros);
         }
 
         public DetalhesPassagem CarregarDetalhesPassagens(int codigoVeiculo, DateTime dataInicio, DateTime dataFim)
@@ -647,9 +608,7 @@ namespace Dominio.VeiculosGenerico.Servicos.Aplicacao
                 { "dataFim", string.Format("{0:u}",dataFim.ToUniversalTime()) }
             };
 
-            var output = _client.GetObject<DetalhesPassagem>("VeiculosGenerico/Consulta/CarregarDetalhesPassagens", parametros);
-
-            return output;
+            return _client.GetObject<DetalhesPassagem>("VeiculosGenerico/Consulta/CarregarDetalhesPassagens", parametros);
         }
 
         public PermissoesControlePassagem CarregarPermissoesControlePassagemTipoUsuario(int codigoTipoUsuario)
@@ -659,9 +618,7 @@ namespace Dominio.VeiculosGenerico.Servicos.Aplicacao
                 { "codigoTipoUsuario", codigoTipoUsuario.ToString() }
             };
 
-            var output = _client.GetObject<PermissoesControlePassagem>("VeiculosGenerico/Consulta/CarregarPermissoesControlePassagemTipoUsuario", parametros);
-
-            return output;
+            return _client.GetObject<PermissoesControlePassagem>("VeiculosGenerico/Consulta/CarregarPermissoesControlePassagemTipoUsuario", parametros);
         }
 
         public string CarregarSetorVeiculo(int veiculoid)
@@ -672,9 +629,7 @@ namespace Dominio.VeiculosGenerico.Servicos.Aplicacao
                 { "codigoVeiculo", veiculoid.ToString() }
             };
 
-            var output = _client.GetObject<string>("VeiculosGenerico/Consulta/CarregarSetorVeiculo", parametros);
-
-            return output;
+            return _client.GetObject<string>("VeiculosGenerico/Consulta/CarregarSetorVeiculo", parametros);
         }
 
         /// <summary>

@@ -318,7 +318,7 @@ namespace Dominio.VeiculosGenerico.Servicos.Aplicacao
                     // example, three rows with the same event and vehicle give three popups, each
                     // with Count 3. A joined vehicle with no last-alarm date gets the default
                     // date.
-                    var retorno = alarmesBuscarVeiculo
+                    return alarmesBuscarVeiculo
                         .Join(veiculos, v => v.CodigoVeiculo, t => t.CodigoVeiculo, (v, t) => new { v, t })
                         .GroupBy(a => new { a.v.CodigoAlarmeEvento, a.t.CodigoVeiculo }, a => a.v)
                         .SelectMany(g => g, (g, v1) => new { g, v1 })
@@ -333,8 +333,6 @@ namespace Dominio.VeiculosGenerico.Servicos.Aplicacao
                             Identificador = t1.Identificador,
                             Som = HelperAlarmeEvento.GetSom(a.g.Key.CodigoAlarmeEvento).Equals("T")
                         }).ToList();
-
-                    return retorno;
                 }
             }
             else
@@ -351,7 +349,7 @@ namespace Dominio.VeiculosGenerico.Servicos.Aplicacao
                 var alarmesBuscarVeiculo = alarmesResumo.Where(x => (codigoOperacao == null && x.CodigoVeiculo == codigoVeiculo && x.Critico.Equals("T")) || (codigoOperacao != null && x.CodigoVeiculo == codigoVeiculo && x.Critico.Equals("T") && codigoOperacao.Contains(x.CodigoOperacao)));
                 lock (_lock)
                 {
-                    var retorno = alarmesBuscarVeiculo.GroupBy(v => new { v.CodigoAlarmeEvento }).Select(g => new PopUpVeiculo()
+                    return alarmesBuscarVeiculo.GroupBy(v => new { v.CodigoAlarmeEvento }).Select(g => new PopUpVeiculo()
                     {
                         CodigoAlarmeEvento = g.Key.CodigoAlarmeEvento,
                         Count = g.Count(x => x.CodigoAlarme != 0),
@@ -362,8 +360,6 @@ namespace Dominio.VeiculosGenerico.Servicos.Aplicacao
                         Identificador = veiculo != null ? veiculo.Identificador : "",
                         Som = HelperAlarmeEvento.GetSom(g.Key.CodigoAlarmeEvento).Equals("T")
                     }).ToList();
-
-                    return retorno;
                 }
             }
             else
@@ -382,7 +378,7 @@ namespace Dominio.VeiculosGenerico.Servicos.Aplicacao
                 var alarmesBuscarVeiculo = alarmesResumo.Where(x => (codigoOperacao == null && x.CodigoVeiculo == codigoVeiculo && x.CodigoAlarmeEvento == codigoAlarmeEvento && x.Critico.Equals("T")) || (codigoOperacao != null && x.CodigoVeiculo == codigoVeiculo && x.CodigoAlarmeEvento == codigoAlarmeEvento && x.Critico.Equals("T") && codigoOperacao.Contains(x.CodigoOperacao)));
                 lock (_lock)
                 {
-                    var retorno = alarmesBuscarVeiculo.GroupBy(v => new { v.CodigoAlarmeEvento }).Select(g => new PopUpVeiculo()
+                    return alarmesBuscarVeiculo.GroupBy(v => new { v.CodigoAlarmeEvento }).Select(g => new PopUpVeiculo()
                     {
                         CodigoAlarmeEvento = g.Key.CodigoAlarmeEvento,
                         Count = g.Count(x => x.CodigoAlarme != 0),
@@ -393,7 +389,6 @@ namespace Dominio.VeiculosGenerico.Servicos.Aplicacao
                         Identificador = veiculo != null ? veiculo.Identificador : "",
                         Som = HelperAlarmeEvento.GetSom(g.Key.CodigoAlarmeEvento).Equals("T")
                     }).FirstOrDefault();
-                    return retorno;
                 }
             }
             else

@@ -42,8 +42,7 @@ namespace Dominio.VeiculosGenerico.Servicos.Dados
         {
             try
             {
-                var result = _servicoComumBD.ManterFiltroUsuarioVeiculo(filtroComando);
-                return result;
+                return _servicoComumBD.ManterFiltroUsuarioVeiculo(filtroComando);
             }
             catch (Exception ex)
             {

@@ -494,9 +494,8 @@ namespace Dominio.VeiculosGenerico.Servicos.Dados
                 // codigoVeiculo and dataBusca are bound as parameters, while quantidade is an int
                 // written straight into the SQL text. UNION gives no ordering guarantee, so the
                 // rows are sorted by DataHora here, oldest first, before returning.
-                IEnumerable<RastreamentoHistorico> listaRetorno = _repositoryDapper.GetList<RastreamentoHistorico>(sqlRetorno, new { codigoVeiculo, dataBusca }, true)
+                return _repositoryDapper.GetList<RastreamentoHistorico>(sqlRetorno, new { codigoVeiculo, dataBusca }, true)
                     .OrderBy(r => r.DataHora).ToList();
-                return listaRetorno;
             }
             catch (Exception ex)
             {

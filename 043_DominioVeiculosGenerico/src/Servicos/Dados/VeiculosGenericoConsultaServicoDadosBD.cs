@@ -12,9 +12,9 @@ namespace Dominio.VeiculosGenerico.Servicos.Dados {
             // Maximum number of rows read from the database for non-pending queries, taken from
             // the TotalMaximoAlarmes app setting. A missing, non-numeric or zero setting leaves
             // this at zero, which falls back to 30000.
-            int limitatorValue = 0;
-            int.TryParse(ConfigurationManager.AppSettings["TotalMaximoAlarmes"], out limitatorValue);
-            if (limitatorValue == 0) limitatorValue = 30000;
+            int totalMaximoAlarmes = 0;
+            int.TryParse(ConfigurationManager.AppSettings["TotalMaximoAlarmes"], out totalMaximoAlarmes);
+            if (totalMaximoAlarmes == 0) totalMaximoAlarmes = 30000;
 
             Dictionary<int, string> codigosAlarmes;
 
@@ -68,9 +68,9 @@ namespace Dominio.VeiculosGenerico.Servicos.Dados {
                     // to "F", and marks every result with Alertar "F".
                     if (maiorQue.Value) {
                         // The filters, the newest-first ordering (Codigo as tiebreaker) and
-                        // Take(limitatorValue) run in the database. The sort and paging then run
+                        // Take(totalMaximoAlarmes) run in the database. The sort and paging then run
                         // in memory on that subset. So a page comes from at most the
-                        // limitatorValue newest rows. For example, with a cap of 30000 and skip 0,
+                        // totalMaximoAlarmes newest rows. For example, with a cap of 30000 and skip 0,
                         // first 50, the 50 newest are picked from the 30000 newest rows.
                         codigosAlarmes = alarmeVeiculo
                             .Where(va => va.CodigoVeiculo == codigoVeiculo && status.Contains(va.Status) && va.DataHoraAlarme >= dataHora && va.Estornado.Equals("F") && codigosOperacoes.Contains(va.CodigoOperacao) && va.CodigoLinha == null)
@@ -83,7 +83,7 @@ namespace Dominio.VeiculosGenerico.Servicos.Dados {
                                 })
                             .OrderByDescending(r => r.DataHoraAlarme)
                             .ThenByDescending(r => r.Codigo)
-                            .Take(limitatorValue)
+                            .Take(totalMaximoAlarmes)
                             .ToList()
                             .Where(al => codigosOperacoes.Contains(al.CodigoOperacao) && !al.CodigoLinha.HasValue)
                             .OrderByDescending(r => r.DataHoraAlarme)
@@ -105,7 +105,7 @@ namespace Dominio.VeiculosGenerico.Servicos.Dados {
                                 })
                             .OrderByDescending(r => r.DataHoraAlarme)
                             .ThenByDescending(r => r.Codigo)
-                            .Take(limitatorValue)
+                            .Take(totalMaximoAlarmes)
                             .ToList()
                             .Where(al => codigosOperacoes.Contains(al.CodigoOperacao) && !al.CodigoLinha.HasValue)
                             .OrderByDescending(r => r.DataHoraAlarme)
@@ -130,7 +130,7 @@ namespace Dominio.VeiculosGenerico.Servicos.Dados {
                         .Select(x => new { x.Codigo, x.Alertar })
                         .ToDictionary(x => x.Codigo, y => y.Alertar);
                 } else {
-                    // With no time filter, non-pending queries still read at most limitatorValue
+                    // With no time filter, non-pending queries still read at most totalMaximoAlarmes
                     // rows, newest first, before sorting and paging in memory. Codigo breaks ties
                     // on DataHoraAlarme.
                     codigosAlarmes = alarmeVeiculo
@@ -144,7 +144,7 @@ namespace Dominio.VeiculosGenerico.Servicos.Dados {
                                   })
                            .OrderByDescending(r => r.DataHoraAlarme)
                            .ThenByDescending(r => r.Codigo)
-                           .Take(limitatorValue)
+                           .Take(totalMaximoAlarmes)
                            .ToList()
                            .Where(al => codigosOperacoes.Contains(al.CodigoOperacao) && !al.CodigoLinha.HasValue)
                            .OrderByDescending(r => r.DataHoraAlarme)

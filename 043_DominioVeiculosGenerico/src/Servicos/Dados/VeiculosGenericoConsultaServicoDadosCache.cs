@@ -92,21 +92,18 @@ namespace Dominio.VeiculosGenerico.Servicos.Dados
 
         public IEnumerable<VeiculoItemGrid> CarregarVeiculosParaGrid()
         {
-            var retorno = _servico.CarregarVeiculosParaGrid();
-            return retorno;
+            return _servico.CarregarVeiculosParaGrid();
         }
 
         public IEnumerable<VeiculoPeriodico> CarregarUltimosPeriodicos()
         {
-            var retorno = _servico.CarregarUltimosPeriodicos();
-            return retorno;
+            return _servico.CarregarUltimosPeriodicos();
         }
 
 
         public VeiculoItemGrid CarregarVeiculoComPeriodicos(int codigoVeiculo)
         {
-            var retorno = _servico.CarregarVeiculoComPeriodicos(codigoVeiculo);
-            return retorno;
+            return _servico.CarregarVeiculoComPeriodicos(codigoVeiculo);
         }
 
 

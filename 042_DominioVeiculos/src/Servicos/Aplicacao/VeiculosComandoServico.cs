@@ -40,16 +40,14 @@ namespace Dominio.Veiculos.Servicos.Aplicacao {
 
         public RespostaTratamentoAlarmeVeic TratarAlarmeVeiculo(List<int> codigosAlarmes, string status, int? codigoJustificativa, string observacao, int codigoUsuario) {
             TratarAlarmeComando tratarAlarmeComando = new TratarAlarmeComando(codigosAlarmes, status, codigoJustificativa, observacao, codigoUsuario);
-            var result = _client.PostObject<RespostaTratamentoAlarmeVeic, TratarAlarmeComando>("Veiculos/Comando/TratarAlarmesVeiculo", tratarAlarmeComando);
-            return result;
+            return _client.PostObject<RespostaTratamentoAlarmeVeic, TratarAlarmeComando>("Veiculos/Comando/TratarAlarmesVeiculo", tratarAlarmeComando);
         }
 
         public bool EditarAlarmeVeiculo(List<int> codigosAlarmes, string status, int? codigoJustificativa, string observacao, int codigoUsuario) {
             EditarAlarmeComando editarAlarmeComando = new EditarAlarmeComando(codigosAlarmes, status, codigoJustificativa, observacao, codigoUsuario);
             // Unlike the filter call, this cast requires the reply to already be a boxed bool; any
             // other type throws InvalidCastException.
-            bool result = (bool)_client.PostObject<object>("Veiculos/Comando/EditarAlarmesVeiculo", editarAlarmeComando);
-            return result;
+            return (bool)_client.PostObject<object>("Veiculos/Comando/EditarAlarmesVeiculo", editarAlarmeComando);
         }
 
         public bool TravarAlarmeVeiculo(int codigoAlarme) {

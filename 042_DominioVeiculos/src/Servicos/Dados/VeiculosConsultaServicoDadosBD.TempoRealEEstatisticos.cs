@@ -62,9 +62,7 @@ namespace Dominio.Veiculos.Servicos.Dados
                                  AND LT.CANCELADO = 'F'
                                  AND LTT.CODIGO_LINHA IS NOT NULL";
 
-            var linhaTabelaAtual = _repositoryDapper.GetList<LinhaTabelaAtualInfo>(query).ToList();
-
-            return linhaTabelaAtual;
+            return _repositoryDapper.GetList<LinhaTabelaAtualInfo>(query).ToList();
         }
 
         #region Informações Estatísticas

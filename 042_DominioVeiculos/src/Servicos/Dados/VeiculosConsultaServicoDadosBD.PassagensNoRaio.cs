@@ -45,12 +45,12 @@ namespace Dominio.Veiculos.Servicos.Dados
 
             var listaPontosVeiculosAgrupada = historicosEncontrados.GroupBy(x => x.CodigoVeiculo);
             //funcao para adicionar itens ao dicionario
-            foreach (var g_x in listaPontosVeiculosAgrupada)
+            foreach (var grupoVeiculo in listaPontosVeiculosAgrupada)
             {
                 // Each vehicle gets its own bag holding a copy of its in-circle points, used as
                 // the lookup source for neighbouring points.
-                ConcurrentBag<HistoricoPassagem> listAsc = new ConcurrentBag<HistoricoPassagem>(g_x.CloneList());
-                DATABASE_VEICULO.AddOrUpdate(new KeyDictionary() { Asc = true, CodigoVeiculo = g_x.Key },
+                ConcurrentBag<HistoricoPassagem> listAsc = new ConcurrentBag<HistoricoPassagem>(grupoVeiculo.CloneList());
+                DATABASE_VEICULO.AddOrUpdate(new KeyDictionary() { Asc = true, CodigoVeiculo = grupoVeiculo.Key },
                     listAsc, (key, value) => listAsc);
             }
             HelperControlePassagem helper = new HelperControlePassagem();
@@ -65,14 +65,14 @@ namespace Dominio.Veiculos.Servicos.Dados
                     {
                         // If no entry matches the vehicle, FirstOrDefault yields a default pair
                         // whose Value is null.
-                        List<HistoricoPassagem> antes = ConsultaPontosDepois(h.CodigoVeiculo, h.DataHora.Value, consultaPassagem, DATABASE_VEICULO.FirstOrDefault(x => x.Key.CodigoVeiculo == h.CodigoVeiculo).Value);
-                        List<HistoricoPassagem> depois = ConsultaPontosAntes(h.CodigoVeiculo, h.DataHora.Value, consultaPassagem, DATABASE_VEICULO.FirstOrDefault(x => x.Key.CodigoVeiculo == h.CodigoVeiculo).Value).ToList();
-                        depois.AddRange(antes);
-                        depois.Add(h);
+                        List<HistoricoPassagem> depois = ConsultaPontosDepois(h.CodigoVeiculo, h.DataHora.Value, consultaPassagem, DATABASE_VEICULO.FirstOrDefault(x => x.Key.CodigoVeiculo == h.CodigoVeiculo).Value);
+                        List<HistoricoPassagem> antes = ConsultaPontosAntes(h.CodigoVeiculo, h.DataHora.Value, consultaPassagem, DATABASE_VEICULO.FirstOrDefault(x => x.Key.CodigoVeiculo == h.CodigoVeiculo).Value).ToList();
+                        antes.AddRange(depois);
+                        antes.Add(h);
                         // The two lookups and the point itself are concatenated, so the passage is
                         // re-sorted by time here.
-                        passagens.Add(new Passagens() { Veiculo = h.CodigoVeiculo, Historico = new List<HistoricoPassagem>(depois.OrderBy(x => x.DataHora)) });
-                        helper.Add(depois);
+                        passagens.Add(new Passagens() { Veiculo = h.CodigoVeiculo, Historico = new List<HistoricoPassagem>(antes.OrderBy(x => x.DataHora)) });
+                        helper.Add(antes);
                     }
                     catch (Exception e)
                     {

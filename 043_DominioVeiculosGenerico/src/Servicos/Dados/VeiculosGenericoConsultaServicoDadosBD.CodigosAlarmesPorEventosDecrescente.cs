@@ -22,7 +22,7 @@ namespace Dominio.VeiculosGenerico.Servicos.Dados
 {
     public partial class VeiculosGenericoConsultaServicoDadosBD : IVeiculosGenericoConsultaServicoDados, IDisposable
     {
-        #region SGO-2860
+        #region Códigos de alarmes por eventos
 
         /// <summary>
         /// Returns a page of the vehicle's alarm codes, each mapped to an alert flag. When the
@@ -276,6 +276,6 @@ namespace Dominio.VeiculosGenerico.Servicos.Dados
 
         }
 
-        #endregion SGO-2860
+        #endregion Códigos de alarmes por eventos
     }
 }

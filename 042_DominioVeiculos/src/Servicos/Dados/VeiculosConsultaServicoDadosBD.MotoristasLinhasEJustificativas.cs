@@ -145,9 +145,7 @@ namespace Dominio.Veiculos.Servicos.Dados
 
         public TipoVeiculo CarregarTiposVeiculosPorCodigo(int codigoTipoVeiculo)
         {
-            TipoVeiculo tipoVeiculo = _servicoBD.CarregarPorCodigo<TipoVeiculo>(codigoTipoVeiculo);
-
-            return tipoVeiculo;
+            return _servicoBD.CarregarPorCodigo<TipoVeiculo>(codigoTipoVeiculo);
         }
 
         public IEnumerable<RastreamentoHistorico> CarregarUltimosHistoricosPorQuantidade(int codigoVeiculo, int quantidade)
@@ -213,8 +211,7 @@ namespace Dominio.Veiculos.Servicos.Dados
             var configuracao = _servicoBD.CarregarTodos<ConfiguracaoApp>(x => x.ConfiguracaoAppVinculacao).FirstOrDefault(x => x.NomeAplicativo.Equals(MnmonicoAplicacao.SinoticoVeiculos.Descricao()) && x.CodigoEmpresa == codigoEmpresa);
             if (configuracao != null)
             {
-                var vinculacao = configuracao.ConfiguracaoAppVinculacao.FirstOrDefault(x => x.Identificador.Equals(nomeVinculacao.Descricao()));
-                return vinculacao;
+                return configuracao.ConfiguracaoAppVinculacao.FirstOrDefault(x => x.Identificador.Equals(nomeVinculacao.Descricao()));
             }
             else
                 return null;

@@ -96,9 +96,7 @@ namespace Dominio.Veiculos.Servicos.Dados
         {
             var especificacao = VeiculosEspecificacao.CarregarLinhasPorCodigos(codigos);
 
-            var veiculosLinhas = _servicoBD.CarregarPorEspecificacoes(especificacao);
-
-            return veiculosLinhas;
+            return _servicoBD.CarregarPorEspecificacoes(especificacao);
         }
 
         public IEnumerable<MotoristaTabVert> CarregarMotoristaTabelaVertical(int codigoEmpresa)
@@ -138,10 +136,10 @@ namespace Dominio.Veiculos.Servicos.Dados
                     CodigoTabela = tabelaRe.CodigoTabelaVertical,
                 };
 
-                var campoChave = tabelaRe.ConfiguracaoAppTabelaCampo.First(x => x.TipoCampoChaveRetorno == 2);
+                var campoChave = tabelaRe.ConfiguracaoAppTabelaCampo.First(x => x.TipoCampoChaveRetorno == (int)TipoCampoChaveRetorno.Chave);
                 configuracao.CodigosChave[campoChave.CodigoCampoTabelaVertical] = campoChave.TipoCampoTabelaVertical;
 
-                Dictionary<int, int> campos = tabelaRe.ConfiguracaoAppTabelaCampo.Where(x => x.TipoCampoChaveRetorno == 1).ToDictionary(x => x.CodigoCampoTabelaVertical, x => x.TipoCampoTabelaVertical);
+                Dictionary<int, int> campos = tabelaRe.ConfiguracaoAppTabelaCampo.Where(x => x.TipoCampoChaveRetorno == (int)TipoCampoChaveRetorno.Retorno).ToDictionary(x => x.CodigoCampoTabelaVertical, x => x.TipoCampoTabelaVertical);
                 configuracao.CodigosRetorno = campos;
 
                 configuracao.ConfTabela = tabelaRe;

@@ -80,12 +80,12 @@ namespace Dominio.Veiculos.Servicos.Dados
                 .Where(x => x.Status.Equals("P") && x.TotalRastreamentoGeral.HasValue)
                 .GroupBy(x => x.CodigoVeiculo);
             
-            var query2 = query.Select(r => new { CodigoVeiculo = r.Key, TotalRastreamentoGeral = r.Sum(x => x.TotalRastreamentoGeral.Value) }).ToList();
+            var totaisPorVeiculo = query.Select(r => new { CodigoVeiculo = r.Key, TotalRastreamentoGeral = r.Sum(x => x.TotalRastreamentoGeral.Value) }).ToList();
 
             // Results are rebuilt as VeiculoAlarmeResumo holding only the vehicle code and the
             // summed total. All other fields are left at their defaults.
-            if (query2 != null && query2.Count > 0)
-                return query2.Select(r => new VeiculoAlarmeResumo
+            if (totaisPorVeiculo != null && totaisPorVeiculo.Count > 0)
+                return totaisPorVeiculo.Select(r => new VeiculoAlarmeResumo
                 {
                     CodigoVeiculo = r.CodigoVeiculo,
                     TotalRastreamentoGeral = r.TotalRastreamentoGeral
@@ -105,10 +105,10 @@ namespace Dominio.Veiculos.Servicos.Dados
                                         codigosOperacoes.Contains(x.CodigoOperacao))
                 .GroupBy(x => x.CodigoVeiculo);
 
-            var query2 = query.Select(r => new { CodigoVeiculo = r.Key, TotalRastreamentoGeral = r.Sum(x => x.TotalRastreamentoGeral.Value) }).ToList();
+            var totaisPorVeiculo = query.Select(r => new { CodigoVeiculo = r.Key, TotalRastreamentoGeral = r.Sum(x => x.TotalRastreamentoGeral.Value) }).ToList();
 
-            if (query2 != null && query2.Count > 0)
-                return query2.Select(r => new VeiculoAlarmeResumo
+            if (totaisPorVeiculo != null && totaisPorVeiculo.Count > 0)
+                return totaisPorVeiculo.Select(r => new VeiculoAlarmeResumo
                 {
                     CodigoVeiculo = r.CodigoVeiculo,
                     TotalRastreamentoGeral = r.TotalRastreamentoGeral
@@ -251,8 +251,7 @@ namespace Dominio.Veiculos.Servicos.Dados
         public IEnumerable<AlarmeEventoSom> CarregarSonsAlarmes()
         {
             // The sounds are returned as given by CarregarTodos, without being materialized here.
-            var sons = _servicoBD.CarregarTodos<AlarmeEventoSom>();
-            return sons;
+            return _servicoBD.CarregarTodos<AlarmeEventoSom>();
         }
 
         #endregion

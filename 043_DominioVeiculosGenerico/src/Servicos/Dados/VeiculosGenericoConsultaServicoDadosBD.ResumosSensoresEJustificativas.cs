@@ -41,11 +41,11 @@ namespace Dominio.VeiculosGenerico.Servicos.Dados
         public IEnumerable<OperacaoVeiculoAlarmeResumo> CarregarVeiculosAlarmesResumo()
         {
             // At most 30000 rows are read, so any pending summaries beyond that are not returned.
-            var CarregarVeiculosAlarmesResumo = _servicoBD.CarregarTodos<OperacaoVeiculoAlarmeResumo>().AsQueryable().Take(30000).ToList();
+            var resumos = _servicoBD.CarregarTodos<OperacaoVeiculoAlarmeResumo>().AsQueryable().Take(30000).ToList();
             // Reaching exactly the cap is taken to mean more rows may exist, and that case is
             // logged as an error; the truncated list is still returned.
-            if (CarregarVeiculosAlarmesResumo.Count == 30000) Logger.Error(new Exception("Existem 30.000 ou mais alarmes pendentes na tabela OP_VEICULOS_ALARMES_RESUMO"));
-            return CarregarVeiculosAlarmesResumo;
+            if (resumos.Count == 30000) Logger.Error(new Exception("Existem 30.000 ou mais alarmes pendentes na tabela OP_VEICULOS_ALARMES_RESUMO"));
+            return resumos;
         }
 
         public Dictionary<int, AlarmeEventoCache> CarregarDescricaoAlarmeEvento()
@@ -91,15 +91,13 @@ namespace Dominio.VeiculosGenerico.Servicos.Dados
             IQueryable<VeiculoAlarme> veiculoAlarmeQuery = _servicoBD.CarregarTodos<VeiculoAlarme>().AsQueryable();
             // The query is returned without being materialized, so it runs only when the caller
             // enumerates it, and the repository must still be usable at that time.
-            IQueryable<UltimaDataAlarmeVeiculo> dadosRetornar = veiculoAlarmeQuery
+            return veiculoAlarmeQuery
                 .Where(va => codigosAlarmes.Contains(va.Codigo))
                 .Select(va => new UltimaDataAlarmeVeiculo
                 {
                     CodigoVeiculo = va.CodigoVeiculo,
                     UltimaAtualizacao = va.DataHoraAlarme.Value
                 });
-
-            return dadosRetornar;
         }
 
         public IEnumerable<RastreamentoHistorico> CarregarUltimosHistoricosPorQuantidade(int codigoVeiculo, int quantidade)
@@ -226,8 +224,7 @@ namespace Dominio.VeiculosGenerico.Servicos.Dados
             if (app != null)
             {
                 // busca o codigo de vinculacao com o identificador passado para a funcao
-                var vinculacao = app.ConfiguracaoAppVinculacao.FirstOrDefault(x => x.Identificador.Equals(nomeVinculacao.Descricao()));
-                return vinculacao;
+                return app.ConfiguracaoAppVinculacao.FirstOrDefault(x => x.Identificador.Equals(nomeVinculacao.Descricao()));
             }
             return null;
         }
