@@ -14,8 +14,7 @@ namespace Aplicacao.Geral
         {
             // Uses the static AutoMapper configuration, so a map from the runtime type of entrada
             // to TRetorno must already be registered or the call throws.
-            var map = Mapper.Map<TRetorno>(entrada);
-            return map;
+            return Mapper.Map<TRetorno>(entrada);
         }
 
         /// <summary>
@@ -27,8 +26,7 @@ namespace Aplicacao.Geral
         {
             // Maps the whole sequence in one call; each element needs a registered map from its
             // runtime type to TRetorno.
-            var map = Mapper.Map<IEnumerable<TRetorno>>(itensEntrada);
-            return map;
+            return Mapper.Map<IEnumerable<TRetorno>>(itensEntrada);
         }
     }
 }

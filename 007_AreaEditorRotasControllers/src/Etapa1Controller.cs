@@ -49,9 +49,7 @@ namespace Area.EditorRotas.Controllers
         public string CarregarVeiculosSetor(int codigoSetor, DateTime data)
         {
             var lista = _servicoConsulta.CarregarVeiculosSetor(codigoSetor, data);
-            var retorno = lista.ToJson();
-
-            return retorno;
+            return lista.ToJson();
         }
 
         [HttpGet]
@@ -59,9 +57,7 @@ namespace Area.EditorRotas.Controllers
         {
             var usuarioAtual = System.Web.Security.Membership.GetUser() as UsuarioMembership;
             var lista = _servicoConsulta.CarregarTodosVeiculos(usuarioAtual.CodigoEmpresa);
-            var retorno = lista.ToJson();
-
-            return retorno;
+            return lista.ToJson();
         }
 
         [HttpGet]

@@ -51,8 +51,7 @@ namespace Area.Autenticador.Tasks
 
         private List<EventoLoginSumarizado> BuscarEventosLoginParaSumarizacao()
         {
-            var _eventos = _servico.BuscarEventosLoginSumParaContabilizacao().ToList();
-            return _eventos;
+            return _servico.BuscarEventosLoginSumParaContabilizacao().ToList();
         }
 
         private bool Salvar(List<UsuarioAcesso> acessosUsuarios)

@@ -46,8 +46,7 @@ namespace Area.Autenticador.Tasks
 
         private List<EventoLogin> BuscarEventosLoginParaSumarizacao()
         {
-            var _eventos = _servico.BuscarEventosLoginParaSumarizacao().ToList();
-            return _eventos;
+            return _servico.BuscarEventosLoginParaSumarizacao().ToList();
         }
         private bool Salvar(List<EventoLoginSumarizado> eventosSumarizados)
         {

@@ -144,8 +144,7 @@ namespace Area.CadastroFormas.Controllers
                     veiculos.AddRange(veiculoOV);
                 }
             }
-            var jsonRetorno = veiculos.ToJson();
-            return jsonRetorno;
+            return veiculos.ToJson();
         }
 
         [HttpGet]

@@ -113,9 +113,7 @@ namespace Area.DemandaTarefa.Controllers
                     demandasAcesso.Add(demanda);
 
             //Converte a lista de demandas no json do grid
-            var result = CarregarGrid(demandasAcesso.ToList());
-
-            return result;
+            return CarregarGrid(demandasAcesso.ToList());
         }
 
         /// <summary>
@@ -139,9 +137,7 @@ namespace Area.DemandaTarefa.Controllers
             var demandas = resultado.Where(d => usuario.NivelAcessoBairros.Select(x => x.CodigoBairro).Contains(d.CodigoBairro)).ToList();
 
             //Converte a lista de demandas no json do grid
-            var retorno = CarregarGrid(demandas.ToList());
-
-            return retorno;
+            return CarregarGrid(demandas.ToList());
         }
 
         [HttpGet]
@@ -159,9 +155,7 @@ namespace Area.DemandaTarefa.Controllers
             var demandas = resultado.Where(d => usuario.NivelAcessoBairros.Select(x => x.CodigoBairro).Contains(d.CodigoBairro)).ToList();
 
             //Converte a lista de demandas no json do grid
-            var retorno = CarregarGrid(demandas.ToList());
-
-            return retorno;
+            return CarregarGrid(demandas.ToList());
         }
 
         [HttpGet]
@@ -181,9 +175,7 @@ namespace Area.DemandaTarefa.Controllers
             var demandas = resultado.Where(d => usuario.NivelAcessoBairros.Select(x => x.CodigoBairro).Contains(d.CodigoBairro)).ToList();
 
             //Converte a lista de demandas no json do grid
-            var retorno = CarregarGrid(demandas.ToList());
-
-            return retorno;
+            return CarregarGrid(demandas.ToList());
         }
 
         public string CarregarGrid(List<GridDemanda> demandas)
@@ -846,9 +838,7 @@ namespace Area.DemandaTarefa.Controllers
 
         public static TimeSpan processaInfoPontoParado(Dominio.DemandaTarefa.ObjetoValor.Historico ponto, Dominio.DemandaTarefa.ObjetoValor.Historico proximoPonto)
         {
-            var diff = proximoPonto.DataHora.Value - ponto.DataHora.Value;
-
-            return diff;
+            return proximoPonto.DataHora.Value - ponto.DataHora.Value;
         }
 
         public string CarregarDemandasPorEntidade(int codigoGrupo, string tipoForma)

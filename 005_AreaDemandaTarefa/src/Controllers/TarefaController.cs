@@ -96,8 +96,7 @@ namespace Area.DemandaTarefa.Controllers
                     listFiltro.Add(tarefa);
             }
 
-            string retorno = CarregarGrid(listFiltro.ToList());
-            return retorno;
+            return CarregarGrid(listFiltro.ToList());
         }
 
         [HttpGet]
@@ -120,8 +119,7 @@ namespace Area.DemandaTarefa.Controllers
                     tarefas.Add(tarefa);
             }
 
-            string retorno = CarregarGrid(tarefas.ToList());
-            return retorno;
+            return CarregarGrid(tarefas.ToList());
         }
 
         [HttpGet]
@@ -136,8 +134,7 @@ namespace Area.DemandaTarefa.Controllers
                     tarefas.Add(tarefa);
             }
 
-            string retorno = CarregarGrid(tarefas.ToList());
-            return retorno;
+            return CarregarGrid(tarefas.ToList());
         }
 
         [HttpGet]
@@ -146,8 +143,7 @@ namespace Area.DemandaTarefa.Controllers
             var usuario = Membership.GetUser() as UsuarioMembership;
             var tarefas = codigos.Split(',').Select(x => Convert.ToInt32(x)).ToList();
             var result = _servico.CarregarGridTarefaPorCodigos(usuario.CodigoEmpresa, tarefas);
-            string retorno = CarregarGrid(result?.Where(d => usuario.NivelAcessoBairros.Select(x => x.CodigoBairro).Contains(d.CodigoBairro)).ToList());
-            return retorno;
+            return CarregarGrid(result?.Where(d => usuario.NivelAcessoBairros.Select(x => x.CodigoBairro).Contains(d.CodigoBairro)).ToList());
         }
 
         public string CarregarGrid(List<GridTarefa> tarefas)
@@ -437,8 +433,7 @@ namespace Area.DemandaTarefa.Controllers
             if (equipes != null)
                 bairroEdicao.Equipes = equipes.ToList();
 
-            var retorno = bairroEdicao.ToJson();
-            return retorno;
+            return bairroEdicao.ToJson();
         }
 
         public string CarregarDetalhesBairro(int codigoBairro, int codigoRegiao)
@@ -655,8 +650,8 @@ namespace Area.DemandaTarefa.Controllers
             {
                 System.IO.Directory.CreateDirectory(pathLogoUsuario);
             }
-            string path1 = System.IO.Path.Combine(pathLogoUsuario, "logo.png");
-            logo.SaveAs(path1);
+            string caminhoLogo = System.IO.Path.Combine(pathLogoUsuario, "logo.png");
+            logo.SaveAs(caminhoLogo);
 
             return new RespostaComando()
             {

@@ -120,72 +120,63 @@ namespace Area.EditorRotas.Controllers.Api
         [ActionName("CarregarSetores")]
         public IEnumerable<SetorDescricao> CarregarSetores(int codigoUsuario)
         {
-            var setor = _servico.CarregarSetores(codigoUsuario);
-            return setor;
+            return _servico.CarregarSetores(codigoUsuario);
         }
 
         [HttpGet]
         [ActionName("CarregarNovaRota")]
         public GridEditorRotas CarregarNovaRota(int codigoRota)
         {
-            var resultado = _servico.CarregarNovaRota(codigoRota);
-            return resultado;
+            return _servico.CarregarNovaRota(codigoRota);
         }
 
         [HttpGet]
         [ActionName("CarregarSetoresRealizados")]
         public SetorRealizado CarregarSetoresRealizados(int codigoSetor)
         {
-            var resultado = _servico.CarregarSetoresRealizados(codigoSetor);
-            return resultado;
+            return _servico.CarregarSetoresRealizados(codigoSetor);
         }
 
         [HttpGet]
         [ActionName("CarregarRotasTrechosInstrucoes")]
         public IEnumerable<RotasTrechosInstrucoes> CarregarRotasTrechosInstrucoes()
         {
-            var resultado = _servico.CarregarRotasTrechosInstrucoes();
-            return resultado;
+            return _servico.CarregarRotasTrechosInstrucoes();
         }
 
         [HttpGet]
         [ActionName("CarregarSetorRotaHorarioTemp")]
         public IEnumerable<SetorRotaHorarioTemp> CarregarSetorRotaHorarioTemp(int codigoRota)
         {
-            var resultado = _servico.CarregarSetorRotaHorarioTemp(codigoRota);
-            return resultado;
+            return _servico.CarregarSetorRotaHorarioTemp(codigoRota);
         }
 
         [HttpGet]
         [ActionName("CarregarAgendaSetor")]
         public PeriodoVisitaAgendaDto CarregarAgendaSetor(int codigoSetor, int codigoRota, bool rotasTemp)
         {
-            var resultado = _servico.CarregarAgendaSetor(codigoSetor,codigoRota,rotasTemp);
-            return resultado;
+            return _servico.CarregarAgendaSetor(codigoSetor,codigoRota,rotasTemp);
         }
 
         [HttpPost]
         [ActionName("CarregarSetoresUsuarioFiltrada")]
         public ResultGrid<IEnumerable<GridEditorRotas>> CarregarSetoresUsuarioFiltrada(FilterItens filtro)
         {
-            var resultado = _servico.CarregarSetoresUsuarioFiltrada(filtro);
-            return resultado;
+            return _servico.CarregarSetoresUsuarioFiltrada(filtro);
         }
 
         [HttpGet]
         [ActionName("CarregarPermissaoUsuarioSetor")]
         public bool CarregarPermissaoUsuarioSetor(int codigoUsuario, int codigoSetor)
         {
-            var resultado = _servico.CarregarPermissaoUsuarioSetor(codigoUsuario,codigoSetor);
-            return resultado;
+            return _servico.CarregarPermissaoUsuarioSetor(codigoUsuario,codigoSetor);
         }
 
         [HttpGet]
         [ActionName("CarregarItemGridEditorRotas")]
         public GridEditorRotas CarregarItemGridEditorRotas(int codigoUsuario, int codigoRota, bool rotasTemp)
         {
-            var resultado = _servico.CarregarItemGridEditorRotas(codigoUsuario,codigoRota,rotasTemp);
-            return resultado;
+            return _servico.CarregarItemGridEditorRotas(codigoUsuario,codigoRota,rotasTemp);
         }
 
         [HttpGet]

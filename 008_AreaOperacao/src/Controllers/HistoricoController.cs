@@ -301,8 +301,7 @@ namespace Area.Operacao.Controllers
         private List<HistoricoModel> BuscarPorPeriodo_Historico(int pVeiculo, DateTime pDe, DateTime pAte, double pDistanciaLimite, TimeSpan extraTempo)
         {
             var listaHistorico = _servico.CarregarHistoricoPorDataEReferencia(pVeiculo, pDe, pAte, extraTempo, pDe);
-            var listagem = listaHistorico.processaListaHistorico2Model(pDistanciaLimite);
-            return listagem;
+            return listaHistorico.processaListaHistorico2Model(pDistanciaLimite);
         }
 
         public string ContextoPorFcv(int pFcv, int terminalInicial, int terminalFinal)

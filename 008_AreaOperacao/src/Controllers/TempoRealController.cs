@@ -136,13 +136,11 @@ namespace Area.Operacao.Controllers
 
                     if (status.Equals(StatusFCV.Finalizada))
                     {
-                        var result = EnviarFiltroFinalizados(connectionId, terminais, linhas, linhasOrigens, veiculos, tabelas, tiposAlarmes, statusFCV, statusAlarme, filtrosViewModel.DataFinalizado, motoristas, operacoes, estadosFCVFinalizada, indice, quantidade, ordernar);
-                        return result;
+                        return EnviarFiltroFinalizados(connectionId, terminais, linhas, linhasOrigens, veiculos, tabelas, tiposAlarmes, statusFCV, statusAlarme, filtrosViewModel.DataFinalizado, motoristas, operacoes, estadosFCVFinalizada, indice, quantidade, ordernar);
                     }
                     else
                     {
-                        var result = EnviarFiltro(connectionId, terminais, linhas, linhasOrigens, veiculos, tabelas, tiposAlarmes, statusFCV, statusAlarme, motoristas, operacoes, estadosFCVAtiva, estadosFCVInativa, ordernar);
-                        return result;
+                        return EnviarFiltro(connectionId, terminais, linhas, linhasOrigens, veiculos, tabelas, tiposAlarmes, statusFCV, statusAlarme, motoristas, operacoes, estadosFCVAtiva, estadosFCVInativa, ordernar);
                     }
                 }
                 return string.Empty;

@@ -36,8 +36,8 @@ namespace Area.Operacao.Ioc
       Dominio.Operacao.Tasks.ReciclarLogElmahTask.CreateInstance(24, System.IO.Path.Combine(System.Web.Hosting.HostingEnvironment.ApplicationPhysicalPath ?? "", "App_Data"));
 
 
-      // The connector is only built here; bridge2 is not stored or used later in this method.
-      BridgeConector bridge2 = new RalriLio.Processo.BridgeConector(operacoesRalriLioCache, operacoesDados, redis,_rabbitmq);
+      // The connector is only built here; it is not stored or used later in this method.
+      BridgeConector conector = new RalriLio.Processo.BridgeConector(operacoesRalriLioCache, operacoesDados, redis,_rabbitmq);
 
 
       return containerAtual;

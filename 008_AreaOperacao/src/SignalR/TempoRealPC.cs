@@ -59,7 +59,7 @@ namespace Area.Operacao.SignalR
                 }
                 else if (objeto.TipoSolicitacao == "4")
                 {
-                    string connectionIdAntigo = (string)(objeto.Conteudo.ToString());
+                    string connectionIdAntigo = objeto.Conteudo.ToString();
                     UsuarioSignalR usuarioSignalR = UsersOnline.Instance(TipoPersistenteConnection.TempoReal).Remove(connectionIdAntigo);
                     UsersOnline.Instance(TipoPersistenteConnection.TempoReal).Add(connectionId, usuarioSignalR);
                 }

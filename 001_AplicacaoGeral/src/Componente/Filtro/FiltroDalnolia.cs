@@ -173,8 +173,7 @@ namespace Aplicacao.Geral.Componente.Filtro
 
             // A null value becomes "", so every null row produces one empty entry. Values are
             // compared as strings, so 10 sorts before 9.
-            var list = (List<string>)(items.Select(x => (propertyInfo.GetValue(x, null)!= null)? propertyInfo.GetValue(x,null).ToString():"")).Distinct().OrderBy(it => it).ToList();
-            return list;
+            return items.Select(x => (propertyInfo.GetValue(x, null)!= null)? propertyInfo.GetValue(x,null).ToString():"").Distinct().OrderBy(it => it).ToList();
         }
 
     }

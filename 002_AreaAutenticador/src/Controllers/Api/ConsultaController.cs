@@ -35,8 +35,7 @@ namespace Area.Autenticador.Controllers.Api
         [HttpGet]
         public IEnumerable<AplicativoDalnolia> CarregarUsuarioAplicativos(int codigoUsuario)
         {
-            var consulta = _servico.CarregarAplicativosDalnolia(codigoUsuario);
-            return consulta;
+            return _servico.CarregarAplicativosDalnolia(codigoUsuario);
         }
 
         [ActionName("CarregarUsuarios")]
@@ -59,8 +58,7 @@ namespace Area.Autenticador.Controllers.Api
         [HttpGet]
         public UsuarioAutenticador CarregarUsuarioPorCodigo(int codigoUsuario)
         {
-            var consulta = _servico.CarregarUsuarioPorCodigo(codigoUsuario);
-            return consulta;
+            return _servico.CarregarUsuarioPorCodigo(codigoUsuario);
         }
 
         [ActionName("CarregarEmpresas")]
@@ -131,8 +129,7 @@ namespace Area.Autenticador.Controllers.Api
         [HttpGet]
         public VinculoUsuarioAplicativo CarregarGuidPorAplicativo(int codigoUsuario, int codigoAplicativo)
         {
-            var consulta = _servico.CarregarGuidPorAplicativo(codigoUsuario, codigoAplicativo);
-            return consulta;
+            return _servico.CarregarGuidPorAplicativo(codigoUsuario, codigoAplicativo);
         }
 
         [ActionName("CarregarUsuarioAutenticadorPorGuid")]
@@ -147,8 +144,7 @@ namespace Area.Autenticador.Controllers.Api
         [HttpGet]
         public AcessosUsuarioOV CarregarAplicativosUsuarioPorPasta(int codigoPasta)
         {
-            var consulta = _servico.CarregarAplicativosUsuarioPorPasta(codigoPasta);
-            return consulta;
+            return _servico.CarregarAplicativosUsuarioPorPasta(codigoPasta);
         }
 
         [ActionName("CarregarVinculoUsuarioPorCodigos")]
@@ -209,8 +205,7 @@ namespace Area.Autenticador.Controllers.Api
         [HttpGet]
         public IEnumerable<UsuarioLinhas> CarregarLinhasPorUsuario(int codigoUsuario, int codigoVinculacao) 
         { 
-            var consulta = ((IAutenticadorConsultaServicoDadosBDCache)_servico).CarregarLinhasPorUsuario(codigoUsuario, codigoVinculacao);
-            return consulta;
+            return ((IAutenticadorConsultaServicoDadosBDCache)_servico).CarregarLinhasPorUsuario(codigoUsuario, codigoVinculacao);
         }
 
         [ActionName("CarregarPermissoesPorTipoUsuario")]

@@ -37,18 +37,14 @@ namespace Area.CadastroFormas.Controllers.Api
             var bolFormaDefinida = Convert.ToBoolean(formaDefinida);
             var codigoEntidade = Convert.ToInt32(entidade);
 
-            var forma = _servico.ConsultarFormasFiltro(codigoEmpresa, descricao, codigoEntidade, bolReferenciaDefinida, bolFormaDefinida, null);
-
-            return forma;
+            return _servico.ConsultarFormasFiltro(codigoEmpresa, descricao, codigoEntidade, bolReferenciaDefinida, bolFormaDefinida, null);
         }
 
         [HttpGet]
         [ActionName("CarregarFormas")]
         public IEnumerable<FormaOV> CarregarFormas(int codigoEmpresa)
         {
-            var forma = _servico.CarregarFormas(codigoEmpresa);
-
-            return forma;
+            return _servico.CarregarFormas(codigoEmpresa);
         }
 
         [HttpGet]
@@ -78,9 +74,7 @@ namespace Area.CadastroFormas.Controllers.Api
         public FormaOV CarregarFormasCodigo(int codigoEmpresa, string codigo)
         {
             var codigoDescricaoTemp = Convert.ToInt32(codigo);
-            var forma = _servico.CarregarFormasCodigo(codigoEmpresa, codigoDescricaoTemp);
-
-            return forma;
+            return _servico.CarregarFormasCodigo(codigoEmpresa, codigoDescricaoTemp);
         }
 
         [HttpGet]

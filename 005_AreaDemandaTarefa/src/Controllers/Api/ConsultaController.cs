@@ -35,27 +35,21 @@ namespace Area.DemandaTarefa.Controllers.Api
         [ActionName("CarregarUsuarioPorEmpresa")]
         public IEnumerable<Fiscal> CarregarUsuarioPorEmpresa(int codigoEmpresa)
         {
-            IEnumerable<Fiscal> retorno = _servico.CarregarUsuarioPorEmpresa(codigoEmpresa);
-
-            return retorno;
+            return _servico.CarregarUsuarioPorEmpresa(codigoEmpresa);
         }
 
         [HttpGet]
         [ActionName("CarregarNivelAcesso")]
         public IEnumerable<NivelAcessoBairro> CarregarNivelAcesso(int codigoEmpresa, int codigoUsuario)
         {
-            IEnumerable<NivelAcessoBairro> retorno = _servico.CarregarNivelAcesso(codigoEmpresa, codigoUsuario);
-
-            return retorno;
+            return _servico.CarregarNivelAcesso(codigoEmpresa, codigoUsuario);
         }
 
         [HttpGet]
         [ActionName("CarregarEmpresas")]
         public IEnumerable<Empresa> CarregarEmpresas()
         {
-            IEnumerable<Empresa> retorno = _servico.CarregarEmpresas();
-
-            return retorno;
+            return _servico.CarregarEmpresas();
         }
 
         [HttpGet]
@@ -69,126 +63,98 @@ namespace Area.DemandaTarefa.Controllers.Api
         [ActionName("CarregarMacroSetores")]
         public IEnumerable<MacroSetor> CarregarMacroSetores(int codigoEmpresa)
         {
-            IEnumerable<MacroSetor> retorno = _servico.CarregarMacroSetores(codigoEmpresa);
-
-            return retorno;
+            return _servico.CarregarMacroSetores(codigoEmpresa);
         }
 
         [HttpGet]
         [ActionName("CarregarRegioes")]
         public IEnumerable<Regiao> CarregarRegioes(int codigoEmpresa)
         {
-            IEnumerable<Regiao> retorno = _servico.CarregarRegioes(codigoEmpresa);
-
-            return retorno;
+            return _servico.CarregarRegioes(codigoEmpresa);
         }
 
         [HttpGet]
         [ActionName("CarregarSetores")]
         public IEnumerable<Setor> CarregarSetores(int codigoEmpresa)
         {
-            IEnumerable<Setor> retorno = _servico.CarregarSetores(codigoEmpresa);
-
-            return retorno;
+            return _servico.CarregarSetores(codigoEmpresa);
         }
 
         [HttpGet]
         [ActionName("CarregarBairros")]
         public IEnumerable<Bairro> CarregarBairros(int codigoEmpresa)
         {
-            IEnumerable<Bairro> retorno = _servico.CarregarBairros(codigoEmpresa);
-
-            return retorno;
+            return _servico.CarregarBairros(codigoEmpresa);
         }
 
         [HttpGet]
         [ActionName("CarregarMacroSetoresEmCache")]
         public IEnumerable<MacroSetor> CarregarMacroSetoresEmCache(int codigoEmpresa)
         {
-            IEnumerable<MacroSetor> retorno = _servico.CarregarMacroSetoresEmCache(codigoEmpresa);
-
-            return retorno;
+            return _servico.CarregarMacroSetoresEmCache(codigoEmpresa);
         }
 
         [HttpGet]
         [ActionName("CarregarRegioesEmCache")]
         public IEnumerable<Regiao> CarregarRegioesEmCache(int codigoEmpresa)
         {
-            IEnumerable<Regiao> retorno = _servico.CarregarRegioesEmCache(codigoEmpresa);
-
-            return retorno;
+            return _servico.CarregarRegioesEmCache(codigoEmpresa);
         }
 
         [HttpGet]
         [ActionName("CarregarSetoresEmCache")]
         public IEnumerable<Setor> CarregarSetoresEmCache(int codigoEmpresa)
         {
-            IEnumerable<Setor> retorno = _servico.CarregarSetoresEmCache(codigoEmpresa);
-
-            return retorno;
+            return _servico.CarregarSetoresEmCache(codigoEmpresa);
         }
 
         [HttpGet]
         [ActionName("CarregarBairrosEmCache")]
         public IEnumerable<Bairro> CarregarBairrosEmCache(int codigoEmpresa)
         {
-            IEnumerable<Bairro> retorno = _servico.CarregarBairrosEmCache(codigoEmpresa);
-
-            return retorno;
+            return _servico.CarregarBairrosEmCache(codigoEmpresa);
         }
 
         [HttpGet]
         [ActionName("CarregarFiscaisEmCache")]
         public IEnumerable<Fiscal> CarregarFiscaisEmCache(int codigoEmpresa)
         {
-            IEnumerable<Fiscal> retorno = _servico.CarregarFiscaisEmCache(codigoEmpresa);
-
-            return retorno;
+            return _servico.CarregarFiscaisEmCache(codigoEmpresa);
         }
 
         [HttpGet]
         [ActionName("CarregarEquipesEmCache")]
         public IEnumerable<Equipe> CarregarEquipesEmCache(int codigoEmpresa)
         {
-            IEnumerable<Equipe> retorno = _servico.CarregarEquipesEmCache(codigoEmpresa);
-
-            return retorno;
+            return _servico.CarregarEquipesEmCache(codigoEmpresa);
         }
 
         [HttpGet]
         [ActionName("CarregarTiposServicosEmCache")]
         public IEnumerable<TipoServico> CarregarTiposServicosEmCache(int codigoEmpresa)
         {
-            IEnumerable<TipoServico> retorno = _servico.CarregarTiposServicosEmCache(codigoEmpresa);
-
-            return retorno;
+            return _servico.CarregarTiposServicosEmCache(codigoEmpresa);
         }
 
         [HttpGet]
         [ActionName("CarregarSubTiposServicosEmCache")]
         public IEnumerable<SubTipoServico> CarregarSubTiposServicosEmCache(int codigoEmpresa)
         {
-            IEnumerable<SubTipoServico> retorno = _servico.CarregarSubTiposServicosEmCache(codigoEmpresa);
-
-            return retorno;
+            return _servico.CarregarSubTiposServicosEmCache(codigoEmpresa);
         }
 
         [HttpGet]
         [ActionName("CarregarUnidadesMedidaEmCache")]
         public IEnumerable<Medidas> CarregarUnidadesMedidaEmCache(int codigoEmpresa)
         {
-            IEnumerable<Medidas> retorno = _servico.CarregarMedidasEmCache(codigoEmpresa);
-
-            return retorno;
+            return _servico.CarregarMedidasEmCache(codigoEmpresa);
         }
 
         [HttpGet]
         [ActionName("CarregarTiposFiscaisEmCache")]
         public IEnumerable<TipoFiscal> CarregarTiposFiscaisEmCache(int codigoEmpresa)
         {
-            IEnumerable<TipoFiscal> retorno = _servico.CarregarTiposFiscaisEmCache(codigoEmpresa);
-
-            return retorno;
+            return _servico.CarregarTiposFiscaisEmCache(codigoEmpresa);
         }
 
  
@@ -196,72 +162,56 @@ namespace Area.DemandaTarefa.Controllers.Api
         [ActionName("CarregarDemandas")]
         public IEnumerable<GridDemanda> CarregarDemandas(int codigoEmpresa)
         {
-            IEnumerable<GridDemanda> retorno = _servico.CarregarDemandas(codigoEmpresa);
-
-            return retorno;
+            return _servico.CarregarDemandas(codigoEmpresa);
         }
 
         [HttpGet]
         [ActionName("CarregarDemandasPorDataAbertura")]
         public IEnumerable<GridDemanda> CarregarDemandasPorDataAbertura(int codigoEmpresa, DateTime dataInicial, DateTime dataFinal)
         {
-            IEnumerable<GridDemanda> retorno = _servico.CarregarDemandasPorDataAbertura(codigoEmpresa, dataInicial, dataFinal);
-
-            return retorno;
+            return _servico.CarregarDemandasPorDataAbertura(codigoEmpresa, dataInicial, dataFinal);
         }
 
         [HttpGet]
         [ActionName("CarregarDemandasPorDataTermino")]
         public IEnumerable<GridDemanda> CarregarDemandasPorDataTermino(int codigoEmpresa, DateTime dataInicial, DateTime dataFinal)
         {
-            IEnumerable<GridDemanda> retorno = _servico.CarregarDemandasPorDataTermino(codigoEmpresa, dataInicial, dataFinal);
-
-            return retorno;
+            return _servico.CarregarDemandasPorDataTermino(codigoEmpresa, dataInicial, dataFinal);
         }
 
         [HttpGet]
         [ActionName("CarregarDetalheDemanda")]
         public DetalheDemanda CarregarDetalheDemanda(int codigoDemanda)
         {
-            DetalheDemanda detalheDemanda = _servico.CarregarDetalheDemanda(codigoDemanda);
-
-            return detalheDemanda;
+            return _servico.CarregarDetalheDemanda(codigoDemanda);
         }
 
         [HttpGet]
         [ActionName("CarregarFotosDemanda")]
         public IEnumerable<DemandaApontamentoFoto> CarregarFotosDemanda(int codigoDemanda, int codigoEmpresa)
         {
-            IEnumerable<DemandaApontamentoFoto> retorno = _servico.CarregarFotosDemanda(codigoDemanda, codigoEmpresa);
-
-            return retorno;
+            return _servico.CarregarFotosDemanda(codigoDemanda, codigoEmpresa);
         }
 
         [HttpGet]
         [ActionName("CarregarFotosTarefa")]
         public IEnumerable<TarefaApontamentoFoto> CarregarFotosTarefa(int codigoTarefa, int codigoEmpresa)
         {
-            IEnumerable<TarefaApontamentoFoto> retorno = _servico.CarregarFotosTarefa(codigoTarefa, codigoEmpresa);
-
-            return retorno;
+            return _servico.CarregarFotosTarefa(codigoTarefa, codigoEmpresa);
         }
          
         [HttpGet]
         [ActionName("CarregarDemandasPorBairro")]
         public IEnumerable<DemandaEdicao> CarregarDemandasPorBairro(int codigoBairro, int codigoEmpresa)
         {
-            var retorno = _servico.CarregarDemandasPorBairro(codigoBairro, codigoEmpresa);
-
-            return retorno;
+            return _servico.CarregarDemandasPorBairro(codigoBairro, codigoEmpresa);
         }
 
         [HttpGet]
         [ActionName("CarregarTarefasPorBairro")]
         public IEnumerable<Tarefa> CarregarTarefasPorBairro(int codigoBairro)
         {
-            IEnumerable<Tarefa> retorno = _servico.CarregarTarefasPorBairro(codigoBairro);
-
-            return retorno;
+            return _servico.CarregarTarefasPorBairro(codigoBairro);
         }
 
 
@@ -269,54 +219,42 @@ namespace Area.DemandaTarefa.Controllers.Api
         [ActionName("CarregarTarefasPorBairros")]
         public IEnumerable<Tarefa> CarregarTarefasPorBairros(string codigoBairro, int codigoRegiao)
         {
-            IEnumerable<Tarefa> retorno = _servico.CarregarTarefasPorBairros(codigoBairro.Split(',').Select(x => int.Parse(x)).ToList(), codigoRegiao);
-
-            return retorno;
+            return _servico.CarregarTarefasPorBairros(codigoBairro.Split(',').Select(x => int.Parse(x)).ToList(), codigoRegiao);
         }
 
         [HttpGet]
         [ActionName("CarregarTarefas")]
         public IEnumerable<GridTarefa> CarregarTarefas(int codigoEmpresa)
         {
-            IEnumerable<GridTarefa> retorno = _servico.CarregarTarefas(codigoEmpresa);
-
-            return retorno;
+            return _servico.CarregarTarefas(codigoEmpresa);
         }
 
         [HttpGet]
         [ActionName("CarregarTarefasPorPeriodo")]
         public IEnumerable<GridTarefa> CarregarTarefasPorPeriodo(int codigoEmpresa, DateTime dataInicial, DateTime dataFinal)
         {
-            IEnumerable<GridTarefa> retorno = _servico.CarregarTarefasPorPeriodo(codigoEmpresa, dataInicial, dataFinal);
-
-            return retorno;
+            return _servico.CarregarTarefasPorPeriodo(codigoEmpresa, dataInicial, dataFinal);
         }
 
         [HttpGet]
         [ActionName("CarregarTarefasPorPeriodoFim")]
         public IEnumerable<GridTarefa> CarregarTarefasPorPeriodoFim(int codigoEmpresa, DateTime dataInicial, DateTime dataFinal)
         {
-            IEnumerable<GridTarefa> retorno = _servico.CarregarTarefasPorPeriodoFim(codigoEmpresa, dataInicial, dataFinal);
-
-            return retorno;
+            return _servico.CarregarTarefasPorPeriodoFim(codigoEmpresa, dataInicial, dataFinal);
         }
 
         [HttpGet]
         [ActionName("CarregarGridTarefaPorCodigo")]
         public GridTarefa CarregarGridTarefaPorCodigo(int codigoTarefa, int codigoEmpresa)
         {
-            GridTarefa gridTarefa = _servico.CarregarGridTarefaPorCodigo(codigoTarefa, codigoEmpresa);
-
-            return gridTarefa;
+            return _servico.CarregarGridTarefaPorCodigo(codigoTarefa, codigoEmpresa);
         }
 
         [HttpGet]
         [ActionName("CarregarGridDemandaPorCodigo")]
         public GridDemanda CarregarGridDemandaPorCodigo(int codigoDemanda, int codigoEmpresa)
         {
-            GridDemanda gridDemanda = _servico.CarregarGridDemandaPorCodigo(codigoDemanda, codigoEmpresa);
-
-            return gridDemanda;
+            return _servico.CarregarGridDemandaPorCodigo(codigoDemanda, codigoEmpresa);
         }
 
         [HttpGet]
@@ -489,135 +427,105 @@ namespace Area.DemandaTarefa.Controllers.Api
         [ActionName("CarregarVinculacao_MacroSetor_Regiao")]
         public IEnumerable<Regiao> CarregarVinculacao_MacroSetor_Regiao(int codigoEmpresa, int codigoGrupoPai)
         {
-            IEnumerable<Regiao> retorno = _servico.CarregarVinculacao_MacroSetor_Regiao(codigoEmpresa, codigoGrupoPai);
-
-            return retorno;
+            return _servico.CarregarVinculacao_MacroSetor_Regiao(codigoEmpresa, codigoGrupoPai);
         }
 
         [HttpGet]
         [ActionName("CarregarVinculacao_Regiao_Setor")]
         public IEnumerable<Setor> CarregarVinculacao_Regiao_Setor(int codigoEmpresa, int codigoGrupoPai)
         {
-            IEnumerable<Setor> retorno = _servico.CarregarVinculacao_Regiao_Setor(codigoEmpresa, codigoGrupoPai);
-
-            return retorno;
+            return _servico.CarregarVinculacao_Regiao_Setor(codigoEmpresa, codigoGrupoPai);
         }
 
         [HttpGet]
         [ActionName("CarregarVinculacao_Setor_Bairro")]
         public IEnumerable<Bairro> CarregarVinculacao_Setor_Bairro(int codigoEmpresa, int codigoGrupoPai)
         {
-            IEnumerable<Bairro> retorno = _servico.CarregarVinculacao_Setor_Bairro(codigoEmpresa, codigoGrupoPai);
-
-            return retorno;
+            return _servico.CarregarVinculacao_Setor_Bairro(codigoEmpresa, codigoGrupoPai);
         }
 
         [HttpGet]
         [ActionName("CarregarVinculacao_TipoServico_SubTipoServico")]
         public IEnumerable<SubTipoServico> CarregarVinculacao_TipoServico_SubTipoServico(int codigoEmpresa, int codigoGrupoPai)
         {
-            IEnumerable<SubTipoServico> retorno = _servico.CarregarVinculacao_TipoServico_SubTipoServico(codigoEmpresa, codigoGrupoPai);
-
-            return retorno;
+            return _servico.CarregarVinculacao_TipoServico_SubTipoServico(codigoEmpresa, codigoGrupoPai);
         }
 
         [HttpGet]
         [ActionName("CarregarVinculacao_TipoServico_Medidas")]
         public IEnumerable<Medidas> CarregarVinculacao_TipoServico_Medidas(int codigoEmpresa, int codigoGrupoPai)
         {
-            IEnumerable<Medidas> retorno = _servico.CarregarVinculacao_TipoServico_Medidas(codigoEmpresa, codigoGrupoPai);
-
-            return retorno;
+            return _servico.CarregarVinculacao_TipoServico_Medidas(codigoEmpresa, codigoGrupoPai);
         }
 
         [HttpGet]
         [ActionName("CarregarVinculacao_Bairro_Fiscal")]
         public IEnumerable<Fiscal> CarregarVinculacao_Bairro_Fiscal(int codigoEmpresa, int codigoGrupoPai)
         {
-            IEnumerable<Fiscal> retorno = _servico.CarregarVinculacao_Bairro_Fiscal(codigoEmpresa, codigoGrupoPai);
-
-            return retorno;
+            return _servico.CarregarVinculacao_Bairro_Fiscal(codigoEmpresa, codigoGrupoPai);
         }
 
         [HttpGet]
         [ActionName("CarregarVinculacao_Fiscal_Bairro")]
         public IEnumerable<Bairro> CarregarVinculacao_Fiscal_Bairro(int codigoEmpresa, int codigoGrupoPai)
         {
-            IEnumerable<Bairro> retorno = _servico.CarregarVinculacao_Fiscal_Bairro(codigoEmpresa, codigoGrupoPai);
-
-            return retorno;
+            return _servico.CarregarVinculacao_Fiscal_Bairro(codigoEmpresa, codigoGrupoPai);
         }
 
         [HttpGet]
         [ActionName("CarregarVinculacao_Bairro_Equipe")]
         public IEnumerable<Equipe> CarregarVinculacao_Bairro_Equipe(int codigoEmpresa, int codigoGrupoPai)
         {
-            IEnumerable<Equipe> retorno = _servico.CarregarVinculacao_Bairro_Equipe(codigoEmpresa, codigoGrupoPai);
-
-            return retorno;
+            return _servico.CarregarVinculacao_Bairro_Equipe(codigoEmpresa, codigoGrupoPai);
         }
 
         [HttpGet]
         [ActionName("CarregarVinculacao_Equipe_Fiscal")]
         public IEnumerable<Fiscal> CarregarVinculacao_Equipe_Fiscal(int codigoEmpresa, int codigoGrupoPai)
         {
-            IEnumerable<Fiscal> retorno = _servico.CarregarVinculacao_Equipe_Fiscal(codigoEmpresa, codigoGrupoPai);
-
-            return retorno;
+            return _servico.CarregarVinculacao_Equipe_Fiscal(codigoEmpresa, codigoGrupoPai);
         }
 
         [HttpGet]
         [ActionName("CarregarDetalheTarefa")]
         public DetalheTarefa CarregarDetalheTarefa(int codigoApontamento, int codigoEmpresa)
         {
-            DetalheTarefa retorno = _servico.CarregarDetalheTarefa(codigoApontamento, codigoEmpresa);
-
-            return retorno;
+            return _servico.CarregarDetalheTarefa(codigoApontamento, codigoEmpresa);
         }
 
         [HttpGet]
         [ActionName("CarregarLogotipoEmpresa")]
         public LogotipoEmpresa CarregarLogotipoEmpresa(int codigoEmpresa)
         {
-            var retorno = _servico.CarregarLogotipoEmpresa(codigoEmpresa);
-
-            return retorno;
+            return _servico.CarregarLogotipoEmpresa(codigoEmpresa);
         }
 
         [HttpGet]
         [ActionName("CarregarApontamentosTarefa")]
         public TarefaApontamentos CarregarApontamentosTarefa(int codigoTarefa, int codigoSetor)
         {
-            var retorno = _servico.CarregarApontamentosTarefa(codigoTarefa, codigoSetor);
-
-            return retorno;
+            return _servico.CarregarApontamentosTarefa(codigoTarefa, codigoSetor);
         }
 
         [HttpGet]
         [ActionName("CarregarApontamentosTarefa")]
         public IEnumerable<TarefaApontamento> CarregarApontamentosTarefa(int codigoTarefa)
         {
-            var retorno = _servico.CarregarApontamentosTarefa(codigoTarefa);
-
-            return retorno;
+            return _servico.CarregarApontamentosTarefa(codigoTarefa);
         }
 
         [HttpGet]
         [ActionName("CarregarHistoricoAlteracoesTarefa")]
         public IEnumerable<HistoricoAlteracoesDemandaTarefa> CarregarHistoricoAlteracoesTarefa(int codigoTarefa, int codigoEmpresa)
         {
-            var retorno = _servico.CarregarHistoricoAlteracoesTarefa(codigoTarefa, codigoEmpresa);
-
-            return retorno;
+            return _servico.CarregarHistoricoAlteracoesTarefa(codigoTarefa, codigoEmpresa);
         }
 
         [HttpGet]
         [ActionName("CarregarHistoricoAlteracoesDemanda")]
         public IEnumerable<HistoricoAlteracoesDemandaTarefa> CarregarHistoricoAlteracoesDemanda(int codigoDemanda, int codigoEmpresa)
         {
-            var retorno = _servico.CarregarHistoricoAlteracoesDemanda(codigoDemanda, codigoEmpresa);
-
-            return retorno;
+            return _servico.CarregarHistoricoAlteracoesDemanda(codigoDemanda, codigoEmpresa);
         }
 
         [HttpGet]
@@ -626,9 +534,7 @@ namespace Area.DemandaTarefa.Controllers.Api
         {
             var lDemandas = listaDemandas.Split(',').Where(x => !string.IsNullOrEmpty(x)).Select(x => int.Parse(x)).ToList();
 
-            var relatorioDemandasExcel = _servico.CarregarRelatorioDemandasExcel(codigoEmpresa, lDemandas);
-
-            return relatorioDemandasExcel;
+            return _servico.CarregarRelatorioDemandasExcel(codigoEmpresa, lDemandas);
         }
 
         [HttpGet]
@@ -754,18 +660,14 @@ namespace Area.DemandaTarefa.Controllers.Api
         public IEnumerable<RelatorioTarefaExcel> RelatorioTarefaExcel(int codigoEmpresa, string listaTarefas)
         {
             var lTarefas = listaTarefas.Split(',').Where(x => !string.IsNullOrEmpty(x)).Select(x => int.Parse(x)).ToList();
-            var relatorioTarefasExcel = _servico.CarregarRelatorioTarefaExcel(codigoEmpresa, lTarefas);
-
-            return relatorioTarefasExcel;
+            return _servico.CarregarRelatorioTarefaExcel(codigoEmpresa, lTarefas);
         }
 
         [HttpGet]
         [ActionName("CarregarVeiculosEmpresa")]
         public IEnumerable<Veiculo> CarregarVeiculosEmpresa(int codigoEmpresa)
         {
-            var lista = _servico.CarregarVeiculosEmpresa(codigoEmpresa);
-
-            return lista;
+            return _servico.CarregarVeiculosEmpresa(codigoEmpresa);
         }
 
 
@@ -773,9 +675,7 @@ namespace Area.DemandaTarefa.Controllers.Api
         [ActionName("CarregarFormaPorEntidade")]
         public FormaColeta CarregarFormaPorEntidade(int codigoGrupo)
         {
-            var forma = _servico.CarregarFormaPorEntidade(codigoGrupo);
-
-            return forma;
+            return _servico.CarregarFormaPorEntidade(codigoGrupo);
         }
 
 
@@ -783,18 +683,14 @@ namespace Area.DemandaTarefa.Controllers.Api
         [ActionName("CarregarUltimaPosicaoVeiculo")]
         public VeiculoPosicao CarregarUltimaPosicaoVeiculo(int codigoVeiculo)
         {
-            var posicao = _servico.CarregarVeiculoUltimaPosicaoStatus(codigoVeiculo);
-
-            return posicao;
+            return _servico.CarregarVeiculoUltimaPosicaoStatus(codigoVeiculo);
         }
 
         [HttpGet]
         [ActionName("CarregarIconeVeiculo")]
         public VeiculoIcone CarregarIconeVeiculo(int codigoTipo)
         {
-            var icone = _servico.CarregarIconeVeiculo(codigoTipo);
-
-            return icone;
+            return _servico.CarregarIconeVeiculo(codigoTipo);
         }
 
         [HttpGet]
@@ -809,9 +705,7 @@ namespace Area.DemandaTarefa.Controllers.Api
                     codigos.Add(Convert.ToInt32(item));
             }
 
-            var posicoes = _servico.CarregarUltimaPosicaoListaVeiculos(codigos);
-
-            return posicoes;
+            return _servico.CarregarUltimaPosicaoListaVeiculos(codigos);
         }
 
 
@@ -819,18 +713,14 @@ namespace Area.DemandaTarefa.Controllers.Api
         [ActionName("CarregarListaFormasPorEntidades")]
         public IEnumerable<FormaColeta> CarregarListaFormasPorEntidades(List<int> codigos)
         {
-            var lista = _servico.CarregarListaFormasPorEntidades(codigos);
-
-            return lista;
+            return _servico.CarregarListaFormasPorEntidades(codigos);
         }
 
         [HttpGet]
         [ActionName("CarregarHistoricoVeiculo")]
         public IEnumerable<RastreamentoHistorico> CarregarHistoricoVeiculo(int codigoVeiculo, DateTime horaHistorico)
         {
-            var historico = _servico.CarregarHistoricoVeiculo(codigoVeiculo, horaHistorico, null);
-
-            return historico;
+            return _servico.CarregarHistoricoVeiculo(codigoVeiculo, horaHistorico, null);
         }
 
 
@@ -838,18 +728,14 @@ namespace Area.DemandaTarefa.Controllers.Api
         [ActionName("CarregarDemandasPorEntidade")]
         public IEnumerable<DemandaEdicao> CarregarDemandasPorEntidade(int codigoGrupo, TipoForma tipoForma, int codigoEmpresa)
         {
-            var lista = _servico.CarregarDemandasPorEntidade(codigoGrupo, tipoForma, codigoEmpresa);
-
-            return lista;
+            return _servico.CarregarDemandasPorEntidade(codigoGrupo, tipoForma, codigoEmpresa);
         }
 
         [HttpGet]
         [ActionName("CarregarTarefasPorEntidade")]
         public IEnumerable<TarefaOV> CarregarTarefasPorEntidade(int codigoGrupo, TipoForma tipoForma, int codigoEmpresa)
         {
-            var lista = _servico.CarregarTarefasPorEntidade(codigoGrupo, tipoForma, codigoEmpresa);
-
-            return lista;
+            return _servico.CarregarTarefasPorEntidade(codigoGrupo, tipoForma, codigoEmpresa);
         }
 
         [HttpGet]
@@ -864,9 +750,7 @@ namespace Area.DemandaTarefa.Controllers.Api
                     lista.Add(Convert.ToInt32(item));
             }
 
-            var listaDemandas = _servico.CarregarDemandasPorCodigo(lista, codigoEmpresa);
-
-            return listaDemandas;
+            return _servico.CarregarDemandasPorCodigo(lista, codigoEmpresa);
         }
 
         [HttpGet]
@@ -881,9 +765,7 @@ namespace Area.DemandaTarefa.Controllers.Api
                     lista.Add(Convert.ToInt32(item));
             }
 
-            var listaTarefas = _servico.CarregarTarefasPorCodigo(lista, codigoEmpresa);
-
-            return listaTarefas;
+            return _servico.CarregarTarefasPorCodigo(lista, codigoEmpresa);
         }
 
         [HttpGet]

@@ -108,16 +108,14 @@ namespace Area.Operacao.Controllers.Api
         [ActionName("AlterarTerminaisQuebraPlanejamento")]
         public bool AlterarTerminaisQuebraPlanejamento(System.Collections.Generic.List<TerminalQuebraPlanejamentoComando> alterarHorarioTerminais)
         {
-            bool alterou = _servico.AlterarTerminaisQuebraPlanejamento(alterarHorarioTerminais);
-            return alterou;
+            return _servico.AlterarTerminaisQuebraPlanejamento(alterarHorarioTerminais);
         }
 
         [HttpPost]
         [ActionName("AlterarTerminaisAdiantadoAtrasado")]
         public bool AlterarTerminaisAdiantadoAtrasado(TerminalAdiantadoOuAtrasadoComando comando)
         {
-            var alterou = _servico.AlterarTerminaisAdiantadoAtrasado(comando);
-            return alterou;
+            return _servico.AlterarTerminaisAdiantadoAtrasado(comando);
         }
 
         [HttpPost]
@@ -163,18 +161,14 @@ namespace Area.Operacao.Controllers.Api
         [ActionName("SalvarEstruturaOriginalTerminais")]
         public bool SalvarEstruturaOriginalTerminais(System.Collections.Generic.List<CorrecaoTerminalComando> comandos)
         {
-            bool salvou = _servico.SalvarEstruturaOriginalTerminais(comandos);
-
-            return salvou;
+            return _servico.SalvarEstruturaOriginalTerminais(comandos);
         }
 
         [HttpPost]
         [ActionName("ReverterEstruturaOriginalTerminais")]
         public bool ReverterEstruturaOriginalTerminais(System.Collections.Generic.List<ReverterCorrecaoTerminalComando> correcao)
         {
-            bool reverteu = _servico.ReverterEstruturaOriginalTerminais(correcao);
-
-            return reverteu;
+            return _servico.ReverterEstruturaOriginalTerminais(correcao);
         }
 
         [HttpPost]
@@ -267,8 +261,7 @@ namespace Area.Operacao.Controllers.Api
         [ActionName("AlterarTerminaisAdiantadoAtrasadoGrupoAlarmes")]
         public bool AlterarTerminaisAdiantadoAtrasadoGrupoAlarmes(System.Collections.Generic.List<TerminalAdiantadoOuAtrasadoComando> comandos)
         {
-            bool alterou = _servico.AlterarTerminaisAdiantadoAtrasadoGrupoAlarmes(comandos);
-            return alterou;
+            return _servico.AlterarTerminaisAdiantadoAtrasadoGrupoAlarmes(comandos);
         }
 
         #endregion
@@ -312,8 +305,7 @@ namespace Area.Operacao.Controllers.Api
         [ActionName("TrocarVeiculoPorLinhaTabela")]
         public RespostaComandoTrocaVeiculo TrocarVeiculoPorLinhaTabela(LinhaTabelaAlterarVeiculoComando comando)
         {
-            var resposta = _gestaoFrotaComandoServico.TrocarVeiculoPorLinhaTabela(comando);
-            return resposta;
+            return _gestaoFrotaComandoServico.TrocarVeiculoPorLinhaTabela(comando);
         }
 
         /// <summary>
@@ -325,8 +317,7 @@ namespace Area.Operacao.Controllers.Api
         [ActionName("ValidaTrocaDeVeiculo")]
         public RespostaValidacaoTrocaVeiculo ValidaTrocaDeVeiculo(LinhaTabelaAlterarVeiculoComando comando)
         {
-            var resposta = _gestaoFrotaComandoServico.ValidaTrocaDeVeiculo(comando);
-            return resposta;
+            return _gestaoFrotaComandoServico.ValidaTrocaDeVeiculo(comando);
         }
 
         [HttpPost]

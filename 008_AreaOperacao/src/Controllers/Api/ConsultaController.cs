@@ -243,64 +243,56 @@ namespace Area.Operacao.Controllers.Api
         [ActionName("CarregarLinhasTabelasComRelacionamentos")]
         public LinhaTabela CarregarLinhasTabelasComRelacionamentos(int codigo)
         {
-            var linhaTabela = _servico.CarregarLinhasTabelasComRelacionamentos(codigo);
-            return linhaTabela;
+            return _servico.CarregarLinhasTabelasComRelacionamentos(codigo);
         }
 
         [HttpGet]
         [ActionName("CarregarContadorAlarmesPorFcvEUsuario")]
         public ContadorAlarmes CarregarContadorAlarmesPorFcvEUsuario(int codigoFcv, int codigoUsuario)
         {
-            var contador = _servico.CarregarContadorAlarmesPorFcvEUsuario(codigoFcv, codigoUsuario);
-            return contador;
+            return _servico.CarregarContadorAlarmesPorFcvEUsuario(codigoFcv, codigoUsuario);
         }
 
         [HttpGet]
         [ActionName("CarregarAlarmesPorFCV")]
         public IEnumerable<VeiculoAlarme> CarregarAlarmesPorFCV(int codigoFCV)
         {
-            var alarmes = _servico.CarregarAlarmesPorFCV(codigoFCV);
-            return alarmes;
+            return _servico.CarregarAlarmesPorFCV(codigoFCV);
         }
 
         [HttpGet]
         [ActionName("CarregarVeiculosAlarmesPorLinhaTabela")]
         public IList<VeiculoAlarme> CarregarVeiculosAlarmesPorLinhaTabela(int codigoLinhaTabela, int nivelAcesso)
         {
-            var alarmes = _servico.CarregarVeiculosAlarmesPorLinhaTabela(codigoLinhaTabela, nivelAcesso);
-            return alarmes;
+            return _servico.CarregarVeiculosAlarmesPorLinhaTabela(codigoLinhaTabela, nivelAcesso);
         }
 
         [HttpGet]
         [ActionName("CarregarVeiculosAlarmesInfDinPorCodigo")]
         public IEnumerable<VeiculoAlarmeInfDin> CarregarVeiculosAlarmesInfDinPorCodigo(int codigoVeiculoAlarme)
         {
-            var alarmesInfDin = _servico.CarregarVeiculosAlarmesInfDinPorCodigo(codigoVeiculoAlarme);
-            return alarmesInfDin;
+            return _servico.CarregarVeiculosAlarmesInfDinPorCodigo(codigoVeiculoAlarme);
         }
 
         [HttpGet]
         [ActionName("ExisteConvocacaoParaAlarme")]
         public bool ExisteConvocacaoParaAlarme([FromUri] List<string> codigosAlarmes)
         {
-            var existe = _servico.ExisteConvocacaoParaAlarme(codigosAlarmes);
-            return existe;
+            return _servico.ExisteConvocacaoParaAlarme(codigosAlarmes);
         }
 
         [HttpGet]
         [ActionName("CarregarTerminalTrocaPorFCV")]
         public TerminalTrocaOP CarregarTerminalTrocaPorFCV(int fcv)
         {
-            var terminalTroca = _servico.CarregarTerminalTrocaPorFCV(fcv);
-            return terminalTroca;
+            return _servico.CarregarTerminalTrocaPorFCV(fcv);
         }
 
         [HttpGet]
         [ActionName("CarregarHistoricoExecucaoFCV")]
         public HistoricoExecucaoFCVQuery CarregarHistoricoExecucaoFCV(int fcv)
         {
-            var historico = _servico.CarregarHistoricoExecucaoFCV(fcv);
-            return historico;
+            return _servico.CarregarHistoricoExecucaoFCV(fcv);
         }
 
         [HttpGet]
@@ -314,8 +306,7 @@ namespace Area.Operacao.Controllers.Api
         [ActionName("RemoverFcvsControle")]
         public bool RemoverFcvsControle(int fcv)
         {
-            var removeu = _servico.RemoverFcvsControle(fcv);
-            return removeu;
+            return _servico.RemoverFcvsControle(fcv);
         }
 
         #endregion
@@ -338,32 +329,28 @@ namespace Area.Operacao.Controllers.Api
         [ActionName("CarregarItensPossiveisFiltroFinalizadosPorDia")]
         public FiltrosDisponiveisFI CarregarItensPossiveisFiltroFinalizadosPorDia(DateTime dataReferencia, int codigoUsuario, int codigoVinculacao, int codigoEmpresa)
         {
-            var filtros = _servico.CarregarItensPossiveisFiltroFinalizadosPorDia(dataReferencia, codigoUsuario, codigoVinculacao, codigoEmpresa);
-            return filtros;
+            return _servico.CarregarItensPossiveisFiltroFinalizadosPorDia(dataReferencia, codigoUsuario, codigoVinculacao, codigoEmpresa);
         }
 
         [HttpGet]
         [ActionName("QuantidadeLinhasFinalizadasPorFiltroUsuario")]
         public int QuantidadeLinhasFinalizadasPorFiltroUsuario(int codigoUsuario, int codigoEmpresa, DateTime? dataExecucao = null)
         {
-            var quantidade = _servico.QuantidadeLinhasFinalizadasPorFiltroUsuario(codigoUsuario, codigoEmpresa, dataExecucao);
-            return quantidade;
+            return _servico.QuantidadeLinhasFinalizadasPorFiltroUsuario(codigoUsuario, codigoEmpresa, dataExecucao);
         }
 
         [HttpGet]
         [ActionName("QuantidadePlanejadasPorFiltroUsuario")]
         public int QuantidadePlanejadasPorFiltroUsuario(int codigoUsuario, int codigoEmpresa, DateTime? dataExecucao = null)
         {
-            var quantidade = _servico.QuantidadePlanejadasPorFiltroUsuario(codigoUsuario, codigoEmpresa, dataExecucao);
-            return quantidade;
+            return _servico.QuantidadePlanejadasPorFiltroUsuario(codigoUsuario, codigoEmpresa, dataExecucao);
         }
 
         [HttpGet]
         [ActionName("QuantidadeTrocasPorFiltroUsuario")]
         public int QuantidadeTrocasPorFiltroUsuario(int codigoUsuario, int codigoEmpresa, DateTime? dataExecucao = null)
         {
-            var quantidade = _servico.QuantidadeTrocasPorFiltroUsuario(codigoUsuario, codigoEmpresa, dataExecucao);
-            return quantidade;
+            return _servico.QuantidadeTrocasPorFiltroUsuario(codigoUsuario, codigoEmpresa, dataExecucao);
         }
 
         /// <summary>
@@ -382,24 +369,21 @@ namespace Area.Operacao.Controllers.Api
         [ActionName("CarregarLinhasPorUsuario")]
         public IEnumerable<UsuarioLinhas> CarregarLinhasPorUsuario(int codigoUsuario, int codigoVinculacao)
         {
-            var linhas = _servico.CarregarLinhasPorUsuario(codigoUsuario, codigoVinculacao);
-            return linhas;
+            return _servico.CarregarLinhasPorUsuario(codigoUsuario, codigoVinculacao);
         }
 
         [HttpGet]
         [ActionName("CarregarJustificativas")]
         public ListaJustificativas CarregarJustificativas(string regraOrigem, int codigoEmpresa)
         {
-            var justificativas = _servico.CarregarJustificativas(regraOrigem, codigoEmpresa);
-            return justificativas;
+            return _servico.CarregarJustificativas(regraOrigem, codigoEmpresa);
         }
 
         [HttpGet]
         [ActionName("CarregarEventoLinha")]
         public IEnumerable<int> CarregarEventoLinha()
         {
-            var eventos = _servico.CarregarEventoLinha();
-            return eventos;
+            return _servico.CarregarEventoLinha();
         }
 
         #endregion
@@ -410,40 +394,35 @@ namespace Area.Operacao.Controllers.Api
         [ActionName("CarregarRastreamentosHistoricosDataInferior")]
         public DateTime CarregarRastreamentosHistoricosDataInferior(int codigoVeiculo, DateTime dataMaxima)
         {
-            var data = _servico.BuscarDataRegistroInferior(codigoVeiculo, dataMaxima);
-            return data;
+            return _servico.BuscarDataRegistroInferior(codigoVeiculo, dataMaxima);
         }
 
         [HttpGet]
         [ActionName("CarregarUltimosHistoricosPorQuantidade")]
         public IEnumerable<RastreamentoHistorico> CarregarUltimosHistoricosPorQuantidade(int codigoVeiculo, int quantidade)
         {
-            var historico = _servico.CarregarUltimosHistoricosPorQuantidade(codigoVeiculo, quantidade);
-            return historico;
+            return _servico.CarregarUltimosHistoricosPorQuantidade(codigoVeiculo, quantidade);
         }
 
         [HttpGet]
         [ActionName("CarregarHistoricoAlarmePorQuantidade")]
         public IEnumerable<RastreamentoHistorico> CarregarHistoricoAlarmePorQuantidade(int codigoVeiculo, DateTime dataHoraAlarme, int quantidadeDias, int numeroRegistros)
         {
-            var historico = _servico.CarregarHistoricoAlarmePorQuantidade(codigoVeiculo, dataHoraAlarme, quantidadeDias, numeroRegistros);
-            return historico;
+            return _servico.CarregarHistoricoAlarmePorQuantidade(codigoVeiculo, dataHoraAlarme, quantidadeDias, numeroRegistros);
         }
 
         [HttpGet]
         [ActionName("CarregarHistoricoContextoFcv")]
         public IEnumerable<RastreamentoHistorico> CarregarHistoricoContextoFcv(int codigoVeiculo, DateTime dataInicio, DateTime dataFim)
         {
-            var historico = _servico.CarregarHistoricoContextoFcv(codigoVeiculo, dataInicio, dataFim);
-            return historico;
+            return _servico.CarregarHistoricoContextoFcv(codigoVeiculo, dataInicio, dataFim);
         }
 
         [HttpGet]
         [ActionName("CarregarHistoricoAdicional")]
         public IEnumerable<RastreamentoHistorico> CarregarHistoricoAdicional(int codigoVeiculo, DateTime dataBusca, CondicaoBuscaHistorico condicaoBuscaHistorico, int quantidade, int intervaloHoras)
         {
-            var historico = _servico.CarregarHistoricoAdicional(codigoVeiculo, dataBusca, condicaoBuscaHistorico, quantidade, intervaloHoras);
-            return historico;
+            return _servico.CarregarHistoricoAdicional(codigoVeiculo, dataBusca, condicaoBuscaHistorico, quantidade, intervaloHoras);
         }
 
         #endregion
@@ -454,80 +433,70 @@ namespace Area.Operacao.Controllers.Api
         [ActionName("CarregarLinhasEnlacesComEnlacesItinerariosList")]
         public IEnumerable<LinhaEnlace> CarregarLinhasEnlacesComEnlacesItinerariosList(string codigosLinhas)
         {
-            var linhasEnlaces = _servico.CarregarLinhasEnlacesComEnlacesItinerariosList(codigosLinhas);
-            return linhasEnlaces;
+            return _servico.CarregarLinhasEnlacesComEnlacesItinerariosList(codigosLinhas);
         }
 
         [HttpGet]
         [ActionName("CarregarLinhasEnlacesETerminais")]
         public IEnumerable<LinhaEnlace> CarregarLinhasEnlacesETerminais(int codigoLinha)
         {
-            var linhasEnlaces = _servico.CarregarLinhasEnlacesETerminais(codigoLinha);
-            return linhasEnlaces;
+            return _servico.CarregarLinhasEnlacesETerminais(codigoLinha);
         }
 
         [HttpGet]
         [ActionName("CarregarItinerarioEnlaces")]
         public IEnumerable<LinhaEnlace> CarregarItinerarioEnlaces(int codigoLinha, int codigoGrupoEntidade)
         {
-            var itinerarioEnlaces = _servico.CarregarItinerarioEnlaces(codigoLinha, codigoGrupoEntidade);
-            return itinerarioEnlaces;
+            return _servico.CarregarItinerarioEnlaces(codigoLinha, codigoGrupoEntidade);
         }
 
         [HttpGet]
         [ActionName("CarregarEnlacesDesviosPorEnlaces")]
         public IEnumerable<EnlaceDesvio> CarregarEnlacesDesviosPorEnlaces([FromUri] List<int> list)
         {
-            var desvios = _servico.CarregarEnlacesDesviosPorEnlaces(list);
-            return desvios;
+            return _servico.CarregarEnlacesDesviosPorEnlaces(list);
         }
 
         [HttpGet]
         [ActionName("CarregarLinhasEntidadesDicionario")]
         public IEnumerable<LinhaEntidade> CarregarLinhasEntidadesDicionario([FromUri] List<string> linhasEGrupos)
         {
-            var linhasEntidades = _servico.CarregarLinhasEntidades(linhasEGrupos);
-            return linhasEntidades;
+            return _servico.CarregarLinhasEntidades(linhasEGrupos);
         }
 
         [HttpGet]
         [ActionName("CarregarFormasPlotagemAlarme")]
         public IEnumerable<Forma> CarregarFormasPlotagemAlarme(string formas)
         {
-            var formasPlotagem = _servico.CarregarFormasPlotagemAlarme(formas);
-            return formasPlotagem;
+            return _servico.CarregarFormasPlotagemAlarme(formas);
         }
 
         [HttpGet]
         [ActionName("CarregarPontosOnibusPorEnlaces")]
         public IEnumerable<PontosOnibusCoordenadas> CarregarPontosOnibusPorEnlaces([FromUri] List<int> enlaces)
         {
-            var pontos = _servico.CarregarPontosOnibusPorEnlaces(enlaces);
-            return pontos;
+            return _servico.CarregarPontosOnibusPorEnlaces(enlaces);
         }
 
         [HttpGet]
         [ActionName("CarregarBatidasRFIDS")]
         public IEnumerable<LinhaTerminalPontoOnibus> CarregarBatidasRFIDS(int codigoTerminal, int codigoPontoOnibus)
         {
-            var batidas = _servico.CarregarBatidasRFIDS(codigoTerminal, codigoPontoOnibus);
-            return batidas;
+            return _servico.CarregarBatidasRFIDS(codigoTerminal, codigoPontoOnibus);
         }
 
         [HttpGet]
         [ActionName("CarregarBatidasRFIDSPorPontoOnibus")]
         public IEnumerable<LinhaTerminalPontoOnibusOP> CarregarBatidasRFIDSPorPontoOnibus(int codigoPontoOnibus, int codigoFCV)
         {
-            var batidas = _servico.CarregarBatidasRFIDSPorFCV(codigoPontoOnibus, codigoFCV);
-            return batidas;
+            return _servico.CarregarBatidasRFIDSPorFCV(codigoPontoOnibus, codigoFCV);
         }
 
         [HttpGet]
         [ActionName("CarregarBatidasRFIDSPorTerminal")]
         public IEnumerable<LinhaTerminalPontoOnibusRFID> CarregarBatidasRFIDSPorTerminal(int codigoTerminal)
         {
-            var batidas = _servico.CarregarBatidasRFIDSPorTerminal(codigoTerminal);
-            return batidas;
+            return _servico.CarregarBatidasRFIDSPorTerminal(codigoTerminal);
         }
 
         #endregion
@@ -538,32 +507,28 @@ namespace Area.Operacao.Controllers.Api
         [ActionName("CarregarLinhasTabelasComVeiculos")]
         public IEnumerable<LinhaTabelaJornadaTrocaVeiculo> CarregarLinhasTabelasComVeiculos(int codigoUsuario)
         {
-            var linhasTabelas = _gestaoFrotaConsultaServico.CarregarLinhasTabelasComVeiculos(codigoUsuario);
-            return linhasTabelas;
+            return _gestaoFrotaConsultaServico.CarregarLinhasTabelasComVeiculos(codigoUsuario);
         }
 
         [HttpGet]
         [ActionName("CarregarLinhaTabelaParaGestaoFrota")]
         public IEnumerable<LinhaTabelaJornadaTrocaVeiculo> CarregarLinhaTabelaParaGestaoFrota(int codigoUsuario, int codigoLinhaTabela)
         {
-            var linhasTabelas = _gestaoFrotaConsultaServico.CarregarLinhaTabelaParaGestaoFrota(codigoUsuario, codigoLinhaTabela);
-            return linhasTabelas;
+            return _gestaoFrotaConsultaServico.CarregarLinhaTabelaParaGestaoFrota(codigoUsuario, codigoLinhaTabela);
         }
 
         [HttpGet]
         [ActionName("CarregarVeiculosDisponiveisTrocaLinhaTabela")]
         public IEnumerable<Veiculo> CarregarVeiculosDisponiveisTrocaLinhaTabela(int codigoUsuario)
         {
-            var veiculos = _gestaoFrotaConsultaServico.CarregarVeiculosDisponiveis(codigoUsuario);
-            return veiculos;
+            return _gestaoFrotaConsultaServico.CarregarVeiculosDisponiveis(codigoUsuario);
         }
 
         [HttpGet]
         [ActionName("CarregarJornadasTrocasEfetuadas")]
         public IEnumerable<LinhaJornadaTrocaVeiculo> CarregarJornadasTrocasEfetuadas(DateTime dataAte)
         {
-            var jornadas = _gestaoFrotaConsultaServico.CarregarJornadasTrocasEfetuadas(dataAte);
-            return jornadas;
+            return _gestaoFrotaConsultaServico.CarregarJornadasTrocasEfetuadas(dataAte);
         }
 
         #endregion
@@ -574,16 +539,14 @@ namespace Area.Operacao.Controllers.Api
         [ActionName("CarregarProjetosFCV")]
         public IEnumerable<Projeto> CarregarProjetosFCV(int codigoEmpresa)
         {
-            var projetos = _listaExclusaoConsultaServico.CarregarProjetosFCV(codigoEmpresa);
-            return projetos;
+            return _listaExclusaoConsultaServico.CarregarProjetosFCV(codigoEmpresa);
         }
 
         [HttpGet]
         [ActionName("CarregarProjetoLinhaEnlaceComListaExclusaoEntidades")]
         public IEnumerable<ProjetoLinha> CarregarProjetoLinhaEnlaceComListaExclusaoEntidades(int codigoProjetoFCV)
         {
-            var projetosLinhas = _listaExclusaoConsultaServico.CarregarProjetoLinhaEnlaceComListaExclusaoEntidades(codigoProjetoFCV);
-            return projetosLinhas;
+            return _listaExclusaoConsultaServico.CarregarProjetoLinhaEnlaceComListaExclusaoEntidades(codigoProjetoFCV);
         }
 
         #endregion

@@ -293,7 +293,7 @@ namespace Area.Operacao.Helpers.Detalhes
                 // minutes, so a gap under 30 seconds gets no label. Hours are the component only,
                 // so days are dropped.
                 TimeSpan diferenca = horaInicial - horaFinal.Value;
-                int teste = (int)Math.Round(diferenca.TotalMinutes, 0);
+                int diferencaMinutos = (int)Math.Round(diferenca.TotalMinutes, 0);
 
                 if (diferenca.Hours != 0)
                 {
@@ -304,7 +304,7 @@ namespace Area.Operacao.Helpers.Detalhes
                 else
                     resultado += string.Format("{0}m{1}s", diferenca.Minutes > 0 ? diferenca.Minutes : diferenca.Minutes * -1, diferenca.Seconds > 0 ? diferenca.Seconds : diferenca.Seconds * -1);
 
-                resultado += teste < 0 ? " " + AbrvAtrasado : teste > 0 ? " " + AbrvAdiantado : "";
+                resultado += diferencaMinutos < 0 ? " " + AbrvAtrasado : diferencaMinutos > 0 ? " " + AbrvAdiantado : "";
             }
 
             return String.Format("({0}{1}{2})", prependText, resultado, appendText);
@@ -377,7 +377,7 @@ namespace Area.Operacao.Helpers.Detalhes
             string distanciaUM = "m";
             if (distMin > 1000)
             {
-                distMin = (double)distMin / 1000;
+                distMin = distMin / 1000;
                 distanciaUM = "km";
             }
 

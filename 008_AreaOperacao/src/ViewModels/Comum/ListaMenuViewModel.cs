@@ -45,15 +45,13 @@ namespace Area.Operacao.ViewModels.Comum
                 // 2 the user guid, 3 the menu path.
                 if (_menu.LinkExterno.ToBool() && _menu.Silverlight.ToBool())
                 {
-                    string url = string.Format("{0}/{3}?u={2}&wb={1}", UrlClient, UrlDBClient, GuidUsuario, _menu.Url);
-                    return url;
+                    return string.Format("{0}/{3}?u={2}&wb={1}", UrlClient, UrlDBClient, GuidUsuario, _menu.Url);
                 }
                 else if (!_menu.LinkExterno.ToBool() && _menu.Silverlight.ToBool())
                 {
                     // Internal Silverlight entries keep a format string in Url, with the user guid
                     // as placeholder 0.
-                    string url = string.Format(_menu.Url, GuidUsuario);
-                    return url;
+                    return string.Format(_menu.Url, GuidUsuario);
                 }
                 else
                 {

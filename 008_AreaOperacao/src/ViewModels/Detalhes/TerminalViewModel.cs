@@ -104,7 +104,7 @@ namespace Area.Operacao.ViewModels.Detalhes
 
                 // Format arguments are planned time, actual time, difference text and CSS classes,
                 // in that order.
-                string return_val = (string)String.Format(Recursos.LabelInfoAdicionalChegadaFormat, this.ChegadaPrevista, this.ChegadaRealizada, this.SituacaoChegada, negrito);
+                string return_val = String.Format(Recursos.LabelInfoAdicionalChegadaFormat, this.ChegadaPrevista, this.ChegadaRealizada, this.SituacaoChegada, negrito);
 
                 // When the text ends in a slash, every slash in it is removed, not only the
                 // trailing one.
@@ -126,7 +126,7 @@ namespace Area.Operacao.ViewModels.Detalhes
 
                 // Departure reuses the arrival format resource, so both columns render the same
                 // way.
-                string return_val = (string)String.Format(Recursos.LabelInfoAdicionalChegadaFormat, this.SaidaPrevista, this.SaidaRealizada, this.SituacaoSaida, negrito);
+                string return_val = String.Format(Recursos.LabelInfoAdicionalChegadaFormat, this.SaidaPrevista, this.SaidaRealizada, this.SituacaoSaida, negrito);
 
                 if (return_val.Trim().EndsWith("/"))
                     return_val = return_val.Replace("/", "");

@@ -73,8 +73,7 @@ namespace Area.Operacao.Controllers.ListaExclusao.Api
                 linhaTerminais.Add(new TerminalViewModel(terminalCoord, terminais));
             }
 
-            var lista = linhaTerminais.OrderBy(r => r.Descricao).ToList();
-            return lista;
+            return linhaTerminais.OrderBy(r => r.Descricao).ToList();
         }
 
     }

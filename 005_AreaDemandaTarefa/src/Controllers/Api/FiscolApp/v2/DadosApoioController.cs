@@ -90,9 +90,7 @@ namespace Area.DemandaTarefa.Controllers.Api.FiscolApp.v2
             }
 
             // Missing, blank or unknown tokens all end here with 403.
-            var respostaFalha = Request.CreateResponse(HttpStatusCode.Forbidden, new Erro(TiposErros.UsuarioNaoAutenticado), Configuracao.GetConfiguracaoJsonFormatter());
-
-            return respostaFalha;
+            return Request.CreateResponse(HttpStatusCode.Forbidden, new Erro(TiposErros.UsuarioNaoAutenticado), Configuracao.GetConfiguracaoJsonFormatter());
         }
     }
 }

@@ -20,47 +20,41 @@ namespace Area.EditorLinhas.Controllers.Api
         [ActionName("AtualizaScreenshotLinha")]
         public bool AtualizaScreenshotLinha(AtualizaScreenshotLinhaComando comando)
         {
-            var ret = _servicoDados.AtualizaScreenshotLinha(comando);
-            return ret;
+            return _servicoDados.AtualizaScreenshotLinha(comando);
         }
         [HttpPost]
         [ActionName("SalvarLinha")]
         public RespostaComando SalvarLinha(SalvarLinhaComando comando)
         {
-            var retorno = _servicoDados.SalvarLinha(comando);
-            return retorno;
+            return _servicoDados.SalvarLinha(comando);
         }
 
         [HttpPost]
         [ActionName("ClonarLinha")]
         public int ClonarLinha(ClonarLinhaComando comando)
         {
-            var retorno = _servicoDados.ClonarLinha(comando);
-            return retorno;
+            return _servicoDados.ClonarLinha(comando);
         }
 
         [HttpPost]
         [ActionName("AtualizarLinha")]
         public RespostaComando AtualizarLinha(AtualizarLinhaComando comando)
         {
-            var retorno = _servicoDados.AtualizarLinha(comando);
-            return retorno;
+            return _servicoDados.AtualizarLinha(comando);
         }
 
         [HttpPost]
         [ActionName("AtivarLinha")]
         public RespostaComando AtivarLinha(AtivarLinhaComando comando)
         {
-            var retorno = _servicoDados.AtivarLinha(comando);
-            return retorno;
+            return _servicoDados.AtivarLinha(comando);
         }
 
         [HttpPost]
         [ActionName("ExcluirLinha")]
         public RespostaComando ExcluirLinha(ExcluirLinhaComando comando)
         {
-            var retorno = _servicoDados.ExcluirLinha(comando);
-            return retorno;
+            return _servicoDados.ExcluirLinha(comando);
         }
     }
 }

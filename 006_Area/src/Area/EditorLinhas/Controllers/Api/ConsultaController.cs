@@ -26,8 +26,7 @@ namespace Area.EditorLinhas.Controllers.Api
         [ActionName("CarregarLinhas")]
         public IEnumerable<Linha> CarregarLinhas(int codigoEmpresa)
         {
-            var retorno = _servicoDados.CarregarLinhas(codigoEmpresa);
-            return retorno;
+            return _servicoDados.CarregarLinhas(codigoEmpresa);
         }
 
         [HttpGet]
@@ -43,39 +42,34 @@ namespace Area.EditorLinhas.Controllers.Api
         [ActionName("CarregarTerminais")]
         public IEnumerable<TerminalCoordenadas> CarregarTerminais(int codigoEmpresa)
         {
-            var retorno = _servicoDados.CarregarTerminais(codigoEmpresa);
-            return retorno;
+            return _servicoDados.CarregarTerminais(codigoEmpresa);
         }
 
         [HttpGet]
         [ActionName("CarregarPontos")]
         public IEnumerable<PontoOnibusCoordenadasOV> CarregarPontos(int codigoEmpresa, int codigoLinha)
         {
-            var retorno = _servicoDados.CarregarPontos(codigoEmpresa, codigoLinha);
-            return retorno;
+            return _servicoDados.CarregarPontos(codigoEmpresa, codigoLinha);
         }
 
         [HttpGet]
         [ActionName("CarregarEnlaces")]
         public IEnumerable<LinhaEnlace> CarregarEnlaces(int codigoLinha)
         {
-            var retorno = _servicoDados.CarregarEnlaces(codigoLinha);
-            return retorno;
+            return _servicoDados.CarregarEnlaces(codigoLinha);
         }
 
         [HttpGet]
         [ActionName("CarregarParametrosEmpresa")]
         public Empresa CarregarParametrosEmpresa(int codigoEmpresa)
         {
-            var retorno = _servicoDados.CarregarParametrosEmpresa(codigoEmpresa);
-            return retorno;
+            return _servicoDados.CarregarParametrosEmpresa(codigoEmpresa);
         }
         [HttpGet]
         [ActionName("CarregarHistoricoContextoFcv")]
         public IEnumerable<RastreamentoHistorico> CarregarHistoricoContextoFcv(int codigoVeiculo, DateTime dataInicio, DateTime dataFim)
         {
-            var retorno = _servicoDados.CarregarHistoricoContextoFcv(codigoVeiculo, dataInicio, dataFim);
-            return retorno;
+            return _servicoDados.CarregarHistoricoContextoFcv(codigoVeiculo, dataInicio, dataFim);
         }
 
     }

@@ -480,8 +480,7 @@ namespace Area.EditorLinhas.Controllers.Api
                 }
             }
 
-            var lista = listaEntidades.Distinct().ToList();
-            return lista;
+            return listaEntidades.Distinct().ToList();
         }
         #endregion
     }

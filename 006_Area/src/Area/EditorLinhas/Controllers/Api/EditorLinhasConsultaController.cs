@@ -257,8 +257,7 @@ namespace Area.EditorLinhas.Controllers.Api
             if (listaTodosTerminais != null && listaTodosTerminais.Count() > 0)
             {
                 List<PontoOnibusCoordenadasOV> terminaisCoordenadas = listaTodosTerminais.Distinct(ComparadorPontoCoordenado.Instance).ToList();
-                List<TerminalViewModel> listaTodosPontosViewModel = GetCoordenadasPontos(listaTodosTerminais.ToList(), terminaisCoordenadas);
-                return listaTodosPontosViewModel;
+                return GetCoordenadasPontos(listaTodosTerminais.ToList(), terminaisCoordenadas);
             }
             return null;
         }
@@ -287,9 +286,7 @@ namespace Area.EditorLinhas.Controllers.Api
             if (Usuario != null)
             {
                 IEnumerable<Contexto.Comum.Entidades.Veiculo> veiculos = _consultaComum.CarregarVeiculosPorOperacao(Usuario.CodigoUsuario).SelectMany(o => o.Value);
-                List<Contexto.EditorLinhas.Entidades.Veiculo> lstRetorno = Mapper.Map<List<Contexto.Comum.Entidades.Veiculo>, List<Contexto.EditorLinhas.Entidades.Veiculo>>(veiculos.ToList());
-
-                return lstRetorno;
+                return Mapper.Map<List<Contexto.Comum.Entidades.Veiculo>, List<Contexto.EditorLinhas.Entidades.Veiculo>>(veiculos.ToList());
             }
             return null;
         }
@@ -345,9 +342,7 @@ namespace Area.EditorLinhas.Controllers.Api
         {
             if (Usuario != null && Usuario.Empresa != null)
                 codigoEmpresa = Usuario.CodigoEmpresa;
-            IEnumerable<TerminalOV> retorno = _consulta.CarregarTerminais(codigoEmpresa);
-
-            return retorno;
+            return _consulta.CarregarTerminais(codigoEmpresa);
         }
 
         private IEnumerable<PontoOnibusCoordenadasOV> GetTodosPontos(int codigoPonto)
@@ -355,8 +350,7 @@ namespace Area.EditorLinhas.Controllers.Api
             if (Usuario != null && Usuario.Empresa != null)
                 codigoEmpresa = Usuario.CodigoEmpresa;
 
-            IEnumerable<PontoOnibusCoordenadasOV> retorno = _consulta.CarregarPontos(codigoEmpresa, codigoPonto);
-            return retorno;
+            return _consulta.CarregarPontos(codigoEmpresa, codigoPonto);
         }
 
         private List<TerminalViewModel> GetCoordenadasTerminais(List<TerminalOV> terminais, List<TerminalOV> terminaisCoordenadas)
