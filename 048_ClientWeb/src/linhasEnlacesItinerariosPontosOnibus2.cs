@@ -80,9 +80,9 @@ namespace Client.Web
 				codigoEnlace = aSerializer.ReadInt32("codigoEnlace");
 				codigoGrupoEntidade = aSerializer.ReadInt32("codigoGrupoEntidade");
 				sequencia = aSerializer.ReadInt32("sequencia");
-				// entidade may be null on the wire; the Read result is cast through object so a
-				// null comes back as a null reference.
-				entidade = (entidades2)(object)aSerializer.Read("entidade", typeof(entidades2), StreamingFormat.Default);
+				// entidade may be null on the wire; a null Read result comes back as a null
+				// reference.
+				entidade = (entidades2)aSerializer.Read("entidade", typeof(entidades2), StreamingFormat.Default);
 				distanciaPercentual = aSerializer.ReadDouble("distanciaPercentual");
 				distanciaMetros = aSerializer.ReadInt32("distanciaMetros");
 			}
@@ -93,7 +93,7 @@ namespace Client.Web
 				codigoGrupoEntidade = aSerializer.ReadInt32("codigoGrupoEntidade");
 				distanciaMetros = aSerializer.ReadInt32("distanciaMetros");
 				distanciaPercentual = aSerializer.ReadDouble("distanciaPercentual");
-				entidade = (entidades2)(object)aSerializer.Read("entidade", typeof(entidades2), StreamingFormat.Default);
+				entidade = (entidades2)aSerializer.Read("entidade", typeof(entidades2), StreamingFormat.Default);
 				sequencia = aSerializer.ReadInt32("sequencia");
 			}
 		}

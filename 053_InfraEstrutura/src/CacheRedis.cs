@@ -197,8 +197,7 @@ namespace InfraEstrutura
             {
                 lock (sync)
                 {
-                    var objeto = _cache.Get(chave); ;
-                    return objeto;
+                    return _cache.Get(chave);
                 }
             }
             catch (Exception erro1)
@@ -230,8 +229,7 @@ namespace InfraEstrutura
             {
                 lock (sync)
                 {
-                    T objeto = _cache.Get<T>(chave);
-                    return objeto;
+                    return _cache.Get<T>(chave);
                 }
             }
             catch (Exception erro1)

@@ -223,8 +223,7 @@ namespace InfraEstrutura
             var request = Request(action, parameters);
             // Unlike the other reads there is no catch here: a failed or non-success request
             // throws to the caller.
-            var response = this.ClientGet.GetStringAsync(request).Result;
-            return response;
+            return this.ClientGet.GetStringAsync(request).Result;
         }
 
         /// <summary>

@@ -31,8 +31,7 @@ namespace Area.QuadroConvocacoes.Controllers.Api
         [ActionName("EditarConfiguracaoConvocacao")]
         public RespostaComando EditarConfiguracaoConvocacao(EditarConfiguracaoConvocacaoComando comando)
         {
-            RespostaComando resposta = _motoristaComandoServicoDados.EditarConfiguracaoConvocacao(comando);
-            return resposta;
+            return _motoristaComandoServicoDados.EditarConfiguracaoConvocacao(comando);
         }
 
         /// <summary>
@@ -43,48 +42,42 @@ namespace Area.QuadroConvocacoes.Controllers.Api
         [ActionName("EditarConvocacaoMotorista")]
         public RespostaComando EditarConvocacaoMotorista(EditarConvocacaoMotoristaComando comando)
         {
-            RespostaComando resposta = _motoristaComandoServicoDados.SalvarEdicaoConvocacao(comando);
-            return resposta;
+            return _motoristaComandoServicoDados.SalvarEdicaoConvocacao(comando);
         }
 
         [HttpPost]
         [ActionName("FinalizarConvocacaoMotorista")]
         public RespostaComando FinalizarConvocacaoMotorista(FinalizarConvocacaoMotoristaComando comando)
         {
-            RespostaComando resposta = _motoristaComandoServicoDados.FinalizarConvocacao(comando);
-            return resposta;
+            return _motoristaComandoServicoDados.FinalizarConvocacao(comando);
         }
 
         [HttpPost]
         [ActionName("ReativarConvocacao")]
         public RespostaComando ReativarConvocacao(ReativarConvocacaoComando comando)
         {
-            RespostaComando resposta = _motoristaComandoServicoDados.ReativarConvocacao(comando);
-            return resposta;
+            return _motoristaComandoServicoDados.ReativarConvocacao(comando);
         }
 
         [HttpPost]
         [ActionName("SalvarAlarmesPassiveisConvocacao")]
         public RespostaComando SalvarAlarmesPassiveisConvocacao(SalvarAlarmesPassiveisConvocacaoComando comando)
         {
-            RespostaComando resposta = _motoristaComandoServicoDados.SalvarAlarmesPassiveisConvocacao(comando);
-            return resposta;
+            return _motoristaComandoServicoDados.SalvarAlarmesPassiveisConvocacao(comando);
         }
 
         [HttpPost]
         [ActionName("InvalidarConvocacaoMotorista")]
         public RespostaComando InvalidarConvocacaoMotorista(InvalidarConvocacaoMotoristaComando comando)
         {
-            RespostaComando resposta = _motoristaComandoServicoDados.InvalidarConvocacao(comando);
-            return resposta;
+            return _motoristaComandoServicoDados.InvalidarConvocacao(comando);
         }
 
         [HttpPost]
         [ActionName("SalvarAnexosConvocacao")]
         public RespostaComando SalvarAnexosConvocacao(SalvarAnexosConvocacaoComando comando)
         {
-            RespostaComando resposta = _motoristaComandoServicoDados.SalvarAnexosConvocacao(comando);
-            return resposta;
+            return _motoristaComandoServicoDados.SalvarAnexosConvocacao(comando);
         }
 
         /// <summary>
@@ -95,8 +88,7 @@ namespace Area.QuadroConvocacoes.Controllers.Api
         [ActionName("DeletaAnexoConvocacao")]
         public RespostaComando DeletaAnexoConvocacao(DeletaAnexoConvocacaoComando comando)
         {
-            RespostaComando resposta = _motoristaComandoServicoDados.DeletaAnexoConvocacao(comando);
-            return resposta;
+            return _motoristaComandoServicoDados.DeletaAnexoConvocacao(comando);
         }
 
     }

@@ -113,8 +113,7 @@ namespace InfraEstrutura.Acesso
         {
             get
             {
-                var listaVeiculos = VeiculosOperacoes != null ? (from v in VeiculosOperacoes.SelectMany(v => v.Value) select v.Codigo).Distinct().ToList() : new List<int>();
-                return listaVeiculos;
+                return VeiculosOperacoes != null ? (from v in VeiculosOperacoes.SelectMany(v => v.Value) select v.Codigo).Distinct().ToList() : new List<int>();
             }
         }
 
@@ -125,8 +124,7 @@ namespace InfraEstrutura.Acesso
         {
             get
             {
-                var listaOperacoes = VeiculosOperacoes != null ? (from v in VeiculosOperacoes select v.Key).Distinct().ToList() : new List<int>();
-                return listaOperacoes;
+                return VeiculosOperacoes != null ? (from v in VeiculosOperacoes select v.Key).Distinct().ToList() : new List<int>();
             }
         }
 

@@ -147,8 +147,7 @@ namespace ServicoRalriLio.Controller
         private Dictionary<int, bool> CarregarCamposDescricao()
         {
             // Always empty, so the converters receive no field descriptions.
-            var camposDescricao = new Dictionary<int, bool>();
-            return camposDescricao;
+            return new Dictionary<int, bool>();
         }
 
         public bool Conectado { get { return m_Proxy != null && m_Proxy.Conectado; } }
@@ -169,8 +168,7 @@ namespace ServicoRalriLio.Controller
 
         public List<NovaOperacaoVeiculo> RecarregarNovasOperacoesVeiculos()
         {
-            var novasOperacoesLista = new List<NovaOperacaoVeiculo>();
-            return novasOperacoesLista;
+            return new List<NovaOperacaoVeiculo>();
         } 
         #endregion
     }

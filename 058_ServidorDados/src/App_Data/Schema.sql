@@ -5419,7 +5419,7 @@ END^
 
 SET TERM ; ^
 
-/* indexes the PLAN of the vehicle alarm queries (053 QueryDapper.Veiculos) names */
+/* indexes the PLAN of the vehicle alarm queries (InfraEstrutura QueryDapper.Veiculos) names */
 CREATE INDEX "VA_VEICULOS_LINHAS" ON "VEICULOS_ALARMES" ("CODIGOVEICULO", "CODIGOLINHA");
 CREATE INDEX "FK_OPERACOES_VEICULOS_ALARMES" ON "VEICULOS_ALARMES" ("CODIGO_OPERACAO");
 CREATE INDEX "VEICULOS_ALARMES_DATAHORA" ON "VEICULOS_ALARMES" ("DATAHORA_ALARME");

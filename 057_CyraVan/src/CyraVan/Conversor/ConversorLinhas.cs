@@ -267,7 +267,7 @@ namespace CyraVan.Conversor
 				retorno.Add(new PontoOnibusTR
 				{
 					Codigo = p.Codigo,
-					DistanciaPercentual = (double)p.DistanciaPercentual,
+					DistanciaPercentual = p.DistanciaPercentual,
 					DataHoraRealizadaPassagem = p.DataHoraRealizadaPassagem,
 					DataHoraRealizadaParada = p.DataHoraRealizadaParada,
 					CodigoLinhaTerminal = p.CodigoLinhaTerminal,
