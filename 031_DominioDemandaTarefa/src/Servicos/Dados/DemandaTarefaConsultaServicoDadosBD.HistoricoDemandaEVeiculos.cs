@@ -27,7 +27,7 @@ namespace Dominio.DemandaTarefa.Servicos.Dados
 
             // Inner joins mean a log whose user code has no matching Usuario row drops out of the
             // history entirely.
-            var z = (from alt in logsAlteracoes
+            var result = (from alt in logsAlteracoes
                      join log in logs on alt.CodigoDemandaTarefaLog equals log.Codigo
                      join usr in usuarios
                      on log.CodigoUsuario equals usr.Codigo
@@ -35,16 +35,16 @@ namespace Dominio.DemandaTarefa.Servicos.Dados
 
             var historico = new List<HistoricoAlteracoesDemandaTarefa>();
 
-            if (z != null)
+            if (result != null)
             {
                 // One timeline entry per log record. Logs with no surviving changes still produce
                 // an entry, with an empty Alteracoes list.
-                var x = z.GroupBy(p => p.alt.CodigoDemandaTarefaLog);
-                foreach (var log in x)
+                var grupo = result.GroupBy(p => p.alt.CodigoDemandaTarefaLog);
+                foreach (var log in grupo)
                 {
                     // Every row in the group shares the same log and user, so the first row is
                     // enough for the header fields.
-                    var logTemp = log.First();
+                    var item = log.First();
                     var logAlteracoes = new List<DemandaTarefaLogAlteracoesDetalhes>();
                     foreach (var alt in log)
                     {
@@ -71,10 +71,10 @@ namespace Dominio.DemandaTarefa.Servicos.Dados
                     var timeline = new HistoricoAlteracoesDemandaTarefa()
                     {
                         Alteracoes = logAlteracoes,
-                        CodigoDemandaTarefaLog = logTemp.log.Codigo,
-                        Data = logTemp.log.DataHora,
-                        NomeUsuario = logTemp.usr.Nome,
-                        MotivoAlteracoes = logTemp.log.MotivoAlteracoes
+                        CodigoDemandaTarefaLog = item.log.Codigo,
+                        Data = item.log.DataHora,
+                        NomeUsuario = item.usr.Nome,
+                        MotivoAlteracoes = item.log.MotivoAlteracoes
                     };
 
                     historico.Add(timeline);

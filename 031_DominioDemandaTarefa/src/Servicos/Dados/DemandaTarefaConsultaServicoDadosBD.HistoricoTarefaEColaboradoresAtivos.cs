@@ -111,7 +111,7 @@ namespace Dominio.DemandaTarefa.Servicos.Dados
                 // Entries are grouped by registration number and demand, and only the newest entry
                 // per collaborator and demand is kept. That collaborator counts as
                 // active only when this newest action is Incluiu.
-                var result2 = colaboradoresDemanda.GroupBy(x => new { x.MatriculaColaborador, x.CodigoDemanda }).
+                var colaboradoresAtivos = colaboradoresDemanda.GroupBy(x => new { x.MatriculaColaborador, x.CodigoDemanda }).
                     Select(x => x.OrderByDescending(y => y.DataHora).First()).Where(x => x.TipoAcao == (int)TipoAcoesColadorador.Incluiu).
                     Select(item => new ColaboradoresRelatorioDemanda()
                     {
@@ -123,7 +123,7 @@ namespace Dominio.DemandaTarefa.Servicos.Dados
                         CodigoDemanda = item.CodigoDemanda
                     }).ToList();
 
-                ativos.AddRange(result2);
+                ativos.AddRange(colaboradoresAtivos);
             });
 
             // Each grid row gets strings formatted as "registration - name". A demand with no
