@@ -58,9 +58,9 @@ namespace Contexto.VeiculosGenerico.Entidades
                         // The fraction is right-padded to at least three digits, so 1234.5 stores
                         // 1234 and 500. Longer fractions are cut to their first three digits
                         // before storing.
-                        var obj = value.Value.ToString(CultureInfo.InvariantCulture).Replace('.', ',');
-                        Hodometro1 = Convert.ToInt32(obj.Contains(",") ? obj.Substring(0, obj.IndexOf(',')) : obj);
-                        Hodometro2 = Convert.ToInt32(obj.Contains(",") ? obj.Substring(obj.IndexOf(',') + 1).PadRight(3, '0').Substring(0, 3) : (0).ToString());
+                        var hodometro = value.Value.ToString(CultureInfo.InvariantCulture).Replace('.', ',');
+                        Hodometro1 = Convert.ToInt32(hodometro.Contains(",") ? hodometro.Substring(0, hodometro.IndexOf(',')) : hodometro);
+                        Hodometro2 = Convert.ToInt32(hodometro.Contains(",") ? hodometro.Substring(hodometro.IndexOf(',') + 1).PadRight(3, '0').Substring(0, 3) : (0).ToString());
                     }
                 }
                 catch

@@ -47,9 +47,9 @@ namespace Contexto.VeiculosGenerico.Entidades
                         // 12.75 becomes "12,75", stored as 12 and 750; longer fractions keep their
                         // first three digits. A value with no comma stores a fraction of 0. Any
                         // failure clears both parts.
-                        var obj = value.Value.ToString(CultureInfo.InvariantCulture).Replace('.', ',');
-                        Hodometro1 = Convert.ToInt32(obj.Contains(",") ? obj.Substring(0, obj.IndexOf(',')) : obj);
-                        Hodometro2 = Convert.ToInt32(obj.Contains(",") ? obj.Substring(obj.IndexOf(',') + 1).PadRight(3, '0').Substring(0, 3) : (0).ToString());
+                        var hodometro = value.Value.ToString(CultureInfo.InvariantCulture).Replace('.', ',');
+                        Hodometro1 = Convert.ToInt32(hodometro.Contains(",") ? hodometro.Substring(0, hodometro.IndexOf(',')) : hodometro);
+                        Hodometro2 = Convert.ToInt32(hodometro.Contains(",") ? hodometro.Substring(hodometro.IndexOf(',') + 1).PadRight(3, '0').Substring(0, 3) : (0).ToString());
                     }
                 }
                 catch

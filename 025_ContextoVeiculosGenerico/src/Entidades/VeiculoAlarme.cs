@@ -86,9 +86,9 @@ namespace Contexto.VeiculosGenerico.Entidades
 					{
 						// 80.5 becomes "80,5" and stores 80 and 500. Without a comma the
 						// fraction is 0. On any failure both parts become null.
-						var obj = value.Value.ToString(CultureInfo.InvariantCulture).Replace('.', ',');
-						Hodometro1 = Convert.ToInt32(obj.Contains(",") ? obj.Substring(0, obj.IndexOf(',')) : obj);
-						Hodometro2 = Convert.ToInt32(obj.Contains(",") ? obj.Substring(obj.IndexOf(',') + 1).PadRight(3, '0').Substring(0, 3) : (0).ToString());
+						var hodometro = value.Value.ToString(CultureInfo.InvariantCulture).Replace('.', ',');
+						Hodometro1 = Convert.ToInt32(hodometro.Contains(",") ? hodometro.Substring(0, hodometro.IndexOf(',')) : hodometro);
+						Hodometro2 = Convert.ToInt32(hodometro.Contains(",") ? hodometro.Substring(hodometro.IndexOf(',') + 1).PadRight(3, '0').Substring(0, 3) : (0).ToString());
 					}
 				}
 				catch

@@ -1,4 +1,5 @@
 using Contexto.Comum.Entidades;
+using Contexto.Comum.Tipos;
 using Dominio.Geral.Especificacoes;
 using System;
 using System.Collections.Generic;
@@ -12,25 +13,19 @@ namespace Dominio.Autenticador.Especificacao
         {
             // The always-true filter places no condition, so every application row is returned,
             // deleted ones included.
-            IEspecificacao<AplicativoDalnolia> espec = new VerdadeiroEspecificacao<AplicativoDalnolia>();
-
-            return espec;
+            return new VerdadeiroEspecificacao<AplicativoDalnolia>();
         }
 
         public static IEspecificacao<UsuarioAplicativos> CarregarUsuarioAplicativosPorUsuario(int codigoUsuario)
         {
-            IEspecificacao<UsuarioAplicativos> espec = new EspecificacaoDireta<UsuarioAplicativos>(u => u.CodigoUsuario == codigoUsuario);
-
-            return espec;
+            return new EspecificacaoDireta<UsuarioAplicativos>(u => u.CodigoUsuario == codigoUsuario);
         }
 
         public static IEspecificacao<AplicativoDalnolia> CarregarAplicativosPorCodigo(IEnumerable<int> codigoAplicativo)
         {
             // Keeps only applications whose code is in the given set and that are not deleted. An
             // empty set matches nothing.
-            IEspecificacao<AplicativoDalnolia> espec = new EspecificacaoDireta<AplicativoDalnolia>(a => codigoAplicativo.Contains(a.Codigo) && a.Apagado.Equals("F"));
-
-            return espec;
+            return new EspecificacaoDireta<AplicativoDalnolia>(a => codigoAplicativo.Contains(a.Codigo) && a.Apagado.Equals("F"));
         }
 
         /// <summary>
@@ -39,148 +34,110 @@ namespace Dominio.Autenticador.Especificacao
         /// </summary>
         public static IEspecificacao<AplicativoDalnolia> CarregarAplicativosPorEmpresa(int codigoEmpresa)
         {
-            IEspecificacao<AplicativoDalnolia> espec = new EspecificacaoDireta<AplicativoDalnolia>(e => e.Apagado.Equals("F"));
-
-            return espec;
+            return new EspecificacaoDireta<AplicativoDalnolia>(e => e.Apagado.Equals("F"));
         }
 
         public static IEspecificacao<EmpresaMapa> CarregarEmpresaMapa(int codigoEmpresa)
         {
-            IEspecificacao<EmpresaMapa> espec = new EspecificacaoDireta<EmpresaMapa>(e => e.CodigoEmpresa == codigoEmpresa);
-
-            return espec;
+            return new EspecificacaoDireta<EmpresaMapa>(e => e.CodigoEmpresa == codigoEmpresa);
         }
 
         public static IEspecificacao<AplicativoDalnolia> CarregarAplicativosPorAplicativo(int codigoAplicativo)
         {
-            IEspecificacao<AplicativoDalnolia> espec = new EspecificacaoDireta<AplicativoDalnolia>(e => e.Codigo == codigoAplicativo);
-
-            return espec;
+            return new EspecificacaoDireta<AplicativoDalnolia>(e => e.Codigo == codigoAplicativo);
         }
 
         public static IEspecificacao<Usuario> CarregarUsuariosPorEmpresa(int codigoEmpresa)
         {
             // Users of one company whose deleted flag is "F".
-            IEspecificacao<Usuario> espec = new EspecificacaoDireta<Usuario>(e => e.CodigoEmpresa == codigoEmpresa && e.Apagado == "F");
-
-            return espec;
+            return new EspecificacaoDireta<Usuario>(e => e.CodigoEmpresa == codigoEmpresa && e.Apagado == "F");
         }
 
         public static IEspecificacao<UsuarioAplicativos> CarregarVinculosPorUsuario(int codigoUsuario)
         {
-            IEspecificacao<UsuarioAplicativos> espec = new EspecificacaoDireta<UsuarioAplicativos>(e => e.CodigoUsuario == codigoUsuario);
-
-            return espec;
+            return new EspecificacaoDireta<UsuarioAplicativos>(e => e.CodigoUsuario == codigoUsuario);
         }
 
         public static IEspecificacao<AplicativoDalnolia> CarregarAplicativosPermitidosTodosUsuarios()
         {
             // Applications flagged "T" for all users and not deleted; these can be shown to a user
             // without a per-user link.
-            IEspecificacao<AplicativoDalnolia> espec = new EspecificacaoDireta<AplicativoDalnolia>(u => u.PermitirTodosUsuarios.Equals("T") && u.Apagado.Equals("F"));
-
-            return espec;
+            return new EspecificacaoDireta<AplicativoDalnolia>(u => u.PermitirTodosUsuarios.Equals("T") && u.Apagado.Equals("F"));
         }
 
         public static IEspecificacao<UsuarioAutenticador> CarregarUsuarioPorCodigo(int codigoUsuario)
         {
-            IEspecificacao<UsuarioAutenticador> espec = new EspecificacaoDireta<UsuarioAutenticador>(u => u.Codigo == codigoUsuario);
-
-            return espec;
+            return new EspecificacaoDireta<UsuarioAutenticador>(u => u.Codigo == codigoUsuario);
         }
 
         public static IEspecificacao<AplicativoDalnolia> CarregarAplicativoPorCodigo(int codigo)
         {
-            IEspecificacao<AplicativoDalnolia> espec = new EspecificacaoDireta<AplicativoDalnolia>(u => u.Codigo == codigo && u.Apagado.Equals("F"));
-
-            return espec;
+            return new EspecificacaoDireta<AplicativoDalnolia>(u => u.Codigo == codigo && u.Apagado.Equals("F"));
         }
 
         public static IEspecificacao<Empresa> CarregarEmpresas()
         {
             // Live companies whose nickname does not contain "CTVOICER"; the check is a substring
             // test, so any nickname holding that text is excluded.
-            IEspecificacao<Empresa> espec = new EspecificacaoDireta<Empresa>(u => u.Apagado.Equals("F") && !u.Apelido.Contains("CTVOICER"));
-
-            return espec;
+            return new EspecificacaoDireta<Empresa>(u => u.Apagado.Equals("F") && !u.Apelido.Contains("CTVOICER"));
         }
 
         public static IEspecificacao<UsuarioAutenticador> CarregarUsuariosAtivos()
         {
-            IEspecificacao<UsuarioAutenticador> espec = new EspecificacaoDireta<UsuarioAutenticador>(e => e.Apagado == "F");
-
-            return espec;
+            return new EspecificacaoDireta<UsuarioAutenticador>(e => e.Apagado == "F");
         }
 
         public static IEspecificacao<UsuarioAutenticador> CarregarUsuarioPorEmail(string email)
         {
             // Both sides are upper-cased so the email match ignores case. Only users whose deleted
             // flag is "F" are returned.
-            IEspecificacao<UsuarioAutenticador> espec = new EspecificacaoDireta<UsuarioAutenticador>(u => u.Email.ToUpper().Equals(email.ToUpper()) && u.Apagado.Equals("F"));
-
-            return espec;
+            return new EspecificacaoDireta<UsuarioAutenticador>(u => u.Email.ToUpper().Equals(email.ToUpper()) && u.Apagado.Equals("F"));
         }
 
         public static IEspecificacao<UsuarioAutenticador> CarregarUsuarioPorLoginSenha(string login, string senha)
         {
             // Login and password are compared as given, with no case folding here, and deleted
             // users are left out.
-            IEspecificacao<UsuarioAutenticador> espec = new EspecificacaoDireta<UsuarioAutenticador>(e => e.Login.Equals(login) && e.Senha.Equals(senha) && e.Apagado.Equals("F"));
-
-            return espec;
+            return new EspecificacaoDireta<UsuarioAutenticador>(e => e.Login.Equals(login) && e.Senha.Equals(senha) && e.Apagado.Equals("F"));
         }
 
         public static IEspecificacao<UsuarioAplicativos> CarregarAplicativoPorCodigoEUsuario(int codigoAplicativo, int codigoUsuario)
         {
-            IEspecificacao<UsuarioAplicativos> espec = new EspecificacaoDireta<UsuarioAplicativos>(e => e.CodigoAplicativo == codigoAplicativo && e.CodigoUsuario == codigoUsuario);
-
-            return espec;
+            return new EspecificacaoDireta<UsuarioAplicativos>(e => e.CodigoAplicativo == codigoAplicativo && e.CodigoUsuario == codigoUsuario);
         }
 
         public static IEspecificacao<UsuarioAplicativos> CarregarAplicativosPorPasta(int codigoPasta, int codigoUsuario) 
         {
             // Filters on the linked application's deleted flag, so a link whose application is
             // marked deleted drops out even if the link row itself remains.
-            IEspecificacao<UsuarioAplicativos> espec = new EspecificacaoDireta<UsuarioAplicativos>(e => e.CodigoPastaAutenticador.Equals(codigoPasta) && e.CodigoUsuario.Equals(codigoUsuario) && e.AplicativoDalnolia.Apagado.Equals("F"));
-
-            return espec;
+            return new EspecificacaoDireta<UsuarioAplicativos>(e => e.CodigoPastaAutenticador.Equals(codigoPasta) && e.CodigoUsuario.Equals(codigoUsuario) && e.AplicativoDalnolia.Apagado.Equals("F"));
         }
 
         public static IEspecificacao<UsuarioAplicativos> CarregarAplicativosPorCodigoPasta(int codigoPasta)
         {
-            IEspecificacao<UsuarioAplicativos> espec = new EspecificacaoDireta<UsuarioAplicativos>(e => e.CodigoPastaAutenticador == codigoPasta && e.AplicativoDalnolia.Apagado.Equals("F"));
-
-            return espec;
+            return new EspecificacaoDireta<UsuarioAplicativos>(e => e.CodigoPastaAutenticador == codigoPasta && e.AplicativoDalnolia.Apagado.Equals("F"));
         }
 
         public static IEspecificacao<UsuarioAplicativos> CarregarAplicativosPorAutenticador(int codigoAutenticador, int codigoUsuario)
         {
             // Matches links of one user whose application was imported from the given
             // authenticator and is not marked deleted.
-            IEspecificacao<UsuarioAplicativos> espec = new EspecificacaoDireta<UsuarioAplicativos>(e => e.CodigoUsuario == codigoUsuario && e.AplicativoDalnolia.CodigoAutenticadorImportacao == codigoAutenticador && e.AplicativoDalnolia.Apagado == "F");
-
-            return espec;
+            return new EspecificacaoDireta<UsuarioAplicativos>(e => e.CodigoUsuario == codigoUsuario && e.AplicativoDalnolia.CodigoAutenticadorImportacao == codigoAutenticador && e.AplicativoDalnolia.Apagado == "F");
         }
 
         public static IEspecificacao<PastaAutenticador> CarregarPastaPorCodigo(int codigoPasta)
         {
-            IEspecificacao<PastaAutenticador> espec = new EspecificacaoDireta<PastaAutenticador>(x => x.Codigo.Equals(codigoPasta));
-
-            return espec;
+            return new EspecificacaoDireta<PastaAutenticador>(x => x.Codigo.Equals(codigoPasta));
         }
         public static IEspecificacao<PastaAutenticador> CarregarPastasFilhas(int codigoPasta)
         {
             // Returns direct children only; deeper descendants need repeated calls.
-            IEspecificacao<PastaAutenticador> espec = new EspecificacaoDireta<PastaAutenticador>(x => x.CodigoPastaPai == codigoPasta);
-
-            return espec;
+            return new EspecificacaoDireta<PastaAutenticador>(x => x.CodigoPastaPai == codigoPasta);
         }
 
         public static IEspecificacao<AplicativoDalnolia> CarregarAplicativoPorCodigoAutenticadorExterno(int codigoAutenticadorPai, int codigoAutenticadorExterno)
         {
-            IEspecificacao<AplicativoDalnolia> espec = new EspecificacaoDireta<AplicativoDalnolia>(a => a.CodigoAutenticadorImportacao == codigoAutenticadorPai && a.CodigoAutenticadorExterno == codigoAutenticadorExterno);
-
-            return espec;
+            return new EspecificacaoDireta<AplicativoDalnolia>(a => a.CodigoAutenticadorImportacao == codigoAutenticadorPai && a.CodigoAutenticadorExterno == codigoAutenticadorExterno);
         }
 
         public static IEspecificacao<AplicativoDalnolia> CarregarAplicativoPorCodigoAutenticadorExternoExclusao(int codigoAutenticadorPai, List<int> codigosExternos)
@@ -188,9 +145,7 @@ namespace Dominio.Autenticador.Especificacao
             // Keeps applications imported from the given parent whose external code is not in the
             // list. An empty list matches every application of that parent. The cast to int relies
             // on CodigoAutenticadorExterno having a value for these rows.
-            IEspecificacao<AplicativoDalnolia> espec = new EspecificacaoDireta<AplicativoDalnolia>(a => a.CodigoAutenticadorImportacao == codigoAutenticadorPai && !codigosExternos.Contains((int)a.CodigoAutenticadorExterno));
-
-            return espec;
+            return new EspecificacaoDireta<AplicativoDalnolia>(a => a.CodigoAutenticadorImportacao == codigoAutenticadorPai && !codigosExternos.Contains((int)a.CodigoAutenticadorExterno));
         }
 
         public static IEspecificacao<AplicativoDalnolia> ImportarAplicativosAutenticadorExterno()
@@ -205,23 +160,17 @@ namespace Dominio.Autenticador.Especificacao
 
         public static IEspecificacao<UsuarioAutenticador> CarregarUsuarioPorLogin(string login)
         {
-            IEspecificacao<UsuarioAutenticador> espec = new EspecificacaoDireta<UsuarioAutenticador>(u => u.Login.Equals(login) && u.Apagado.Equals("F"));
-
-            return espec;
+            return new EspecificacaoDireta<UsuarioAutenticador>(u => u.Login.Equals(login) && u.Apagado.Equals("F"));
         }
 
         public static IEspecificacao<VinculoUsuarioAplicativo> CarregarGuidPorAplicativo(int codigoUsuario, int codigoAplicativo)
         {
-            IEspecificacao<VinculoUsuarioAplicativo> espec = new EspecificacaoDireta<VinculoUsuarioAplicativo>(u => u.CodigoUsuario == codigoUsuario && u.CodigoAplicativo == codigoAplicativo);
-
-            return espec;
+            return new EspecificacaoDireta<VinculoUsuarioAplicativo>(u => u.CodigoUsuario == codigoUsuario && u.CodigoAplicativo == codigoAplicativo);
         }
 
         public static IEspecificacao<UsuarioAutenticador> CarregarUsuarioPorGuid(string guidUsuario)
         {
-            IEspecificacao<UsuarioAutenticador> espec = new EspecificacaoDireta<UsuarioAutenticador>(u => u.Guid.Equals(guidUsuario));
-
-            return espec;
+            return new EspecificacaoDireta<UsuarioAutenticador>(u => u.Guid.Equals(guidUsuario));
         }
 
         public static IEspecificacao<VinculoUsuarios> CarregarVinculoUsuario(int codigoUsuarioAutenticador, int codigoEmpresa)
@@ -234,8 +183,7 @@ namespace Dominio.Autenticador.Especificacao
         }
         public static IEspecificacao<VinculoUsuarios> CarregarVinculoUsuario(int codigoUsuarioAutenticador)
         {
-            IEspecificacao<VinculoUsuarios> espec = new EspecificacaoDireta<VinculoUsuarios>(x => x.CodigoUsuarioAutenticador == codigoUsuarioAutenticador);
-            return espec;
+            return new EspecificacaoDireta<VinculoUsuarios>(x => x.CodigoUsuarioAutenticador == codigoUsuarioAutenticador);
         }
 
         public static IEspecificacao<Usuario> CarregarGisPorLoginESenha(string nomeUsuario, string senha, int codigoEmpresa, bool p)
@@ -255,16 +203,12 @@ namespace Dominio.Autenticador.Especificacao
         public static IEspecificacao<VinculoUsuarios> CarregarVinculosPorCodigoUsuario(int codigoUsuario)
         {
             // Only links whose Ativo flag is "T" are returned; inactive links are left out.
-            IEspecificacao<VinculoUsuarios> espec = new EspecificacaoDireta<VinculoUsuarios>(x => x.CodigoUsuarioAutenticador == codigoUsuario && x.Ativo.Equals("T"));
-
-            return espec;
+            return new EspecificacaoDireta<VinculoUsuarios>(x => x.CodigoUsuarioAutenticador == codigoUsuario && x.Ativo.Equals("T"));
         }
 
         public static IEspecificacao<VinculoUsuarios> CarregarVinculosPorCodigo(int codigo)
         {
-            IEspecificacao<VinculoUsuarios> espec = new EspecificacaoDireta<VinculoUsuarios>(x => x.Codigo == codigo);
-
-            return espec;
+            return new EspecificacaoDireta<VinculoUsuarios>(x => x.Codigo == codigo);
         }
         public static IEspecificacao<VinculoUsuarios> CarregarUsuarioAutenticadorGis(int usuarioGis, int usuarioAutenticador)
         {
@@ -305,9 +249,7 @@ namespace Dominio.Autenticador.Especificacao
 
         public static IEspecificacao<Usuario> CarregarPorUsuarioPorCodigo(int codigo)
         {
-            IEspecificacao<Usuario> espec = new EspecificacaoDireta<Usuario>(u => u.Codigo == codigo);
-
-            return espec;
+            return new EspecificacaoDireta<Usuario>(u => u.Codigo == codigo);
         }
 
         public static IEspecificacao<FiltroUsuario> CarregarFiltroUsuarioPorUsuario(int codigoUsuario)
@@ -322,9 +264,7 @@ namespace Dominio.Autenticador.Especificacao
 
         public static IEspecificacao<FiltroUsuarioVeiculo> CarregarFiltroUsuarioVeiculoPorUsuario(int codigoUsuario)
         {
-            Especificacao<FiltroUsuarioVeiculo> espec = new EspecificacaoDireta<FiltroUsuarioVeiculo>(id => id.CodigoUsuario == codigoUsuario);
-
-            return espec;
+            return new EspecificacaoDireta<FiltroUsuarioVeiculo>(id => id.CodigoUsuario == codigoUsuario);
         }
 
         public static IEspecificacao<Empresa> CarregarEmpresaPorCodigo(int codigo)
@@ -357,16 +297,12 @@ namespace Dominio.Autenticador.Especificacao
 
         public static IEspecificacao<VeiculosUsuario> CarregarVeiculosPorUsuario(int codigoUsuario)
         {
-            IEspecificacao<VeiculosUsuario> espec = new EspecificacaoDireta<VeiculosUsuario>(fd => fd.CodigoUsuario == codigoUsuario);
-
-            return espec;
+            return new EspecificacaoDireta<VeiculosUsuario>(fd => fd.CodigoUsuario == codigoUsuario);
         }
 
         public static IEspecificacao<UsuarioGrupoControle> CarregarUsuarioGruposControles(int codigoUsuario)
         {
-            IEspecificacao<UsuarioGrupoControle> espec = new EspecificacaoDireta<UsuarioGrupoControle>(x => x.CodigoUsuario == codigoUsuario);
-
-            return espec;
+            return new EspecificacaoDireta<UsuarioGrupoControle>(x => x.CodigoUsuario == codigoUsuario);
         }
 
         public static IEspecificacao<Permissao> CarregarPermissoesPorTipoUsuario(int codigoTipoUsuario)
@@ -382,15 +318,12 @@ namespace Dominio.Autenticador.Especificacao
         public static IEspecificacao<Perfil> CarregarPerfisPorCodigos(List<int> codigosPerfis)
         {
             // An empty code list yields a filter that matches no profile.
-            IEspecificacao<Perfil> espec = new EspecificacaoDireta<Perfil>(lt => codigosPerfis.Contains(lt.Codigo));
-
-            return espec;
+            return new EspecificacaoDireta<Perfil>(lt => codigosPerfis.Contains(lt.Codigo));
         }
 
         public static IEspecificacao<UsuarioLinhas> CarregarLinhasPorUsuario(int codigoUsuario, int codigoVinculacao)
         {
-            IEspecificacao<UsuarioLinhas> espec = new EspecificacaoDireta<UsuarioLinhas>(ul => ul.CodigoUsuario == codigoUsuario && ul.CodigoVinculacao == codigoVinculacao);
-            return espec;
+            return new EspecificacaoDireta<UsuarioLinhas>(ul => ul.CodigoUsuario == codigoUsuario && ul.CodigoVinculacao == codigoVinculacao);
         }
 
         ///<summary>
@@ -400,16 +333,14 @@ namespace Dominio.Autenticador.Especificacao
         {
             // Events whose Sumarizado value is zero have not been summarized yet; once the
             // summarizing step sets it to a nonzero value they stop matching.
-            IEspecificacao<EventoLogin> espec = new EspecificacaoDireta<EventoLogin>(ul => (int)ul.Sumarizado == 0);
-            return espec;
+            return new EspecificacaoDireta<EventoLogin>(ul => ul.Sumarizado == TiposLogicos.False);
         }
 
         public static IEspecificacao<EventoLoginSumarizado> BuscarEventosLoginSumParaContabilizacao()
         {
             // Summarized rows with Sumarizado at zero have not been counted yet, following the
             // same zero-means-pending rule as the login events above.
-            IEspecificacao<EventoLoginSumarizado> espec = new EspecificacaoDireta<EventoLoginSumarizado>(ul => (int)ul.Sumarizado == 0);
-            return espec;
+            return new EspecificacaoDireta<EventoLoginSumarizado>(ul => ul.Sumarizado == TiposLogicos.False);
         }
     }
 }

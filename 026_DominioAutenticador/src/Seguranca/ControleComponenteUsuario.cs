@@ -36,9 +36,7 @@ namespace Dominio.Autenticador.Seguranca
 
         public Dictionary<string, TipoAcesso> LoadUsuariosComponentes(int usuarioId)
         {
-            var usuarioComponenteCol = new Dictionary<string, TipoAcesso>();
-
-            return usuarioComponenteCol;
+            return new Dictionary<string, TipoAcesso>();
         }
     }
 

@@ -116,9 +116,7 @@ namespace Dominio.Autenticador.Servicos
 
         public UsuarioMembership CarregarUsuarioCache(string usuario)
         {
-            var membership = _cache.Carregar<UsuarioMembership>(Especificacao.GerarChaveCache.ChaveUsuarioMembership(usuario));
-
-            return membership;
+            return _cache.Carregar<UsuarioMembership>(Especificacao.GerarChaveCache.ChaveUsuarioMembership(usuario));
         }
 
         public void RemoverUsuarioCache(UsuarioMembership usuario)

@@ -44,30 +44,26 @@ namespace Dominio.Autenticador.Contratos.Aplicacao
         IEnumerable<VinculoUsuarios> CarregarVinculoUsuario(int codigoUsuarioAutenticador, int codigoEmpresa);
         IEnumerable<VinculoUsuarios> CarregarVinculoUsuarioTodos(int codigoUsuarioAutenticador);
 
-        /// <summary>
-        /// Parameter names p1, p2 and p3 carry no meaning in the contract, so their order must be
-        /// taken from the implementation.
-        /// </summary>
-        Usuario CarregarUsuarioGisEyesPorLoginESenha(int p1, string p2, string p3);
+        Usuario CarregarUsuarioGisEyesPorLoginESenha(int codigoEmpresa, string nomeUsuario, string senha);
 
         VinculoUsuarios CarregarVinculoUsuarioAtivo(int codigoUsuario);
 
-        Usuario CarregarUsuarioPorLoginEEmpresa(string username, int codigoEmpresa, string p);
+        Usuario CarregarUsuarioPorLoginEEmpresa(string username, int codigoEmpresa, string isRestrict);
 
         Dictionary<int, List<Veiculo>> CarregarVeiculosPorOperacao(int codigoUsuario);
         /// <summary>
         /// The guid comes back as a string, the same type that CarregarUsuarioPorGuid and
         /// SalvarVinculoUsuarioAplicativo accept.
         /// </summary>
-        string GerarGuidUsuario(int p1, int p2);
-        UsuarioUrl CarregarUsuarioUrlPorUsuarioEmpresa(int p1, int p2);
-        Usuario CarregarUsuarioPorCodigo(int p);
+        string GerarGuidUsuario(int codigoUsuario, int codigoEmpresa);
+        UsuarioUrl CarregarUsuarioUrlPorUsuarioEmpresa(int codigoUsuario, int codigoEmpresa);
+        Usuario CarregarUsuarioPorCodigo(int codigo);
 
-        FiltroUsuario CarregarFiltroUsuario(int p);
-        FiltroUsuarioVeiculo CarregarFiltroUsuarioVeiculo(int p);
-        IEnumerable<UsuarioLinhas> CarregarLinhasPorUsuario(int p, int vinculacao);
-        Empresa CarregarEmpresaPorCodigo(int p);
-        IEnumerable<Perfil> CarregaPermissoesPorTipoUsuario(int p);
+        FiltroUsuario CarregarFiltroUsuario(int codigoUsuario);
+        FiltroUsuarioVeiculo CarregarFiltroUsuarioVeiculo(int codigoUsuario);
+        IEnumerable<UsuarioLinhas> CarregarLinhasPorUsuario(int codigoUsuario, int codigoVinculacao);
+        Empresa CarregarEmpresaPorCodigo(int codigo);
+        IEnumerable<Perfil> CarregaPermissoesPorTipoUsuario(int codigoTipoUsuario);
 
         IEnumerable<Empresa> CarregarEmpresas();
 

@@ -277,8 +277,8 @@ namespace Dominio.Autenticador.Servicos.Aplicacao
 
         public RespostaComando DesvincularUsuarioGis(VinculoUsuarios vinculacao)
         {
-            var comand = new DesvincularUsuarioGisComando(vinculacao);
-            return _client.PostObject<RespostaComando, DesvincularUsuarioGisComando>("Autenticador/Comando/DesvincularUsuarioGis", comand);
+            var comando = new DesvincularUsuarioGisComando(vinculacao);
+            return _client.PostObject<RespostaComando, DesvincularUsuarioGisComando>("Autenticador/Comando/DesvincularUsuarioGis", comando);
 
 
         }

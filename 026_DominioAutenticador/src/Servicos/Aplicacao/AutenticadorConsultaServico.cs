@@ -36,8 +36,7 @@ namespace Dominio.Autenticador.Servicos.Aplicacao
         public IEnumerable<AplicativoDalnolia> CarregarAplicativos()
         {
             Expression<Func<AplicativoDalnolia, bool>> filtro = AutenticadorEspecificacao.CarregarAplicativos().Satisfeita();
-            IEnumerable<AplicativoDalnolia> retorno = _client.GetQuery<AplicativoDalnolia>("Autenticador/Consulta/CarregarAplicativosDalnolia", filtro);
-            return retorno;
+            return _client.GetQuery<AplicativoDalnolia>("Autenticador/Consulta/CarregarAplicativosDalnolia", filtro);
         }
 
         public IEnumerable<AplicativoDalnolia> CarregarAplicativosPorUsuario(int codigoUsuario)
@@ -45,22 +44,19 @@ namespace Dominio.Autenticador.Servicos.Aplicacao
             Dictionary<string, string> parametros = new Dictionary<string, string>();
             parametros.Add("codigoUsuario", codigoUsuario.ToString());
 
-            IEnumerable<AplicativoDalnolia> retorno = _client.GetListaObjeto<AplicativoDalnolia>("Autenticador/Consulta/CarregarUsuarioAplicativos", parametros);
-            return retorno;
+            return _client.GetListaObjeto<AplicativoDalnolia>("Autenticador/Consulta/CarregarUsuarioAplicativos", parametros);
         }
 
         public IEnumerable<AplicativoDalnolia> CarregarAplicativosPorEmpresa(int codigoEmpresa)
         {
             Expression<Func<AplicativoDalnolia, bool>> filtro = AutenticadorEspecificacao.CarregarAplicativosPorEmpresa(codigoEmpresa).Satisfeita();
-            IEnumerable<AplicativoDalnolia> retorno = _client.GetQuery<AplicativoDalnolia>("Autenticador/Consulta/CarregarAplicativosDalnolia", filtro);
-            return retorno;
+            return _client.GetQuery<AplicativoDalnolia>("Autenticador/Consulta/CarregarAplicativosDalnolia", filtro);
         }
 
         public IEnumerable<AplicativoDalnolia> CarregarAplicativosPorAplicativo(int codigoAplicativo)
         {
             Expression<Func<AplicativoDalnolia, bool>> filtro = AutenticadorEspecificacao.CarregarAplicativosPorAplicativo(codigoAplicativo).Satisfeita();
-            IEnumerable<AplicativoDalnolia> retorno = _client.GetQuery<AplicativoDalnolia>("Autenticador/Consulta/CarregarAplicativosDalnolia", filtro);
-            return retorno;
+            return _client.GetQuery<AplicativoDalnolia>("Autenticador/Consulta/CarregarAplicativosDalnolia", filtro);
         }
 
         public void Dispose()
@@ -74,8 +70,7 @@ namespace Dominio.Autenticador.Servicos.Aplicacao
         public IEnumerable<Usuario> CarregarUsuariosPorEmpresa(int codigoEmpresa)
         {
             Expression<Func<Usuario, bool>> filtro = AutenticadorEspecificacao.CarregarUsuariosPorEmpresa(codigoEmpresa).Satisfeita();
-            IEnumerable<Usuario> retorno = _client.GetQuery<Usuario>("Autenticador/Consulta/CarregarUsuarios", filtro);
-            return retorno;
+            return _client.GetQuery<Usuario>("Autenticador/Consulta/CarregarUsuarios", filtro);
         }
 
         public IEnumerable<UsuarioAutenticador> CarregarUsuariosAtivos()
@@ -91,8 +86,7 @@ namespace Dominio.Autenticador.Servicos.Aplicacao
             Dictionary<string, string> parametros = new Dictionary<string, string>();
             parametros.Add("codigoUsuario", codigoUsuario.ToString());
 
-            UsuarioAutenticador retorno = _client.GetObject<UsuarioAutenticador>("Autenticador/Consulta/CarregarUsuarioPorCodigo", parametros);
-            return retorno;
+            return _client.GetObject<UsuarioAutenticador>("Autenticador/Consulta/CarregarUsuarioPorCodigo", parametros);
         }
 
         public AplicativoDalnolia CarregarAplicativoPorCodigo(int codigo)
@@ -109,8 +103,7 @@ namespace Dominio.Autenticador.Servicos.Aplicacao
             using (ClienteGenerico client = new ClienteGenerico($"{url}/Bus/ServidorDados/api/"))
             {
                 Expression<Func<Contexto.Comum.Entidades.Empresa, bool>> filtro = AutenticadorEspecificacao.CarregarEmpresas().Satisfeita();
-                IEnumerable<Contexto.Comum.Entidades.Empresa> retorno = client.GetQuery<Contexto.Comum.Entidades.Empresa>("Autenticador/Consulta/CarregarEmpresas", filtro);
-                return retorno;
+                return client.GetQuery<Contexto.Comum.Entidades.Empresa>("Autenticador/Consulta/CarregarEmpresas", filtro);
             }
         }
 
@@ -180,8 +173,7 @@ namespace Dominio.Autenticador.Servicos.Aplicacao
         public IEnumerable<AplicativoDalnolia> ImportarAplicativosAutenticador()
         {
             Expression<Func<AplicativoDalnolia, bool>> filtro = AutenticadorEspecificacao.ImportarAplicativosAutenticadorExterno().Satisfeita();
-            IEnumerable<AplicativoDalnolia> retorno = _client.GetQuery<AplicativoDalnolia>("Autenticador/Consulta/CarregarAplicativosDalnolia", filtro);
-            return retorno;
+            return _client.GetQuery<AplicativoDalnolia>("Autenticador/Consulta/CarregarAplicativosDalnolia", filtro);
         }
 
         public UsuarioAutenticador CarregaUsuarioPorLogin(string login)
@@ -228,9 +220,7 @@ namespace Dominio.Autenticador.Servicos.Aplicacao
             if (retorno == null) return null;
             else
             {
-                var usuario = retorno.FirstOrDefault();
-
-                return usuario;
+                return retorno.FirstOrDefault();
             }
         }
 
@@ -240,8 +230,7 @@ namespace Dominio.Autenticador.Servicos.Aplicacao
             parametros.Add("codigoUsuario", codigoUsuario.ToString());
             parametros.Add("codigoAplicativo", codigoAplicativo.ToString());
 
-            VinculoUsuarioAplicativo retorno = _client.GetObject<VinculoUsuarioAplicativo>("Autenticador/Consulta/CarregarGuidPorAplicativo", parametros);
-            return retorno;
+            return _client.GetObject<VinculoUsuarioAplicativo>("Autenticador/Consulta/CarregarGuidPorAplicativo", parametros);
         }
 
         public UsuarioAutenticador ConsultaUsuarioPorGuid(string guidUsuario)
@@ -257,8 +246,7 @@ namespace Dominio.Autenticador.Servicos.Aplicacao
             Dictionary<string, string> parametros = new Dictionary<string, string>();
             parametros.Add("codigoPasta", codigoPasta.ToString());
 
-            AcessosUsuarioOV retorno = _client.GetObject<AcessosUsuarioOV>("Autenticador/Consulta/CarregarAplicativosUsuarioPorPasta", parametros);
-            return retorno;
+            return _client.GetObject<AcessosUsuarioOV>("Autenticador/Consulta/CarregarAplicativosUsuarioPorPasta", parametros);
         }
 
         public IEnumerable<VinculoUsuarios> CarregarVinculoUsuario(int codigoUsuarioAutenticador, int codigoEmpresa)
@@ -298,8 +286,7 @@ namespace Dominio.Autenticador.Servicos.Aplicacao
             if (retorno == null) return null;
             else
             {
-                var usuario = retorno.FirstOrDefault();
-                return usuario;
+                return retorno.FirstOrDefault();
             }
         }
 
@@ -310,8 +297,7 @@ namespace Dominio.Autenticador.Servicos.Aplicacao
             if (retorno == null) return null;
             else
             {
-                VinculoUsuarios vinculao = retorno.FirstOrDefault();
-                return vinculao;
+                return retorno.FirstOrDefault();
             }
         }
 
@@ -362,17 +348,16 @@ namespace Dominio.Autenticador.Servicos.Aplicacao
             return retorno.Sucesso ? (string)retorno.Objeto : string.Empty;
         }
 
-        public UsuarioUrl CarregarUsuarioUrlPorUsuarioEmpresa(int codigoUsusario, int codigoEmpresa)
+        public UsuarioUrl CarregarUsuarioUrlPorUsuarioEmpresa(int codigoUsuario, int codigoEmpresa)
         {
-            Expression<Func<UsuarioUrl, bool>> filtro = AutenticadorEspecificacao.CarregarPorUsuario(codigoUsusario, codigoEmpresa).Satisfeita();
+            Expression<Func<UsuarioUrl, bool>> filtro = AutenticadorEspecificacao.CarregarPorUsuario(codigoUsuario, codigoEmpresa).Satisfeita();
             // Uses the same route as the GUID lookup, but filters by user and company instead of
             // by GUID.
             IEnumerable<UsuarioUrl> retorno = _client.GetQuery<UsuarioUrl>("Autenticador/Consulta/CarregarUsuarioPorGuid", filtro);
             if (retorno == null) return null;
             else
             {
-                var usuario = retorno.FirstOrDefault();
-                return usuario;
+                return retorno.FirstOrDefault();
             }
         }
 
@@ -471,18 +456,14 @@ namespace Dominio.Autenticador.Servicos.Aplicacao
             // The route takes no arguments, but an empty dictionary is still passed to the client.
             var parametros = new Dictionary<string, string>();
 
-            var retorno = _client.GetListaObjeto<EventoLogin>("Autenticador/Consulta/BuscarEventosLoginParaSumarizacao", parametros);
-
-            return retorno;
+            return _client.GetListaObjeto<EventoLogin>("Autenticador/Consulta/BuscarEventosLoginParaSumarizacao", parametros);
         }
 
         public IEnumerable<EventoLoginSumarizado> BuscarEventosLoginSumParaContabilizacao()
         {
             var parametros = new Dictionary<string, string>();
 
-            var retorno = _client.GetListaObjeto<EventoLoginSumarizado>("Autenticador/Consulta/BuscarEventosLoginSumParaContabilizacao", parametros);
-
-            return retorno;
+            return _client.GetListaObjeto<EventoLoginSumarizado>("Autenticador/Consulta/BuscarEventosLoginSumParaContabilizacao", parametros);
         }
 
         public IEnumerable<UsuarioDashboard> CarregarUsuariosDashboard()
@@ -490,9 +471,7 @@ namespace Dominio.Autenticador.Servicos.Aplicacao
 
             var parametros = new Dictionary<string, string>();
 
-            var retorno = _client.GetListaObjeto<UsuarioDashboard>("Autenticador/Consulta/CarregarUsuariosDashboard", parametros);
-
-            return retorno;
+            return _client.GetListaObjeto<UsuarioDashboard>("Autenticador/Consulta/CarregarUsuariosDashboard", parametros);
         }
 
         public RespostaComando ProcessoEsqueceuSenha(string userName)
@@ -502,8 +481,7 @@ namespace Dominio.Autenticador.Servicos.Aplicacao
             // before any request is sent.
             parametros.Add("userName", userName.ToString());
 
-            RespostaComando retorno = _client.GetObject<RespostaComando>("Autenticador/Consulta/ProcessoEsqueceuSenha", parametros);
-            return retorno;
+            return _client.GetObject<RespostaComando>("Autenticador/Consulta/ProcessoEsqueceuSenha", parametros);
         }
     }
 }

@@ -35,9 +35,7 @@ namespace Dominio.Autenticador.Servicos.Dados
         {
             try
             {
-                RespostaComando resultado = _barramentoComando.EnviarComando(comando);
-
-                return resultado;
+                return _barramentoComando.EnviarComando(comando);
             }
             catch (Exception ex)
             {
@@ -54,9 +52,7 @@ namespace Dominio.Autenticador.Servicos.Dados
         {
             try
             {
-                RespostaComando resultado = _barramentoComando.EnviarComando(comando);
-
-                return resultado;
+                return _barramentoComando.EnviarComando(comando);
             }
             catch (Exception ex)
             {
@@ -119,9 +115,7 @@ namespace Dominio.Autenticador.Servicos.Dados
         {
             try
             {
-                RespostaComando resultado = _barramentoComando.EnviarComando(comando);
-
-                return resultado;
+                return _barramentoComando.EnviarComando(comando);
             }
             catch (Exception ex)
             {
@@ -135,9 +129,7 @@ namespace Dominio.Autenticador.Servicos.Dados
         {
             try
             {
-                RespostaComando resultado = _barramentoComando.EnviarComando(comando);
-
-                return resultado;
+                return _barramentoComando.EnviarComando(comando);
             }
             catch (Exception ex)
             {
@@ -151,9 +143,7 @@ namespace Dominio.Autenticador.Servicos.Dados
         {
             try
             {
-                RespostaComando resultado = _barramentoComando.EnviarComando(comando);
-
-                return resultado;
+                return _barramentoComando.EnviarComando(comando);
             }
             catch (Exception ex)
             {
@@ -167,9 +157,7 @@ namespace Dominio.Autenticador.Servicos.Dados
         {
             try
             {
-                RespostaComando resultado = _barramentoComando.EnviarComando(comando);
-
-                return resultado;
+                return _barramentoComando.EnviarComando(comando);
             }
             catch (Exception ex)
             {
@@ -183,9 +171,7 @@ namespace Dominio.Autenticador.Servicos.Dados
         {
             try
             {
-                RespostaComando resultado = _barramentoComando.EnviarComando(comando);
-
-                return resultado;
+                return _barramentoComando.EnviarComando(comando);
             }
             catch (Exception ex)
             {
@@ -199,9 +185,7 @@ namespace Dominio.Autenticador.Servicos.Dados
         {
             try
             {
-                RespostaComando resultado = _barramentoComando.EnviarComando(comando);
-
-                return resultado;
+                return _barramentoComando.EnviarComando(comando);
             }
             catch (Exception ex)
             {
@@ -215,9 +199,7 @@ namespace Dominio.Autenticador.Servicos.Dados
         {
             try
             {
-                RespostaComando resultado = _barramentoComando.EnviarComando(comando);
-
-                return resultado;
+                return _barramentoComando.EnviarComando(comando);
             }
             catch (Exception ex)
             {
@@ -231,9 +213,7 @@ namespace Dominio.Autenticador.Servicos.Dados
         {
             try
             {
-                RespostaComando resultado = _barramentoComando.EnviarComando(comando);
-
-                return resultado;
+                return _barramentoComando.EnviarComando(comando);
             }
             catch (Exception ex)
             {
@@ -247,9 +227,7 @@ namespace Dominio.Autenticador.Servicos.Dados
         {
             try
             {
-                RespostaComando resultado = _barramentoComando.EnviarComando(comando);
-
-                return resultado;
+                return _barramentoComando.EnviarComando(comando);
             }
             catch (Exception ex)
             {
@@ -263,9 +241,7 @@ namespace Dominio.Autenticador.Servicos.Dados
         {
             try
             {
-                RespostaComando resultado = _barramentoComando.EnviarComando(comando);
-
-                return resultado;
+                return _barramentoComando.EnviarComando(comando);
             }
             catch (Exception ex)
             {
@@ -300,9 +276,7 @@ namespace Dominio.Autenticador.Servicos.Dados
         {
             try
             {
-                RespostaComando resultado = _barramentoComando.EnviarComando(comando);
-
-                return resultado;
+                return _barramentoComando.EnviarComando(comando);
             }
             catch (Exception ex)
             {
@@ -344,9 +318,7 @@ namespace Dominio.Autenticador.Servicos.Dados
         {
             try
             {
-                RespostaComando resultado = _barramentoComando.EnviarComando(comando);
-
-                return resultado;
+                return _barramentoComando.EnviarComando(comando);
             }
             catch (Exception ex)
             {
@@ -360,8 +332,7 @@ namespace Dominio.Autenticador.Servicos.Dados
         {
             try
             {
-                RespostaComando resultado = _barramentoComando.EnviarComando(comando);
-                return resultado;
+                return _barramentoComando.EnviarComando(comando);
             }
             catch (Exception ex)
             {
@@ -374,8 +345,7 @@ namespace Dominio.Autenticador.Servicos.Dados
         {
             try
             {
-                RespostaComando resultado = _barramentoComando.EnviarComando(comando);
-                return resultado;
+                return _barramentoComando.EnviarComando(comando);
             }
             catch (Exception ex)
             {

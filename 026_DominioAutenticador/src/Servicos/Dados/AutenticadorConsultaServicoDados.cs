@@ -184,24 +184,24 @@ namespace Dominio.Autenticador.Servicos.Dados
             IEnumerable<AplicativoDalnolia> aplicativosvinculadosUsuario = _servicoContextoComumBD.CarregarPorEspecificacoes<AplicativoDalnolia>(specDalnolia);
 
             // Códigos dos aplicativos que estão vinculados para todos
-            IEnumerable<AplicativoDalnolia> aplicativosAno = _servicoContextoComumBD.CarregarPorEspecificacoes<AplicativoDalnolia>(AutenticadorEspecificacao.CarregarAplicativosPermitidosTodosUsuarios());            
+            IEnumerable<AplicativoDalnolia> aplicativosTodosUsuarios = _servicoContextoComumBD.CarregarPorEspecificacoes<AplicativoDalnolia>(AutenticadorEspecificacao.CarregarAplicativosPermitidosTodosUsuarios());            
 
             if (aplicativosvinculadosUsuario != null)
             {
                 lstAplicativosUsuario = aplicativosvinculadosUsuario.ToList();
 
-                if (aplicativosAno != null)
+                if (aplicativosTodosUsuarios != null)
                 {
                     IEnumerable<int> codigosAplicativosUsuario = aplicativosvinculadosUsuario.Select(r => r.Codigo);
 
-                    IEnumerable<AplicativoDalnolia> aplicAno =   aplicativosAno.Where(r => !codigosAplicativosUsuario.Contains(r.Codigo));
+                    IEnumerable<AplicativoDalnolia> aplicativosTodosNaoVinculados =   aplicativosTodosUsuarios.Where(r => !codigosAplicativosUsuario.Contains(r.Codigo));
 
-                    if(aplicAno != null)
-                        lstAplicativosUsuario.AddRange(aplicAno);
+                    if(aplicativosTodosNaoVinculados != null)
+                        lstAplicativosUsuario.AddRange(aplicativosTodosNaoVinculados);
                 }
             }
-            else if(aplicativosAno != null)
-                lstAplicativosUsuario.AddRange(aplicativosAno);
+            else if(aplicativosTodosUsuarios != null)
+                lstAplicativosUsuario.AddRange(aplicativosTodosUsuarios);
                         
             return lstAplicativosUsuario;
         }
@@ -512,8 +512,7 @@ namespace Dominio.Autenticador.Servicos.Dados
             {
                 IEspecificacao<EventoLogin> spec = AutenticadorEspecificacao.BuscarEventosLoginParaSumarizacao();
 
-                List<EventoLogin> lstRetorno = _servicoContextoComumBD.CarregarPorEspecificacoes<EventoLogin>(spec).ToList();
-                return lstRetorno;
+                return _servicoContextoComumBD.CarregarPorEspecificacoes<EventoLogin>(spec).ToList();
             }
             catch (Exception ex)
             {
@@ -527,8 +526,7 @@ namespace Dominio.Autenticador.Servicos.Dados
             try
             {
                 IEspecificacao<EventoLoginSumarizado> spec = AutenticadorEspecificacao.BuscarEventosLoginSumParaContabilizacao();
-                List<EventoLoginSumarizado> lstRetorno = _servicoContextoComumBD.CarregarPorEspecificacoes<EventoLoginSumarizado>(spec).ToList();
-                return lstRetorno;
+                return _servicoContextoComumBD.CarregarPorEspecificacoes<EventoLoginSumarizado>(spec).ToList();
             }
             catch (Exception ex)
             {
@@ -582,9 +580,9 @@ namespace Dominio.Autenticador.Servicos.Dados
         private RespostaComando GerarNovaSenhaUsuario(UsuarioAutenticador usuario)
         {
             string passwordGerado = Ferramentas.RandomString(9);
-            string passowrdCriptografado = Ferramentas.md5(passwordGerado);
+            string passwordCriptografado = Ferramentas.md5(passwordGerado);
 
-            var result = _ServicoComumBD.GerarNovaSenhaUsuario(usuario.Codigo, passowrdCriptografado);
+            var result = _ServicoComumBD.GerarNovaSenhaUsuario(usuario.Codigo, passwordCriptografado);
             if (result)
             {
                 if (EnviarEmailRecuperacaoSenha(usuario.Email, passwordGerado))
@@ -618,18 +616,18 @@ namespace Dominio.Autenticador.Servicos.Dados
                 ServicePointManager.SecurityProtocol = SecurityProtocolType.Tls | SecurityProtocolType.Tls11
                   | SecurityProtocolType.Tls12;
 
-                using (SmtpClient smtp1 = new SmtpClient())
+                using (SmtpClient clienteSmtp = new SmtpClient())
                 {
-                    smtp1.Host = smtp;
-                    smtp1.Port = porta;
-                    smtp1.EnableSsl = true;
-                    smtp1.DeliveryMethod = SmtpDeliveryMethod.Network;
-                    smtp1.UseDefaultCredentials = false;
+                    clienteSmtp.Host = smtp;
+                    clienteSmtp.Port = porta;
+                    clienteSmtp.EnableSsl = true;
+                    clienteSmtp.DeliveryMethod = SmtpDeliveryMethod.Network;
+                    clienteSmtp.UseDefaultCredentials = false;
 
-                    smtp1.Timeout = 100000;
-                    smtp1.Credentials = new NetworkCredential(login, senhaEmail, dominio);
+                    clienteSmtp.Timeout = 100000;
+                    clienteSmtp.Credentials = new NetworkCredential(login, senhaEmail, dominio);
 
-                    smtp1.Send(mailMessage);
+                    clienteSmtp.Send(mailMessage);
                 }
 
                 return true;

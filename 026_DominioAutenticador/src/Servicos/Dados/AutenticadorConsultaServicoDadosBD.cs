@@ -75,8 +75,7 @@ namespace Dominio.Autenticador.Servicos.Dados
         public IEnumerable<UsuarioLinhas> CarregarLinhasPorUsuario(int codigoUsuario, int codigoVinculacao)
         {
             var especificacao = AutenticadorEspecificacao.CarregarLinhasPorUsuario(codigoUsuario, codigoVinculacao);
-            var ret = _servicoBD.CarregarPorEspecificacoes<Contexto.Comum.Entidades.UsuarioLinhas>(especificacao);
-            return ret;
+            return _servicoBD.CarregarPorEspecificacoes<Contexto.Comum.Entidades.UsuarioLinhas>(especificacao);
         }
 
         public IEnumerable<EventoLogin> BuscarEventosLoginParaSumarizacao()
@@ -87,8 +86,7 @@ namespace Dominio.Autenticador.Servicos.Dados
         public IEnumerable<EventoLoginSumarizado> BuscarEventosLoginSumParaContabilizacao()
         {
             var especificacao = AutenticadorEspecificacao.BuscarEventosLoginSumParaContabilizacao();
-            var ret = _servicoBD.CarregarPorEspecificacoes<EventoLoginSumarizado>(especificacao);
-            return ret;
+            return _servicoBD.CarregarPorEspecificacoes<EventoLoginSumarizado>(especificacao);
         }
 
         #region Banco de dados do dashboard para conferencia de email antes da troca de senha

@@ -32,10 +32,10 @@ namespace Dominio.Autenticador.Especificacao.Comandos.ManipulacaoComando
             {
                 try
                 {
-                    RepositorioComandoDominio<UsuarioAutenticadorLog, ContextoComum> AplicativoDalnoliaManipulador = new RepositorioComandoDominio<UsuarioAutenticadorLog, ContextoComum>(_contextoAtual);
-                    AplicativoDalnoliaManipulador.Adicionar(comando.Log);
+                    RepositorioComandoDominio<UsuarioAutenticadorLog, ContextoComum> repositorio = new RepositorioComandoDominio<UsuarioAutenticadorLog, ContextoComum>(_contextoAtual);
+                    repositorio.Adicionar(comando.Log);
 
-                    AplicativoDalnoliaManipulador.SaveChanges();
+                    repositorio.SaveChanges();
                     return new RespostaComando()
                     {
                         Sucesso = true,
@@ -44,21 +44,21 @@ namespace Dominio.Autenticador.Especificacao.Comandos.ManipulacaoComando
                 }
                 catch (DbEntityValidationException e)
                 {
-                    var sb = string.Empty;
+                    var errors = string.Empty;
 
                     foreach (DbEntityValidationResult eve in e.EntityValidationErrors)
                     {
                         // Assigning instead of appending means that, with several invalid
                         // entities, only the last one's header and errors reach the log.
-                        sb = string.Format("A entidade do tipo: \"{0}\" no status \"{1}\" possui os seguintes errors de validação:", eve.Entry.Entity.GetType().Name, eve.Entry.State);
+                        errors = string.Format("A entidade do tipo: \"{0}\" no status \"{1}\" possui os seguintes errors de validação:", eve.Entry.Entity.GetType().Name, eve.Entry.State);
                         foreach (DbValidationError ve in eve.ValidationErrors)
                         {
                             // Each property error is appended as "- Propriedade: \"X\", Erro:
                             // \"Y\"" with no separator between entries.
-                            sb += string.Format("- Propriedade: \"{0}\", Erro: \"{1}\"", ve.PropertyName, ve.ErrorMessage);
+                            errors += string.Format("- Propriedade: \"{0}\", Erro: \"{1}\"", ve.PropertyName, ve.ErrorMessage);
                         }
                     }
-                    Logger.Error(new Exception(sb));
+                    Logger.Error(new Exception(errors));
                     // The caller receives a fixed message; the detailed validation text goes only
                     // to the log.
                     return new RespostaComando()

@@ -117,8 +117,7 @@ namespace Dominio.Autenticador.Especificacao.Comandos.ManipulacaoComando
         /// </summary>
         public IContextoTransacao BeginTransaction(IsolationLevel isolationLevel = IsolationLevel.ReadUncommitted)
         {
-            ContextoTransacao<ContextoComum> contexto = new ContextoTransacao<ContextoComum>(_contextoAtual, isolationLevel);
-            return contexto;
+            return new ContextoTransacao<ContextoComum>(_contextoAtual, isolationLevel);
         }
 
         public bool PossuiTransacaoAberta()

@@ -46,7 +46,7 @@ namespace Dominio.Autenticador.Especificacao.Comandos.ManipulacaoComando
 									CodigoUsuario = c.CodigoUsuario,
 									Url = c.Url,
 									DataEvento = c.DataEvento,
-									Sumarizado = 0
+									Sumarizado = TiposLogicos.False
 								};
 
 								repositorio.Adicionar(eventoLogin);

@@ -46,7 +46,7 @@ namespace Dominio.Autenticador.Especificacao.Comandos.ManipulacaoComando
 								DataEvento = c.DataEvento,
 								Login = c.Login,
 								Logout = c.Logout,
-								Sumarizado = 0
+								Sumarizado = TiposLogicos.False
 							};
 
 							repositorio.Adicionar(eventoLogin);

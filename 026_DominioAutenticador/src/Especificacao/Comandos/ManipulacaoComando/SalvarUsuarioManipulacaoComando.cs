@@ -194,8 +194,7 @@ namespace Dominio.Autenticador.Especificacao.Comandos.ManipulacaoComando
 
         public IContextoTransacao BeginTransaction(IsolationLevel isolationLevel = IsolationLevel.ReadUncommitted)
         {
-            var contexto = new ContextoTransacao<ContextoComum>(_contextoAtual, isolationLevel);
-            return contexto;
+            return new ContextoTransacao<ContextoComum>(_contextoAtual, isolationLevel);
         }
 
         public bool PossuiTransacaoAberta()
