@@ -1,12 +1,12 @@
 #!/usr/bin/env bash
 # Installs (apt-get, where missing) and starts on 127.0.0.1 the local servers the program talks to:
-# Firebird 3 with the database made from 058_ServidorDados/src/App_Data/Schema.sql, Redis, RabbitMQ
+# Firebird 3 with the database made from ServidorDados/src/App_Data/Schema.sql, Redis, RabbitMQ
 # and ActiveMQ (with STOMP). "bash servidores.sh firebird redis" starts only those.
 set -euo pipefail
 cd "$(dirname "$0")"
 raiz=$PWD
 BANCO=/var/lib/firebird/3.0/data/enterprise.fdb
-ESQUEMA=$raiz/058_ServidorDados/src/App_Data/Schema.sql
+ESQUEMA=$raiz/ServidorDados/src/App_Data/Schema.sql
 
 aberta() { (echo > "/dev/tcp/127.0.0.1/$1") 2> /dev/null; }
 esperar() {

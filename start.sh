@@ -28,12 +28,12 @@ recursos_globais() {  # <bin> <source folder>...
 if [ -n "${1:-}" ] && [ "$1" != stop ]; then
   # area: port number, project, folder of its Global.asax, Web.config and Views
   case "$1" in
-    Autenticador) n=1; projeto=002_AreaAutenticador/Area.Autenticador.csproj; fonte=002_AreaAutenticador/src ;;
-    CadastroFormas) n=2; projeto=003_AreaCadastroFormas/Area.CadastroFormas.csproj; fonte=003_AreaCadastroFormas/src ;;
-    Controle) n=3; projeto=045_Area/Area.Controle.csproj; fonte=045_Area/src/Area/Controle ;;
-    EditorRD) n=4; projeto=046_AreaEditorRD/Area.EditorRD.csproj; fonte=046_AreaEditorRD/src ;;
-    Setores) n=5; projeto=009_AreaSetores/Area.Setores.csproj; fonte=009_AreaSetores/src ;;
-    SetoresShape) n=6; projeto=010_AreaSetoresShape/Area.SetoresShape.csproj; fonte=010_AreaSetoresShape/src ;;
+    Autenticador) n=1; projeto=Area.Autenticador/Area.Autenticador.csproj; fonte=Area.Autenticador/src ;;
+    CadastroFormas) n=2; projeto=Area.CadastroFormas/Area.CadastroFormas.csproj; fonte=Area.CadastroFormas/src ;;
+    Controle) n=3; projeto=Area.Controle/Area.Controle.csproj; fonte=Area.Controle/src/Area/Controle ;;
+    EditorRD) n=4; projeto=Area.EditorRD/Area.EditorRD.csproj; fonte=Area.EditorRD/src ;;
+    Setores) n=5; projeto=Area.Setores/Area.Setores.csproj; fonte=Area.Setores/src ;;
+    SetoresShape) n=6; projeto=Area.SetoresShape/Area.SetoresShape.csproj; fonte=Area.SetoresShape/src ;;
     *) echo "área desconhecida: $1" >&2; exit 1 ;;
   esac
   area=$1
@@ -53,7 +53,7 @@ if [ -n "${1:-}" ] && [ "$1" != stop ]; then
   if [ "$area" = Autenticador ]; then
     # its site-wide resources, compiled by ASP.NET into the App_GlobalResources assembly its Designer reads
     mkdir -p "$site/App_GlobalResources"
-    cp 002_AreaAutenticador/src/Resources/Autenticador.resx "$site/App_GlobalResources/"
+    cp Area.Autenticador/src/Resources/Autenticador.resx "$site/App_GlobalResources/"
   fi
   # the files its actions open: ~/Content and ~/Sounds
   for pasta in Content Sounds; do
@@ -168,20 +168,20 @@ echo $! > "$run/geocode.pid"
 for porta in 10151 10101 10025 10161; do
   for i in $(seq 1 60); do (echo > "/dev/tcp/127.0.0.1/$porta") 2> /dev/null && break; sleep 1; done
 done
-cp 058_ServidorDados/src/Global.asax 058_ServidorDados/src/Web.config "$site/"
-cp -r 058_ServidorDados/src/Views "$site/"
+cp ServidorDados/src/Global.asax ServidorDados/src/Web.config "$site/"
+cp -r ServidorDados/src/Views "$site/"
 # each part's views where MVC looks for them: an area with a registration in Areas/<Area>/Views (with the
 # Views/Web.config Razor needs), the controllers of the root route (Controle's Configuracao, EditorRD, Comum,
 # AssistenteDeOperacao) in Views/
-for parte in 002_AreaAutenticador/src:Autenticador 003_AreaCadastroFormas/src:CadastroFormas \
-    005_AreaDemandaTarefa/src:DemandaTarefa 006_Area/src/Area/EditorLinhas:EditorLinhas \
-    007_AreaEditorRotasControllers/src:EditorRotas 008_AreaOperacao/src:Operacao 009_AreaSetores/src:Setores \
-    010_AreaSetoresShape/src:SetoresShape 011_Area/src/Area/Veiculos:Veiculos 012_AreaVeiculosGenerico/src:VeiculosGenerico \
-    049_AreaQuadroConvocacoesControllers/src:QuadroConvocacoes 052_AreaTerminaisControllers/src:Terminais; do
+for parte in Area.Autenticador/src:Autenticador Area.CadastroFormas/src:CadastroFormas \
+    Area.DemandaTarefa/src:DemandaTarefa Area.EditorLinhas/src/Area/EditorLinhas:EditorLinhas \
+    Area.EditorRotas/src:EditorRotas Area.Operacao/src:Operacao Area.Setores/src:Setores \
+    Area.SetoresShape/src:SetoresShape Area.Veiculos/src/Area/Veiculos:Veiculos Area.VeiculosGenerico/src:VeiculosGenerico \
+    Area.QuadroConvocacoes/src:QuadroConvocacoes Area.Terminais/src:Terminais; do
   if [ -d "${parte%%:*}/Views" ]; then
     mkdir -p "$site/Areas/${parte##*:}"
     cp -r "${parte%%:*}/Views" "$site/Areas/${parte##*:}/"
-    cp -n 058_ServidorDados/src/Views/Web.config "$site/Areas/${parte##*:}/Views/"
+    cp -n ServidorDados/src/Views/Web.config "$site/Areas/${parte##*:}/Views/"
   fi
   # the files its actions open: ~/Content (with the {0}/Content{1} image paths of its resources, {1} being /<Area>
   # while the Plugins setting is there) and ~/Sounds
@@ -189,14 +189,14 @@ for parte in 002_AreaAutenticador/src:Autenticador 003_AreaCadastroFormas/src:Ca
     if [ -d "${parte%%:*}/$pasta" ]; then cp -rn "${parte%%:*}/$pasta" "$site/"; fi
   done
 done
-for fonte in 004_AreaComum/src 045_Area/src/Area/Controle 045_Area/src/AssistenteDeOperacao 046_AreaEditorRD/src; do
+for fonte in Area.Comum/src Area.Controle/src/Area/Controle Area.Controle/src/AssistenteDeOperacao Area.EditorRD/src; do
   if [ -d "$fonte/Views" ]; then cp -rn "$fonte/Views/." "$site/Views/"; fi
 done
 # a plugin goes to bin/ only when it and every part it references build whole (no left-out files)
 python3 - "$site/bin" <<'PY'
 import glob, os, re, shutil, sys
 partes = {}
-for projeto in glob.glob('[0-9][0-9][0-9]_*/*.csproj') + glob.glob('stubs/*/*.csproj'):
+for projeto in [p for p in glob.glob('*/*.csproj') if not p.startswith('tests/')] + glob.glob('stubs/*/*.csproj'):
     texto = open(projeto).read()
     partes[os.path.normpath(projeto)] = (
         re.search(r'<AssemblyName>(.*)</AssemblyName>', texto).group(1),
@@ -213,14 +213,14 @@ for projeto in prontas:
         if not os.path.exists(destino):
             shutil.copy(dll, destino)
 # the host itself always goes, without the files it leaves out
-prontas.append(os.path.normpath('058_ServidorDados/ServidorDados.csproj'))
+prontas.append(os.path.normpath('ServidorDados/ServidorDados.csproj'))
 for projeto in prontas:
     propria = os.path.join(os.path.dirname(projeto), 'bin/Debug', partes[projeto][0] + '.dll')
     if os.path.exists(propria):
         shutil.copy(propria, sys.argv[1])
 PY
 
-recursos_globais "$site/bin" [0-9][0-9][0-9]_*/src
+recursos_globais "$site/bin" */src
 cat > "$run/nginx.conf" <<NGINX
 worker_processes 1;
 pid $run/nginx.pid;
