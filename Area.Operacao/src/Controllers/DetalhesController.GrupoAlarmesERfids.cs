@@ -125,19 +125,19 @@ namespace Area.Operacao.Controllers
                 }
             }
 
-            List<TerminalViewModel> terminais2 = new List<TerminalViewModel>();
+            List<TerminalViewModel> terminaisViewModel = new List<TerminalViewModel>();
 
             terminaisModel.ForEach(x => x.CodigoOperacao = (x.CodigoOperacao.GetValueOrDefault() == 0 ? fcv.CodigoOperacao : x.CodigoOperacao));
 
             if (terminaisModel != null && terminaisModel.Count > 0)
             {
                 foreach (var item in terminaisModel)
-                    terminais2.Add(new TerminalViewModel(item));
+                    terminaisViewModel.Add(new TerminalViewModel(item));
             }
 
             TerminaisEJustificativasViewModel TerminaisJustificativas = new TerminaisEJustificativasViewModel
             {
-                Terminais = terminais2,
+                Terminais = terminaisViewModel,
                 JustificativaInvalidacaoSelecionada = codJustificativaInvalidacaoSelecionada,
                 Justificativas = Justificativas.ToList(),
                 JustificativaSelecionada = codJustificativaSelecionada,

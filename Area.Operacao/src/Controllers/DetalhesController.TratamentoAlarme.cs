@@ -342,8 +342,7 @@ namespace Area.Operacao.Controllers
         {
             // The incluir flag marks or unmarks the trip sheet for reporting; the service result
             // is returned as is.
-            var resposta = _servicoComando.IncluirBI(fcv, incluir);
-            return resposta;
+            return _servicoComando.IncluirBI(fcv, incluir);
         }
 
         #endregion

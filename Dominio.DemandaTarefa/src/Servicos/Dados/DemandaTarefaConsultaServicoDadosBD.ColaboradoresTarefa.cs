@@ -22,7 +22,7 @@ namespace Dominio.DemandaTarefa.Servicos.Dados
             IEnumerable<ColaboradoresRelatorioTarefa> listaResult =
                  tarefaColaboradores.GroupBy(x => x.MatriculaColaborador)
                 .Select(x => x.OrderByDescending(y => y.DataHora).First())
-                .Where(x => x.TipoAcao == 1)
+                .Where(x => x.TipoAcao == TarefaColaboradorTipoAcoes.Inclusao)
                 .Select(item =>
                 new ColaboradoresRelatorioTarefa
                 {
