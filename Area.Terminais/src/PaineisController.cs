@@ -93,13 +93,11 @@ namespace Area.Terminais.Controllers
                 filter.RenomearItem("DescricaoStatus", "Status");
             }
 
-            var json    = new PaineisViewModel {
+            return new PaineisViewModel {
                 Grid              = result, 
                 Filtro            = filter, 
                 QuantidadeTotal   = paineisFiltrados.Count
             }.ToJson();
-
-            return json;
         }
 
         [HttpGet]

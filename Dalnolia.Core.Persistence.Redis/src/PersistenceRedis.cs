@@ -166,10 +166,8 @@ namespace Dalnolia.Core.Persistence.Redis
                 // Missing fields come back null and are kept as null here, so the result has one
                 // entry per key at the same position. With three keys where the second is absent,
                 // three entries come back and the second one is null.
-                var result = resultado.Select(v => v == null ? null : this.GetString(v.ToArray()).JsonToObject<T>())
+                return resultado.Select(v => v == null ? null : this.GetString(v.ToArray()).JsonToObject<T>())
                                      .ToList();
-
-                return result;
             }
         }
         #endregion HashGrallyGet

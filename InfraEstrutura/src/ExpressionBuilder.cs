@@ -77,8 +77,7 @@ namespace InfraEstrutura
                 return null;
 
             // Filters are chained left to right with AndAlso, so every entry must hold.
-            Expression<Func<T, bool>> _return = Expression.Lambda<Func<T, bool>>(filters.Aggregate((e1, e2) => Expression.AndAlso(e1, e2)), e);
-            return _return;
+            return Expression.Lambda<Func<T, bool>>(filters.Aggregate((e1, e2) => Expression.AndAlso(e1, e2)), e);
             
         }
 
@@ -157,8 +156,7 @@ namespace InfraEstrutura
             if (filters.Count == 0)
                 return null;
 
-            Expression<Func<T, bool>> _return = Expression.Lambda<Func<T, bool>>(filters.Aggregate((e1, e2) => Expression.AndAlso(e1, e2)), e);
-            return _return;
+            return Expression.Lambda<Func<T, bool>>(filters.Aggregate((e1, e2) => Expression.AndAlso(e1, e2)), e);
 
         }
 
@@ -281,8 +279,7 @@ namespace InfraEstrutura
             if (filters.Count == 0)
                 return null;
 
-            Expression<Func<T, bool>> _return = Expression.Lambda<Func<T, bool>>(filters.Aggregate((e1, e2) => Expression.AndAlso(e1, e2)), e);
-            return _return;
+            return Expression.Lambda<Func<T, bool>>(filters.Aggregate((e1, e2) => Expression.AndAlso(e1, e2)), e);
 
         }
 

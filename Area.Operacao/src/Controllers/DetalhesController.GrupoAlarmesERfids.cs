@@ -135,7 +135,7 @@ namespace Area.Operacao.Controllers
                     terminaisViewModel.Add(new TerminalViewModel(item));
             }
 
-            TerminaisEJustificativasViewModel TerminaisJustificativas = new TerminaisEJustificativasViewModel
+            return new TerminaisEJustificativasViewModel
             {
                 Terminais = terminaisViewModel,
                 JustificativaInvalidacaoSelecionada = codJustificativaInvalidacaoSelecionada,
@@ -143,8 +143,6 @@ namespace Area.Operacao.Controllers
                 JustificativaSelecionada = codJustificativaSelecionada,
                 JustificativasInvalidacao = JustificativasInvalidacao.ToList()
             };
-
-            return TerminaisJustificativas;
         }
 
         private List<LinhaTerminalDE> EfetuaCorteTerminaisQuebraOuSupressao(int codTerminalIni, int codTerminalFIm, List<LinhaTerminal> terminais)

@@ -199,13 +199,11 @@ namespace Area.Operacao.Controllers
                 // Ignoring reference loops keeps navigation properties that point back to their
                 // parent from failing serialization. Default-valued fields are left out, so the
                 // client must treat a missing field as its default.
-                var json = JsonConvert.SerializeObject(listaItinerario, Formatting.None, new JsonSerializerSettings
+                return JsonConvert.SerializeObject(listaItinerario, Formatting.None, new JsonSerializerSettings
                 {
                     ReferenceLoopHandling = ReferenceLoopHandling.Ignore,
                     DefaultValueHandling = DefaultValueHandling.Ignore
                 });
-
-                return json;
             }
 
             return string.Empty;

@@ -136,12 +136,11 @@ namespace Area.Setores.Controllers
 
             filtroDalnolia.AddFormatterItem("Contestacao", FormatterDalnolia.Criar(TipoFormatterDalnolia.Text, "{text-value}", "contestacao-filtro-{value}"));
 
-            GridContestacaoViewModel viewModel = new GridContestacaoViewModel
+            return new GridContestacaoViewModel
             {
                 Data = grid,
                 Filtro = filtroDalnolia
             };
-            return viewModel;
         }
 
         public ActionResult Detalhes(int codigoSetor, DateTime dt)

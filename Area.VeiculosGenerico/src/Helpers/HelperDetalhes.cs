@@ -69,9 +69,7 @@ namespace Area.VeiculosGenerico.Helpers
 
         private static TimeSpan ProcessaInfoPontoParado(HistoricoPonto ponto, HistoricoPonto proximoPonto)
         {
-            var timeSpan = (proximoPonto.DataHora.Value).Subtract(ponto.DataHora.Value);
-
-            return timeSpan;
+            return (proximoPonto.DataHora.Value).Subtract(ponto.DataHora.Value);
         }
     }
 }

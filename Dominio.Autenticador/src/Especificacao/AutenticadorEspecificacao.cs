@@ -152,10 +152,8 @@ namespace Dominio.Autenticador.Especificacao
         {
             // Selects live applications that are not themselves authenticators and have no import
             // origin, that is, the local applications another authenticator can take in.
-            IEspecificacao<AplicativoDalnolia> espec = new EspecificacaoDireta<AplicativoDalnolia>(a =>
+            return new EspecificacaoDireta<AplicativoDalnolia>(a =>
                 a.Apagado.Equals("F") && a.Autenticador.Equals("F") && a.CodigoAutenticadorImportacao == null);
-
-            return espec;
         }
 
         public static IEspecificacao<UsuarioAutenticador> CarregarUsuarioPorLogin(string login)
@@ -177,9 +175,8 @@ namespace Dominio.Autenticador.Especificacao
         {
             // Restricts the links of one authenticator user to those whose linked GIS user belongs
             // to the given company.
-            IEspecificacao<VinculoUsuarios> espec = new EspecificacaoDireta<VinculoUsuarios>(x => x.CodigoUsuarioAutenticador == codigoUsuarioAutenticador
+            return new EspecificacaoDireta<VinculoUsuarios>(x => x.CodigoUsuarioAutenticador == codigoUsuarioAutenticador
                                                                                                 && x.UsuarioGis.CodigoEmpresa == codigoEmpresa);
-            return espec;
         }
         public static IEspecificacao<VinculoUsuarios> CarregarVinculoUsuario(int codigoUsuarioAutenticador)
         {
@@ -212,10 +209,8 @@ namespace Dominio.Autenticador.Especificacao
         }
         public static IEspecificacao<VinculoUsuarios> CarregarUsuarioAutenticadorGis(int usuarioGis, int usuarioAutenticador)
         {
-            IEspecificacao<VinculoUsuarios> espec = new EspecificacaoDireta<VinculoUsuarios>(x => x.CodigoUsuarioGis == usuarioGis
+            return new EspecificacaoDireta<VinculoUsuarios>(x => x.CodigoUsuarioGis == usuarioGis
                                                                                                && x.CodigoUsuarioAutenticador == usuarioAutenticador);
-
-            return espec;
         }
 
         public static IEspecificacao<UsuarioUrl> CarregarPorGuid(string guid)

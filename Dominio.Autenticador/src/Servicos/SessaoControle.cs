@@ -179,9 +179,7 @@ namespace Dominio.Autenticador.Servicos
 
             var tokenSalt = Convert.ToBase64String(Encoding.UTF8.GetBytes(token));
 
-            var resposta = "{ \"token\":\"" + tokenSalt + "\", \"userName\":\"" + user.UserName + "\" }";
-
-            return resposta;
+            return "{ \"token\":\"" + tokenSalt + "\", \"userName\":\"" + user.UserName + "\" }";
         }
     }
 }

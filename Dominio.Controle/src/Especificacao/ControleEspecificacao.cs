@@ -21,8 +21,7 @@ namespace Dominio.Controle.Especificacao
     {
         public static IEspecificacao<ConfiguracaoApp> CarregarAplicacaoPorCodigo(int codigoApp)
         {
-            IEspecificacao<ConfiguracaoApp> repositorio = new EspecificacaoDireta<ConfiguracaoApp>(s => s.Codigo == codigoApp);
-            return repositorio;
+            return new EspecificacaoDireta<ConfiguracaoApp>(s => s.Codigo == codigoApp);
         }
 
         /// <summary>
@@ -34,8 +33,7 @@ namespace Dominio.Controle.Especificacao
         public static IEspecificacao<TabelaVertical> CarregarEntidadePorEmpresa(int codigoEmpresa)
         {
             // Only tables not marked deleted (Apagado == "F") for the given company.
-            IEspecificacao<TabelaVertical> repositorio = new EspecificacaoDireta<TabelaVertical>(s => s.CodigoEmpresa == codigoEmpresa && s.Apagado == "F");
-            return repositorio;
+            return new EspecificacaoDireta<TabelaVertical>(s => s.CodigoEmpresa == codigoEmpresa && s.Apagado == "F");
         }
 
         /// <summary>
@@ -43,20 +41,17 @@ namespace Dominio.Controle.Especificacao
         /// </summary>
         public static IEspecificacao<VinculacaoTabela> CarregarVinculacoesPorEmpresa(int codigoEmpresa)
         {
-            IEspecificacao<VinculacaoTabela> repositorio = new EspecificacaoDireta<VinculacaoTabela>(s => s.Apagado == "F" && s.TabelaVerticalPai.CodigoEmpresa == codigoEmpresa && s.TabelaVerticalPai.Apagado == "F" && s.TabelaVerticalFilho.Apagado == "F");
-            return repositorio;
+            return new EspecificacaoDireta<VinculacaoTabela>(s => s.Apagado == "F" && s.TabelaVerticalPai.CodigoEmpresa == codigoEmpresa && s.TabelaVerticalPai.Apagado == "F" && s.TabelaVerticalFilho.Apagado == "F");
         }
 
         public static IEspecificacao<TabelaVerticalCampo> CarregarCamposPorCodigoTabela(int codigoTabela)
         {
-            IEspecificacao<TabelaVerticalCampo> repositorio = new EspecificacaoDireta<TabelaVerticalCampo>(s => s.CodigoTabela == codigoTabela && s.Apagado == "F");
-            return repositorio;
+            return new EspecificacaoDireta<TabelaVerticalCampo>(s => s.CodigoTabela == codigoTabela && s.Apagado == "F");
         }
 
         public static IEspecificacao<ConfiguracaoAppTabela> CarregarAlicaocaoPorConfigAppTabela(int codigoConfigAppTabela)
         {
-            IEspecificacao<ConfiguracaoAppTabela> repositorio = new EspecificacaoDireta<ConfiguracaoAppTabela>(s => s.Codigo == codigoConfigAppTabela);
-            return repositorio;
+            return new EspecificacaoDireta<ConfiguracaoAppTabela>(s => s.Codigo == codigoConfigAppTabela);
         }
 
         /// <summary>
@@ -65,14 +60,12 @@ namespace Dominio.Controle.Especificacao
         /// </summary>
         public static IEspecificacao<TabelaVerticalCampo> CarregarCamposPorCodigoCampos(IEnumerable<int> enumerable)
         {
-            IEspecificacao<TabelaVerticalCampo> repositorio = new EspecificacaoDireta<TabelaVerticalCampo>(s => enumerable.Contains(s.Codigo) && s.Apagado == "F");
-            return repositorio;
+            return new EspecificacaoDireta<TabelaVerticalCampo>(s => enumerable.Contains(s.Codigo) && s.Apagado == "F");
         }
 
         public static IEspecificacao<VinculacaoTabela> CarregarVinculacaoTebelaPorCodigo(int codigoVinculacaoTabela)
         {
-            IEspecificacao<VinculacaoTabela> repositorio = new EspecificacaoDireta<VinculacaoTabela>(s => s.Codigo == codigoVinculacaoTabela);
-            return repositorio;
+            return new EspecificacaoDireta<VinculacaoTabela>(s => s.Codigo == codigoVinculacaoTabela);
         }
 
         /// <summary>
@@ -81,8 +74,7 @@ namespace Dominio.Controle.Especificacao
         /// </summary>
         public static IEspecificacao<TabelaVerticalCampo> CarregarCamposPorCodigoTabela(List<int> codigoTabela)
         {
-            IEspecificacao<TabelaVerticalCampo> repositorio = new EspecificacaoDireta<TabelaVerticalCampo>(s => codigoTabela.Contains(s.CodigoTabela));
-            return repositorio;
+            return new EspecificacaoDireta<TabelaVerticalCampo>(s => codigoTabela.Contains(s.CodigoTabela));
         }
 
         /// <summary>
@@ -91,14 +83,12 @@ namespace Dominio.Controle.Especificacao
         /// </summary>
         public static IEspecificacao<VinculacaoTabela> CarregarVinculacaoTebelaPorCodigo(List<int> codigoVinculacaoTabela)
         {
-            IEspecificacao<VinculacaoTabela> repositorio = new EspecificacaoDireta<VinculacaoTabela>(s => codigoVinculacaoTabela.Contains(s.Codigo));
-            return repositorio;
+            return new EspecificacaoDireta<VinculacaoTabela>(s => codigoVinculacaoTabela.Contains(s.Codigo));
         }
 
         public static IEspecificacao<Contexto.Controle.Entidades.TabelasConfiguracao.ConfiguracaoAppScript> CarregarScriptsPorCodigoApp(int codigoApp)
         {
-            IEspecificacao<Contexto.Controle.Entidades.TabelasConfiguracao.ConfiguracaoAppScript> repositorio = new EspecificacaoDireta<Contexto.Controle.Entidades.TabelasConfiguracao.ConfiguracaoAppScript>(s => s.CodigoConfiguracaoApp == codigoApp);
-            return repositorio;
+            return new EspecificacaoDireta<Contexto.Controle.Entidades.TabelasConfiguracao.ConfiguracaoAppScript>(s => s.CodigoConfiguracaoApp == codigoApp);
         }
 
 
@@ -108,32 +98,27 @@ namespace Dominio.Controle.Especificacao
         /// </summary>
         public static IEspecificacao<ConfiguracaoAppTabela> CarregarTabelasVerticaisPorAppTabela(int codigoConfigAppTabela)
         {
-            IEspecificacao<ConfiguracaoAppTabela> repositorio = new EspecificacaoDireta<ConfiguracaoAppTabela>(s => s.CodigoConfiguracaoApp == codigoConfigAppTabela);
-            return repositorio;
+            return new EspecificacaoDireta<ConfiguracaoAppTabela>(s => s.CodigoConfiguracaoApp == codigoConfigAppTabela);
         }
 
         public static IEspecificacao<ConfiguracaoAppTabelaCampo> CarregarCamposPorTabela(int codigoTabela)
         {
-            IEspecificacao<ConfiguracaoAppTabelaCampo> repositorio = new EspecificacaoDireta<ConfiguracaoAppTabelaCampo>(s => s.CodigoConfiguracaoAppTabela == codigoTabela);
-            return repositorio;
+            return new EspecificacaoDireta<ConfiguracaoAppTabelaCampo>(s => s.CodigoConfiguracaoAppTabela == codigoTabela);
         }
 
         public static IEspecificacao<ConfiguracaoAppVinculacao> CarregarConfiguracaoVinculacaoPorAplicacao(int codigoApp)
         {
-            IEspecificacao<ConfiguracaoAppVinculacao> repositorio = new EspecificacaoDireta<ConfiguracaoAppVinculacao>(s => s.CodigoConfiguracaoApp == codigoApp);
-            return repositorio;
+            return new EspecificacaoDireta<ConfiguracaoAppVinculacao>(s => s.CodigoConfiguracaoApp == codigoApp);
         }
 
         public static IEspecificacao<ConfiguracaoAppVinculacaoCampo> CarregarCamposPorVinculacao(int codigoVinculacao)
         {
-            IEspecificacao<ConfiguracaoAppVinculacaoCampo> repositorio = new EspecificacaoDireta<ConfiguracaoAppVinculacaoCampo>(a => a.CodigoConfiguracaoAppVinculacao == codigoVinculacao);
-            return repositorio;
+            return new EspecificacaoDireta<ConfiguracaoAppVinculacaoCampo>(a => a.CodigoConfiguracaoAppVinculacao == codigoVinculacao);
         }
 
         public static IEspecificacao<ConfiguracaoAppVinculacao> CarregarAlicaocaoPorConfigAppVinculacao(int codigoConfigAppVinculacao)
         {
-            IEspecificacao<ConfiguracaoAppVinculacao> repositorio = new EspecificacaoDireta<ConfiguracaoAppVinculacao>(s => s.Codigo == codigoConfigAppVinculacao);
-            return repositorio;
+            return new EspecificacaoDireta<ConfiguracaoAppVinculacao>(s => s.Codigo == codigoConfigAppVinculacao);
         }
 
         /// <summary>
@@ -141,22 +126,19 @@ namespace Dominio.Controle.Especificacao
         /// </summary>
         public static IEspecificacao<ConfiguracaoAppTabela> CarregarAlicaocaoPorConfigAppTabelaVertical(int codigoTabela, int codigoAplicacao)
         {
-            IEspecificacao<ConfiguracaoAppTabela> repositorio = new EspecificacaoDireta<ConfiguracaoAppTabela>(s => s.CodigoTabelaVertical == codigoTabela && s.CodigoConfiguracaoApp == codigoAplicacao);
-            return repositorio;
+            return new EspecificacaoDireta<ConfiguracaoAppTabela>(s => s.CodigoTabelaVertical == codigoTabela && s.CodigoConfiguracaoApp == codigoAplicacao);
         }
         /// <summary>
         /// Here Apagado is numeric, so the value 0 marks a row that is not deleted.
         /// </summary>
         public static IEspecificacao<AssistenteOpMensagens> CarregarMensagensRapidas(int codigoEmpresa)
         {
-            IEspecificacao<AssistenteOpMensagens> repositorio = new EspecificacaoDireta<AssistenteOpMensagens>(m => m.Apagado == 0 && m.CodigoEmpresa == codigoEmpresa);
-            return repositorio;
+            return new EspecificacaoDireta<AssistenteOpMensagens>(m => m.Apagado == 0 && m.CodigoEmpresa == codigoEmpresa);
         }
 
         public static IEspecificacao<AssistenteOpAlertas> CarregarAlertas(int codigoEmpresa)
         {
-            IEspecificacao<AssistenteOpAlertas> repositorio = new EspecificacaoDireta<AssistenteOpAlertas>(m => m.Apagado == 0 && m.CodigoEmpresa == codigoEmpresa);
-            return repositorio;
+            return new EspecificacaoDireta<AssistenteOpAlertas>(m => m.Apagado == 0 && m.CodigoEmpresa == codigoEmpresa);
         }
 
         /// <summary>
@@ -164,8 +146,7 @@ namespace Dominio.Controle.Especificacao
         /// </summary>
         public static IEspecificacao<TabelaVerticalRepositorio> CarregarCodigosPorEmpresaTabelaCampoChave(int codigoTabela, int codigoCampoChave)
         {
-            IEspecificacao<TabelaVerticalRepositorio> repositorio = new EspecificacaoDireta<TabelaVerticalRepositorio>(s => s.Apagado.Equals("F") && s.CodigoTabela == codigoTabela && s.CodigoCampo == codigoCampoChave);
-            return repositorio;
+            return new EspecificacaoDireta<TabelaVerticalRepositorio>(s => s.Apagado.Equals("F") && s.CodigoTabela == codigoTabela && s.CodigoCampo == codigoCampoChave);
         }
 
         /// <summary>
@@ -173,8 +154,7 @@ namespace Dominio.Controle.Especificacao
         /// </summary>
         public static IEspecificacao<TabelaVerticalRepositorio> CarregarDescricaoPorEmpresaTabelaCampoChave(int codigoTabela, int[] codigoCampoRetorno)
         {
-            IEspecificacao<TabelaVerticalRepositorio> repositorio = new EspecificacaoDireta<TabelaVerticalRepositorio>(s => s.Apagado.Equals("F") && s.CodigoTabela == codigoTabela && codigoCampoRetorno.Contains(s.CodigoCampo));
-            return repositorio;
+            return new EspecificacaoDireta<TabelaVerticalRepositorio>(s => s.Apagado.Equals("F") && s.CodigoTabela == codigoTabela && codigoCampoRetorno.Contains(s.CodigoCampo));
         }
 
         /// <summary>
@@ -183,14 +163,12 @@ namespace Dominio.Controle.Especificacao
         /// </summary>
         public static IEspecificacao<Operacoes> CarregarOperacoes(int codigoEmpresa, List<int> opsEmUso)
         {
-            IEspecificacao<Operacoes> repositorio = new EspecificacaoDireta<Operacoes>(o => o.Apagado.Equals("F") && o.CodigoEmpresa == codigoEmpresa && !opsEmUso.Contains(o.Codigo));
-            return repositorio;
+            return new EspecificacaoDireta<Operacoes>(o => o.Apagado.Equals("F") && o.CodigoEmpresa == codigoEmpresa && !opsEmUso.Contains(o.Codigo));
         }
 
         public static IEspecificacao<Macros> CarregarMacros(int codigoOperacao)
         {
-            IEspecificacao<Macros> repositorio = new EspecificacaoDireta<Macros>(m => m.Apagado.Equals("F") && m.CodigoOperacao == codigoOperacao);
-            return repositorio;
+            return new EspecificacaoDireta<Macros>(m => m.Apagado.Equals("F") && m.CodigoOperacao == codigoOperacao);
         }
 
         /// <summary>
@@ -198,8 +176,7 @@ namespace Dominio.Controle.Especificacao
         /// </summary>
         public static IEspecificacao<AssistenteOpConfig> CarregarConfiguracoesPorEmpresa(int codigoEmpresa)
         {
-            IEspecificacao<AssistenteOpConfig> repositorio = new EspecificacaoDireta<AssistenteOpConfig>(c => c.Apagado.Equals("F") && c.CodigoEmpresa == codigoEmpresa);
-            return repositorio;
+            return new EspecificacaoDireta<AssistenteOpConfig>(c => c.Apagado.Equals("F") && c.CodigoEmpresa == codigoEmpresa);
         }
 
         /// <summary>
@@ -207,28 +184,24 @@ namespace Dominio.Controle.Especificacao
         /// </summary>
         public static IEspecificacao<Macros> CarregarMacrosPorCodigos(List<int> listaCodigos)
         {
-            IEspecificacao<Macros> repositorio = new EspecificacaoDireta<Macros>(m => listaCodigos.Contains(m.Codigo));
-            return repositorio;
+            return new EspecificacaoDireta<Macros>(m => listaCodigos.Contains(m.Codigo));
         }
 
         public static IEspecificacao<AssistenteOpConfigAplicacao> CarregarConfiguracaoAplicacao(int codigoConfiguracao)
         {
-            IEspecificacao<AssistenteOpConfigAplicacao> repositorio =
+            return 
             new EspecificacaoDireta<AssistenteOpConfigAplicacao>(a => a.CodigoConfig == codigoConfiguracao);
-            return repositorio;
         }
 
 
         public static IEspecificacao<AssistenteOpConfigAppConfig> CarregarConfigAppConfig(int codigo)
         {
-            IEspecificacao<AssistenteOpConfigAppConfig> repositorio = new EspecificacaoDireta<AssistenteOpConfigAppConfig>(a => a.CodigoOpAssistApp == codigo);
-            return repositorio;
+            return new EspecificacaoDireta<AssistenteOpConfigAppConfig>(a => a.CodigoOpAssistApp == codigo);
         }
 
         public static IEspecificacao<MacroArvore> CarregarMacroArvore(int codigoMacro)
         {
-            IEspecificacao<MacroArvore> repositorio = new EspecificacaoDireta<MacroArvore>(m => m.CodigoMacro == codigoMacro  && m.Apagado.Equals("F"));
-            return repositorio;
+            return new EspecificacaoDireta<MacroArvore>(m => m.CodigoMacro == codigoMacro  && m.Apagado.Equals("F"));
         }
 
         /// <summary>
@@ -237,14 +210,12 @@ namespace Dominio.Controle.Especificacao
         /// </summary>
         public static IEspecificacao<MacroArvore> CarregarMacroArvoreCodigos(IEnumerable<int> listaCodigos)
         {
-            IEspecificacao<MacroArvore> repositorio = new EspecificacaoDireta<MacroArvore>(m => listaCodigos.Contains(m.Codigo));
-            return repositorio;
+            return new EspecificacaoDireta<MacroArvore>(m => listaCodigos.Contains(m.Codigo));
         }
 
         public static IEspecificacao<AssistenteOpConfigMacro> CarregarConfiguracaoMacro(int codigoConfiguracao)
         {
-            IEspecificacao<AssistenteOpConfigMacro> repositorio = new EspecificacaoDireta<AssistenteOpConfigMacro>(m => m.CodigoCodigoConfig == codigoConfiguracao);
-            return repositorio;
+            return new EspecificacaoDireta<AssistenteOpConfigMacro>(m => m.CodigoCodigoConfig == codigoConfiguracao);
         }
     }
 }

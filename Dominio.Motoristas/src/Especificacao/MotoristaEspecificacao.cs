@@ -40,9 +40,7 @@ namespace Dominio.Motoristas.Especificacao
                     operadores |= new EspecificacaoDireta<VinculoConvocacaoAlarme>(vca => vca.CodigoAlarme.Equals(chave));
             }
 
-            IEspecificacao<VinculoConvocacaoAlarme> retorno = operadores;
-
-            return retorno;
+            return operadores;
         }
 
         public static IEspecificacao<VinculoConvocacaoAlarme> CarregarPorConvocacao(int codigoConvocacaoMotorista)

@@ -16,26 +16,22 @@ namespace Dominio.Operacao.Especificacao
 
         public static IEspecificacao<LinhaTabela> CarregarPorCodigo(int codigo)
         {
-            Especificacao<LinhaTabela> esp = new EspecificacaoDireta<LinhaTabela>(lt => lt.Codigo == codigo);
-            return esp;
+            return new EspecificacaoDireta<LinhaTabela>(lt => lt.Codigo == codigo);
         }
 
         public static IEspecificacao<VeiculoAlarme> CarregarAlarmePorCodigo(int codigoAlarme)
         {
-            Especificacao<VeiculoAlarme> esp = new EspecificacaoDireta<VeiculoAlarme>(lt => lt.Codigo == codigoAlarme);
-            return esp;
+            return new EspecificacaoDireta<VeiculoAlarme>(lt => lt.Codigo == codigoAlarme);
         }
 
         public static IEspecificacao<LinhaTerminal> CarregarLinhaTerminalPorCodigo(int codigoLinhaTerminal)
         {
-            Especificacao<LinhaTerminal> esp = new EspecificacaoDireta<LinhaTerminal>(lt => lt.Codigo == codigoLinhaTerminal);
-            return esp;
+            return new EspecificacaoDireta<LinhaTerminal>(lt => lt.Codigo == codigoLinhaTerminal);
         }
 
         public static IEspecificacao<Veiculo> CarregarVeiculoPorCodigo(int codigoVeiculo)
         {
-            Especificacao<Veiculo> esp = new EspecificacaoDireta<Veiculo>(lt => lt.Codigo == codigoVeiculo);
-            return esp;
+            return new EspecificacaoDireta<Veiculo>(lt => lt.Codigo == codigoVeiculo);
         }
 
         public static IEspecificacao<LinhaTerminal> CarregarTerminaisPorCodigoFcv(int codigoLinhaTabela)
@@ -132,42 +128,37 @@ namespace Dominio.Operacao.Especificacao
 
         public static IEspecificacao<LinhaCobrador> CarregarCobradoresPorLinhasTabelas(int codLinhasTabelas)
         {
-            Especificacao<LinhaCobrador> esp = new EspecificacaoDireta<LinhaCobrador>(lm => lm.CodigoLinhasTabela.Equals(codLinhasTabelas));
-            return esp;
+            return new EspecificacaoDireta<LinhaCobrador>(lm => lm.CodigoLinhasTabela.Equals(codLinhasTabelas));
         }
 
         public static IEspecificacao<RastreamentoHistorico> CarregarUltimoHistoricoVeiculoData(int codigoVeiculo, DateTime data)
         {
             // Returns every record at or before the date. Picking the latest one is left to the
             // caller's ordering.
-            var esp = new EspecificacaoDireta<RastreamentoHistorico>(rh => rh.CodigoVeiculo == codigoVeiculo && rh.DataHora <= data);
-            return esp;
+            return new EspecificacaoDireta<RastreamentoHistorico>(rh => rh.CodigoVeiculo == codigoVeiculo && rh.DataHora <= data);
         }
 
         public static IEspecificacao<LinhaCobrador> CarregarCobradoresPorLinhasTabelasHorario(int codLinhasTabelas, DateTime horaEntrada, DateTime horaSaida)
         {
             // Matches only crew whose shift covers the whole interval: starting at or before
             // horaEntrada and ending at or after horaSaida.
-            Especificacao<LinhaCobrador> esp = new EspecificacaoDireta<LinhaCobrador>(lm =>
+            return new EspecificacaoDireta<LinhaCobrador>(lm =>
                 lm.CodigoLinhasTabela.Equals(codLinhasTabelas) &&
                 lm.Entrada <= horaEntrada &&
                 lm.Saida >= horaSaida);
-            return esp;
         }
 
         public static IEspecificacao<LinhaMotorista> CarregarMotoristasPorLinhasTabelas(int codLinhasTabelas)
         {
-            Especificacao<LinhaMotorista> esp = new EspecificacaoDireta<LinhaMotorista>(lm => lm.CodigoLinhasTabela.Equals(codLinhasTabelas));
-            return esp;
+            return new EspecificacaoDireta<LinhaMotorista>(lm => lm.CodigoLinhasTabela.Equals(codLinhasTabelas));
         }
 
         public static IEspecificacao<LinhaMotorista> CarregarMotoristasPorLinhasTabelasHorario(int codLinhasTabelas, DateTime horaEntrada, DateTime horaSaida)
         {
-            Especificacao<LinhaMotorista> esp = new EspecificacaoDireta<LinhaMotorista>(lm =>
+            return new EspecificacaoDireta<LinhaMotorista>(lm =>
                 lm.CodigoLinhasTabela.Equals(codLinhasTabelas) &&
                 lm.Entrada <= horaEntrada &&
                 lm.Saida >= horaSaida);
-            return esp;
         }
 
         public static IEspecificacao<Justificativas> CarregarPorVinculacao(int codigoVinculacao)
@@ -209,14 +200,12 @@ namespace Dominio.Operacao.Especificacao
 
         public static IEspecificacao<VeiculoAlarme> CarregarAlarmesFilhos(int codigoAlarmePai)
         {
-            Especificacao<VeiculoAlarme> esp = new EspecificacaoDireta<VeiculoAlarme>(va => va.CodigoAlarmePai == codigoAlarmePai);
-            return esp;
+            return new EspecificacaoDireta<VeiculoAlarme>(va => va.CodigoAlarmePai == codigoAlarmePai);
         }
 
         public static IEspecificacao<AlarmesMotorista> CarregarAlarmeMotoristaPorFCV(int codigoFCV)
         {
-            Especificacao<AlarmesMotorista> esp = new EspecificacaoDireta<AlarmesMotorista>(am => am.CodigoLinha.Equals(codigoFCV));
-            return esp;
+            return new EspecificacaoDireta<AlarmesMotorista>(am => am.CodigoLinha.Equals(codigoFCV));
         }
 
         public static IEspecificacao<VeiculoAlarmeInfDin> CarregarVeiculosAlarmesInfDinPorCodigoAlarme(int codigoVeiculoAlarme)
@@ -228,8 +217,7 @@ namespace Dominio.Operacao.Especificacao
         }
         public static IEspecificacao<CorrecaoLinhaTerminal> CarregarCorrecoesTerminaisPorFCV(int codigoFCV)
         {
-            Especificacao<CorrecaoLinhaTerminal> esp = new EspecificacaoDireta<CorrecaoLinhaTerminal>(ct => ct.CodigoLinhasTabelas.Equals(codigoFCV));
-            return esp;
+            return new EspecificacaoDireta<CorrecaoLinhaTerminal>(ct => ct.CodigoLinhasTabelas.Equals(codigoFCV));
         }
 
         public static IEspecificacao<Justificativas> CarregarPorCodigoVinculacaoJustificativaRegraOrigem(string regraOrigem, List<int> listaVinculacaoJustificava)
@@ -307,7 +295,7 @@ namespace Dominio.Operacao.Especificacao
         /// </summary>
         public static IEnumerable<LinhaTerminalPontoOnibusOP> CarregarPontosPorCodigo(int codigoPontoOnibus, int codigoFCv, IQueryable<LinhaTabela> linhaTabela, IQueryable<LinhaTerminalPontoOnibus> linhaTerminalPontoOnibus, IQueryable<LinhaTerminal> linhaTerminal)
         {
-            var pontos = linhaTerminalPontoOnibus.Join(linhaTerminal,
+            return linhaTerminalPontoOnibus.Join(linhaTerminal,
                 tp => tp.CodigoLinhaTerminal,
                 terminal => terminal.Codigo,
                 (tp, terminal) => new { tp, terminal })
@@ -321,8 +309,6 @@ namespace Dominio.Operacao.Especificacao
                 DataHoraRealizadaParada = h.tp.DataHoraRealizadaParada,
                 DataHoraRealizadaPassagem = h.tp.DataHoraRealizadaPassagem
             });
-
-            return pontos;
         }
 
         public static Especificacao<LinhaTerminalPontoOnibusRFID> CarregarBatidasRFIDPorTerminal(int codigoTerminal)

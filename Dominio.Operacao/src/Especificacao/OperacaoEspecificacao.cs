@@ -46,26 +46,22 @@ namespace Dominio.Operacao.Especificacao
 
         public static IEspecificacao<Contexto.Operacao.Entidades.Linha> CarregarLinhas(List<int> codigosLinha)
         {
-            Especificacao<Contexto.Operacao.Entidades.Linha> especificacao = new EspecificacaoDireta<Contexto.Operacao.Entidades.Linha>(l => codigosLinha.Contains(l.Codigo));
-            return especificacao;
+            return new EspecificacaoDireta<Contexto.Operacao.Entidades.Linha>(l => codigosLinha.Contains(l.Codigo));
         }
 
         public static IEspecificacao<Contexto.Operacao.Entidades.Operacoes> CarregarOperacoesPorCodigos(List<int> codigosOperacoes)
         {
-            Especificacao<Contexto.Operacao.Entidades.Operacoes> especificacao = new EspecificacaoDireta<Contexto.Operacao.Entidades.Operacoes>(l => codigosOperacoes.Contains(l.Codigo));
-            return especificacao;
+            return new EspecificacaoDireta<Contexto.Operacao.Entidades.Operacoes>(l => codigosOperacoes.Contains(l.Codigo));
         }
 
         public static IEspecificacao<Contexto.Operacao.Entidades.Veiculo> CarregarVeiculoPorCodigo(int codigo)
         {
-            Especificacao<Contexto.Operacao.Entidades.Veiculo> especificacao = new EspecificacaoDireta<Contexto.Operacao.Entidades.Veiculo>(ve => ve.Codigo.Equals(codigo));
-            return especificacao;
+            return new EspecificacaoDireta<Contexto.Operacao.Entidades.Veiculo>(ve => ve.Codigo.Equals(codigo));
         }
 
         public static IEspecificacao<Contexto.Operacao.Entidades.LinhaMotorista> CarregarLinhaMotoristaPorFCV(int codigoFCV)
         {
-            Especificacao<Contexto.Operacao.Entidades.LinhaMotorista> especificacao = new EspecificacaoDireta<Contexto.Operacao.Entidades.LinhaMotorista>(ve => ve.CodigoLinhasTabela.Equals(codigoFCV));
-            return especificacao;
+            return new EspecificacaoDireta<Contexto.Operacao.Entidades.LinhaMotorista>(ve => ve.CodigoLinhasTabela.Equals(codigoFCV));
         }
 
         /// <summary>
@@ -141,24 +137,21 @@ namespace Dominio.Operacao.Especificacao
 
         internal static IEspecificacao<Contexto.Operacao.Entidades.LinhaTabelaVeiculo> CarregarVeiculoFcv(int codigoLinhasTabelas)
         {
-            Especificacao<Contexto.Operacao.Entidades.LinhaTabelaVeiculo> especificacao = new EspecificacaoDireta<Contexto.Operacao.Entidades.LinhaTabelaVeiculo>(ltv => ltv.CodigoLinhaTabela == codigoLinhasTabelas);
-            return especificacao;
+            return new EspecificacaoDireta<Contexto.Operacao.Entidades.LinhaTabelaVeiculo>(ltv => ltv.CodigoLinhaTabela == codigoLinhasTabelas);
         }
 
         internal static IEspecificacao<Contexto.Operacao.Entidades.LinhaTerminal> CarregarTerminalAnteriorPorFCVeData(int codigoLinhasTabelas, DateTime chegadaPrevista)
         {
             // Returns every earlier terminal of the trip, not only the closest one. Picking the
             // nearest is left to the caller.
-            Especificacao<Contexto.Operacao.Entidades.LinhaTerminal> especificacao = new EspecificacaoDireta<Contexto.Operacao.Entidades.LinhaTerminal>(lt => lt.CodigoLinhasTabelas == codigoLinhasTabelas && lt.ChegadaPrevista < chegadaPrevista);
-            return especificacao;
+            return new EspecificacaoDireta<Contexto.Operacao.Entidades.LinhaTerminal>(lt => lt.CodigoLinhasTabelas == codigoLinhasTabelas && lt.ChegadaPrevista < chegadaPrevista);
         }
 
         internal static IEspecificacao<Contexto.Operacao.Entidades.LinhaTerminal> CarregarTerminalProximoPorFCVeData(int codigoLinhasTabelas, DateTime chegadaPrevista)
         {
             // Returns every later terminal of the trip. The terminal at exactly chegadaPrevista is
             // excluded by both this method and the previous one.
-            Especificacao<Contexto.Operacao.Entidades.LinhaTerminal> especificacao = new EspecificacaoDireta<Contexto.Operacao.Entidades.LinhaTerminal>(lt => lt.CodigoLinhasTabelas == codigoLinhasTabelas && lt.ChegadaPrevista > chegadaPrevista);
-            return especificacao;
+            return new EspecificacaoDireta<Contexto.Operacao.Entidades.LinhaTerminal>(lt => lt.CodigoLinhasTabelas == codigoLinhasTabelas && lt.ChegadaPrevista > chegadaPrevista);
         }
 
         /// <summary>
@@ -407,34 +400,29 @@ namespace Dominio.Operacao.Especificacao
 
         public static IEspecificacao<Contexto.Operacao.Entidades.LinhaEnlaceItinerario> CarregarLinhaEnlaceItinerario(int codigo)
         {
-            Especificacao<Contexto.Operacao.Entidades.LinhaEnlaceItinerario> especificacao = new EspecificacaoDireta<Contexto.Operacao.Entidades.LinhaEnlaceItinerario>(i => i.CodigoEnlace == codigo);
-            return especificacao;
+            return new EspecificacaoDireta<Contexto.Operacao.Entidades.LinhaEnlaceItinerario>(i => i.CodigoEnlace == codigo);
         }
 
         public static IEspecificacao<Contexto.Operacao.Entidades.Veiculo> VeiculosAtivos(int codigoEmpresa)
         {
-            Especificacao<Contexto.Operacao.Entidades.Veiculo> especificacao = new EspecificacaoDireta<Contexto.Operacao.Entidades.Veiculo>(v => v.Apagado.Equals("F") && v.CodigoEmpresa.Equals(codigoEmpresa));
-            return especificacao;
+            return new EspecificacaoDireta<Contexto.Operacao.Entidades.Veiculo>(v => v.Apagado.Equals("F") && v.CodigoEmpresa.Equals(codigoEmpresa));
         }
 
         public static IEspecificacao<Contexto.Operacao.Entidades.TipoVeiculo> TiposVeiculosAtivos(int codigoEmpresa)
         {
-            Especificacao<Contexto.Operacao.Entidades.TipoVeiculo> especificacao = new EspecificacaoDireta<Contexto.Operacao.Entidades.TipoVeiculo>(v => v.Apagado.Equals("F") && v.CodigoEmpresa.Equals(codigoEmpresa));
-            return especificacao;
+            return new EspecificacaoDireta<Contexto.Operacao.Entidades.TipoVeiculo>(v => v.Apagado.Equals("F") && v.CodigoEmpresa.Equals(codigoEmpresa));
         }
 
         public static IEspecificacao<Contexto.Operacao.Entidades.LinhaEnlace> CarregarLinhasEnlacesPorCodigoLinha(int codigoLinha)
         {
-            Especificacao<Contexto.Operacao.Entidades.LinhaEnlace> especificacao = new EspecificacaoDireta<Contexto.Operacao.Entidades.LinhaEnlace>(le => le.CodigoLinha == codigoLinha);
-            return especificacao;
+            return new EspecificacaoDireta<Contexto.Operacao.Entidades.LinhaEnlace>(le => le.CodigoLinha == codigoLinha);
         }
 
         public static IEspecificacao<ServicoEventos> CarregarServicosEventosSinoticoTerminaisPorCampoLinhaServico(int campoLinha, int campoServico)
         {
-            Especificacao<ServicoEventos> especificacao = new EspecificacaoDireta<ServicoEventos>(le => le.CodigoCampo == campoLinha 
+            return new EspecificacaoDireta<ServicoEventos>(le => le.CodigoCampo == campoLinha 
             && le.CodigoCampoServico == campoServico 
             );
-            return especificacao;
         }
 
         /// <summary>
@@ -442,8 +430,7 @@ namespace Dominio.Operacao.Especificacao
         /// </summary>
         public static IEspecificacao<FcvOP> CarregarFcvsAtivasInativas()
         {
-            Especificacao<FcvOP> especificacao = new EspecificacaoDireta<FcvOP>(lt => lt.DataHoraFimRealizado == null && lt.Cancelado == "F");
-            return especificacao;
+            return new EspecificacaoDireta<FcvOP>(lt => lt.DataHoraFimRealizado == null && lt.Cancelado == "F");
         }
 
         public static IEspecificacao<FcvOP> VerificarPosicaoPorStatus(Contexto.Operacao.Entidades.FiltroUsuario filtro)
@@ -485,32 +472,27 @@ namespace Dominio.Operacao.Especificacao
 
         public static IEspecificacao<Contexto.Operacao.Entidades.FiltroUsuario> CarregarFiltroUsuarioPorUsuario(int codigoUsuario)
         {
-            Especificacao<Contexto.Operacao.Entidades.FiltroUsuario> especificacao = new EspecificacaoDireta<Contexto.Operacao.Entidades.FiltroUsuario>(id => id.CodigoUsuario == codigoUsuario);
-            return especificacao;
+            return new EspecificacaoDireta<Contexto.Operacao.Entidades.FiltroUsuario>(id => id.CodigoUsuario == codigoUsuario);
         }
 
         public static IEspecificacao<FormaCoordenada> CarregarCoordenadas(int codigoForma)
         {
-            Especificacao<FormaCoordenada> especificacao = new EspecificacaoDireta<FormaCoordenada>(l => l.CodigoForma == codigoForma);
-            return especificacao;
+            return new EspecificacaoDireta<FormaCoordenada>(l => l.CodigoForma == codigoForma);
         }
 
         public static IEspecificacao<Contexto.Operacao.Entidades.LinhaTabela> CarregarFcvPorCodigo(int codigoFCV)
         {
-            Especificacao<Contexto.Operacao.Entidades.LinhaTabela> especificacao = new EspecificacaoDireta<Contexto.Operacao.Entidades.LinhaTabela>(lt => lt.Codigo.Equals(codigoFCV));
-            return especificacao;
+            return new EspecificacaoDireta<Contexto.Operacao.Entidades.LinhaTabela>(lt => lt.Codigo.Equals(codigoFCV));
         }
 
         public static IEspecificacao<VeiculosUsuario> CarregarVeiculosPorUsuario(int codigoUsuario)
         {
-            Especificacao<Contexto.Operacao.Entidades.VeiculosUsuario> especificacao = new EspecificacaoDireta<Contexto.Operacao.Entidades.VeiculosUsuario>(fd => fd.CodigoUsuario == codigoUsuario);
-            return especificacao;
+            return new EspecificacaoDireta<Contexto.Operacao.Entidades.VeiculosUsuario>(fd => fd.CodigoUsuario == codigoUsuario);
         }
 
         public static IEspecificacao<LinhaTabela> CarregarFinalizadosPorCodigoLinhaTabela(List<int> list)
         {
-            Especificacao<Contexto.Operacao.Entidades.LinhaTabela> especificacao = new EspecificacaoDireta<Contexto.Operacao.Entidades.LinhaTabela>(lt => list.Contains(lt.Codigo));
-            return especificacao;
+            return new EspecificacaoDireta<Contexto.Operacao.Entidades.LinhaTabela>(lt => list.Contains(lt.Codigo));
         }
 
         public static IEspecificacao<Contexto.Operacao.Entidades.LinhaTerminal> CarregarTerminaisPorFCV(int codigoFCV)
@@ -525,8 +507,7 @@ namespace Dominio.Operacao.Especificacao
 
         public static IEspecificacao<Rotograma> CarregarRotogramasPorCodigoLinha(int codigoLinha)
         {
-            Especificacao<Contexto.Operacao.Entidades.Rotograma> especificacao = new EspecificacaoDireta<Contexto.Operacao.Entidades.Rotograma>(id => id.CodigoLinha == codigoLinha);
-            return especificacao;
+            return new EspecificacaoDireta<Contexto.Operacao.Entidades.Rotograma>(id => id.CodigoLinha == codigoLinha);
         }
 
         /// <summary>
@@ -560,14 +541,12 @@ namespace Dominio.Operacao.Especificacao
         {
             // Only alarms whose event user type has an access level of at least nivelAcesso are
             // returned. Reversed ("T") alarms and status "D" alarms are left out.
-            Especificacao<VeiculoAlarme> especificacao = new EspecificacaoDireta<VeiculoAlarme>(va => va.CodigoLinha == codigoLinhaTabela && nivelAcesso <= va.AlarmesEventos.TipoUsuario.NivelAcesso && va.Estornado != "T" && va.Status != "D");
-            return especificacao;
+            return new EspecificacaoDireta<VeiculoAlarme>(va => va.CodigoLinha == codigoLinhaTabela && nivelAcesso <= va.AlarmesEventos.TipoUsuario.NivelAcesso && va.Estornado != "T" && va.Status != "D");
         }
 
         public static IEspecificacao<VinculoConvocacaoAlarme> CarregarConvocacaoPorCodigo(int codigoAlarme)
         {
-            Especificacao<VinculoConvocacaoAlarme> especificacao = new EspecificacaoDireta<VinculoConvocacaoAlarme>(u => u.CodigoAlarme == codigoAlarme && u.Apagado.Equals("F"));
-            return especificacao;
+            return new EspecificacaoDireta<VinculoConvocacaoAlarme>(u => u.CodigoAlarme == codigoAlarme && u.Apagado.Equals("F"));
         }
 
         public static IEspecificacao<LinhaEntidade> CarregarLinhasEntidadesPorLinhaEGrupoEntidade(int codigoLinha, int codigoGrupoEntidade)
@@ -593,8 +572,7 @@ namespace Dominio.Operacao.Especificacao
         #region Tipo Veiculo
         public static IEspecificacao<TipoVeiculo> CarregarTipoVeiculoPorCodigo(int codigoTipoVeiculo)
         {
-            Especificacao<TipoVeiculo> especificacao = new EspecificacaoDireta<TipoVeiculo>(va => va.Codigo == codigoTipoVeiculo);
-            return especificacao;
+            return new EspecificacaoDireta<TipoVeiculo>(va => va.Codigo == codigoTipoVeiculo);
         }
         #endregion
 
@@ -651,8 +629,7 @@ namespace Dominio.Operacao.Especificacao
         /// </summary>
         public static Especificacao<Contexto.Operacao.Entidades.FormaCoordenada> CarregarCoordenadasPorForma(int codigoForma)
         {
-            Especificacao<Contexto.Operacao.Entidades.FormaCoordenada> especificacao = new EspecificacaoDireta<Contexto.Operacao.Entidades.FormaCoordenada>(l => l.CodigoForma == codigoForma);
-            return especificacao;
+            return new EspecificacaoDireta<Contexto.Operacao.Entidades.FormaCoordenada>(l => l.CodigoForma == codigoForma);
         }
 
         #endregion
@@ -660,30 +637,26 @@ namespace Dominio.Operacao.Especificacao
         #region Linhas Extensao UsuarioLinha
         public static IEspecificacao<UsuarioLinhas> CarregarLinhasPorUsuario(int codigoUsuario, int codigoVinculacao)
         {
-            Especificacao<Contexto.Operacao.Entidades.UsuarioLinhas> especificacao = new EspecificacaoDireta<Contexto.Operacao.Entidades.UsuarioLinhas>(ul => ul.CodigoUsuario == codigoUsuario && ul.CodigoVinculacao == codigoVinculacao);
-            return especificacao;
+            return new EspecificacaoDireta<Contexto.Operacao.Entidades.UsuarioLinhas>(ul => ul.CodigoUsuario == codigoUsuario && ul.CodigoVinculacao == codigoVinculacao);
         }
         #endregion
 
         #region Operacoes Extensao UsuarioOperacoes
         public static IEspecificacao<Contexto.Comum.Entidades.Operacoes> CarregarTodasOperacoes()
         {
-            Especificacao<Contexto.Comum.Entidades.Operacoes> especificacao = new EspecificacaoDireta<Contexto.Comum.Entidades.Operacoes>(o => o.Apagado.Equals("F"));
-            return especificacao;
+            return new EspecificacaoDireta<Contexto.Comum.Entidades.Operacoes>(o => o.Apagado.Equals("F"));
         }
         #endregion
 
         #region Motoristas e Cobradores FCV
         public static IEspecificacao<LinhaMotorista> CarregarMotoristas(int codigoFcv)
         {
-            Especificacao<Contexto.Operacao.Entidades.LinhaMotorista> especificacao = new EspecificacaoDireta<Contexto.Operacao.Entidades.LinhaMotorista>(ul => ul.CodigoLinhasTabela == codigoFcv);
-            return especificacao;
+            return new EspecificacaoDireta<Contexto.Operacao.Entidades.LinhaMotorista>(ul => ul.CodigoLinhasTabela == codigoFcv);
         }
 
         public static IEspecificacao<LinhaCobrador> CarregarCobradores(int codigoFcv)
         {
-            Especificacao<Contexto.Operacao.Entidades.LinhaCobrador> especificacao = new EspecificacaoDireta<Contexto.Operacao.Entidades.LinhaCobrador>(ul => ul.CodigoLinhasTabela == codigoFcv);
-            return especificacao;
+            return new EspecificacaoDireta<Contexto.Operacao.Entidades.LinhaCobrador>(ul => ul.CodigoLinhasTabela == codigoFcv);
         }
         #endregion
 

@@ -188,8 +188,7 @@ namespace Dominio.Operacao.ObjetoValor
 
             // The third clause matches terminals whose ChegadaPrevista is before dtDe and whose
             // SaidaPrevista is after dtAte, spanning the whole range.
-            List<LinhaTerminal> t = (from x in LinhasTerminaisOrigem where (x.ChegadaPrevista >= dtDe && x.ChegadaPrevista <= dtAte) || (x.SaidaPrevista >= dtDe && x.SaidaPrevista <= dtAte) || ((x.ChegadaPrevista < dtDe) && (x.SaidaPrevista > dtAte)) select x).ToList();
-            return t;
+            return (from x in LinhasTerminaisOrigem where (x.ChegadaPrevista >= dtDe && x.ChegadaPrevista <= dtAte) || (x.SaidaPrevista >= dtDe && x.SaidaPrevista <= dtAte) || ((x.ChegadaPrevista < dtDe) && (x.SaidaPrevista > dtAte)) select x).ToList();
         }
 
         public string TextoViagensRealizadas

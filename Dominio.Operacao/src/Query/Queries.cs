@@ -21,7 +21,7 @@ namespace Dominio.Operacao.Query
             // no rows at all. The three trailing CODIGO columns come from the terminal, the line
             // and the operation. Those columns are null when the left-joined line or operation is
             // absent.
-            var query = string.Format(@"
+            return string.Format(@"
             SELECT LTB.CODIGO, LTB.CODIGO_LINHA CodigoLinha, LTB.IDENTIFICADOR_LINHA IdentificadorLinha, LTB.IDENTIFICADOR_TABELA IdentificadorTabela, 
                 LTB.IDENTIFICADOR_JORNADA IdentificadorJornada, LTB.DESCRICAO_LINHA DescricaoLinha, LTB.VIAGENS_PREVISTAS_REAL ViagensPrevistas, LTB.VIAGENS_REALIZADAS ViagensRealizadas, 
                 LTB.DATA_EXECUCAO DataExecucao, LTB.DATA_HORA_INSERCAO DataInsercao, LTB.DATA_HORA_ATIVACAO Ativacao, LTB.DATA_HORA_FIM_REALIZADO DataHoraFimRealizado, LTB.VIAGENS, 
@@ -33,7 +33,6 @@ namespace Dominio.Operacao.Query
             LEFT OUTER JOIN LINHAS AS L ON LT.CODIGO_LINHA = L.CODIGO
             LEFT OUTER JOIN OPERACOES AS O ON LT.CODIGO_OPERACAO = O.CODIGO
             WHERE LTB.CODIGO = {0}", codigoFcv);
-            return query;
         }
 
         /// <summary>
@@ -43,14 +42,13 @@ namespace Dominio.Operacao.Query
         /// </summary>
         internal static string ConsultaLinhas(List<int> codigosLinhas)
         {
-            var query = @"
+            return @"
             SELECT L.CODIGO, L.CODIGOEMPRESA, L.DESCRICAO, L.IDENTIFICADOR, L.APAGADO, L.COR, L.TIPOCOMBOIO, L.MAXIMO_ADIANTADO_INICIA_FCV MaximoAdiantadoIniciaFcv, 
                 L.CODIGO_LINHA_ORIGEM CodigoLinhaOrigem, L.VIGENCIA_DE VigenciaDe, L.VIGENCIA_ATE VigenciaAte, L.ATIVO, L.ATUALIZADO, 
                 L.TEMPO_INICIA_FCV_SEGUNDO_RT TempoIniciaFcvSegundoRt, L.BUS_CRIAR_ITINERARIO CriarItinerarioAutomatico, L.BUS_CRIAR_PONTO_ONIBUS CriarPontoOnibusAutomatico, 
                 L.BUS_PTO_ONIBUS_HOMOLOG HomologarPontoOnibusAutomatico, L.SCREENSHOT, L.DATA_ULTIMA_ALTERACAO DataUltimaAlteracao
             FROM LINHAS L 
             WHERE L.CODIGO IN (" + string.Join(",", codigosLinhas) + @")";
-            return query;
         }
 
         /// <summary>
@@ -60,12 +58,11 @@ namespace Dominio.Operacao.Query
         /// </summary>
         internal static string ConsultaOperacoes(List<int> codigosOperacoes)
         {
-            var query = @"
+            return @"
             SELECT O.CODIGO, O.DESCRICAO, O.CODIGOEMPRESA, O.APAGADO, O.BUS_ABERTURA_PORTA_RFID BusAberturaPortaRfid, O.FUSOHORARIO_VERAO FusoHorarioVerao, 
                 O.FUSOHORARIO_OFICIAL FusoHorarioOficial, O.HORARIOVERAO_SERVIDOR_INICIO HoraInicioVerao, O.HORARIOVERAO_SERVIDOR_FIM HoraFimVerao, O.COR
             FROM OPERACOES O 
             WHERE O.CODIGO IN (" + string.Join(",", codigosOperacoes) + @")";
-            return query;
         }
 
         /// <summary>
@@ -74,7 +71,7 @@ namespace Dominio.Operacao.Query
         /// </summary>
         internal static string ConsultaLinhasTerminais(List<int> codigosTerminais)
         {
-            var query = @"
+            return @"
             SELECT LT.CODIGO, LT.HORA_PREVISTA_CHEGADA ChegadaPrevista, LT.HORA_REALIZADA_CHEGADA ChegadaRealizada, LT.HORA_PREVISTA_SAIDA SaidaPrevista, LT.HORA_REALIZADA_SAIDA SaidaRealizada, 
                 LT.EXCLUIDO_OPERADOR ExcluidoOperador, LT.DESCRICAO_TERMINAL DescricaoTerminal, LT.TERMINAL_VIGENTE TerminalVigente, LT.IDENTIFICADOR_TERMINAL IdentificadorTerminal, 
                 LT.IDENTIFICADOR_PROXIMO_TERMINAL IdentificadorProximoTerminal, LT.CODIGO_GRUPO_ENTIDADE CodigoGrupoEntidade, LT.IDENTIFICADOR_ITINERARIO IdentificadorItinerario, 
@@ -87,7 +84,6 @@ namespace Dominio.Operacao.Query
                 LT.HODOMETRO_SOBRA Hodometro2,LT.HODOMETRO_SAIDA,LT.HODOMETRO_SOBRA_SAIDA,LT.HORIMETRO Horimetro, LT.CODIGO_VEICULO_CHEGADA CodigoVeiculoChegada, LT.CODIGO_VEICULO_SAIDA CodigoVeiculoSaida, LT.Garagem
             FROM LINHAS_TERMINAIS LT 
             WHERE LT.CODIGO IN (" + string.Join(",", codigosTerminais) + @")";
-            return query;
         }
 
         /// <summary>
@@ -98,7 +94,7 @@ namespace Dominio.Operacao.Query
         /// </summary>
         internal static string ConsultaTerminaisLinhaTabelaOrigem(int codigoFcv)
         {
-            var query = string.Format(@"
+            return string.Format(@"
             SELECT LT.CODIGO, LT.HORA_PREVISTA_CHEGADA ChegadaPrevista, LT.HORA_REALIZADA_CHEGADA ChegadaRealizada, LT.HORA_PREVISTA_SAIDA SaidaPrevista, LT.HORA_REALIZADA_SAIDA SaidaRealizada, 
                 LT.EXCLUIDO_OPERADOR ExcluidoOperador, LT.DESCRICAO_TERMINAL DescricaoTerminal, LT.TERMINAL_VIGENTE TerminalVigente, LT.IDENTIFICADOR_TERMINAL IdentificadorTerminal, 
                 LT.IDENTIFICADOR_PROXIMO_TERMINAL IdentificadorProximoTerminal, LT.CODIGO_GRUPO_ENTIDADE CodigoGrupoEntidade, LT.IDENTIFICADOR_ITINERARIO IdentificadorItinerario, 
@@ -113,7 +109,6 @@ namespace Dominio.Operacao.Query
             FROM LINHAS_TERMINAIS LT 
             WHERE LT.LINHA_TABELA_ORIGEM = {0}",
                         codigoFcv);
-            return query;
         }
 
         /// <summary>

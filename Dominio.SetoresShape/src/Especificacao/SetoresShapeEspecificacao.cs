@@ -16,14 +16,12 @@ namespace Dominio.SetoresShape.Especificacao
 
         public static IEspecificacao<Setor> CarregarTodosSetores()
         {
-            IEspecificacao<Setor> espc = new EspecificacaoDireta<Setor>(s => s.Apagado.Equals("F"));
-            return espc;
+            return new EspecificacaoDireta<Setor>(s => s.Apagado.Equals("F"));
         }
 
         public static IEspecificacao<SetorAreaCoordenada> CarregarCoordenadaPorArea(int p)
         {
-            IEspecificacao<SetorAreaCoordenada> espc = new EspecificacaoDireta<SetorAreaCoordenada>(sr => sr.CodigoArea == p);
-            return espc;
+            return new EspecificacaoDireta<SetorAreaCoordenada>(sr => sr.CodigoArea == p);
         }
 
         /// <summary>
@@ -31,16 +29,14 @@ namespace Dominio.SetoresShape.Especificacao
         /// </summary>
         public static IEspecificacao<UsuarioConfiguracao> CarregarUsuarioConfiguracaoMarkers(int codigoEmpresa, int codigoUsuario)
         {
-            IEspecificacao<UsuarioConfiguracao> espc = new EspecificacaoDireta<UsuarioConfiguracao>(x => x.CodigoUsuario == codigoUsuario && x.CodigoEmpresa == codigoEmpresa);
-            return espc;
+            return new EspecificacaoDireta<UsuarioConfiguracao>(x => x.CodigoUsuario == codigoUsuario && x.CodigoEmpresa == codigoEmpresa);
         }
 
         public static IEspecificacao<UsuarioConfiguracao> CarregarConfiguracaoEmpresa(int codigoEmpresa)
         {
             // The company-wide setting is the row with no user code. Rows for individual users of
             // the same company do not match.
-            IEspecificacao<UsuarioConfiguracao> espc = new EspecificacaoDireta<UsuarioConfiguracao>(x => x.CodigoEmpresa == codigoEmpresa && x.CodigoUsuario == null);
-            return espc;
+            return new EspecificacaoDireta<UsuarioConfiguracao>(x => x.CodigoEmpresa == codigoEmpresa && x.CodigoUsuario == null);
         }
         /// <summary>
         /// This one takes the user code first and the company code second. Swapping the arguments
@@ -48,20 +44,17 @@ namespace Dominio.SetoresShape.Especificacao
         /// </summary>
         public static IEspecificacao<UsuarioConfiguracao> CarregarConfiguracaoUsuario(int codigoUsuario, int codigoEmpresa)
         {
-            IEspecificacao<UsuarioConfiguracao> espc = new EspecificacaoDireta<UsuarioConfiguracao>(c => c.CodigoUsuario == codigoUsuario && c.CodigoEmpresa == codigoEmpresa);
-            return espc;
+            return new EspecificacaoDireta<UsuarioConfiguracao>(c => c.CodigoUsuario == codigoUsuario && c.CodigoEmpresa == codigoEmpresa);
         }
 
         public static IEspecificacao<TipoVeiculo> CarregarTipoVeiculoPorCodigo(int codigoTipo)
         {
-            IEspecificacao<TipoVeiculo> espc = new EspecificacaoDireta<TipoVeiculo>(tv => tv.Codigo == codigoTipo && tv.Apagado == "F");
-            return espc;
+            return new EspecificacaoDireta<TipoVeiculo>(tv => tv.Codigo == codigoTipo && tv.Apagado == "F");
         }
 
         public static IEspecificacao<Veiculo> CarregarVeiculoPorCodigo(int codigoVeiculo)
         {
-            IEspecificacao<Veiculo> espc = new EspecificacaoDireta<Veiculo>(v => v.Codigo == codigoVeiculo);
-            return espc;
+            return new EspecificacaoDireta<Veiculo>(v => v.Codigo == codigoVeiculo);
         }
         public static IEspecificacao<RastreamentoHistorico> CarregarHistoricoPorData(int codigoVeiculo, DateTime dataInicio, DateTime dataFim)
         {

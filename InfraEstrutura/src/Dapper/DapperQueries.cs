@@ -14,7 +14,7 @@ namespace InfraEstrutura.Dapper
                 // @CODIGO_EMPRESA is required only when isEmpresa is true. Otherwise types from
                 // every company are returned.
                 string filtroEmpresa = isEmpresa ? @"AND TAM.CODIGO_EMPRESA = @CODIGO_EMPRESA" : string.Empty;
-                var query = @"SELECT TAM.CODIGO_ALARME_EVENTO AS CODIGOALARMEEVENTO
+                return @"SELECT TAM.CODIGO_ALARME_EVENTO AS CODIGOALARMEEVENTO
                              , TAM.DESCRICAO AS DESCRICAO
                              , A.CODIGO AS CODIGOALARME 
                              , A.DESCRICAO AS PADRAOALARME
@@ -32,8 +32,6 @@ namespace InfraEstrutura.Dapper
                             AND O.APAGADO = 'F'
                             AND AE.ALARME <> 0   
                             " + filtroEmpresa;
-
-                return query;
             }
         }
 
@@ -66,10 +64,9 @@ namespace InfraEstrutura.Dapper
             #region Insert
 
             public static string InsertVeiculosAlarmesIntegracao() {
-                var query = @"INSERT INTO 
+                return @"INSERT INTO 
                          VEICULOS_ALARMES_INTEGRACAO(CODIGOVEICULO, DATAHORA, URL)
                          VALUES(@CODIGOVEICULO, @DATAHORA, @URL)";
-                return query;
             } 
 
             #endregion Insert
@@ -156,7 +153,7 @@ namespace InfraEstrutura.Dapper
 
                 // Needs @take, @skip and @codigoVeiculo. Needs @dataHora too, and each list
                 // parameter whose clause was added above.
-                var query = @"SELECT FIRST (@take) SKIP (@skip)
+                return @"SELECT FIRST (@take) SKIP (@skip)
                           VA.CODIGO
                           FROM VEICULOS_ALARMES VA
                           " + join + @"
@@ -166,8 +163,6 @@ namespace InfraEstrutura.Dapper
                           " + filtroSituacao + @"
                           PLAN JOIN (VA ORDER " + index + " INDEX(VA_VEICULOS_LINHAS" + indexPkOperacoesVeiculosAlarmes + "), AE INDEX (" + indexPKAlarmesEventos + "), TU INDEX (" + indexPKTiposUsuarios + @"))
                           " + ordenacao + @"";
-
-                return query;
             }
 
             public static string CarregarCodigosAlarmes(List<int> codigosOperacoes, List<string> status, bool isEstornado, bool ordeByAsc, string indexPKTiposUsuarios, string indexPKAlarmesEventos, List<string> codigosAlarmesEventos = null)
@@ -218,7 +213,7 @@ namespace InfraEstrutura.Dapper
 
                 where += " AND @nivelAcesso <= TU.nivel_acesso";
 
-                var query = @"SELECT FIRST (@take) SKIP (@skip)
+                return @"SELECT FIRST (@take) SKIP (@skip)
                           VA.CODIGO
                           FROM VEICULOS_ALARMES VA
                           " + join + @"
@@ -227,15 +222,13 @@ namespace InfraEstrutura.Dapper
                           " + where + @"
                           PLAN JOIN (VA ORDER " + index + " INDEX(VA_VEICULOS_LINHAS" + indexPkOperacoesVeiculosAlarmes + indexCodigosAlarmesEventos + "), AE INDEX (" + indexPKAlarmesEventos + "), TU INDEX (" + indexPKTiposUsuarios + @"))
                           " + ordenacao + @"";
-
-                return query;
             }
 
             public static string CarregarVeiculosOperacoesAlarmesPendentes(bool isCodigoVeiculo = false)
             {
                 string where = isCodigoVeiculo ? @"WHERE (VAR.CODIGO_VEICULO IN @listCodigoVeiculo)" : "";
 
-                var query = @"select 
+                return @"select 
                         VAR.CODIGO_OPERACAO as CodigoOperacao, 
                         VAR.CODIGO_VEICULO as CodigoVeiculo, 
                         TU.NIVEL_ACESSO as NivelAcesso, 
@@ -245,8 +238,6 @@ namespace InfraEstrutura.Dapper
                       INNER JOIN tipos_usuarios TU ON TU.codigo = AE.codigotipousuario
                       " + where + @"
                       GROUP BY VAR.CODIGO_OPERACAO, VAR.CODIGO_VEICULO, TU.NIVEL_ACESSO";
-
-                return query;
             }
 
             #endregion Carregamentos

@@ -1056,7 +1056,7 @@ namespace RalriLio.Processo
 		{
 			var terminaisExclusao = _cacheRedis.Carregar<List<int>>(GerarChaveCache.ChaveTerminaisExclusao()) ?? new List<int>();
 
-			var result = new FcvOPTerminais
+			return new FcvOPTerminais
 			{
 				Codigo = fcv.Codigo,
 				CodigoEnlaceVigente = fcv.CodigoEnlaceVigente,
@@ -1130,8 +1130,6 @@ namespace RalriLio.Processo
 					IdentificadorVeiculo = fcv.Veiculo.IdentificadorVeiculo
 				}
 			};
-
-			return result;
 		}
 	}
 }

@@ -62,11 +62,9 @@ namespace Area.CadastroFormas.Controllers.Api
         [ActionName("ConsultarEntidadesPorTipo")]
         public IEnumerable<EntidadeOV> ConsultarEntidadesPorTipo(string descricao, string codigoTipoEntidade)
         {
-            var entidade = _servico.ConsultarEntidadesPorTipo(descricao, codigoTipoEntidade != null && codigoTipoEntidade != ""
+            return _servico.ConsultarEntidadesPorTipo(descricao, codigoTipoEntidade != null && codigoTipoEntidade != ""
                 ? Convert.ToInt32(codigoTipoEntidade)
                 : 0);
-
-            return entidade;
         }
 
         [HttpGet]

@@ -66,18 +66,14 @@ namespace Area.VeiculosGenerico.Controllers.Api
         [ActionName("CarregarUltimosHistoricosPorQuantidade")]
         public IEnumerable<RastreamentoHistorico> CarregarUltimosHistoricosPorQuantidade(int codigoVeiculo, int quantidade)
         {
-            var historico = _servico.CarregarUltimosHistoricosPorQuantidade(codigoVeiculo, quantidade);
-
-            return historico;
+            return _servico.CarregarUltimosHistoricosPorQuantidade(codigoVeiculo, quantidade);
         }
 
         [HttpGet]
         [ActionName("CarregarPermissoesControlePassagemTipoUsuario")]
         public PermissoesControlePassagem CarregarPermissoesControlePassagemTipoUsuario(int codigoTipoUsuario)
         {
-            var permissoes = _servico.CarregarPermissoesControlePassagemTipoUsuario(codigoTipoUsuario);
-
-            return permissoes;
+            return _servico.CarregarPermissoesControlePassagemTipoUsuario(codigoTipoUsuario);
         }
 
         [HttpGet]
@@ -141,9 +137,7 @@ namespace Area.VeiculosGenerico.Controllers.Api
         {
             var codigosOperacoes = codigosOperacoesSelecionadas.Split(';').Where(v=>!string.IsNullOrWhiteSpace(v)).Select(v => Convert.ToInt32(v)).ToList();
 
-            var veiculosResumo = _servico.CarregarAlarmesPendentesVeiculos(codigosOperacoes);
-
-            return veiculosResumo;
+            return _servico.CarregarAlarmesPendentesVeiculos(codigosOperacoes);
         }
 
         [HttpGet]
@@ -247,9 +241,7 @@ namespace Area.VeiculosGenerico.Controllers.Api
         [ActionName("CarregarJustificativas")]
         public ListaJustificativas CarregarJustificativas(string regraOrigem, int codigoEmpresa)
         {
-            var justificativas = _servico.CarregarJustificativas(regraOrigem, codigoEmpresa);
-
-            return justificativas;
+            return _servico.CarregarJustificativas(regraOrigem, codigoEmpresa);
         }
 
         [HttpGet]
@@ -272,27 +264,21 @@ namespace Area.VeiculosGenerico.Controllers.Api
         [ActionName("CarregarVeiculosAlarmesResumoCache")]
         public IEnumerable<OperacaoVeiculoAlarmeResumo> CarregarVeiculosAlarmesResumoCache()
         {
-            var veiculosAlarmeResumo = _servico.CarregarVeiculosAlarmesResumo();
-
-            return veiculosAlarmeResumo;
+            return _servico.CarregarVeiculosAlarmesResumo();
         }
 
         [HttpGet]
         [ActionName("CarregarDescricaoAlarmeEvento")]
         public Dictionary<int, AlarmeEventoCache> CarregarDescricaoAlarmeEvento()
         {
-            var result = _servico.CarregarDescricaoAlarmeEvento();
-           
-            return result;
+            return _servico.CarregarDescricaoAlarmeEvento();
         }
 
         [HttpPost]
         [ActionName("CarregarUltimasDatasAlarmesVeiculos")]
         public IEnumerable<UltimaDataAlarmeVeiculo> CarregarUltimasDatasAlarmesVeiculos(List<int> codigosAlarmes)
         {
-            var result = _servico.CarregarUltimasDatasAlarmesVeiculos(codigosAlarmes);
-
-            return result;
+            return _servico.CarregarUltimasDatasAlarmesVeiculos(codigosAlarmes);
         }
 
         [HttpGet]
@@ -300,10 +286,8 @@ namespace Area.VeiculosGenerico.Controllers.Api
         public IEnumerable<RastreamentoHistorico> CarregarHistoricoAdicional(int codigoVeiculo, DateTime dataBusca,
             int condicaoBuscaHistorico, int quantidade)
         {
-            var resultado = _servico.CarregarHistoricoAdicional(codigoVeiculo, dataBusca, (CondicaoBuscaHistorico)condicaoBuscaHistorico,
+            return _servico.CarregarHistoricoAdicional(codigoVeiculo, dataBusca, (CondicaoBuscaHistorico)condicaoBuscaHistorico,
                 quantidade);
-
-            return resultado;
 
         }
         
@@ -311,9 +295,7 @@ namespace Area.VeiculosGenerico.Controllers.Api
         [ActionName("CarregarReferenciasPorCodigoOperacao")]
         public Referencias CarregarReferenciasPorCodigoOperacao(int codigoOperacao)
         {
-             var referencias = _servico.CarregarReferenciasPorCodigoOperacao(codigoOperacao);
-
-            return referencias;
+             return _servico.CarregarReferenciasPorCodigoOperacao(codigoOperacao);
         }
 
         [HttpGet]

@@ -79,7 +79,7 @@ namespace CyraVan.Conversor
 				return null;
 			}
 
-			var retorno = new PosicaoOP
+			return new PosicaoOP
 			{
 				CodigoPontoOnibus = linhasHistoricoAtualizacao.CodigoPontoOnibus,
 				CodigoRegistroTerminal = linhasHistoricoAtualizacao.CodigoRegistroTerminal,
@@ -90,8 +90,6 @@ namespace CyraVan.Conversor
 				Latitude = (double)linhasHistoricoAtualizacao.Latitude,
 				Longitude = (double)linhasHistoricoAtualizacao.Longitude
 			};
-
-			return retorno;
 		}
 
 		private List<LinhaMotorista> ConverterMotoristas(

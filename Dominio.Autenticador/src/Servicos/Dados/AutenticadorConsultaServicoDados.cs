@@ -212,12 +212,10 @@ namespace Dominio.Autenticador.Servicos.Dados
             {
                 IEspecificacao<UsuarioAutenticador> spec = AutenticadorEspecificacao.CarregarUsuarioPorCodigo(codigoUsuario);
 
-                UsuarioAutenticador usuario = _servicoContextoComumBD.CarregarPorEspecificacoes<UsuarioAutenticador>(spec,
+                return _servicoContextoComumBD.CarregarPorEspecificacoes<UsuarioAutenticador>(spec,
                                                                            u => u.UsuarioAplicativos.Select(ua => ua.PastaAutenticador),
                                                                            u => u.PastasAutenticador.Select(pa => pa.PastaPai),
                                                                            u => u.UsuarioAplicativos.Select(ap => ap.AplicativoDalnolia)).FirstOrDefault();
-
-                return usuario;
             }
             catch (Exception ex)
             {
@@ -238,13 +236,12 @@ namespace Dominio.Autenticador.Servicos.Dados
                 IEspecificacao<UsuarioAplicativos> specAplicativos = AutenticadorEspecificacao.CarregarAplicativosPorCodigoPasta(codigoPasta);
                 List<UsuarioAplicativos> lstAplicativos = _servicoContextoComumBD.CarregarPorEspecificacoes<UsuarioAplicativos>(specAplicativos,
                                                                                                                    ap => ap.AplicativoDalnolia).ToList();
-                AcessosUsuarioOV acesso = new AcessosUsuarioOV()
+                return new AcessosUsuarioOV()
                 {
                     Pastas = lstPastas,
                     Aplicativos = lstAplicativos,
                     Pasta = pasta
                 };
-                return acesso;
 
             }
             catch (Exception ex)

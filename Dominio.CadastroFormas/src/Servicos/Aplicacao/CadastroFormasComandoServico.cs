@@ -47,18 +47,14 @@ namespace Dominio.CadastroFormas.Servicos.Aplicacao
             // CodigoEmpresa is cast to int, so a null nullable value would throw here.
             var comando = new SalvarFormaComando(formaOV.Identificador, formaOV.Descricao, formaOV.CodigoGrupoEntidade, (int)formaOV.CodigoEmpresa);
 
-            var resposta = _client.PostObject<InfraEstrutura.RespostaComando, SalvarFormaComando>("CadastroFormas/Comando/SalvarForma", comando);
-
-            return resposta;
+            return _client.PostObject<InfraEstrutura.RespostaComando, SalvarFormaComando>("CadastroFormas/Comando/SalvarForma", comando);
         }
 
         public InfraEstrutura.RespostaComando AtualizarForma(FormaOV formaOV)
         {
             var comando = new AtualizarFormaComando(formaOV);
 
-            var resposta = _client.PostObject<InfraEstrutura.RespostaComando, AtualizarFormaComando>("CadastroFormas/Comando/AtualizarForma", comando);
-
-            return resposta;
+            return _client.PostObject<InfraEstrutura.RespostaComando, AtualizarFormaComando>("CadastroFormas/Comando/AtualizarForma", comando);
         }
 
         /// <summary>
@@ -193,18 +189,14 @@ namespace Dominio.CadastroFormas.Servicos.Aplicacao
         {
             var comando = new ExcluirFormaComando(codigoForma, codigoGrupoEntidade);
 
-            var resposta = _client.PostObject<InfraEstrutura.RespostaComando, ExcluirFormaComando>("CadastroFormas/Comando/ExcluirForma", comando);
-
-            return resposta;
+            return _client.PostObject<InfraEstrutura.RespostaComando, ExcluirFormaComando>("CadastroFormas/Comando/ExcluirForma", comando);
         }
 
         public InfraEstrutura.RespostaComando AtivarForma(int codigoForma, int codigoGrupoEntidade)
         {
             var comando = new AtivarFormaComando(codigoForma, codigoGrupoEntidade);
 
-            var resposta = _client.PostObject<InfraEstrutura.RespostaComando, AtivarFormaComando>("CadastroFormas/Comando/AtivarForma", comando);
-
-            return resposta;
+            return _client.PostObject<InfraEstrutura.RespostaComando, AtivarFormaComando>("CadastroFormas/Comando/AtivarForma", comando);
         }
     }
 }

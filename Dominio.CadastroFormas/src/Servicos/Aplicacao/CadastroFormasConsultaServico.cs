@@ -124,8 +124,7 @@ namespace Dominio.CadastroFormas.Servicos.Aplicacao
         {
             var parametros = new Dictionary<string, string>();
             parametros.Add("codigoUsuario", codigoUsuario.ToString());
-            var result = _client.GetObject<Dictionary<int, List<Veiculo>>>("CadastroFormas/Consulta/CarregarVeiculosPorUsuario", parametros);
-            return result;
+            return _client.GetObject<Dictionary<int, List<Veiculo>>>("CadastroFormas/Consulta/CarregarVeiculosPorUsuario", parametros);
         }
 
         /// <summary>
@@ -135,8 +134,7 @@ namespace Dominio.CadastroFormas.Servicos.Aplicacao
         {
             var espec = CadastroFormasEspecificacao.CarregarHistoricoPorData(codigoVeiculo, dataHoraInicio, dataHoraFim);
             var historicos = _client.GetQuery<RastreamentoHistorico>("CadastroFormas/Consulta/CarregarRastreamentosHistoricos", espec.Satisfeita(), h => h.DataHora, true).ToList();
-            var historicosResult = historicos.MapearListaPara<HistoricoOV>().OrderBy(h => h.Codigo).ToList();
-            return historicosResult;
+            return historicos.MapearListaPara<HistoricoOV>().OrderBy(h => h.Codigo).ToList();
         }
 
         public IEnumerable<Operacoes> CarregarOperacoes(List<int> codigosOperacoes)
@@ -144,8 +142,7 @@ namespace Dominio.CadastroFormas.Servicos.Aplicacao
             // Codes are sent as one comma-separated value, e.g. [1,2,3] becomes "1,2,3"; an empty
             // list sends "".
             var espec = new Dictionary<string, string> { { "codigosOperacoes", string.Join(",", codigosOperacoes) } };
-            var listaOperações = _client.GetListaObjeto<Operacoes>("CadastroFormas/Consulta/CarregarOperacoes", espec);
-            return listaOperações;
+            return _client.GetListaObjeto<Operacoes>("CadastroFormas/Consulta/CarregarOperacoes", espec);
         }
     }
 }

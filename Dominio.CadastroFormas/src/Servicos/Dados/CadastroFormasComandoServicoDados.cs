@@ -39,9 +39,7 @@ namespace Dominio.CadastroFormas.Servicos.Dados
         {
             try
             {
-                var retorno = _barramentoComando.EnviarComando<SalvarFormaComando>(comando);
-
-                return retorno;
+                return _barramentoComando.EnviarComando<SalvarFormaComando>(comando);
             }
             catch (Exception ex)
             {
@@ -58,9 +56,7 @@ namespace Dominio.CadastroFormas.Servicos.Dados
         {
             try
             {
-                var retorno = _barramentoComando.EnviarComando<ImportarFormaComando>(comando);
-
-                return retorno;
+                return _barramentoComando.EnviarComando<ImportarFormaComando>(comando);
             }
             catch (Exception ex)
             {
@@ -74,9 +70,7 @@ namespace Dominio.CadastroFormas.Servicos.Dados
         {
             try
             {
-                var retorno = _barramentoComando.EnviarComando<AtualizarFormaComando>(comando);
-
-                return retorno;
+                return _barramentoComando.EnviarComando<AtualizarFormaComando>(comando);
             }
             catch (Exception ex)
             {

@@ -67,8 +67,7 @@ namespace Dominio.CadastroFormas.Servicos.Dados
         {
             try
             {
-                var retorno = _servicoFormasBD.CarregarTiposEntidades(queryOptions);
-                return retorno;
+                return _servicoFormasBD.CarregarTiposEntidades(queryOptions);
             }
             catch (Exception ex)
             {

@@ -48,9 +48,7 @@ namespace Dominio.CadastroFormas.Servicos.Dados
 
         public IEnumerable<TabelasVerticaisEntidades> CarregarTiposEntidades(ODataQueryOptions queryOptions)
         {
-            var retorno = _servicoBD.CarregarPorODataQuery<TabelasVerticaisEntidades>(queryOptions);
-
-            return retorno;
+            return _servicoBD.CarregarPorODataQuery<TabelasVerticaisEntidades>(queryOptions);
 
         }
 
@@ -87,7 +85,7 @@ namespace Dominio.CadastroFormas.Servicos.Dados
 
             // Keys are operation codes; a vehicle linked to several operations shows up in each
             // list. No rows gives an empty dictionary, not null.
-            var retorno = lista.GroupBy(v => v.CodigoOperacao)
+            return lista.GroupBy(v => v.CodigoOperacao)
                               .ToDictionary(v => v.Key,
                                             v => v.Select(a => new Veiculo
                                             {
@@ -96,8 +94,6 @@ namespace Dominio.CadastroFormas.Servicos.Dados
                                                 Placa = a.Veiculo.Placa
                                             }).ToList()
                                             );
-
-            return retorno;
         }
 
 
@@ -110,9 +106,7 @@ namespace Dominio.CadastroFormas.Servicos.Dados
         {
             var especificacao = CadastroFormasEspecificacao.CarregarOperacoes(codigos);
 
-            var retorno = _servicoBD.CarregarPorEspecificacoes<Operacoes>(especificacao);
-
-            return retorno;
+            return _servicoBD.CarregarPorEspecificacoes<Operacoes>(especificacao);
         }
 
         public IEnumerable<FormaCoordenada> CarregaTodasFormasCoordenadas(string codigosFormas)
@@ -262,9 +256,7 @@ namespace Dominio.CadastroFormas.Servicos.Dados
             // WITH clause.
             sql = $@"{withCTE1}, {withCTE2} {sql}";
 
-            var retorno = _repositoryDapper.GetList<FormaOV>(sql, parametros);
-
-            return retorno;
+            return _repositoryDapper.GetList<FormaOV>(sql, parametros);
         }
 
         public IEnumerable<EntidadeOV> ConsultarEntidadesPorTipo(string descricao, int codigoTipoEntidade)

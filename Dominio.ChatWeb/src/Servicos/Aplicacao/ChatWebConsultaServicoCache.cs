@@ -41,8 +41,7 @@ namespace Dominio.ChatWeb.Servicos.Aplicacao
             // page of 20. Any range checks are left to the server.
             par["skip"] = skip.ToString();
 
-            var motorista = _client.GetListaObjeto<Motorista>("ChatWeb/Consulta/CarregarMotoristasPorEmpresa", par);
-            return motorista;
+            return _client.GetListaObjeto<Motorista>("ChatWeb/Consulta/CarregarMotoristasPorEmpresa", par);
         }
 
        
@@ -52,8 +51,7 @@ namespace Dominio.ChatWeb.Servicos.Aplicacao
             var par = new Dictionary<string, string>();
             par["matricula"] = matricula.ToString();
 
-            var conversa = _client.GetObject<Conversa>("ChatWeb/Consulta/CarregarConversaPorMatriculaMotorista", par);
-            return conversa;
+            return _client.GetObject<Conversa>("ChatWeb/Consulta/CarregarConversaPorMatriculaMotorista", par);
           
         }
 
@@ -91,8 +89,7 @@ namespace Dominio.ChatWeb.Servicos.Aplicacao
             par["codigoConversa"] = codigoConversa.ToString();
             par["take"] = take.ToString();
             par["skip"] = skip.ToString();
-            var mensagem = _client.GetListaObjeto<Mensagem>("ChatWeb/Consulta/CarregarMensagensPorConversa", par);
-            return mensagem;
+            return _client.GetListaObjeto<Mensagem>("ChatWeb/Consulta/CarregarMensagensPorConversa", par);
         }
 
         public Dictionary<int, int> CarregarQuantidadeMensagensNaoLidas()
@@ -102,9 +99,7 @@ namespace Dominio.ChatWeb.Servicos.Aplicacao
             
             // The reply is read as a dictionary with int keys and int values. The JSON keys must
             // therefore be numeric strings, or deserialization fails.
-            Dictionary<int,int> qntMsgNaoLidas = _client.GetObject<Dictionary<int, int>>("ChatWeb/Consulta/CarregarQuantidadeMensagensNaoLidas", par);
-                        
-            return qntMsgNaoLidas;
+            return _client.GetObject<Dictionary<int, int>>("ChatWeb/Consulta/CarregarQuantidadeMensagensNaoLidas", par);
         }
 
         public IEnumerable<Mensagem> CarregarMensagemTodosPorConversa(int codigoConversa)
@@ -112,8 +107,7 @@ namespace Dominio.ChatWeb.Servicos.Aplicacao
             var par = new Dictionary<string, string>();
             par["codigoConversa"] = codigoConversa.ToString();
            
-            var mensagens = _client.GetListaObjeto<Mensagem>("ChatWeb/Consulta/CarregarMensagemTodosPorConversa", par);
-            return mensagens;
+            return _client.GetListaObjeto<Mensagem>("ChatWeb/Consulta/CarregarMensagemTodosPorConversa", par);
         }
 
         /// <summary>
@@ -129,8 +123,7 @@ namespace Dominio.ChatWeb.Servicos.Aplicacao
             var par = new Dictionary<string, string>();
             par["codigoTipoVeiculo"] = codigoTipoVeiculo.ToString();
 
-            var veiculo = _client.GetObject<TipoVeiculo>("ChatWeb/Consulta/CarregarTiposVeiculosPorCodigo", par);
-            return veiculo;
+            return _client.GetObject<TipoVeiculo>("ChatWeb/Consulta/CarregarTiposVeiculosPorCodigo", par);
         }
     }
     

@@ -172,15 +172,13 @@ namespace Dominio.ChatWeb.Servicos.Dados
             RespostaComandoGenerico<Contexto.ChatWeb.Entidades.GrupoChat> resposta = (RespostaComandoGenerico<Contexto.ChatWeb.Entidades.GrupoChat>)_barramentoComando.EnviarComandoGenerico(comando);
 
 
-            var respostaFormatada = new RespostaComando()
+            return new RespostaComando()
             {
                 Sucesso = resposta.IsSucesso,
                 MensagemErro = resposta.IsSucesso ? string.Empty : resposta.Mensagem,
                 MensagemSucesso = resposta.IsSucesso ? resposta.Mensagem : string.Empty,
                 Objeto = resposta.Resposta
             };
-
-            return respostaFormatada;
         }
 
         public RespostaComando SalvarAteracoesGrupo(SalvarAlteracoesGrupoComando comando)
@@ -192,45 +190,39 @@ namespace Dominio.ChatWeb.Servicos.Dados
             // iterates over a snapshot, so the collection itself is left unchanged.
             if (resposta.Resposta != null && resposta.Resposta.Motoristas.Any())
                 resposta.Resposta.Motoristas.ToList().ForEach(m => m.Grupo = null);
-            var respostaFormatada = new RespostaComando()
+            return new RespostaComando()
             {
                 Sucesso = resposta.IsSucesso,
                 MensagemErro = resposta.IsSucesso ? string.Empty : resposta.Mensagem,
                 MensagemSucesso = resposta.IsSucesso ? resposta.Mensagem : string.Empty,
                 Objeto = resposta.Resposta
             };
-
-            return respostaFormatada;
         }
 
         public RespostaComando SalvarConfiguracoesAvisos(SalvarConfiguracoesAvisosComando comando)
         {
             RespostaComandoGenerico<Contexto.ChatWeb.Entidades.ConfiguracoesAvisos> resposta = (RespostaComandoGenerico<Contexto.ChatWeb.Entidades.ConfiguracoesAvisos>)_barramentoComando.EnviarComandoGenerico(comando);
 
-            var respostaFormatada = new RespostaComando()
+            return new RespostaComando()
             {
                 Sucesso = resposta.IsSucesso,
                 MensagemErro = resposta.IsSucesso ? string.Empty : resposta.Mensagem,
                 MensagemSucesso = resposta.IsSucesso ? resposta.Mensagem : string.Empty,
                 Objeto = null
             };
-
-            return respostaFormatada;
         }
 
         public RespostaComando SalvarConversa(SalvarConversaComando comando)
         {
             RespostaComandoGenerico<Contexto.ChatWeb.Entidades.Conversa> resposta = (RespostaComandoGenerico<Contexto.ChatWeb.Entidades.Conversa>)_barramentoComando.EnviarComandoGenerico(comando);
 
-            var respostaFormatada = new RespostaComando()
+            return new RespostaComando()
             {
                 Sucesso = resposta.IsSucesso,
                 MensagemErro = resposta.IsSucesso ? string.Empty : resposta.Mensagem,
                 MensagemSucesso = resposta.IsSucesso ? resposta.Mensagem : string.Empty,
                 Objeto = resposta.Resposta
             };
-
-            return respostaFormatada;
         }
 
         public RespostaComando SalvarMensagem(SalvarMensagemComando comando)
@@ -286,45 +278,39 @@ namespace Dominio.ChatWeb.Servicos.Dados
                 _persistence.HashAdd<Grupo>(InfraEstrutura.Redis.KeysRedis.ChatWebPathUltimasMensagens, InfraEstrutura.Redis.KeysRedis.KeyGrupoEmpresa(grupo.Codigo, Convert.ToInt32(mensagem.Conversa.CodigoEmpresa)), grupo);
             }
 
-            var respostaFormatada = new RespostaComando()
+            return new RespostaComando()
             {
                 Sucesso = resposta.IsSucesso,
                 MensagemErro = resposta.IsSucesso ? string.Empty : resposta.Mensagem,
                 MensagemSucesso = resposta.IsSucesso ? resposta.Mensagem : string.Empty,
                 Objeto = resposta.Resposta
             };
-
-            return respostaFormatada;
         }
 
         public RespostaComando ExcluirIntegranteGrupo(ExcluirIntegranteGrupoComando comando)
         {
             RespostaComandoGenerico<Contexto.ChatWeb.Entidades.IntegrantesGrupo> resposta = (RespostaComandoGenerico<Contexto.ChatWeb.Entidades.IntegrantesGrupo>)_barramentoComando.EnviarComandoGenerico(comando);
 
-            var respostaFormatada = new RespostaComando()
+            return new RespostaComando()
             {
                 Sucesso = resposta.IsSucesso,
                 MensagemErro = resposta.IsSucesso ? string.Empty : resposta.Mensagem,
                 MensagemSucesso = resposta.IsSucesso ? resposta.Mensagem : string.Empty,
                 Objeto = resposta.Resposta
             };
-
-            return respostaFormatada;
         }
 
         public RespostaComando SalvarConversaTodos(SalvarConversaTodosComando comando)
         {
             RespostaComandoGenerico<Contexto.ChatWeb.Entidades.Conversa> resposta = (RespostaComandoGenerico<Contexto.ChatWeb.Entidades.Conversa>)_barramentoComando.EnviarComandoGenerico(comando);
 
-            var respostaFormatada = new RespostaComando()
+            return new RespostaComando()
             {
                 Sucesso = resposta.IsSucesso,
                 MensagemErro = resposta.IsSucesso ? string.Empty : resposta.Mensagem,
                 MensagemSucesso = resposta.IsSucesso ? resposta.Mensagem : string.Empty,
                 Objeto = resposta.Resposta
             };
-
-            return respostaFormatada;
         }
     }
 
@@ -353,44 +339,37 @@ namespace Dominio.ChatWeb.Servicos.Dados
 
         public RespostaComando SalvarNovoGrupo(SalvarNovoGrupoComando comando)
         {
-            RespostaComando resposta = _servico.SalvarNovoGrupo(comando);
-            return resposta;
+            return _servico.SalvarNovoGrupo(comando);
         }
 
         public RespostaComando SalvarAteracoesGrupo(SalvarAlteracoesGrupoComando comando)
         {
-            RespostaComando resposta = _servico.SalvarAteracoesGrupo(comando);
-            return resposta;
+            return _servico.SalvarAteracoesGrupo(comando);
         }
 
         public RespostaComando SalvarConfiguracoesAvisos(SalvarConfiguracoesAvisosComando comando)
         {
-            RespostaComando resposta = _servico.SalvarConfiguracoesAvisos(comando);
-            return resposta;
+            return _servico.SalvarConfiguracoesAvisos(comando);
         }
 
         public RespostaComando SalvarConversa(SalvarConversaComando comando)
         {
-            RespostaComando resposta = _servico.SalvarConversa(comando);
-            return resposta;
+            return _servico.SalvarConversa(comando);
         }
 
         public RespostaComando SalvarMensagem(SalvarMensagemComando comando)
         {
-            RespostaComando resposta = _servico.SalvarMensagem(comando);
-            return resposta;
+            return _servico.SalvarMensagem(comando);
         }
 
         public RespostaComando ExcluirIntegranteGrupo(ExcluirIntegranteGrupoComando comando)
         {
-            RespostaComando resposta = _servico.ExcluirIntegranteGrupo(comando);
-            return resposta;
+            return _servico.ExcluirIntegranteGrupo(comando);
         }
 
         public RespostaComando SalvarConversaTodos(SalvarConversaTodosComando comando)
         {
-            RespostaComando resposta = _servico.SalvarConversaTodos(comando);
-            return resposta;
+            return _servico.SalvarConversaTodos(comando);
         }
     }
 }

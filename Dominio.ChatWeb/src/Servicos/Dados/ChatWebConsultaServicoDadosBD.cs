@@ -323,15 +323,13 @@ namespace Dominio.ChatWeb.Servicos.Dados
 
         public Contexto.ChatWeb.Entidades.TipoVeiculo CarregarTiposVeiculosPorCodigo(int codigoTipoVeiculo)
         {
-            var veiculo = _servicoBD.CarregarPorCodigo<Contexto.ChatWeb.Entidades.TipoVeiculo>(codigoTipoVeiculo);
-            return veiculo;
+            return _servicoBD.CarregarPorCodigo<Contexto.ChatWeb.Entidades.TipoVeiculo>(codigoTipoVeiculo);
 
         }
 
         public IEnumerable<Conversa> CarregarConversas()
         {
-            var conversas = _servicoBD.CarregarTodos<Conversa>();
-            return conversas;
+            return _servicoBD.CarregarTodos<Conversa>();
         }
 
 

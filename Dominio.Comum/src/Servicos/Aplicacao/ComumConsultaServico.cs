@@ -30,9 +30,7 @@ namespace Dominio.Comum.Servicos.Aplicacao
             parms["lat"] = lat.ToString().Replace(",", ".");
             parms["lng"] = lng.ToString().Replace(",", ".");
 
-            Endereco end = _client.GetObject<Endereco>("Comum/Consulta/ConsultaRevGeo", parms);
-
-            return end;
+            return _client.GetObject<Endereco>("Comum/Consulta/ConsultaRevGeo", parms);
         }
 
         /// <summary>
@@ -52,18 +50,14 @@ namespace Dominio.Comum.Servicos.Aplicacao
 
             parms["codigoEmpresa"] = codigoEmpresa.ToString();
 
-            var empresa = _client.GetObject<LogotipoEmpresa>("Comum/Consulta/CarregarLogotipoPorEmpresa", parms);
-
-            return empresa;
+            return _client.GetObject<LogotipoEmpresa>("Comum/Consulta/CarregarLogotipoPorEmpresa", parms);
         }
 
         public IEnumerable<PeriodosCache> CarregarPeriodos(int codigoEmpresa)
         {
             Dictionary<string, string> parms = new Dictionary<string, string>() { { "codigoEmpresa", codigoEmpresa.ToString() } };
 
-            var periodos = _client.GetListaObjeto<PeriodosCache>("Comum/Consulta/CarregarPeriodos", parms);
-
-            return periodos;
+            return _client.GetListaObjeto<PeriodosCache>("Comum/Consulta/CarregarPeriodos", parms);
         }
 
         /// <summary>

@@ -15,9 +15,7 @@ namespace Dominio.Comum.Servicos.Aplicacao
 
             parametros["codigoUsuario"] = codigoUsuario.ToString();
 
-            var retorno = _client.GetObject<Dictionary<int, List<Veiculo>>>("Comum/Consulta/CarregarVeiculosPorOperacao", parametros);
-
-            return retorno;
+            return _client.GetObject<Dictionary<int, List<Veiculo>>>("Comum/Consulta/CarregarVeiculosPorOperacao", parametros);
         }
     }
 }

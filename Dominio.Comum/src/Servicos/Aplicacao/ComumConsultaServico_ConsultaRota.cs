@@ -16,9 +16,7 @@ namespace Dominio.Comum.Servicos.Aplicacao
 
             parms["endereco"] = endereco;
 
-            Endereco end = _client.GetObject<Endereco>("Comum/Consulta/ConsultaGeocode", parms);
-
-            return end;
+            return _client.GetObject<Endereco>("Comum/Consulta/ConsultaGeocode", parms);
         }
 
 
@@ -32,9 +30,7 @@ namespace Dominio.Comum.Servicos.Aplicacao
 
             parms["cidade"] = cidade;
 
-            Endereco end = _client.GetObject<Endereco>("Comum/Consulta/BuscarCidade", parms);
-
-            return end;
+            return _client.GetObject<Endereco>("Comum/Consulta/BuscarCidade", parms);
         }
 
         /// <summary>
@@ -46,9 +42,7 @@ namespace Dominio.Comum.Servicos.Aplicacao
 
             parametros["codigoEmpresa"] = codigoEmpresa.ToString();
 
-            var retorno = _client.GetListaObjeto<MotoristaCache>("Comum/Consulta/CarregarMotoristas", parametros);
-
-            return retorno;
+            return _client.GetListaObjeto<MotoristaCache>("Comum/Consulta/CarregarMotoristas", parametros);
         }
 
         /// <summary>
@@ -69,9 +63,7 @@ namespace Dominio.Comum.Servicos.Aplicacao
 
             parms["endereco"] = endereco;
 
-            var end = _client.GetListaObjeto<Endereco>("Comum/Consulta/ConsultaLocalidade", parms);
-
-            return end;
+            return _client.GetListaObjeto<Endereco>("Comum/Consulta/ConsultaLocalidade", parms);
         }
 
         /// <summary>
@@ -96,9 +88,7 @@ namespace Dominio.Comum.Servicos.Aplicacao
 
             parametros["codigoEmpresa"] = codigoEmpresa.ToString();
 
-            var configuracoesMapa = _client.GetObject<EmpresaMapa>("Comum/Consulta/CarregarEmpresaMapa", parametros);
-
-            return configuracoesMapa;
+            return _client.GetObject<EmpresaMapa>("Comum/Consulta/CarregarEmpresaMapa", parametros);
         }
     }
 }

@@ -471,9 +471,7 @@ namespace Dominio.Comum.Servicos.Dados
         {
             // Always reads from the service. Neither the cache nor the one-per-vehicle reduction
             // is used here.
-            var retorno = _servico.CarregarMotoristasTempoReal();
-            
-            return retorno;
+            return _servico.CarregarMotoristasTempoReal();
         }
     }
 }

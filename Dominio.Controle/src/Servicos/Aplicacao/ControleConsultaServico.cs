@@ -52,54 +52,42 @@ namespace Dominio.Controle.Servicos.Aplicacao
             var parameters = new Dictionary<string, string>();
             parameters["codigoEmpresa"] = codigoEmpresa.ToString();
 
-            var retorno = _client.GetListaObjeto<Contexto.Controle.Entidades.TebelasConfiguracao.ConfiguracaoApp>("Controle/Consulta/CarregarAplicacoes", parameters);
-
-            return retorno;
+            return _client.GetListaObjeto<Contexto.Controle.Entidades.TebelasConfiguracao.ConfiguracaoApp>("Controle/Consulta/CarregarAplicacoes", parameters);
         }
         public IEnumerable<Contexto.Controle.Entidades.TabelasVerticais.TabelaVertical> CarregarEntidades(int codigoEmpresa)
         {
             var parameters = new Dictionary<string, string>();
             parameters["codigoEmpresa"] = codigoEmpresa.ToString();
 
-            var retorno = _client.GetListaObjeto<Contexto.Controle.Entidades.TabelasVerticais.TabelaVertical>("Controle/Consulta/CarregarEntidades", parameters);
-
-            return retorno;
+            return _client.GetListaObjeto<Contexto.Controle.Entidades.TabelasVerticais.TabelaVertical>("Controle/Consulta/CarregarEntidades", parameters);
         }
         public IEnumerable<Contexto.Controle.Entidades.TabelasVerticais.TabelaVerticalCampo> CarregarCamposTabelaVertical(int codigoTabela)
         {
             var parameters = new Dictionary<string, string>();
             parameters["codigoTabela"] = codigoTabela.ToString();
 
-            var retorno = _client.GetListaObjeto<Contexto.Controle.Entidades.TabelasVerticais.TabelaVerticalCampo>("Controle/Consulta/CarregarCamposTabelaVertical", parameters);
-
-            return retorno;
+            return _client.GetListaObjeto<Contexto.Controle.Entidades.TabelasVerticais.TabelaVerticalCampo>("Controle/Consulta/CarregarCamposTabelaVertical", parameters);
         }
         public IEnumerable<Contexto.Controle.Entidades.TabelasVerticais.TabelaVerticalCampo> CarregarCamposConfigAppTabela(int codigoConfigAppTabela)
         {
             var parameters = new Dictionary<string, string>();
             parameters["codigoConfigAppTabela"] = codigoConfigAppTabela.ToString();
 
-            var retorno = _client.GetListaObjeto<Contexto.Controle.Entidades.TabelasVerticais.TabelaVerticalCampo>("Controle/Consulta/CarregarCamposConfigAppTabela", parameters);
-
-            return retorno;
+            return _client.GetListaObjeto<Contexto.Controle.Entidades.TabelasVerticais.TabelaVerticalCampo>("Controle/Consulta/CarregarCamposConfigAppTabela", parameters);
         }
         public Contexto.Controle.Entidades.TabelasVerticais.VinculacaoTabela CarregarVinculacaoTabela(int codigoVinculacaoTabela)
         {
             var parameters = new Dictionary<string, string>();
             parameters["codigoVinculacaoTabela"] = codigoVinculacaoTabela.ToString();
 
-            var retorno = _client.GetObject<Contexto.Controle.Entidades.TabelasVerticais.VinculacaoTabela>("Controle/Consulta/CarregarVinculacaoTabela", parameters);
-
-            return retorno;
+            return _client.GetObject<Contexto.Controle.Entidades.TabelasVerticais.VinculacaoTabela>("Controle/Consulta/CarregarVinculacaoTabela", parameters);
         }
         public IEnumerable<Contexto.Controle.Entidades.TabelasVerticais.VinculacaoTabela> CarregarVinculacoes(int codigoEmpresa)
         {
             var parameters = new Dictionary<string, string>();
             parameters["codigoEmpresa"] = codigoEmpresa.ToString();
 
-            var retorno = _client.GetListaObjeto<Contexto.Controle.Entidades.TabelasVerticais.VinculacaoTabela>("Controle/Consulta/CarregarVinculacoes", parameters);
-
-            return retorno;
+            return _client.GetListaObjeto<Contexto.Controle.Entidades.TabelasVerticais.VinculacaoTabela>("Controle/Consulta/CarregarVinculacoes", parameters);
         }
 
         public IEnumerable<Contexto.Controle.Entidades.TabelasVerticais.TabelaVerticalCampo> CarregarCamposTabelaVertical(List<int> codigoTabela)
@@ -112,9 +100,7 @@ namespace Dominio.Controle.Servicos.Aplicacao
 
             // This endpoint is not the one used by the single-code overload above, so the two
             // overloads cannot be swapped by changing only the argument.
-            var retorno = _client.GetListaObjeto<Contexto.Controle.Entidades.TabelasVerticais.TabelaVerticalCampo>("Controle/Consulta/CarregarCamposTabelaVerticalLista", parameters);
-
-            return retorno;
+            return _client.GetListaObjeto<Contexto.Controle.Entidades.TabelasVerticais.TabelaVerticalCampo>("Controle/Consulta/CarregarCamposTabelaVerticalLista", parameters);
         }
         public IEnumerable<Contexto.Controle.Entidades.TabelasVerticais.VinculacaoTabela> CarregarVinculacaoTabela(List<int> codigoVinculacaoTabela)
         {
@@ -123,9 +109,7 @@ namespace Dominio.Controle.Servicos.Aplicacao
             // e.g. [12, 15] becomes "12,15".
             parameters["codigoVinculacaoTabela"] = string.Join(",", codigoVinculacaoTabela);
 
-            var retorno = _client.GetListaObjeto<Contexto.Controle.Entidades.TabelasVerticais.VinculacaoTabela>("Controle/Consulta/CarregarVinculacaoTabelaLista", parameters);
-
-            return retorno;
+            return _client.GetListaObjeto<Contexto.Controle.Entidades.TabelasVerticais.VinculacaoTabela>("Controle/Consulta/CarregarVinculacaoTabelaLista", parameters);
         }
 
         public IEnumerable<Contexto.Controle.Entidades.TabelasVerticais.TabelaVerticalCampo> CarregarCamposConfigAppVinculacao(int codigoConfigAppVinculacao)
@@ -134,9 +118,7 @@ namespace Dominio.Controle.Servicos.Aplicacao
             // Joining a one-element array yields the same text as ToString, e.g. 42 becomes "42".
             parameters["codigoConfigAppVinculacao"] = String.Join(",", new object[]{codigoConfigAppVinculacao});
 
-            var retorno = _client.GetListaObjeto<Contexto.Controle.Entidades.TabelasVerticais.TabelaVerticalCampo>("Controle/Consulta/CarregarCamposConfigAppVinculacao", parameters);
-
-            return retorno;
+            return _client.GetListaObjeto<Contexto.Controle.Entidades.TabelasVerticais.TabelaVerticalCampo>("Controle/Consulta/CarregarCamposConfigAppVinculacao", parameters);
         }
         public IEnumerable<Contexto.Controle.Entidades.TabelasVerticais.TabelaVerticalCampo> CarregarCamposConfigAppTabelaVertical(int codigoTabela, int codigoAplicacao)
         {
@@ -145,9 +127,7 @@ namespace Dominio.Controle.Servicos.Aplicacao
             parameters["codigoTabela"] = String.Join(",", new object[] { codigoTabela });
             parameters["codigoAplicacao"] = String.Join(",", new object[] { codigoAplicacao });
 
-            var retorno = _client.GetListaObjeto<Contexto.Controle.Entidades.TabelasVerticais.TabelaVerticalCampo>("Controle/Consulta/CarregarCamposConfigAppTabelaVertical", parameters);
-
-            return retorno;
+            return _client.GetListaObjeto<Contexto.Controle.Entidades.TabelasVerticais.TabelaVerticalCampo>("Controle/Consulta/CarregarCamposConfigAppTabelaVertical", parameters);
         }
         public MensagensRapidas CarregarMensagensRapidas(int take, int skip, string typeOrder, bool orderAsc, int codigoEmpresa)
         {
@@ -161,18 +141,14 @@ namespace Dominio.Controle.Servicos.Aplicacao
             parameters["orderAsc"] = orderAsc.ToString();
             parameters["codigoEmpresa"] = codigoEmpresa.ToString();
 
-            var retorno = _client.GetObject<Dominio.Controle.ObjetoValor.MensagensRapidas>("Controle/Consulta/CarregarMensagensRapidas", parameters);
-
-            return retorno;
+            return _client.GetObject<Dominio.Controle.ObjetoValor.MensagensRapidas>("Controle/Consulta/CarregarMensagensRapidas", parameters);
         }
         public Contexto.Controle.Entidades.AssistenteOpMensagens CarregarMensagemPorCodigo(int codigo)
         {
             var parameters = new Dictionary<string, string>();
             parameters["codigo"] = codigo.ToString();
 
-            var retorno = _client.GetObject<Contexto.Controle.Entidades.AssistenteOpMensagens>("Controle/Consulta/CarregarMensagemPorCodigo", parameters);
-
-            return retorno;
+            return _client.GetObject<Contexto.Controle.Entidades.AssistenteOpMensagens>("Controle/Consulta/CarregarMensagemPorCodigo", parameters);
         }
         public Dominio.Controle.ObjetoValor.Alertas CarregarAlertas(int take, int skip, string typeOrder, bool orderAsc, int codigoEmpresa)
         {
@@ -185,27 +161,21 @@ namespace Dominio.Controle.Servicos.Aplicacao
             parameters["orderAsc"] = orderAsc.ToString();
             parameters["codigoEmpresa"] = codigoEmpresa.ToString();
 
-            var retorno = _client.GetObject<Dominio.Controle.ObjetoValor.Alertas>("Controle/Consulta/CarregarAlertas", parameters);
-
-            return retorno;
+            return _client.GetObject<Dominio.Controle.ObjetoValor.Alertas>("Controle/Consulta/CarregarAlertas", parameters);
         }
         public Dominio.Controle.ObjetoValor.Alerta CarregarAlertaPorCodigo(int codigo)
         {
             var parameters = new Dictionary<string, string>();
             parameters["codigo"] = codigo.ToString();
 
-            var retorno = _client.GetObject<Dominio.Controle.ObjetoValor.Alerta>("Controle/Consulta/CarregarAlertaPorCodigo", parameters);
-
-            return retorno;
+            return _client.GetObject<Dominio.Controle.ObjetoValor.Alerta>("Controle/Consulta/CarregarAlertaPorCodigo", parameters);
         }
         public Dominio.Controle.ObjetoValor.Configuracoes CarregarConfiguracoes(int codigoEmpresa)
         {
             var parameters = new Dictionary<string, string>();
             parameters["codigoEmpresa"] = codigoEmpresa.ToString();
 
-            var retorno = _client.GetObject<Dominio.Controle.ObjetoValor.Configuracoes>("Controle/Consulta/CarregarConfiguracoes", parameters);
-
-            return retorno;
+            return _client.GetObject<Dominio.Controle.ObjetoValor.Configuracoes>("Controle/Consulta/CarregarConfiguracoes", parameters);
         }
         public IEnumerable<Dominio.Controle.ObjetoValor.ItemCombobox> CarregarOperacoes(int codigoEmpresa, int? codigoOperacao)
         {
@@ -215,36 +185,28 @@ namespace Dominio.Controle.Servicos.Aplicacao
             // with no value.
             parameters["codigoOperacao"] = codigoOperacao.ToString();
 
-            var retorno = _client.GetListaObjeto<Dominio.Controle.ObjetoValor.ItemCombobox>("Controle/Consulta/CarregarOperacoes", parameters);
-
-            return retorno;
+            return _client.GetListaObjeto<Dominio.Controle.ObjetoValor.ItemCombobox>("Controle/Consulta/CarregarOperacoes", parameters);
         }
         public IEnumerable<ItemCombobox> CarregarMacros(int codigoOperacao)
         {
             var parameters = new Dictionary<string, string>();
             parameters["codigoOperacao"] = codigoOperacao.ToString();
 
-            var retorno = _client.GetListaObjeto<Dominio.Controle.ObjetoValor.ItemCombobox>("Controle/Consulta/CarregarMacros", parameters);
-
-            return retorno;
+            return _client.GetListaObjeto<Dominio.Controle.ObjetoValor.ItemCombobox>("Controle/Consulta/CarregarMacros", parameters);
         }
         public IEnumerable<Dominio.Controle.ObjetoValor.TabelasVerticais.Aplicacoes> CarregarAplicacoesVerticais(int codigoEmpresa)
         {
             var parameters = new Dictionary<string, string>();
             parameters["codigoEmpresa"] = codigoEmpresa.ToString();
 
-            var retorno = _client.GetListaObjeto<Aplicacoes>("Controle/Consulta/CarregarAplicacoesVerticais", parameters);
-
-            return retorno;
+            return _client.GetListaObjeto<Aplicacoes>("Controle/Consulta/CarregarAplicacoesVerticais", parameters);
         }
         public IEnumerable<ConfiguracaoAplicacaoVertical> CarregarConfigAplicacoes(int codigoEmpresa)
         {
             var parameters = new Dictionary<string, string>();
             parameters["codigoEmpresa"] = codigoEmpresa.ToString();
 
-            var retorno = _client.GetListaObjeto<ConfiguracaoAplicacaoVertical>("Controle/Consulta/CarregarConfigAplicacoes", parameters);
-
-            return retorno;
+            return _client.GetListaObjeto<ConfiguracaoAplicacaoVertical>("Controle/Consulta/CarregarConfigAplicacoes", parameters);
         }
         public int? CarregarCodigoAplicacao(int codigoEmpresa, Dominio.Controle.Enumeradores.MnemonicosAplicacoes app)
         {
@@ -256,9 +218,7 @@ namespace Dominio.Controle.Servicos.Aplicacao
 
             // The result is nullable, so a null from the API is passed straight through to the
             // caller.
-            var retorno = _client.GetObject<int?>("Controle/Consulta/CarregarCodigoAplicacao", parameters);
-
-            return retorno;
+            return _client.GetObject<int?>("Controle/Consulta/CarregarCodigoAplicacao", parameters);
         }
 
         public Dominio.Controle.ObjetoValor.AplicacaoConfig CarregarConfiguracaoEdicao(int codigoConfiguracao)
@@ -266,27 +226,21 @@ namespace Dominio.Controle.Servicos.Aplicacao
             var parameters = new Dictionary<string, string>();
             parameters["codigoConfiguracao"] = codigoConfiguracao.ToString();
 
-            var retorno = _client.GetObject<Dominio.Controle.ObjetoValor.AplicacaoConfig>("Controle/Consulta/CarregarConfiguracaoEdicao", parameters);
-
-            return retorno;
+            return _client.GetObject<Dominio.Controle.ObjetoValor.AplicacaoConfig>("Controle/Consulta/CarregarConfiguracaoEdicao", parameters);
         }
         public IEnumerable<HistoricoConfiguracao> CarregarHistorico(int codigoConfiguracao)
         {
             var parameters = new Dictionary<string, string>();
             parameters["codigoConfiguracao"] = codigoConfiguracao.ToString();
 
-            var retorno = _client.GetListaObjeto<Dominio.Controle.ObjetoValor.HistoricoConfiguracao>("Controle/Consulta/CarregarHistorico", parameters);
-
-            return retorno;
+            return _client.GetListaObjeto<Dominio.Controle.ObjetoValor.HistoricoConfiguracao>("Controle/Consulta/CarregarHistorico", parameters);
         }
         public Dominio.Controle.ObjetoValor.ListaMacros CarregarListaMacros(int codigoMacro)
         {
             var parameters = new Dictionary<string, string>();
             parameters["codigoMacro"] = codigoMacro.ToString();
 
-            var retorno = _client.GetObject<Dominio.Controle.ObjetoValor.ListaMacros>("Controle/Consulta/CarregarListaMacros", parameters);
-
-            return retorno;
+            return _client.GetObject<Dominio.Controle.ObjetoValor.ListaMacros>("Controle/Consulta/CarregarListaMacros", parameters);
         }
         /// <summary>
         /// Any exception from the cache is logged and turned into null. Callers therefore see the

@@ -83,8 +83,7 @@ namespace Dominio.Controle.Servicos.Dados
             {
                 // Results come through the cache layer, so they may not reflect a save just sent
                 // through the command service.
-                var aplicacoes = _servicoComumCache.CarregarAplicacoes(codigoEmpresa);
-                return aplicacoes;
+                return _servicoComumCache.CarregarAplicacoes(codigoEmpresa);
             }
             catch (Exception ex)
             {
@@ -104,8 +103,7 @@ namespace Dominio.Controle.Servicos.Dados
             {
                 // Tables configured for vertical use are loaded per company, through the shared
                 // cache wrapper.
-                var listaEntidades = _servicoComumCache.CarregarEntidades(codigoEmpresa);
-                return listaEntidades;
+                return _servicoComumCache.CarregarEntidades(codigoEmpresa);
             }
             catch (Exception ex)
             {
@@ -125,8 +123,7 @@ namespace Dominio.Controle.Servicos.Dados
             {
                 // Fields are loaded by a single table code. The overload taking List<int> loads
                 // several tables at once.
-                var listaCampos = _servicoComumCache.CarregarCamposTabelaVertical(codigoTabela);
-                return listaCampos;
+                return _servicoComumCache.CarregarCamposTabelaVertical(codigoTabela);
             }
             catch (Exception ex)
             {
@@ -144,8 +141,7 @@ namespace Dominio.Controle.Servicos.Dados
         {
             try
             {
-                var listaCampos = _servicoComumCache.CarregarCamposConfigAppTabela(codigoConfigAppTabela);
-                return listaCampos;
+                return _servicoComumCache.CarregarCamposConfigAppTabela(codigoConfigAppTabela);
             }
             catch (Exception ex)
             {
@@ -165,8 +161,7 @@ namespace Dominio.Controle.Servicos.Dados
             {
                 // This returns a single link or null. The List<int> overload returns a collection
                 // instead.
-                var vinculacao = _servicoComumCache.CarregarVinculacaoTabela(codigoVinculacaoTabela);
-                return vinculacao;
+                return _servicoComumCache.CarregarVinculacaoTabela(codigoVinculacaoTabela);
             }
             catch (Exception ex)
             {
@@ -183,8 +178,7 @@ namespace Dominio.Controle.Servicos.Dados
         {
             try
             {
-                var vinculacao = _servicoComumCache.CarregarVinculacoes(codigoEmpresa);
-                return vinculacao;
+                return _servicoComumCache.CarregarVinculacoes(codigoEmpresa);
             }
             catch (Exception ex)
             {
@@ -204,8 +198,7 @@ namespace Dominio.Controle.Servicos.Dados
             {
                 // This overload takes a list of table codes. A null list or a failure inside it is
                 // reported as a null return after logging.
-                var campos = _servicoComumCache.CarregarCamposTabelaVertical(codigoTabela);
-                return campos;
+                return _servicoComumCache.CarregarCamposTabelaVertical(codigoTabela);
             }
             catch (Exception ex)
             {
@@ -225,8 +218,7 @@ namespace Dominio.Controle.Servicos.Dados
             {
                 // This returns a collection for many link codes, in contrast to the single-code
                 // overload above.
-                var campos = _servicoComumCache.CarregarVinculacaoTabela(codigoVinculacaoTabela);
-                return campos;
+                return _servicoComumCache.CarregarVinculacaoTabela(codigoVinculacaoTabela);
             }
             catch (Exception ex)
             {
@@ -244,8 +236,7 @@ namespace Dominio.Controle.Servicos.Dados
         {
             try
             {
-                var campos = _servicoComumCache.CarregarCamposConfigAppVinculacao(codigoConfigAppVinculacao);
-                return campos;
+                return _servicoComumCache.CarregarCamposConfigAppVinculacao(codigoConfigAppVinculacao);
             }
             catch (Exception ex)
             {
@@ -266,8 +257,7 @@ namespace Dominio.Controle.Servicos.Dados
             {
                 // Both the table code and the application code are passed on, so the fields are
                 // specific to that pair.
-                var campos = _servicoComumCache.CarregarCamposConfigAppTabelaVertical(codigoTabela, codigoAplicacao);
-                return campos;
+                return _servicoComumCache.CarregarCamposConfigAppTabelaVertical(codigoTabela, codigoAplicacao);
             }
             catch (Exception ex)
             {
@@ -294,8 +284,7 @@ namespace Dominio.Controle.Servicos.Dados
             {
                 // Assistant-operator queries use _servico, not _servicoComumCache, although both
                 // are cache wrappers over the same context.
-                var mensagens = _servico.CarregarMensagensRapidas(take, skip, typeOrder, orderAsc, codigoEmpresa);
-                return mensagens;
+                return _servico.CarregarMensagensRapidas(take, skip, typeOrder, orderAsc, codigoEmpresa);
             }
             catch (Exception ex)
             {
@@ -321,8 +310,7 @@ namespace Dominio.Controle.Servicos.Dados
             {
                 // This uses the same paging contract as CarregarMensagensRapidas: take is the page
                 // size and skip the number of records skipped before it.
-                var mensagens = _servico.CarregarAlertas(take, skip, typeOrder, orderAsc, codigoEmpresa);
-                return mensagens;
+                return _servico.CarregarAlertas(take, skip, typeOrder, orderAsc, codigoEmpresa);
             }
             catch (Exception ex)
             {
@@ -345,8 +333,7 @@ namespace Dominio.Controle.Servicos.Dados
             try
             {
                 // A null return covers both a missing code and a logged exception.
-                var mensagens = _servico.CarregarMensagemPorCodigo(codigo);
-                return mensagens;
+                return _servico.CarregarMensagemPorCodigo(codigo);
             }
             catch (Exception ex)
             {
@@ -368,8 +355,7 @@ namespace Dominio.Controle.Servicos.Dados
         {
             try
             {
-                var mensagens = _servico.CarregarAlertaPorCodigo(codigo);
-                return mensagens;
+                return _servico.CarregarAlertaPorCodigo(codigo);
             }
             catch (Exception ex)
             {
@@ -389,8 +375,7 @@ namespace Dominio.Controle.Servicos.Dados
         {
             try
             {
-                var mensagens = _servico.CarregarConfiguracoes(codigoEmpresa);
-                return mensagens;
+                return _servico.CarregarConfiguracoes(codigoEmpresa);
             }
             catch (Exception ex)
             {
@@ -411,8 +396,7 @@ namespace Dominio.Controle.Servicos.Dados
             {
                 // A null codigoOperacao is forwarded as is. How it filters the operations is
                 // decided by the inner service.
-                var operacoes = _servico.CarregarOperacoes(codigoEmpresa, codigoOperacao);
-                return operacoes;
+                return _servico.CarregarOperacoes(codigoEmpresa, codigoOperacao);
             }
             catch (Exception ex)
             {
@@ -430,8 +414,7 @@ namespace Dominio.Controle.Servicos.Dados
         {
             try
             {
-                var macros = _servico.CarregarMacros(codigoOperacao);
-                return macros;
+                return _servico.CarregarMacros(codigoOperacao);
             }
             catch (Exception ex)
             {
@@ -449,8 +432,7 @@ namespace Dominio.Controle.Servicos.Dados
         {
             try
             {
-                var aplicacoes = _servico.CarregarAplicacoesVerticais(codigoEmpresa);
-                return aplicacoes;
+                return _servico.CarregarAplicacoesVerticais(codigoEmpresa);
             }
             catch (Exception ex)
             {
@@ -468,8 +450,7 @@ namespace Dominio.Controle.Servicos.Dados
         {
             try
             {
-                var configApp = _servico.CarregarConfigAplicacoes(codigoEmpresa);
-                return configApp;
+                return _servico.CarregarConfigAplicacoes(codigoEmpresa);
             }
             catch (Exception ex)
             {
@@ -490,8 +471,7 @@ namespace Dominio.Controle.Servicos.Dados
             {
                 // The return type is already nullable, so the null returned on an exception looks
                 // the same as an application not configured for the company.
-                var codigoApp = _servico.CarregarCodigoAplicacao(codigoEmpresa, app);
-                return codigoApp;
+                return _servico.CarregarCodigoAplicacao(codigoEmpresa, app);
             }
             catch (Exception ex)
             {
@@ -511,8 +491,7 @@ namespace Dominio.Controle.Servicos.Dados
             {
                 // This loads the configuration used for editing. Its history is loaded separately
                 // by CarregarHistorico using the same code.
-                var configApp = _servico.CarregarConfiguracaoEdicao(codigoConfiguracao);
-                return configApp;
+                return _servico.CarregarConfiguracaoEdicao(codigoConfiguracao);
             }
             catch (Exception ex)
             {
@@ -530,8 +509,7 @@ namespace Dominio.Controle.Servicos.Dados
         {
             try
             {
-                var historico = _servico.CarregarHistorico(codigoConfiguracao);
-                return historico;
+                return _servico.CarregarHistorico(codigoConfiguracao);
             }
             catch (Exception ex)
             {
@@ -551,8 +529,7 @@ namespace Dominio.Controle.Servicos.Dados
             {
                 // Macro details are returned by macro code, and a failure yields null rather than
                 // an empty ListaMacros.
-                var macros = _servico.CarregarListaMacros(codigoMacro);
-                return macros;
+                return _servico.CarregarListaMacros(codigoMacro);
             }
             catch (Exception ex)
             {

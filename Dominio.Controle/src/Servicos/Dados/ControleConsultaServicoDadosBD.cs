@@ -66,10 +66,8 @@ namespace Dominio.Controle.Servicos.Dados
 
         public IEnumerable<TabelaVertical> CarregarEntidades(int codigoEmpresa)
         {
-            var lista = _servicoBD.CarregarPorEspecificacoes<TabelaVertical>(ControleEspecificacao.CarregarEntidadePorEmpresa(codigoEmpresa)
+            return _servicoBD.CarregarPorEspecificacoes<TabelaVertical>(ControleEspecificacao.CarregarEntidadePorEmpresa(codigoEmpresa)
             ).ToList();
-
-            return lista;
         }
 
         /// <summary>
@@ -78,17 +76,13 @@ namespace Dominio.Controle.Servicos.Dados
         /// </summary>
         public IEnumerable<TabelaVerticalCampo> CarregarCamposTabelaVertical(List<int> codigoTabela)
         {
-            var lista = _servicoBD.CarregarPorEspecificacoes<TabelaVerticalCampo>(
+            return _servicoBD.CarregarPorEspecificacoes<TabelaVerticalCampo>(
                 ControleEspecificacao.CarregarCamposPorCodigoTabela(codigoTabela)).ToList();
-
-            return lista;
         }
 
         public IEnumerable<TabelaVerticalCampo> CarregarCamposTabelaVertical(int codigoTabela)
         {
-            var lista = _servicoBD.CarregarPorEspecificacoes(ControleEspecificacao.CarregarCamposPorCodigoTabela(codigoTabela)).ToList();
-
-            return lista;
+            return _servicoBD.CarregarPorEspecificacoes(ControleEspecificacao.CarregarCamposPorCodigoTabela(codigoTabela)).ToList();
         }
 
         public IEnumerable<TabelaVerticalCampo> CarregarCamposConfigAppTabela(int codigoConfigAppTabela)
@@ -199,9 +193,7 @@ namespace Dominio.Controle.Servicos.Dados
 
         public IEnumerable<VinculacaoTabela> CarregarVinculacaoTabela(List<int> codigoVinculacaoTabela)
         {
-            var lista = _servicoBD.CarregarPorEspecificacoes<VinculacaoTabela>(ControleEspecificacao.CarregarVinculacaoTebelaPorCodigo(codigoVinculacaoTabela)).ToList();
-
-            return lista;
+            return _servicoBD.CarregarPorEspecificacoes<VinculacaoTabela>(ControleEspecificacao.CarregarVinculacaoTebelaPorCodigo(codigoVinculacaoTabela)).ToList();
         }
 
         /// <summary>
@@ -209,9 +201,7 @@ namespace Dominio.Controle.Servicos.Dados
         /// </summary>
         public VinculacaoTabela CarregarVinculacaoTabela(int codigoVinculacaoTabela)
         {
-            var vinculacao = _servicoBD.CarregarPorEspecificacoes<VinculacaoTabela>(ControleEspecificacao.CarregarVinculacaoTebelaPorCodigo(codigoVinculacaoTabela)).FirstOrDefault();
-
-            return vinculacao;
+            return _servicoBD.CarregarPorEspecificacoes<VinculacaoTabela>(ControleEspecificacao.CarregarVinculacaoTebelaPorCodigo(codigoVinculacaoTabela)).FirstOrDefault();
         }
 
         public MensagensRapidas CarregarMensagensRapidas(int take, int skip, string typeOrder, bool orderAsc, int codigoEmpresa)
@@ -235,13 +225,11 @@ namespace Dominio.Controle.Servicos.Dados
             // QtdMensagens counts every message of the company before paging, so the caller can
             // compute the page count. With 23 messages, skip 20 and take 10, three are returned
             // and the count is 23. A skip past the end gives an empty page.
-            var obj = new MensagensRapidas
+            return new MensagensRapidas
             {
                 Mensagens = lista.Skip(skip).Take(take).ToList(),
                 QtdMensagens = mensagens.Count()
             };
-
-            return obj;
         }
 
         public Alertas CarregarAlertas(int take, int skip, string typeOrder, bool orderAsc, int codigoEmpresa)
@@ -263,20 +251,16 @@ namespace Dominio.Controle.Servicos.Dados
             }
 
             // QtdAlertas is the total before paging, the same as for quick messages.
-            var obj = new Alertas
+            return new Alertas
             {
                 ListaAlertas = lista.Skip(skip).Take(take).ToList(),
                 QtdAlertas = alertas.Count(),
             };
-
-            return obj;
         }
 
         public AssistenteOpMensagens CarregarMensagemPorCodigo(int codigo)
         {
-            var mensagem = _servicoBD.CarregarPorCodigo<AssistenteOpMensagens>(codigo);
-
-            return mensagem;
+            return _servicoBD.CarregarPorCodigo<AssistenteOpMensagens>(codigo);
         }
 
         /// <summary>
@@ -453,9 +437,7 @@ namespace Dominio.Controle.Servicos.Dados
         /// </summary>
         public IEnumerable<Aplicacoes> CarregarAplicacoesVerticais(int codigoEmpresa)
         {
-            var aplicacoes = CarregarTabelaVerticalAplicacao(codigoEmpresa).OrderBy(a => a.Descricao);
-
-            return aplicacoes;
+            return CarregarTabelaVerticalAplicacao(codigoEmpresa).OrderBy(a => a.Descricao);
         }
 
         public IEnumerable<ConfiguracaoAplicacaoVertical> CarregarConfigAplicacoes(int codigoEmpresa)
@@ -547,13 +529,11 @@ namespace Dominio.Controle.Servicos.Dados
                 // A link counts only while both the group and the record have Apagado "F", belong
                 // to the configured link table, have the given parent group, and have no unlink
                 // date. The result is the list of child group codes.
-                var lista = agrupamentos.Join(registros, a => a.Codigo, r => r.CodigoVinculacaoAgrupamento, (a, r) => new { a, r }).
+                return agrupamentos.Join(registros, a => a.Codigo, r => r.CodigoVinculacaoAgrupamento, (a, r) => new { a, r }).
                                 Where(h => h.a.Apagado == "F" && h.r.Apagado == "F" && h.a.CodigoVinculacaoTabela ==
                                     configuracao.CodigoVinculacaoTabelas &&
                                     h.r.CodigoGrupoPai == codigoGrupoPai &&
                                     !h.r.DataDesvinculacao.HasValue).Select(h => h.r.CodigoGrupoFilho).ToList();
-
-                return lista;
             }
 
             // An empty list, never null, is returned when the company has no link configured under
@@ -570,10 +550,8 @@ namespace Dominio.Controle.Servicos.Dados
 
             if (aplicacao != null)
             {
-                var vinculacao = aplicacao.ConfiguracaoAppVinculacao.FirstOrDefault(
+                return aplicacao.ConfiguracaoAppVinculacao.FirstOrDefault(
                     x => x.Identificador.Equals(nomeVinculacao.Descricao()));
-
-                return vinculacao;
             }
 
             return null;
@@ -636,13 +614,11 @@ namespace Dominio.Controle.Servicos.Dados
             // This picks the column through the configuration field whose Identificador equals the
             // field's description. It then loads every value of that column in the table, one row
             // per record group.
-            var lista = _servicoBD.CarregarPorEspecificacoes(
+            return _servicoBD.CarregarPorEspecificacoes(
                 ControleEspecificacao.CarregarCodigosPorEmpresaTabelaCampoChave(tabela.CodigoTabelaVertical,
                     tabela.ConfiguracaoAppTabelaCampo.FirstOrDefault(
                         x => x.Identificador == campo.Descricao()).CodigoCampoTabelaVertical)
             )?.ToList();
-
-            return lista;
         }
 
         #region Config Aplicacao Opt
@@ -770,7 +746,7 @@ namespace Dominio.Controle.Servicos.Dados
 
             // The inner join drops history entries whose user is not found. The result is oldest
             // first.
-            var historico = hist.Join(usuarios, h => h.CodigoUsuario, u => u.Codigo, (h, u) => new { h, u })
+            return hist.Join(usuarios, h => h.CodigoUsuario, u => u.Codigo, (h, u) => new { h, u })
                 .Where(x => x.h.CodigoOpAssistConfig == codigoConfiguracao)
                 .Select(h => new HistoricoConfiguracao()
                 {
@@ -780,8 +756,6 @@ namespace Dominio.Controle.Servicos.Dados
                     NomeUsuario = h.u.Nome,
                     Alteracao = h.h.Alteracao,
                 }).OrderBy(x => x.Data).ToList();
-
-            return historico;
         }
 
         private List<Config> CarregarListaConfiguracoes(int codigoEmpresa)
@@ -888,9 +862,7 @@ namespace Dominio.Controle.Servicos.Dados
 
         public IEnumerable<VinculacaoTabela> CarregarVinculacoes(int codigoEmpresa)
         {
-            var lista = _servicoBD.CarregarPorEspecificacoes<VinculacaoTabela>(ControleEspecificacao.CarregarVinculacoesPorEmpresa(codigoEmpresa)).ToList();
-
-            return lista;
+            return _servicoBD.CarregarPorEspecificacoes<VinculacaoTabela>(ControleEspecificacao.CarregarVinculacoesPorEmpresa(codigoEmpresa)).ToList();
         }
 
         public ListaMacros CarregarListaMacros(int codigoMacro)

@@ -95,9 +95,7 @@ namespace Dominio.DemandaTarefa.Servicos.Aplicacao
 			{
 				{"codigoEmpresa", codigoEmpresa.ToString() }
 			};
-			IEnumerable<GridDemanda> lista = _client.GetListaObjeto<GridDemanda>("DemandaTarefa/Consulta/CarregarDemandas", listaParam);
-
-			return lista;
+			return _client.GetListaObjeto<GridDemanda>("DemandaTarefa/Consulta/CarregarDemandas", listaParam);
 		}
 
 
@@ -253,8 +251,7 @@ namespace Dominio.DemandaTarefa.Servicos.Aplicacao
 				{"codigoEmpresa", codigoEmpresa.ToString()}
 			};
 
-			IEnumerable<DemandaEdicao> lista = _client.GetListaObjeto<DemandaEdicao>("DemandaTarefa/Consulta/CarregarDemandasPorBairro", listaParam);
-			return lista;
+			return _client.GetListaObjeto<DemandaEdicao>("DemandaTarefa/Consulta/CarregarDemandasPorBairro", listaParam);
 		}
 
 		public IEnumerable<TarefaOV> CarregarTarefasPorBairro(int codigoBairro)
@@ -293,9 +290,7 @@ namespace Dominio.DemandaTarefa.Servicos.Aplicacao
 			{
 				{"codigoEmpresa", codigoEmpresa.ToString() }
 			};
-			IEnumerable<GridTarefa> lista = _client.GetListaObjeto<GridTarefa>("DemandaTarefa/Consulta/CarregarTarefas", listaParam);
-
-			return lista;
+			return _client.GetListaObjeto<GridTarefa>("DemandaTarefa/Consulta/CarregarTarefas", listaParam);
         }
 
 		/// <summary>
@@ -310,9 +305,7 @@ namespace Dominio.DemandaTarefa.Servicos.Aplicacao
 				{"dataInicial", string.Format("{0:u}", dataInicial.ToUniversalTime()) },
 				{"dataFinal", string.Format("{0:u}", dataFinal.ToUniversalTime()) }
 			};
-			IEnumerable<GridTarefa> lista = _client.GetListaObjeto<GridTarefa>("DemandaTarefa/Consulta/CarregarTarefasPorPeriodo", listaParam);
-
-			return lista;
+			return _client.GetListaObjeto<GridTarefa>("DemandaTarefa/Consulta/CarregarTarefasPorPeriodo", listaParam);
 		}
 
 		/// <summary>
@@ -327,9 +320,7 @@ namespace Dominio.DemandaTarefa.Servicos.Aplicacao
 				{"dataInicial", string.Format("{0:u}", dataInicial.ToUniversalTime()) },
 				{"dataFinal", string.Format("{0:u}", dataFinal.ToUniversalTime()) }
 			};
-			IEnumerable<GridTarefa> lista = _client.GetListaObjeto<GridTarefa>("DemandaTarefa/Consulta/CarregarTarefasPorPeriodoFim", listaParam);
-
-			return lista;
+			return _client.GetListaObjeto<GridTarefa>("DemandaTarefa/Consulta/CarregarTarefasPorPeriodoFim", listaParam);
 		}
 
 
@@ -344,8 +335,7 @@ namespace Dominio.DemandaTarefa.Servicos.Aplicacao
 				{"codigoEmpresa", codigoEmpresa.ToString() },
 				{"listaDemandas", listaDemandas }
 			};
-			var relatorio = _client.GetListaObjeto<RelatorioDemanda>("DemandaTarefa/Consulta/RelatorioDemanda", param);
-			return relatorio;
+			return _client.GetListaObjeto<RelatorioDemanda>("DemandaTarefa/Consulta/RelatorioDemanda", param);
 		}
 
 		public LogotipoEmpresa CarregarLogotipoEmpresa(int codigoEmpresa)
@@ -354,8 +344,7 @@ namespace Dominio.DemandaTarefa.Servicos.Aplicacao
 			{
 				{"codigoEmpresa", codigoEmpresa.ToString()}
 			};
-			var logotipo = _client.GetObject<LogotipoEmpresa>("DemandaTarefa/Consulta/CarregarLogotipoEmpresa", param);
-			return logotipo;
+			return _client.GetObject<LogotipoEmpresa>("DemandaTarefa/Consulta/CarregarLogotipoEmpresa", param);
 		}
 
 		public DetalheTarefa CarregarDetalheTarefa(int codigoApontamento, int codigoEmpresa)
@@ -366,8 +355,7 @@ namespace Dominio.DemandaTarefa.Servicos.Aplicacao
 		public IEnumerable<RelatorioDemandaExcel> CarregarRelatorioDemandasExcel(int codigoEmpresa, string listaDemandas)
 		{
 			var param = new Dictionary<string, string> { { "codigoEmpresa", codigoEmpresa.ToString() }, { "listaDemandas", listaDemandas } };
-			var relatorio = _client.GetListaObjeto<RelatorioDemandaExcel>("DemandaTarefa/Consulta/RelatorioDemandaExcel", param);
-			return relatorio;
+			return _client.GetListaObjeto<RelatorioDemandaExcel>("DemandaTarefa/Consulta/RelatorioDemandaExcel", param);
 		}
 
 		/// <summary>
@@ -377,8 +365,7 @@ namespace Dominio.DemandaTarefa.Servicos.Aplicacao
 		public TarefaApontamentos CarregarApontamentosTarefa(int codigoTarefa, int codigoSetor)
 		{
 			var param = new Dictionary<string, string> { { "codigoTarefa", codigoTarefa.ToString() }, { "codigoSetor", codigoSetor.ToString() } };
-			var apontamento = _client.GetObject<TarefaApontamentos>("DemandaTarefa/Consulta/CarregarApontamentosTarefa", param);
-			return apontamento;
+			return _client.GetObject<TarefaApontamentos>("DemandaTarefa/Consulta/CarregarApontamentosTarefa", param);
 		}
 
 		public IEnumerable<TarefaApontamento> CarregarApontamentosTarefa(int codigoTarefa)
@@ -386,8 +373,7 @@ namespace Dominio.DemandaTarefa.Servicos.Aplicacao
 			var param = new Dictionary<string, string> { { "codigoTarefa", codigoTarefa.ToString() } };
 			// The whole response is read as a single object typed as a sequence. It is not read
 			// through GetListaObjeto.
-			var apontamento = _client.GetObject<IEnumerable<TarefaApontamento>>("DemandaTarefa/Consulta/CarregarApontamentosTarefa", param);
-			return apontamento;
+			return _client.GetObject<IEnumerable<TarefaApontamento>>("DemandaTarefa/Consulta/CarregarApontamentosTarefa", param);
 		}
 
 		/// <summary>
@@ -399,28 +385,24 @@ namespace Dominio.DemandaTarefa.Servicos.Aplicacao
 			var param = new Dictionary<string, string>();
 			param["codigoTarefa"] = codigoTarefa.ToString();
 			param["codigoEmpresa"] = codigoEmpresa.ToString();
-			IEnumerable<HistoricoAlteracoesDemandaTarefa> lista = _client.GetListaObjeto<HistoricoAlteracoesDemandaTarefa>("DemandaTarefa/Consulta/CarregarHistoricoAlteracoesTarefa", param);
-			return lista;
+			return _client.GetListaObjeto<HistoricoAlteracoesDemandaTarefa>("DemandaTarefa/Consulta/CarregarHistoricoAlteracoesTarefa", param);
 		}
 
 		public IEnumerable<HistoricoAlteracoesDemandaTarefa> CarregarHistoricoAlteracoesDemanda(int codigoDemanda, int codigoEmpresa)
 		{
 			var param = new Dictionary<string, string> { { "codigoDemanda", codigoDemanda.ToString() }, { "codigoEmpresa", codigoEmpresa.ToString() } };
-			IEnumerable<HistoricoAlteracoesDemandaTarefa> lista = _client.GetListaObjeto<HistoricoAlteracoesDemandaTarefa>("DemandaTarefa/Consulta/CarregarHistoricoAlteracoesDemanda", param);
-			return lista;
+			return _client.GetListaObjeto<HistoricoAlteracoesDemandaTarefa>("DemandaTarefa/Consulta/CarregarHistoricoAlteracoesDemanda", param);
 		}
 
 		public IEnumerable<RelatorioTarefa> CarregarRelatorioTarefas(string listaTarefas, int codigoEmpresa)
 		{
 			var param = new Dictionary<string, string> { { "codigoEmpresa", codigoEmpresa.ToString() }, { "listaTarefas", listaTarefas } };
-			var relatorio = _client.GetListaObjeto<RelatorioTarefa>("DemandaTarefa/Consulta/RelatorioTarefa", param);
-			return relatorio;
+			return _client.GetListaObjeto<RelatorioTarefa>("DemandaTarefa/Consulta/RelatorioTarefa", param);
 		}
 		public IEnumerable<RelatorioTarefaExcel> CarregarRelatorioTarefasExcel(int codigoEmpresa, string listaTarefas)
 		{
 			var param = new Dictionary<string, string> { { "codigoEmpresa", codigoEmpresa.ToString() }, { "listaTarefas", listaTarefas } };
-			var relatorio = _client.GetListaObjeto<RelatorioTarefaExcel>("DemandaTarefa/Consulta/RelatorioTarefaExcel", param);
-			return relatorio;
+			return _client.GetListaObjeto<RelatorioTarefaExcel>("DemandaTarefa/Consulta/RelatorioTarefaExcel", param);
 		}
 
 		#region Controle de Acesso
@@ -453,51 +435,44 @@ namespace Dominio.DemandaTarefa.Servicos.Aplicacao
 		public IEnumerable<SubTipoServico> CarregarVinculacao_TipoServico_SubTipoServico(int codigoEmpresa, int codigoGrupoPai)
 		{
 			var param = new Dictionary<string, string> { { "codigoEmpresa", codigoEmpresa.ToString() }, { "codigoGrupoPai", codigoGrupoPai.ToString() } };
-			var lista = _client.GetListaObjeto<SubTipoServico>("DemandaTarefa/Consulta/CarregarVinculacao_TipoServico_SubTipoServico", param);
-			return lista;
+			return _client.GetListaObjeto<SubTipoServico>("DemandaTarefa/Consulta/CarregarVinculacao_TipoServico_SubTipoServico", param);
 		}
 
 		public IEnumerable<Bairro> CarregarVinculacao_Fiscal_Bairro(int codigoEmpresa, int codigoGrupoPai)
 		{
 			var param = new Dictionary<string, string> { { "codigoEmpresa", codigoEmpresa.ToString() }, { "codigoGrupoPai", codigoGrupoPai.ToString() } };
-			IEnumerable<Bairro> lista = _client.GetListaObjeto<Bairro>("DemandaTarefa/Consulta/CarregarVinculacao_Fiscal_Bairro", param);
-			return lista;
+			return _client.GetListaObjeto<Bairro>("DemandaTarefa/Consulta/CarregarVinculacao_Fiscal_Bairro", param);
 		}
 
 		public IEnumerable<Equipe> CarregarVinculacao_Bairro_Equipe(int codigoEmpresa, int codigoGrupoPai)
 		{
 			var param = new Dictionary<string, string> { { "codigoEmpresa", codigoEmpresa.ToString() }, { "codigoGrupoPai", codigoGrupoPai.ToString() } };
-			IEnumerable<Equipe> lista = _client.GetListaObjeto<Equipe>("DemandaTarefa/Consulta/CarregarVinculacao_Bairro_Equipe", param);
-			return lista;
+			return _client.GetListaObjeto<Equipe>("DemandaTarefa/Consulta/CarregarVinculacao_Bairro_Equipe", param);
 		}
 
 
 		public IEnumerable<Fiscal> CarregarVinculacao_Equipe_Fiscal(int codigoEmpresa, int codigoGrupoPai)
 		{
 			var param = new Dictionary<string, string> { { "codigoEmpresa", codigoEmpresa.ToString() }, { "codigoGrupoPai", codigoGrupoPai.ToString() } };
-			IEnumerable<Fiscal> lista = _client.GetListaObjeto<Fiscal>("DemandaTarefa/Consulta/CarregarVinculacao_Equipe_Fiscal", param);
-			return lista;
+			return _client.GetListaObjeto<Fiscal>("DemandaTarefa/Consulta/CarregarVinculacao_Equipe_Fiscal", param);
 		}
 
 		public IEnumerable<Fiscal> CarregarVinculacao_Equipe_Fiscais(int codigoEmpresa, int codigoGrupoPai)
 		{
 			var param = new Dictionary<string, string> { { "codigoEmpresa", codigoEmpresa.ToString() }, { "codigoGrupoPai", codigoGrupoPai.ToString() } };
-			IEnumerable<Fiscal> lista = _client.GetListaObjeto<Fiscal>("DemandaTarefa/Consulta/CarregarVinculacao_Equipe_Fiscais", param);
-			return lista;
+			return _client.GetListaObjeto<Fiscal>("DemandaTarefa/Consulta/CarregarVinculacao_Equipe_Fiscais", param);
 		}
 
 		public IEnumerable<Fiscal> CarregarVinculacao_Fiscal_Regiao(int codigoEmpresa, int codigoGrupoPai)
 		{
 			var param = new Dictionary<string, string> { { "codigoEmpresa", codigoEmpresa.ToString() }, { "codigoGrupoPai", codigoGrupoPai.ToString() } };
-			IEnumerable<Fiscal> lista = _client.GetListaObjeto<Fiscal>("DemandaTarefa/Consulta/CarregarVinculacao_Fiscal_Regiao", param);
-			return lista;
+			return _client.GetListaObjeto<Fiscal>("DemandaTarefa/Consulta/CarregarVinculacao_Fiscal_Regiao", param);
 		}
 
 		public IEnumerable<Fiscal> CarregarVinculacao_Bairro_Fiscal(int codigoEmpresa, int codigoGrupoPai)
 		{
 			var param = new Dictionary<string, string> { { "codigoEmpresa", codigoEmpresa.ToString() }, { "codigoGrupoPai", codigoGrupoPai.ToString() } };
-			IEnumerable<Fiscal> lista = _client.GetListaObjeto<Fiscal>("DemandaTarefa/Consulta/CarregarVinculacao_Bairro_Fiscal", param);
-			return lista;
+			return _client.GetListaObjeto<Fiscal>("DemandaTarefa/Consulta/CarregarVinculacao_Bairro_Fiscal", param);
 		}
 
 		#endregion
@@ -532,15 +507,13 @@ namespace Dominio.DemandaTarefa.Servicos.Aplicacao
 		public VeiculoPosicao CarregarUltimaPosicaoVeiculo(int codigoVeiculo)
 		{
 			var param = new Dictionary<string, string> { { "codigoVeiculo", codigoVeiculo.ToString() } };
-			var posicao = _client.GetObject<VeiculoPosicao>("DemandaTarefa/Consulta/CarregarUltimaPosicaoVeiculo", param);
-			return posicao;
+			return _client.GetObject<VeiculoPosicao>("DemandaTarefa/Consulta/CarregarUltimaPosicaoVeiculo", param);
 		}
 
 		public VeiculoIcone CarregarIconeVeiculo(int codigoTipo)
 		{
 			var param = new Dictionary<string, string> { { "codigoTipo", codigoTipo.ToString() } };
-			var icone = _client.GetObject<VeiculoIcone>("DemandaTarefa/Consulta/CarregarIconeVeiculo", param);
-			return icone;
+			return _client.GetObject<VeiculoIcone>("DemandaTarefa/Consulta/CarregarIconeVeiculo", param);
 		}
 
 		/// <summary>
@@ -562,8 +535,7 @@ namespace Dominio.DemandaTarefa.Servicos.Aplicacao
 		{
 			// The code list travels in the POST body rather than the query string, so its length
 			// does not count against URL limits.
-			var lista = _client.PostObject<IEnumerable<FormaColeta>, List<int>>("DemandaTarefa/Consulta/CarregarListaFormasPorEntidades", listaCodigos);
-			return lista;
+			return _client.PostObject<IEnumerable<FormaColeta>, List<int>>("DemandaTarefa/Consulta/CarregarListaFormasPorEntidades", listaCodigos);
 		}
 
 
@@ -574,8 +546,7 @@ namespace Dominio.DemandaTarefa.Servicos.Aplicacao
 		public IEnumerable<NivelAcessoBairro> CarregarNivelAcesso(int codigoEmpresa, int codigoUsuario)
 		{
 			var param = new Dictionary<string, string> { { "codigoEmpresa", codigoEmpresa.ToString() }, { "codigoUsuario", codigoUsuario.ToString() } };
-			var lista = _client.GetListaObjeto<NivelAcessoBairro>("DemandaTarefa/Consulta/CarregarNivelAcesso", param);
-			return lista;
+			return _client.GetListaObjeto<NivelAcessoBairro>("DemandaTarefa/Consulta/CarregarNivelAcesso", param);
 		}
 
 		#endregion
@@ -588,8 +559,7 @@ namespace Dominio.DemandaTarefa.Servicos.Aplicacao
 		{
 			var param = new Dictionary<string, string> { { "codigoVeiculo", codigoVeiculo.ToString() }, { "horaHistorico", string.Format("{0:u}", horaHistorico.ToUniversalTime()) } };
 			var lista = _client.GetListaObjeto<RastreamentoHistorico>("DemandaTarefa/Consulta/CarregarHistoricoVeiculo", param);
-			var novaLista = lista.MapearListaPara<Dominio.DemandaTarefa.ObjetoValor.Historico>().OrderBy(h => h.Codigo).ToList();
-			return novaLista;
+			return lista.MapearListaPara<Dominio.DemandaTarefa.ObjetoValor.Historico>().OrderBy(h => h.Codigo).ToList();
 		}
 
 		#region Tarefa
@@ -599,15 +569,13 @@ namespace Dominio.DemandaTarefa.Servicos.Aplicacao
 			// tipoForma.ToString() sends the enum member's name, not its numeric value. Renaming a
 			// TipoForma member changes what the API receives.
 			var param = new Dictionary<string, string> { { "codigoGrupo", codigoGrupo.ToString() }, { "tipoForma", tipoForma.ToString() }, { "codigoEmpresa", codigoEmpresa.ToString() } };
-			var lista = _client.GetListaObjeto<DemandaEdicao>("DemandaTarefa/Consulta/CarregarDemandasPorEntidade", param);
-			return lista;
+			return _client.GetListaObjeto<DemandaEdicao>("DemandaTarefa/Consulta/CarregarDemandasPorEntidade", param);
 		}
 
 		public IEnumerable<TarefaOV> CarregarTarefasPorEntidade(int codigoGrupo, Dominio.DemandaTarefa.Enumeradores.TipoForma tipoForma, int codigoEmpresa)
 		{
             var param = new Dictionary<string, string> { { "codigoGrupo", codigoGrupo.ToString() }, { "tipoForma", tipoForma.ToString() }, { "codigoEmpresa", codigoEmpresa.ToString() } };
-            IEnumerable<TarefaOV> lista = _client.GetListaObjeto<TarefaOV>("DemandaTarefa/Consulta/CarregarTarefasPorEntidade", param);
-			return lista;
+            return _client.GetListaObjeto<TarefaOV>("DemandaTarefa/Consulta/CarregarTarefasPorEntidade", param);
 		}
 
 		/// <summary>
@@ -622,8 +590,7 @@ namespace Dominio.DemandaTarefa.Servicos.Aplicacao
 				listaDemandas = listaDemandas + demanda + ";";
 			});
 			var param = new Dictionary<string, string> { { "codigos", listaDemandas }, { "codigoEmpresa", codigoEmpresa.ToString() } };
-			var lista = _client.GetListaObjeto<GridDemanda>("DemandaTarefa/Consulta/CarregarDemandasPorCodigo", param);
-			return lista;
+			return _client.GetListaObjeto<GridDemanda>("DemandaTarefa/Consulta/CarregarDemandasPorCodigo", param);
 		}
 
 		/// <summary>
@@ -637,16 +604,14 @@ namespace Dominio.DemandaTarefa.Servicos.Aplicacao
 				listaDemandas = listaDemandas + demanda + ";";
 			});
 			var param = new Dictionary<string, string> { { "codigos", listaDemandas }, { "codigoEmpresa", codigoEmpresa.ToString() } };
-			var lista = _client.GetListaObjeto<GridTarefa>("DemandaTarefa/Consulta/CarregarTarefasPorCodigo", param);
-			return lista;
+			return _client.GetListaObjeto<GridTarefa>("DemandaTarefa/Consulta/CarregarTarefasPorCodigo", param);
 		}
 
 		public string CarregarDescricaoTabelaVerticalEvento(int codigoEmpresa, TabelasDemandaTarefa tabelasDemandaTarefa, string nomeCampo, int codigoGrupo)
 		{
 			// The table enum is also sent by its member name. nomeCampo is passed as given.
 			var param = new Dictionary<string, string> { { "codigoEmpresa", codigoEmpresa.ToString() }, { "tipoTabela", tabelasDemandaTarefa.ToString() }, { "nomeCampo", nomeCampo},{"codigoGrupo", codigoGrupo.ToString()} };
-			var descricao = _client.GetObject<string>("DemandaTarefa/Consulta/CarregarDescricaoTabelaVerticalEvento", param);
-			return descricao;
+			return _client.GetObject<string>("DemandaTarefa/Consulta/CarregarDescricaoTabelaVerticalEvento", param);
 		}
 
 		/// <summary>
@@ -664,40 +629,33 @@ namespace Dominio.DemandaTarefa.Servicos.Aplicacao
 		public IEnumerable<ApontamentoQuantitativoDemanda> CarregarApontamentosDemanda(int codigoDemanda, int codigoEmpresa)
 		{
 			var param = new Dictionary<string, string> { { "codigoDemanda", codigoDemanda.ToString() }, { "codigoEmpresa", codigoEmpresa.ToString() } };
-			var lista = _client.GetListaObjeto<ApontamentoQuantitativoDemanda>("DemandaTarefa/Consulta/CarregarApontamentosDemanda", param);
-			return lista;
+			return _client.GetListaObjeto<ApontamentoQuantitativoDemanda>("DemandaTarefa/Consulta/CarregarApontamentosDemanda", param);
 		}
 
 		public GridTarefa CarregarGridTarefaPorCodigo(int codigoTarefa, int codigoEmpresa)
 		{
 			var param = new Dictionary<string, string> { { "codigoTarefa", codigoTarefa.ToString() }, { "codigoEmpresa", codigoEmpresa.ToString() } };
-			var model = _client.GetObject<GridTarefa>("DemandaTarefa/Consulta/CarregarGridTarefaPorCodigo", param);
-			return model;
+			return _client.GetObject<GridTarefa>("DemandaTarefa/Consulta/CarregarGridTarefaPorCodigo", param);
 		}
 
 		public GridDemanda CarregarGridDemandaPorCodigo(int codigoDemanda, int codigoEmpresa)
 		{
 			var param = new Dictionary<string, string> { { "codigoDemanda", codigoDemanda.ToString() }, { "codigoEmpresa", codigoEmpresa.ToString() } };
-			var model = _client.GetObject<GridDemanda>("DemandaTarefa/Consulta/CarregarGridDemandaPorCodigo", param);
-			return model;
+			return _client.GetObject<GridDemanda>("DemandaTarefa/Consulta/CarregarGridDemandaPorCodigo", param);
 		}
 
 		public IEnumerable<GridDemanda> CarregarGridDemandasPorDataAbertura(int codigoEmpresa, DateTime dataInicial, DateTime dataFinal)
 		{
 			var param = CarregarParametros(codigoEmpresa, dataInicial, dataFinal);
 
-			var lista = _client.GetListaObjeto<GridDemanda>("DemandaTarefa/Consulta/CarregarDemandasPorDataAbertura", param);
-
-			return lista;
+			return _client.GetListaObjeto<GridDemanda>("DemandaTarefa/Consulta/CarregarDemandasPorDataAbertura", param);
 		}
 
 		public IEnumerable<GridDemanda> CarregarGridDemandasPorDataTermino(int codigoEmpresa, DateTime dataInicial, DateTime dataFinal)
 		{
 			var param = CarregarParametros(codigoEmpresa, dataInicial, dataFinal);
 
-			var lista = _client.GetListaObjeto<GridDemanda>("DemandaTarefa/Consulta/CarregarDemandasPorDataTermino", param);
-
-			return lista;
+			return _client.GetListaObjeto<GridDemanda>("DemandaTarefa/Consulta/CarregarDemandasPorDataTermino", param);
 		}
 
 		/// <summary>
@@ -706,22 +664,19 @@ namespace Dominio.DemandaTarefa.Servicos.Aplicacao
 		/// </summary>
 		private Dictionary<string, string> CarregarParametros(int codigoEmpresa, DateTime dataInicial, DateTime dataFinal)
 		{
-			var param = new Dictionary<string, string> { { "codigoEmpresa", codigoEmpresa.ToString() }, { "dataInicial", string.Format("{0:u}", dataInicial.ToUniversalTime()) }, { "dataFinal", string.Format("{0:u}", dataFinal.ToUniversalTime()) } };
-			return param;
+			return new Dictionary<string, string> { { "codigoEmpresa", codigoEmpresa.ToString() }, { "dataInicial", string.Format("{0:u}", dataInicial.ToUniversalTime()) }, { "dataFinal", string.Format("{0:u}", dataFinal.ToUniversalTime()) } };
 		}
 
 		public IEnumerable<ColaboradoresRelatorioDemanda> CarregarColaboradoresDemanda(int codigoDemanda, int codigoEmpresa)
 		{
 			var param = new Dictionary<string, string> { { "codigoDemanda", codigoDemanda.ToString() } };
-			var lista = _client.GetListaObjeto<ColaboradoresRelatorioDemanda>("DemandaTarefa/Consulta/CarregarColaboradoresDemanda", param);
-			return lista;
+			return _client.GetListaObjeto<ColaboradoresRelatorioDemanda>("DemandaTarefa/Consulta/CarregarColaboradoresDemanda", param);
 		}
 
 		public IEnumerable<ColaboradoresRelatorioTarefa> CarregarColaboradoresTarefa(int codigoTarefa, int codigoEmpresa)
 		{
 			var param = new Dictionary<string, string> { { "codigoTarefa", codigoTarefa.ToString() }, { "codigoEmpresa", codigoEmpresa.ToString() } };
-			var lista = _client.GetListaObjeto<ColaboradoresRelatorioTarefa>("DemandaTarefa/Consulta/CarregarColaboradoresTarefa", param);
-			return lista;
+			return _client.GetListaObjeto<ColaboradoresRelatorioTarefa>("DemandaTarefa/Consulta/CarregarColaboradoresTarefa", param);
 		}
 
 		/// <summary>
@@ -731,15 +686,13 @@ namespace Dominio.DemandaTarefa.Servicos.Aplicacao
 		public IEnumerable<Medidas> CarregarVinculacao_TipoServico_Medidas(int codigoEmpresa, int codigoTipoServico)
 		{
 			var param = new Dictionary<string, string> { { "codigoEmpresa", codigoEmpresa.ToString() }, { "codigoGrupoPai", codigoTipoServico.ToString() } };
-			IEnumerable<Medidas> lista = _client.GetListaObjeto<Medidas>("DemandaTarefa/Consulta/CarregarVinculacao_TipoServico_Medidas", param);
-			return lista;
+			return _client.GetListaObjeto<Medidas>("DemandaTarefa/Consulta/CarregarVinculacao_TipoServico_Medidas", param);
 		}
 
 		public IEnumerable<Colaborador> CarregarColaboradores(int codigoEmpresa)
 		{
 			var param = new Dictionary<string, string> { { "codigoEmpresa", codigoEmpresa.ToString() } };
-			IEnumerable<Colaborador> lista = _client.GetListaObjeto<Colaborador>("DemandaTarefa/Consulta/CarregarColaboradores", param);
-			return lista;
+			return _client.GetListaObjeto<Colaborador>("DemandaTarefa/Consulta/CarregarColaboradores", param);
 		}
 
 		public Contexto.DemandaTarefa.Entidades.Tarefa CarregarTarefa(int codigo)
@@ -770,9 +723,7 @@ namespace Dominio.DemandaTarefa.Servicos.Aplicacao
         {
             var param = new Dictionary<string, string> { { "codigos", string.Join(",", codigosTarefas) }, { "codigoEmpresa", codigoEmpresa.ToString() } };
 
-            var lista = _client.GetListaObjeto<GridTarefa>("DemandaTarefa/Consulta/CarregarGridTarefaPorCodigos", param);
-
-            return lista;
+            return _client.GetListaObjeto<GridTarefa>("DemandaTarefa/Consulta/CarregarGridTarefaPorCodigos", param);
         }
         #endregion
     }

@@ -214,53 +214,41 @@ namespace Dominio.DemandaTarefa.Servicos.Aplicacao
         {
             Dictionary<string, string> parametrosQuery = new Dictionary<string, string>{{"codigoEmpresa", codigoEmpresa.ToString()}};
 
-            IEnumerable<Fiscal> consulta = _cliente.GetListaObjeto<Fiscal>("DemandaTarefa/Consulta/CarregarFiscaisEmCache", parametrosQuery);
-
-            return consulta;
+            return _cliente.GetListaObjeto<Fiscal>("DemandaTarefa/Consulta/CarregarFiscaisEmCache", parametrosQuery);
         }
 
         public IEnumerable<Equipe> CarregarEquipesEmCache(int codigoEmpresa)
         {
             Dictionary<string, string> parametrosQuery = new Dictionary<string, string> { { "codigoEmpresa", codigoEmpresa.ToString() } };
 
-            IEnumerable<Equipe> consulta = _cliente.GetListaObjeto<Equipe>("DemandaTarefa/Consulta/CarregarEquipesEmCache", parametrosQuery);
-
-            return consulta;
+            return _cliente.GetListaObjeto<Equipe>("DemandaTarefa/Consulta/CarregarEquipesEmCache", parametrosQuery);
         }
         public IEnumerable<TipoServico> CarregarTiposServicosEmCache(int codigoEmpresa)
         {
             Dictionary<string, string> parametrosQuery = new Dictionary<string, string> { { "codigoEmpresa", codigoEmpresa.ToString() } };
 
-            IEnumerable<TipoServico> consulta = _cliente.GetListaObjeto<TipoServico>("DemandaTarefa/Consulta/CarregarTiposServicosEmCache", parametrosQuery);
-
-            return consulta;
+            return _cliente.GetListaObjeto<TipoServico>("DemandaTarefa/Consulta/CarregarTiposServicosEmCache", parametrosQuery);
         }
 
         public IEnumerable<Medidas> CarregarUnidadesMedidaEmCache(int codigoEmpresa)
         {
             Dictionary<string, string> parametrosQuery = new Dictionary<string, string> { { "codigoEmpresa", codigoEmpresa.ToString() } };
 
-            IEnumerable<Medidas> consulta = _cliente.GetListaObjeto<Medidas>("DemandaTarefa/Consulta/CarregarUnidadesMedidaEmCache", parametrosQuery);
-
-            return consulta;
+            return _cliente.GetListaObjeto<Medidas>("DemandaTarefa/Consulta/CarregarUnidadesMedidaEmCache", parametrosQuery);
         }
 
         public IEnumerable<SubTipoServico> CarregarSubTiposServicosEmCache(int codigoEmpresa)
         {
             Dictionary<string, string> parametrosQuery = new Dictionary<string, string> { { "codigoEmpresa", codigoEmpresa.ToString() } };
 
-            IEnumerable<SubTipoServico> consulta = _cliente.GetListaObjeto<SubTipoServico>("DemandaTarefa/Consulta/CarregarSubTiposServicosEmCache", parametrosQuery);
-
-            return consulta;
+            return _cliente.GetListaObjeto<SubTipoServico>("DemandaTarefa/Consulta/CarregarSubTiposServicosEmCache", parametrosQuery);
         }
 
         public IEnumerable<TipoFiscal> CarregarTiposFiscaisEmCache(int codigoEmpresa)
         {
             Dictionary<string, string> parametrosQuery = new Dictionary<string, string> { { "codigoEmpresa", codigoEmpresa.ToString() } };
 
-            IEnumerable<TipoFiscal> consulta = _cliente.GetListaObjeto<TipoFiscal>("DemandaTarefa/Consulta/CarregarTiposFiscaisEmCache", parametrosQuery);
-
-            return consulta;
+            return _cliente.GetListaObjeto<TipoFiscal>("DemandaTarefa/Consulta/CarregarTiposFiscaisEmCache", parametrosQuery);
         }
 
         public DetalheTarefa CarregarDetalheTarefa(int codigoApontamento, int codigoEmpresa)
@@ -271,9 +259,7 @@ namespace Dominio.DemandaTarefa.Servicos.Aplicacao
                 {"codigoEmpresa", codigoEmpresa.ToString()}
             };
 
-            DetalheTarefa detalheTarefa = _cliente.GetObject<DetalheTarefa>("DemandaTarefa/Consulta/CarregarDetalheTarefa", parametrosQuery);
-
-            return detalheTarefa;
+            return _cliente.GetObject<DetalheTarefa>("DemandaTarefa/Consulta/CarregarDetalheTarefa", parametrosQuery);
         }
 
         /// <summary>

@@ -19,7 +19,7 @@ namespace Dominio.DemandaTarefa.Servicos.Dados
             // record's action type is 1. Someone whose latest action is another type is dropped,
             // even if they have older type-1 records. The query is deferred, so it runs when the
             // caller enumerates it.
-            IEnumerable<ColaboradoresRelatorioTarefa> listaResult =
+            return 
                  tarefaColaboradores.GroupBy(x => x.MatriculaColaborador)
                 .Select(x => x.OrderByDescending(y => y.DataHora).First())
                 .Where(x => x.TipoAcao == TarefaColaboradorTipoAcoes.Inclusao)
@@ -32,7 +32,6 @@ namespace Dominio.DemandaTarefa.Servicos.Dados
                     Matricula = item.MatriculaColaborador,
                     Tipo = (TipoAcoesColadorador)item.TipoAcao,
                 });
-            return listaResult;
         }
 
         /// <summary>

@@ -73,9 +73,7 @@ namespace Dominio.DemandaTarefa.Servicos.Dados
 
             // Only records that have at least one photo are kept, and only the first photo of each
             // is returned. For example, three records with 2, 0 and 5 photos give two photos.
-            var fotosCarregadas = _servicoBD.CarregarPorEspecificacoes(especificacao, x => x.FotoTarefas, y => y.Tarefa).Where(t => t.FotoTarefas != null && t.FotoTarefas.Any()).Select(x => x.FotoTarefas.FirstOrDefault()).ToList();
-
-            return fotosCarregadas;
+            return _servicoBD.CarregarPorEspecificacoes(especificacao, x => x.FotoTarefas, y => y.Tarefa).Where(t => t.FotoTarefas != null && t.FotoTarefas.Any()).Select(x => x.FotoTarefas.FirstOrDefault()).ToList();
         }
 
         public IEnumerable<GridDemanda> CarregarDemandasPorDataAbertura(int codigoEmpresa, DateTime dataInicial, DateTime dataFinal)
@@ -156,58 +154,42 @@ namespace Dominio.DemandaTarefa.Servicos.Dados
 
         public IEnumerable<MacroSetor> CarregarMacroSetoresEmCache(int codigoEmpresa)
         {
-            var retorno = new List<MacroSetor>();
-
-            return retorno;
+            return new List<MacroSetor>();
         }
 
         public IEnumerable<Regiao> CarregarRegioesEmCache(int codigoEmpresa)
         {
-            var retorno = new List<Regiao>();
-
-            return retorno;
+            return new List<Regiao>();
         }
 
         public IEnumerable<Setor> CarregarSetoresEmCache(int codigoEmpresa)
         {
-            var retorno = new List<Setor>();
-
-            return retorno;
+            return new List<Setor>();
         }
 
         public IEnumerable<Bairro> CarregarBairrosEmCache(int codigoEmpresa)
         {
-            var retorno = new List<Bairro>();
-
-            return retorno;
+            return new List<Bairro>();
         }
 
         public IEnumerable<Equipe> CarregarEquipesEmCache(int codigoEmpresa)
         {
-            var retorno = new List<Equipe>();
-
-            return retorno;
+            return new List<Equipe>();
         }
 
         public IEnumerable<TipoServico> CarregarTiposServicosEmCache(int codigoEmpresa)
         {
-            var retorno = new List<TipoServico>();
-
-            return retorno;
+            return new List<TipoServico>();
         }
 
         public IEnumerable<SubTipoServico> CarregarSubTiposServicosEmCache(int codigoEmpresa)
         {
-            var retorno = new List<SubTipoServico>();
-
-            return retorno;
+            return new List<SubTipoServico>();
         }
 
         public IEnumerable<TipoFiscal> CarregarTiposFiscaisEmCache(int codigoEmpresa)
         {
-            var retorno = new List<TipoFiscal>();
-
-            return retorno;
+            return new List<TipoFiscal>();
         }
 
         /// <summary>
@@ -377,7 +359,7 @@ namespace Dominio.DemandaTarefa.Servicos.Dados
 
             var colaboradores = _servicoBD.CarregarPorEspecificacoes<TarefaColaborador>(especificacaoColaborador);
 
-            var retorno = new GridTarefa
+            return new GridTarefa
             {
                 Codigo = tarefa.Codigo,
                 CodigoBairro = tarefa.CodigoBairro,
@@ -395,8 +377,6 @@ namespace Dominio.DemandaTarefa.Servicos.Dados
                 StatusAgendamento = tarefa.StatusAgendamento,
                 Colaboradores = colaboradores != null ? colaboradores.Select(x => x.MatriculaColaborador + " - " + x.NomeColaborador).ToList() : null,
             };
-
-            return retorno;
         }
     }
 }

@@ -129,7 +129,7 @@ namespace Dominio.DemandaTarefa.Servicos.Dados
             IEnumerable<Tarefa> tarefas = _servicoBD.CarregarPorEspecificacoes<Tarefa>(DemandaTarefaEspecificacao.CarregarRelatorioTarefas(listaTarefas));
             // codigoEmpresa is not used in the filter; rows are limited only by the listed task
             // codes.
-            var tarefaRelatorio = tarefas.Select(t => new RelatorioTarefaExcel
+            return tarefas.Select(t => new RelatorioTarefaExcel
             {
                 CodigoTarefa = t.Codigo,
                 CodigoFiscal = t.CodigoFiscal,
@@ -143,16 +143,12 @@ namespace Dominio.DemandaTarefa.Servicos.Dados
                 Status = t.NomeStatus
 
             }).ToList();
-
-            return tarefaRelatorio;
         }
 
         //Equipe
         public IEnumerable<Veiculo> CarregarVeiculosEmpresa(int codigoEmpresa)
         {
-            var veiculosPortal = _servicoBD.CarregarPorEspecificacoes<Veiculo>(DemandaTarefaEspecificacao.CarregarVeiculosPorEmpresa(codigoEmpresa));
-
-            return veiculosPortal;
+            return _servicoBD.CarregarPorEspecificacoes<Veiculo>(DemandaTarefaEspecificacao.CarregarVeiculosPorEmpresa(codigoEmpresa));
         }
 
         //Entidades
@@ -230,7 +226,7 @@ namespace Dominio.DemandaTarefa.Servicos.Dados
             var queryRastear = _servicoBD.CarregarTodos<RastreamentoPeriodico>().AsQueryable();
 
             // The query stays deferred; it runs each time the caller enumerates the result.
-            var ultimaPosicao = (from p in queryRastear
+            return (from p in queryRastear
                                  join v in queryVeiculos on p.CodigoVeiculo equals v.Codigo
                                  select new VeiculoPosicao
                                  {
@@ -249,8 +245,6 @@ namespace Dominio.DemandaTarefa.Servicos.Dados
                                  })
                                 .OrderByDescending(x => x.DataHora)
                                 .Distinct(ComparadorVeiculoPosicao.Instance);
-
-            return ultimaPosicao;
         }
     }
 }

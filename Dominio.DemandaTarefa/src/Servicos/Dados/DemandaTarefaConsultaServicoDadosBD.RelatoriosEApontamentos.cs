@@ -32,17 +32,13 @@ namespace Dominio.DemandaTarefa.Servicos.Dados
             IEspecificacao<Tarefa> especificacao = DemandaTarefaEspecificacao.CarregarTarefasPorBairro(codigoBairro);
             // ApontamentoTarefas is eager-loaded, and ToList runs the query here instead of
             // leaving it to the caller.
-            var retorno = _servicoBD.CarregarPorEspecificacoes(especificacao, t => t.ApontamentoTarefas).ToList();
-
-            return retorno;
+            return _servicoBD.CarregarPorEspecificacoes(especificacao, t => t.ApontamentoTarefas).ToList();
         }
 
         public IEnumerable<Tarefa> CarregarTarefasPorBairros(List<int> codigosBairro, int codigoRegiao)
         {
             IEspecificacao<Tarefa> especificacao = DemandaTarefaEspecificacao.CarregarTarefasPorBairros(codigosBairro, codigoRegiao);
-            var retorno = _servicoBD.CarregarPorEspecificacoes(especificacao, t => t.ApontamentoTarefas).ToList();
-
-            return retorno;
+            return _servicoBD.CarregarPorEspecificacoes(especificacao, t => t.ApontamentoTarefas).ToList();
         }
 
         public IEnumerable<Demanda> CarregarRelatorioDemandas(List<int> listaDemandas)
@@ -189,8 +185,7 @@ namespace Dominio.DemandaTarefa.Servicos.Dados
 
             // Photos from all of the request's records are merged and ordered by date. The OrderBy
             // is deferred and runs over the finished list.
-            var resultado = fotos.OrderBy(x => x.Data);
-            return resultado;
+            return fotos.OrderBy(x => x.Data);
         }
         
         public IEnumerable<Tarefa> RelatorioTarefa(List<int> listaTarefas)
@@ -264,9 +259,7 @@ namespace Dominio.DemandaTarefa.Servicos.Dados
         public List<TarefaApontamento> CarregarApontamentosTarefa(int codigoTarefa)
         {
             IEspecificacao<TarefaApontamento> especificacao1 = DemandaTarefaEspecificacao.CarregarApontamentosTarefa(codigoTarefa);
-            var result = _servicoBD.CarregarPorEspecificacoes(especificacao1, e => e.FotoTarefas).ToList();
-
-            return result;
+            return _servicoBD.CarregarPorEspecificacoes(especificacao1, e => e.FotoTarefas).ToList();
         }
 
         #endregion

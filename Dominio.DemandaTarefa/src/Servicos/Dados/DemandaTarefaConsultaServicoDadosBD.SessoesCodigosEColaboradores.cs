@@ -105,7 +105,7 @@ namespace Dominio.DemandaTarefa.Servicos.Dados
             // over the ordered sequence. Enumerating it a second time would keep counting from
             // where it stopped.
             int i = 0;
-            var apontamentosResult = apontamentos.Select(a => new ApontamentoQuantitativoDemanda
+            return apontamentos.Select(a => new ApontamentoQuantitativoDemanda
             {
                 CodigoApontamento = a.Codigo,
                 Apontamento = ++i,
@@ -119,8 +119,6 @@ namespace Dominio.DemandaTarefa.Servicos.Dados
                 Observacao = a.Observacao,
                 UnidadeMedida = a.CodigoMedida,
             }).ToList();
-
-            return apontamentosResult;
         }
 
         public GridDemanda CarregarGridDemandaPorCodigo(int codigoDemanda, int codigoEmpresa)
@@ -264,7 +262,7 @@ namespace Dominio.DemandaTarefa.Servicos.Dados
             // Each worker counts only by their most recent action. A worker is listed only when
             // their latest record has TipoAcao Ativo, so an earlier activation followed by a
             // removal drops them from the list.
-            var ativos = colaboradores
+            return colaboradores
                 .GroupBy(x => x.MatriculaColaborador)
                 .Select(x => x.OrderByDescending(y => y.DataHora).First())
                 .Where(x => x.TipoAcao == (int)TipoAcoesColadorador.Ativo)
@@ -276,8 +274,6 @@ namespace Dominio.DemandaTarefa.Servicos.Dados
                     Matricula = item.MatriculaColaborador,
                     Tipo = (TipoAcoesColadorador)item.TipoAcao
                 });
-
-            return ativos;
         }
 
         public IEnumerable<Colaborador> CarregarColaboradorEmCache(int codigoEmpresa)

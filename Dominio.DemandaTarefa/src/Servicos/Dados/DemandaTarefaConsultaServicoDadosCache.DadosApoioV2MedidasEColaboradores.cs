@@ -214,8 +214,7 @@ namespace Dominio.DemandaTarefa.Servicos.Dados
         #region CarregarColaboradoresDemanda
         public IEnumerable<ColaboradoresRelatorioDemanda> CarregarColaboradoresDemanda(int codigoDemanda)
         {
-            IEnumerable<ColaboradoresRelatorioDemanda> lstColaboradoresDemanda = _servico.CarregarColaboradoresDemanda(codigoDemanda);
-            return lstColaboradoresDemanda;
+            return _servico.CarregarColaboradoresDemanda(codigoDemanda);
         }
         #endregion CarregarColaboradoresDemanda
 
@@ -243,16 +242,13 @@ namespace Dominio.DemandaTarefa.Servicos.Dados
 
             // The filter is deferred. Since Medidas may be a fresh list on every cache read, it
             // runs on the instances that were just filled above.
-            IEnumerable<Medidas> responseFiltro = Medidas.Where(x => x.TiposServicos.Keys.Contains(codigoGrupoPai));
-
-            return responseFiltro;
+            return Medidas.Where(x => x.TiposServicos.Keys.Contains(codigoGrupoPai));
         }
         #endregion CarregarVinculacao_TipoServico_Medidas
 
         public IEnumerable<ColaboradoresRelatorioTarefa> CarregarColaboradoresTarefa(int codigoTarefa, int codigoEmpresa)
         {
-            IEnumerable<ColaboradoresRelatorioTarefa> lstColaboradoresTarefa = _servico.CarregarColaboradoresTarefa(codigoTarefa, codigoEmpresa);
-            return lstColaboradoresTarefa;
+            return _servico.CarregarColaboradoresTarefa(codigoTarefa, codigoEmpresa);
         }
     }
 }

@@ -21,7 +21,7 @@ namespace Dominio.DemandaTarefa.Servicos.Dados
             // company's cached tables is dropped from the result, and a code matching several
             // cached rows yields one result per match. Both lists are matched by CodigoGrupo, not
             // by any other key.
-            var demandaEdicao = demandas.Join(tiposServicos, d => d.CodigoTipoServico, ts => ts.CodigoGrupo, (d, ts) => new { d, ts })
+            return demandas.Join(tiposServicos, d => d.CodigoTipoServico, ts => ts.CodigoGrupo, (d, ts) => new { d, ts })
                                         .Join(subTiposServicos, a => a.d.CodigoSubTipoServico, sts => sts.CodigoGrupo, (a, sts) => new ObjetoValor.DemandaEdicao
                                         {
                                             Codigo = a.d.Codigo,
@@ -48,8 +48,6 @@ namespace Dominio.DemandaTarefa.Servicos.Dados
                                             CodigoResponsavel = a.d.CodigoResponsavel,
                                             CodigoEmpresa = a.d.CodigoEmpresa
                                         }).ToList();
-
-            return demandaEdicao;
 
         }
 

@@ -23,7 +23,7 @@ namespace Dominio.DemandaTarefa.Servicos.Dados
             // Both lookups match the request's type or subtype code against CodigoGrupo of the
             // cached entry. TipoDemanda joins the two descriptions as "type > subtype", so a type
             // described as "A" with subtype "B" gives "A > B".
-            var lista = demandas.Join(tiposServicos,
+            return demandas.Join(tiposServicos,
                         d => d.CodigoTipoServico,
                         ts => ts.CodigoGrupo,
                         (d, ts) => new { d, ts })
@@ -57,7 +57,6 @@ namespace Dominio.DemandaTarefa.Servicos.Dados
                             CodigoEmpresa = a.d.CodigoEmpresa
                         })
                     .ToList();
-            return lista;
         }
 
         /// <summary>
@@ -65,8 +64,7 @@ namespace Dominio.DemandaTarefa.Servicos.Dados
         /// </summary>
         public IEnumerable<TarefaOV> CarregarTarefasPorEntidade(int codigoGrupo, TipoForma tipoForma, int codigoEmpresa)
         {
-            var tarefas = _servico.CarregarTarefasPorEntidade(codigoGrupo, tipoForma, codigoEmpresa);
-            return tarefas;
+            return _servico.CarregarTarefasPorEntidade(codigoGrupo, tipoForma, codigoEmpresa);
         }
     }
 }

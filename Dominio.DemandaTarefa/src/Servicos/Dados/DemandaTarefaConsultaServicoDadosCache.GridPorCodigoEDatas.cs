@@ -33,7 +33,7 @@ namespace Dominio.DemandaTarefa.Servicos.Dados
             var fiscal = CarregarFiscaisEmCache(codigoEmpresa).Where(a => a.CodigoGrupo == tarefa.CodigoFiscal).ToList();
             var equipe = CarregarEquipesEmCache(codigoEmpresa).Where(a => a.CodigoGrupo == tarefa.CodigoEquipe).FirstOrDefault();
 
-            GridTarefa t = new GridTarefa
+            return new GridTarefa
             {
                 Codigo = tarefa.Codigo,
                 CodigoMacroSetor = tarefa.CodigoMacroSetor,
@@ -56,8 +56,6 @@ namespace Dominio.DemandaTarefa.Servicos.Dados
                 DataHoraFim = tarefa.DataHoraFim,
                 CodigoEmpresa = tarefa.CodigoEmpresa,
             };
-
-            return t;
         }
 
         /// <summary>
@@ -78,7 +76,7 @@ namespace Dominio.DemandaTarefa.Servicos.Dados
             var subtipoServico = CarregarSubTiposServicosEmCache(codigoEmpresa).Where(a => a.CodigoGrupo == demanda.CodigoSubTipoServico).FirstOrDefault();
             var fiscal = CarregarFiscaisEmCache(codigoEmpresa).Where(a => a.CodigoGrupo == demanda.CodigoFiscal).ToList();
 
-            GridDemanda d = new GridDemanda
+            return new GridDemanda
             {
                 Codigo = demanda.Codigo, 
                 CodigoMacroSetor = demanda.CodigoMacroSetor, 
@@ -114,8 +112,6 @@ namespace Dominio.DemandaTarefa.Servicos.Dados
                 Apontamentos = demanda.Apontamentos,
                 QuantidadeApontamentos = demanda.QuantidadeApontamentos
             };
-
-            return d;
         }
 
         /// <summary>

@@ -29,7 +29,7 @@ namespace Dominio.DemandaTarefa.Servicos.Dados
             // Inner joins: a task whose macro sector, sector, region, neighbourhood or team code
             // has no match in its cache is dropped from the result, and a code matching two cache
             // entries yields the task twice.
-            var tarefasCache = (from t in tarefas
+            return (from t in tarefas
                                 join m in macroSetoresCache on t.CodigoMacroSetor equals m.CodigoGrupo
                                 join s in setoresCache on t.CodigoSetor equals s.CodigoGrupo
                                 join r in regioesCache on t.CodigoRegiao equals r.CodigoGrupo
@@ -61,8 +61,6 @@ namespace Dominio.DemandaTarefa.Servicos.Dados
                                     Observacao = t.Observacao,
                                     Colaboradores = t.Colaboradores
                                 }).ToList();
-
-            return tarefasCache;
         }
     }
 }

@@ -105,9 +105,7 @@ namespace Dominio.EditorLinhas.Servicos.Aplicacao
                 IsCloneOrigem = isCloneOrigem
             };
 
-            var execute = _client.PostObject<int, ClonarLinhaComando>("EditorLinhas/Comando/ClonarLinha", comando);
-            
-            return execute;
+            return _client.PostObject<int, ClonarLinhaComando>("EditorLinhas/Comando/ClonarLinha", comando);
         }
 
         /// <summary>

@@ -55,9 +55,7 @@ namespace Dominio.EditorRD.Servicos.Aplicacao
         public IRespostaComando SalvarApontamento(RDSetorManual apontamento, int codigoEmpresa, int codigoUsuario, string nomeUsuario)
         {
             ApontamentosComando comando = new ApontamentosComando(apontamento, codigoEmpresa, codigoUsuario, nomeUsuario);
-            var resp = _client.PostObject<RespostaComandoGenerico<string>, ApontamentosComando>("EditorRD/Comando/SalvarApontamento", comando);
-
-            return resp;
+            return _client.PostObject<RespostaComandoGenerico<string>, ApontamentosComando>("EditorRD/Comando/SalvarApontamento", comando);
         }
 
         /// <summary>
@@ -93,9 +91,7 @@ namespace Dominio.EditorRD.Servicos.Aplicacao
         public IRespostaComando HomologarEmMassa(System.Collections.Generic.List<RDHomolog> rds, int codigoUsuario, string nomeUsuario)
         {
             HomologarEmMassaComando comando = new HomologarEmMassaComando(rds, codigoUsuario, nomeUsuario);
-            var resp = _client.PostObject<RespostaComandoGenerico<string>, HomologarEmMassaComando>("EditorRD/Comando/HomologarEmMassa", comando);
-
-            return resp;
+            return _client.PostObject<RespostaComandoGenerico<string>, HomologarEmMassaComando>("EditorRD/Comando/HomologarEmMassa", comando);
         }
 
         /// <summary>
@@ -140,9 +136,7 @@ namespace Dominio.EditorRD.Servicos.Aplicacao
         public IRespostaComando ReprovarRD(int codigo, Enumeradores.TipoOrigem origem, bool reprovado, int codigoUsuario, string nomeDoUsuario, bool homologado)
         {
             ReprovarRDComando comando = new ReprovarRDComando(codigo, origem, reprovado, codigoUsuario, nomeDoUsuario, homologado);
-            var resp = _client.PostObject<RespostaComandoGenerico<string>, ReprovarRDComando>("EditorRD/Comando/ReprovarRD", comando);
-
-            return resp;
+            return _client.PostObject<RespostaComandoGenerico<string>, ReprovarRDComando>("EditorRD/Comando/ReprovarRD", comando);
         }
     }
 }

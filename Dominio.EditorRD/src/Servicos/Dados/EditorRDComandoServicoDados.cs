@@ -106,9 +106,7 @@ namespace Dominio.EditorRD.Servicos.Dados
                 if (comando.CodigoSetorManual == 0)
                     return new RespostaComandoGenerico<string> { IsSucesso = false, Mensagem = "Falta Codigo do Setor Manual (RD)", Resposta = "Falta Codigo do Setor Manual (RD)" };
 
-                var resultado = _servico.RecuperarRdOriginal(comando);
-
-                return resultado;
+                return _servico.RecuperarRdOriginal(comando);
             }
             catch (Exception ex)
             {
@@ -223,9 +221,7 @@ namespace Dominio.EditorRD.Servicos.Dados
                 if (comando.CodigoSetorRealizado == 0)
                     return new RespostaComandoGenerico<string> { IsSucesso = false, Mensagem = "Falta Codigo do Setor Manual (RD)", Resposta = "Falta Codigo do Setor Manual (RD)" };
 
-                var resultado = _servico.RecuperarRdOriginalAutomatica(comando);
-
-                return resultado;
+                return _servico.RecuperarRdOriginalAutomatica(comando);
             }
             catch (Exception ex)
             {
@@ -241,9 +237,7 @@ namespace Dominio.EditorRD.Servicos.Dados
         {
             try
             {
-                var resultado = _servico.HomologarEmMassa(comando);
-
-                return resultado;
+                return _servico.HomologarEmMassa(comando);
             }
             catch (Exception ex)
             {

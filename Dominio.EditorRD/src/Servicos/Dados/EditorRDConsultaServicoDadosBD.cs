@@ -303,7 +303,7 @@ namespace Dominio.EditorRD.Servicos.Dados
             var veiculos = _repositoryDapper.GetList<VeiculoCache>(queryVeiculos, new { codigoUsuario, codigoEmpresa });
             var setores = _repositoryDapper.GetList<SetorCache>(querySetores, new { codigoUsuario, codigoEmpresa });
 
-            var dto = new RDItemFiltro()
+            return new RDItemFiltro()
             {
                 Frota = veiculos.Select(x => x.Identificador).Distinct().ToList(),
                 Placa = veiculos.Select(x => x.Placa).Distinct().ToList(),
@@ -312,8 +312,6 @@ namespace Dominio.EditorRD.Servicos.Dados
                 FrotaCod = veiculos.Select(v => new ItemSelecionavel() { Value = v.Codigo.ToString(), Text = v.Identificador }).ToList(),
                 PlacaCod = veiculos.Select(v => new ItemSelecionavel() { Value = v.Codigo.ToString(), Text = v.Placa }).ToList()
             };
-
-            return dto;
         }
 
         public IEnumerable<ItemCheckbox> CarregarMacroArvore(int codigoMacro)
@@ -763,24 +761,20 @@ namespace Dominio.EditorRD.Servicos.Dados
 
                     var manual = _repositoryDapper.GetOne<int?>(queryManual);
 
-                    var setorRealizadoDetalhe = new SetorRealizadoDetalhe()
+                    return new SetorRealizadoDetalhe()
                     {
                         CodigoVeiculo = setorRealizado.CodigoVeiculo.Value,
                         Origem = manual != null ? TipoOrigem.AutomaticaEditada : TipoOrigem.Automatica
                     };
-
-                    return setorRealizadoDetalhe;
                 }
 
                 else
                 {
-                    var setorRealizadoDetalhe = new SetorRealizadoDetalhe()
+                    return new SetorRealizadoDetalhe()
                     {
                         CodigoVeiculo = setorRealizado.CodigoVeiculo.Value,
                         Origem = TipoOrigem.Automatica
                     };
-
-                    return setorRealizadoDetalhe;
                 }
             }
         }
@@ -867,7 +861,7 @@ namespace Dominio.EditorRD.Servicos.Dados
             // level below their own.
             var opcoesValoresValidos = posicaoAptoPai != null ? CarregarOpcoesPorPosicao(modeloRD.CodigoMacro, modeloApto.Posicao, macrosArvores).ToList() : new List<RDApontamento>();
 
-            var funcao = new ModeloRDAptoEdicao
+            return new ModeloRDAptoEdicao
             {
                 Codigo = modeloApto.Codigo,
                 Descricao = maPai.Descricao,
@@ -878,8 +872,6 @@ namespace Dominio.EditorRD.Servicos.Dados
                 ValorValido = opcoesValoresValidos.Any(),
                 PosicaoValorValidoSelecionado = modeloApto.PosicaoValorValido
             };
-
-            return funcao;
         }
 
         private IEnumerable<RDApontamento> CarregarOpcoesPorPosicao(int codigoMacro, string posicao, IEnumerable<MacroArvore> macroArvores = null)
@@ -1071,12 +1063,11 @@ namespace Dominio.EditorRD.Servicos.Dados
                             AND DATAHORA BETWEEN '{data.AddHours(-5):yyyy-MM-dd HH:mm:ss}' AND '{data:yyyy-MM-dd HH:mm:ss}'
                         ORDER BY DATAHORA DESC";
             var historicos = _repositoryDapper.GetOne<HistoricoOV>(queryMotorista);
-            var retorno = Newtonsoft.Json.JsonConvert.SerializeObject(historicos, new Newtonsoft.Json.JsonSerializerSettings
+            return Newtonsoft.Json.JsonConvert.SerializeObject(historicos, new Newtonsoft.Json.JsonSerializerSettings
             {
                 ContractResolver = new Newtonsoft.Json.Serialization.CamelCasePropertyNamesContractResolver(),
                 Formatting = Newtonsoft.Json.Formatting.Indented
             });
-            return retorno;
         }
     }
 }

@@ -58,9 +58,7 @@ namespace Dominio.EditorRotas.Servicos.Aplicacao
                 { "rotaTemp", rotaTemp.ToString() }
             };
 
-            IEnumerable<SetorArea> lstSetorArea = _client.GetListaObjeto<SetorArea>("EditorRotas/Consulta/CarregarFormaSetor", route);
-
-            return lstSetorArea;
+            return _client.GetListaObjeto<SetorArea>("EditorRotas/Consulta/CarregarFormaSetor", route);
         }
 
         public IEnumerable<GridEditorRotas> CarregarSetoresUsuario(int codigoUsuario)
@@ -207,9 +205,7 @@ namespace Dominio.EditorRotas.Servicos.Aplicacao
                 {"codigoRota", codigoRota.ToString()},
                 {"rotasTemp", rotasTemp.ToString()}
             };
-            PeriodoVisitaAgendaDto periodoVisita = _client.GetObject<PeriodoVisitaAgendaDto>("EditorRotas/Consulta/CarregarAgendaSetor", route);
-
-            return periodoVisita;
+            return _client.GetObject<PeriodoVisitaAgendaDto>("EditorRotas/Consulta/CarregarAgendaSetor", route);
         }
 
         public ResultGrid<IEnumerable<GridEditorRotas>> CarregarSetoresUsuarioFiltrada(int codigoUsuario, List<ItemFiltro> filtro, int skip, int take, string colOrdenada, bool revertSort)

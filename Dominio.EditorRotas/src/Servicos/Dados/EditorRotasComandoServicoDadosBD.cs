@@ -66,14 +66,13 @@ namespace Dominio.EditorRotas.Servicos.Dados
                 // The cast assumes the bus replies with this generic type. Any other type throws
                 // and is caught by the outer layer.
                 var _comando = (RespostaComandoGenerico<RotaSetor>)_barramentoComando.EnviarComandoGenerico<SalvarSetorRotaComando>(comando);
-                RespostaComando retorno = new RespostaComando()
+                return new RespostaComando()
                 {
                     Sucesso = _comando.IsSucesso,
                     MensagemErro = _comando.IsSucesso ? String.Empty : _comando.Mensagem,
                     MensagemSucesso = _comando.IsSucesso ? _comando.Mensagem : String.Empty,
                     Objeto = _comando.Resposta
                 };
-                return retorno;
 
             }
             else
@@ -90,14 +89,13 @@ namespace Dominio.EditorRotas.Servicos.Dados
 
                 var _comando = (RespostaComandoGenerico<RotaSetor>)_barramentoComando.EnviarComandoGenerico<CriarRotaCompletaComando>(comando);
 
-                RespostaComando retorno = new RespostaComando()
+                return new RespostaComando()
                 {
                     Sucesso = _comando.IsSucesso,
                     MensagemErro = _comando.IsSucesso ? String.Empty : _comando.Mensagem,
                     MensagemSucesso = _comando.IsSucesso ? _comando.Mensagem : String.Empty,
                     Objeto = _comando.Resposta
                 };
-                return retorno;
             }
             else
             {
@@ -110,14 +108,13 @@ namespace Dominio.EditorRotas.Servicos.Dados
             // Deletion has no name check.
             var _comando = (RespostaComandoGenerico<Contexto.EditorRotas.Entidades.SetorRota>)_barramentoComando.EnviarComandoGenerico<ExcluirSetorRotaComando>(comando);
 
-            RespostaComando retorno = new RespostaComando()
+            return new RespostaComando()
             {
                 Sucesso = _comando.IsSucesso,
                 MensagemErro = _comando.IsSucesso ? String.Empty : _comando.Mensagem,
                 MensagemSucesso = _comando.IsSucesso ? _comando.Mensagem : String.Empty,
                 Objeto = _comando.Resposta
             };
-            return retorno;
         }
 
         public RespostaComando AtivarSetorRota(AtivarSetorRotaComando comando)
@@ -148,14 +145,13 @@ namespace Dominio.EditorRotas.Servicos.Dados
             {
                 var _comando = (RespostaComandoGenerico<string>)_barramentoComando.EnviarComandoGenerico<AtivarSetorRotaComando>(comando);
 
-                RespostaComando retorno = new RespostaComando()
+                return new RespostaComando()
                 {
                     Sucesso = _comando.IsSucesso,
                     MensagemErro = _comando.IsSucesso ? String.Empty : _comando.Mensagem,
                     MensagemSucesso = _comando.IsSucesso ? _comando.Mensagem : String.Empty,
                     Objeto = _comando.Resposta
                 };
-                return retorno;
             }
             else
             {
@@ -167,14 +163,13 @@ namespace Dominio.EditorRotas.Servicos.Dados
         {
             var _comando = (RespostaComandoGenerico<Configuracoes>)_barramentoComando.EnviarComandoGenerico<SalvarConfiguracoesComando>(comando);
 
-            RespostaComando retorno = new RespostaComando()
+            return new RespostaComando()
             {
                 Sucesso = _comando.IsSucesso,
                 MensagemErro = _comando.IsSucesso ? String.Empty : _comando.Mensagem,
                 MensagemSucesso = _comando.IsSucesso ? _comando.Mensagem : String.Empty,
                 Objeto = _comando.Resposta
             };
-            return retorno;
         }
 
         public RespostaComando RenomearRota(RenomearRotaComando comando)
@@ -184,14 +179,13 @@ namespace Dominio.EditorRotas.Servicos.Dados
             {
                 var _comando = (RespostaComandoGenerico<RotaSetor>)_barramentoComando.EnviarComandoGenerico<RenomearRotaComando>(comando);
 
-                RespostaComando retorno = new RespostaComando()
+                return new RespostaComando()
                 {
                     Sucesso = _comando.IsSucesso,
                     MensagemErro = _comando.IsSucesso ? String.Empty : _comando.Mensagem,
                     MensagemSucesso = _comando.IsSucesso ? _comando.Mensagem : String.Empty,
                     Objeto = _comando.Resposta
                 };
-                return retorno;
             }
             else
             {
@@ -257,14 +251,13 @@ namespace Dominio.EditorRotas.Servicos.Dados
 
                 var _comando = (RespostaComandoGenerico<RotaSetor>)_barramentoComando.EnviarComandoGenerico<DuplicarRotaComando>(comando);
 
-                RespostaComando retorno = new RespostaComando()
+                return new RespostaComando()
                 {
                     Sucesso = _comando.IsSucesso,
                     MensagemErro = _comando.IsSucesso ? String.Empty : _comando.Mensagem,
                     MensagemSucesso = _comando.IsSucesso ? _comando.Mensagem : String.Empty,
                     Objeto = _comando.Resposta
                 };
-                return retorno;
             }
             else
             {
@@ -276,42 +269,39 @@ namespace Dominio.EditorRotas.Servicos.Dados
         {
             var _comando = (RespostaComandoGenerico<string>)_barramentoComando.EnviarComandoGenerico<SalvarEtapa1Comando>(comando);
 
-            RespostaComando retorno = new RespostaComando()
+            return new RespostaComando()
             {
                 Sucesso = _comando.IsSucesso,
                 MensagemErro = _comando.IsSucesso ? String.Empty : _comando.Mensagem,
                 MensagemSucesso = _comando.IsSucesso ? _comando.Mensagem : String.Empty,
                 Objeto = _comando.Resposta
             };
-            return retorno;
         }
 
         public RespostaComando SalvarInconformidades(SalvarInconformidadeComando comando)
         {
             var _comando = (RespostaComandoGenerico<System.Collections.Generic.List<InconformidadesTrechos>>)_barramentoComando.EnviarComandoGenerico<SalvarInconformidadeComando>(comando);
 
-            RespostaComando retorno = new RespostaComando()
+            return new RespostaComando()
             {
                 Sucesso = _comando.IsSucesso,
                 MensagemErro = _comando.IsSucesso ? String.Empty : _comando.Mensagem,
                 MensagemSucesso = _comando.IsSucesso ? _comando.Mensagem : String.Empty,
                 Objeto = _comando.Resposta
             };
-            return retorno;
         }
 
         public RespostaComando ClonarRota(ClonarRotaComando comando)
         {
             var _comando = (RespostaComandoGenerico<string>)_barramentoComando.EnviarComandoGenerico<ClonarRotaComando>(comando);
 
-            RespostaComando retorno = new RespostaComando()
+            return new RespostaComando()
             {
                 Sucesso = _comando.IsSucesso,
                 MensagemErro = _comando.IsSucesso ? String.Empty : _comando.Mensagem,
                 MensagemSucesso = _comando.IsSucesso ? _comando.Mensagem : String.Empty,
                 Objeto = _comando.Resposta
             };
-            return retorno;
         }
 
         public RespostaComando AvancarEtapa(AvancarEtapaComando comando)
@@ -319,66 +309,61 @@ namespace Dominio.EditorRotas.Servicos.Dados
             var _comando = (RespostaComandoGenerico<string>)_barramentoComando.EnviarComandoGenerico<AvancarEtapaComando>(comando);
 
             // This reply leaves Objeto unset, so callers get no payload from it.
-            RespostaComando retorno = new RespostaComando()
+            return new RespostaComando()
             {
                 Sucesso = _comando.IsSucesso,
                 MensagemSucesso = _comando.IsSucesso ? _comando.Mensagem : String.Empty,
                 MensagemErro = !_comando.IsSucesso ? _comando.Mensagem : String.Empty,
             };
-            return retorno;
         }
 
         public RespostaComando SalvarPacmans(SalvarPacmansRotaComando comando)
         {
             var _comando = (RespostaComandoGenerico<string>)_barramentoComando.EnviarComandoGenerico<SalvarPacmansRotaComando>(comando);
-            RespostaComando retorno = new RespostaComando()
+            return new RespostaComando()
             {
                 Sucesso = _comando.IsSucesso,
                 MensagemErro = _comando.IsSucesso ? String.Empty : _comando.Mensagem,
                 MensagemSucesso = _comando.IsSucesso ? _comando.Mensagem : String.Empty,
                 Objeto = _comando.Resposta
             };
-            return retorno;
         }
 
         public RespostaComando SalvarSetorRotaHorario(SalvarSetorRotaHorarioComando comando)
         {
             var _comando = (RespostaComandoGenerico<string>)_barramentoComando.EnviarComandoGenerico<SalvarSetorRotaHorarioComando>(comando);
-            RespostaComando retorno = new RespostaComando()
+            return new RespostaComando()
             {
                 Sucesso = _comando.IsSucesso,
                 MensagemErro = _comando.IsSucesso ? String.Empty : _comando.Mensagem,
                 MensagemSucesso = _comando.IsSucesso ? _comando.Mensagem : String.Empty,
                 Objeto = _comando.Resposta
             };
-            return retorno;
         }
 
         public RespostaComando SalvarAgendaRota(SalvarAgendaRotaComando comando)
         {
             var _comando = (RespostaComandoGenerico<string>)_barramentoComando.EnviarComandoGenerico<SalvarAgendaRotaComando>(comando);
-            RespostaComando retorno = new RespostaComando()
+            return new RespostaComando()
             {
                 Sucesso = _comando.IsSucesso,
                 MensagemErro = _comando.IsSucesso ? String.Empty : _comando.Mensagem,
                 MensagemSucesso = _comando.IsSucesso ? _comando.Mensagem : String.Empty,
                 Objeto = _comando.Resposta
             };
-            return retorno;
         }
 
         public RespostaComando AlterarRotaMobile(AlterarMobileRotaComando comando)
         {
             var _comando = (RespostaComandoGenerico<string>)_barramentoComando.EnviarComandoGenerico<AlterarMobileRotaComando>(comando);
 
-            RespostaComando retorno = new RespostaComando()
+            return new RespostaComando()
             {
                 Sucesso = _comando.IsSucesso,
                 MensagemErro = _comando.IsSucesso ? String.Empty : _comando.Mensagem,
                 MensagemSucesso = _comando.IsSucesso ? _comando.Mensagem : String.Empty,
                 Objeto = _comando.Resposta
             };
-            return retorno;
         }
 
         #endregion

@@ -783,7 +783,7 @@ namespace Dominio.EditorRotas.Servicos.Dados
                 // match the intended bits.
                 char[] camadas = Convert.ToString(c.CamadasVisualizacao, 2).PadLeft(6, '0').ToArray();
 
-                Configuracoes configs = new Configuracoes
+                return new Configuracoes
                 {
                     Setor = camadas[0] == '1',
                     Pacmans = camadas[1] == '1',
@@ -798,8 +798,6 @@ namespace Dominio.EditorRotas.Servicos.Dados
                     EficienciaSetor = c.EficienciaSetor,
                     PaginacaoGrid = c.PaginacaoGrid
                 };
-
-                return configs;
             }
             else
             {
@@ -1068,10 +1066,8 @@ namespace Dominio.EditorRotas.Servicos.Dados
 
         public Veiculo CarregarDadosVeiculo(int codigoVeiculo)
         {
-            Veiculo veiculo = this._servicoBD
+            return this._servicoBD
                .CarregarPorCodigo<Veiculo>(codigoVeiculo);
-
-            return veiculo;
         }
 
         public SetorRealizado CarregarSetoresRealizados(int codigoSetor)
@@ -1137,9 +1133,7 @@ namespace Dominio.EditorRotas.Servicos.Dados
 
         public IEnumerable<SetorRotaTrechoTemp> CarregarSetorRotaTrechoTemp(int codigoRota)
         {
-            IEnumerable<SetorRotaTrechoTemp> trechos = this._servicoBD.CarregarPorEspecificacoes(EspecificacaoEditorRotas.CarregarRotaTrechoTemp(codigoRota));
-
-            return trechos;
+            return this._servicoBD.CarregarPorEspecificacoes(EspecificacaoEditorRotas.CarregarRotaTrechoTemp(codigoRota));
         }
 
         public GridEditorRotas CarregarItemGridEditorRotas(int codigoUsuario, int codigoRota, bool rotasTemp)
@@ -1255,13 +1249,11 @@ namespace Dominio.EditorRotas.Servicos.Dados
                 Selecionado = agenda != null ? GetAgendaSelecionada((DayOfWeek)x.DiaSemana, agenda) : x.Habilitado
             }).ToList();
 
-            AgendaRota dadosAgendaRota = new AgendaRota
+            return new AgendaRota
             {
                 CodigoRota = codigoRota,
                 DiasSemana = diasSemana
             };
-
-            return dadosAgendaRota;
         }
 
         private bool GetAgendaSelecionada(DayOfWeek diaSemana, SetorRotaAgenda agenda)

@@ -20,9 +20,7 @@ namespace Dominio.GestaoFrota.Servicos.Aplicacao
 
         public RespostaComandoTrocaVeiculo TrocarVeiculoPorLinhaTabela(LinhaTabelaAlterarVeiculoComando comando)
         {
-            RespostaComandoTrocaVeiculo retorno = _client.PostObject<RespostaComandoTrocaVeiculo, LinhaTabelaAlterarVeiculoComando>("Operacao/Comando/TrocarVeiculoPorLinhaTabela", comando);
-
-            return retorno;
+            return _client.PostObject<RespostaComandoTrocaVeiculo, LinhaTabelaAlterarVeiculoComando>("Operacao/Comando/TrocarVeiculoPorLinhaTabela", comando);
         }
 
 
@@ -40,9 +38,7 @@ namespace Dominio.GestaoFrota.Servicos.Aplicacao
         /// </summary>
         public RespostaValidacaoTrocaVeiculo ValidaTrocaDeVeiculo(LinhaTabelaAlterarVeiculoComando comando)
         {
-            RespostaValidacaoTrocaVeiculo retorno = _client.PostObject<RespostaValidacaoTrocaVeiculo, LinhaTabelaAlterarVeiculoComando>("Operacao/Comando/ValidaTrocaDeVeiculo", comando);
-
-            return retorno;
+            return _client.PostObject<RespostaValidacaoTrocaVeiculo, LinhaTabelaAlterarVeiculoComando>("Operacao/Comando/ValidaTrocaDeVeiculo", comando);
         }
     }
 

@@ -68,9 +68,7 @@ namespace Dominio.GestaoFrota.Servicos.Aplicacao
 
             parametrosGet["codigoUsuario"] = codigoUsuario.ToString();
 
-            var retorno = _client.GetListaObjeto<Veiculo>("Operacao/Consulta/CarregarVeiculosDisponiveisTrocaLinhaTabela", parametrosGet);
-
-            return retorno;
+            return _client.GetListaObjeto<Veiculo>("Operacao/Consulta/CarregarVeiculosDisponiveisTrocaLinhaTabela", parametrosGet);
         }
 
         public IEnumerable<LinhaJornadaTrocaVeiculo> CarregarJornadasTrocasEfetuadas(System.DateTime dataReferencia)
@@ -81,9 +79,7 @@ namespace Dominio.GestaoFrota.Servicos.Aplicacao
             // without converting the value to UTC first.
             parametrosGet["dataAte"] = dataReferencia.ToString("u");
 
-            var retorno = _client.GetListaObjeto<LinhaJornadaTrocaVeiculo>("Operacao/Consulta/CarregarJornadasTrocasEfetuadas", parametrosGet);
-
-            return retorno;
+            return _client.GetListaObjeto<LinhaJornadaTrocaVeiculo>("Operacao/Consulta/CarregarJornadasTrocasEfetuadas", parametrosGet);
         }
     }
 

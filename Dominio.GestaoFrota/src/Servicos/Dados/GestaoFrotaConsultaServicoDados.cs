@@ -153,7 +153,7 @@ namespace Dominio.GestaoFrota.Servicos.Dados
             // Results come back as IEnumerable and are not materialized here. If the provider
             // defers execution, an error would surface only when enumerated, outside the facade's
             // try/catch.
-            IEnumerable<LinhaTabelaJornadaTrocaVeiculo> resultado = _servicoBD.CarregarPorEspecificacoes<LinhaTabelaJornadaTrocaVeiculo>(especificacao,
+            return _servicoBD.CarregarPorEspecificacoes<LinhaTabelaJornadaTrocaVeiculo>(especificacao,
                     lt => lt.VeiculoSegunda,
                     lt => lt.VeiculoTerca,
                     lt => lt.VeiculoQuarta,
@@ -162,8 +162,6 @@ namespace Dominio.GestaoFrota.Servicos.Dados
                     lt => lt.VeiculoSabado,
                     lt => lt.VeiculoDomingo
                 );
-
-            return resultado;
         }
         #endregion
 
@@ -181,7 +179,7 @@ namespace Dominio.GestaoFrota.Servicos.Dados
         public IEnumerable<LinhaTabelaJornadaTrocaVeiculo> CarregarLinhaTabelaParaGestaoFrota(int codigoUsuario, int codigoJornada)
         {
             var especificacao = GestaoFrotaEspecificacao.CarregarLinhasTabelasJornadasPorCodigoUsuarioEJornada(codigoUsuario, codigoJornada);
-            IEnumerable<LinhaTabelaJornadaTrocaVeiculo> resultado = _servicoBD.CarregarPorEspecificacoes(especificacao,
+            return _servicoBD.CarregarPorEspecificacoes(especificacao,
                     lt => lt.VeiculoSegunda,
                     lt => lt.VeiculoTerca,
                     lt => lt.VeiculoQuarta,
@@ -190,7 +188,6 @@ namespace Dominio.GestaoFrota.Servicos.Dados
                     lt => lt.VeiculoSabado,
                     lt => lt.VeiculoDomingo
                 );
-            return resultado;
         }
 
         /// <summary>

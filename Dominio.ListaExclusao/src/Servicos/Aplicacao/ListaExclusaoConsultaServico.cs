@@ -57,9 +57,7 @@ namespace Dominio.ListaExclusao.Servicos.Aplicacao
         {
             var parametros = new Dictionary<string, string>();
             parametros["codigoProjetoFCV"] = codigoProjetoFCV.ToString();
-            var listaProjetoLinha = _client.GetListaObjeto<ProjetoLinha>("Operacao/Consulta/CarregarProjetoLinhaEnlaceComListaExclusaoEntidades", parametros);
-
-            return listaProjetoLinha;
+            return _client.GetListaObjeto<ProjetoLinha>("Operacao/Consulta/CarregarProjetoLinhaEnlaceComListaExclusaoEntidades", parametros);
         }
     }
 

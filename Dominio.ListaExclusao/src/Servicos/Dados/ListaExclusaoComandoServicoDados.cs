@@ -53,9 +53,7 @@ namespace Dominio.ListaExclusao.Servicos.Dados
             {
                 // A bus failure is caught below and reported as Sucesso = false carrying the
                 // exception message.
-                var resultado = _barramentoComando.EnviarComando<SalvarListaExclusaoComando>(comando);
-
-                return resultado;
+                return _barramentoComando.EnviarComando<SalvarListaExclusaoComando>(comando);
             }
             catch (Exception e)
             {
@@ -70,9 +68,7 @@ namespace Dominio.ListaExclusao.Servicos.Dados
             {
                 // Same contract as saving: exceptions are logged and returned as a failed
                 // response.
-                var resultado = _barramentoComando.EnviarComando<ExcluirItemListaExclusaoComando>(comando);
-
-                return resultado;
+                return _barramentoComando.EnviarComando<ExcluirItemListaExclusaoComando>(comando);
             }
             catch (Exception e)
             {

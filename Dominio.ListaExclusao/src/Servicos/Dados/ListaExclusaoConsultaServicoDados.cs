@@ -126,9 +126,8 @@ namespace Dominio.ListaExclusao.Servicos.Dados
             // and 200.
             if (listCodigos.Count <= 700)
             {
-                var listaCoordenadas = _servicoBD.CarregarPorEspecificacoes<TerminalCoordenadas>(
+                return _servicoBD.CarregarPorEspecificacoes<TerminalCoordenadas>(
                ListaExclusaoEspecificacao.CarregarCoordenadas(listCodigos)).ToList();
-                return listaCoordenadas;
             }
             else
             {
@@ -162,10 +161,8 @@ namespace Dominio.ListaExclusao.Servicos.Dados
         public IEnumerable<ProjetoLinha> CarregarProjetoLinhaEnlaceComListaExclusaoEntidades(int codigoProjetoFCV)
         {
             var espCarProjetoLinha = ListaExclusaoEspecificacao.CarregarProjetoLinhaEnlaceComListaExclusaoEntidades(codigoProjetoFCV);
-            var listaProjetoLinha = _servicoBD.CarregarPorEspecificacoes<ProjetoLinha>(espCarProjetoLinha,
+            return _servicoBD.CarregarPorEspecificacoes<ProjetoLinha>(espCarProjetoLinha,
                         t => t.ProjetoEnlaces, t => t.ProjetoEnlaces.Select(e => e.ProjetoEnlacesExclusoes));
-
-            return listaProjetoLinha;
 
         }
 

@@ -34,9 +34,7 @@ namespace Dominio.Motoristas.Servicos.Aplicacao
             argumentos["codigoEmpresa"] = codigoEmpresa.ToString();
             argumentos["codigousuario"] = codigoUsuario.ToString();
 
-            var retorno = _client.GetListaObjeto<ConvocacaoMotoristaOV>("QuadroConvocacoes/Consulta/CarregarConvocacoes", argumentos);
-
-            return retorno;
+            return _client.GetListaObjeto<ConvocacaoMotoristaOV>("QuadroConvocacoes/Consulta/CarregarConvocacoes", argumentos);
         }
 
         public IEnumerable<ItemSelecionavel> CarregarTiposAlarmesMotorista(int codigoEmpresa)
@@ -44,9 +42,7 @@ namespace Dominio.Motoristas.Servicos.Aplicacao
             var argumentos = new Dictionary<string, string>();
             argumentos["codigoEmpresa"] = codigoEmpresa.ToString();
 
-            var retorno = _client.GetListaObjeto<ItemSelecionavel>("QuadroConvocacoes/Consulta/CarregarTiposAlarmesMotorista", argumentos);
-
-            return retorno;
+            return _client.GetListaObjeto<ItemSelecionavel>("QuadroConvocacoes/Consulta/CarregarTiposAlarmesMotorista", argumentos);
         }
 
         /// <summary>
@@ -64,9 +60,7 @@ namespace Dominio.Motoristas.Servicos.Aplicacao
             var argumentos = new Dictionary<string, string>();
             argumentos["codigoEmpresa"] = codigoEmpresa.ToString();
 
-            var retorno = _client.GetObject<ConfiguracaoConvocacao>("QuadroConvocacoes/Consulta/CarregarConfiguracaoConvocacao", argumentos);
-
-            return retorno;
+            return _client.GetObject<ConfiguracaoConvocacao>("QuadroConvocacoes/Consulta/CarregarConfiguracaoConvocacao", argumentos);
         }
 
         /// <summary>
@@ -76,9 +70,7 @@ namespace Dominio.Motoristas.Servicos.Aplicacao
         public IEnumerable<ConfiguracaoConvocacao> CarregarConfiguracoesConvocacao(int codigoEmpresa)
         {
             var especificacao = MotoristaEspecificacao.CarregarConfiguracaoConvocacaoPorEmpresa(codigoEmpresa);
-            var retorno = _client.GetQuery<ConfiguracaoConvocacao>("QuadroConvocacoes/Consulta/CarregarConfiguracoesConvocacao", especificacao.Satisfeita());
-
-            return retorno;
+            return _client.GetQuery<ConfiguracaoConvocacao>("QuadroConvocacoes/Consulta/CarregarConfiguracoesConvocacao", especificacao.Satisfeita());
         }
 
         /// <summary>
@@ -91,9 +83,7 @@ namespace Dominio.Motoristas.Servicos.Aplicacao
             argumentos["codigoConvocacao"] = codigoConvocacao.ToString();
             argumentos["codigoEmpresa"] = codigoEmpresa.ToString();
 
-            var retorno = _client.GetObject<ConvocacaoMotoristaOV>("QuadroConvocacoes/Consulta/CarregarConvocacao", argumentos);
-
-            return retorno;
+            return _client.GetObject<ConvocacaoMotoristaOV>("QuadroConvocacoes/Consulta/CarregarConvocacao", argumentos);
         }
 
         /// <summary>
@@ -104,9 +94,7 @@ namespace Dominio.Motoristas.Servicos.Aplicacao
         {
             var argumentos = _client.GetObject<FiltroConvocacao>("QuadroConvocacoes/Consulta/CarregarConvocacoesFiltro", filtro);
 
-            var retorno = argumentos.JsonToObject<GeralFiltroConvocacao>();
-                        
-            return retorno;
+            return argumentos.JsonToObject<GeralFiltroConvocacao>();
         }
 
         public IEnumerable<AlarmesConvocacaoOV> CarregarAlarmesConvocacao(int codigoConvocacao)
@@ -114,9 +102,7 @@ namespace Dominio.Motoristas.Servicos.Aplicacao
             var argumentos = new Dictionary<string, string>();
             argumentos["codigoConvocacao"] = codigoConvocacao.ToString();
 
-            var retorno = _client.GetListaObjeto<AlarmesConvocacaoOV>("QuadroConvocacoes/Consulta/CarregarAlarmesConvocacao", argumentos);
-
-            return retorno;
+            return _client.GetListaObjeto<AlarmesConvocacaoOV>("QuadroConvocacoes/Consulta/CarregarAlarmesConvocacao", argumentos);
         }
 
         public IEnumerable<AnexoConvocacao> CarregarAnexosConvocacao(int codigoConvocacao)
@@ -124,9 +110,7 @@ namespace Dominio.Motoristas.Servicos.Aplicacao
             var argumentos = new Dictionary<string, string>();
             argumentos["codigoConvocacao"] = codigoConvocacao.ToString();
 
-            var retorno = _client.GetListaObjeto<AnexoConvocacao>("QuadroConvocacoes/Consulta/CarregarAnexosConvocacao", argumentos);
-
-            return retorno;
+            return _client.GetListaObjeto<AnexoConvocacao>("QuadroConvocacoes/Consulta/CarregarAnexosConvocacao", argumentos);
         }
 
         

@@ -457,10 +457,8 @@ namespace Dominio.Motoristas.Servicos.Dados
 
         private List<VinculoConvocacaoAlarme> VerificarVinculacaoAlarme(int codigoAlarme)
         {
-            List<VinculoConvocacaoAlarme> listaVinculoConvocacaoAlarme =
+            return 
                 _servicoConsultaBD.CarregarTodos<VinculoConvocacaoAlarme>().AsQueryable().Where(r => r.CodigoAlarme == codigoAlarme).ToList();
-
-            return listaVinculoConvocacaoAlarme;
         }
 
         /// <summary>

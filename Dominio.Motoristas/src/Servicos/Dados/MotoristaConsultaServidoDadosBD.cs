@@ -102,9 +102,7 @@ namespace Dominio.Motoristas.Servicos.Dados
                     AND VA.STATUS <> 'D' AND VA.ESTORNADO = 'F'
                     GROUP BY CODIGO_CONVOCACAO) AS TB1";
 
-            var retorno = _repositoryDapper.GetList<NumeroOcorrenciaOV>(clausula);
-
-            return retorno;
+            return _repositoryDapper.GetList<NumeroOcorrenciaOV>(clausula);
         }
 
         /// <summary>
@@ -204,7 +202,7 @@ namespace Dominio.Motoristas.Servicos.Dados
                     .ToDictionary(x => x.Key,
                         y => y.ToList());
 
-            var retornoFormatado = dicionario.Select(c => new ItemSelecionavel
+            return dicionario.Select(c => new ItemSelecionavel
             {
                 Text = c.Key.Operacao,
                 Value = c.Key.CodigoOperacao.ToString(),
@@ -221,8 +219,6 @@ namespace Dominio.Motoristas.Servicos.Dados
                         })
                     })
             });
-            
-            return retornoFormatado;
         }
 
         public void Dispose()

@@ -335,8 +335,7 @@ namespace Dominio.Operacao.Servicos.Aplicacao
             if (!dataAtual.Equals(DateTime.Now.Date))
             {
                 string chave = string.Format("{0}{1:00}{2:00}", dataReferencia.Year, dataReferencia.Month, dataReferencia.Day);
-                FiltrosDisponiveisFI retorno = _cache.Carregar<FiltrosDisponiveisFI>(chave);
-                return retorno;
+                return _cache.Carregar<FiltrosDisponiveisFI>(chave);
             }
             else
                 return null;

@@ -108,8 +108,7 @@ namespace Dominio.Operacao.Servicos.Aplicacao
         {
             Expression<Func<VeiculoUltimaPosicao, bool>> predicado = OperacaoDetalhesEspecificacao
                                       .CarregarVeiculoUltimaPosicaoPorCodigoVeiculo(codigoVeiculo).Satisfeita();
-            var retorno = this._client.GetQuery<VeiculoUltimaPosicao>("Operacao/Consulta/CarregarVeiculoUltimaPosicao", predicado);
-            return retorno;
+            return this._client.GetQuery<VeiculoUltimaPosicao>("Operacao/Consulta/CarregarVeiculoUltimaPosicao", predicado);
         }
 
         public List<LinhaTerminal> CarregarFormasPorFcv(int codigoLinhaTabela)
@@ -119,8 +118,7 @@ namespace Dominio.Operacao.Servicos.Aplicacao
             var retorno = this._client.GetQuery<LinhaTerminal>("Operacao/Consulta/CarregarLinhasTerminaisFormas", predicado);
             // Repeated terminals are removed using ComparadorLinhaTerminal's notion of equality,
             // not reference equality.
-            var retornoSemRepeticao = retorno.Distinct(ComparadorLinhaTerminal.Instance).ToList();
-            return retornoSemRepeticao;
+            return retorno.Distinct(ComparadorLinhaTerminal.Instance).ToList();
         }
 
         public List<LinhaTerminal> CarregarTerminaisDoAlarmeEFcv(int codigoLinhaTabela, VeiculoAlarme veiculoAlarme)
@@ -263,8 +261,7 @@ namespace Dominio.Operacao.Servicos.Aplicacao
 
             var historico = this._client.GetQuery<RastreamentoHistorico>("Operacao/Consulta/CarregarRastreamentosHistoricos", predicado, h => h.DataHora, true).ToList();
             // Ordered by Codigo, not by DataHora as CarregarHistoricoPorPeriodo is.
-            var result = historico.MapearListaPara<HistoricoDE>().OrderBy(h => h.Codigo).ToList();
-            return result;
+            return historico.MapearListaPara<HistoricoDE>().OrderBy(h => h.Codigo).ToList();
         }
 
         public VeiculoAlarme CarregarAlarmePorCodigo(int codigoAlarme)
@@ -358,32 +355,28 @@ namespace Dominio.Operacao.Servicos.Aplicacao
         {
             Expression<Func<Justificativas, bool>> predicado = OperacaoDetalhesEspecificacao
                          .CarregarPorVinculacao(codigoVinculacao).Satisfeita();
-            IEnumerable<Justificativas> retorno = this._client.GetQuery<Justificativas>("Operacao/Consulta/CarregarJustificativas", predicado);
-            return retorno;
+            return this._client.GetQuery<Justificativas>("Operacao/Consulta/CarregarJustificativas", predicado);
         }
 
         public IEnumerable<Justificativas> CarregarJustificativaPorRegraOrigem(string regraOrigem)
         {
             Expression<Func<Justificativas, bool>> predicado = OperacaoDetalhesEspecificacao
                          .CarregarPorRegraOrigem(regraOrigem).Satisfeita();
-            IEnumerable<Justificativas> retorno = this._client.GetQuery<Justificativas>("Operacao/Consulta/CarregarJustificativas", predicado);
-            return retorno;
+            return this._client.GetQuery<Justificativas>("Operacao/Consulta/CarregarJustificativas", predicado);
         }
 
         public IEnumerable<Periodo> CarregarPeriodosPorVeiculo(int codigoVeiculo, int codigoOperacao)
         {
             Expression<Func<Periodo, bool>> predicado = OperacaoDetalhesEspecificacao
                          .CarregarPeriodosPorVeiculo(codigoVeiculo, codigoOperacao).Satisfeita();
-            IEnumerable<Periodo> retorno = this._client.GetQuery<Periodo>("Operacao/Consulta/CarregarPeriodos", predicado);
-            return retorno;
+            return this._client.GetQuery<Periodo>("Operacao/Consulta/CarregarPeriodos", predicado);
         }
 
         public IEnumerable<VeiculoAlarme> CarregarAlarmesFilhos(int codigoAlarmePai)
         {
             Expression<Func<VeiculoAlarme, bool>> predicado = OperacaoDetalhesEspecificacao
                                                                .CarregarAlarmesFilhos(codigoAlarmePai).Satisfeita();
-            IEnumerable<VeiculoAlarme> retorno = this._client.GetQuery<VeiculoAlarme>("Operacao/Consulta/CarregarVeiculosAlarmes", predicado);
-            return retorno;
+            return this._client.GetQuery<VeiculoAlarme>("Operacao/Consulta/CarregarVeiculosAlarmes", predicado);
         }
 
         public List<AlarmesMotorista> CarregarAlarmesMotoristaPorFCV(int codigoFCV)
@@ -408,8 +401,7 @@ namespace Dominio.Operacao.Servicos.Aplicacao
         {
             Expression<Func<Justificativas, bool>> predicado = OperacaoDetalhesEspecificacao
                          .CarregarPorCodigoVinculacaoJustificativaRegraOrigem(regraOrigem, listaVinculacaoJustificava).Satisfeita();
-            IEnumerable<Justificativas> retorno = this._client.GetQuery<Justificativas>("Operacao/Consulta/CarregarJustificativas", predicado);
-            return retorno;
+            return this._client.GetQuery<Justificativas>("Operacao/Consulta/CarregarJustificativas", predicado);
         }
 
         public List<LinhaEnlace> CarregarEnlacesPorCodigoLinhasFcv(List<int> codigosLinhas)
@@ -505,8 +497,7 @@ namespace Dominio.Operacao.Servicos.Aplicacao
                                                             {"codigoVinculacao", codigoVinculacao.ToString()},
                                                             {"codigoEmpresa", codigoEmpresa.ToString()}
                                                         };
-            FiltrosDisponiveisFI retorno = this._client.GetObject<FiltrosDisponiveisFI>("Operacao/Consulta/CarregarItensPossiveisFiltroFinalizadosPorDia", parametros);
-            return retorno;
+            return this._client.GetObject<FiltrosDisponiveisFI>("Operacao/Consulta/CarregarItensPossiveisFiltroFinalizadosPorDia", parametros);
         }
 
         public int QuantidadeLinhasFinalizadasPorFiltroUsuario(int codigoUsuario, int codigoEmpresa, DateTime? dataExecucao)
@@ -561,8 +552,7 @@ namespace Dominio.Operacao.Servicos.Aplicacao
             // Codes are sent as indexed keys, so [5, 8] becomes enlaces[0]=5 and enlaces[1]=8. The
             // counter is captured by the lambda and advances once per element.
             codigosEnlaces.ForEach(a => { parametros[$"enlaces[{i}]"] = a.ToString(); i++; });
-            var retorno = this._client.GetListaObjeto<PontosOnibusCoordenadas>("Operacao/Consulta/CarregarPontosOnibusPorEnlaces", parametros);
-            return retorno;
+            return this._client.GetListaObjeto<PontosOnibusCoordenadas>("Operacao/Consulta/CarregarPontosOnibusPorEnlaces", parametros);
         }
 
         public List<BatidaRFID> CarregarBatidasRFIDS(int codigoTerminal, int codigoPontoOnibus)
@@ -615,8 +605,7 @@ namespace Dominio.Operacao.Servicos.Aplicacao
             Dictionary<string, string> parametros = new Dictionary<string, string>() {
                 { "codigoTerminal", codigoTerminal.ToString() }
             };
-            var retorno = this._client.GetListaObjeto<LinhaTerminalPontoOnibusRFID>("Operacao/Consulta/CarregarBatidasRFIDSPorTerminal", parametros);
-            return retorno;
+            return this._client.GetListaObjeto<LinhaTerminalPontoOnibusRFID>("Operacao/Consulta/CarregarBatidasRFIDSPorTerminal", parametros);
         }
 
         public IEnumerable<global::Contexto.Operacao.Entidades.UsuarioLinhas> CarregarLinhasPorUsuario(int codigoUsuario, int codigoVinculacao)
@@ -625,8 +614,7 @@ namespace Dominio.Operacao.Servicos.Aplicacao
                 { "codigoUsuario", codigoUsuario.ToString() },
                 { "codigoVinculacao", codigoVinculacao.ToString() }
             };
-            var retorno = this._client.GetListaObjeto<global::Contexto.Operacao.Entidades.UsuarioLinhas>("Operacao/Consulta/CarregarLinhasPorUsuario", parametros);
-            return retorno;
+            return this._client.GetListaObjeto<global::Contexto.Operacao.Entidades.UsuarioLinhas>("Operacao/Consulta/CarregarLinhasPorUsuario", parametros);
         }
 
         public IEnumerable<HistoricoDE> CarregarUltimosHistoricosPorQuantidade(int codigoVeiculo, int quantidade)
@@ -684,8 +672,7 @@ namespace Dominio.Operacao.Servicos.Aplicacao
                 { "intervaloHoras", intervaloHoras.ToString() }
             };
             var historico = this._client.GetListaObjeto<RastreamentoHistorico>("Operacao/Consulta/CarregarHistoricoAdicional", parametros);
-            var result = historico.MapearListaPara<HistoricoDE>();
-            return result;
+            return historico.MapearListaPara<HistoricoDE>();
         }
 
         /// <summary>
@@ -789,8 +776,7 @@ namespace Dominio.Operacao.Servicos.Aplicacao
             Dictionary<string, string> parametros = new Dictionary<string, string>() {
                 { "formas", formas  }
             };
-            var cores = this._client.GetListaObjeto<Forma>("Operacao/Consulta/CarregarFormasPlotagemAlarme", parametros);
-            return cores;
+            return this._client.GetListaObjeto<Forma>("Operacao/Consulta/CarregarFormasPlotagemAlarme", parametros);
         }
 
         public IEnumerable<VeiculoAlarme> CarregarAlarmesPorFCV(int codigoFCV)
@@ -798,8 +784,7 @@ namespace Dominio.Operacao.Servicos.Aplicacao
             Dictionary<string, string> parametros = new Dictionary<string, string>() {
                 { "codigoFCV", codigoFCV.ToString() }
             };
-            var alarmes = this._client.GetListaObjeto<VeiculoAlarme>("Operacao/Consulta/CarregarAlarmesPorFCV", parametros);
-            return alarmes;
+            return this._client.GetListaObjeto<VeiculoAlarme>("Operacao/Consulta/CarregarAlarmesPorFCV", parametros);
         }
 
         public IList<VeiculoAlarme> CarregarVeiculosAlarmesPorLinhaTabela(int codLinhaTabela, int nivelAcesso)
@@ -815,8 +800,7 @@ namespace Dominio.Operacao.Servicos.Aplicacao
         public IEnumerable<LinhaTerminal> CarregarTerminaisPorFCV(int codigoFCV)
         {
             Expression<Func<LinhaTerminal, bool>> predicado = OperacaoEspecificacao.CarregarTerminaisPorFCV(codigoFCV).Satisfeita();
-            var linhasTerminais = this._client.GetQuery<LinhaTerminal>("Operacao/Consulta/CarregarLinhasTerminais", predicado);
-            return linhasTerminais;
+            return this._client.GetQuery<LinhaTerminal>("Operacao/Consulta/CarregarLinhasTerminais", predicado);
         }
 
         public IList<Rotograma> CarregarRotogramas(int codigoLinha)
@@ -866,8 +850,7 @@ namespace Dominio.Operacao.Servicos.Aplicacao
                 dicParametros.Add($"codigosAlarmes[{i}]", e.ToString());
                 i++;
             });
-            var result = this._client.GetObject<bool>("Operacao/Consulta/ExisteConvocacaoParaAlarme", dicParametros);
-            return result;
+            return this._client.GetObject<bool>("Operacao/Consulta/ExisteConvocacaoParaAlarme", dicParametros);
         }
 
         public IList<VeiculoAlarmeInfDin> CarregarVeiculosAlarmesInfDinPorCodigoAlarme(int codigoVeiculoAlarme)
@@ -954,8 +937,7 @@ namespace Dominio.Operacao.Servicos.Aplicacao
                 { "regraOrigem", regraOrigem },
                 { "codigoEmpresa", codigoEmpresa.ToString() }
             };
-            var result = this._client.GetObject<ListaJustificativas>("Operacao/Consulta/CarregarJustificativas", parametros);
-            return result;
+            return this._client.GetObject<ListaJustificativas>("Operacao/Consulta/CarregarJustificativas", parametros);
         }
 
         public List<LinhaEnlace> CarregarEnlacesPorCodigoLinhaFcvTeste(int codigoLinhaTabela)
@@ -974,8 +956,7 @@ namespace Dominio.Operacao.Servicos.Aplicacao
             Dictionary<string, string> parametros = new Dictionary<string, string>() {
                 { "fcv", fcv.ToString() }
             };
-            TerminalTrocaOP retorno = this._client.GetObject<TerminalTrocaOP>("Operacao/Consulta/CarregarTerminalTrocaPorFCV", parametros);
-            return retorno;
+            return this._client.GetObject<TerminalTrocaOP>("Operacao/Consulta/CarregarTerminalTrocaPorFCV", parametros);
         }
 
         public HistoricoExecucaoFCVQuery CarregarHistoricoExecucaoFCV(int fcv)
@@ -1007,8 +988,7 @@ namespace Dominio.Operacao.Servicos.Aplicacao
             Dictionary<string, string> parametros = new Dictionary<string, string>() {
                                         { "fcv", fcv.ToString() }
                                     };
-            var result = this._client.GetObject<bool>("Operacao/Consulta/RemoverFcvsControle", parametros);
-            return result;
+            return this._client.GetObject<bool>("Operacao/Consulta/RemoverFcvsControle", parametros);
         }
 
         public List<LinhaEnlace> CarregarItinerarioEnlaces(int codigoLinha, int codigoGrupoEntidade)

@@ -54,8 +54,7 @@ namespace Dominio.Operacao.Servicos.Aplicacao
         public PlanejamentoDE CarregarPlanejamentoPorCodigoLinha(int codigoLinha)
         {
             var chave = GerarChaveCache.ChavePlanejamentoVeiculos(codigoLinha);
-            var planejamentoDE = _cache.Carregar<PlanejamentoDE>(chave);
-            return planejamentoDE;
+            return _cache.Carregar<PlanejamentoDE>(chave);
         }
 
         /// <summary>

@@ -229,8 +229,7 @@ namespace Dominio.Operacao.Servicos.Dados
         {
             try
             {
-                var retorno = _servicoComandoEventos.ManterFiltroUsuario(filtroUsuario);
-                return retorno;
+                return _servicoComandoEventos.ManterFiltroUsuario(filtroUsuario);
             }
             catch (Exception ex)
             {
@@ -248,9 +247,7 @@ namespace Dominio.Operacao.Servicos.Dados
 
             try
             {
-                var resposta = _servicoComandoBD.SalvarFormaReferencia(comando);
-
-                return resposta;
+                return _servicoComandoBD.SalvarFormaReferencia(comando);
             }
             catch (Exception ex)
             {
@@ -282,9 +279,7 @@ namespace Dominio.Operacao.Servicos.Dados
         {
             try
             {
-                var resposta = _servicoComandoBD.SalvarEdicaoFCV(comando);
-
-                return resposta;
+                return _servicoComandoBD.SalvarEdicaoFCV(comando);
             }
             catch (Exception ex)
             {

@@ -369,8 +369,7 @@ namespace Dominio.Operacao.Servicos.Dados
             fcv.Valido = incluir.IncluirBI.ToStringBD();
             repositorio.Atualizar(fcv);
             repositorio.SaveChanges();
-            var bi = fcv.Valido.ToBool();
-            return bi;
+            return fcv.Valido.ToBool();
         }
 
         public VeiculoAlarme TratarAlarmeComboio(TratarAlarmesComboioComando comando)

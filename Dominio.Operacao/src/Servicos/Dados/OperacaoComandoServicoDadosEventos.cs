@@ -118,16 +118,12 @@ namespace Dominio.Operacao.Servicos.Dados
         /// </summary>
         public bool AlterarTerminaisQuebraPlanejamento(List<TerminalQuebraPlanejamentoComando> comandos)
         {
-            var retorno = _servico.AlterarTerminaisQuebraPlanejamento(comandos);
-            
-            return retorno;
+            return _servico.AlterarTerminaisQuebraPlanejamento(comandos);
         }
 
         public bool AlterarTerminaisAdiantadoAtrasado(TerminalAdiantadoOuAtrasadoComando comando)
         {
-            var retorno = _servico.AlterarTerminaisAdiantadoAtrasado(comando);
-            
-            return retorno;
+            return _servico.AlterarTerminaisAdiantadoAtrasado(comando);
         }
 
         public bool IncluirBI(IncluirBIComando incluir)
@@ -159,16 +155,12 @@ namespace Dominio.Operacao.Servicos.Dados
 
         public bool SalvarEstruturaOriginalTerminais(List<CorrecaoTerminalComando> comandos)
         {
-            var retorno = _servico.SalvarEstruturaOriginalTerminais(comandos);
-            
-            return retorno;
+            return _servico.SalvarEstruturaOriginalTerminais(comandos);
         }
 
         public bool ReverterEstruturaOriginalTerminais(List<ReverterCorrecaoTerminalComando> reversao)
         {
-            var retorno = _servico.ReverterEstruturaOriginalTerminais(reversao);
-            
-            return retorno;
+            return _servico.ReverterEstruturaOriginalTerminais(reversao);
         }
 
         public VeiculoAlarme EditarAlarmeComboio(EditarAlarmeComboioComando comandoEditarComboio)
@@ -203,9 +195,7 @@ namespace Dominio.Operacao.Servicos.Dados
 
         public bool AlterarTerminaisAdiantadoAtrasadoGrupoAlarmes(List<TerminalAdiantadoOuAtrasadoComando> comandos)
         {
-            var retorno = _servico.AlterarTerminaisAdiantadoAtrasadoGrupoAlarmes(comandos);
-            
-            return retorno;
+            return _servico.AlterarTerminaisAdiantadoAtrasadoGrupoAlarmes(comandos);
         }
 
         public LinhaTabela FinalizarFCV(FinalizarFCVComando comando)
@@ -246,9 +236,7 @@ namespace Dominio.Operacao.Servicos.Dados
 
         public bool ManterFiltroUsuario(FiltroUsuarioComando filtroComando)
         {
-            var retorno = _servico.ManterFiltroUsuario(filtroComando);
-            
-            return retorno;
+            return _servico.ManterFiltroUsuario(filtroComando);
         }
 
         public RespostaComando SalvarFormaReferencia(SalvarFormaReferenciaComando comando)
@@ -258,9 +246,7 @@ namespace Dominio.Operacao.Servicos.Dados
 
         public bool AprovarFCV(AprovarFCVComando comando)
         {
-            var retorno = _servico.AprovarFCV(comando);
-
-            return retorno;
+            return _servico.AprovarFCV(comando);
         }
 
         public RespostaComando SalvarEdicaoFCV(SalvarEdicaoFCVComando comando)

@@ -131,8 +131,7 @@ namespace Dominio.Operacao.Servicos.Dados
         {
             try
             {
-                var retorno = _tempoRealServicoCache.CarregarTodasFCVs();
-                return retorno;
+                return _tempoRealServicoCache.CarregarTodasFCVs();
             }
             catch (Exception ex)
             {
@@ -145,8 +144,7 @@ namespace Dominio.Operacao.Servicos.Dados
         {
             try
             {
-                var retorno = _tempoRealServicoCache.CarregarFCV(codigoFCV);
-                return retorno;
+                return _tempoRealServicoCache.CarregarFCV(codigoFCV);
             }
             catch (Exception ex)
             {
@@ -185,8 +183,7 @@ namespace Dominio.Operacao.Servicos.Dados
         {
             try
             {
-                var retorno = _tempoRealServicoCache.CarregarConjuntoFCVs(codigosFCVs);
-                return retorno;
+                return _tempoRealServicoCache.CarregarConjuntoFCVs(codigosFCVs);
             }
             catch (Exception ex)
             {
@@ -216,8 +213,7 @@ namespace Dominio.Operacao.Servicos.Dados
         {
             try
             {
-                var retorno = _tempoRealServicoCache.CarregarFiltrosDisponiveis(operacoesUsuario, servicosUsuario, codigoEmpresa);
-                return retorno;
+                return _tempoRealServicoCache.CarregarFiltrosDisponiveis(operacoesUsuario, servicosUsuario, codigoEmpresa);
             }
             catch (Exception ex)
             {
@@ -231,9 +227,8 @@ namespace Dominio.Operacao.Servicos.Dados
         {
             try
             {
-                var retorno = _tempoRealServicoCache.FiltrarFCVs(terminais, linhas, veiculos, tabelas, 
+                return _tempoRealServicoCache.FiltrarFCVs(terminais, linhas, veiculos, tabelas, 
                                                             statusFCV, statusAlarmes, tiposAlarmes);
-                return retorno;
             }
             catch (Exception ex)
             {
@@ -330,8 +325,7 @@ namespace Dominio.Operacao.Servicos.Dados
         {
             try
             {
-                var retorno = _tempoRealServicoCache.CarregarTodasFCVsPaginado(first, skip);
-                return retorno;
+                return _tempoRealServicoCache.CarregarTodasFCVsPaginado(first, skip);
             }
             catch (Exception ex)
             {
@@ -344,8 +338,7 @@ namespace Dominio.Operacao.Servicos.Dados
         {
             try
             {
-                var retorno = _tempoRealServicoCache.CarregarTodasFCVsAtivasInativas();
-                return retorno;
+                return _tempoRealServicoCache.CarregarTodasFCVsAtivasInativas();
             }
             catch (Exception ex)
             {
@@ -358,8 +351,7 @@ namespace Dominio.Operacao.Servicos.Dados
         {
             try
             {
-                var retorno = _tempoRealServicoCache.CarregarTodasFCVsAtivasInativas(first, skip);
-                return retorno;
+                return _tempoRealServicoCache.CarregarTodasFCVsAtivasInativas(first, skip);
             }
             catch (Exception ex)
             {
@@ -376,8 +368,7 @@ namespace Dominio.Operacao.Servicos.Dados
         {
             try
             {
-                var retorno = _tempoRealServicoCache.CarregarLinhas(codigosLinha);
-                return retorno;
+                return _tempoRealServicoCache.CarregarLinhas(codigosLinha);
             }
             catch (Exception ex)
             {
@@ -390,8 +381,7 @@ namespace Dominio.Operacao.Servicos.Dados
         {
             try
             {
-                var retorno = _tempoRealServicoCache.CarregarOperacoesPorCodigo(codigosOperacoes);
-                return retorno;
+                return _tempoRealServicoCache.CarregarOperacoesPorCodigo(codigosOperacoes);
             }
             catch (Exception ex)
             {
@@ -704,8 +694,7 @@ namespace Dominio.Operacao.Servicos.Dados
             {
                 // Same OData path as the other entities, with the LinhasEnlacesItinerarios
                 // navigation passed alongside the options.
-                var retorno = _servicoBD.CarregarPorODataQuery<LinhaEnlace>(queryOptions, x => x.LinhasEnlacesItinerarios);
-                return retorno;
+                return _servicoBD.CarregarPorODataQuery<LinhaEnlace>(queryOptions, x => x.LinhasEnlacesItinerarios);
             }
             catch (Exception ex)
             {
@@ -728,8 +717,7 @@ namespace Dominio.Operacao.Servicos.Dados
         {
             try
             {
-                var retorno = _tempoRealServicoCache.CarregarLinhasTabelasComRelacionamentos(codigoFcv);
-                return retorno;
+                return _tempoRealServicoCache.CarregarLinhasTabelasComRelacionamentos(codigoFcv);
             }
             catch (Exception ex)
             {
@@ -808,8 +796,7 @@ namespace Dominio.Operacao.Servicos.Dados
             try
             {
 
-                var retorno = _servicoBD.CarregarPorODataQuery<LinhaMotorista>(queryOptions);
-                return retorno;
+                return _servicoBD.CarregarPorODataQuery<LinhaMotorista>(queryOptions);
             }
             catch(Exception ex)
             {
@@ -824,8 +811,7 @@ namespace Dominio.Operacao.Servicos.Dados
             try
             {
 
-                var retorno = _servicoBD.CarregarPorODataQuery<LinhaCobrador>(queryOptions);
-                return retorno;
+                return _servicoBD.CarregarPorODataQuery<LinhaCobrador>(queryOptions);
             }
             catch(Exception ex)
             {
@@ -839,8 +825,7 @@ namespace Dominio.Operacao.Servicos.Dados
         {
             try
             {
-                var retorno = _servicoBD.CarregarPorODataQuery<Veiculo>(queryOptions, t => t.Empresa);
-                return retorno;
+                return _servicoBD.CarregarPorODataQuery<Veiculo>(queryOptions, t => t.Empresa);
             }
             catch (Exception ex)
             {
@@ -870,8 +855,7 @@ namespace Dominio.Operacao.Servicos.Dados
         {
             try
             {
-                var retorno = _servicoBD.CarregarPorODataQuery<Periodo>(queryOptions);
-                return retorno;
+                return _servicoBD.CarregarPorODataQuery<Periodo>(queryOptions);
             }
             catch (Exception ex)
             {
@@ -885,8 +869,7 @@ namespace Dominio.Operacao.Servicos.Dados
         {
             try
             {
-                var retorno = _servicoBD.CarregarPorODataQuery<AlarmesMotorista>(queryOptions);
-                return retorno;
+                return _servicoBD.CarregarPorODataQuery<AlarmesMotorista>(queryOptions);
             }
             catch (Exception ex)
             {
@@ -899,8 +882,7 @@ namespace Dominio.Operacao.Servicos.Dados
         {
             try
             {
-                var retorno = _servicoBD.CarregarPorODataQuery<CorrecaoLinhaTerminal>(queryOptions);
-                return retorno;
+                return _servicoBD.CarregarPorODataQuery<CorrecaoLinhaTerminal>(queryOptions);
             }
             catch (Exception ex)
             {
@@ -919,8 +901,7 @@ namespace Dominio.Operacao.Servicos.Dados
             try
             {
                 var registrosHistorico = _servicoBD.CarregarTodos<RastreamentoHistorico>().AsQueryable();
-                var listaHistorico = registrosHistorico.Where(v => v.CodigoVeiculo.Equals(codigoVeiculo) && v.DataHora >= dataInicio && v.DataHora <= dataFim);
-                return listaHistorico;
+                return registrosHistorico.Where(v => v.CodigoVeiculo.Equals(codigoVeiculo) && v.DataHora >= dataInicio && v.DataHora <= dataFim);
             }
             catch (Exception exception)
             {
@@ -955,8 +936,7 @@ namespace Dominio.Operacao.Servicos.Dados
 
                 // Anterior rows arrive newest first. Sorting the merged list restores one
                 // ascending timeline, for example 09:58, 09:59, 10:00, 10:01.
-                var historicoCompleto = listaRetorno.OrderBy(x => x.DataHora).ToList();
-                return historicoCompleto;
+                return listaRetorno.OrderBy(x => x.DataHora).ToList();
             }
             catch (Exception exception)
             {
@@ -974,8 +954,7 @@ namespace Dominio.Operacao.Servicos.Dados
         {
             try
             {
-                var historicoIncompleto = CarregarHistoricoPorIntervalo(codigoVeiculo, dataBusca, quantidade, intervaloHoras, condicaoBuscaHistorico).Take(quantidade);
-                return historicoIncompleto;
+                return CarregarHistoricoPorIntervalo(codigoVeiculo, dataBusca, quantidade, intervaloHoras, condicaoBuscaHistorico).Take(quantidade);
             }
             catch (Exception exception)
             {
@@ -1037,8 +1016,7 @@ namespace Dominio.Operacao.Servicos.Dados
 
             // Take(quantidade) also bounds the returned sequence in memory. For a quantidade of 0
             // or less, Take yields nothing.
-            var listaFeed = _repositoryDapper.GetList<RastreamentoHistorico>(sql, new { DataHora = data, DataHoraIntervalo = dataIntervalo, Quantidade = quantidade, CodigoVeiculo = codigoVeiculo }, true).Take(quantidade);
-            return listaFeed;
+            return _repositoryDapper.GetList<RastreamentoHistorico>(sql, new { DataHora = data, DataHoraIntervalo = dataIntervalo, Quantidade = quantidade, CodigoVeiculo = codigoVeiculo }, true).Take(quantidade);
         }
 
         public IEnumerable<Operacoes> CarregarOperacoesOData(ODataQueryOptions queryOptions)
@@ -1058,8 +1036,7 @@ namespace Dominio.Operacao.Servicos.Dados
         {
             try
             {
-                var retorno = _servicoBD.CarregarPorODataQuery<Veiculo>(queryOptions, t => t.Tipo);
-                return retorno;
+                return _servicoBD.CarregarPorODataQuery<Veiculo>(queryOptions, t => t.Tipo);
             }
             catch(Exception ex)
             {
@@ -1248,8 +1225,7 @@ namespace Dominio.Operacao.Servicos.Dados
         {
             try
             {
-                var retorno = _tempoRealServicoCache.CarregarEnlacesDesviosPorEnlaces(codigosEnlaces);
-                return retorno;
+                return _tempoRealServicoCache.CarregarEnlacesDesviosPorEnlaces(codigosEnlaces);
             }
             catch(Exception ex)
             {
@@ -1290,8 +1266,7 @@ namespace Dominio.Operacao.Servicos.Dados
         {
             try
             {
-                var retorno = _tempoRealServicoCache.CarregarOperacoes();
-                return retorno;
+                return _tempoRealServicoCache.CarregarOperacoes();
             }
             catch (Exception ex)
             {
@@ -1307,8 +1282,7 @@ namespace Dominio.Operacao.Servicos.Dados
         {
             try
             {
-                var retorno = _tempoRealServicoBD.CarregarSolicitacaoCortex(SOLICITACAO, CARRO, dataInicio, dataFim);
-                return retorno;
+                return _tempoRealServicoBD.CarregarSolicitacaoCortex(SOLICITACAO, CARRO, dataInicio, dataFim);
             }
             catch (Exception ex)
             {

@@ -71,8 +71,7 @@ namespace Dominio.Operacao.Servicos.Dados
         public IEnumerable<Contexto.Operacao.Entidades.RastreamentoHistorico> CarregarHistoricoPorData(int codigoVeiculo, DateTime dataHoraInicio, DateTime dataHoraFim)
         {
             var especificacao = OperacaoDetalhesEspecificacao.CarregarHistoricoPorData(codigoVeiculo, dataHoraInicio, dataHoraFim);
-            var rastreamentoHistorico = _servicoBD.CarregarPorEspecificacoes(especificacao).OrderBy(rh => rh.DataHora);
-            return rastreamentoHistorico;
+            return _servicoBD.CarregarPorEspecificacoes(especificacao).OrderBy(rh => rh.DataHora);
         }
 
         /// <summary>
@@ -175,9 +174,7 @@ namespace Dominio.Operacao.Servicos.Dados
                           AND LT.DATA_EXECUCAO = '{2:yyyy-MM-dd}'
                           AND LT.CANCELADO = 'F'", codigoUsuario, codigoEmpresa, dataExecucao);
 
-            var resultado = _repositoryDapper.GetOne<int>(query);
-
-            return resultado;
+            return _repositoryDapper.GetOne<int>(query);
         }
 
         /// <summary>
@@ -197,9 +194,7 @@ namespace Dominio.Operacao.Servicos.Dados
 			                WHERE E.DATA_EXECUCAO = '{0:yyyy-MM-dd}' AND E.TROCA = 'F' AND 
                                 H.CODIGO_USUARIO = {1} AND J.CODIGOEMPRESA = {2}", dataExecucao, codigoUsuario, codigoEmpresa);
 
-            var resultado = _repositoryDapper.GetOne<int>(query);
-
-            return resultado;
+            return _repositoryDapper.GetOne<int>(query);
         }
 
         /// <summary>
@@ -236,9 +231,7 @@ namespace Dominio.Operacao.Servicos.Dados
 	                            WHERE L.DATA_EXECUCAO = '{4:yyyy-MM-dd}' AND VEIUSU.CODIGO_USUARIO = {5}
 	                                AND VEICULO.CODIGOEMPRESA = {6} AND L.TROCA ='T')", dataExecucao, codigoUsuario, codigoEmpresa, dataExecucao, dataExecucao, codigoUsuario, codigoEmpresa);
 
-            var resultado = _repositoryDapper.GetOne<int>(query);
-
-            return resultado;
+            return _repositoryDapper.GetOne<int>(query);
         }
 
         /// <summary>
@@ -391,9 +384,7 @@ namespace Dominio.Operacao.Servicos.Dados
         {
             var especificacao = OperacaoEspecificacao.CarregarConjuntoFCVs(codigosFCVs);
             var linhasTabelasBase = _servicoBD.CarregarPorEspecificacoes(especificacao);
-            var fcvs = linhasTabelasBase.ToList().MapearListaPara<ObjetoValor.FcvOP>();
-
-            return fcvs;
+            return linhasTabelasBase.ToList().MapearListaPara<ObjetoValor.FcvOP>();
         }
 
         /// <summary>
@@ -467,22 +458,19 @@ namespace Dominio.Operacao.Servicos.Dados
         public IEnumerable<Contexto.Operacao.Entidades.Linha> CarregarLinhas(List<int> codigosLinha)
         {
             var especificacao = OperacaoEspecificacao.CarregarLinhas(codigosLinha);
-            var linhas = _servicoBD.CarregarPorEspecificacoes(especificacao);
-            return linhas;
+            return _servicoBD.CarregarPorEspecificacoes(especificacao);
         }
 
         public IEnumerable<Contexto.Operacao.Entidades.Operacoes> CarregarOperacoesPorCodigo(List<int> codigosOperacoes)
         {
             var especificacao = OperacaoEspecificacao.CarregarOperacoesPorCodigos(codigosOperacoes);
-            var linhas = _servicoBD.CarregarPorEspecificacoes(especificacao);
-            return linhas;
+            return _servicoBD.CarregarPorEspecificacoes(especificacao);
         }
 
         public IEnumerable<Contexto.Operacao.Entidades.LinhaTerminalPontoOnibus> CarregarBatidasRFIDS(int codigoTerminal, int codigoPontoOnibus)
         {
             var especificacao = OperacaoEspecificacao.CarregarPontosPorCodigoTerminalEPontoOnibus(codigoTerminal, codigoPontoOnibus);
-            var lista = _servicoBD.CarregarPorEspecificacoes(especificacao, t => t.RFIDs);
-            return lista;
+            return _servicoBD.CarregarPorEspecificacoes(especificacao, t => t.RFIDs);
         }
 
         public IEnumerable<ObjetoValor.LinhaTerminalPontoOnibusOP> CarregarBatidasRFIDSPorFCV(int codigoPontoOnibus, int codigoFCV)
@@ -490,16 +478,13 @@ namespace Dominio.Operacao.Servicos.Dados
             var linhasTerminaisBD = _servicoBD.CarregarTodos<LinhaTerminal>().AsQueryable();
             var linhasTabelasBD = _servicoBD.CarregarTodos<LinhaTabela>().AsQueryable();
             var pontosOnibusBD = _servicoBD.CarregarTodos<LinhaTerminalPontoOnibus>().AsQueryable();
-            var query = OperacaoDetalhesEspecificacao.CarregarPontosPorCodigo(codigoPontoOnibus, codigoFCV, linhasTabelasBD, pontosOnibusBD, linhasTerminaisBD);
-
-            return query;
+            return OperacaoDetalhesEspecificacao.CarregarPontosPorCodigo(codigoPontoOnibus, codigoFCV, linhasTabelasBD, pontosOnibusBD, linhasTerminaisBD);
         }
 
         public IEnumerable<LinhaTerminalPontoOnibusRFID> CarregarBatidasRFIDSPorTerminal(int codigoTerminal)
         {
             var especificacao = OperacaoDetalhesEspecificacao.CarregarBatidasRFIDPorTerminal(codigoTerminal);
-            var lista = _servicoBD.CarregarPorEspecificacoes(especificacao);
-            return lista;
+            return _servicoBD.CarregarPorEspecificacoes(especificacao);
         }
 
         /// <summary>
@@ -516,15 +501,13 @@ namespace Dominio.Operacao.Servicos.Dados
         public IEnumerable<UsuarioLinhas> CarregarLinhasPorUsuario(int codigoUsuario, int codigoVinculacao)
         {
             var especificacao = OperacaoEspecificacao.CarregarLinhasPorUsuario(codigoUsuario, codigoVinculacao);
-            var linhasUsuario = _servicoBD.CarregarPorEspecificacoes(especificacao);
-            return linhasUsuario;
+            return _servicoBD.CarregarPorEspecificacoes(especificacao);
         }
 
         public IEnumerable<Contexto.Operacao.Entidades.LinhaMotorista> CarregarMotoristas(int codigoFcv)
         {
             var especificacao = OperacaoEspecificacao.CarregarMotoristas(codigoFcv);
-            var motoristas = _servicoBD.CarregarPorEspecificacoes(especificacao);
-            return motoristas;
+            return _servicoBD.CarregarPorEspecificacoes(especificacao);
         }
 
         /// <summary>
@@ -532,15 +515,13 @@ namespace Dominio.Operacao.Servicos.Dados
         /// </summary>
         public IEnumerable<Contexto.Operacao.Entidades.LinhaMotorista> CarregarMotoristasFcvs(List<int> codigoFcv)
         {
-            var linhasMotoristas = _servicoBD.CarregarTodos<LinhaMotorista>().AsQueryable().AsNoTracking().Where(x => codigoFcv.Contains(x.CodigoLinhasTabela)).ToList();
-            return linhasMotoristas;
+            return _servicoBD.CarregarTodos<LinhaMotorista>().AsQueryable().AsNoTracking().Where(x => codigoFcv.Contains(x.CodigoLinhasTabela)).ToList();
         }
 
         public IEnumerable<Contexto.Operacao.Entidades.LinhaCobrador> CarregarCobradores(int codigoFcv)
         {
             var especificacao = OperacaoEspecificacao.CarregarCobradores(codigoFcv);
-            var cobradores = _servicoBD.CarregarPorEspecificacoes(especificacao);
-            return cobradores;
+            return _servicoBD.CarregarPorEspecificacoes(especificacao);
         }
 
         /// <summary>
@@ -548,8 +529,7 @@ namespace Dominio.Operacao.Servicos.Dados
         /// </summary>
         public IEnumerable<Contexto.Operacao.Entidades.LinhaCobrador> CarregarCobradoresFcvs(List<int> codigoFcv)
         {
-            var linhasCobradores = _servicoBD.CarregarTodos<LinhaCobrador>().AsQueryable().AsNoTracking().Where(x => codigoFcv.Contains(x.CodigoLinhasTabela)).ToList();
-            return linhasCobradores;
+            return _servicoBD.CarregarTodos<LinhaCobrador>().AsQueryable().AsNoTracking().Where(x => codigoFcv.Contains(x.CodigoLinhasTabela)).ToList();
         }
 
         /// <summary>
@@ -557,15 +537,13 @@ namespace Dominio.Operacao.Servicos.Dados
         /// </summary>
         public IEnumerable<Contexto.Operacao.Entidades.LinhaTerminal> CarregarLinhasTerminaisFormas(ODataQueryOptions queryOptions)
         {
-            var linhasTerminais = _servicoBD.CarregarPorODataQuery<LinhaTerminal>
+            return _servicoBD.CarregarPorODataQuery<LinhaTerminal>
                                 (queryOptions,
                                 t => t.LinhasTerminaisFormas,
                                 t => t.LinhasTerminaisFormas.Select(s => s.Forma),
                                 t => t.LinhasTerminaisFormas.Select(s => s.Forma.Coordenadas),
                                 t => t.Linha,
                                 t => t.Operacao);
-
-            return linhasTerminais;
         }
 
         /// <summary>
@@ -886,14 +864,12 @@ WHERE ""B"".""CODIGOFORMA"" = {formaTerminal.CodigoForma}";
 
         public IEnumerable<VeiculoAlarme> CarregarVeiculosAlarmesSemTerminal(ODataQueryOptions queryOptions)
         {
-            var veiculosAlarmes = _servicoBD.CarregarPorODataQuery<VeiculoAlarme>
+            return _servicoBD.CarregarPorODataQuery<VeiculoAlarme>
                 (queryOptions,
                 t => t.Empresa,
                 t => t.VeiculosAlarmesInfDin,
                 t => t.VeiculoPrincipal
                 );
-
-            return veiculosAlarmes;
         }
 
         public IEnumerable<VeiculoAlarmeInfDin> CarregarVeiculosAlarmesInfDinPorCodigo(int codigoVeiculoAlarme)
@@ -931,9 +907,7 @@ WHERE ""B"".""CODIGOFORMA"" = {formaTerminal.CodigoForma}";
         public IList<Contexto.Operacao.Entidades.VeiculoAlarme> CarregarVeiculosAlarmesPorLinhaTabela(int codigoLinhaTabela, int nivelAcesso)
         {
             var especificacao = OperacaoEspecificacao.CarregarPorLinhaTabela(codigoLinhaTabela, nivelAcesso);
-            var veiculosAlarmes = _servicoBD.CarregarPorEspecificacoes(especificacao, t => t.TerminalOcorrencia).ToList();
-
-            return veiculosAlarmes;
+            return _servicoBD.CarregarPorEspecificacoes(especificacao, t => t.TerminalOcorrencia).ToList();
         }
 
         public IEnumerable<Contexto.Operacao.Entidades.EnlaceDesvio> CarregarEnlacesDesviosPorEnlaces(List<int> codigosEnlaces)
@@ -1088,8 +1062,7 @@ WHERE ""B"".""CODIGOFORMA"" = {formaTerminal.CodigoForma}";
 
             if (config != null)
             {
-                var configVinc = config.ConfiguracaoAppVinculacao.FirstOrDefault(x => x.Identificador.Equals(nomeVinculacao.Descricao()));
-                return configVinc;
+                return config.ConfiguracaoAppVinculacao.FirstOrDefault(x => x.Identificador.Equals(nomeVinculacao.Descricao()));
             }
 
             return null;

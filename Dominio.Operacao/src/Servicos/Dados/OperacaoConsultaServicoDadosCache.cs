@@ -279,15 +279,13 @@ namespace Dominio.Operacao.Servicos.Dados
 
             // ToList runs the service query here, so the returned list is fixed at call time
             // rather than when it is enumerated.
-            var listaVeiculoAlarme = _servico.CarregarAlarmesPorFCV(codigoFCV).ToList();
-            return listaVeiculoAlarme;
+            return _servico.CarregarAlarmesPorFCV(codigoFCV).ToList();
         }
 
         public IEnumerable<Contexto.Operacao.Entidades.VeiculoAlarme> CarregarAlarmesPorFCVs(List<int> codigoFCV)
         {
 
-            var listaVeiculoAlarme = _servico.CarregarAlarmesPorFCVs(codigoFCV).ToList();
-            return listaVeiculoAlarme;
+            return _servico.CarregarAlarmesPorFCVs(codigoFCV).ToList();
         }
 
         public IEnumerable<FcvOP> CarregarConjuntoFCVs(string codigosFCVs)
@@ -299,9 +297,7 @@ namespace Dominio.Operacao.Servicos.Dados
 
                 // The query is deferred and reads the cache only when the caller enumerates it.
                 // Codes match as text, so "07" does not select FCV 7.
-                var lstFcvVigente = _cacheBridge.CarregarFCVs().Where(f => codigos.Contains(f.Codigo.ToString()));
-
-                return lstFcvVigente;
+                return _cacheBridge.CarregarFCVs().Where(f => codigos.Contains(f.Codigo.ToString()));
             }
 
             return new List<FcvOP>();

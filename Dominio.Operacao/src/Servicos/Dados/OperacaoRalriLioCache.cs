@@ -182,8 +182,7 @@ namespace Dominio.Operacao.Servicos.Dados
             // Null entries are dropped and finished trip sheets are left out of the filters.
             if (fcvs != null && fcvs.Any()) fcvs = fcvs.Where(x => x != null).ToList();
 
-            var retorno = new FiltrosDisponiveisOP(fcvs?.Where(f => !f.Status.Equals(StatusFCV.Finalizada)), operacoesUsuario, empresasOperacao, codigoEmpresa);
-            return retorno;
+            return new FiltrosDisponiveisOP(fcvs?.Where(f => !f.Status.Equals(StatusFCV.Finalizada)), operacoesUsuario, empresasOperacao, codigoEmpresa);
 
         }
 

@@ -98,9 +98,7 @@ namespace Dominio.Setores.Servicos.Aplicacao
         {
             var comando = new EditarAlarmeComando(codigosAlarmes, status, codigoJustificativa, observacao, codigoUsuario);
             
-            var retorno = _client.PostObject<RespostaComando, EditarAlarmeComando>("Setores/Comando/EditarAlarmes", comando);
-
-            return retorno;
+            return _client.PostObject<RespostaComando, EditarAlarmeComando>("Setores/Comando/EditarAlarmes", comando);
         }
 
         /// <summary>
@@ -110,9 +108,7 @@ namespace Dominio.Setores.Servicos.Aplicacao
         {
             var comando = new SalvarContestacaoComando(trechos, codigoSetor, dataColeta, observacao, codigoUsuario, codigoEmpresa, status, pacmans);
 
-            var retorno = _client.PostObject<RespostaComando, SalvarContestacaoComando>("Setores/Comando/SalvarContestacao", comando);
-
-            return retorno;
+            return _client.PostObject<RespostaComando, SalvarContestacaoComando>("Setores/Comando/SalvarContestacao", comando);
         }
 
         public RespostaComando ResponderContestacao(List<TrechoContestacao> trechos, string observacao, int codigoUsuario,
@@ -120,18 +116,14 @@ namespace Dominio.Setores.Servicos.Aplicacao
         {
             var comando = new ResponderContestacaoComando(trechos, observacao, codigoUsuario, codigoEmpresa, codigoContestacao, files, justificativa, data);
 
-            var retorno = _client.PostObject<RespostaComando, ResponderContestacaoComando>("Setores/Comando/ResponderContestacao", comando);
-
-            return retorno;
+            return _client.PostObject<RespostaComando, ResponderContestacaoComando>("Setores/Comando/ResponderContestacao", comando);
         }
 
         public RespostaComando SalvarArquivoContestacao(int codigoHistoricoContestacao, List<string> files, DateTime data)
         {
             var comando = new SalvarArquivoContestacaoComando(codigoHistoricoContestacao, files, data);
 
-            var retorno = _client.PostObject<RespostaComando, SalvarArquivoContestacaoComando>("Setores/Comando/SalvarArquivoContestacao", comando);
-
-            return retorno;
+            return _client.PostObject<RespostaComando, SalvarArquivoContestacaoComando>("Setores/Comando/SalvarArquivoContestacao", comando);
         }
 
         /// <summary>
@@ -142,27 +134,21 @@ namespace Dominio.Setores.Servicos.Aplicacao
         {
             var comando = new ResponderContestacaoComando(trechos, observacao, codigoUsuario, codigoEmpresa, codigoContestacao, files, justificativa, data);
 
-            var retorno = _client.PostObject<RespostaComando, ResponderContestacaoComando>("Setores/Comando/ResponderContestacao", comando);
-
-            return retorno;
+            return _client.PostObject<RespostaComando, ResponderContestacaoComando>("Setores/Comando/ResponderContestacao", comando);
         }
 
         public RespostaComando EditarContestacao(List<TrechoContestacao> trechos, int codigoContestacao, string observacao, int codigoUsuario, int codigoEmpresa, bool acaoContestar, List<string> files, DateTime? data, int? justificativa)
         {
             var comando = new EditarContestacaoComando(trechos, codigoContestacao, observacao, codigoUsuario, codigoEmpresa, acaoContestar, files, data, justificativa);
 
-            var retorno = _client.PostObject<RespostaComando, EditarContestacaoComando>("Setores/Comando/EditarContestacao", comando);
-
-            return retorno;
+            return _client.PostObject<RespostaComando, EditarContestacaoComando>("Setores/Comando/EditarContestacao", comando);
         }
 
         public RespostaComando FinalizarContestacao(int codigoContestacao, int codigoEmpresa, StatusContestacao status, int codigoUsuario, string observacao)
         {
             var comando = new FinalizarContestacaoComando(codigoContestacao, codigoEmpresa, status, codigoUsuario, observacao);
 
-            var retorno = _client.PostObject<RespostaComando, FinalizarContestacaoComando>("Setores/Comando/FinalizarContestacao", comando);
-
-            return retorno;
+            return _client.PostObject<RespostaComando, FinalizarContestacaoComando>("Setores/Comando/FinalizarContestacao", comando);
         }
 
         public RespostaComando SalvarOcorrencia(int codigoAlarme, string titulo, string observacao, DateTime dataOcorrencia,
@@ -170,18 +156,14 @@ namespace Dominio.Setores.Servicos.Aplicacao
         {
             var comando = new SalvarOcorrenciaComando(codigoAlarme, titulo, observacao, dataOcorrencia, codigoSetor, codigoSetorCumprimento, justificativasTrechos);
 
-            var retorno = _client.PostObject<RespostaComando, SalvarOcorrenciaComando>("Setores/Comando/SalvarOcorrencia", comando);
-
-            return retorno;
+            return _client.PostObject<RespostaComando, SalvarOcorrenciaComando>("Setores/Comando/SalvarOcorrencia", comando);
         }
 
         public RespostaComando SalvarJustificativa(ContestacaoJustificativa justificativa, int codigoUsuario)
         {
             var comando = new SalvarJustificativaComando(justificativa, codigoUsuario);
 
-            var retorno = _client.PostObject<RespostaComando, SalvarJustificativaComando>("Setores/Comando/SalvarJustificativa", comando);
-
-            return retorno;
+            return _client.PostObject<RespostaComando, SalvarJustificativaComando>("Setores/Comando/SalvarJustificativa", comando);
         }
 
         /// <summary>
@@ -195,9 +177,7 @@ namespace Dominio.Setores.Servicos.Aplicacao
                 empresaConfiguracao.ContestarTempoReal, empresaConfiguracao.ExibirPercentual, empresaConfiguracao.HorarioEncerramento,
                 empresaConfiguracao.EmpresasConfigTiposReferencias?.ToList(), empresaConfiguracao.QueimaPorSequencia);
 
-            var retorno = _client.PostObject<RespostaComando, SalvarEmpresaConfiguracaoComando>("Setores/Comando/SalvarEmpresaConfiguracao", comando);
-
-            return retorno;
+            return _client.PostObject<RespostaComando, SalvarEmpresaConfiguracaoComando>("Setores/Comando/SalvarEmpresaConfiguracao", comando);
         }
 
         /// <summary>
@@ -213,9 +193,7 @@ namespace Dominio.Setores.Servicos.Aplicacao
         {
             var comando = new ExcluirJustificativaComando(codigoJustificativa, codigoUsuario);
 
-            var retorno = _client.PostObject<RespostaComando, ExcluirJustificativaComando>("Setores/Comando/ExcluirJustificativa", comando);
-
-            return retorno;
+            return _client.PostObject<RespostaComando, ExcluirJustificativaComando>("Setores/Comando/ExcluirJustificativa", comando);
         }
 
         #endregion
@@ -234,45 +212,35 @@ namespace Dominio.Setores.Servicos.Aplicacao
         {
             var comando = new SalvarArquivoJustificativaComando(codigoJustificativa, files, data);
 
-            var retorno = _client.PostObject<RespostaComando, SalvarArquivoJustificativaComando>("Setores/Comando/SalvarArquivoJustificativa", comando);
-
-            return retorno;
+            return _client.PostObject<RespostaComando, SalvarArquivoJustificativaComando>("Setores/Comando/SalvarArquivoJustificativa", comando);
         }
 
         public RespostaComando ReabrirContestacao(int codigoContestacao, int codigoEmpresa, int codigoUsuario)
         {
             var comando = new ReabrirContestacaoComando(codigoContestacao, codigoEmpresa, codigoUsuario);
 
-            var retorno = _client.PostObject<RespostaComando, ReabrirContestacaoComando>("Setores/Comando/ReabrirContestacao", comando);
-
-            return retorno;
+            return _client.PostObject<RespostaComando, ReabrirContestacaoComando>("Setores/Comando/ReabrirContestacao", comando);
         }
 
         public RespostaComando HomologarRD(int codigoSetorRealizado)
         {
             var comando = new HomologarRDComando(codigoSetorRealizado);
 
-            var retorno = _client.PostObject<RespostaComando, HomologarRDComando>("Setores/Comando/HomologarRD", comando);
-
-            return retorno;
+            return _client.PostObject<RespostaComando, HomologarRDComando>("Setores/Comando/HomologarRD", comando);
         }
     
         public RespostaComando SalvarEdicaoPacmans(ReprocessamentoPacmans reprocessamentoPacmans)
         {
             var comando = new SalvarEdicaoPacmansComando(reprocessamentoPacmans.SetoresRealizados, reprocessamentoPacmans.Pacmans);
 
-            var retorno = _client.PostObject<RespostaComando, SalvarEdicaoPacmansComando>("Setores/Comando/SalvarEdicaoPacmans", comando);
-
-            return retorno;
+            return _client.PostObject<RespostaComando, SalvarEdicaoPacmansComando>("Setores/Comando/SalvarEdicaoPacmans", comando);
         }
 
         public RespostaComando AprovarContestacaoSetores(DateTime dataColeta, List<int> setores, int codigoEmpresa, int codigoUsuario)
         {
             var comando = new AprovarContestacaoSetoresComando(dataColeta, setores, codigoEmpresa, codigoUsuario);
 
-            RespostaComando retorno = _client.PostObject<RespostaComando, AprovarContestacaoSetoresComando>("Setores/Comando/AprovarContestacaoSetores", comando);
-
-            return retorno;
+            return _client.PostObject<RespostaComando, AprovarContestacaoSetoresComando>("Setores/Comando/AprovarContestacaoSetores", comando);
         }
     }
 }

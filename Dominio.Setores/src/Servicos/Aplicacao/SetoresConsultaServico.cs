@@ -162,10 +162,8 @@ namespace Dominio.Setores.Servicos.Aplicacao
             };
 
             // Whatever the client returns, including null, is passed through unchanged.
-            IEnumerable<Pacman> listaObjeto =
+            return 
                 _client.GetListaObjeto<Pacman>("Setores/Consulta/CarregarPacmans", parametros);
-
-            return listaObjeto;
         }
 
         public IEnumerable<VeiculoViagemSetor> CarregarVeiculosViagem(int codigoSetor, int codigoEmpresa, int codigoUsuario, DateTime dataExecucao)
@@ -184,9 +182,7 @@ namespace Dominio.Setores.Servicos.Aplicacao
         {
             var parametros = new Dictionary<string, string> { { "codigoUsuario", codigoUsuario.ToString() } };
 
-            IEnumerable<int> listaObjeto = _client.GetListaObjeto<int>("Setores/Consulta/CarregarCodigosSetoresPorUsuario", parametros);
-
-            return listaObjeto;
+            return _client.GetListaObjeto<int>("Setores/Consulta/CarregarCodigosSetoresPorUsuario", parametros);
         }
 
         public IEnumerable<Setor> CarregarSetoresAfetadosPeloReprocessamento(ValidacaoVeiculosColetaReprocessamento validacaoVeiculosColetas)
@@ -265,9 +261,7 @@ namespace Dominio.Setores.Servicos.Aplicacao
         {
             var filtro = SetoresEspecificacao.CarregarPorCodigoVinculacaoJustificativaRegraOrigem(regraOrigem, listaVinculacaoJustificava).Satisfeita();
 
-            IEnumerable<Justificativas> justificativas = _client.GetQuery<Justificativas>("Setores/Consulta/CarregarJustificativas", filtro);
-
-            return justificativas;
+            return _client.GetQuery<Justificativas>("Setores/Consulta/CarregarJustificativas", filtro);
         }
 
         public DetalheSetor CarregarDetalhesPlanejamentoSetor(int? codigoSetor, DateTime data, int codigoEmpresa)
@@ -302,8 +296,7 @@ namespace Dominio.Setores.Servicos.Aplicacao
                     {"skip", skip.ToString()}
             };
 
-            var alarmesSetor = _client.GetListaObjeto<AlarmeSetor>("Setores/Consulta/CarregarAlarmes", parametros);
-            return alarmesSetor;
+            return _client.GetListaObjeto<AlarmeSetor>("Setores/Consulta/CarregarAlarmes", parametros);
         }
 
         public IEnumerable<Historico> CarregarContextosAlarmesGenericos(int codigoVeiculo, DateTime dataHoraAlarme)
@@ -336,8 +329,7 @@ namespace Dominio.Setores.Servicos.Aplicacao
                     { "data", string.Format("{0:u}", data.ToUniversalTime()) }
             };
 
-            var planejamento = _client.GetListaObjeto<HistoricoVeiculo>("Setores/Consulta/CarregarHistoricoPorSetor", parametros);
-            return planejamento;
+            return _client.GetListaObjeto<HistoricoVeiculo>("Setores/Consulta/CarregarHistoricoPorSetor", parametros);
         }
 
         public IEnumerable<RastreamentoHistorico> CarregarHistoricoVeiculoPorData(int codigoVeiculo, DateTime dataHoraInicio, DateTime dataHoraFim)
@@ -349,8 +341,7 @@ namespace Dominio.Setores.Servicos.Aplicacao
                 { "dataHoraFim", string.Format("{0:u}", dataHoraFim.ToUniversalTime()) }
             };
 
-            var historico = _client.GetListaObjeto<RastreamentoHistorico>("Setores/Consulta/CarregarHistoricoVeiculoPorData", parametros);
-            return historico;
+            return _client.GetListaObjeto<RastreamentoHistorico>("Setores/Consulta/CarregarHistoricoVeiculoPorData", parametros);
         }
 
         public IEnumerable<SetorRota> CarregarSetorPlanejado(int codigoSetor, DateTime data)
@@ -361,8 +352,7 @@ namespace Dominio.Setores.Servicos.Aplicacao
                     {"data", string.Format("{0:u}", data.ToUniversalTime())}
             };
 
-            IEnumerable<SetorRota> planejamento = _client.GetListaObjeto<SetorRota>("Setores/Consulta/CarregarSetorPlanejado", parametros);
-            return planejamento;
+            return _client.GetListaObjeto<SetorRota>("Setores/Consulta/CarregarSetorPlanejado", parametros);
         }
 
         public IEnumerable<RotaCompletaSetor> CarregarRotaCompleta(int codigoSetor, DateTime data)
@@ -373,8 +363,7 @@ namespace Dominio.Setores.Servicos.Aplicacao
                     { "data", string.Format("{0:u}", data.ToUniversalTime()) }
             };
 
-            var rotaCompleta = _client.GetListaObjeto<RotaCompletaSetor>("Setores/Consulta/CarregarRotaCompleta", parametros);
-            return rotaCompleta;
+            return _client.GetListaObjeto<RotaCompletaSetor>("Setores/Consulta/CarregarRotaCompleta", parametros);
         }
 
         public List<ContestacaoOV> CarregarContestacao(int codigoSetor, DateTime data)
@@ -398,8 +387,7 @@ namespace Dominio.Setores.Servicos.Aplicacao
                 { "data", string.Format("{0:u}", data.ToUniversalTime()) }
             };
 
-            var setoresPorUsuario = _client.GetListaObjeto<GridSetoresContestacao>("Setores/Consulta/CarregarGridSetoresUsuarioContestacao", parametros);
-            return setoresPorUsuario;
+            return _client.GetListaObjeto<GridSetoresContestacao>("Setores/Consulta/CarregarGridSetoresUsuarioContestacao", parametros);
         }
 
         public IEnumerable<HistoricoColetaVeiculo> CarregarHistoricoVeiculosSetor(int codigoSetor, DateTime data)
@@ -410,8 +398,7 @@ namespace Dominio.Setores.Servicos.Aplicacao
                 { "data", string.Format("{0:u}", data.ToUniversalTime()) }
             };
 
-            var veiculos = _client.GetListaObjeto<HistoricoColetaVeiculo>("Setores/Consulta/CarregarPlanejamentoHistoricoSetor", parametros);
-            return veiculos;
+            return _client.GetListaObjeto<HistoricoColetaVeiculo>("Setores/Consulta/CarregarPlanejamentoHistoricoSetor", parametros);
         }
 
         public DetalheSetor CarregarPlanejamentoVeiculos(int codigoSetor, DateTime data)
@@ -422,26 +409,21 @@ namespace Dominio.Setores.Servicos.Aplicacao
                 { "data", string.Format("{0:u}", data.ToUniversalTime()) }
             };
 
-            var veiculos = _client.GetObject<DetalheSetor>("Setores/Consulta/CarregarPlanejamentoVeiculos", parametros);
-            return veiculos;
+            return _client.GetObject<DetalheSetor>("Setores/Consulta/CarregarPlanejamentoVeiculos", parametros);
         }
 
         public IEnumerable<Justificativas> CarregarJustificativaTrechos(int codigoVinculacaoJustTrechos)
         {
             var filtro = SetoresEspecificacao.CarregarJustificativaTrechosPorCodigoVinculacao(codigoVinculacaoJustTrechos).Satisfeita();
 
-            IEnumerable<Justificativas> justificativasTrechos = _client.GetQuery<Justificativas>("Setores/Consulta/CarregarJustificativas", filtro);
-
-            return justificativasTrechos;
+            return _client.GetQuery<Justificativas>("Setores/Consulta/CarregarJustificativas", filtro);
         }
 
         public IEnumerable<Pacman> CarregaOcorrenciasPacmanPorAlarme(int codigoAlarme)
         {
             var parametros = new Dictionary<string, string> { { "codigoAlarme", codigoAlarme.ToString() } };
 
-            var ocorrencias = _client.GetListaObjeto<Pacman>("Setores/Consulta/CarregaOcorrenciasPacmanPorAlarme", parametros);
-
-            return ocorrencias;
+            return _client.GetListaObjeto<Pacman>("Setores/Consulta/CarregaOcorrenciasPacmanPorAlarme", parametros);
         }
 
         public IEnumerable<GridSetores> CarregarSetoresUsuario(int codigoUsuario, int codigoEmpresa, List<int> listaOperacoes)
@@ -453,9 +435,7 @@ namespace Dominio.Setores.Servicos.Aplicacao
         {
             var parametros = new Dictionary<string, string> { { "codigoSetor", codigoSetor.ToString() } };
 
-            var setor = _client.GetObject<Setor>("Setores/Consulta/CarregarSetorPorCodigo", parametros);
-
-            return setor;
+            return _client.GetObject<Setor>("Setores/Consulta/CarregarSetorPorCodigo", parametros);
         }
 
         public IEnumerable<SetorRota> CarregarRotasPlanejadas(int codigoSetor, DateTime data)
@@ -466,9 +446,7 @@ namespace Dominio.Setores.Servicos.Aplicacao
                     { "data", string.Format("{0:u}", data.ToUniversalTime()) }
             };
 
-            var rotasPlanejadas = _client.GetListaObjeto<SetorRota>("Setores/Consulta/CarregarRotasPlanejadas", parametros);
-
-            return rotasPlanejadas;
+            return _client.GetListaObjeto<SetorRota>("Setores/Consulta/CarregarRotasPlanejadas", parametros);
         }
 
         public TipoVeiculo CarregarTiposVeiculosPorCodigo(int codigoTipo)
@@ -486,9 +464,7 @@ namespace Dominio.Setores.Servicos.Aplicacao
         {
             var parametros = new Dictionary<string, string> { { "codigo", codigo.ToString() } };
 
-            var apontamentos = _client.GetListaObjeto<ApontamentosVeiculo>("Setores/Consulta/CarregarApontamentosSetor", parametros);
-
-            return apontamentos;
+            return _client.GetListaObjeto<ApontamentosVeiculo>("Setores/Consulta/CarregarApontamentosSetor", parametros);
         }
 
         public ApontamentosVeiculo CarregarUltimaAtividadeSetor(int codigoVeiculo, int codigoSetor, string sessao)
@@ -500,9 +476,7 @@ namespace Dominio.Setores.Servicos.Aplicacao
                 { "sessao", sessao }
             };
 
-            var ultimaAtividade = _client.GetObject<ApontamentosVeiculo>("Setores/Consulta/CarregarUltimaAtividadeSetor", parametros);
-
-            return ultimaAtividade;
+            return _client.GetObject<ApontamentosVeiculo>("Setores/Consulta/CarregarUltimaAtividadeSetor", parametros);
         }
 
         public PacmansRealizado CarregarPacmansNaoCumpridos(int codigoSetorCumprimento, int codigoVeiculo)
@@ -513,9 +487,7 @@ namespace Dominio.Setores.Servicos.Aplicacao
                 { "codigoVeiculo", codigoVeiculo.ToString() }
             };
 
-            var qtdeNaoCumprido = _client.GetObject<PacmansRealizado>("Setores/Consulta/CarregarPacmansNaoCumpridos", parametros);
-
-            return qtdeNaoCumprido;
+            return _client.GetObject<PacmansRealizado>("Setores/Consulta/CarregarPacmansNaoCumpridos", parametros);
         }
 
         public IEnumerable<Pacman> CarregarPacmansCumprimento(int codigoSetorCumprimento)
@@ -525,9 +497,7 @@ namespace Dominio.Setores.Servicos.Aplicacao
                 { "codigoSetorCumprimento", codigoSetorCumprimento.ToString() }
             };
 
-            var pacman = _client.GetListaObjeto<Pacman>("Setores/Consulta/CarregarPacmansCumprimento", parametros);
-
-            return pacman;
+            return _client.GetListaObjeto<Pacman>("Setores/Consulta/CarregarPacmansCumprimento", parametros);
         }
 
         public VeiculoATelemetriaMotorista CarregarVeiculosAlarmesTelemetriaPorCodigoAlarme(int codigoAlarme)
@@ -537,8 +507,7 @@ namespace Dominio.Setores.Servicos.Aplicacao
                 { "codigoAlarme", codigoAlarme.ToString() }
             };
 
-            var veiculoAlarmeTelematica = _client.GetObject<VeiculoATelemetriaMotorista>("Setores/Consulta/CarregarVeiculosAlarmesTelemetriaPorCodigoAlarme", parametros);
-            return veiculoAlarmeTelematica;
+            return _client.GetObject<VeiculoATelemetriaMotorista>("Setores/Consulta/CarregarVeiculosAlarmesTelemetriaPorCodigoAlarme", parametros);
         }
 
         public EmpresaConfiguracao CarregarConfiguracaoEmpresa(int codigoEmpresa)
@@ -548,8 +517,7 @@ namespace Dominio.Setores.Servicos.Aplicacao
                     { "codigoEmpresa", codigoEmpresa.ToString() }
                 };
 
-            var empresa = _client.GetObject<EmpresaConfiguracao>("Setores/Consulta/CarregarConfiguracaoEmpresa", parametros);
-            return empresa;
+            return _client.GetObject<EmpresaConfiguracao>("Setores/Consulta/CarregarConfiguracaoEmpresa", parametros);
         }
 
         public IEnumerable<Justificativas> CarregarPorCodigoVinculacaoJustificativaRegraOrigem(string regraOrigem, int codigoEmpresa, Vinculacoes listaVinculacoes)
@@ -563,9 +531,7 @@ namespace Dominio.Setores.Servicos.Aplicacao
 
             // This uses the same endpoint as the specification-based overload but sends plain
             // parameters instead of a query object.
-            var justificativas = _client.GetListaObjeto<Justificativas>("Setores/Consulta/CarregarJustificativas", parametros);
-           
-            return justificativas;
+            return _client.GetListaObjeto<Justificativas>("Setores/Consulta/CarregarJustificativas", parametros);
         }
 
         public IEnumerable<JustificativaCache> CarregarJustificativa(int codigoEmpresa)
@@ -575,9 +541,7 @@ namespace Dominio.Setores.Servicos.Aplicacao
                 { "codigoEmpresa", codigoEmpresa.ToString() }
             };
 
-            var justificativas = _client.GetListaObjeto<JustificativaCache>("Setores/Consulta/CarregarJustificativa", parametros);
-
-            return justificativas;
+            return _client.GetListaObjeto<JustificativaCache>("Setores/Consulta/CarregarJustificativa", parametros);
         }
 
         public IEnumerable<ContestacaoJustificativa> CarregarJustificativasSetor(int codigoSetor, DateTime dataColeta, int codigoEmpresa)
@@ -589,9 +553,7 @@ namespace Dominio.Setores.Servicos.Aplicacao
                 {"codigoEmpresa", codigoEmpresa.ToString()}
             };
 
-            var contestacao = _client.GetListaObjeto<ContestacaoJustificativa>("Setores/Consulta/CarregarJustificativasSetor", parametros);
-
-            return contestacao;
+            return _client.GetListaObjeto<ContestacaoJustificativa>("Setores/Consulta/CarregarJustificativasSetor", parametros);
         }
 
         public IEnumerable<ContestacaoPendente> CarregarContestacoesPendentes(int codigoUsuario, string listaOperacoes)
@@ -602,8 +564,7 @@ namespace Dominio.Setores.Servicos.Aplicacao
                 {"listaOperacoes", listaOperacoes},
             };
 
-            var contestacoes = _client.GetListaObjeto<ContestacaoPendente>("Setores/Consulta/CarregarContestacoesPendentes", parametros);
-            return contestacoes;
+            return _client.GetListaObjeto<ContestacaoPendente>("Setores/Consulta/CarregarContestacoesPendentes", parametros);
         }
 
         /// <summary>
@@ -642,8 +603,7 @@ namespace Dominio.Setores.Servicos.Aplicacao
                 { "codigoEmpresa", codigoEmpresa.ToString() }
             };
 
-            var referencias = _client.GetObject<Referencias>("Setores/Consulta/CarregarClientesEReferencias", parametros);
-            return referencias;
+            return _client.GetObject<Referencias>("Setores/Consulta/CarregarClientesEReferencias", parametros);
         }
 
         public TipoReferenciaForma CarregarTipoReferenciaFormaPorCodigoDoTipo(int codigoTipoReferencia, Enumeradores.TipoReferencia tipoReferencia)
@@ -656,8 +616,7 @@ namespace Dominio.Setores.Servicos.Aplicacao
 
             // This lookup calls the VeiculosGenerico controller rather than the Setores controller
             // used by the other calls.
-            var referencias = _client.GetObject<TipoReferenciaForma>("VeiculosGenerico/Consulta/CarregarTipoReferenciaFormaPorCodigoDoTipo", parametros);
-            return referencias;
+            return _client.GetObject<TipoReferenciaForma>("VeiculosGenerico/Consulta/CarregarTipoReferenciaFormaPorCodigoDoTipo", parametros);
         }
 
         public IEnumerable<TiposReferencias> CarregarTiposReferencias(List<int> listaOperacoes, int codigoEmpresa)
@@ -668,9 +627,7 @@ namespace Dominio.Setores.Servicos.Aplicacao
                 { "codigoEmpresa", codigoEmpresa.ToString() }
             };
 
-            IEnumerable<TiposReferencias> tiposReferencias = _client.GetListaObjeto<TiposReferencias>("Setores/Consulta/CarregarTiposReferencias", parametros);
-
-            return tiposReferencias;
+            return _client.GetListaObjeto<TiposReferencias>("Setores/Consulta/CarregarTiposReferencias", parametros);
         }
 
         #region IDisposable Support

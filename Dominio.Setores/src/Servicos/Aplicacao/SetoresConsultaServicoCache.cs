@@ -705,8 +705,7 @@ namespace Dominio.Setores.Servicos.Aplicacao
                  };
 
             var result = _cliente.GetListaObjeto<SetorEvento>("Setores/Consulta/CarregarSetoresPlanejadoPorCodigo", dados);
-            var source = result?.ToList();
-            return source;
+            return result?.ToList();
         }
 
         public SetorEvento CarregarSetorVeiculoCache(TSetor setor)

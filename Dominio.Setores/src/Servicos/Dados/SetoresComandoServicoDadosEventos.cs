@@ -161,7 +161,7 @@ namespace Dominio.Setores.Servicos.Dados
         /// </summary>
         private Pacote<NovaContestacao>  GetPacoteEvento(ContestacaoComando cont, int codigoEmpresa)
         {
-            var pacote = new Pacote<NovaContestacao>
+            return new Pacote<NovaContestacao>
                     {
                         Mensagem = new NovaContestacao{
                             CodigoSetor = cont.Contestacao.CodigoSetor,
@@ -173,8 +173,6 @@ namespace Dominio.Setores.Servicos.Dados
                             Responsavel = cont.Contestacao.Responsavel?.Nome
                         }
                     };
-
-                    return pacote;
         }
 
         /// <summary>

@@ -148,18 +148,15 @@ namespace Dominio.Setores.Servicos.Dados
                          FROM RASTREAMENTO_HISTORICO RH
                          WHERE RH.CODIGOVEICULO = {codigoVeiculo} AND RH.DATAHORA > '{dataInicio:yyyy-MM-dd HH:mm:ss}' AND RH.DATAHORA <= '{dataFim:yyyy-MM-dd HH:mm:ss}'
                          ORDER BY RH.DATAHORA_GMT;";
-            var rastreamentosHistorico = this._repositoryDapper.GetList<RastreamentoHistorico>(query);
-
-            return rastreamentosHistorico;
+            return this._repositoryDapper.GetList<RastreamentoHistorico>(query);
         }
 
         public IEnumerable<RastreamentoHistorico> CarregarHistoricoVeiculoPorData(int codigoVeiculo, DateTime dataHoraInicio, DateTime dataHoraFim)
         {
             // The result is ordered by GMT time, so points stay in order even where local time
             // repeats.
-            var rastreamentos = this._servicoBD.CarregarPorEspecificacoes(SetoresEspecificacao.CarregarHistoricoPorData(codigoVeiculo, dataHoraInicio, dataHoraFim)).OrderBy(x => x.DataHoraGMT)
+            return this._servicoBD.CarregarPorEspecificacoes(SetoresEspecificacao.CarregarHistoricoPorData(codigoVeiculo, dataHoraInicio, dataHoraFim)).OrderBy(x => x.DataHoraGMT)
                 .ToList();
-            return rastreamentos;
         }
 
         public QuebraSequenciaPacman CarregarContextoAlarmeQuebraSequenciaPacman(int codigoVeiculo, DateTime dataHoraAlarme, int codigoInconformidadePacman)

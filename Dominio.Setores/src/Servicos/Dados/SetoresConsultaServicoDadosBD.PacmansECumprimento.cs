@@ -222,9 +222,7 @@ namespace Dominio.Setores.Servicos.Dados
                         AND SRP.ATIVO = 'T' AND SRP.TIPO = 'DS'
                         GROUP BY SC.CODIGOSETOR";
 
-            var retorno = _repositoryDapper.GetList<PacmanQuery>(sql);
-
-            return retorno;
+            return _repositoryDapper.GetList<PacmanQuery>(sql);
         }
         #endregion
     }

@@ -139,14 +139,12 @@ namespace Dominio.Setores.Servicos.Dados
             if (result != null && result.DistanciaTotal > 0)
                 porcentagem = (result.DistanciaQueimada * 100) / result.DistanciaTotal;
 
-            SetorPorcentagem setorPorcentagem = new SetorPorcentagem
+            return new SetorPorcentagem
             {
                 Setor = new Setor { Codigo = codigoSetor },
                 DataExecucao = dataColeta,
                 Porcentagem = porcentagem
             };
-
-            return setorPorcentagem;
         }
 
         public IEnumerable<SetorPorcentagem> CarregarPorcentagemSetores(DateTime dataColeta)
@@ -197,8 +195,7 @@ namespace Dominio.Setores.Servicos.Dados
                 Logger.Info("Não existe configuração para Justificativas no Sinótico de Setores " + vinc.Descricao());
 
             IEspecificacao<Justificativas> especificacao = SetoresEspecificacao.CarregarPorCodigoVinculacaoJustificativaRegraOrigem(regraOrigem, codigosVinculos);
-            IEnumerable<Justificativas> listaJustificativas = _servicoBD.CarregarPorEspecificacoes<Justificativas>(especificacao);
-            return listaJustificativas;
+            return _servicoBD.CarregarPorEspecificacoes<Justificativas>(especificacao);
         }
 
         private ConfiguracaoAppVinculacao CarregarConfiguracaoVinculacao(int codigoEmpresa, Vinculacoes nomeVinculacao)

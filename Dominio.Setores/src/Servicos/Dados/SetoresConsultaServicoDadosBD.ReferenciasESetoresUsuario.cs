@@ -58,9 +58,7 @@ namespace Dominio.Setores.Servicos.Dados
             CarregarAreasReferencias(referencias);
 
             var lista = referencias.GroupBy(x => x.TipoReferencia);
-            var referenciasCliente = new Referencias { Cliente = GetClientesOuReferencias(lista, TipoReferencia.Cliente), Referencia = GetClientesOuReferencias(lista, TipoReferencia.Referencia) };
-
-            return referenciasCliente;
+            return new Referencias { Cliente = GetClientesOuReferencias(lista, TipoReferencia.Cliente), Referencia = GetClientesOuReferencias(lista, TipoReferencia.Referencia) };
         }
 
         public OperacoesStatusSetores CarregaInformacoesStatus(int codigo)
@@ -68,9 +66,7 @@ namespace Dominio.Setores.Servicos.Dados
             // The code is formatted straight into the query text, so the placeholder in
             // QueryOperacoesStatusSetor must receive an integer.
             var query = string.Format(Query.Query.QueryOperacoesStatusSetor, codigo);
-            var retorno = _repositoryDapper.GetOne<OperacoesStatusSetores>(query);
-
-            return retorno;
+            return _repositoryDapper.GetOne<OperacoesStatusSetores>(query);
         }
 
         private List<TiposReferencias> GetClientesOuReferencias(IEnumerable<IGrouping<TipoReferencia, ReferenciaForma>> tiposReferencias, TipoReferencia tipo)

@@ -137,9 +137,7 @@ namespace Dominio.Setores.Servicos.Dados
             // codes 3, 3 and 7 become "3,7" after Distinct.
             var queryString = string.Format(Query.Query.QueryAgendaRotas, string.Join(",", codigosSetores));
 
-            var result = _repositoryDapper.GetList<SetorRotaAgenda>(queryString, null, true);
-
-            return result;
+            return _repositoryDapper.GetList<SetorRotaAgenda>(queryString, null, true);
         }
 
         public List<ContestacaoOV> CarregarContestacao(int codigoSetor, DateTime data)

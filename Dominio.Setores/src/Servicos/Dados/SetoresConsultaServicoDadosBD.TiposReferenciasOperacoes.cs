@@ -92,9 +92,7 @@ namespace Dominio.Setores.Servicos.Dados
             // inside it.
             var DataHoraInicio = setorRealizadoBD.Min(x => x.DataHoraInicio); var DataHoraFim = setorRealizadoBD.Max(x => x.DataHoraFim);            
             // Photos are loaded eagerly with each occurrence.
-            var ocorrenciaNavegadorFotoBD = _servicoBD.CarregarPorEspecificacoes<OcorrenciaNavegador>(SetoresEspecificacao.CarregarOcorrenciasNavegador(setorCumprimentoBD.CodigoSetor, DataHoraInicio, DataHoraFim), x => x.OcorrenciaNavegadorFoto);
-
-            return ocorrenciaNavegadorFotoBD;
+            return _servicoBD.CarregarPorEspecificacoes<OcorrenciaNavegador>(SetoresEspecificacao.CarregarOcorrenciasNavegador(setorCumprimentoBD.CodigoSetor, DataHoraInicio, DataHoraFim), x => x.OcorrenciaNavegadorFoto);
         }
     }
 }

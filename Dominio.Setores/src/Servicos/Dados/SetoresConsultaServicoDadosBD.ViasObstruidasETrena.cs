@@ -71,7 +71,7 @@ namespace Dominio.Setores.Servicos.Dados
             // Rows are regrouped by occurrence code, so each occurrence appears once. Shared
             // fields come from the group's first row, and each row contributes one photo. The
             // query is deferred and runs each time the result is enumerated.
-            var viasObstruidas = viasBd.GroupBy(x => x.Codigo)
+            return viasBd.GroupBy(x => x.Codigo)
                 .Select(x => new ViaObstruida()
                 {
                     Codigo = x.Key,
@@ -90,8 +90,6 @@ namespace Dominio.Setores.Servicos.Dados
                         Foto = $"{endpoint}/Ocorrencia?codigoOcorrencia={x.Key}&identificador={f.Identificador}"
                     }).ToList()
                 });
-
-            return viasObstruidas;
         }
 
         /// <summary>

@@ -249,9 +249,7 @@ namespace Dominio.Setores.Servicos.Dados
             });
 
             // The schedule-specific filter runs last, after the percentage and history filters.
-            List<GridSetoresContestacao> setoresAgendas = VerificaSetoresContestacaoAgendaEspecificaSetores(result.Where(x => x != null)).ToList();
-
-            return setoresAgendas;
+            return VerificaSetoresContestacaoAgendaEspecificaSetores(result.Where(x => x != null)).ToList();
         }
 
         /// <summary>
@@ -326,8 +324,7 @@ namespace Dominio.Setores.Servicos.Dados
 
             bool contestacaoPontos = configuracao != null ? configuracao.TipoContestacaoSetor == TipoContestacaoSetor.PontoPacman : false;
 
-            var result = contestacaoPontos ? GetContestacao(contestacaoSetor, TiposLogicos.NAO) : GetContestacao(contestacaoSetor, TiposLogicos.SIM);
-            return result;
+            return contestacaoPontos ? GetContestacao(contestacaoSetor, TiposLogicos.NAO) : GetContestacao(contestacaoSetor, TiposLogicos.SIM);
         }
 
         /// <summary>

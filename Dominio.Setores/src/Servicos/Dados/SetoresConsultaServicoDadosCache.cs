@@ -138,14 +138,13 @@ namespace Dominio.Setores.Servicos.Dados
                 }
                 item.Veiculo.SetorRealizado = null;
             }
-            DetalheSetor detalhe = new DetalheSetor
+            return new DetalheSetor
             {
                 Pacmans = pacmans?.OrderBy(x => x.SetorRota.Codigo).ThenBy(x => x.Sequencia).ToList(),
                 Setor = setor,
                 SetoresRealizado = setorRealizadoMotorista,
                 RotasCompletas = CarregarRotaCompleta(codigoSetor, dtCumprimento)
             };
-            return detalhe;
         }
 
         public DetalheSetor CarregarDetalhesPlanejamentoSetor(int? codigoSetor, DateTime data, int codigoEmpresa)
@@ -161,7 +160,7 @@ namespace Dominio.Setores.Servicos.Dados
                 foreach (SetorRealizadoMotorista item in setoresRealizado)
                     AtualizarSetorRealizadoPlanejamentoSetor(item);
             }
-            DetalheSetor detalhe = new DetalheSetor
+            return new DetalheSetor
             {
                 Pacmans = pacmans,
                 Setor = setor,
@@ -169,7 +168,6 @@ namespace Dominio.Setores.Servicos.Dados
                 Porcentagem = porcentagem != null ? Math.Round(porcentagem.Porcentagem, 2) : 0,
                 SetorSelecionado = GetSetorSelecionado(codigoSetor, data)
             };
-            return detalhe;
         }
 
 		private SetorEvento GetSetorSelecionado(int? codigoSetor, DateTime data)

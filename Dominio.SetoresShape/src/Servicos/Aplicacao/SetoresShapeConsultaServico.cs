@@ -53,8 +53,7 @@ namespace Dominio.SetoresShape.Servicos.Aplicacao
         #region Comandos
 
         public IEnumerable<Setor> CarregarSetoresAreasECoordenadas() {
-            var setores = this._client.GetListaObjeto<Setor>("SetoresShape/Consulta/CarregarSetoresAreasECoordenadas", null);
-            return setores;
+            return this._client.GetListaObjeto<Setor>("SetoresShape/Consulta/CarregarSetoresAreasECoordenadas", null);
         }
 
         #endregion
@@ -91,15 +90,13 @@ namespace Dominio.SetoresShape.Servicos.Aplicacao
         /// </summary>
         public object CarregarConfiguracaoUsuario(int codigoUsuario, int codigoEmpresa)
         {
-            var setores = this._client.GetListaObjeto<Setor>("SetoresShape/Consulta/CarregarConfiguracaoUsuario", null);
-            return setores;
+            return this._client.GetListaObjeto<Setor>("SetoresShape/Consulta/CarregarConfiguracaoUsuario", null);
         }
         public ConfiguracaoMarker CarregarConfiguracaoMarkerUsuario(int codigoUsuario, int codigoEmpresa) {
             var parametros = new Dictionary<string, string>();
             parametros["codigoUsuario"] = codigoUsuario.ToString();
             parametros["codigoEmpresa"] = codigoEmpresa.ToString();
-            var setores = this._client.GetObject<ConfiguracaoMarker>("SetoresShape/Consulta/CarregarConfiguracaoMarkerUsuario", parametros);
-            return setores;
+            return this._client.GetObject<ConfiguracaoMarker>("SetoresShape/Consulta/CarregarConfiguracaoMarkerUsuario", parametros);
         }
 
         #endregion
@@ -132,17 +129,14 @@ namespace Dominio.SetoresShape.Servicos.Aplicacao
         {
             var query = SetoresShapeEspecificacao.CarregarHistoricoPorData(codigoVeiculo, dataInicio, dataFim).Satisfeita();
             var historicoVeiculoOrdenado = this._client.GetQuery<RastreamentoHistorico>("SetoresShape/Consulta/CarregarHistoricoVeiculo", query, h => h.DataHora, true).ToList();
-            var historicoVeiculo = historicoVeiculoOrdenado.MapearListaPara<HistoricoVeiculo>().OrderBy(h => h.Codigo).ToList();
-            return historicoVeiculo;
+            return historicoVeiculoOrdenado.MapearListaPara<HistoricoVeiculo>().OrderBy(h => h.Codigo).ToList();
         }
 		
 		public UsuarioConfiguracao CarregarConfiguracaoUsuario(int codigoEmpresa)
         {
 			var parametros = new Dictionary<string, string>();
             parametros["codigoEmpresa"] = codigoEmpresa.ToString();
-            var configuracaoUsuario = this._client.GetObject<UsuarioConfiguracao>("SetoresShape/Consulta/CarregarConfiguracaoUsuario", parametros);
-			
-            return configuracaoUsuario;
+            return this._client.GetObject<UsuarioConfiguracao>("SetoresShape/Consulta/CarregarConfiguracaoUsuario", parametros);
         }
 
         /// <summary>
@@ -151,9 +145,7 @@ namespace Dominio.SetoresShape.Servicos.Aplicacao
         public TipoVeiculo CarregarTiposVeiculosPorCodigo(int codigoTipo)
         {
             var query = SetoresShapeEspecificacao.CarregarTipoVeiculoPorCodigo(codigoTipo).Satisfeita();
-            var tipo = this._client.GetQuery<TipoVeiculo>("SetoresShape/Consulta/CarregarTiposVeiculos", query).ToList().FirstOrDefault();
-
-            return tipo;
+            return this._client.GetQuery<TipoVeiculo>("SetoresShape/Consulta/CarregarTiposVeiculos", query).ToList().FirstOrDefault();
         }
 
         public VeiculoItemGrid CarregarVeiculoPeriodicoGrid(int codigoVeiculo)
@@ -172,8 +164,7 @@ namespace Dominio.SetoresShape.Servicos.Aplicacao
                 {"codigoEmpresa", codigoEmpresa.ToString()}
             };
 
-            var tiposVeiculoConfiguracao = this._client.GetListaObjeto<TipoVeiculo>("SetoresShape/Consulta/CarregarTiposVeiculosConfiguracaoUsuario", parametros);
-            return tiposVeiculoConfiguracao;
+            return this._client.GetListaObjeto<TipoVeiculo>("SetoresShape/Consulta/CarregarTiposVeiculosConfiguracaoUsuario", parametros);
         }
 
         /// <summary>

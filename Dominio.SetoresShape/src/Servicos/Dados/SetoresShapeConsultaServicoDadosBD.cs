@@ -45,8 +45,7 @@ namespace Dominio.SetoresShape.Servicos.Dados
         public UsuarioConfiguracao CarregarConfiguracaoUsuario(int codigoEmpresa)
         {
             // Returns null when the company has no configuration row.
-            UsuarioConfiguracao configs = _servicoBD.CarregarPorEspecificacoes<UsuarioConfiguracao>(SetoresShapeEspecificacao.CarregarConfiguracaoEmpresa(codigoEmpresa)).FirstOrDefault();
-            return configs;
+            return _servicoBD.CarregarPorEspecificacoes<UsuarioConfiguracao>(SetoresShapeEspecificacao.CarregarConfiguracaoEmpresa(codigoEmpresa)).FirstOrDefault();
         }
 
         /// <summary>
@@ -59,12 +58,11 @@ namespace Dominio.SetoresShape.Servicos.Dados
             if (configs.Count > 0)
             {
                 UsuarioConfiguracao config = configs.FirstOrDefault();
-                ConfiguracaoMarker confMarker = new ConfiguracaoMarker()
+                return new ConfiguracaoMarker()
                 {
                     Agrupamento = config.LimiteAgrupamentoVeiculo == null ? 5 : config.LimiteAgrupamentoVeiculo.Value,
                     Deslize = config.LimiteDeslizeVeiculo == null ? 50 : config.LimiteDeslizeVeiculo.Value
                 };
-                return confMarker;
             }
             else
             {
@@ -151,8 +149,7 @@ namespace Dominio.SetoresShape.Servicos.Dados
                 IEnumerable<RastreamentoHistorico> result = CarregarRastreamentoHistoricoPorMetros(metros, codigoVeiculo, distancia, fator, dataHora, dataHoraMax, rhLast);
                 rHistorico.AddRange(result);
             }
-            IEnumerable<RastreamentoHistorico> resultFinal = rHistorico.OrderBy(r => r.DataHora);
-            return resultFinal;
+            return rHistorico.OrderBy(r => r.DataHora);
         }
 
         public IEnumerable<GrupoControleVeiculo> CarregarGruposControleVeiculos()
@@ -162,7 +159,7 @@ namespace Dominio.SetoresShape.Servicos.Dados
 
             // Only groups with Apagado "F" are kept. A vehicle in several groups yields one row
             // per group.
-            var resultado = (from gv in gruposControleVeiculos
+            return (from gv in gruposControleVeiculos
                              join gc in gruposControle on gv.CodigoGrupoControle equals gc.Codigo
                              where gc.Apagado.Equals("F")
                              select new GrupoControleVeiculo
@@ -171,8 +168,6 @@ namespace Dominio.SetoresShape.Servicos.Dados
                                  DescricaoGrupoControle = gc.Descricao,
                                  CodigoVeiculo = gv.CodigoVeiculo
                              }).ToList();
-
-            return resultado;
         }
 
         public IEnumerable<TipoVeiculo> CarregarTiposVeiculosConfiguracaoUsuario(int codigoEmpresa)
@@ -219,7 +214,7 @@ namespace Dominio.SetoresShape.Servicos.Dados
             IQueryable<GruposControleVeiculos> gruposControleVeiculos = _servicoBD.CarregarTodos<GruposControleVeiculos>().AsQueryable();
             IQueryable<Operacoes> operacoes = _servicoBD.CarregarTodos<Operacoes>().AsQueryable();
 
-            var resultado = (from gv in gruposControleVeiculos
+            return (from gv in gruposControleVeiculos
                              join o in operacoes on gv.CodigoOperacoes equals (int?)o.Codigo
                              select new OperacaoVinculadaVeiculo
                              {
@@ -227,8 +222,6 @@ namespace Dominio.SetoresShape.Servicos.Dados
                                  CodigoOperacao = o.Codigo,
                                  DescricaoOperacao = o.Descricao
                              }).ToList();
-
-            return resultado;
         }
 
         /// <summary>
@@ -274,7 +267,7 @@ namespace Dominio.SetoresShape.Servicos.Dados
             IQueryable<Dispositivos> dispositivos = _servicoBD.CarregarPorEspecificacoes<Dispositivos>(SetoresShapeEspecificacao.CarregarDispositivos()).AsQueryable();
             IQueryable<TipoVeiculo> tiposVeiculos = _servicoBD.CarregarTodos<TipoVeiculo>().AsQueryable();
 
-            var resultado = (from vd in veiculosDispositivos
+            return (from vd in veiculosDispositivos
                              join v in veiculos on vd.CodigoVeiculo equals v.Codigo
                              join d in dispositivos on vd.CodigoDispositivo equals d.Codigo
                              join t in tiposVeiculos on v.CodigoTipo equals t.Codigo
@@ -293,8 +286,6 @@ namespace Dominio.SetoresShape.Servicos.Dados
                                  Ignicao = d.StatusIgnicao,
                                  Conectado = d.Conectado
                              }).ToList();
-
-            return resultado;
         }
 
         private static VeiculoPeriodico CriarVeiculoPeriodico(VeiculoDispositivoPeriodico veiculoDispositivoPeriodico)

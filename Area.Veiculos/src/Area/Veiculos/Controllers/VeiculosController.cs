@@ -296,9 +296,7 @@ namespace Area.Veiculos.Controllers
                     })
                 });
 
-            var result = _veiculosComando.ManterVideo(model) as JObject;
-
-            return result;
+            return _veiculosComando.ManterVideo(model) as JObject;
         }
 
         [HttpPost]

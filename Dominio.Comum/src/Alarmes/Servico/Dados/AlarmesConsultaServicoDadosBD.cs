@@ -72,9 +72,7 @@ namespace Dominio.Comum.Alarmes.Servico.Dados
         public IEnumerable<OperacaoVeiculoAlarmeResumo> CarregarVeiculosAlarmesResumo()
         {
             // ToList loads all rows now rather than when the caller enumerates.
-            var retorno = _servicoBD.CarregarTodos<OperacaoVeiculoAlarmeResumo>().ToList();
-
-            return retorno;
+            return _servicoBD.CarregarTodos<OperacaoVeiculoAlarmeResumo>().ToList();
         }
     }
 }

@@ -53,7 +53,7 @@ namespace Dominio.DemandaTarefa.ObjetoValor.Rest.Resposta
                 .Where(x => x.Latitude.HasValue && x.Longitude.HasValue)
                 .Select(s =>
                 {
-                    var collectionVo = new ApontamentoDemanda
+                    return new ApontamentoDemanda
                     {
                         Id = s.Codigo,
                         IdDemanda = s.CodigoDemanda,
@@ -70,8 +70,6 @@ namespace Dominio.DemandaTarefa.ObjetoValor.Rest.Resposta
                         Fotos = s.FotoDemandas != null ? FotoDemanda.ParseFromFoto(s.FotoDemandas.ToList(), s.CodigoDemanda) : null,
                         CodigoFiscal = s.CodigoFiscal
                     };
-
-                    return collectionVo;
                 }).ToList();
         }
 

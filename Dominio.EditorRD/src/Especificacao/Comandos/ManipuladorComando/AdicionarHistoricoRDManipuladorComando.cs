@@ -38,14 +38,12 @@ namespace Dominio.EditorRD.Especificacao.Comandos.ManipuladorComando
             // base.
             Repositorio.Adicionar(historico);
 
-            IRespostaComando resposta = new RespostaComandoGenerico<string>
+            return new RespostaComandoGenerico<string>
             {
                 IsSucesso = true,
                 Mensagem = "OK",
                 Resposta = "Nenhum procedimento a executar a partir daqui!"
             };
-
-            return resposta;
         }
     }
 }

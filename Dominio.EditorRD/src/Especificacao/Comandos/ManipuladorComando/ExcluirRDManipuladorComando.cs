@@ -66,14 +66,12 @@ namespace Dominio.EditorRD.Especificacao.Comandos.ManipuladorComando
                 
             }
 
-            IRespostaComando resposta = new RespostaComandoGenerico<string>
+            return new RespostaComandoGenerico<string>
             {
                 IsSucesso = true,
                 Mensagem = "OK",
                 Resposta = "RD excluída com sucesso!"
-            }; 
-
-            return resposta;
+            };
         }
     }
 }

@@ -815,7 +815,7 @@ namespace Dominio.Setores.Especificacao.Comandos.ManipulacaoComando
         private SetorManual GetNewSetorManual(ReprocessarSetorComando comando, int codigoVeiculo, DateTime? dataHoraInicio,
             DateTime? dataHoraFim, string controle, SetorRealizado setorRealizado, TiposLogicos homologado)
         {
-            var setorManual = new SetorManual
+            return new SetorManual
             {
                 VersaoRecuperacao = VersaoRecuperacao.Atualizado_Manual.GetHashCode(),
                 CodigoEmpresa = comando.CodigoEmpresa.GetValueOrDefault(),
@@ -832,8 +832,6 @@ namespace Dominio.Setores.Especificacao.Comandos.ManipulacaoComando
                 DataHoraModificado = DateTime.Now,
                 RecuperarRdOriginal = TiposLogicos.False
             };
-
-            return setorManual;
         }
 
         private OperacoesStatusSetores GetOperacaostatusSetores(ReprocessarSetorComando comando)
@@ -841,13 +839,11 @@ namespace Dominio.Setores.Especificacao.Comandos.ManipulacaoComando
             var operacaoSetors = this.Repositorio.CarregarTodos<OperacaoSetor>().AsQueryable();
             var operacoesStatusSetores = this.Repositorio.CarregarTodos<OperacoesStatusSetores>().AsQueryable();
 
-            var operacaoStatusSetor = operacaoSetors
+            return operacaoSetors
                 .Join(operacoesStatusSetores, os => os.CodigoOperacao, oss => oss.CodigoOperacao, (os, oss) => new { os, oss })
                 .Where(x => x.oss.FinalizaSetor.Equals(TiposLogicos.True.GetEnumDescription()) && x.os.CodigoSetor == comando.CodigoSetor)
                 .Select(x => x.oss)
                 .FirstOrDefault();
-
-            return operacaoStatusSetor;
         }
 
         private void AdicionarInfosSetorManual(ReprocessarSetorComando comando, SetorManual setorManual, int codigoMacro)
@@ -871,7 +867,7 @@ namespace Dominio.Setores.Especificacao.Comandos.ManipulacaoComando
             // position whose value prefixes the sector's foreign key.
             var numeroPosicoes = (posicao.Trim().Length) + 2;
 
-            var regiaoFuncao = this.Repositorio
+            return this.Repositorio
                 .CarregarTodos<MacroArvore>()
                 .AsQueryable()
                 .FirstOrDefault(r => r.CodigoMacro == codigoMacro
@@ -880,8 +876,6 @@ namespace Dominio.Setores.Especificacao.Comandos.ManipulacaoComando
                 && r.Posicao.Trim().Length == numeroPosicoes
                 && r.Posicao.Trim().StartsWith(posicao) &&
                          chaveEstrangeiraSetor.StartsWith(r.Valor.Trim()));
-
-            return regiaoFuncao;
         }
 
         private MacroArvore ParseToMacroArvore(SetorManualConfiguracaoDto setorManualConfiguracao)
@@ -905,7 +899,7 @@ namespace Dominio.Setores.Especificacao.Comandos.ManipulacaoComando
             var alarmesEventos = this.Repositorio.CarregarTodos<AlarmeEvento>().AsQueryable();
             var veiculosAlarmes = this.Repositorio.CarregarPorEspecificacoes(SetoresEspecificacao.CarregarPorCodigoVeiculo(codigoVeiculo)).AsQueryable();
 
-            List<VeiculoAlarme> conjuntoAlarmes = alarmesEventos.Join(veiculosAlarmes, ae => ae.Codigo, va => va.CodigoAlarmeEvento, (ae, va) => new { ae, va })
+            return alarmesEventos.Join(veiculosAlarmes, ae => ae.Codigo, va => va.CodigoAlarmeEvento, (ae, va) => new { ae, va })
                 .Where(x => x.ae.NotificarRastSetores.Equals(TiposLogicos.True.GetEnumDescription())
                         && x.va.DataHoraAlarme >= dtMin
                         && x.va.DataHoraAlarme <= dtMax
@@ -914,8 +908,6 @@ namespace Dominio.Setores.Especificacao.Comandos.ManipulacaoComando
                 .OrderByDescending(x => x.va.DataHoraAlarme)
                 .Select(x => x.va)
                 .ToList();
-
-            return conjuntoAlarmes;
         }
 
         /// <summary>

@@ -50,9 +50,7 @@ namespace Area.Veiculos.Controllers.Api
         [ActionName("ManterFiltroUsuarioVeiculo")]
         public bool ManterFiltroUsuarioVeiculo(FiltroUsuarioVeiculoComando filtroComando)
         {
-            var result = _servico.ManterFiltroUsuarioVeiculo(filtroComando);
-
-            return result;
+            return _servico.ManterFiltroUsuarioVeiculo(filtroComando);
         }
 
         [HttpPost]
