@@ -153,23 +153,23 @@ namespace Dominio.Operacao.Servicos.Aplicacao
         public FcvDE CarregarFcv(int codigo, bool forceDb = false)
         {
             var chave = string.Format(CHAVEFCV, codigo);
-            FcvDE foo = null;
+            FcvDE fcv = null;
 
             if (!forceDb)
             {
                 var cache = _cacheRedis.Carregar<string>(chave);
-                foo = cache != null ? cache.FromJson<FcvDE>() : null;
+                fcv = cache != null ? cache.FromJson<FcvDE>() : null;
             }
 
-            if (foo == null)
+            if (fcv == null)
             {
                 Dictionary<string, string> parametros = new Dictionary<string, string>() { { "codigo", codigo.ToString() } };
-                foo = this._client.GetObject<FcvDE>("Operacao/Consulta/CarregarLinhasTabelasComRelacionamentos", parametros);
-                if (foo != null)
-                    _cacheRedis.AdicionarComExpiracao(chave, foo.ToJson(), DateTimeOffset.Now.AddMinutes(5));
+                fcv = this._client.GetObject<FcvDE>("Operacao/Consulta/CarregarLinhasTabelasComRelacionamentos", parametros);
+                if (fcv != null)
+                    _cacheRedis.AdicionarComExpiracao(chave, fcv.ToJson(), DateTimeOffset.Now.AddMinutes(5));
             }
 
-            return foo;
+            return fcv;
         }
 
         /// <summary>
