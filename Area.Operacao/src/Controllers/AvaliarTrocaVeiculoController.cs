@@ -23,17 +23,17 @@ namespace Area.Operacao.Controllers
         /// </summary>
         public ActionResult Index(int fcv)
         {
-            // Assumes the current user is a UsuarioMembership; otherwise u is null and the next
+            // Assumes the current user is a UsuarioMembership; otherwise usuario is null and the next
             // line throws.
-            UsuarioMembership u = Membership.GetUser() as UsuarioMembership;
-            ViewBag.KeyMap = u.Empresa.ChaveGoogle;
+            UsuarioMembership usuario = Membership.GetUser() as UsuarioMembership;
+            ViewBag.KeyMap = usuario.Empresa.ChaveGoogle;
 
-            var t = _servico.CarregarTerminalTrocaPorFCV(fcv);
+            var terminalTroca = _servico.CarregarTerminalTrocaPorFCV(fcv);
 
             // Serialized for the page script alongside the typed model.
-            ViewBag.DadosAvaliarTroca = JsonConvert.SerializeObject(t);
+            ViewBag.DadosAvaliarTroca = JsonConvert.SerializeObject(terminalTroca);
 
-            return View(t);
+            return View(terminalTroca);
 
         }
 

@@ -187,19 +187,19 @@ namespace Area.Operacao.Controllers
                 redMapListHistoricoTotal.AddRange(_servicoConsulta.CarregarHistoricoAdicional(alarme.CodigoVeiculo, dataMaxima, CondicaoBuscaHistorico.AnteriorMenorIgual, ConfiguracoesAdmin.Configuracoes.QuantidadeMinima, ConfiguracoesAdmin.Configuracoes.IntevaloHorasPontosHistorico));
 
                 string nomeLinhaTerminalDE = string.Empty;
-                var t1 = _servicoConsulta.CarregarLinhaTerminalPorCodigo(alarme.CodigoRegistroTerminalOcorrenc.Value);
-                var t2 = _servicoConsulta.CarregarLinhaTerminalPorCodigo(alarme.CodigoRegistroTerminalOcorrenc.Value + 1);
+                var terminalOcorrencia = _servicoConsulta.CarregarLinhaTerminalPorCodigo(alarme.CodigoRegistroTerminalOcorrenc.Value);
+                var terminalSeguinte = _servicoConsulta.CarregarLinhaTerminalPorCodigo(alarme.CodigoRegistroTerminalOcorrenc.Value + 1);
 
-                if (t1 != null)
-                    nomeLinhaTerminalDE = (t2 != null) ? string.Format("{0} > {1}", t1.DescricaoTerminal, t2.DescricaoTerminal) : t1.DescricaoTerminal;
+                if (terminalOcorrencia != null)
+                    nomeLinhaTerminalDE = (terminalSeguinte != null) ? string.Format("{0} > {1}", terminalOcorrencia.DescricaoTerminal, terminalSeguinte.DescricaoTerminal) : terminalOcorrencia.DescricaoTerminal;
 
                 if (alarme.RegraOrigem.Value.Equals((int)TiposAlarme.IniAdiantadoViagem) || alarme.RegraOrigem.Value.Equals((int)TiposAlarme.IniAtrasadoViagem) || alarme.RegraOrigem.Value.Equals((int)TiposAlarme.FimAdiantadoViagem) || alarme.RegraOrigem.Value.Equals((int)TiposAlarme.FimAtrasadoViagem))
                 {
                     var consultaFCV = _servicoConsulta.CarregarEnlacesPorCodigoLinhaFcv(codigoLinha);
-                    // Keeps nothing when t1 or t2 is null. Otherwise it keeps links that run from the
+                    // Keeps nothing when terminalOcorrencia or terminalSeguinte is null. Otherwise it keeps links that run from the
                     // occurrence stop to the next one on this route and have a start date, and
                     // takes the one with the lowest Codigo.
-                    var enlaces = consultaFCV.Where(e => t1 != null && t2 != null && e.CodigoGrupoEntidadeIni.Equals(t1.CodigoGrupoEntidade) && e.CodigoGrupoEntidadeFim.Equals(t2.CodigoGrupoEntidade) && e.CodigoLinha.Value.Equals(codigoLinha) && e.VigenciaDe.HasValue).OrderBy(e => e.Codigo).ToList();
+                    var enlaces = consultaFCV.Where(e => terminalOcorrencia != null && terminalSeguinte != null && e.CodigoGrupoEntidadeIni.Equals(terminalOcorrencia.CodigoGrupoEntidade) && e.CodigoGrupoEntidadeFim.Equals(terminalSeguinte.CodigoGrupoEntidade) && e.CodigoLinha.Value.Equals(codigoLinha) && e.VigenciaDe.HasValue).OrderBy(e => e.Codigo).ToList();
 
                     if (enlaces != null && enlaces.Count > 0)
                     {
@@ -242,14 +242,14 @@ namespace Area.Operacao.Controllers
                     Alarme = alarme,
                     Antes = informacaoHistoricoAntes,
                     Depois = informacaoHistoricoDepois,
-                    InformacoesAlarmes = HelperDetalhes.MontaInformacoesAlarme(alarme, t1, null, null) + (informacoes ?? string.Empty),
+                    InformacoesAlarmes = HelperDetalhes.MontaInformacoesAlarme(alarme, terminalOcorrencia, null, null) + (informacoes ?? string.Empty),
                     NomeTipoAlarme = new { NomeLinhaTerminalDE = nomeLinhaTerminalDE, tipoAlarme = HelperDetalhes.NomeTipoAlarme(tipoAlarme), DataOcorrencia = string.Format("{0: dd/MM  HH:mm:ss}", alarme.DataHoraAlarme) },
                     DataOcorrencia = string.Format("{0:dd/MM  HH:mm:ss}", alarme.DataHoraAlarme),
                     InformacaoTempoAderenciaExcesso = informacaoTempoAderenciaExcesso,
                     PlotarHistoricoBloqueado = HelperDetalhes.PlotarHighlightHistorico(alarme.RegraOrigem.Value),
                     IdentificaTemplateAlarme = HelperDetalhes.IdentificaTemplateAlarme(tipoAlarme),
-                    ChegadaPrevistaTerminalDEStr = t1 == null ? null : (t1.ChegadaRealizada.HasValue ? t1.ChegadaRealizada.Value.ToString() : t1.ChegadaPrevista.ToString()),
-                    SaidaPrevistaTerminalDEStr = t1 == null ? null : (t1.SaidaRealizada.HasValue ? t1.SaidaRealizada.Value.ToString() : t1.SaidaPrevista.ToString()),
+                    ChegadaPrevistaTerminalDEStr = terminalOcorrencia == null ? null : (terminalOcorrencia.ChegadaRealizada.HasValue ? terminalOcorrencia.ChegadaRealizada.Value.ToString() : terminalOcorrencia.ChegadaPrevista.ToString()),
+                    SaidaPrevistaTerminalDEStr = terminalOcorrencia == null ? null : (terminalOcorrencia.SaidaRealizada.HasValue ? terminalOcorrencia.SaidaRealizada.Value.ToString() : terminalOcorrencia.SaidaPrevista.ToString()),
                     FormasPlotagem = CarregarFormasPlotagemAlarme(informacaoPlotagemHistorico, tipoAlarme)
                 };
 

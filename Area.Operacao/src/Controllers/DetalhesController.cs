@@ -29,10 +29,10 @@ namespace Area.Operacao.Controllers
             {
                 // The setting is read again on every get, so a changed value is picked up without
                 // caching.
-                var f = ConfigurationManager.AppSettings["FatorDistanciaAlarme"];
+                var valorConfigurado = ConfigurationManager.AppSettings["FatorDistanciaAlarme"];
                 // Any missing, empty or non-integer setting gives 1. TryParse sets _fator to 0 on
                 // failure, so the reset is needed or the factor would read as zero.
-                if (!int.TryParse(f, out _fator)) _fator = 1;
+                if (!int.TryParse(valorConfigurado, out _fator)) _fator = 1;
                 return _fator;
             }
         }

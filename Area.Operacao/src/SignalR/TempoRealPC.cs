@@ -106,7 +106,7 @@ namespace Area.Operacao.SignalR
             _servicoCache.RemoverUsuarioFCVs(connectionId);
         }
 
-        public override Action CriarActionUsuario(int f, object pacote, TipoEventoOperacao tipoEvento, string connectionId)
+        public override Action CriarActionUsuario(int codigoFcv, object pacote, TipoEventoOperacao tipoEvento, string connectionId)
         {
 
             object conteudo = pacote;

@@ -3,6 +3,7 @@ using Dominio.Geral.Especificacoes;
 using Dominio.Operacao.Especificacao;
 using Dominio.Operacao.Contratos.Aplicacao;
 using Dominio.Operacao.Contratos.Eventos;
+using Dominio.Comum.Enumeradores;
 using Dominio.Operacao.Enumeradores;
 using Dominio.Operacao.ObjetoValor;
 using Dominio.Operacao.ObjetoValor.Modelos;
@@ -357,14 +358,14 @@ namespace Dominio.Operacao.Eventos
                         item.QtdAlarmesInvalidosNAcesso = item.QtdAlarmesInvalidosNivelAcesso(NivelAcesso);
                         item.QtdAlarmesPendentesNAcesso = item.QtdAlarmesPendentesNivelAcesso(NivelAcesso);
                         item.QtdAlarmesValidosNAcesso = item.QtdAlarmesValidosNivelAcesso(NivelAcesso);
-                        var f = VerificarAcesso(item);
-                        VerificarVisibilidadeFcv(f);
+                        var fcvVerificada = VerificarAcesso(item);
+                        VerificarVisibilidadeFcv(fcvVerificada);
                         if (item != null)
                         {
                             //Atualiza somente se estiver contendo na lista
                             if (Contains(item.Codigo))
                             {
-                                var resumo = new ResumoFcvOP(f.Codigo, f.QtdAlarmesPendentes, f.QtdAlarmesValidos, f.QtdAlarmesInvalidos);
+                                var resumo = new ResumoFcvOP(fcvVerificada.Codigo, fcvVerificada.QtdAlarmesPendentes, fcvVerificada.QtdAlarmesValidos, fcvVerificada.QtdAlarmesInvalidos);
                                 var dados = new TupleDados<TipoEventoOperacao, ResumoFcvOP>(TipoEventoOperacao.AtualizarResumoFCV, resumo);
                                 _signalController.SendMessage(dados, ConnectionID);
                             }
@@ -418,7 +419,7 @@ namespace Dominio.Operacao.Eventos
                                 // TerminaisTR.
                                 var alarme = fcv?.VeiculosAlarmes?
                                     .FirstOrDefault(f =>
-                                        f.RegraOrigem == 26 &&
+                                        f.RegraOrigem == (int)TiposAlarme.SaidaNaoRealizada &&
                                         f.Status == "P" &&
                                         f.DataHoraAlarme >= dataAtual);
 
@@ -507,14 +508,14 @@ namespace Dominio.Operacao.Eventos
             {
                 if (fcv != null)
                 {
-                    var f = VerificarAcesso(fcv);
-                    VerificarVisibilidadeFcv(f);
+                    var fcvVerificada = VerificarAcesso(fcv);
+                    VerificarVisibilidadeFcv(fcvVerificada);
                     // Indicators are updated before the on-screen check, so counts change even for
                     // trips not shown.
                     GerenciarIndicadores(fcv);
                     //Atualiza somente se estiver contendo na lista
                     if (!Contains(fcv.Codigo)) return;
-                    var viewmodel = (IFcvViewModel)Activator.CreateInstance(TipoObjetoEnvio, f);
+                    var viewmodel = (IFcvViewModel)Activator.CreateInstance(TipoObjetoEnvio, fcvVerificada);
                     var dados = new TupleDados<TipoEventoOperacao, IFcvViewModel>(TipoEventoOperacao.AtualizarVeiculosComAlarmes, viewmodel);
                     _signalController.SendMessage(dados, ConnectionID);
                 }

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using Dominio.Comum.Contratos.Aplicacao;
 using Dominio.Operacao.Contratos.Aplicacao;
+using Dominio.Comum.Enumeradores;
 using Dominio.Operacao.Enumeradores;
 using Dominio.Operacao.ObjetoValor;
 using Dominio.Operacao.ObjetoValor.Eventos;
@@ -231,7 +232,7 @@ namespace Dominio.Operacao.Eventos
                                 // alarms at or after 14:20 count, so older pending alarms are
                                 // never shown again.
                                 var dataAtual = DateTime.Now.AddMinutes(-10);
-                                var alarme = fcv?.VeiculosAlarmes?.FirstOrDefault(f => f.RegraOrigem == 26 && f.Status == "P" && f.DataHoraAlarme >= dataAtual);
+                                var alarme = fcv?.VeiculosAlarmes?.FirstOrDefault(f => f.RegraOrigem == (int)TiposAlarme.SaidaNaoRealizada && f.Status == "P" && f.DataHoraAlarme >= dataAtual);
                                 if (alarme != null) {
                                     if (CodigoFcv == fcv.Codigo) {
                                         // The scheduled departure comes from the terminal the

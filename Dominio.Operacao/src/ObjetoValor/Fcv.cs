@@ -3,6 +3,7 @@ using InfraEstrutura;
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using Dominio.Operacao.Enumeradores;
 
 namespace Dominio.Operacao.ObjetoValor
 {
@@ -34,7 +35,7 @@ namespace Dominio.Operacao.ObjetoValor
         { 
             get
             {
-                return VeiculosAlarmes != null && VeiculosAlarmes.Count > 0 && VeiculosAlarmes.Where(a => !a.Status.Equals("R") && !a.Status.Equals("D") && !a.Estornado.ToBool() && a.RegraOrigem != 25).Count() > 0;
+                return VeiculosAlarmes != null && VeiculosAlarmes.Count > 0 && VeiculosAlarmes.Where(a => !a.Status.Equals("R") && !a.Status.Equals("D") && !a.Estornado.ToBool() && a.RegraOrigem != (int)MsgOrigemRegra.Interno).Count() > 0;
             }
         }
 
@@ -59,7 +60,7 @@ namespace Dominio.Operacao.ObjetoValor
                 // A preset count wins over counting the loaded alarms.
                 if (QtdAlarmesPendentesNAcesso.HasValue) return QtdAlarmesPendentesNAcesso.Value;
                 else if (ComAlarmes) 
-                    return VeiculosAlarmes.Where(va => va != null && va.Status.Equals("P") && !va.Estornado.ToBool() && va.RegraOrigem != 25).Count();
+                    return VeiculosAlarmes.Where(va => va != null && va.Status.Equals("P") && !va.Estornado.ToBool() && va.RegraOrigem != (int)MsgOrigemRegra.Interno).Count();
                 else 
                     return 0;
             } 
@@ -78,11 +79,11 @@ namespace Dominio.Operacao.ObjetoValor
                 // the plain count is returned.
                 if (VeiculosAlarmes.Any(x => x.AlarmesEventos == null))
                 {
-                    return VeiculosAlarmes.Count(va => va != null && va.Status.Equals("P") && !va.Estornado.ToBool() && va.RegraOrigem != 25);
+                    return VeiculosAlarmes.Count(va => va != null && va.Status.Equals("P") && !va.Estornado.ToBool() && va.RegraOrigem != (int)MsgOrigemRegra.Interno);
                 }
 
                 return
-                VeiculosAlarmes.Count(va => va != null && va.Status.Equals("P") && !va.Estornado.ToBool() && va.RegraOrigem != 25 && nivelAcesso <= va.AlarmesEventos.TipoUsuario.NivelAcesso);
+                VeiculosAlarmes.Count(va => va != null && va.Status.Equals("P") && !va.Estornado.ToBool() && va.RegraOrigem != (int)MsgOrigemRegra.Interno && nivelAcesso <= va.AlarmesEventos.TipoUsuario.NivelAcesso);
             }
             else
                 return 0; 
@@ -108,7 +109,7 @@ namespace Dominio.Operacao.ObjetoValor
             {
                 if (QtdAlarmesValidosNAcesso.HasValue) return QtdAlarmesValidosNAcesso.Value;
                 else if (ComAlarmes)
-                    return VeiculosAlarmes.Where(va => va != null && (va.Status.Equals("F") || va.Status.Equals("A")) && !va.Estornado.ToBool() && va.RegraOrigem != 25).Count();
+                    return VeiculosAlarmes.Where(va => va != null && (va.Status.Equals("F") || va.Status.Equals("A")) && !va.Estornado.ToBool() && va.RegraOrigem != (int)MsgOrigemRegra.Interno).Count();
                 else
                     return 0;
             }
@@ -124,11 +125,11 @@ namespace Dominio.Operacao.ObjetoValor
             {
                 if (VeiculosAlarmes.Any(x => x.AlarmesEventos == null))
                 {
-                    return VeiculosAlarmes.Count(va => va != null && (va.Status.Equals("F") || va.Status.Equals("A")) && !va.Estornado.ToBool() && va.RegraOrigem != 25);
+                    return VeiculosAlarmes.Count(va => va != null && (va.Status.Equals("F") || va.Status.Equals("A")) && !va.Estornado.ToBool() && va.RegraOrigem != (int)MsgOrigemRegra.Interno);
                 }
 
                 return
-                VeiculosAlarmes.Count(va => va != null && (va.Status.Equals("F") || va.Status.Equals("A")) && !va.Estornado.ToBool() && va.RegraOrigem != 25 && nivelAcesso <= va.AlarmesEventos.TipoUsuario.NivelAcesso);
+                VeiculosAlarmes.Count(va => va != null && (va.Status.Equals("F") || va.Status.Equals("A")) && !va.Estornado.ToBool() && va.RegraOrigem != (int)MsgOrigemRegra.Interno && nivelAcesso <= va.AlarmesEventos.TipoUsuario.NivelAcesso);
             }
             else
                 return 0; 
@@ -154,7 +155,7 @@ namespace Dominio.Operacao.ObjetoValor
             {
                 if (QtdAlarmesInvalidosNAcesso.HasValue) return QtdAlarmesInvalidosNAcesso.Value;
                 else if (ComAlarmes)
-                    return VeiculosAlarmes.Where(va => va != null && va.Status.Equals("I") && !va.Estornado.ToBool() && va.RegraOrigem != 25).Count();
+                    return VeiculosAlarmes.Where(va => va != null && va.Status.Equals("I") && !va.Estornado.ToBool() && va.RegraOrigem != (int)MsgOrigemRegra.Interno).Count();
                 else
                     return 0;
             }
@@ -170,11 +171,11 @@ namespace Dominio.Operacao.ObjetoValor
             {
                 if (VeiculosAlarmes.Any(x => x.AlarmesEventos == null))
                 {
-                    return VeiculosAlarmes.Count(va => va != null && va.Status.Equals("I") && !va.Estornado.ToBool() && va.RegraOrigem != 25);
+                    return VeiculosAlarmes.Count(va => va != null && va.Status.Equals("I") && !va.Estornado.ToBool() && va.RegraOrigem != (int)MsgOrigemRegra.Interno);
                 }
 
                 return
-                 VeiculosAlarmes.Count(va => va != null && va.Status.Equals("I") && !va.Estornado.ToBool() && va.RegraOrigem != 25 && nivelAcesso <= va.AlarmesEventos.TipoUsuario.NivelAcesso);
+                 VeiculosAlarmes.Count(va => va != null && va.Status.Equals("I") && !va.Estornado.ToBool() && va.RegraOrigem != (int)MsgOrigemRegra.Interno && nivelAcesso <= va.AlarmesEventos.TipoUsuario.NivelAcesso);
             }
             else 
                 return 0; 

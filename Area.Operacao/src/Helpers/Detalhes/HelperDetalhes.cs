@@ -156,8 +156,8 @@ namespace Area.Operacao.Helpers.Detalhes
             model.Trecho.Distancia = DistanciaGPS.LeiCosenos(historico.Posicao, historicoComboio.Posicao);
             //arredondando a distancia para evitar numeros em notação  E-50
             model.Trecho.Distancia = Math.Round(model.Trecho.Distancia, 2);
-            var d = historico.DataHora.Value > historicoComboio.DataHora.Value ? historico.DataHora.Value - historicoComboio.DataHora.Value : historicoComboio.DataHora.Value - historico.DataHora.Value;
-            model.Trecho.Duracao = d.TotalMilliseconds;
+            var duracao = historico.DataHora.Value > historicoComboio.DataHora.Value ? historico.DataHora.Value - historicoComboio.DataHora.Value : historicoComboio.DataHora.Value - historico.DataHora.Value;
+            model.Trecho.Duracao = duracao.TotalMilliseconds;
 
             return model;
         }
@@ -206,8 +206,8 @@ namespace Area.Operacao.Helpers.Detalhes
                 model.Trecho.Distancia = DistanciaGPS.LeiCosenos(historico[i - 1].Posicao, historico[i].Posicao);
                 //arredondando a distancia para evitar numeros em notação  E-50
                 model.Trecho.Distancia = Math.Round(model.Trecho.Distancia, 2);
-                var d = historico[i].DataHora.Value - historico[i - 1].DataHora.Value;
-                model.Trecho.Duracao = d.TotalMilliseconds;
+                var duracao = historico[i].DataHora.Value - historico[i - 1].DataHora.Value;
+                model.Trecho.Duracao = duracao.TotalMilliseconds;
             }
             else
             {
@@ -961,8 +961,8 @@ namespace Area.Operacao.Helpers.Detalhes
 
             double distancia = 0.0;
             List<Comboio> comboios = new List<Comboio>();
-            Comboio c = null;
-            List<HistoricoDE> aux = null;
+            Comboio comboio = null;
+            List<HistoricoDE> candidatos = null;
             int idx2 = 0;
             var toleranciaPadrao = 50;
             var toleranciaHoraPadrao = new TimeSpan(0, 1, 0);
@@ -1001,17 +1001,17 @@ namespace Area.Operacao.Helpers.Detalhes
 
                 // Candidates are second-vehicle samples within ± tolerance time; the nearest one
                 // within the distance tolerance is taken as the partner.
-                aux = pontosHisto2.Where(p2 => p2.DataHora >= minDate && p2.DataHora <= maxDate).ToList();
-                if (aux != null && aux.Count > 0)
+                candidatos = pontosHisto2.Where(p2 => p2.DataHora >= minDate && p2.DataHora <= maxDate).ToList();
+                if (candidatos != null && candidatos.Count > 0)
                 {
                     idx2 = -1;
                     double menor = double.MaxValue;
                     inrange = false;
 
                     //pega o ponto mais próximo
-                    for (int x = 0; x < aux.Count; x++)
+                    for (int x = 0; x < candidatos.Count; x++)
                     {
-                        distancia = DistanciaPontosGPS(new Posicao(pontosHisto1[idx1].Latitude.Value, pontosHisto1[idx1].Longitude.Value), new Posicao(aux[x].Latitude.Value, aux[x].Longitude.Value));
+                        distancia = DistanciaPontosGPS(new Posicao(pontosHisto1[idx1].Latitude.Value, pontosHisto1[idx1].Longitude.Value), new Posicao(candidatos[x].Latitude.Value, candidatos[x].Longitude.Value));
                         if (distancia <= toleranciaPadrao)
                         {
                             inrange = true;
@@ -1025,41 +1025,41 @@ namespace Area.Operacao.Helpers.Detalhes
 
                     if (inrange)
                     {
-                        if (c == null)
+                        if (comboio == null)
                         {
-                            c = new Comboio();
+                            comboio = new Comboio();
                             // When a convoy period opens, the preceding main sample and the
                             // partner's previous sample, found by Codigo minus 1, are added. This
                             // happens only if that partner sample exists, so both lists stay the
                             // same length.
                             if (idx1 > 0) //pega mais um ponto para inserir quando existir
                             {
-                                var aux2 = pontosHisto2.Where(p => p.Codigo == aux[idx2].Codigo - 1).FirstOrDefault();
-                                if (aux2 != null)
+                                var pontoAnteriorComboio = pontosHisto2.Where(p => p.Codigo == candidatos[idx2].Codigo - 1).FirstOrDefault();
+                                if (pontoAnteriorComboio != null)
                                 {
-                                    c.HistoricoPrincipal.Add(pontosHisto1[idx1 - 1]);
-                                    c.HistoricoComboio.Add(aux2);
+                                    comboio.HistoricoPrincipal.Add(pontosHisto1[idx1 - 1]);
+                                    comboio.HistoricoComboio.Add(pontoAnteriorComboio);
                                 }
                             }
                         }
-                        c.HistoricoPrincipal.Add(pontosHisto1[idx1]);
-                        c.HistoricoComboio.Add(aux[idx2]);
+                        comboio.HistoricoPrincipal.Add(pontosHisto1[idx1]);
+                        comboio.HistoricoComboio.Add(candidatos[idx2]);
                     }
                 }
 
                 // A sample with no partner in range closes the current period. inrange is also
                 // false when no candidates were found in the time window.
-                if (!inrange && c != null)
+                if (!inrange && comboio != null)
                 {
-                    comboios.Add(c);
-                    c = null;
+                    comboios.Add(comboio);
+                    comboio = null;
                     continue;
                 }
             }
-            if (c != null)
+            if (comboio != null)
             {
-                comboios.Add(c);
-                c = null;
+                comboios.Add(comboio);
+                comboio = null;
             }
 
             var tempoTotal = 0.0;
@@ -1131,12 +1131,12 @@ namespace Area.Operacao.Helpers.Detalhes
                     case (int)TiposAlarme.FormacaoComboio:
                         if (_servicoConsulta != null)
                         {
-                            var vaidiC = _servicoConsulta.CarregarVeiculosAlarmesInfDinPorCodigoAlarme(alarme.Codigo);
+                            var informacoesDinamicas = _servicoConsulta.CarregarVeiculosAlarmesInfDinPorCodigoAlarme(alarme.Codigo);
                             // Dynamic info is used only when exactly three entries exist. The
                             // entry with the lowest Codigo is parsed as the other vehicle's code.
-                            if (vaidiC != null && vaidiC.Count == 3)
+                            if (informacoesDinamicas != null && informacoesDinamicas.Count == 3)
                             {
-                                string[] dados = vaidiC.OrderBy(i => i.Codigo).Select(i => i.Informacao).ToArray();
+                                string[] dados = informacoesDinamicas.OrderBy(i => i.Codigo).Select(i => i.Informacao).ToArray();
                                 var veiculo = _servicoConsulta.CarregarVeiculoPorCodigo(Convert.ToInt32(dados[0]));
                                 retorno = string.Format("{0}: {1}", Detalhes.Participante, veiculo.Identificador);
                             }
@@ -1205,21 +1205,21 @@ namespace Area.Operacao.Helpers.Detalhes
         /// <returns></returns>
         public static dynamic GetDefaultFcvOP(FcvDE fcvDE, string descricao)
         {
-            string s = string.Empty;
+            string estado = string.Empty;
             if (fcvDE.Status == StatusFCV.Concluida)
             {
                 if (fcvDE.EstadoFinalizada == EstadosFCVFinalizada.Anulada)
-                    s = GeralOperacao.Anulada.ToUpper();
+                    estado = GeralOperacao.Anulada.ToUpper();
                 else
-                    s = GeralOperacao.Finalizada.ToUpper();
+                    estado = GeralOperacao.Finalizada.ToUpper();
             }
             else if (fcvDE.Status == StatusFCV.Ativa)
             {
                 if (fcvDE.EstadoAtiva == EstadosFCVAtiva.AguardandoHistorico)
-                    s = GeralOperacao.AguardandoHistorico.ToUpper();
+                    estado = GeralOperacao.AguardandoHistorico.ToUpper();
             }
             else if (fcvDE.Status == StatusFCV.Inativa)
-                s = GeralOperacao.Inativa.ToUpper();
+                estado = GeralOperacao.Inativa.ToUpper();
 
             return new
             {
@@ -1229,13 +1229,13 @@ namespace Area.Operacao.Helpers.Detalhes
                 terminalClass2 = "terminal terminal-cinza",
                 sinalizadorClass = "sinalizador sinalizador-nao-realizado",
                 sinalizadorClass2 = "sinalizador sinalizador-nao-realizado",
-                chegada = new { text = s },
-                saida = new { text = s },
+                chegada = new { text = estado },
+                saida = new { text = estado },
                 veiculo = fcvDE.Veiculo.IdentificadorVeiculo,
                 qtdAlarmesPendentes = fcvDE.QtdAlarmesPendentes,
                 qtdAlarmesInvalidos = fcvDE.QtdAlarmesInvalidos,
                 qtdAlarmesValidos = fcvDE.QtdAlarmesValidos,
-                estado = s,
+                estado = estado,
                 realizadaMenor = fcvDE.Terminais?.Min(x => x.ChegadaRealizada),
                 realizadaMaior = fcvDE.Terminais?.Max(x => x.SaidaRealizada)
             };

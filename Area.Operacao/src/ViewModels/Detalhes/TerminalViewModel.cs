@@ -147,13 +147,13 @@ namespace Area.Operacao.ViewModels.Detalhes
                 {
                     // Only the hours, minutes and seconds parts are shown, so whole days are
                     // dropped: 1 day 2h 5m 3s prints as "2h5m3s".
-                    TimeSpan t = SaidaRealizada.Value - ChegadaRealizada.Value;
+                    TimeSpan permanencia = SaidaRealizada.Value - ChegadaRealizada.Value;
 
-                    retorno += t.Seconds + "s";
+                    retorno += permanencia.Seconds + "s";
                     // Zero minutes is omitted even with hours present, so 1h 0m 7s prints as
                     // "1h7s".
-                    if (t.Minutes > 0) retorno = t.Minutes + "m" + retorno;
-                    if (t.Hours > 0) retorno = t.Hours + "h" + retorno;
+                    if (permanencia.Minutes > 0) retorno = permanencia.Minutes + "m" + retorno;
+                    if (permanencia.Hours > 0) retorno = permanencia.Hours + "h" + retorno;
                 }
                 return retorno;
             }

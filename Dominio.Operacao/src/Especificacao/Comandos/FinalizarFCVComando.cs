@@ -8,7 +8,7 @@ namespace Dominio.Operacao.Especificacao.Comandos {
 			CodigoFCV = codigoFCV;
 			// DateTime.Now is local time, so the stored value depends on the server's time zone.
 			DataFimRealizado = DateTime.Now;
-			TipoFimRealizado = 3;
+			TipoFimRealizado = (int)Enumeradores.TipoFimRealizado.Operador;
 			Atualizado = true;
 		}
 

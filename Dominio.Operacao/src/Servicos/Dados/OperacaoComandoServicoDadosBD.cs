@@ -684,7 +684,7 @@ namespace Dominio.Operacao.Servicos.Dados
                     // Otherwise the event copied from the parent stays.
                     if (listaEventoBus != null && listaEventoBus.Count() > 0)
                         alarmesFilho.CodigoAlarmeEvento = listaEventoBus.FirstOrDefault().CodigoAlarmesEventos;
-                    alarmesFilho.RegraOrigem = 25;
+                    alarmesFilho.RegraOrigem = (int)Enumeradores.MsgOrigemRegra.Interno;
 
                     listaAlarmesFilhos.Add(alarmesFilho);
                 }

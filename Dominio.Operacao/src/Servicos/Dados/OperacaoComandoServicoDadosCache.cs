@@ -209,20 +209,20 @@ namespace Dominio.Operacao.Servicos.Dados
                             // The lookup does not depend on the loop variable. On a match, the
                             // break ends the loop after the first pass. Without a match, the same
                             // search runs once per terminal and changes nothing.
-                            var t = fcvOP.Terminais.FirstOrDefault(ter => ter.Codigo.Equals(comando.CodigoTerminal));
-                            if (t != null)
+                            var terminalComando = fcvOP.Terminais.FirstOrDefault(ter => ter.Codigo.Equals(comando.CodigoTerminal));
+                            if (terminalComando != null)
                             {
                                 // Only the first non-blank field in this order is copied. For
                                 // example, if both ChegadaAdiantada and SaidaAtrasada are filled,
                                 // only ChegadaAdiantada reaches the cached terminal.
                                 if (!string.IsNullOrWhiteSpace(comando.ChegadaAdiantada))
-                                    t.ChegadaAdiantada = comando.ChegadaAdiantada;
+                                    terminalComando.ChegadaAdiantada = comando.ChegadaAdiantada;
                                 else if (!string.IsNullOrWhiteSpace(comando.ChegadaAtrasada))
-                                    t.ChegadaAtrasada = comando.ChegadaAtrasada;
+                                    terminalComando.ChegadaAtrasada = comando.ChegadaAtrasada;
                                 else if (!string.IsNullOrWhiteSpace(comando.SaidaAdiantada))
-                                    t.SaidaAdiantada = comando.SaidaAdiantada;
+                                    terminalComando.SaidaAdiantada = comando.SaidaAdiantada;
                                 else if (!string.IsNullOrWhiteSpace(comando.SaidaAtrasada))
-                                    t.SaidaAtrasada = comando.SaidaAtrasada;
+                                    terminalComando.SaidaAtrasada = comando.SaidaAtrasada;
                                 break;
                             }
                         }
@@ -537,17 +537,17 @@ namespace Dominio.Operacao.Servicos.Dados
                         {
                             foreach (var terminal in fcvOP.Terminais)
                             {
-                                var t = fcvOP.Terminais.FirstOrDefault(ter => ter.Codigo.Equals(comando.CodigoTerminal));
-                                if (t != null)
+                                var terminalComando = fcvOP.Terminais.FirstOrDefault(ter => ter.Codigo.Equals(comando.CodigoTerminal));
+                                if (terminalComando != null)
                                 {
                                     if (!string.IsNullOrWhiteSpace(comando.ChegadaAdiantada))
-                                        t.ChegadaAdiantada = comando.ChegadaAdiantada;
+                                        terminalComando.ChegadaAdiantada = comando.ChegadaAdiantada;
                                     else if (!string.IsNullOrWhiteSpace(comando.ChegadaAtrasada))
-                                        t.ChegadaAtrasada = comando.ChegadaAtrasada;
+                                        terminalComando.ChegadaAtrasada = comando.ChegadaAtrasada;
                                     else if (!string.IsNullOrWhiteSpace(comando.SaidaAdiantada))
-                                        t.SaidaAdiantada = comando.SaidaAdiantada;
+                                        terminalComando.SaidaAdiantada = comando.SaidaAdiantada;
                                     else if (!string.IsNullOrWhiteSpace(comando.SaidaAtrasada))
-                                        t.SaidaAtrasada = comando.SaidaAtrasada;
+                                        terminalComando.SaidaAtrasada = comando.SaidaAtrasada;
                                     break;
                                 }
                             }
