@@ -600,11 +600,11 @@ namespace Area.Setores.Controllers
 
         private ColetaSetores CriarColetaSetores(SetoresColeta setorColeta)
         {
-            var c = setorColeta.MapearPara<ColetaSetores>();
-            c.ListaHistorico = FormataHistorico(setorColeta.RastreamentoHistorico.MapearListaPara<Dominio.Setores.ObjetoValor.Historico>()
+            var coletaSetores = setorColeta.MapearPara<ColetaSetores>();
+            coletaSetores.ListaHistorico = FormataHistorico(setorColeta.RastreamentoHistorico.MapearListaPara<Dominio.Setores.ObjetoValor.Historico>()
                 .OrderBy(a => a.DataHoraGMT).ToList());
-            c.PontosParada = c.ListaHistorico.Where(a => a.Parado.Equals("T")).ToList();
-            return c;
+            coletaSetores.PontosParada = coletaSetores.ListaHistorico.Where(a => a.Parado.Equals("T")).ToList();
+            return coletaSetores;
         }
 
         private List<Historico> FormataHistorico(List<Historico> historico)

@@ -87,11 +87,11 @@ namespace Area.Setores.Controllers
             using (var ms = new System.IO.MemoryStream())
             {
                 var width = 40;
-                var heigth = 40;
-                var bmp = new Bitmap(width, heigth, PixelFormat.Format32bppPArgb);
+                var height = 40;
+                var bmp = new Bitmap(width, height, PixelFormat.Format32bppPArgb);
                 // Width and height over 4 give the offset and over 2 give the size, so the circle
                 // stays centred if the bitmap size changes.
-                var rect = new Rectangle(width / 4, heigth / 4, width / 2, heigth / 2);
+                var rect = new Rectangle(width / 4, height / 4, width / 2, height / 2);
 
                 using (Graphics graph = Graphics.FromImage(bmp))
                 {

@@ -86,7 +86,7 @@ namespace Area.SetoresShape.SignalR
         /// <summary>
         /// Returns a no-op delegate, unlike CriarAction.
         /// </summary>
-        public override Action CriarActionUsuario(int f, object pacote, TipoEventoOperacao tipoEvento, string connectionId)
+        public override Action CriarActionUsuario(int codigoFcv, object pacote, TipoEventoOperacao tipoEvento, string connectionId)
         {
             return () => { };
         }

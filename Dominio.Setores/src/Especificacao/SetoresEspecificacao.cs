@@ -60,9 +60,9 @@ namespace Dominio.Setores.Especificacao
             return new EspecificacaoDireta<SetorAtivo>(s => s.CodigoSetor == codigoSetor);
         }
 
-        internal static IEspecificacao<SetorAreaCoordenada> CarregarCoordenadaPorArea(int p)
+        internal static IEspecificacao<SetorAreaCoordenada> CarregarCoordenadaPorArea(int codigoArea)
         {
-            return new EspecificacaoDireta<SetorAreaCoordenada>(sr => sr.CodigoArea == p);
+            return new EspecificacaoDireta<SetorAreaCoordenada>(sr => sr.CodigoArea == codigoArea);
         }
         internal static IEspecificacao<VeiculoAlarme> CarregarAlarmePorCodigo(int codigoAlarme)
         {
@@ -301,14 +301,14 @@ namespace Dominio.Setores.Especificacao
         /// Matches justifications with the given origin rule whose linking code equals any code in
         /// the list, by chaining one equality per code with OR.
         /// </summary>
-        internal static IEspecificacao<Justificativas> CarregarPorCodigoVinculacaoJustificativaRegraOrigem(string regraOrigem, List<int> listaVinculacaoJustificava)
+        internal static IEspecificacao<Justificativas> CarregarPorCodigoVinculacaoJustificativaRegraOrigem(string regraOrigem, List<int> listaVinculacaoJustificativa)
         {
             // Stays null until the first code is seen. With an empty list no OR chain is built and
             // null is passed on as the predicate.
             Expression<Func<Justificativas, bool>> lambda = null;
             Especificacao<Justificativas> exp = new EspecificacaoDireta<Justificativas>(lt => lt.RegraOrigem.Equals(regraOrigem));
 
-            foreach (var item in listaVinculacaoJustificava)
+            foreach (var item in listaVinculacaoJustificativa)
             {
                 // Copies the loop value into a local so each composed lambda keeps its own code
                 // rather than sharing one captured variable.

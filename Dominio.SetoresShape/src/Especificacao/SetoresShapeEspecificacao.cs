@@ -19,9 +19,9 @@ namespace Dominio.SetoresShape.Especificacao
             return new EspecificacaoDireta<Setor>(s => s.Apagado.Equals("F"));
         }
 
-        public static IEspecificacao<SetorAreaCoordenada> CarregarCoordenadaPorArea(int p)
+        public static IEspecificacao<SetorAreaCoordenada> CarregarCoordenadaPorArea(int codigoArea)
         {
-            return new EspecificacaoDireta<SetorAreaCoordenada>(sr => sr.CodigoArea == p);
+            return new EspecificacaoDireta<SetorAreaCoordenada>(sr => sr.CodigoArea == codigoArea);
         }
 
         /// <summary>

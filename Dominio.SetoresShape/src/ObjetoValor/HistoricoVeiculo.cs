@@ -49,7 +49,7 @@ namespace Dominio.SetoresShape.ObjetoValor
         /// </summary>
         public void PassarReferencia(IComReferencia anterior)
         {
-            var historicoAnterior = (HistoricoVeiculo) (object) anterior;
+            var historicoAnterior = (HistoricoVeiculo) anterior;
             this.Distancia = DistanciaGPS.LeiCosenos(this.Posicao, historicoAnterior.Posicao);
             this.Tempo = this.DataHora.Value - historicoAnterior.DataHora.Value;
         }
@@ -59,7 +59,7 @@ namespace Dominio.SetoresShape.ObjetoValor
         /// </summary>
         public void PassarReferenciaProximo(IComReferencia proximo)
         {
-            var historicoProximo = (HistoricoVeiculo) (object) proximo;
+            var historicoProximo = (HistoricoVeiculo) proximo;
             this.Distancia = DistanciaGPS.LeiCosenos(historicoProximo.Posicao, this.Posicao);
             this.Tempo = historicoProximo.DataHora.Value - this.DataHora.Value;
         }

@@ -57,7 +57,7 @@ namespace Dominio.Setores.Contratos.Aplicacao
         /// Overload keyed by a list of binding codes; another overload takes the company code and a
         /// Vinculacoes object.
         /// </summary>
-        IEnumerable<Justificativas> CarregarPorCodigoVinculacaoJustificativaRegraOrigem(string regraOrigem, List<int> listaVinculacaoJustificava);
+        IEnumerable<Justificativas> CarregarPorCodigoVinculacaoJustificativaRegraOrigem(string regraOrigem, List<int> listaVinculacaoJustificativa);
         DetalheSetor CarregarDetalhesPlanejamentoSetor(int? codigoSetor, DateTime data, int codigoEmpresa);
         /// <summary>
         /// take and skip page the alarms; codigosVeiculo and status are passed as strings, not

@@ -56,7 +56,7 @@ namespace Dominio.Setores.ObjetoValor.Eventos
         /// StatusAbertura 1 means out of schedule and wins over Controle; any other value falls
         /// through to the Controle check.
         /// </summary>
-        private string GetSituacao(int statusAbertura, string controle) => statusAbertura == 1 ? TipoSituacaoSetor.ForaDaAgenda.Descricao() : GetSituacaoControle(controle);
+        private string GetSituacao(int statusAbertura, string controle) => statusAbertura == (int)TipoStatusAbertura.NaoRoteirizado ? TipoSituacaoSetor.ForaDaAgenda.Descricao() : GetSituacaoControle(controle);
 
         /// <summary>
         /// A null Controle means waiting; any non-null value, even an empty string, counts as

@@ -257,9 +257,9 @@ namespace Dominio.Setores.Servicos.Aplicacao
             return veiculoAlarme.SingleOrDefault();
         }
 
-        public IEnumerable<Justificativas> CarregarPorCodigoVinculacaoJustificativaRegraOrigem(string regraOrigem, List<int> listaVinculacaoJustificava)
+        public IEnumerable<Justificativas> CarregarPorCodigoVinculacaoJustificativaRegraOrigem(string regraOrigem, List<int> listaVinculacaoJustificativa)
         {
-            var filtro = SetoresEspecificacao.CarregarPorCodigoVinculacaoJustificativaRegraOrigem(regraOrigem, listaVinculacaoJustificava).Satisfeita();
+            var filtro = SetoresEspecificacao.CarregarPorCodigoVinculacaoJustificativaRegraOrigem(regraOrigem, listaVinculacaoJustificativa).Satisfeita();
 
             return _client.GetQuery<Justificativas>("Setores/Consulta/CarregarJustificativas", filtro);
         }

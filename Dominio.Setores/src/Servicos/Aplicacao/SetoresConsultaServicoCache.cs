@@ -94,7 +94,7 @@ namespace Dominio.Setores.Servicos.Aplicacao
                 // The in-place update only runs for a real sector whose cached list is non-empty
                 // and has no entry with StatusAbertura 1. Otherwise the event falls through to the
                 // add paths.
-                if (setorCache != null && setorCache.Count > 0 && !setorCache.Any(x => x.StatusAbertura == 1) && setorEvento.Codigo != 0)
+                if (setorCache != null && setorCache.Count > 0 && !setorCache.Any(x => x.StatusAbertura == (int)TipoStatusAbertura.NaoRoteirizado) && setorEvento.Codigo != 0)
                 {
                     AtualizarSetorCache(setorCache, setorEvento, statusSetor);
                 }
@@ -1174,9 +1174,9 @@ namespace Dominio.Setores.Servicos.Aplicacao
             return _servico.CarregarJustificativaTrechos(codigoVinculacaoJustTrechos);
         }
 
-        public IEnumerable<Justificativas> CarregarPorCodigoVinculacaoJustificativaRegraOrigem(string regraOrigem, List<int> listaVinculacaoJustificava)
+        public IEnumerable<Justificativas> CarregarPorCodigoVinculacaoJustificativaRegraOrigem(string regraOrigem, List<int> listaVinculacaoJustificativa)
         {
-            return _servico.CarregarPorCodigoVinculacaoJustificativaRegraOrigem(regraOrigem, listaVinculacaoJustificava);
+            return _servico.CarregarPorCodigoVinculacaoJustificativaRegraOrigem(regraOrigem, listaVinculacaoJustificativa);
         }
 
         public IEnumerable<Justificativas> CarregarPorCodigoVinculacaoJustificativaRegraOrigem(string regraOrigem, int codigoEmpresa, Vinculacoes listaVinculacoes)

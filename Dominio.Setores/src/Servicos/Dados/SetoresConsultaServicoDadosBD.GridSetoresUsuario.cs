@@ -69,7 +69,7 @@ namespace Dominio.Setores.Servicos.Dados
             var tipoContestacao = _repositoryDapper.GetOne<int?>(queryParam);
             // A null setting (no config row for the user's company) counts the same as any value
             // other than 1, so points-based dispute is off.
-            bool contestacaoPontos = tipoContestacao != null && tipoContestacao == 1; // por pontos o valor é 1
+            bool contestacaoPontos = tipoContestacao != null && tipoContestacao == (int)TipoContestacaoSetor.Ponto; // por pontos o valor é 1
             #endregion
 
 

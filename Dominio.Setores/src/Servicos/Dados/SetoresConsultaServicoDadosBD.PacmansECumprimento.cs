@@ -186,11 +186,11 @@ namespace Dominio.Setores.Servicos.Dados
         /// <returns></returns>
         public IEnumerable<SetorCumprimento> CarregarSetoresCumprimento(int codigoSetor, DateTime dtCumprimento)
         {
-            var setorCumprimenotQueryable = _servicoBD.CarregarTodos<SetorCumprimento>().AsQueryable();
+            var setorCumprimentoQueryable = _servicoBD.CarregarTodos<SetorCumprimento>().AsQueryable();
 
             // Exact equality on DataCumprimento: a value with a time component matches only if the
             // stored value has that same time.
-            return setorCumprimenotQueryable.Where(sc =>
+            return setorCumprimentoQueryable.Where(sc =>
                     sc.CodigoSetor == codigoSetor && sc.DataCumprimento == dtCumprimento).ToList();
         }
 

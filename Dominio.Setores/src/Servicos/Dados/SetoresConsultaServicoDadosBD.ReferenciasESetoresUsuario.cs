@@ -118,7 +118,7 @@ namespace Dominio.Setores.Servicos.Dados
         {
             // Every row from this query is tagged with this value in TIPOREFERENCIA, and the tag
             // is what groups it under TipoReferencia later.
-            const int tipoReferencia = 1;
+            const int tipoReferencia = (int)TipoReferencia.Referencia;
 
             listaOperacoes = listaOperacoes.Distinct();
 

@@ -89,12 +89,12 @@ namespace Dominio.Setores.Servicos.Dados
 
             var porcentagens = CarregarPorcentagemSetores(dataHoje);
             var motoristasCache = new List<MotoristaCache>();
-            var codigosEmpreasLote = resultado.Select(x => x.CodigoEmpresa).Distinct();
+            var codigosEmpresasLote = resultado.Select(x => x.CodigoEmpresa).Distinct();
             // Drivers are loaded once per distinct company rather than per sector; null or empty
             // batches are skipped.
-            foreach (var codigoEmpreasLote in codigosEmpreasLote)
+            foreach (var codigoEmpresaLote in codigosEmpresasLote)
             {
-                List<MotoristaCache> motoristasParciaisCache = _servicoComum.CarregarMotoristas(codigoEmpreasLote);
+                List<MotoristaCache> motoristasParciaisCache = _servicoComum.CarregarMotoristas(codigoEmpresaLote);
                 if (motoristasParciaisCache != null && motoristasParciaisCache.Any())
                     motoristasCache.AddRange(motoristasParciaisCache);
             }

@@ -57,9 +57,9 @@ namespace Dominio.Setores.Servicos.Dados
           // limit; a negative gap from overlapping periods also merges. Example with 15 minutes: a
           // period ending 10:00 followed by one starting 10:10 becomes one period ending at the
           // second's end.
-          var intervaloAAgrumpar = (i > 0 && (setoresColeta[i].DataHoraInicio - setoresColeta[i - 1].DataHoraFim) < TimeSpan.FromMinutes(tempoEmMinutos));
+          var intervaloAAgrupar = (i > 0 && (setoresColeta[i].DataHoraInicio - setoresColeta[i - 1].DataHoraFim) < TimeSpan.FromMinutes(tempoEmMinutos));
 
-          if (intervaloAAgrumpar)
+          if (intervaloAAgrupar)
             setorRealizadoMot.SetoresColeta.Last().DataHoraFim = setoresColeta[i].DataHoraFim;
           else
             setorRealizadoMot.SetoresColeta.Add(setoresColeta[i]);

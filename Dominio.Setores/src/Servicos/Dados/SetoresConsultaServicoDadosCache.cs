@@ -178,12 +178,12 @@ namespace Dominio.Setores.Servicos.Dados
 			{
                 setor = setores.FirstOrDefault();
                 TipoSituacaoSetor situacaoSetor = TipoSituacaoSetor.Aguardando;
-                bool exiteAtivo = setores.Any(x => x.Situacao == TipoSituacaoSetor.Ativo.Descricao());
-                bool exiteExecutado = setores.Any(x => x.Situacao == TipoSituacaoSetor.Executado.Descricao());
+                bool existeAtivo = setores.Any(x => x.Situacao == TipoSituacaoSetor.Ativo.Descricao());
+                bool existeExecutado = setores.Any(x => x.Situacao == TipoSituacaoSetor.Executado.Descricao());
 
-                if (exiteAtivo)
+                if (existeAtivo)
                     situacaoSetor = TipoSituacaoSetor.Ativo;
-				else if(exiteExecutado)
+				else if(existeExecutado)
                     situacaoSetor = TipoSituacaoSetor.Executado;
 
                 setor.Situacao = situacaoSetor.Descricao();
@@ -222,9 +222,9 @@ namespace Dominio.Setores.Servicos.Dados
                 SetorManual setorManual = item.SetoresManuais.FirstOrDefault();
                 DateTime dtStart = setorManual?.DataHoraInicio ?? item.DataHoraInicio ?? DateTime.Now;
                 DateTime dtEnd = setorManual?.DataHoraFim ?? item.DataHoraFim ?? DateTime.Now;
-                List<RastreamentoHistorico> lstHistorio = CarregarContextosAlarmesGenericos(item.CodigoVeiculo.Value, dtStart, dtEnd).ToList();
+                List<RastreamentoHistorico> lstHistorico = CarregarContextosAlarmesGenericos(item.CodigoVeiculo.Value, dtStart, dtEnd).ToList();
 
-                item.RastreamentoHistorico = lstHistorio.MapearListaPara<Historico>().OrderBy(x => x.DataHoraGMT);
+                item.RastreamentoHistorico = lstHistorico.MapearListaPara<Historico>().OrderBy(x => x.DataHoraGMT);
                 item.CorSetorRealizado = new CorViagem { CodigoSetor = item.Codigo };
                 item.Veiculo.SetorRealizado = null;
                 string motorista = CarregarMotoristaSetor(item.CodigoVeiculo.Value, item.Controle);

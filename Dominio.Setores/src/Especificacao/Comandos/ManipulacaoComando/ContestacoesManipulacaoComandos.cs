@@ -118,8 +118,8 @@ namespace Dominio.Setores.Especificacao.Comandos.ManipulacaoComando
                 // Trechos already stored for this dispute that the command does not list are
                 // marked approved. If the command sends no trechos, every stored trecho is
                 // approved.
-                List<ContestacaoTrecho> trechosNaoEncotnrados = contTrechos.Where(x => trechos == null || !trechos.Any(y => y.CodigoTrecho == x.Codigo)).ToList();
-                trechosNaoEncotnrados.ForEach(cTrecho =>
+                List<ContestacaoTrecho> trechosNaoEncontrados = contTrechos.Where(x => trechos == null || !trechos.Any(y => y.CodigoTrecho == x.Codigo)).ToList();
+                trechosNaoEncontrados.ForEach(cTrecho =>
                 {
                     cTrecho.Aprovado = "T";
                     repositorioTrecho.Atualizar(cTrecho);

@@ -180,10 +180,10 @@ namespace Dominio.Setores.Especificacao.Comandos.ManipulacaoComando
 
                         // Except uses reference equality on the same trip objects, so it yields
                         // the trips outside the window.
-                        var viegensExceto = viagens.Except(viagensInterno).ToList();
+                        var viagensExceto = viagens.Except(viagensInterno).ToList();
 
-                        if (viegensExceto.Any())
-                            GerarNovaRDComSetorRealizado(viegensExceto.ToList(), comando, operacaoStatusSetor);
+                        if (viagensExceto.Any())
+                            GerarNovaRDComSetorRealizado(viagensExceto.ToList(), comando, operacaoStatusSetor);
                     }
                     else
                         GerarNovaRDComSetorRealizado(viagens.ToList(), comando, operacaoStatusSetor);
@@ -220,16 +220,16 @@ namespace Dominio.Setores.Especificacao.Comandos.ManipulacaoComando
             // the closing entry 1 second after the last trip. This keeps the header ahead of every
             // collection entry when entries are ordered by time.
             var dtFirstApontamento = dtMin.AddSeconds(-3);
-            var dtImeSeguintei = dtMin.AddSeconds(-2);
+            var dtImeSeguinte = dtMin.AddSeconds(-2);
             var dtImeAnterior = dtMin.AddSeconds(-1);
             var dtFirstApontamentoFinal = dtMax.AddSeconds(1);
 
             var control = GerarCodigoUnicoPorRD(veiculoId, comando.DataExecucao);
 
-            // The new realized sector spans from dtImeSeguintei (first trip minus 2 s) to the last
+            // The new realized sector spans from dtImeSeguinte (first trip minus 2 s) to the last
             // trip plus 1 s, not from the first header entry at minus 3 s.
-            var setorRealizado = GeraNovoSetorRealizado(comando.CodigoSetor, veiculoId, control, dtImeSeguintei, dtFirstApontamentoFinal, comando.DataExecucao, operacaoStatusSetor.Codigo);
-            var setorManual = this.GetNewSetorManual(comando, veiculoId, dtImeSeguintei, dtFirstApontamentoFinal, control, setorRealizado, TiposLogicos.False);
+            var setorRealizado = GeraNovoSetorRealizado(comando.CodigoSetor, veiculoId, control, dtImeSeguinte, dtFirstApontamentoFinal, comando.DataExecucao, operacaoStatusSetor.Codigo);
+            var setorManual = this.GetNewSetorManual(comando, veiculoId, dtImeSeguinte, dtFirstApontamentoFinal, control, setorRealizado, TiposLogicos.False);
 
             var setor = this.Repositorio.CarregarPorCodigo<Setor>(comando.CodigoSetor);
 
@@ -241,10 +241,10 @@ namespace Dominio.Setores.Especificacao.Comandos.ManipulacaoComando
 
             var regiaoFuncao = this.GetRegiaoFuncao(macroConfiguracao.CodigoMacro, macroConfiguracao.RegionalPosicao, setor.ChaveEstrangeira);
             var macroArvoreSetorIME = GetMacroArvore(macrosArvores, Contexto.Setores.Tipos.MacroTipo.SetorManual.GetEnumDescription(), 11 /*IME*/);
-            var macroCampoAtividade = GetMacroArvore(macrosArvores, Contexto.Setores.Tipos.MacroTipo.MacroArvoreAtividade.GetEnumDescription(), 16);
+            var macroCampoAtividade = GetMacroArvore(macrosArvores, Contexto.Setores.Tipos.MacroTipo.MacroArvoreAtividade.GetEnumDescription(), (int)Contexto.Setores.Tipos.ApontamentoFlagPosicaoVetor.FlagCampo.CampoAtividade);
             var funcaoAtividade = this.Repositorio.CarregarPorEspecificacoes(SetoresEspecificacao.CarergarMacroArvorePorPosicao(macroConfiguracao.CodigoMacro, macroCampoAtividade.Posicao.Substring(0, 2))).FirstOrDefault();
-            var valorMacroInicioColeta = GetMacroArvore(macrosArvores, Contexto.Setores.Tipos.MacroTipo.Valor.GetEnumDescription(), 12 /*inicioColeta*/);
-            var valorMacroFimColeta = GetMacroArvore(macrosArvores, Contexto.Setores.Tipos.MacroTipo.Valor.GetEnumDescription(), 13 /*FimColeta*/);
+            var valorMacroInicioColeta = GetMacroArvore(macrosArvores, Contexto.Setores.Tipos.MacroTipo.Valor.GetEnumDescription(), (int)Contexto.Setores.Tipos.ApontamentoFlagPosicaoVetor.FlagValorValido.IniciarColeta);
+            var valorMacroFimColeta = GetMacroArvore(macrosArvores, Contexto.Setores.Tipos.MacroTipo.Valor.GetEnumDescription(), (int)Contexto.Setores.Tipos.ApontamentoFlagPosicaoVetor.FlagValorValido.FinalizarColeta);
             var macroArvoreSetorExecucao = GetMacroArvore(macrosArvores, Contexto.Setores.Tipos.MacroTipo.MacroArvoreAtividade.GetEnumDescription(), 18);
             var funcaoAtividadeMacroExecucao = this.Repositorio.CarregarPorEspecificacoes(SetoresEspecificacao.CarergarMacroArvorePorPosicao(macroConfiguracao.CodigoMacro, macroArvoreSetorExecucao.Posicao.Substring(0, 2))).FirstOrDefault();
             var valorMacroVeiculoPrefixo = GetMacroArvore(macrosArvores, Contexto.Setores.Tipos.MacroTipo.Valor.GetEnumDescription(), 11 /*PrefixoVeiculo*/);
@@ -262,7 +262,7 @@ namespace Dominio.Setores.Especificacao.Comandos.ManipulacaoComando
             {
                 //IME Seguinte
                 GerarApontamentoManual(setorManual, comando.DataExecucao, dtFirstApontamento, macroArvoreRegional, macroArvoreSetorIME, regiaoFuncao, null, 10),
-                GerarApontamentoManual(setorManual,comando.DataExecucao,dtImeSeguintei, macroArvoreSetor, macroArvoreSetorIME, null, valor, 11),
+                GerarApontamentoManual(setorManual,comando.DataExecucao,dtImeSeguinte, macroArvoreSetor, macroArvoreSetorIME, null, valor, 11),
                 GerarApontamentoManual(setorManual,comando.DataExecucao,dtImeAnterior, macroArvoreSetorExecucao, funcaoAtividadeMacroExecucao, null, veiculosColeta.FirstOrDefault().Matricula, 20)
             };
 
@@ -406,10 +406,10 @@ namespace Dominio.Setores.Especificacao.Comandos.ManipulacaoComando
             var macrosArvores = this.CarregarSetorManualConfiguracaoMacrosArvore(operacaoStatusSetor);
 
             var macroConfiguracao = macrosArvores.FirstOrDefault();
-            var macroCampoAtividade = GetMacroArvore(macrosArvores, Contexto.Setores.Tipos.MacroTipo.MacroArvoreAtividade.GetEnumDescription(), 16);
+            var macroCampoAtividade = GetMacroArvore(macrosArvores, Contexto.Setores.Tipos.MacroTipo.MacroArvoreAtividade.GetEnumDescription(), (int)Contexto.Setores.Tipos.ApontamentoFlagPosicaoVetor.FlagCampo.CampoAtividade);
             var funcaoAtividade = this.Repositorio.CarregarPorEspecificacoes(SetoresEspecificacao.CarergarMacroArvorePorPosicao(macroConfiguracao.CodigoMacro, macroCampoAtividade.Posicao.Substring(0, 2))).FirstOrDefault();
-            var valorMacroInicioColeta = GetMacroArvore(macrosArvores, Contexto.Setores.Tipos.MacroTipo.Valor.GetEnumDescription(), 12 /*inicioColeta*/);
-            var valorMacroFimColeta = GetMacroArvore(macrosArvores, Contexto.Setores.Tipos.MacroTipo.Valor.GetEnumDescription(), 13 /*FimColeta*/);
+            var valorMacroInicioColeta = GetMacroArvore(macrosArvores, Contexto.Setores.Tipos.MacroTipo.Valor.GetEnumDescription(), (int)Contexto.Setores.Tipos.ApontamentoFlagPosicaoVetor.FlagValorValido.IniciarColeta);
+            var valorMacroFimColeta = GetMacroArvore(macrosArvores, Contexto.Setores.Tipos.MacroTipo.Valor.GetEnumDescription(), (int)Contexto.Setores.Tipos.ApontamentoFlagPosicaoVetor.FlagValorValido.FinalizarColeta);
 
             if (veiculosColeta != null)
             {
@@ -563,10 +563,10 @@ namespace Dominio.Setores.Especificacao.Comandos.ManipulacaoComando
             var macrosArvores = CarregarSetorManualConfiguracaoMacrosArvore(operacaoStatusSetor);
 
             var macroConfiguracao = macrosArvores.FirstOrDefault();
-            var macroCampoAtividade = GetMacroArvore(macrosArvores, Contexto.Setores.Tipos.MacroTipo.MacroArvoreAtividade.GetEnumDescription(), 16);
+            var macroCampoAtividade = GetMacroArvore(macrosArvores, Contexto.Setores.Tipos.MacroTipo.MacroArvoreAtividade.GetEnumDescription(), (int)Contexto.Setores.Tipos.ApontamentoFlagPosicaoVetor.FlagCampo.CampoAtividade);
             var funcaoAtividade = this.Repositorio.CarregarPorEspecificacoes(SetoresEspecificacao.CarergarMacroArvorePorPosicao(macroConfiguracao.CodigoMacro, macroCampoAtividade.Posicao.Substring(0, 2))).FirstOrDefault();
-            var valorMacroInicioColeta = GetMacroArvore(macrosArvores, Contexto.Setores.Tipos.MacroTipo.Valor.GetEnumDescription(), 12 /*inicioColeta*/);
-            var valorMacroFimColeta = GetMacroArvore(macrosArvores, Contexto.Setores.Tipos.MacroTipo.Valor.GetEnumDescription(), 13 /*FimColeta*/);
+            var valorMacroInicioColeta = GetMacroArvore(macrosArvores, Contexto.Setores.Tipos.MacroTipo.Valor.GetEnumDescription(), (int)Contexto.Setores.Tipos.ApontamentoFlagPosicaoVetor.FlagValorValido.IniciarColeta);
+            var valorMacroFimColeta = GetMacroArvore(macrosArvores, Contexto.Setores.Tipos.MacroTipo.Valor.GetEnumDescription(), (int)Contexto.Setores.Tipos.ApontamentoFlagPosicaoVetor.FlagValorValido.FinalizarColeta);
 
             // The old entries are soft-deleted and copied rather than edited, so the previous
             // version stays in the table.
