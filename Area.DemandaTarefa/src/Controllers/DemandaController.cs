@@ -264,8 +264,8 @@ namespace Area.DemandaTarefa.Controllers
         {
             var usuario = Membership.GetUser() as UsuarioMembership;
             var macros = _servico.CarregarMacroSetoresEmCache(usuario.CodigoEmpresa);
-            var grpo = macros.Where(ms => usuario.NivelAcessoBairros.Select(x => x.CodigoMacroSetor).Contains(ms.CodigoGrupo));
-            return (grpo)?.OrderBy(x => x.Descricao).ToJson();
+            var macrosPermitidos = macros.Where(ms => usuario.NivelAcessoBairros.Select(x => x.CodigoMacroSetor).Contains(ms.CodigoGrupo));
+            return (macrosPermitidos)?.OrderBy(x => x.Descricao).ToJson();
         }
 
         [HttpGet]
@@ -377,9 +377,9 @@ namespace Area.DemandaTarefa.Controllers
             var resp = _servicoComando.SalvarDemanda(demanda, usuario.CodigoUsuario);
             
             if (resp.Sucesso) {
-                var objDemadaResposta = resp.Objeto.ToString().JsonToObject<Contexto.DemandaTarefa.Entidades.Demanda>();
+                var objDemandaResposta = resp.Objeto.ToString().JsonToObject<Contexto.DemandaTarefa.Entidades.Demanda>();
 
-                resp.Objeto = _servico.CarregarDemandasPorCodigo(new List<int>() { objDemadaResposta.Codigo }, usuario.CodigoEmpresa).FirstOrDefault();
+                resp.Objeto = _servico.CarregarDemandasPorCodigo(new List<int>() { objDemandaResposta.Codigo }, usuario.CodigoEmpresa).FirstOrDefault();
             }
 
             return resp.ToJson();
@@ -439,9 +439,9 @@ namespace Area.DemandaTarefa.Controllers
 
             var resp = _servicoComando.SalvarDemanda(demanda, usuario.CodigoUsuario);
 
-            var objDemadaResposta = resp.Objeto.ToString().JsonToObject<Contexto.DemandaTarefa.Entidades.Demanda>();
+            var objDemandaResposta = resp.Objeto.ToString().JsonToObject<Contexto.DemandaTarefa.Entidades.Demanda>();
 
-            resp.Objeto = _servico.CarregarDemandasPorCodigo(new List<int>() { objDemadaResposta.Codigo }, usuario.CodigoEmpresa).FirstOrDefault();
+            resp.Objeto = _servico.CarregarDemandasPorCodigo(new List<int>() { objDemandaResposta.Codigo }, usuario.CodigoEmpresa).FirstOrDefault();
 
             return Json(resp);
         }
@@ -873,9 +873,9 @@ namespace Area.DemandaTarefa.Controllers
                 foreach (var demanda in demandaEdicao)
                 {
                     //Conta a quantidade de tipos sendo que se já existre na lista soma 1 em quantidades se não adiciona na lista 
-                    var aux = retorno.TiposDemandas?.Where(x => x.Tipo.Equals(demanda.TipoDemanda));
-                    if (aux != null && aux.Count() > 0)
-                        aux.First().Quantidade = aux.First().Quantidade+1;
+                    var tiposExistentes = retorno.TiposDemandas?.Where(x => x.Tipo.Equals(demanda.TipoDemanda));
+                    if (tiposExistentes != null && tiposExistentes.Count() > 0)
+                        tiposExistentes.First().Quantidade = tiposExistentes.First().Quantidade+1;
                     else
                         retorno.TiposDemandas.Add(new TipoDemanda()
                         {

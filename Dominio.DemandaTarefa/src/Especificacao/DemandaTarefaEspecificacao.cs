@@ -341,9 +341,9 @@ namespace Dominio.DemandaTarefa.Especificacao
         /// <summary>
         /// Sessions with no logout time are the ones still open. A user may have more than one.
         /// </summary>
-        public static IEspecificacao<FiscolAppSessao> CarregarSessaoPorCodigoUsuarioEDataLogoutNula(int codigoUsario)
+        public static IEspecificacao<FiscolAppSessao> CarregarSessaoPorCodigoUsuarioEDataLogoutNula(int codigoUsuario)
         {
-            return new EspecificacaoDireta<FiscolAppSessao>(v => v.CodigoUsuario == codigoUsario && v.DataHoraLogout == null);
+            return new EspecificacaoDireta<FiscolAppSessao>(v => v.CodigoUsuario == codigoUsuario && v.DataHoraLogout == null);
         }
 
         /// <summary>

@@ -161,7 +161,7 @@ namespace Dominio.Terminais.Especificacao
         /// <summary>
         /// Line vertical-table rows that are not deleted.
         /// </summary>
-        public static IEspecificacao<TabVerRepLinhas> CarreagarTabVertRepLinhasNaoApagado()
+        public static IEspecificacao<TabVerRepLinhas> CarregarTabVertRepLinhasNaoApagado()
         {
             return new EspecificacaoDireta<TabVerRepLinhas>(s => s.Apagado == "F");
         }
@@ -268,7 +268,7 @@ namespace Dominio.Terminais.Especificacao
         /// null, Entity Framework may translate the equality differently depending on its
         /// null-comparison setting.
         /// </summary>
-        public static IEspecificacao<LinhaEnlace> CarregarLinhaElace(int cdGrupoEnlaceAtual, int cdGrupoProximoEnlace, int? codigoLinha)
+        public static IEspecificacao<LinhaEnlace> CarregarLinhaEnlace(int cdGrupoEnlaceAtual, int cdGrupoProximoEnlace, int? codigoLinha)
         {
             return new EspecificacaoDireta<LinhaEnlace>(l => l.Apagado == "F" && l.Ativo == "T" && l.CodigoGrupoEntidadeIni == cdGrupoEnlaceAtual && l.CodigoGrupoEntidadeFim == cdGrupoProximoEnlace && l.CodigoLinha == codigoLinha);
         }

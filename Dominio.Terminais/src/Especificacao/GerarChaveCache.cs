@@ -42,7 +42,7 @@ namespace Dominio.Terminais.Especificacao
 
         internal static string GetVeiculoFcv(int codigoFCV) { return string.Format(CHAVE_VEICULO_FCV, codigoFCV); }
 
-        public static string GetChavePlataformaDitancia(int cdGrupoEnlaceAtual, int cdGrupoProximoEnlace, int? codigoLinha) { return string.Format(CHAVE_PLATAFORMA_DISTANCIA, cdGrupoEnlaceAtual, cdGrupoProximoEnlace, codigoLinha); }
+        public static string GetChavePlataformaDistancia(int cdGrupoEnlaceAtual, int cdGrupoProximoEnlace, int? codigoLinha) { return string.Format(CHAVE_PLATAFORMA_DISTANCIA, cdGrupoEnlaceAtual, cdGrupoProximoEnlace, codigoLinha); }
 
         internal static string GetChaveDescricaoLinha(int codigoEmpresa, string identificadorLinha)
         {

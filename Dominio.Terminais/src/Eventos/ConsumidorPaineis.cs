@@ -318,15 +318,15 @@ namespace Dominio.Terminais.Eventos
                 if (_realTime != null) _previsoes.AddRange(_realTime);
 
                 _previsoes = _previsoes?.Where(x => x != null).ToList();
-                var keyPosicoaoFcvs = _previsoes?.SelectMany(x => x.PrevisoesChegada.Select(y => KeysRedis.KeyFcvEnlaceAtual(y.CodigoFcv.ToString()))).ToList();
-                var keyPosicoaoTerminal = _previsoes?.SelectMany(x => x.PrevisoesChegada.Select(y => KeysRedis.KeyPosicaoTerminal(y.CodigoFcv.ToString()))).ToList();
+                var chavesEnlaceAtualFcvs = _previsoes?.SelectMany(x => x.PrevisoesChegada.Select(y => KeysRedis.KeyFcvEnlaceAtual(y.CodigoFcv.ToString()))).ToList();
+                var chavesPosicaoTerminal = _previsoes?.SelectMany(x => x.PrevisoesChegada.Select(y => KeysRedis.KeyPosicaoTerminal(y.CodigoFcv.ToString()))).ToList();
                 // Current links are read before the cache connection is switched. Positions are
                 // then read from database 0.
-                var enlaceAtualFcvs = keyPosicoaoFcvs.Any() ? _cacheRedis.Carregar<ConnectionCacheModel>(keyPosicoaoFcvs).Where(x => x != null).ToList() : null;
+                var enlaceAtualFcvs = chavesEnlaceAtualFcvs.Any() ? _cacheRedis.Carregar<ConnectionCacheModel>(chavesEnlaceAtualFcvs).Where(x => x != null).ToList() : null;
                 _cacheRedis.Dispose();
                 _cacheRedis = new CacheRedis();
                 _cacheRedis.SetDbRedis(0);
-                var todasPosicoes = keyPosicoaoTerminal.Any() ? _cacheRedis.Carregar<PosicaoAtualizacao>(keyPosicoaoTerminal).Where(x => x != null).ToList(): null;
+                var todasPosicoes = chavesPosicaoTerminal.Any() ? _cacheRedis.Carregar<PosicaoAtualizacao>(chavesPosicaoTerminal).Where(x => x != null).ToList(): null;
 
                 _previsoes?.ForEach(p =>
                 {

@@ -89,7 +89,7 @@ namespace Dominio.Terminais.Eventos
 
        
 
-        public override Action CriarActionUsuario(int f, object pacote, TipoEventoOperacao tipoEvento, string connectionId)
+        public override Action CriarActionUsuario(int codigoFcv, object pacote, TipoEventoOperacao tipoEvento, string connectionId)
         {
             return new Action(() =>
             {

@@ -78,7 +78,7 @@ namespace Dominio.Terminais.Eventos
             return null;
         }
 
-        public override Action CriarActionUsuario(int f, object pacote, TipoEventoOperacao tipoEvento, string connectionId)
+        public override Action CriarActionUsuario(int codigoFcv, object pacote, TipoEventoOperacao tipoEvento, string connectionId)
         {
             return () =>
             {

@@ -80,8 +80,8 @@ namespace Dominio.Terminais.Eventos
 
                     AntigaPrevisao?.ForEach((PainelTerminal x) =>
                     {
-                        var previsaes = c._previsoes?.Where(z => z.IdentificadorLinha == x.IdentificadorLinha);
-                        if (previsaes == null || !previsaes.Any())
+                        var previsoes = c._previsoes?.Where(z => z.IdentificadorLinha == x.IdentificadorLinha);
+                        if (previsoes == null || !previsoes.Any())
                         {
                             x.PrevisoesChegada = new List<HistoricoLinhaTerminalFcvs>();
                             c.AtualizarLinha(x);

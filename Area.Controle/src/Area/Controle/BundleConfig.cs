@@ -14,8 +14,8 @@ namespace Area.Controle
 
         public static void RegisterBundlesControle(BundleCollection bundles, bool local = false)
         {
-            var optOpt = ConfigurationManager.AppSettings["habililitarOtimizacao"];
-            BundleTable.EnableOptimizations = !String.IsNullOrWhiteSpace(optOpt) ? Convert.ToBoolean(optOpt) : false;
+            var habilitarOtimizacao = ConfigurationManager.AppSettings["habililitarOtimizacao"];
+            BundleTable.EnableOptimizations = !String.IsNullOrWhiteSpace(habilitarOtimizacao) ? Convert.ToBoolean(habilitarOtimizacao) : false;
 
             string sufixLocal = !local ? @"/Controle" : "";
 

@@ -2,6 +2,7 @@ using Contexto.Controle.DB;
 using Contexto.Controle.Entidades.TasConfiguracao;
 using Contexto.Controle.Entidades.TebelasConfiguracao;
 using Dominio.Controle.Comandos;
+using Dominio.Controle.Enumeradores;
 using InfraEstrutura.Geral;
 using InfraEstrutura.Geral.CQRS;
 using InfraEstrutura.Geral.CQRS.Comando;
@@ -96,7 +97,7 @@ namespace Dominio.Controle.Comandos.ManipuladorComando
                             CodigoConfiguracaoAppTabela = tabela.Codigo,
                             CodigoCampoTabelaVertical = x.Codigo,
                             Identificador = x.Identificador,
-                            TipoCampoChaveRetorno = (x.Codigo == valorExclusivo.Codigo ? 2 : 1),
+                            TipoCampoChaveRetorno = (x.Codigo == valorExclusivo.Codigo ? (int)TipoCampoChaveRetorno.Chave : (int)TipoCampoChaveRetorno.Retorno),
                             TipoCampoTabelaVertical = x.CodigoCampoTipo
                         };
                         configTabela.ConfiguracaoAppTabelaCampo.Add(campo);

@@ -2,6 +2,7 @@ using Contexto.Controle.DB;
 using Contexto.Controle.Entidades.TasConfiguracao;
 using Contexto.Controle.Entidades.TebelasConfiguracao;
 using Dominio.Controle.Comandos;
+using Dominio.Controle.Enumeradores;
 using InfraEstrutura.Geral;
 using InfraEstrutura.Geral.CQRS;
 using InfraEstrutura.Geral.CQRS.Comando;
@@ -91,7 +92,7 @@ namespace Dominio.Controle.Comandos.ManipuladorComando
                         {
                             CodigoCampoTabelaVertical = v.Codigo,
                             Identificador = v.Identificador,
-                            TipoCampoChaveRetorno = (valorExclusivo.Codigo == v.Codigo ? 2 : 1),
+                            TipoCampoChaveRetorno = (valorExclusivo.Codigo == v.Codigo ? (int)TipoCampoChaveRetorno.Chave : (int)TipoCampoChaveRetorno.Retorno),
                             TipoCampoTabelaPai = "F",
                             TipoCampoTabelaVertical = v.CodigoCampoTipo
                         };
@@ -123,7 +124,7 @@ namespace Dominio.Controle.Comandos.ManipuladorComando
                         {
                             CodigoCampoTabelaVertical = v.Codigo,
                             Identificador = v.Identificador,
-                            TipoCampoChaveRetorno = (v.Codigo == valorExclusivo.Codigo ? 2 : 1),
+                            TipoCampoChaveRetorno = (v.Codigo == valorExclusivo.Codigo ? (int)TipoCampoChaveRetorno.Chave : (int)TipoCampoChaveRetorno.Retorno),
                             TipoCampoTabelaPai = "T",
                             TipoCampoTabelaVertical = v.CodigoCampoTipo
                         };

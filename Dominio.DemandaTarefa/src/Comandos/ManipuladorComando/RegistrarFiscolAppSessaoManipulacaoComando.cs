@@ -59,20 +59,20 @@ namespace Dominio.DemandaTarefa.Comandos.ManipuladorComando
             }
             catch (DbEntityValidationException ex)
             {
-                string excetpion = string.Empty;
+                string mensagemErro = string.Empty;
 
                 // The message is reassigned for each failing entity, so only the last entity's
                 // errors reach the log.
                 foreach (var eve in ex.EntityValidationErrors)
                 {
-                    excetpion = string.Format("A entidade do tipo: \"{0}\" no status \"{1}\" possui os seguintes errors de validação:", eve.Entry.Entity.GetType().Name, eve.Entry.State);
+                    mensagemErro = string.Format("A entidade do tipo: \"{0}\" no status \"{1}\" possui os seguintes errors de validação:", eve.Entry.Entity.GetType().Name, eve.Entry.State);
                     foreach (var ve in eve.ValidationErrors)
                     {
-                        excetpion += string.Format("- Propriedade: \"{0}\", Erro: \"{1}\"", ve.PropertyName, ve.ErrorMessage);
+                        mensagemErro += string.Format("- Propriedade: \"{0}\", Erro: \"{1}\"", ve.PropertyName, ve.ErrorMessage);
                     }
                 }
 
-                Logger.Error(new Exception(excetpion));
+                Logger.Error(new Exception(mensagemErro));
                 return new RespostaComando { Sucesso = false, MensagemErro = "Erro ao salvar a sessao, consulte o Elmah" };
             }
             catch (Exception ex)

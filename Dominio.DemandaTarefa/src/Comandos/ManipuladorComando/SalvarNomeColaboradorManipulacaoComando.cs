@@ -37,16 +37,16 @@ namespace Dominio.DemandaTarefa.Comandos.ManipuladorComando
             // A null or empty list of staff is a no-op; the query below is not even run.
             if (comando.Colaboradores != null && comando.Colaboradores.Any())
             {
-                var repositorioTatefaColaborador = new RepositorioComandoDominio<TarefaColaborador, ContextoDemandaTarefa>(_contexto);
+                var repositorioTarefaColaborador = new RepositorioComandoDominio<TarefaColaborador, ContextoDemandaTarefa>(_contexto);
                 // Loads every task-staff row that still lacks a name, across all tasks, not only
                 // those tied to this command.
-                var tarefaColaboradores = repositorioTatefaColaborador.CarregarPorEspecificacoes(DemandaTarefaEspecificacao.CarregarTarefasSemColaboradores()).ToList();
+                var tarefaColaboradores = repositorioTarefaColaborador.CarregarPorEspecificacoes(DemandaTarefaEspecificacao.CarregarTarefasSemColaboradores()).ToList();
 
                 // Grouping by registration number lets each staff entry be looked up once per
                 // number rather than once per row.
-                var tarefaCollaboradoresAgrupados = tarefaColaboradores.GroupBy(x => x.MatriculaColaborador);
+                var tarefaColaboradoresAgrupados = tarefaColaboradores.GroupBy(x => x.MatriculaColaborador);
 
-                foreach (var colaborador in tarefaCollaboradoresAgrupados)
+                foreach (var colaborador in tarefaColaboradoresAgrupados)
                 {
                     // Matricula is compared as text against the stored key, so formatting such as
                     // leading zeros must match exactly.
@@ -57,11 +57,11 @@ namespace Dominio.DemandaTarefa.Comandos.ManipuladorComando
                         colaborador.ToList().ForEach(x =>
                                                          {
                                                              x.NomeColaborador = col.Nome;
-                                                             repositorioTatefaColaborador.Atualizar(x);
+                                                             repositorioTarefaColaborador.Atualizar(x);
                                                              // SaveChanges runs per row, so a failure midway
                                                              // leaves earlier rows already saved; there is no
                                                              // transaction here.
-                                                             repositorioTatefaColaborador.SaveChanges();
+                                                             repositorioTarefaColaborador.SaveChanges();
                                                          });
                     }
                 }

@@ -57,24 +57,24 @@ namespace Dominio.DemandaTarefa.Comandos.ManipuladorComando
             {
                 // The demand must exist, because its properties are set straight away. IdDemanda
                 // must have a value, or the cast throws.
-                var demandaApotamento = Repositorio.CarregarPorCodigo<Demanda>((int)apontamentoDemandaMobile.IdDemanda);
-                demandaApotamento.NomeStatus = apontamentoDemandaMobile.Status;
+                var demandaApontamento = Repositorio.CarregarPorCodigo<Demanda>((int)apontamentoDemandaMobile.IdDemanda);
+                demandaApontamento.NomeStatus = apontamentoDemandaMobile.Status;
                 // The status string from the app must parse to a StatusDemanda. Descricao of the
                 // parsed value then becomes the note's NomeStatus.
-                demandaApotamento.Status = apontamentoDemandaMobile.Status.GetEnumFromString<StatusDemanda>();
+                demandaApontamento.Status = apontamentoDemandaMobile.Status.GetEnumFromString<StatusDemanda>();
                 // The demand's close date is set only when the note marks the demand Concluida.
-                if (demandaApotamento.Status == StatusDemanda.Concluida)
-                    demandaApotamento.DataFechamento = apontamentoDemandaMobile.DataHora;
+                if (demandaApontamento.Status == StatusDemanda.Concluida)
+                    demandaApontamento.DataFechamento = apontamentoDemandaMobile.DataHora;
                 // The counter adds this note's photos, matching the count made when the demand was
                 // created.
                 if (apontamentoDemandaMobile.Fotos != null)
-                    demandaApotamento.QuantidadeApontamentos = demandaApotamento.QuantidadeApontamentos + apontamentoDemandaMobile.Fotos.Count;
+                    demandaApontamento.QuantidadeApontamentos = demandaApontamento.QuantidadeApontamentos + apontamentoDemandaMobile.Fotos.Count;
                 var demanda = new DemandaApontamento()
                 {
                     CodigoDemanda = (int)apontamentoDemandaMobile.IdDemanda,
                     Data = apontamentoDemandaMobile.DataHora,
-                    NomeStatus = demandaApotamento.Status.Descricao(),
-                    Status = demandaApotamento.Status,
+                    NomeStatus = demandaApontamento.Status.Descricao(),
+                    Status = demandaApontamento.Status,
                     Observacao = apontamentoDemandaMobile.Observacao,
                     CodigoFiscal = apontamentoDemandaMobile.CodigoFiscal,
                     Guid = apontamentoDemandaMobile.Key,
@@ -85,7 +85,7 @@ namespace Dominio.DemandaTarefa.Comandos.ManipuladorComando
                     DescricaoMedida = apontamentoDemandaMobile.DescricaoMedida,
                     Endereco = enderecoProspectado,
                     EnderecoProspectado = string.IsNullOrEmpty(enderecoProspectado) ? TiposLogicos.Nao : TiposLogicos.Sim,
-                    Demanda = demandaApotamento,
+                    Demanda = demandaApontamento,
                     FotoDemandas = apontamentoDemandaMobile.Fotos != null ? apontamentoDemandaMobile.Fotos.Select(y => new DemandaApontamentoFoto
                     {
                         Data = y.DataHora,
@@ -99,7 +99,7 @@ namespace Dominio.DemandaTarefa.Comandos.ManipuladorComando
 
                 // The new note and the changed demand are saved together by the base handler.
                 Repositorio.Adicionar(demanda);
-                Repositorio.Atualizar(demandaApotamento);
+                Repositorio.Atualizar(demandaApontamento);
                 return new RespostaComandoGenerico<DemandaApontamento>
                 {
                     Resposta = demanda,

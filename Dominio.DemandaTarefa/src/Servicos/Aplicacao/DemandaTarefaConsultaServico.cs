@@ -124,7 +124,7 @@ namespace Dominio.DemandaTarefa.Servicos.Aplicacao
 
 			// Both lookup tables are loaded once, before the loop, instead of once per photo.
 			var tipos = CarregarTiposServicosEmCache(codigoEmpresa);
-			var sub = CarregarSubTiposServicosEmCache(codigoEmpresa);
+			var subTipos = CarregarSubTiposServicosEmCache(codigoEmpresa);
 			foreach (GaleriaFotoDemanda item in lista)
 			{
 				// Codes are matched against CodigoGrupo. A code missing from the lookup gives an
@@ -134,7 +134,7 @@ namespace Dominio.DemandaTarefa.Servicos.Aplicacao
 
 				// Subtypes are resolved on their own, so a photo can have a known type with an
 				// unknown subtype, or the other way round.
-				var subTipo = sub.FirstOrDefault(x => x.CodigoGrupo == item.CodigoSubTipoServico);
+				var subTipo = subTipos.FirstOrDefault(x => x.CodigoGrupo == item.CodigoSubTipoServico);
 				item.SubTipo = subTipo != null ? subTipo.Descricao : String.Empty;
 
 			}

@@ -82,16 +82,16 @@ namespace Dominio.DemandaTarefa.Servicos.Dados
         {
             // The request list goes through the report specification without batching, so every
             // code ends up in a single query.
-            var retorno = _servicoBD.CarregarPorEspecificacoes(DemandaTarefaEspecificacao.CarregarRelatorioDemandas(listaDemandas)).AsEnumerable();
-            var retorno2 = _servicoBD.CarregarPorEspecificacoes(DemandaTarefaEspecificacao.CarregarUsuariosPorEmpresa(codigoEmpresa)).AsEnumerable();
+            var demandas = _servicoBD.CarregarPorEspecificacoes(DemandaTarefaEspecificacao.CarregarRelatorioDemandas(listaDemandas)).AsEnumerable();
+            var usuarios = _servicoBD.CarregarPorEspecificacoes(DemandaTarefaEspecificacao.CarregarUsuariosPorEmpresa(codigoEmpresa)).AsEnumerable();
 
             // This is an inner join done in memory, so a request whose responsible user is not
             // among the company's users is dropped from the sheet. If a user code appears twice,
             // the request appears twice.
-            List<RelatorioDemandaExcel> result = retorno
+            List<RelatorioDemandaExcel> result = demandas
                 .Join
                 (
-                    retorno2,
+                    usuarios,
                     d => d.CodigoResponsavel,
                     u => u.Codigo,
                     (d, u) => new RelatorioDemandaExcel
@@ -131,17 +131,17 @@ namespace Dominio.DemandaTarefa.Servicos.Dados
 
         public IEnumerable<Fiscal> CarregarUsuarioPorEmpresa(int codigoEmpresa)
         {
-            var retorno = DemandaTarefaEspecificacao.CarregarUsuariosPorEmpresaETipoFiscal(codigoEmpresa);
+            var especificacao = DemandaTarefaEspecificacao.CarregarUsuariosPorEmpresaETipoFiscal(codigoEmpresa);
 
-            if (retorno == null)
+            if (especificacao == null)
                 return new List<Fiscal>();
 
-            var listaResult = _servicoBD.CarregarPorEspecificacoes(retorno).ToList();
+            var listaResult = _servicoBD.CarregarPorEspecificacoes(especificacao).ToList();
 
             // Each inspector reuses the user's code as CodigoGrupo and the name as Descricao,
             // while Codigo is always 0. Select is deferred, so the query result is already
             // materialized but the projection runs each time the result is enumerated.
-            var retorno2 = listaResult.Select(x => new Fiscal
+            var fiscais = listaResult.Select(x => new Fiscal
             {
                 Codigo = 0,
                 CodigoGrupo = x.Codigo,
@@ -150,8 +150,8 @@ namespace Dominio.DemandaTarefa.Servicos.Dados
 
             // Select never returns null, so this branch always returns the projection, which may
             // be empty.
-            if (retorno2 != null)
-                return retorno2;
+            if (fiscais != null)
+                return fiscais;
 
             return new List<Fiscal>();
         }

@@ -50,7 +50,7 @@ namespace Dominio.Terminais.Comandos.ManipuladorComandos
                 // when it is the installed device and is still active.
                 lock (AtivacaoPainel.Instance())
                 {
-                    if (AtivacaoPainel.Instance().ValidaInstalacao(comando.CodigoDispositivo) || (dispositivoInstalado != null && comando.CodigoDispositivo == dispositivoInstalado.Codigo && dispositivoInstalado.Ativo != 0))
+                    if (AtivacaoPainel.Instance().ValidaInstalacao(comando.CodigoDispositivo) || (dispositivoInstalado != null && comando.CodigoDispositivo == dispositivoInstalado.Codigo && dispositivoInstalado.Ativo != (int)Dominio.Terminais.Enumeradores.TipoStatusPainelInstalado.Inativo))
                         return new RespostaComando() { MensagemErro = XMLResourceReader.ReadXML(Enumeradores.EMensagensRetornoPainel.PainelJaAtivo), Sucesso = false, Objeto = null };
 
                     // Marks the device in memory before touching the database, so a second concurrent
@@ -74,7 +74,7 @@ namespace Dominio.Terminais.Comandos.ManipuladorComandos
                     // The replaced device is switched off in the same save as the new one becomes
                     // pending.
                     if (dispositivoInstalado != null)
-                        dispositivoInstalado.Ativo = 0;
+                        dispositivoInstalado.Ativo = (int)Dominio.Terminais.Enumeradores.TipoStatusPainelInstalado.Inativo;
 
                     // The device stays Pendente until AtivarPainelComando moves it to Ativo.
                     dispositivo.Ativo = (int)Dominio.Terminais.Enumeradores.TipoStatusPainelInstalado.Pendente;

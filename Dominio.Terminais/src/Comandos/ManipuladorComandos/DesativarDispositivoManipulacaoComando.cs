@@ -38,7 +38,7 @@ namespace Dominio.Terminais.Comandos.ManipuladorComandos
                 // A missing device still returns success, so repeating the command is harmless.
                 if (dispositivo != null)
                 {
-                    dispositivo.Ativo = 0;
+                    dispositivo.Ativo = (int)Enumeradores.TipoStatusPainelInstalado.Inativo;
                     // The status timestamp records when the device went inactive.
                     dispositivo.DataAtualizacaoStatus = DateTime.Now;
                     repositorioDispositivo.SaveChanges();

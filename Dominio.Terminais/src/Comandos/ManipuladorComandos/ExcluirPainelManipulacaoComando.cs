@@ -49,7 +49,7 @@ namespace Dominio.Terminais.Comandos.ManipuladorComandos
                     {
                         // The device row is kept and only marked inactive, so its history stays in
                         // place.
-                        dispositivosTerminais.Ativo = 0;
+                        dispositivosTerminais.Ativo = (int)Enumeradores.TipoStatusPainelInstalado.Inativo;
                         Repositorio.Atualizar<DispositivosTerminal>(dispositivosTerminais);
                     }
                 }

@@ -95,7 +95,7 @@ namespace Dominio.Terminais.Contratos.Aplicacao
         /// <summary>
         /// Métodos para carregar os dispositivos
         /// </summary>
-        RespostaConsulta<DispositivoEdicao> CarregarDispositivoPorCodigo(int codigoDipositivo, int codigoEmpresaUsuario);
+        RespostaConsulta<DispositivoEdicao> CarregarDispositivoPorCodigo(int codigoDispositivo, int codigoEmpresaUsuario);
 
         /// <summary>
         /// Método para carregar o painel pelo codigo do painel

@@ -102,9 +102,9 @@ namespace Dominio.Terminais.Servicos.Aplicacao
             }
         }
 
-        public RespostaConsulta<DispositivoEdicao> CarregarDispositivoPorCodigo(int codigoDipositivo, int codigoEmpresaUsuario)
+        public RespostaConsulta<DispositivoEdicao> CarregarDispositivoPorCodigo(int codigoDispositivo, int codigoEmpresaUsuario)
         {
-            var resposta = _servico.CarregarDispositivoPorCodigo(codigoDipositivo, codigoEmpresaUsuario);
+            var resposta = _servico.CarregarDispositivoPorCodigo(codigoDispositivo, codigoEmpresaUsuario);
 
             // A device is returned only when its company matches the caller's company. When Data
             // is null, the response passes through unchanged so its own result reaches the caller.

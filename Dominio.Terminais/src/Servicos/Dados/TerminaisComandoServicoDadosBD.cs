@@ -75,13 +75,13 @@ namespace Dominio.Terminais.Servicos.Dados
                 // ToString.
                 cache.RemoverCache(KeysRedis.KeyFilasTerminalPainel(comando.Painel.CodigoLocal.ToString(), comando.Painel.Codigo.ToString()));
             }
-            var req = (RespostaComandoGenerico<Paineis>)resposta;
+            var respostaPaineis = (RespostaComandoGenerico<Paineis>)resposta;
             return new RespostaComando
             {
                 Sucesso = resposta.IsSucesso,
-                MensagemErro = resposta.IsSucesso ? string.Empty : req.Mensagem,
-                MensagemSucesso = resposta.IsSucesso ? req.Mensagem : string.Empty,
-                Objeto = req.Resposta
+                MensagemErro = resposta.IsSucesso ? string.Empty : respostaPaineis.Mensagem,
+                MensagemSucesso = resposta.IsSucesso ? respostaPaineis.Mensagem : string.Empty,
+                Objeto = respostaPaineis.Resposta
                 
             };
         }

@@ -137,36 +137,36 @@ namespace Dominio.Terminais.Servicos.Dados
 
         public IEnumerable<ObjetoValor.DispositivoEdicao> CarregarDispositivosInstalador(int codigoEmpresa, string codigoLocal, int take, int skip, string typeOrder, bool asc)
         {
-            var qryDispositico = LoadQueryDispositivosInstalador(codigoEmpresa, codigoLocal);
+            var qryDispositivo = LoadQueryDispositivosInstalador(codigoEmpresa, codigoLocal);
             switch (typeOrder)
             {
                 case "Status":
                     // For Status the direction is inverted: asc orders Ativo descending. Every
                     // branch drops devices with Ativo 2, and CarregarTotalDispositivosInstalador
                     // applies the same filter so page and total agree.
-                    qryDispositico = asc ?
-                        qryDispositico.Where(p => p.Ativo != 2).OrderByDescending(x => x.Ativo).Skip(skip).Take(take) :
-                        qryDispositico.Where(p => p.Ativo != 2).OrderBy(x => x.Ativo).Skip(skip).Take(take);
+                    qryDispositivo = asc ?
+                        qryDispositivo.Where(p => p.Ativo != (int)Enumeradores.TipoStatusPainelInstalado.Pendente).OrderByDescending(x => x.Ativo).Skip(skip).Take(take) :
+                        qryDispositivo.Where(p => p.Ativo != (int)Enumeradores.TipoStatusPainelInstalado.Pendente).OrderBy(x => x.Ativo).Skip(skip).Take(take);
                     break;
                 case "Dispositivo":
-                    qryDispositico = asc ?
-                        qryDispositico.Where(p => p.Ativo != 2).OrderBy(x => x.Descricao).Skip(skip).Take(take) :
-                        qryDispositico.Where(p => p.Ativo != 2).OrderByDescending(x => x.Descricao).Skip(skip).Take(take);
+                    qryDispositivo = asc ?
+                        qryDispositivo.Where(p => p.Ativo != (int)Enumeradores.TipoStatusPainelInstalado.Pendente).OrderBy(x => x.Descricao).Skip(skip).Take(take) :
+                        qryDispositivo.Where(p => p.Ativo != (int)Enumeradores.TipoStatusPainelInstalado.Pendente).OrderByDescending(x => x.Descricao).Skip(skip).Take(take);
                     break;
                 case "Identificador":
-                    qryDispositico = asc ?
-                        qryDispositico.Where(p => p.Ativo != 2).OrderBy(x => x.Identificador).Skip(skip).Take(take) :
-                        qryDispositico.Where(p => p.Ativo != 2).OrderByDescending(x => x.Identificador).Skip(skip).Take(take);
+                    qryDispositivo = asc ?
+                        qryDispositivo.Where(p => p.Ativo != (int)Enumeradores.TipoStatusPainelInstalado.Pendente).OrderBy(x => x.Identificador).Skip(skip).Take(take) :
+                        qryDispositivo.Where(p => p.Ativo != (int)Enumeradores.TipoStatusPainelInstalado.Pendente).OrderByDescending(x => x.Identificador).Skip(skip).Take(take);
                     break;
 
                 default:
-                    qryDispositico = asc ?
-                        qryDispositico.Where(p => p.Ativo != 2).OrderBy(x => x.Descricao).Skip(skip).Take(take) :
-                        qryDispositico.Where(p => p.Ativo != 2).OrderByDescending(x => x.Descricao).Skip(skip).Take(take);
+                    qryDispositivo = asc ?
+                        qryDispositivo.Where(p => p.Ativo != (int)Enumeradores.TipoStatusPainelInstalado.Pendente).OrderBy(x => x.Descricao).Skip(skip).Take(take) :
+                        qryDispositivo.Where(p => p.Ativo != (int)Enumeradores.TipoStatusPainelInstalado.Pendente).OrderByDescending(x => x.Descricao).Skip(skip).Take(take);
                     break;
             }
 
-            return qryDispositico.ToList();
+            return qryDispositivo.ToList();
         }
 
         public IEnumerable<ObjetoValor.DispositivoEdicao> CarregarDispositivosInstalador(
@@ -174,8 +174,8 @@ namespace Dominio.Terminais.Servicos.Dados
             string codigoLocal
             )
         {
-            var qryDispositico = LoadQueryDispositivosInstalador(codigoEmpresa, codigoLocal);
-            return qryDispositico.ToList();
+            var qryDispositivo = LoadQueryDispositivosInstalador(codigoEmpresa, codigoLocal);
+            return qryDispositivo.ToList();
         }
 
         public IEnumerable<ObjetoValor.LinhaTerminal> CarregarLinhasTerminais(int codigoEmpresa, string terminal)
@@ -409,7 +409,7 @@ namespace Dominio.Terminais.Servicos.Dados
         {
             // Devices with Ativo 2 are excluded, matching the filter used for the paged list, so
             // the total lines up with the pages.
-            var qryPainel = LoadQueryDispositivosInstalador(codigoEmpresa, codigoLocal).Where(p => p.Ativo != 2).Select(x => x.Codigo);
+            var qryPainel = LoadQueryDispositivosInstalador(codigoEmpresa, codigoLocal).Where(p => p.Ativo != (int)Enumeradores.TipoStatusPainelInstalado.Pendente).Select(x => x.Codigo);
             return qryPainel.Count();
         }
 
@@ -1203,12 +1203,12 @@ namespace Dominio.Terminais.Servicos.Dados
         {
             // These are the terminals ignored for the company, returned with only CodigoGrupo
             // filled in.
-            var ignoreOperadore = _servicoBD.CarregarPorEspecificacoes<ContextoTerminais.Entidades.TerminalIgnorar>(
+            var terminaisIgnorar = _servicoBD.CarregarPorEspecificacoes<ContextoTerminais.Entidades.TerminalIgnorar>(
                 new Dominio.Geral.Especificacoes.EspecificacaoDireta
                 <ContextoTerminais.Entidades.TerminalIgnorar>(t => t.CodigoEmpresa == codigoEmpresa)).
                 ToList();
 
-            return ignoreOperadore != null ? ignoreOperadore.Select(
+            return terminaisIgnorar != null ? terminaisIgnorar.Select(
                     x => new Dominio.Terminais.ObjetoValor.Terminais
                     {
                         CodigoGrupo = x.CodigoGrupoTerminal,

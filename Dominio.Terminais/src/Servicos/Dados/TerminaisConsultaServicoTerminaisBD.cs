@@ -244,15 +244,15 @@ namespace Dominio.Terminais.Servicos.Dados
 
         public PlataformaDistanciaTerminal CarregarPlataformaDistancia(int cdGrupoEnlaceAtual, int cdGrupoProximoEnlace, int? codigoLinha)
         {
-            var enltelem = this._servicoBD.CarregarPorEspecificacoes(EspecificacaoTerminais.CarregarLinhaElace(cdGrupoEnlaceAtual, cdGrupoProximoEnlace, codigoLinha));
-            var plataformadistacia = (from linhaEnlace in enltelem
+            var enlaces = this._servicoBD.CarregarPorEspecificacoes(EspecificacaoTerminais.CarregarLinhaEnlace(cdGrupoEnlaceAtual, cdGrupoProximoEnlace, codigoLinha));
+            var plataformaDistancia = (from linhaEnlace in enlaces
                                       select new PlataformaDistanciaTerminal
                                       {
                                             Plataforma = linhaEnlace.Plataforma,
                                             Distancia = linhaEnlace.DistanciaTotal
                                       }
                                       );
-            return plataformadistacia.FirstOrDefault();
+            return plataformaDistancia.FirstOrDefault();
         }
 
         public IEnumerable<FcvInativa> CarregarFcvInativasTerminais(int tempoLimite)
