@@ -481,14 +481,14 @@ namespace Area.VeiculosGenerico.Controllers
 
                     if (i > 0)
                     {
-                        var c = i - 1;
-                        if (!(c < retorno.Count))
+                        var indiceAnterior = i - 1;
+                        if (!(indiceAnterior < retorno.Count))
                         {
-                            c = i;
+                            indiceAnterior = i;
                         }
-                        Double distancia = DistanciaGPS.LeiCosenos(retorno[c].Posicao, retorno[i].Posicao);
+                        Double distancia = DistanciaGPS.LeiCosenos(retorno[indiceAnterior].Posicao, retorno[i].Posicao);
                         historicoModel.Distancia = distancia;
-                        TimeSpan duracao = retorno[i].DataHora.Value - retorno[c].DataHora.Value;
+                        TimeSpan duracao = retorno[i].DataHora.Value - retorno[indiceAnterior].DataHora.Value;
                         historicoModel.Duracao = duracao;
                         estatisticas.DistanciaTotal += distancia;
                         estatisticas.TempoTotal = estatisticas.TempoTotal.Add(duracao);

@@ -87,7 +87,7 @@ namespace Area.VeiculosGenerico.SignalR
             return null;
         }
 
-        public override Action CriarActionUsuario(int f, object pacote, TipoEventoOperacao tipoEvento, string connectionId)
+        public override Action CriarActionUsuario(int codigoFcv, object pacote, TipoEventoOperacao tipoEvento, string connectionId)
         {
             return () =>
             {

@@ -220,7 +220,7 @@ namespace Dominio.Operacao.Especificacao
             return new EspecificacaoDireta<CorrecaoLinhaTerminal>(ct => ct.CodigoLinhasTabelas.Equals(codigoFCV));
         }
 
-        public static IEspecificacao<Justificativas> CarregarPorCodigoVinculacaoJustificativaRegraOrigem(string regraOrigem, List<int> listaVinculacaoJustificava)
+        public static IEspecificacao<Justificativas> CarregarPorCodigoVinculacaoJustificativaRegraOrigem(string regraOrigem, List<int> listaVinculacaoJustificativa)
         {
             // The OR chain over linking codes is built by hand. Each key adds one equality, joined
             // with Expression.Or, and the result is ANDed to the rule-origin filter. With keys {4,
@@ -230,7 +230,7 @@ namespace Dominio.Operacao.Especificacao
             Especificacao<Justificativas> esp = new VerdadeiroEspecificacao<Justificativas>();
             esp = new EspecificacaoDireta<Justificativas>(lt => lt.RegraOrigem.Equals(regraOrigem));
             //Modelo da condição OR
-            foreach (var chave in listaVinculacaoJustificava)
+            foreach (var chave in listaVinculacaoJustificativa)
             {
                 // The first key seeds the predicate, and each later key is composed onto it. If
                 // the list is empty, predicate stays null when it reaches line 222.

@@ -417,13 +417,13 @@ namespace Dominio.Veiculos.Especificacao
         {
             return new EspecificacaoDireta<VeiculoAlarme>(l => l.Codigo == codigoAlarme);
         }
-        public static IEspecificacao<Justificativas> CarregarPorCodigoVinculacaoJustificativaRegraOrigem(string regraOrigem, List<int> listaVinculacaoJustificava)
+        public static IEspecificacao<Justificativas> CarregarPorCodigoVinculacaoJustificativaRegraOrigem(string regraOrigem, List<int> listaVinculacaoJustificativa)
         {
             System.Linq.Expressions.Expression<Func<Justificativas, bool>> expression = null;
             Especificacao<Justificativas> spec = new VerdadeiroEspecificacao<Justificativas>();
             // The true spec is replaced by the rule-origin filter.
             spec = new EspecificacaoDireta<Justificativas>(lt => lt.RegraOrigem.Equals(regraOrigem));
-            foreach (var chave in listaVinculacaoJustificava)
+            foreach (var chave in listaVinculacaoJustificativa)
             {
                 if (expression == null)
                     expression = lt => lt.CodigoVinculacao.Equals(chave);

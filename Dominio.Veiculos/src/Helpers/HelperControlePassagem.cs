@@ -16,7 +16,7 @@ namespace Dominio.Veiculos.Helpers
 
         private bool adicionando = false;
 
-        public bool Valid(int Latitude, int Longitude, int CodigoVeiculo, DateTime DataHora)
+        public bool JaRegistrada(int Latitude, int Longitude, int CodigoVeiculo, DateTime DataHora)
         {
             // While an Add is in progress, the check waits on the same lock, so it sees the whole
             // batch rather than part of it.
@@ -31,7 +31,7 @@ namespace Dominio.Veiculos.Helpers
                 return passagensHistoricos.Any(z => z.Latitude == Latitude && z.Longitude == Longitude && z.CodigoVeiculo == CodigoVeiculo && z.DataHora == DataHora);
         }
 
-        public void Add(List<HistoricoPassagem> historicoAntes)
+        public void Add(List<HistoricoPassagem> historicos)
         {
             // The lock is held for the whole parallel insert, so a concurrent Add waits for this
             // one.
@@ -39,7 +39,7 @@ namespace Dominio.Veiculos.Helpers
             {
                 adicionando = true;
 
-                historicoAntes.AsParallel().ForAll(x => passagensHistoricos.Add(x));
+                historicos.AsParallel().ForAll(x => passagensHistoricos.Add(x));
             }
 
             adicionando = false;

@@ -1,5 +1,6 @@
 using Contexto.Veiculos;
 using Contexto.Veiculos.Entidades;
+using Dominio.Operacao.Enumeradores;
 using InfraEstrutura;
 using System;
 using System.Collections.Generic;
@@ -30,13 +31,13 @@ namespace Dominio.Veiculos.ObjetoValor
         /// Alarms count only when not reversed and not from origin rule 25; the Qtd counters below
         /// apply the same filter.
         /// </summary>
-        public bool ComAlarmes { get { return this.VeiculosAlarmes != null && this.VeiculosAlarmes.Count > 0 && this.VeiculosAlarmes.Where(a => !a.Estornado.ToBool() && a.RegraOrigem != 25).Count() > 0; } }
+        public bool ComAlarmes { get { return this.VeiculosAlarmes != null && this.VeiculosAlarmes.Count > 0 && this.VeiculosAlarmes.Where(a => !a.Estornado.ToBool() && a.RegraOrigem != (int)MsgOrigemRegra.Interno).Count() > 0; } }
         public int QtdAlarmesPendentes
         {
             get
             {
                 // Status must be non-null on each alarm, as Equals is called on it directly.
-                if(ComAlarmes) return this.VeiculosAlarmes.Where(va => va != null &&  va.Status.Equals("P") && !va.Estornado.ToBool() && va.RegraOrigem != 25).Count();
+                if(ComAlarmes) return this.VeiculosAlarmes.Where(va => va != null &&  va.Status.Equals("P") && !va.Estornado.ToBool() && va.RegraOrigem != (int)MsgOrigemRegra.Interno).Count();
                 else return 0;
             }
         }        
@@ -45,7 +46,7 @@ namespace Dominio.Veiculos.ObjetoValor
             get
             {
                 // Valid alarms are those with status "F" or "A".
-                if (ComAlarmes) return this.VeiculosAlarmes.Where(va => va != null && (va.Status.Equals("F") || va.Status.Equals("A")) && !va.Estornado.ToBool() && va.RegraOrigem != 25).Count();
+                if (ComAlarmes) return this.VeiculosAlarmes.Where(va => va != null && (va.Status.Equals("F") || va.Status.Equals("A")) && !va.Estornado.ToBool() && va.RegraOrigem != (int)MsgOrigemRegra.Interno).Count();
                 else return 0;
             }
         }
@@ -54,7 +55,7 @@ namespace Dominio.Veiculos.ObjetoValor
         {
             get
             {
-                if (ComAlarmes) return this.VeiculosAlarmes.Where(va => va != null && va.Status.Equals("I") && !va.Estornado.ToBool() && va.RegraOrigem != 25).Count();
+                if (ComAlarmes) return this.VeiculosAlarmes.Where(va => va != null && va.Status.Equals("I") && !va.Estornado.ToBool() && va.RegraOrigem != (int)MsgOrigemRegra.Interno).Count();
                 else return 0;
             }
         }

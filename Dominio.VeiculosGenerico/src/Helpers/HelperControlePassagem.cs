@@ -18,7 +18,7 @@ namespace Dominio.VeiculosGenerico.Helpers
         /// Returns true when the same vehicle, point and time is already stored, which means a
         /// duplicate.
         /// </summary>
-        public bool Valid(int Latitude, int Longitude, int CodigoVeiculo, DateTime DataHora)
+        public bool JaRegistrada(int Latitude, int Longitude, int CodigoVeiculo, DateTime DataHora)
         {
             bool retorno;
 
@@ -44,12 +44,12 @@ namespace Dominio.VeiculosGenerico.Helpers
         /// Adds entries in parallel while holding the lock; entries already present are not
         /// removed, so duplicates build up.
         /// </summary>
-        public void Add(List<HistoricoPassagem> historicoAntes)
+        public void Add(List<HistoricoPassagem> historicos)
         {
             lock (passagensHistoricos)
             {
 				adicionando = true;
-				historicoAntes.AsParallel().ForAll(x => passagensHistoricos.Add(x));
+				historicos.AsParallel().ForAll(x => passagensHistoricos.Add(x));
             }
 
             // Cleared outside the lock.

@@ -515,7 +515,7 @@ namespace Dominio.EditorLinhas.Servicos.Dados
         /// </summary>
         private void SetarRotogramasEnlaceItinerarioLinhaAtiva(LinhaEnlaceOV enlaceOV, Linha linhaBanco)
         {
-            List<Rotograma> rotogramas = AdcionarRotogramasLinhaAtiva(enlaceOV.Rotogramas, linhaBanco);
+            List<Rotograma> rotogramas = AdicionarRotogramasLinhaAtiva(enlaceOV.Rotogramas, linhaBanco);
 
             if (rotogramas.Count > 0)
             {
@@ -537,7 +537,7 @@ namespace Dominio.EditorLinhas.Servicos.Dados
         {
             foreach (EnlaceDesvioOV desvioOV in enlaceOV.Desvios)
             {
-                List<Rotograma> rotogramas = AdcionarRotogramasLinhaAtiva(desvioOV.Rotogramas, linhaBanco);
+                List<Rotograma> rotogramas = AdicionarRotogramasLinhaAtiva(desvioOV.Rotogramas, linhaBanco);
 
                 if (rotogramas.Count > 0)
                 {
@@ -553,7 +553,7 @@ namespace Dominio.EditorLinhas.Servicos.Dados
         /// <param name="rotogramas">The rotogramas.</param>
         /// <param name="linhaBanco">The linha banco.</param>
         /// <returns></returns>
-        private List<Rotograma> AdcionarRotogramasLinhaAtiva(ICollection<RotogramaOV> rotogramas, Linha linhaBanco)
+        private List<Rotograma> AdicionarRotogramasLinhaAtiva(ICollection<RotogramaOV> rotogramas, Linha linhaBanco)
         {
             RepositorioComandoDominio<Rotograma, ContextoEditorLinhas> repositorio =
             new RepositorioComandoDominio<Rotograma, ContextoEditorLinhas>(_servicoBD);

@@ -952,7 +952,7 @@ namespace Dominio.EditorRotas.Servicos.Dados
             AgendaRota agendaRota = this.CarregarAgendaRota(codigoRota, rotaTemp);
             // The agenda text lists only days that are both enabled and selected, for example "SEG
             // - QUA".
-            string agenda = agendaRota != null ? this.GestStringAgenda(agendaRota) : string.Empty;
+            string agenda = agendaRota != null ? this.GetStringAgenda(agendaRota) : string.Empty;
 
             if (rotaTemp)
             {
@@ -1026,7 +1026,7 @@ namespace Dominio.EditorRotas.Servicos.Dados
             }
         }
 
-        private string GestStringAgenda(AgendaRota agendaRota)
+        private string GetStringAgenda(AgendaRota agendaRota)
         {
             List<string> diasSemana = new List<string>();
 

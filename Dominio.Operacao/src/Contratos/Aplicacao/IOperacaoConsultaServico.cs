@@ -198,8 +198,8 @@ namespace Dominio.Operacao.Contratos.Aplicacao
         /// OPERACAO - Carregar Justitificativa por Lista de Vinculacao
         /// </summary>
         /// <param name="regraOrigem">Validador de justificativas com filtro de "Cobertura"</param>
-        /// <param name="listaVinculacaoJustificava"> As listas contendo 12, 13, 14, 15, 16, 17, 18, 19</param>
-        IEnumerable<Justificativas> CarregarPorCodigoVinculacaoJustificativaRegraOrigem(string regraOrigem, List<int> listaVinculacaoJustificava);
+        /// <param name="listaVinculacaoJustificativa"> As listas contendo 12, 13, 14, 15, 16, 17, 18, 19</param>
+        IEnumerable<Justificativas> CarregarPorCodigoVinculacaoJustificativaRegraOrigem(string regraOrigem, List<int> listaVinculacaoJustificativa);
 
         /// <summary>
         /// Carregar Todas FCVs

@@ -397,10 +397,10 @@ namespace Dominio.Operacao.Servicos.Aplicacao
             return (retorno != null && retorno.Any()) ? retorno.ToList() : null;
         }
 
-        public IEnumerable<Justificativas> CarregarPorCodigoVinculacaoJustificativaRegraOrigem(string regraOrigem, List<int> listaVinculacaoJustificava)
+        public IEnumerable<Justificativas> CarregarPorCodigoVinculacaoJustificativaRegraOrigem(string regraOrigem, List<int> listaVinculacaoJustificativa)
         {
             Expression<Func<Justificativas, bool>> predicado = OperacaoDetalhesEspecificacao
-                         .CarregarPorCodigoVinculacaoJustificativaRegraOrigem(regraOrigem, listaVinculacaoJustificava).Satisfeita();
+                         .CarregarPorCodigoVinculacaoJustificativaRegraOrigem(regraOrigem, listaVinculacaoJustificativa).Satisfeita();
             return this._client.GetQuery<Justificativas>("Operacao/Consulta/CarregarJustificativas", predicado);
         }
 

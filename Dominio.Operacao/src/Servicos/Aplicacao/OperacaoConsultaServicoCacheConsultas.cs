@@ -201,9 +201,9 @@ namespace Dominio.Operacao.Servicos.Aplicacao
             return _servico.CarregarCorrecoesTerminaisPorFCV(codigoFCV);
         }
 
-        public IEnumerable<Justificativas> CarregarPorCodigoVinculacaoJustificativaRegraOrigem(string regraOrigem, List<int> listaVinculacaoJustificava)
+        public IEnumerable<Justificativas> CarregarPorCodigoVinculacaoJustificativaRegraOrigem(string regraOrigem, List<int> listaVinculacaoJustificativa)
         {
-            return CarregarOuBuscar(ChaveConsulta(nameof(CarregarPorCodigoVinculacaoJustificativaRegraOrigem), regraOrigem, string.Join(",", listaVinculacaoJustificava)), () => _servico.CarregarPorCodigoVinculacaoJustificativaRegraOrigem(regraOrigem, listaVinculacaoJustificava)?.ToList());
+            return CarregarOuBuscar(ChaveConsulta(nameof(CarregarPorCodigoVinculacaoJustificativaRegraOrigem), regraOrigem, string.Join(",", listaVinculacaoJustificativa)), () => _servico.CarregarPorCodigoVinculacaoJustificativaRegraOrigem(regraOrigem, listaVinculacaoJustificativa)?.ToList());
         }
 
         public IEnumerable<FcvOP> CarregarTodasFCVs()

@@ -190,9 +190,9 @@ namespace Dominio.Veiculos.Servicos.Dados
             else
                 Logger.Info("Não existe configuração para Justificativas Inválidas no Sinótico de Veículos", TipoInfoLogger.Aviso);
 
-            var especificao = VeiculosEspecificacao.CarregarPorCodigoVinculacaoJustificativaRegraOrigem(regraOrigem, codigosVinculacao);
+            var especificacao = VeiculosEspecificacao.CarregarPorCodigoVinculacaoJustificativaRegraOrigem(regraOrigem, codigosVinculacao);
 
-            List<Justificativas> justificativas = _servicoBD.CarregarPorEspecificacoes<Justificativas>(especificao).ToList();
+            List<Justificativas> justificativas = _servicoBD.CarregarPorEspecificacoes<Justificativas>(especificacao).ToList();
 
             // One query loads both kinds, and the rows are split by binding code. If both
             // configurations share a code, the same rows appear in both lists.

@@ -58,8 +58,8 @@ namespace Dominio.Veiculos.Servicos.Dados
             // deterministic.
             historicosEncontrados.AsParallel().ForAll(h =>
             {
-                bool remocao = helper.Valid(h.Latitude.Value, h.Longitude.Value, h.CodigoVeiculo, h.DataHora.Value);
-                if (!remocao)
+                bool jaRegistrada = helper.JaRegistrada(h.Latitude.Value, h.Longitude.Value, h.CodigoVeiculo, h.DataHora.Value);
+                if (!jaRegistrada)
                 {
                     try
                     {

@@ -76,8 +76,8 @@ namespace Dominio.Veiculos.Servicos.Dados
             var codigosValidados = string.Join(",", (codigos ?? string.Empty).Split(',')
                 .Select(c => c.Trim()).Where(c => c.Length > 0).Select(c => long.Parse(c).ToString()));
             // An empty string adds no WHERE clause, so the DELETE removes every row of the table.
-            var condCodigoEstisticosAvlSecao = (codigos == string.Empty) ? string.Empty : "WHERE CODIGO in (" + codigosValidados + ")";
-            var queryDelete = "DELETE FROM ESTATISTICOS_AVLS_SESSOES_MOTOR " + condCodigoEstisticosAvlSecao;
+            var condCodigoEstatisticosAvlSecao = (codigos == string.Empty) ? string.Empty : "WHERE CODIGO in (" + codigosValidados + ")";
+            var queryDelete = "DELETE FROM ESTATISTICOS_AVLS_SESSOES_MOTOR " + condCodigoEstatisticosAvlSecao;
             _repositoryDapper.Execute(queryDelete);
         }
 

@@ -376,9 +376,9 @@ namespace Dominio.VeiculosGenerico.Servicos.Aplicacao
 
             var output = _client.GetQuery<RastreamentoHistorico>("VeiculosGenerico/Consulta/CarregarRastreamentosHistoricos", especificacao, h => h.DataHoraGMT, true).ToList();
 
-            // Results are re-sorted locally by DataHoraGMT. The nullable cast puts records without
+            // Results are re-sorted locally by DataHoraGMT, with records without
             // a date first.
-            return output.MapearListaPara<HistoricoPonto>().OrderBy(h => (DateTime?)h.DataHoraGMT).ToList();
+            return output.MapearListaPara<HistoricoPonto>().OrderBy(h => h.DataHoraGMT).ToList();
         }
 
         /// <summary>
@@ -394,7 +394,7 @@ namespace Dominio.VeiculosGenerico.Servicos.Aplicacao
 
             var output = _client.GetQuery<RastreamentoHistorico>("VeiculosGenerico/Consulta/CarregarRastreamentosHistoricos", especificacao, h => h.DataHoraGMT, true).ToList();
 
-            var retorno = output.MapearListaPara<HistoricoPonto>().OrderBy(h => (DateTime?)h.DataHoraGMT).ToList();
+            var retorno = output.MapearListaPara<HistoricoPonto>().OrderBy(h => h.DataHoraGMT).ToList();
 
             // First and last are taken from output in the order the server returned it, not from
             // the re-sorted retorno.
@@ -458,7 +458,7 @@ namespace Dominio.VeiculosGenerico.Servicos.Aplicacao
 
             // The added chunks are appended out of order, so everything is sorted once more, this
             // time by DataHora, with records that have no date first.
-            return retorno.OrderBy(rh => (DateTime?)rh.DataHora).ToList();
+            return retorno.OrderBy(rh => rh.DataHora).ToList();
         }
 
         public void CarregarDescricaoAlarmeEvento(IEnumerable<OperacaoVeiculoAlarmeResumo> resumo = null) => _servicoCache.CarregarDescricaoAlarmeEvento(resumo);

@@ -258,8 +258,8 @@ namespace Dominio.VeiculosGenerico.Servicos.Dados
             {
                 // Calls .Value directly, so any point with a null Latitude, Longitude or DataHora
                 // throws here.
-                bool valida = helper.Valid(h.Latitude.Value, h.Longitude.Value, h.CodigoVeiculo, h.DataHora.Value);
-                if (valida == false)
+                bool jaRegistrada = helper.JaRegistrada(h.Latitude.Value, h.Longitude.Value, h.CodigoVeiculo, h.DataHora.Value);
+                if (jaRegistrada == false)
                 {
                     // Looks up the first cache entry for the vehicle whatever its Asc flag. Which
                     // bag it finds depends on how the dictionary enumerates.
@@ -274,7 +274,7 @@ namespace Dominio.VeiculosGenerico.Servicos.Dados
 
                     passagens.Add(new Passagens() { Veiculo = h.CodigoVeiculo, Historico = new List<HistoricoPassagem>(historicosAntes.OrderBy(x => x.DataHoraGMT)) });
 
-                    // Registers this passage with the helper, so that later calls to Valid can
+                    // Registers this passage with the helper, so that later calls to JaRegistrada can
                     // treat these points as already covered.
                     helper.Add(historicosAntes);
                 }

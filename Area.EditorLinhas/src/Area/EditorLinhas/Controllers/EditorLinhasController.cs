@@ -259,7 +259,7 @@ namespace Area.EditorLinhas.Controllers
                     var posicaoPonto1 = new Posicao();
                     var posicaoPonto2 = new Posicao();
                     var itinerarios = enlace.EnlacesItinerarios.OrderBy(r => r.Sequencia).ToList();
-                    enlace.DistanciaTotal = CalcularDistanciaTotalItineraio(itinerarios, posicaoPonto1, posicaoPonto2);
+                    enlace.DistanciaTotal = CalcularDistanciaTotalItinerario(itinerarios, posicaoPonto1, posicaoPonto2);
 
                     var listItinerarios = new List<LinhaEnlaceItinerario>();
                     foreach (var itinerario in itinerarios)
@@ -362,7 +362,7 @@ namespace Area.EditorLinhas.Controllers
         /// <param name="itinerarios">Objeto contendo os pontos do itinerario</param>
         /// <param name="objPosicao1">Posição do ponto 1 da coordenada</param>
         /// <param name="objPosicao2">Posição do ponto 2 da coordenada</param>
-        private int CalcularDistanciaTotalItineraio(List<ItinerarioEnlaceOV> itinerarios, Posicao objPosicao1,
+        private int CalcularDistanciaTotalItinerario(List<ItinerarioEnlaceOV> itinerarios, Posicao objPosicao1,
                                                         Posicao objPosicao2)
         {
             double distancia = 0;

@@ -170,13 +170,13 @@ namespace Area.Veiculos.Helpers
                 historicoModel.Parado = retorno[i].Parado.Equals("F") ? false : true;
                 if (historicoModel.Parado)
                 {
-                    var ii = invertido ? i - 1 : i + 1;
+                    var indiceProximo = invertido ? i - 1 : i + 1;
                     // The stop lasts until the neighbouring point in time order; the last point
                     // has no neighbour, so its stop time is zero.
-                    if (ii < retorno.Count && ii > -1)
+                    if (indiceProximo < retorno.Count && indiceProximo > -1)
                     {
-                        historicoModel.TempoParado = ProcessaInfoPontoParado(retorno[i], retorno[ii]);
-                        historicoModel.DataHoraFim = retorno[ii].DataHoraHistorico.Value;
+                        historicoModel.TempoParado = ProcessaInfoPontoParado(retorno[i], retorno[indiceProximo]);
+                        historicoModel.DataHoraFim = retorno[indiceProximo].DataHoraHistorico.Value;
                     }
                     else
                     {

@@ -72,12 +72,12 @@ namespace Dominio.EditorRD.Especificacao.Comandos.Manipuladores
                     setorManual.CodigoSetorRealizado = comando.Apontamento.CodigoSetorRealizado;
                     setorManual.CodigoVeiculo = comando.Apontamento.CodigoVeiculo;
                     setorManual.Controle = string.IsNullOrEmpty(comando.Apontamento.Controle) ? GerarControle(comando.Apontamento) : comando.Apontamento.Controle;
-                    var dtExcecucao = comando.Apontamento.DataExecucao ?? DateTime.Now;
+                    var dtExecucao = comando.Apontamento.DataExecucao ?? DateTime.Now;
                     // This is compared before DataExecucao is overwritten on the next line, so it
                     // reflects a change against the stored date. A new record still has the
                     // default date, so it is always seen as changed.
-                    var mudouDataExecucao = dtExcecucao.Date != setorManual.DataExecucao.Date;
-                    setorManual.DataExecucao = dtExcecucao;
+                    var mudouDataExecucao = dtExecucao.Date != setorManual.DataExecucao.Date;
+                    setorManual.DataExecucao = dtExecucao;
                     // Min and Max throw on an empty entry list, and .Value throws on any entry
                     // without a timestamp. Either case ends in the catch block, which rolls back
                     // and returns the generic error response.

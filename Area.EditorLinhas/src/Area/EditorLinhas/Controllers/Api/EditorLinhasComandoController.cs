@@ -215,7 +215,7 @@ namespace Area.EditorLinhas.Controllers.Api
 
                 // Sorting by Sequencia fixes segment order. The result is the sum of segment i to
                 // i+1 over that order. For example, segments of 100 and 50 give 150.
-                enlace.DistanciaTotal = this.CalcularDistanciaTotalItineraio(enlace.EnlacesItinerarios
+                enlace.DistanciaTotal = this.CalcularDistanciaTotalItinerario(enlace.EnlacesItinerarios
                                                                                     .OrderBy(r => r.Sequencia).ToList(),
                                                                             objPosicao1, objPosicao2);
 
@@ -368,17 +368,17 @@ namespace Area.EditorLinhas.Controllers.Api
                         break;
                     }
 
-                    int indiceSequenciao = i - 1;
+                    int indiceAnterior = i - 1;
 
                     //Limpa a posição com os dados do ponto de atual
-                    objPosicao1.Latitude = (itinerarios[indiceSequenciao].Latitude / 1000000.0);
-                    objPosicao1.Longitude = (itinerarios[indiceSequenciao].Longitude / 1000000.0);
+                    objPosicao1.Latitude = (itinerarios[indiceAnterior].Latitude / 1000000.0);
+                    objPosicao1.Longitude = (itinerarios[indiceAnterior].Longitude / 1000000.0);
                     objPosicao2.Latitude = itinerarios[i].Latitude / 1000000.0;
                     objPosicao2.Longitude = itinerarios[i].Longitude / 1000000.0;
 
                     distancia += DistanciaGPS.LeiCosenos(objPosicao1, objPosicao2);
 
-                    if (itinerarios[indiceSequenciao].Sequencia == objItinerario.Sequencia || indiceSequenciao == 0)
+                    if (itinerarios[indiceAnterior].Sequencia == objItinerario.Sequencia || indiceAnterior == 0)
                     {
                         break;
                     }
@@ -396,7 +396,7 @@ namespace Area.EditorLinhas.Controllers.Api
         /// <param name="objPosicao1"></param>
         /// <param name="objPosicao2"></param>
         /// <returns></returns>
-        private int CalcularDistanciaTotalItineraio(List<ItinerarioEnlaceOV> itinerarios, Posicao objPosicao1, Posicao objPosicao2)
+        private int CalcularDistanciaTotalItinerario(List<ItinerarioEnlaceOV> itinerarios, Posicao objPosicao1, Posicao objPosicao2)
         {
             double distanciaTotal = 0;
 

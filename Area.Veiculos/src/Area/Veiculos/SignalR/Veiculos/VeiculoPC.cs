@@ -88,7 +88,7 @@ namespace Area.Veiculos.SignalR.Veiculos
         {
         }
 
-        public override Action CriarActionUsuario(int f, object pacote, TipoEventoOperacao tipoEvento, string connectionId)
+        public override Action CriarActionUsuario(int codigoFcv, object pacote, TipoEventoOperacao tipoEvento, string connectionId)
         {
             return () => { };
         }
