@@ -15,26 +15,26 @@ namespace Area.Autenticador {
 		/// left out of the paths, so files are looked up straight under ~/Scripts and ~/Content.
 		/// </summary>
 		public static void RegisterBundlesControle(BundleCollection bundles, bool local = false) {
-			string s = ConfigurationManager.AppSettings["habililitarOtimizacao"];
+			string habilitarOtimizacao = ConfigurationManager.AppSettings["habililitarOtimizacao"];
 
 			// A missing or blank setting turns optimizations off. A value that is not "true" or
 			// "false" makes Convert.ToBoolean throw at startup.
-			BundleTable.EnableOptimizations = !string.IsNullOrWhiteSpace(s) ? Convert.ToBoolean(s) : false;
+			BundleTable.EnableOptimizations = !string.IsNullOrWhiteSpace(habilitarOtimizacao) ? Convert.ToBoolean(habilitarOtimizacao) : false;
 
 			const string cDIRETORIO = "/Autenticador";
 
-			var c = local ? "" : cDIRETORIO;
+			var diretorio = local ? "" : cDIRETORIO;
 
 			bundles.Add(new ScriptBundle("~/bundles/Autenticador/start_autenticador")
 							.Include(
-								"~/Scripts" + c + "/Autenticador/*.js",
-								"~/Scripts" + c + "/start_autenticador.js",
-								"~/Scripts" + c + "/ViewModel.js"
+								"~/Scripts" + diretorio + "/Autenticador/*.js",
+								"~/Scripts" + diretorio + "/start_autenticador.js",
+								"~/Scripts" + diretorio + "/ViewModel.js"
 							)
 				);
 
 			bundles.Add(new ScriptBundle("~/bundles/Autenticador/jsenvironment")
-					   .Include("~/Scripts" + c + "/env.js")
+					   .Include("~/Scripts" + diretorio + "/env.js")
 			);
 
 			// These paths always use the Autenticador folder, whatever the local flag says.
@@ -48,49 +48,49 @@ namespace Area.Autenticador {
 
 			bundles.Add(new ScriptBundle("~/bundles/Autenticador/knockout")
 						   .Include(
-			   "~/Scripts" + c + "/knockout-2.1.0.js",
-			   "~/Scripts" + c + "/knockout.mapping-latest.js",
-			   "~/Scripts" + c + "/knockout-bootstrap.js"));
+			   "~/Scripts" + diretorio + "/knockout-2.1.0.js",
+			   "~/Scripts" + diretorio + "/knockout.mapping-latest.js",
+			   "~/Scripts" + diretorio + "/knockout-bootstrap.js"));
 
 			// This reuses the virtual path of the knockout bundle added just above, so only one of
 			// the two definitions is served.
 			bundles.Add(new ScriptBundle("~/bundles/Autenticador/knockout")
 					   .Include(
-						"~/Scripts" + c + "/knockout-2.1.0",
+						"~/Scripts" + diretorio + "/knockout-2.1.0",
 						"~/Scripts/Autenticador/knockout-2.1.0.debug.js",
-						"~/Scripts" + c + "/knockout.mapping-latest.js",
+						"~/Scripts" + diretorio + "/knockout.mapping-latest.js",
 						"~/Scripts/Autenticador/knockout.mapping-latest.debug.js",
-						"~/Scripts" + c + "/knockout-bootstrap.js"));
+						"~/Scripts" + diretorio + "/knockout-bootstrap.js"));
 
 			// {version} matches the versioned jQuery UI file name, so an upgrade does not need a
 			// change here.
 			bundles.Add(new ScriptBundle("~/bundles/Autenticador/jqueryui")
-						.Include("~/Scripts" + c + "/jquery-ui-{version}.js"));
+						.Include("~/Scripts" + diretorio + "/jquery-ui-{version}.js"));
 
 			bundles.Add(new ScriptBundle("~/bundles/Autenticador/jquery")
-						.Include("~/Scripts" + c + "/jquery-{version}.js"));
+						.Include("~/Scripts" + diretorio + "/jquery-{version}.js"));
 
-			bundles.Add(new ScriptBundle("~/bundles/Autenticador/bootstrap").Include("~/Scripts" + c + "/bootstrap.js"));
+			bundles.Add(new ScriptBundle("~/bundles/Autenticador/bootstrap").Include("~/Scripts" + diretorio + "/bootstrap.js"));
 
 			bundles.Add(new StyleBundle("~/Content/Autenticador/bonsai").Include(
-				"~/Content" + c + "/jquery.bonsai.css"));
+				"~/Content" + diretorio + "/jquery.bonsai.css"));
 
 			bundles.Add(new StyleBundle("~/Content/Autenticador/autenticador").Include(
-				"~/Content" + c + "/autenticador.css"));
+				"~/Content" + diretorio + "/autenticador.css"));
 
 			bundles.Add(new StyleBundle("~/Content/Autenticador/bootstrap").Include(
-				"~/Content" + c + "/bootstrap.css"));
+				"~/Content" + diretorio + "/bootstrap.css"));
 
 			bundles.Add(new ScriptBundle("~/bundles/Autenticador/util")
 						.Include(
-							"~/Scripts" + c + "/kmetro.js",
+							"~/Scripts" + diretorio + "/kmetro.js",
 							"~/Scripts/Autenticador/jquery.bonsai.js",
-							"~/Scripts" + c + "/jquery.qubit.js"
+							"~/Scripts" + diretorio + "/jquery.qubit.js"
 						)
 			);
 
 			bundles.Add(new ScriptBundle("~/bundles/Autenticador/Perspectivas")
-							.Include("~/Scripts" + c + "/Perspectivas/*.js")
+							.Include("~/Scripts" + diretorio + "/Perspectivas/*.js")
 				);
 		}
 	}

@@ -224,9 +224,9 @@ namespace InfraEstrutura.Geral
 
         /// <summary>
         /// Applies $top, $filter, $skip and $orderby in this order; when no $orderby is given, the
-        /// oderBy name is used as the sort.
+        /// ordenacaoPadrao name is used as the sort.
         /// </summary>
-        public IQueryable MontaQueryComOData(IQueryable odata, ODataQueryOptions queryOptions, string oderBy) {
+        public IQueryable MontaQueryComOData(IQueryable odata, ODataQueryOptions queryOptions, string ordenacaoPadrao) {
             ODataQuerySettings settings = new ODataQuerySettings();
             //Aplica regras de Pagine
             if (queryOptions.Top != null)
@@ -239,8 +239,8 @@ namespace InfraEstrutura.Geral
             //Aplica regras do Filter
             if (queryOptions.Filter != null)
             {
-                FilterQueryOption inlineCountOption = new FilterQueryOption(queryOptions.Filter.RawValue, queryOptions.Context);
-                odata = inlineCountOption.ApplyTo(odata, settings);
+                FilterQueryOption filterOption = new FilterQueryOption(queryOptions.Filter.RawValue, queryOptions.Context);
+                odata = filterOption.ApplyTo(odata, settings);
             }
             //Aplica regras do Skip
             if (queryOptions.Skip != null)
@@ -256,7 +256,7 @@ namespace InfraEstrutura.Geral
             }
             else if (odata != null)
             {
-                OrderByQueryOption orderBy = new OrderByQueryOption(oderBy, queryOptions.Context);
+                OrderByQueryOption orderBy = new OrderByQueryOption(ordenacaoPadrao, queryOptions.Context);
                 odata = orderBy.ApplyTo(odata);
             }
                     

@@ -183,7 +183,7 @@ namespace InfraEstrutura.Geral
         /// Each option is rebuilt from its raw value and applied in a fixed order: top, filter,
         /// skip, then orderby.
         /// </summary>
-        public IQueryable MontaQueryComOData(IQueryable odata, ODataQueryOptions queryOptions, string oderBy)
+        public IQueryable MontaQueryComOData(IQueryable odata, ODataQueryOptions queryOptions, string ordenacaoPadrao)
         {
             var querySettings = new ODataQuerySettings();
             // $top is applied before $filter and $skip, so it limits the rows seen before
@@ -217,8 +217,8 @@ namespace InfraEstrutura.Geral
             {
                 if (odata != null)
                 {
-                    var orderBydefeult = new OrderByQueryOption(oderBy, queryOptions.Context);
-                    odata = orderBydefeult.ApplyTo(odata);
+                    var orderByPadrao = new OrderByQueryOption(ordenacaoPadrao, queryOptions.Context);
+                    odata = orderByPadrao.ApplyTo(odata);
                 }
             }
             return odata;

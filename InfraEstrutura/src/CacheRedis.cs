@@ -477,9 +477,9 @@ namespace InfraEstrutura
                     {
                         foreach (var chave in chaves)
                         {
-                            var o = _cache.Get<T>(chave);
-                            if (o != null)
-                                lista.Add(o);
+                            var item = _cache.Get<T>(chave);
+                            if (item != null)
+                                lista.Add(item);
                         }
                     }
                 }

@@ -12,12 +12,12 @@ namespace InfraEstrutura
         /// </summary>
         public static IOrderedQueryable<T> OrderBy<T>(this IEnumerable<T> source, string property, bool asc)
         {
-            string nethodName = asc ? "OrderBy" : "OrderByDescending";
+            string methodName = asc ? "OrderBy" : "OrderByDescending";
             IQueryable<T> _source = source.AsQueryable();
             object _exp = ExpressionBuilder.GenerateKeySelector<T>(property);
             // Takes the first Queryable method with this name, which is expected to be the
             // overload without an IComparer.
-            MethodInfo m = typeof(Queryable).GetMethods().Where(x => x.Name == nethodName).ElementAt(0);
+            MethodInfo m = typeof(Queryable).GetMethods().Where(x => x.Name == methodName).ElementAt(0);
             m = m.MakeGenericMethod(typeof(T), ExpressionBuilder.GetPropertyType<T>(property));
             return (IOrderedQueryable<T>)m.Invoke(null, new object[] { _source, _exp });
         }

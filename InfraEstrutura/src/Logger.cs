@@ -110,10 +110,10 @@ namespace InfraEstrutura
 							// text.
 							EventLog.WriteEntry(sSource, exception.InnerException?.ToString() + "\n" + exception.StackTrace, EventLogEntryType.Error);
 						}
-						var exc1 = exception as DbEntityValidationException;
-						if (exc1 != null)
+						var excecaoValidacao = exception as DbEntityValidationException;
+						if (excecaoValidacao != null)
 						{
-							foreach (var dbEntityValidationResult in exc1.EntityValidationErrors)
+							foreach (var dbEntityValidationResult in excecaoValidacao.EntityValidationErrors)
 							{
 								foreach (var dbValidationError in dbEntityValidationResult.ValidationErrors)
 								{

@@ -17,7 +17,7 @@ namespace InfraEstrutura
             this.Data = data;
         }
 
-        public RespostaConsulta(bool sucess, T data, string mensagem) : base(sucess, mensagem)
+        public RespostaConsulta(bool sucesso, T data, string mensagem) : base(sucesso, mensagem)
         {
             this.Data = data;
         }

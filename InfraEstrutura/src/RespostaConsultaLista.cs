@@ -26,12 +26,12 @@ namespace InfraEstrutura
         /// <summary>
         /// Leaves Mensagem null.
         /// </summary>
-        public RespostaConsultaLista(bool sucess, List<T> data) : base(sucess)
+        public RespostaConsultaLista(bool sucesso, List<T> data) : base(sucesso)
         {
             this.Data = data;
         }
 
-        public RespostaConsultaLista(bool sucess, List<T> data, string mensagem) : base(sucess, mensagem)
+        public RespostaConsultaLista(bool sucesso, List<T> data, string mensagem) : base(sucesso, mensagem)
         {
             this.Data = data;
         }

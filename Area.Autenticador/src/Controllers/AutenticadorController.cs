@@ -474,15 +474,15 @@ namespace Area.Autenticador.Controllers
         public ActionResult LiberarRecursoExterno(string token)
         {
             var dadosToken = Encoding.UTF8.GetString(Convert.FromBase64String(token));
-            var separedataDados = dadosToken.Split(Separador, StringSplitOptions.None);
-            if (!string.IsNullOrWhiteSpace(separedataDados[0]) && !string.IsNullOrWhiteSpace(separedataDados[1]) && !string.IsNullOrWhiteSpace(separedataDados[3]) && ValidaGuidRecursoExterno(separedataDados[1] + "/Autenticador/Autenticador/GuidValido?guid=" + separedataDados[3]))
+            var dadosSeparados = dadosToken.Split(Separador, StringSplitOptions.None);
+            if (!string.IsNullOrWhiteSpace(dadosSeparados[0]) && !string.IsNullOrWhiteSpace(dadosSeparados[1]) && !string.IsNullOrWhiteSpace(dadosSeparados[3]) && ValidaGuidRecursoExterno(dadosSeparados[1] + "/Autenticador/Autenticador/GuidValido?guid=" + dadosSeparados[3]))
             {
                 MembershipProviderGenerico membershipProvider = System.Web.Security.Membership.Provider as MembershipProviderGenerico;
                 try
                 {
-                    if (membershipProvider != null && membershipProvider.ValidaUsuario(separedataDados[0], Convert.ToInt32(separedataDados[2])))
+                    if (membershipProvider != null && membershipProvider.ValidaUsuario(dadosSeparados[0], Convert.ToInt32(dadosSeparados[2])))
                     {
-                        FormsAuthentication.SetAuthCookie(separedataDados[0],false);
+                        FormsAuthentication.SetAuthCookie(dadosSeparados[0],false);
                         return RedirectToActionPermanent("Index", "Home");
                     }
                 }
@@ -660,10 +660,10 @@ namespace Area.Autenticador.Controllers
             try
             {
                 var dadosToken = Encoding.UTF8.GetString(Convert.FromBase64String(token));
-                var separedataDados = dadosToken.Split(Separador, StringSplitOptions.None);
-                if (!string.IsNullOrWhiteSpace(separedataDados[0]) && !string.IsNullOrWhiteSpace(separedataDados[1]) && !string.IsNullOrWhiteSpace(separedataDados[2]))
+                var dadosSeparados = dadosToken.Split(Separador, StringSplitOptions.None);
+                if (!string.IsNullOrWhiteSpace(dadosSeparados[0]) && !string.IsNullOrWhiteSpace(dadosSeparados[1]) && !string.IsNullOrWhiteSpace(dadosSeparados[2]))
                 {
-                    var guidUsuario = separedataDados[0].ToString();
+                    var guidUsuario = dadosSeparados[0].ToString();
                     var usuario = _autenticadorConsulta.ConsultaUsuarioPorGuid(guidUsuario);
                     var objUsuario = _autenticadorConsulta.CarregarUsuario(usuario.Codigo);
                     return objUsuario.ToJson();
@@ -681,10 +681,10 @@ namespace Area.Autenticador.Controllers
         public string ImportarAplicativosPorPasta(string token)
         {
             var dadosToken = Encoding.UTF8.GetString(Convert.FromBase64String(token));
-            var separedataDados = dadosToken.Split(Separador, StringSplitOptions.None);
-            if (!string.IsNullOrWhiteSpace(separedataDados[0]) && !string.IsNullOrWhiteSpace(separedataDados[1]) && !string.IsNullOrWhiteSpace(separedataDados[2]))
+            var dadosSeparados = dadosToken.Split(Separador, StringSplitOptions.None);
+            if (!string.IsNullOrWhiteSpace(dadosSeparados[0]) && !string.IsNullOrWhiteSpace(dadosSeparados[1]) && !string.IsNullOrWhiteSpace(dadosSeparados[2]))
             {
-                var codigoPasta = int.Parse(separedataDados[0].ToString());
+                var codigoPasta = int.Parse(dadosSeparados[0].ToString());
                 var paginahome = _autenticadorConsulta.ConsultarAplicativosPorPasta(codigoPasta);
                 return paginahome.ToJson();
             }
@@ -867,12 +867,12 @@ namespace Area.Autenticador.Controllers
         public string ValidaUsuarioExterno(string token)
         {
             var dadosToken = Encoding.UTF8.GetString(Convert.FromBase64String(token));
-            var separedataDados = dadosToken.Split(Separador, StringSplitOptions.None);
-            if (!string.IsNullOrWhiteSpace(separedataDados[1]) && !string.IsNullOrWhiteSpace(separedataDados[2]))
+            var dadosSeparados = dadosToken.Split(Separador, StringSplitOptions.None);
+            if (!string.IsNullOrWhiteSpace(dadosSeparados[1]) && !string.IsNullOrWhiteSpace(dadosSeparados[2]))
             {
                 try
                 {
-                    var usuarioAutenticador = _autenticadorConsulta.CarregarUsuarioAutenticadorPorLoginESenha(separedataDados[1].ToUpper(), separedataDados[2].GerarMD5());
+                    var usuarioAutenticador = _autenticadorConsulta.CarregarUsuarioAutenticadorPorLoginESenha(dadosSeparados[1].ToUpper(), dadosSeparados[2].GerarMD5());
                     if (usuarioAutenticador != null)
                     {
                         return new RespostaComando { Sucesso = true, Objeto = usuarioAutenticador }.ToJson();
@@ -1020,17 +1020,17 @@ namespace Area.Autenticador.Controllers
                 var url = Url;
                 var apresentacoesPartes = Url.Replace("{E}", string.Empty).Trim().Split('/');
                 string host = apresentacoesPartes[2];
-                string hostget = apresentacoesPartes[2];
+                string hostOriginal = apresentacoesPartes[2];
                 if ((!AppExterno && !Url.Contains("{E}")) || emulaValue)
                 {
                     var ips = Dns.GetHostAddresses(Dns.GetHostName());
                     if (ips != null)
                     {
                         var ip = ips.FirstOrDefault(x => x.AddressFamily.ToString() == "InterNetwork");
-                        if (ip != null && urlRequest != hostget)
+                        if (ip != null && urlRequest != hostOriginal)
                         {
                             var porta = urlRequest.Split(':')[1];
-                            var partesUrlRequest = hostget.Split(':');
+                            var partesUrlRequest = hostOriginal.Split(':');
                             url = url.Replace(partesUrlRequest[0], ip.ToString());
                             host = ip.ToString() + (!string.IsNullOrWhiteSpace(porta) ? ":" + porta : string.Empty);
                         }

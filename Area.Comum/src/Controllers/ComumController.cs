@@ -42,9 +42,9 @@ namespace Area.Comum.Controllers
         {
             if (!VerificarSeUsaGoogleParaGeoCode())
             {
-                Endereco e = _servico.PesquisarEndereco(endereco);
-                if (e != null)
-                    return e.ToJson();
+                Endereco resultado = _servico.PesquisarEndereco(endereco);
+                if (resultado != null)
+                    return resultado.ToJson();
             }
 
             return string.Empty;
@@ -63,9 +63,9 @@ namespace Area.Comum.Controllers
         {
             if (!VerificarSeUsaGoogleParaGeoCode())
             {
-                var e = _servico.BuscarCidade(cidade);
-                if (e != null)
-                    return e.ToJson();
+                var resultado = _servico.BuscarCidade(cidade);
+                if (resultado != null)
+                    return resultado.ToJson();
             }
 
             return string.Empty;
@@ -76,9 +76,9 @@ namespace Area.Comum.Controllers
         {
             if (!VerificarSeUsaGoogleParaGeoCode())
             {
-                var r = _servico.BuscarRota(pontos);
-                if (r != null)
-                    return r.ToJson();
+                var rota = _servico.BuscarRota(pontos);
+                if (rota != null)
+                    return rota.ToJson();
             }
 
             return string.Empty;
@@ -88,14 +88,14 @@ namespace Area.Comum.Controllers
         [HttpGet]
         public string CarregarConfiguracaoMapa()
         {
-            var cache = BuscaConfiguacoesGeraisCache();
+            var cache = BuscaConfiguracoesGeraisCache();
             var config = new ConfiguracaoMapa(cache?.UsarGoogleParaGeoCode ?? ConfiguracoesGerais.UsarGoogleParaGeoCode, ConfiguracoesGerais.HereMapId, ConfiguracoesGerais.HereMapCode);
             return config.ToJson();
         }
 
         public string CarregarConfiguracoesGerais()
         {
-            var cache = BuscaConfiguacoesGeraisCache();
+            var cache = BuscaConfiguracoesGeraisCache();
 
             return ConfigJson(
                 cache?.UsarGoogleParaGeoCode ?? ConfiguracoesGerais.UsarGoogleParaGeoCode,
@@ -104,7 +104,7 @@ namespace Area.Comum.Controllers
                );
         }
 
-        private ConfiguracoesGeraisCache BuscaConfiguacoesGeraisCache()
+        private ConfiguracoesGeraisCache BuscaConfiguracoesGeraisCache()
         {
             var user = Membership.GetUser() as UsuarioMembership;
 
@@ -117,7 +117,7 @@ namespace Area.Comum.Controllers
 
         private bool VerificarSeUsaGoogleParaGeoCode()
         {
-            var cache = BuscaConfiguacoesGeraisCache();
+            var cache = BuscaConfiguracoesGeraisCache();
             return cache?.UsarGoogleParaGeoCode ?? ConfiguracoesGerais.UsarGoogleParaGeoCode;
         }
 

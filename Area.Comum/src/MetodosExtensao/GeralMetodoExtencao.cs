@@ -58,14 +58,14 @@ namespace Area.Comum.MetodosExtensao
             return tb;
         }
 
-        public static string ToCSV(this DataTable table, string delimator)
+        public static string ToCSV(this DataTable table, string delimitador)
         {
             var result = new StringBuilder();
 
             for (int i = 0; i < table.Columns.Count; i++)
             {
                 result.Append(table.Columns[i].ColumnName);
-                result.Append(i == table.Columns.Count - 1 ? "\n" : delimator);
+                result.Append(i == table.Columns.Count - 1 ? "\n" : delimitador);
             }
 
             foreach (DataRow row in table.Rows)
@@ -73,7 +73,7 @@ namespace Area.Comum.MetodosExtensao
                 for (int i = 0; i < table.Columns.Count; i++)
                 {
                     result.Append(row[i].ToString());
-                    result.Append(i == table.Columns.Count - 1 ? "\n" : delimator);
+                    result.Append(i == table.Columns.Count - 1 ? "\n" : delimitador);
                 }
             }
 

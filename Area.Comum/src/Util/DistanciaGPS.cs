@@ -50,14 +50,14 @@ namespace Area.Comum.Util
             /// <param name="posicaoPacman">Posição A</param>
             /// <param name="posicaoVeiculo">Posição B</param>
             /// <returns>Distância em metros</returns>
-            double f, r, u1, u2, L, ʎ, B, sʎ, cʎ,
+            double f, r, u1, u2, L, ʎ, B, sinU1, cosU1,
                    sΘ, cΘ, sσ, cσ, Θ, C,
                    y, z, OmegaSq, Movimento, factorC, DistMetros;
-            double Sin2σm = 0;
-            double sinʎ = 0;
-            double cos2σm = 0;
-            double cosSqr2σm = 0;
-            double SensCampo = 0;
+            double sinU2 = 0;
+            double lambdaAnterior = 0;
+            double cosU2 = 0;
+            double sinLambda = 0;
+            double cosLambda = 0;
 
             double lat1 = posicaoPacman.Latitude;
             double lon1 = posicaoPacman.Longitude;
@@ -86,25 +86,25 @@ namespace Area.Comum.Util
             ʎ = L;
             // Counting from 1 and stopping at MaxI allows at most 99 passes.
             r = 1;
-            cʎ = Math.Cos(u1) + 1e-15;
-            sʎ = Math.Sin(u1) + 1e-15;
+            cosU1 = Math.Cos(u1) + 1e-15;
+            sinU1 = Math.Sin(u1) + 1e-15;
 
-            SinCos(u2, ref Sin2σm, ref cos2σm);
+            SinCos(u2, ref sinU2, ref cosU2);
 
             do
             {
-                sinʎ = ʎ;
-                SinCos(sinʎ, ref cosSqr2σm, ref SensCampo);
-                y = Hypot(cos2σm * cosSqr2σm, cʎ * Sin2σm - sʎ * cos2σm * SensCampo);
-                cσ = sʎ * Sin2σm + cʎ * cos2σm * SensCampo;
+                lambdaAnterior = ʎ;
+                SinCos(lambdaAnterior, ref sinLambda, ref cosLambda);
+                y = Hypot(cosU2 * sinLambda, cosU1 * sinU2 - sinU1 * cosU2 * cosLambda);
+                cσ = sinU1 * sinU2 + cosU1 * cosU2 * cosLambda;
                 z = Math.Atan2(y, cσ);
-                sΘ = cʎ * cos2σm * cosSqr2σm / y;
+                sΘ = cosU1 * cosU2 * sinLambda / y;
                 B = (1 + sΘ) * (1 - sΘ);
                 // Below MinNumber the division by B is skipped and C is taken as 0.
                 if (Math.Abs(B) < MinNumber)
                     C = 0;
                 else
-                    C = cσ - 2 * sʎ * Sin2σm / B;
+                    C = cσ - 2 * sinU1 * sinU2 / B;
                 factorC = B * 2.09550666546246773E-4 * (4 + F * (4 - 3 * B));
                 sσ = C * C;
                 ʎ = L + (1 - factorC) * F * sΘ * (
@@ -114,7 +114,7 @@ namespace Area.Comum.Util
                 r++;
                 // Stops when λ moves by at most epsilon radians or the pass limit is hit; the last
                 // λ is used either way, with no error reported.
-                if (r >= MaxI || Math.Abs(ʎ - sinʎ) <= epsilon)
+                if (r >= MaxI || Math.Abs(ʎ - lambdaAnterior) <= epsilon)
                     break;
             } while (true);
             OmegaSq = ep_Sqr * B;

@@ -62,15 +62,15 @@ namespace Dominio.Autenticador.Logs
                     {
                         // SingleOrDefault throws if two applications share a code. Codes with no
                         // matching application are skipped and not logged.
-                        var d = aplicativos.SingleOrDefault(x => x.Codigo == item);
-                        if (d == null) continue;//chance de ter assimilado outro aplicativo e os ids mudaram.
-                        sb.Append("Permissão removida: " + d.Nome + ";");
+                        var aplicativo = aplicativos.SingleOrDefault(x => x.Codigo == item);
+                        if (aplicativo == null) continue;//chance de ter assimilado outro aplicativo e os ids mudaram.
+                        sb.Append("Permissão removida: " + aplicativo.Nome + ";");
                     }
                     foreach (int item in listaCodigosAplicativosUsuario.Except(listaCodigosAplicativosOriginal))
                     {
-                        var d = aplicativos.SingleOrDefault(x => x.Codigo == item);
-                        if (d == null) continue;//chance de ter assimilado outro aplicativo e os ids mudaram.
-                        sb.Append("Permissão adicionada: " + d.Nome + ";");
+                        var aplicativo = aplicativos.SingleOrDefault(x => x.Codigo == item);
+                        if (aplicativo == null) continue;//chance de ter assimilado outro aplicativo e os ids mudaram.
+                        sb.Append("Permissão adicionada: " + aplicativo.Nome + ";");
                     }
 
                     // CodigoUsuarioAutenticador holds the responsible logged-in user, not the

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using Contexto.CadastroFormas.Entidades;
+using Contexto.CadastroFormas.Tipos;
 using Dominio.Geral.Especificacoes;
 
 namespace Dominio.CadastroFormas.Especificacao
@@ -52,7 +53,7 @@ namespace Dominio.CadastroFormas.Especificacao
             return new EspecificacaoDireta<Forma>(l => l.Identificador.Equals(identificador.ToUpper()) &&
                                                        l.Descricao.Equals(descricao.ToUpper()) &&
                                                        l.Apagado.Equals("F") &&
-                                                       l.StatusForma.Equals(0));
+                                                       l.StatusForma.Equals((int)StatusForma.Ativa));
         }   
        
         public static Especificacao<TabelaVerticalCampo> CarregarCamposPorTabela(int codigoTabela)

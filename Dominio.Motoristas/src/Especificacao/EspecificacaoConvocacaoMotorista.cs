@@ -406,11 +406,11 @@ namespace Dominio.Motoristas.Especificacao
         public static IEspecificacao<VinculoConvocacaoAlarme> CarregarVinculoAlarmePorConvocacao(Int32 codigoConvocacao)
         {
             var condicaoAlarmeVinculado = CondicaoAlarmeVinculado.NaoApagado.Descricao();
-            var condicaoAlermeReprocessado = StatusAlarme.Deletado.Descricao();
+            var condicaoAlarmeReprocessado = StatusAlarme.Deletado.Descricao();
 
             return new EspecificacaoDireta<VinculoConvocacaoAlarme>(o => o.CodigoConvocacaoMotorista == codigoConvocacao
-                && o.Apagado == condicaoAlarmeVinculado && o.Status != condicaoAlermeReprocessado
-                && o.VeiculoAlarme.Estornado.Equals("F") && o.VeiculoAlarme.Status != condicaoAlermeReprocessado);
+                && o.Apagado == condicaoAlarmeVinculado && o.Status != condicaoAlarmeReprocessado
+                && o.VeiculoAlarme.Estornado.Equals("F") && o.VeiculoAlarme.Status != condicaoAlarmeReprocessado);
         }
 
         public static IEspecificacao<AnexoConvocacao> CarregarAnexosPorConvocacao(Int32 codigoConvocacao)

@@ -57,7 +57,7 @@ namespace Dominio.Motoristas.Especificacao
         /// Only summons with Status "V" and Finalizado "F" match, so closed or invalidated summons
         /// for the same registration are left out.
         /// </summary>
-        public static IEspecificacao<ConvocacaoMotorista> CarregarConvocacaoPorMatriculaMorista(string matriculaMotorista)
+        public static IEspecificacao<ConvocacaoMotorista> CarregarConvocacaoPorMatriculaMotorista(string matriculaMotorista)
         {
             return new EspecificacaoDireta<ConvocacaoMotorista>(c => c.MatriculaMotorista == matriculaMotorista && c.Status == "V" && c.Finalizado == "F");
         }

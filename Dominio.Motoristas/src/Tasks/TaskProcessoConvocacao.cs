@@ -79,7 +79,7 @@ namespace Dominio.Motoristas.Tasks
                     // built from a cleaned state.
                     _motoristaServico.ReiniciarProcessoConvocacao();
                     _motoristaServico.ExecutarRemocaoProcessoConvocacao();
-                    _motoristaServico.InvalidarConvocacaoMotoristaQueSoTenhamAlarmasDeletados();
+                    _motoristaServico.InvalidarConvocacaoMotoristaQueSoTenhamAlarmesDeletados();
                     _motoristaServico.ExecutarProcessoConvocacao();
 
                     Logger.Info("Finalizada thread de processamento de convocações", TipoInfoLogger.TASK);

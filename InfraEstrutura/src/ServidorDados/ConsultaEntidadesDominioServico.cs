@@ -81,7 +81,7 @@ namespace InfraEstrutura.ServidorDados
         /// </summary>
         public List<T> ExecutarProcedure<T>(string SPName, Dictionary<string, object> parametros)
         {
-            using (FbConnection connection = new FbConnection(_contextoAtual.ConnectioString()))
+            using (FbConnection connection = new FbConnection(_contextoAtual.ConnectionString()))
             {
                 return connection.Query<T>(SPName, new DynamicParameters(parametros), commandType: CommandType.StoredProcedure).ToList();
             }

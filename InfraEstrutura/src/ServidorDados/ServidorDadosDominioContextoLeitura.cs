@@ -48,7 +48,7 @@ namespace InfraEstrutura.ServidorDados
         /// <summary>
         /// Returns the connection string held by the context's underlying connection.
         /// </summary>
-        public string ConnectioString()
+        public string ConnectionString()
         {
             return Database.Connection.ConnectionString;
         }

@@ -535,13 +535,13 @@ namespace RalriLio.Processo
 							// A separate copy is built for the terminal overview. Vehicle type and
 							// terminal links are ignored by the FcvOP mapping, so they are copied
 							// over by hand.
-							var fcvScocket = container.FCVs.MapearListaPara<FcvOP>().ToList();
-							fcvScocket = fcvScocket.Select(x =>{
+							var fcvSocket = container.FCVs.MapearListaPara<FcvOP>().ToList();
+							fcvSocket = fcvSocket.Select(x =>{
 								var linhaProfAtual = container.FCVs.FirstOrDefault(y => y.Codigo.Equals(x.Codigo));
 									x.CodigoTipoVeiculo = linhaProfAtual.CodigoTipoVeiculo;
 									x.TerminaisTR = linhaProfAtual.TerminaisTR;
 									return x;}).ToList();
-							fcvScocket.ForEach(fcv =>
+							fcvSocket.ForEach(fcv =>
 							{
 								var key = GerarChaveCache.GetKeyTerminaisFCV(fcv.Codigo, fcv.DataExecucao.Value);
 								_cacheRedis.AdicionarComExpiracao(key, GetFcvTerminais(fcv), DateTime.Now.AddDays(2));

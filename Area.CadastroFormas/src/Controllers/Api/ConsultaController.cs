@@ -71,8 +71,8 @@ namespace Area.CadastroFormas.Controllers.Api
         [ActionName("CarregarFormasCodigo")]
         public FormaOV CarregarFormasCodigo(int codigoEmpresa, string codigo)
         {
-            var codigoDescricaoTemp = Convert.ToInt32(codigo);
-            return _servico.CarregarFormasCodigo(codigoEmpresa, codigoDescricaoTemp);
+            var codigoForma = Convert.ToInt32(codigo);
+            return _servico.CarregarFormasCodigo(codigoEmpresa, codigoForma);
         }
 
         [HttpGet]

@@ -152,42 +152,42 @@ namespace CyraVan.Conversor
             var enlaces = new List<LinhaTerminalOP>(atualizacoes.Length);
             foreach (var ativ in atualizacoes)
             {
-                var LT = new LinhaTerminalOP();
+                var linhaTerminal = new LinhaTerminalOP();
                 // The terminal's arrival and departure status flags are turned into the string
                 // form the domain model stores, through ToBString.
-                LT.ChegadaAdiantada = ativ.chegadaAdiantada.ToBString();
-                LT.ChegadaAnulada = ativ.ChegadaAnulada.ToBString();
-                LT.ChegadaAtrasada = ativ.chegadaAtrasada.ToBString();
-                LT.ChegadaQuebraPlanejamento = ativ.ChegadaQuebraPlanejamento.ToBString();
-                LT.ChegadaSuprimida = ativ.ChegadaSuprimida.ToBString();
-                LT.Codigo = ativ.Codigo;
-                LT.CodigoGrupoEntidade = ativ.CodigoGrupoEntidade;
-                LT.CodigoLinhasTabelas = ativ.CodigoLinhasTabelas;
-                LT.DescricaoTerminal = ativ.DescricaoTerminal;
-                LT.ChegadaPrevista = ativ.HoraPrevistaChegada;
-                LT.SaidaPrevista = ativ.HoraPrevistaSaida;
-                LT.ChegadaRealizada = ativ.HoraRealizadaChegada;
-                LT.SaidaRealizada = ativ.HoraRealizadaSaida;
-                LT.IdentificadorItinerario = ativ.IdentificadorItinerario;
-                LT.IdentificadorTerminal = ativ.IdentificadorTerminal;
-                LT.IdentificadorProximoTerminal = ativ.IdentificadorProximoTerminal;
-                LT.SaidaAdiantada = ativ.saidaAdiantada.ToBString();
-                LT.SaidaAnulada = ativ.SaidaAnulada.ToBString();
-                LT.SaidaAtrasada = ativ.saidaAtrasada.ToBString();
-                LT.SaidaQuebraPlanejamento = ativ.SaidaQuebraPlanejamento.ToBString();
-                LT.SaidaSuprimida = ativ.SaidaSuprimida.ToBString();
+                linhaTerminal.ChegadaAdiantada = ativ.chegadaAdiantada.ToBString();
+                linhaTerminal.ChegadaAnulada = ativ.ChegadaAnulada.ToBString();
+                linhaTerminal.ChegadaAtrasada = ativ.chegadaAtrasada.ToBString();
+                linhaTerminal.ChegadaQuebraPlanejamento = ativ.ChegadaQuebraPlanejamento.ToBString();
+                linhaTerminal.ChegadaSuprimida = ativ.ChegadaSuprimida.ToBString();
+                linhaTerminal.Codigo = ativ.Codigo;
+                linhaTerminal.CodigoGrupoEntidade = ativ.CodigoGrupoEntidade;
+                linhaTerminal.CodigoLinhasTabelas = ativ.CodigoLinhasTabelas;
+                linhaTerminal.DescricaoTerminal = ativ.DescricaoTerminal;
+                linhaTerminal.ChegadaPrevista = ativ.HoraPrevistaChegada;
+                linhaTerminal.SaidaPrevista = ativ.HoraPrevistaSaida;
+                linhaTerminal.ChegadaRealizada = ativ.HoraRealizadaChegada;
+                linhaTerminal.SaidaRealizada = ativ.HoraRealizadaSaida;
+                linhaTerminal.IdentificadorItinerario = ativ.IdentificadorItinerario;
+                linhaTerminal.IdentificadorTerminal = ativ.IdentificadorTerminal;
+                linhaTerminal.IdentificadorProximoTerminal = ativ.IdentificadorProximoTerminal;
+                linhaTerminal.SaidaAdiantada = ativ.saidaAdiantada.ToBString();
+                linhaTerminal.SaidaAnulada = ativ.SaidaAnulada.ToBString();
+                linhaTerminal.SaidaAtrasada = ativ.saidaAtrasada.ToBString();
+                linhaTerminal.SaidaQuebraPlanejamento = ativ.SaidaQuebraPlanejamento.ToBString();
+                linhaTerminal.SaidaSuprimida = ativ.SaidaSuprimida.ToBString();
 
-                LT.CodigoOperacao = ativ.CodigoOperacao;
+                linhaTerminal.CodigoOperacao = ativ.CodigoOperacao;
 
-                LT.TerminalAvulso = ativ.TerminalAvulso.ToBString();
+                linhaTerminal.TerminalAvulso = ativ.TerminalAvulso.ToBString();
 
-                LT.IdentificadorLinha = ativ.IdentificadorLinha;
-                LT.CodigoLinha = ativ.CodigoLinha;
+                linhaTerminal.IdentificadorLinha = ativ.IdentificadorLinha;
+                linhaTerminal.CodigoLinha = ativ.CodigoLinha;
                 // The value is the same one assigned earlier in this method. The earlier and later
                 // assignments carry the same code.
-                LT.CodigoLinhasTabelas = ativ.CodigoLinhasTabelas;
-                LT.DescricaoLinha = ativ.DescricaoLinha;
-                enlaces.Add(LT);
+                linhaTerminal.CodigoLinhasTabelas = ativ.CodigoLinhasTabelas;
+                linhaTerminal.DescricaoLinha = ativ.DescricaoLinha;
+                enlaces.Add(linhaTerminal);
             }
             return enlaces;
         }

@@ -48,7 +48,7 @@ namespace Dominio.Motoristas.Contratos.Dados
         /// <summary>
         /// Pairs with the reactivation rule that refuses call-ins whose alarms are all deleted.
         /// </summary>
-        void InvalidarConvocacaoMotoristaQueSoTenhamAlarmasDeletados();
+        void InvalidarConvocacaoMotoristaQueSoTenhamAlarmesDeletados();
 
         void ReiniciarProcessoConvocacao();
 

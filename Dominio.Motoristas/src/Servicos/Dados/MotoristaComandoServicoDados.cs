@@ -285,7 +285,7 @@ namespace Dominio.Motoristas.Servicos.Dados
         /// Batch size per run comes from app settings. A missing, zero or negative value falls back
         /// to 1000.
         /// </summary>
-        private int GetQuantidadeProcesssosConvocacao()
+        private int GetQuantidadeProcessosConvocacao()
         {
             int quantidadeProcesso;
             int.TryParse(ConfigurationManager.AppSettings["QuantidadeProcessoAlarmesConvocacao"], out quantidadeProcesso);
@@ -303,7 +303,7 @@ namespace Dominio.Motoristas.Servicos.Dados
             var processosConvocacao = _servicoConsultaBD.ExecutarProcedure<ProcessoConvocacao>("CARREGAR_PROCESSO_CONVOCACAO",
                                                                                                  new Dictionary<string, object>
                                                                                                 { 
-                                                                                                        {"TAKE", GetQuantidadeProcesssosConvocacao()}
+                                                                                                        {"TAKE", GetQuantidadeProcessosConvocacao()}
                                                                                                 });
 
             if (processosConvocacao != null && processosConvocacao.Any())
@@ -348,7 +348,7 @@ namespace Dominio.Motoristas.Servicos.Dados
         /// the deleted, non-telemetry, link-erased criteria. For example, 3 of 3 matching closes
         /// it; 2 of 3 does not.
         /// </summary>
-        public void InvalidarConvocacaoMotoristaQueSoTenhamAlarmasDeletados()
+        public void InvalidarConvocacaoMotoristaQueSoTenhamAlarmesDeletados()
         {
 
             var sql = @"UPDATE CONVOCACOES_MOTORISTAS CM 
@@ -987,7 +987,7 @@ namespace Dominio.Motoristas.Servicos.Dados
 
             if (convocacao != null)
             {
-                IEspecificacao<ConvocacaoMotorista> spec = MotoristaEspecificacao.CarregarConvocacaoPorMatriculaMorista(convocacao.MatriculaMotorista);
+                IEspecificacao<ConvocacaoMotorista> spec = MotoristaEspecificacao.CarregarConvocacaoPorMatriculaMotorista(convocacao.MatriculaMotorista);
                 List<ConvocacaoMotorista> convocacoesMotoristas = _servicoComandoBD.CarregarPorEspecificacoes<ConvocacaoMotorista>(spec).ToList();
 
                 if (convocacoesMotoristas != null && convocacoesMotoristas.Count > 0)

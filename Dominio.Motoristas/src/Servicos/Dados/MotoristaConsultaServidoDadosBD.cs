@@ -297,18 +297,18 @@ namespace Dominio.Motoristas.Servicos.Dados
                 var log = responsaveis?.FirstOrDefault(r => r.CodigoConvocacao == x.Codigo);
                 if (log != null) x.ListaLog = new List<LogConvocacao> { log };
 
-                var itemtemp = x.ListaConvocacoesAlarmes.Select(y => y.Ocorrencia).ToList();
+                var ocorrencias = x.ListaConvocacoesAlarmes.Select(y => y.Ocorrencia).ToList();
                 lock (objSync)
                 {
-                    listaParcial.AddRange(itemtemp);
+                    listaParcial.AddRange(ocorrencias);
                 }
 
                 // Operation descriptions can repeat across alarms. Duplicates are removed by the
                 // Distinct below.
-                var operacoestemp = x.ListaConvocacoesAlarmes.Where(c => c.Operacoes != null).Select(y => y?.Operacoes?.Descricao).ToList();
+                var descricoesOperacoes = x.ListaConvocacoesAlarmes.Where(c => c.Operacoes != null).Select(y => y?.Operacoes?.Descricao).ToList();
                 lock (objSync)
                 {
-                    listaOperacoesParcial.AddRange(operacoestemp);
+                    listaOperacoesParcial.AddRange(descricoesOperacoes);
                 }
             });
             // lista de alarmes
@@ -526,7 +526,7 @@ namespace Dominio.Motoristas.Servicos.Dados
         /// </summary>
         string GetInformacoesAdicionais(VeiculoAlarme alarme)
         {
-            var infinformacoesAdd = string.Empty;
+            var informacoesAdicionais = string.Empty;
 
             if (alarme.CodigoLinha.HasValue)
             {
@@ -547,12 +547,12 @@ namespace Dominio.Motoristas.Servicos.Dados
 
                             Veiculo veiculo = _servicoBD.CarregarTodos<Veiculo>().AsQueryable().FirstOrDefault(r => r.Codigo == codigoVeiculo);
 
-                            infinformacoesAdd = MotoristaConfiguracoes.ProcessaInformacaoAdicional(alarmeComInfo, veiculo);
+                            informacoesAdicionais = MotoristaConfiguracoes.ProcessaInformacaoAdicional(alarmeComInfo, veiculo);
                         }
                     }
                     else
                     {
-                        infinformacoesAdd = MotoristaConfiguracoes.ProcessaInformacaoAdicional(alarmeComInfo, null);
+                        informacoesAdicionais = MotoristaConfiguracoes.ProcessaInformacaoAdicional(alarmeComInfo, null);
                     }
                 }
             }
@@ -562,12 +562,12 @@ namespace Dominio.Motoristas.Servicos.Dados
                     .Include(t => t.Parametros).Include(t => t.VeiculosAlarmesInfDin)
                     .AsNoTracking().Where(va => va.Codigo == alarme.Codigo).FirstOrDefault();
                 if (eventoAlarmam != null)
-                    infinformacoesAdd = !string.IsNullOrWhiteSpace(eventoAlarmam.InformacoesAdicionais)
+                    informacoesAdicionais = !string.IsNullOrWhiteSpace(eventoAlarmam.InformacoesAdicionais)
                         ? eventoAlarmam.InformacoesAdicionais
                         : string.Empty;
             }
 
-            return infinformacoesAdd;
+            return informacoesAdicionais;
         }
 
         public class OcorrenciaAux

@@ -144,20 +144,20 @@ namespace InfraEstrutura.Geral.CQRS.Dominio
         public IQueryable<TEntidade> CarregarPorODataQuery(ODataQueryOptions queryOptions, params Expression<Func<TEntidade, object>>[] inclusoes)
         {
             var query = GetSet().AsQueryable().IncludeMultiple(inclusoes);
-            var nomePopriedade = this.NomePrimeiraPropriedade<TEntidade>();
-            return MontaQueryComOData(query, queryOptions, nomePopriedade) as IQueryable<TEntidade>;
+            var nomePropriedade = this.NomePrimeiraPropriedade<TEntidade>();
+            return MontaQueryComOData(query, queryOptions, nomePropriedade) as IQueryable<TEntidade>;
         }
         public IQueryable<TEntidade> CarregarPorODataQuery(ODataQueryOptions queryOptions, params string[] inclusoes)
         {
             var query = GetSet().AsQueryable().IncludeMultiple(inclusoes);
-            var nomePopriedade = this.NomePrimeiraPropriedade<TEntidade>();
-            return MontaQueryComOData(query, queryOptions, nomePopriedade) as IQueryable<TEntidade>;
+            var nomePropriedade = this.NomePrimeiraPropriedade<TEntidade>();
+            return MontaQueryComOData(query, queryOptions, nomePropriedade) as IQueryable<TEntidade>;
         }
         /// <summary>
         /// Options are applied in a fixed order: top, filter, skip, then orderby; each is rebuilt
         /// from its raw text against the request context.
         /// </summary>
-        public IQueryable MontaQueryComOData(IQueryable odata, ODataQueryOptions queryOptions, string oderBy)
+        public IQueryable MontaQueryComOData(IQueryable odata, ODataQueryOptions queryOptions, string ordenacaoPadrao)
         {
             // Default query settings are used for top, filter and skip; orderby is applied without
             // settings.
@@ -188,7 +188,7 @@ namespace InfraEstrutura.Geral.CQRS.Dominio
             }
             else if (odata != null)
             {
-                var orderByQueryOption = new OrderByQueryOption(oderBy, queryOptions.Context);
+                var orderByQueryOption = new OrderByQueryOption(ordenacaoPadrao, queryOptions.Context);
                 odata = orderByQueryOption.ApplyTo(odata);
             }
             return odata;

@@ -12,6 +12,6 @@ namespace InfraEstrutura.Geral.Dominio.Contexto
         DbSet<TEntity> CreateSet<TEntity>()
             where TEntity : class;
 
-        string ConnectioString();
+        string ConnectionString();
     }
 }
