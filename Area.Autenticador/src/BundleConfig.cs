@@ -52,9 +52,8 @@ namespace Area.Autenticador {
 			   "~/Scripts" + diretorio + "/knockout.mapping-latest.js",
 			   "~/Scripts" + diretorio + "/knockout-bootstrap.js"));
 
-			// This reuses the virtual path of the knockout bundle added just above, so only one of
-			// the two definitions is served.
-			bundles.Add(new ScriptBundle("~/bundles/Autenticador/knockout")
+			// The debug copies, under a path of their own so that they do not replace the bundle above.
+			bundles.Add(new ScriptBundle("~/bundles/Autenticador/knockoutdebug")
 					   .Include(
 						"~/Scripts" + diretorio + "/knockout-2.1.0",
 						"~/Scripts/Autenticador/knockout-2.1.0.debug.js",

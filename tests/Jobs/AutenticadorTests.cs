@@ -1,3 +1,4 @@
+using Enterprise.Tests.Site;
 using Xunit;
 using static Enterprise.Tests.Jobs.Dados;
 
@@ -138,6 +139,64 @@ namespace Enterprise.Tests.Jobs
             Assert.True((bool)Telas.Json(Telas.Controller<Area.Autenticador.Controllers.AutenticadorController>().RemoverUsuario(Base + 8))["Sucesso"]);
 
             Assert.Equal("T", (string)CarregarUsuario(Base + 8)["Apagado"]);
+        }
+
+        [Fact]
+        public void RecursoExterno_ServidorQueValidaSemCadastro_NaoEntraNemEntregaDados()
+        {
+            Linha("USUARIOS_AUTENTICADOR", "CODIGO", Base + 9, "NOME", "USUARIO H8", "LOGIN", "h8.guid", "APAGADO", "F", "BLOQUEADO", "F", "GUID", "guid-h8-9");
+            Apagar("APLICATIVO_DALNOLIA", "CODIGO", Base + 9);
+            using (var servidor = new ServidorExterno(18989))
+            {
+                Assert.Contains("Account/Login", Entrar(servidor, "g1"));
+                Assert.Empty(SiteTeste.Get("Autenticador/Autenticador/ImportarAcessosUsuario?token=" + Token("guid-h8-9;" + servidor.Url + ";g2")).Texto());
+                Assert.Contains("Aplicativo não cadastrado", LoginExterno(servidor));
+                Assert.Empty(servidor.Pedidos);
+
+                Linha("APLICATIVO_DALNOLIA", "CODIGO", Base + 9, "NOME", "AUTENTICADOR H8", "APAGADO", "F", "URL", servidor.Url, "TIPO_ACESSO", 0);
+                Assert.DoesNotContain("Account/Login", Entrar(servidor, "g3"));
+                Assert.Contains("guid-h8-9", SiteTeste.Get("Autenticador/Autenticador/ImportarAcessosUsuario?token=" + Token("guid-h8-9;" + servidor.Url + ";g4")).Texto());
+                LoginExterno(servidor);
+                Assert.DoesNotContain(servidor.Pedidos, p => p.Contains("ValidaUsuarioExterno?"));
+                Assert.Contains(servidor.Pedidos, p => p.StartsWith("POST /Autenticador/Autenticador/ValidaUsuarioExterno token="));
+            }
+        }
+
+        private static string Entrar(ServidorExterno servidor, string guid) =>
+            SiteTeste.Get("Autenticador/Autenticador/LiberarRecursoExterno?token=" + Token("SUPORTE;" + servidor.Url + ";2;" + guid)).Headers.Location.ToString();
+
+        private static string LoginExterno(ServidorExterno servidor) =>
+            SiteTeste.Post("Autenticador/Autenticador/LoginExterno", "Login", "h8.guid", "Senha", "senha1234", "CodigoApp", (Base + 9).ToString(), "UrlApp", servidor.Url).Texto();
+
+        private static string Token(string dados) => System.Uri.EscapeDataString(System.Convert.ToBase64String(System.Text.Encoding.UTF8.GetBytes(dados)));
+
+        /// <summary>Another authenticator on this machine: it confirms every guid and knows no user; it keeps what it was asked.</summary>
+        private sealed class ServidorExterno : System.IDisposable
+        {
+            private readonly System.Net.HttpListener listener = new System.Net.HttpListener();
+            public readonly System.Collections.Concurrent.ConcurrentQueue<string> Pedidos = new System.Collections.Concurrent.ConcurrentQueue<string>();
+            public string Url { get; }
+
+            public ServidorExterno(int porta)
+            {
+                Url = "http://127.0.0.1:" + porta + "/";
+                listener.Prefixes.Add(Url);
+                listener.Start();
+                System.Threading.Tasks.Task.Run(() =>
+                {
+                    while (listener.IsListening)
+                    {
+                        var contexto = listener.GetContext();
+                        using (var corpo = new System.IO.StreamReader(contexto.Request.InputStream))
+                            Pedidos.Enqueue(contexto.Request.HttpMethod + " " + contexto.Request.RawUrl + " " + corpo.ReadToEnd());
+                        var resposta = System.Text.Encoding.UTF8.GetBytes(contexto.Request.RawUrl.Contains("GuidValido") ? "true" : "{\"Sucesso\":false}");
+                        contexto.Response.OutputStream.Write(resposta, 0, resposta.Length);
+                        contexto.Response.Close();
+                    }
+                });
+            }
+
+            public void Dispose() => listener.Close();
         }
     }
 }

@@ -496,6 +496,8 @@ namespace Area.Autenticador.Controllers
 
         bool ValidaGuidRecursoExterno(string url)
         {
+            if (!UrlDeAplicativoCadastrado(url))
+                return false;
             using (var httpClient = new HttpClient())
             {
                 using (var valor = httpClient.GetAsync(url).Result)
@@ -620,6 +622,13 @@ namespace Area.Autenticador.Controllers
             return Uri.TryCreate(url, UriKind.Absolute, out uri) && (uri.Scheme.Equals(Uri.UriSchemeHttp) || uri.Scheme.Equals(Uri.UriSchemeHttps));
         }
 
+        private bool UrlDeAplicativoCadastrado(string url)
+        {
+            Uri uri, uriAplicativo;
+            return Uri.TryCreate(url, UriKind.Absolute, out uri) && _autenticadorConsulta.CarregarAplicativos().Any(a => a.Apagado == GeralEnum.Nao
+                && Uri.TryCreate(a.Url, UriKind.Absolute, out uriAplicativo) && uriAplicativo.Authority.Equals(uri.Authority, StringComparison.OrdinalIgnoreCase));
+        }
+
         private RespostaComando ImportarAplicativosAutenticador(int codigoAutenticadorPai, string url)
         {
             var aplicativosJson = ImportarAplicativosAutenticadorExterno(url);
@@ -632,13 +641,13 @@ namespace Area.Autenticador.Controllers
                 return new RespostaComando { Sucesso = false, MensagemErro = Geral.ImportarAplicativosVazio };
         }
 
-        private string ImportarAplicativosAutenticadorExterno(string url)
+        private string ImportarAplicativosAutenticadorExterno(string url, HttpContent corpo = null)
         {
             try
             {
                 using (var httpClient = new HttpClient())
                 {
-                    using (var valor = httpClient.GetAsync(url).Result)
+                    using (var valor = (corpo == null ? httpClient.GetAsync(url) : httpClient.PostAsync(url, corpo)).Result)
                     {
                         using (HttpContent content = valor.Content)
                         {
@@ -661,7 +670,8 @@ namespace Area.Autenticador.Controllers
             {
                 var dadosToken = Encoding.UTF8.GetString(Convert.FromBase64String(token));
                 var dadosSeparados = dadosToken.Split(Separador, StringSplitOptions.None);
-                if (!string.IsNullOrWhiteSpace(dadosSeparados[0]) && !string.IsNullOrWhiteSpace(dadosSeparados[1]) && !string.IsNullOrWhiteSpace(dadosSeparados[2]))
+                if (!string.IsNullOrWhiteSpace(dadosSeparados[0]) && !string.IsNullOrWhiteSpace(dadosSeparados[1]) && !string.IsNullOrWhiteSpace(dadosSeparados[2])
+                    && ValidaGuidRecursoExterno(dadosSeparados[1] + "Autenticador/Autenticador/GuidValido?guid=" + dadosSeparados[2]))
                 {
                     var guidUsuario = dadosSeparados[0].ToString();
                     var usuario = _autenticadorConsulta.ConsultaUsuarioPorGuid(guidUsuario);
@@ -682,7 +692,8 @@ namespace Area.Autenticador.Controllers
         {
             var dadosToken = Encoding.UTF8.GetString(Convert.FromBase64String(token));
             var dadosSeparados = dadosToken.Split(Separador, StringSplitOptions.None);
-            if (!string.IsNullOrWhiteSpace(dadosSeparados[0]) && !string.IsNullOrWhiteSpace(dadosSeparados[1]) && !string.IsNullOrWhiteSpace(dadosSeparados[2]))
+            if (!string.IsNullOrWhiteSpace(dadosSeparados[0]) && !string.IsNullOrWhiteSpace(dadosSeparados[1]) && !string.IsNullOrWhiteSpace(dadosSeparados[2])
+                && ValidaGuidRecursoExterno(dadosSeparados[1] + "Autenticador/Autenticador/GuidValido?guid=" + dadosSeparados[2]))
             {
                 var codigoPasta = int.Parse(dadosSeparados[0].ToString());
                 var paginahome = _autenticadorConsulta.ConsultarAplicativosPorPasta(codigoPasta);
@@ -844,8 +855,10 @@ namespace Area.Autenticador.Controllers
             AtualizarListaGuidsValidos();
 
             UrlApp += UrlApp.Last() == '/' ? string.Empty : "/";
-            var url = UrlApp.Trim() + "Autenticador/Autenticador/ValidaUsuarioExterno?token=" + token;
-            var aplicativosJson = ImportarAplicativosAutenticadorExterno(url);
+            var url = UrlApp.Trim() + "Autenticador/Autenticador/ValidaUsuarioExterno";
+            if (!UrlDeAplicativoCadastrado(url))
+                return new RespostaComando { Sucesso = false, MensagemErro = "Aplicativo não cadastrado" }.ToJson();
+            var aplicativosJson = ImportarAplicativosAutenticadorExterno(url, new FormUrlEncodedContent(new Dictionary<string, string> { { "token", token } }));
             var objRetorno = aplicativosJson.JsonToObject<RespostaComando>();
             if (objRetorno.Sucesso)
             {
