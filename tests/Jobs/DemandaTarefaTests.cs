@@ -15,8 +15,8 @@ namespace Enterprise.Tests.Jobs
                 "CODIGO_TIPO_SERVICO", 0, "CODIGO_SUB_TIPO_SERVICO", 0, "CODIGO_RESPONSAVEL", 0, "QTD_APONTAMENTOS", 0, "CODIGO_EMPRESA", empresa, "CODIGO_FISCAL", 0, "STATUS", 3,
                 "NOME_STATUS", "ABERTA", "OBSERVACAO", "DEMANDA H8", "PRIORIDADE", "BAIXA", "DATA_ABERTURA", DateTime.Today, "GUID", "H8" + codigo, "ORIGEM", "W");
 
-        private static void Tarefa(int codigo, int status = 3) =>
-            Linha("TAREFAS", "CODIGO", codigo, "CODIGO_BAIRRO", Base + 2, "CODIGO_MACRO_SETOR", 0, "CODIGO_SETOR", 0, "CODIGO_REGIAO", 0, "CODIGO_EQUIPE", 0, "CODIGO_EMPRESA", Base + 1, "CODIGO_FISCAL", 0, "STATUS", status,
+        private static void Tarefa(int codigo, int status = 3, int empresa = Base + 1) =>
+            Linha("TAREFAS", "CODIGO", codigo, "CODIGO_BAIRRO", Base + 2, "CODIGO_MACRO_SETOR", 0, "CODIGO_SETOR", 0, "CODIGO_REGIAO", 0, "CODIGO_EQUIPE", 0, "CODIGO_EMPRESA", empresa, "CODIGO_FISCAL", 0, "STATUS", status,
                 "NOME_STATUS", "AGENDADA", "OBSERVACAO", "TAREFA H8", "DATA_HORA_INICIO", DateTime.Today, "DATA_HORA_FIM", DateTime.Today.AddHours(8),
                 "STATUS_AGENDAMENTO", "F", "GUID", "H8" + codigo, "QTD_APONTAMENTOS", 0);
 
@@ -68,6 +68,17 @@ namespace Enterprise.Tests.Jobs
 
         private static object CampoDemanda(string coluna, int codigo) =>
             SiteTeste.Sql("select \"" + coluna + "\" from \"DEMANDAS\" where \"CODIGO\" = @p0", codigo);
+
+        /// <summary>Runs a screen's step with the signed-in user given access to the tasks' neighbourhood (Base + 2).</summary>
+        private static void ComAcessoAoBairroDasTarefas(Action passo)
+        {
+            var usuario = (global::InfraEstrutura.Acesso.UsuarioMembership)System.Web.Security.Membership.GetUser();
+            var niveis = usuario.NivelAcessoBairros;
+            usuario.NivelAcessoBairros = new System.Collections.Generic.List<global::Contexto.DemandaTarefa.ObjetoValor.ControleAcesso.NivelAcessoBairro>(niveis)
+                { new global::Contexto.DemandaTarefa.ObjetoValor.ControleAcesso.NivelAcessoBairro { CodigoBairro = Base + 2 } };
+            try { passo(); }
+            finally { usuario.NivelAcessoBairros = niveis; }
+        }
 
         [Fact]
         public void Demandas_Excluir_CancelaADemanda()
@@ -125,6 +136,37 @@ namespace Enterprise.Tests.Jobs
             Assert.True((bool)ServidorDadosApi.Post("DemandaTarefa/Comando/ExcluirTarefa", new { CodigoTarefa = Base + 1 }).Json()["Sucesso"]);
 
             Assert.Null(TarefaDoBairro(Base + 1));
+        }
+
+        [Fact]
+        public void Tarefas_TelaExcluir_SoExcluiTarefaDaEmpresa()
+        {
+            // a task of the signed-in company (2) and one of another company, in the same neighbourhood
+            Tarefa(Base + 5, empresa: 2);
+            Tarefa(Base + 6);
+            var tela = Telas.Controller<Area.DemandaTarefa.Controllers.TarefaController>();
+            ComAcessoAoBairroDasTarefas(() =>
+            {
+                Assert.Equal(string.Empty, tela.ExcluirTarefa(Base + 6));
+                Assert.True((bool)Telas.Json(tela.ExcluirTarefa(Base + 5))["Sucesso"]);
+            });
+
+            Assert.NotNull(TarefaDoBairro(Base + 6));
+            Assert.Null(TarefaDoBairro(Base + 5));
+        }
+
+        [Fact]
+        public void Tarefas_TelaDetalhesBairro_SoTrazTarefasDaEmpresa()
+        {
+            Tarefa(Base + 7, empresa: 2);
+            Tarefa(Base + 8);
+            var tela = Telas.Controller<Area.DemandaTarefa.Controllers.TarefaController>();
+            JToken detalhes = null;
+            ComAcessoAoBairroDasTarefas(() => detalhes = Telas.Json(tela.CarregarDetalhesBairro(Base + 2, 0)));
+
+            var codigos = detalhes["Tarefas"].Select(t => (int)t["Codigo"]).ToList();
+            Assert.Contains(Base + 7, codigos);
+            Assert.DoesNotContain(Base + 8, codigos);
         }
 
         [Fact]

@@ -448,7 +448,7 @@ namespace Area.DemandaTarefa.Controllers
                 data.Equipes = equipes.ToList();
 
             data.Tarefas = new List<TarefaOV>();
-            var tarefas = _servico.CarregarTarefasPorBairro(codigoBairro).Where(a => a.CodigoRegiao == codigoRegiao && a.Status != StatusTarefa.Encerrada && a.Status != StatusTarefa.TerminadaNormalmente && a.Status != StatusTarefa.Aprovada);
+            var tarefas = _servico.CarregarTarefasPorBairro(codigoBairro).Where(a => a.CodigoRegiao == codigoRegiao && a.CodigoEmpresa == usuario.CodigoEmpresa && usuario.NivelAcessoBairros.Select(x => x.CodigoBairro).Contains(a.CodigoBairro) && a.Status != StatusTarefa.Encerrada && a.Status != StatusTarefa.TerminadaNormalmente && a.Status != StatusTarefa.Aprovada);
             if (tarefas != null)
                 data.Tarefas = tarefas.ToList();
             return data.ToJson();
@@ -546,6 +546,10 @@ namespace Area.DemandaTarefa.Controllers
         [HttpPost]
         public string ExcluirTarefa(int codigoTarefa)
         {
+            var usuario = Membership.GetUser() as UsuarioMembership;
+            var tarefa = _servico.CarregarGridTarefaPorCodigo(codigoTarefa, usuario.CodigoEmpresa);
+            if (tarefa == null || !usuario.NivelAcessoBairros.Select(x => x.CodigoBairro).Contains(tarefa.CodigoBairro))
+                return string.Empty;
             var result = _servicoComando.ExcluirTarefa(codigoTarefa);
             if (result != null)
                 return result.ToJson();
