@@ -1,9 +1,15 @@
 using System;
+using System.IO;
 using System.Threading;
+using System.Web;
+using System.Web.Mvc;
+using System.Web.Routing;
+using Area.Operacao.SignalR;
 using Dalnolia.Infra.RabbitMQ.interfaces;
 using Dominio.Operacao.Contratos.Dados;
 using Enterprise.Tests.ServidorDados;
 using InfraEstrutura.Geral;
+using InfraEstrutura.SignalR;
 using RalriLio.Processo;
 using CyraVan.Controller;
 using Unity;
@@ -185,6 +191,56 @@ namespace Enterprise.Tests.Jobs
             var alarme = Assert.Single(ServidorDadosApi.Get("Operacao/Consulta/CarregarAlarmesPorFCV?codigoFCV=310013").Json());
             Assert.Equal("T", (string)alarme["Status"]);
             Assert.Equal("TRATADO H3", (string)alarme["Observacao"]);
+        }
+
+        [Fact]
+        public void Proxy_EnderecoDaRedeInterna_ERecusado()
+        {
+            var tela = Telas.Controller<Area.Operacao.Controllers.SourceOperacaoController>();
+            var pedido = new HttpContext(new HttpRequest("", "http://localhost/Operacao/SourceOperacao/Proxy", "callback=f&url=" + SiteTeste.Endereco),
+                new HttpResponse(new StringWriter()));
+            tela.ControllerContext = new ControllerContext(new HttpContextWrapper(pedido), new RouteData(), tela);
+
+            tela.Proxy(SiteTeste.Endereco, "f");
+
+            Assert.Equal(403, pedido.Response.StatusCode);
+        }
+
+        private class UsuarioDeOutraConexao : UsuarioSignalR
+        {
+            public UsuarioDeOutraConexao(string connectionId, int codigoUsuario) : base(null, connectionId, codigoUsuario) { }
+            public override void UsuarioDesconectado() { }
+        }
+
+        [Fact]
+        public void TempoReal_Solicitacao4_NaoTomaAConexaoDeOutroUsuario()
+        {
+            Telas.Controller<Area.Operacao.Controllers.SourceOperacaoController>();
+            var online = UsuariosSingalROnline.Instance(TipoPersistenteConnection.TempoReal);
+            online.Add("H3-310091", new UsuarioDeOutraConexao("H3-310091", 310091));
+
+            new TempoRealPC().ProcessarMensagemUsuario("{\"TipoSolicitacao\":\"4\",\"Conteudo\":\"H3-310091\"}", "H3-310092");
+
+            Assert.Null(online.Get("H3-310092"));
+        }
+
+        [Fact]
+        public void DetalhesEnlaces_JanelaDeHorario_SemOsTerminaisDeOutraOperacao()
+        {
+            var quando = new DateTime(2026, 1, 10, 10, 0, 0);
+            Linha("OPERACOES", "CODIGO", 310095, "DESCRICAO", "OPERACAO H3", "CODIGOEMPRESA", 310001, "APAGADO", "F",
+                "HORARIOVERAO_SERVIDOR_INICIO", quando.Date, "HORARIOVERAO_SERVIDOR_FIM", quando.Date);
+            Linha("LINHAS", "CODIGO", 310095, "CODIGOEMPRESA", 310001, "DESCRICAO", "LINHA H3", "APAGADO", "F");
+            Linha("LINHAS_TABELAS", "CODIGO", 310095, "CODIGO_LINHA", 310095, "DATA_EXECUCAO", quando.Date, "DATA_HORA_INSERCAO", quando.Date);
+            for (var i = 0; i < 2; i++)
+                Linha("LINHAS_TERMINAIS", "CODIGO", 310095 + i, "CODIGO_LINHAS_TABELAS", 310095, "CODIGO_LINHA", 310095, "CODIGO_OPERACAO", 310095,
+                    "CODIGO_GRUPO_ENTIDADE", 310095 + i, "HORA_PREVISTA_CHEGADA", quando.AddMinutes(30 * i), "HORA_PREVISTA_SAIDA", quando.AddMinutes(30 * i));
+            Linha("LINHAS_ENLACES", "CODIGO", 310095, "CODIGOLINHA", 310095, "CODIGOGRUPOENTIDADEINI", 310095, "CODIGOGRUPOENTIDADEFIM", 310096,
+                "DISTANCIATOTAL", 0, "VIGENCIA_DE", quando.Date, "ATIVO", "T", "APAGADO", "F");
+
+            var enlaces = SiteTeste.Get("Operacao/DetalhesEnlaces/EnlacesTerminaisList?fcv=310095&codigosLinhas=310095&data=2026-01-10&horarioDe=10:00&horarioAte=10:30");
+
+            Assert.Equal(string.Empty, enlaces.Texto());
         }
     }
 }

@@ -199,6 +199,14 @@ namespace Area.Operacao.Controllers
                                                 .GroupBy(t => t.CodigoGrupoEntidade)
                                                 .Select(grupo => grupo.FirstOrDefault()).ToList());
 
+            // Os mesmos filtros de operações e linhas do usuário do caminho sem horário.
+            List<int> listaOperacoesUsuario = usuario.ListaOperacoes;
+            if (listaOperacoesUsuario.Any())
+                terminais = terminais.Where(t => (t.CodigoOperacao.HasValue && listaOperacoesUsuario.Contains(t.CodigoOperacao.Value)) || (!t.CodigoOperacao.HasValue || t.CodigoOperacao.Value == 0)).ToList();
+            IEnumerable<int> linhasUsuario = usuario.LinhasUsuario.Select(e => e.CodigoLinha);
+            if (linhasUsuario.Any())
+                terminais = terminais.Where(c => linhasUsuario.Contains(c.CodigoLinha.Value)).ToList();
+
             if (terminais.Count > 0)
             {
                 // Recupera os enlaces e desvios do planejamento da linha para exibição no mapa

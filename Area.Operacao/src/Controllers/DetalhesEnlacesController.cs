@@ -236,6 +236,14 @@ namespace Area.Operacao.Controllers
             // a terminal visited more than once.
             terminais.AddRange(linhaTabelaFcv.Terminais.Where(t => t.ChegadaPrevista.Ticks >= de.Ticks && t.ChegadaPrevista.Ticks <= ate.Ticks || t.SaidaPrevista.Ticks >= de.Ticks && t.SaidaPrevista.Ticks <= ate.Ticks || (linhaTabelaFcv.Terminais.FirstOrDefault(x => x.Codigo == t.Codigo + 1) != null && (t.SaidaPrevista.Ticks < de.Ticks && linhaTabelaFcv.Terminais.FirstOrDefault(x => x.Codigo == t.Codigo + 1).ChegadaPrevista.Ticks > ate.Ticks))).GroupBy(t => t.CodigoGrupoEntidade).Select(grupo => grupo.FirstOrDefault()).ToList());
 
+            // Os mesmos filtros de operações e linhas do usuário do caminho sem horário.
+            var listaOperacoesUsuario = usuarioLogado.ListaOperacoes;
+            if (listaOperacoesUsuario.Count > 0)
+                terminais = terminais.Where(t => ((t.CodigoOperacao.HasValue && listaOperacoesUsuario.Contains(t.CodigoOperacao.Value)) || !t.CodigoOperacao.HasValue || t.CodigoOperacao.Value == 0)).ToList();
+            var linhasUsuario = usuarioLogado.LinhasUsuario.Select(e => e.CodigoLinha);
+            if (linhasUsuario.Count() > 0)
+                terminais = terminais.Where(c => linhasUsuario.Contains(c.CodigoLinha.Value)).ToList();
+
             if (terminais.Count > 0)
             {
                 var enlaces = new List<LinhaEnlace>();

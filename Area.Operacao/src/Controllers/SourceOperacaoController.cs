@@ -12,6 +12,7 @@ using System.Web.UI;
 
 using System.Net;
 using System.Net.Security;
+using System.Net.Sockets;
 using System.Web.Security;
 using System.Web.Script.Serialization;
 
@@ -202,7 +203,16 @@ namespace Area.Operacao.Controllers
                 return string.Empty;
             }
 
-            HttpWebRequest request = WebRequest.Create(new Uri(url)) as HttpWebRequest;
+            Uri destino;
+            if (!Uri.TryCreate(url, UriKind.Absolute, out destino) || !EnderecoPermitido(destino))
+            {
+                response.StatusCode = (int)HttpStatusCode.Forbidden;
+                response.End();
+                return string.Empty;
+            }
+
+            HttpWebRequest request = WebRequest.Create(destino) as HttpWebRequest;
+            request.AllowAutoRedirect = false;
             request.Method = Request.HttpMethod;
             request.UserAgent = "Mozilla/5.0 (Windows NT 6.1; WOW64) AppleWebKit/537.36 (KHTML, like Gecko) Chrome/31.0.1650.63 Safari/537.36";
 
@@ -266,6 +276,40 @@ namespace Area.Operacao.Controllers
 
             string baseStr64 = System.Convert.ToBase64String(ret);
             return callback + "(" + js.Serialize("data:" + type + ";base64," + baseStr64) + ")";
+        }
+
+        private static bool EnderecoPermitido(Uri uri)
+        {
+            if (uri.Scheme != Uri.UriSchemeHttp && uri.Scheme != Uri.UriSchemeHttps)
+                return false;
+            IPAddress[] enderecos;
+            try
+            {
+                enderecos = Dns.GetHostAddresses(uri.DnsSafeHost);
+            }
+            catch (Exception)
+            {
+                return false;
+            }
+            if (enderecos.Length == 0)
+                return false;
+            foreach (IPAddress ip in enderecos)
+            {
+                IPAddress end = ip.IsIPv4MappedToIPv6 ? ip.MapToIPv4() : ip;
+                if (IPAddress.IsLoopback(end) || end.IsIPv6LinkLocal || end.IsIPv6SiteLocal || end.Equals(IPAddress.Any) || end.Equals(IPAddress.IPv6Any))
+                    return false;
+                byte[] b = end.GetAddressBytes();
+                if (end.AddressFamily == AddressFamily.InterNetwork)
+                {
+                    if (b[0] == 0 || b[0] == 10 || b[0] == 127 || (b[0] == 169 && b[1] == 254) || (b[0] == 172 && b[1] >= 16 && b[1] <= 31) || (b[0] == 192 && b[1] == 168) || (b[0] == 100 && b[1] >= 64 && b[1] <= 127))
+                        return false;
+                }
+                else if (end.AddressFamily == AddressFamily.InterNetworkV6 && (b[0] & 0xFE) == 0xFC)
+                {
+                    return false;
+                }
+            }
+            return true;
         }
     }
 }

@@ -60,6 +60,10 @@ namespace Area.Operacao.SignalR
                 else if (objeto.TipoSolicitacao == "4")
                 {
                     string connectionIdAntigo = objeto.Conteudo.ToString();
+                    UsuarioMembership usuario = Membership.GetUser() as UsuarioMembership;
+                    // Só a conexão do próprio usuário passa para a conexão nova.
+                    if (usuario == null || UsersOnline.Instance(TipoPersistenteConnection.TempoReal).Get(connectionIdAntigo)?.CodigoUsuario != usuario.CodigoUsuario)
+                        return;
                     UsuarioSignalR usuarioSignalR = UsersOnline.Instance(TipoPersistenteConnection.TempoReal).Remove(connectionIdAntigo);
                     UsersOnline.Instance(TipoPersistenteConnection.TempoReal).Add(connectionId, usuarioSignalR);
                 }
