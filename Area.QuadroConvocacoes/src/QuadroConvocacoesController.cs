@@ -436,9 +436,14 @@ namespace Area.QuadroConvocacoes.Controllers
         [HttpPost]
         public string DeletaAnexoConvocacao(int codigo, string nome)
         {
+            // O arquivo só é apagado se for o do próprio anexo, gravado por SalvarAnexosConvocacao como conv_<convocação>_<arquivo>.
+            int codigoConvocacao;
+            var partesNome = (nome ?? string.Empty).Split('_');
+            var arquivoDoAnexo = partesNome.Length > 2 && Int32.TryParse(partesNome[1], out codigoConvocacao)
+                && _motoristaConsultaServico.CarregarAnexosConvocacao(codigoConvocacao)?.Any(a => a.Codigo == codigo && a.NomeArquivo == nome) == true;
             var resposta = _motoristaComandoServico.DeletaAnexoConvocacao(codigo);
 
-            if (resposta.Sucesso)
+            if (resposta.Sucesso && arquivoDoAnexo)
             {
                 var pathAnexos = System.Configuration.ConfigurationManager.AppSettings["PathArquivosConvocacao"];
                 var path = Path.Combine(pathAnexos, nome);

@@ -1,4 +1,6 @@
 using System;
+using System.Configuration;
+using System.IO;
 using Enterprise.Tests.Site;
 using Newtonsoft.Json.Linq;
 using Xunit;
@@ -126,6 +128,21 @@ namespace Enterprise.Tests.Jobs
             };
 
             Assert.Contains("\"Sucesso\":true", SiteTeste.Post("QuadroConvocacoes/QuadroConvocacoes/SalvarAnexosConvocacao", envio).Texto());
+        }
+
+        /// <summary>Deleting an attachment of the summons with the file name of another attachment leaves that other file in the folder.</summary>
+        [Fact]
+        public void Convocacoes_TelaExcluirAnexo_NaoApagaOArquivoDeOutroAnexo()
+        {
+            var pasta = ConfigurationManager.AppSettings["PathArquivosConvocacao"];
+            var outro = Path.Combine(Directory.CreateDirectory(pasta).FullName, "conv_" + (Empresa + 9) + "_OUTRO.PDF");
+            File.WriteAllText(outro, "OUTRO H8");
+            Dados.Linha("CONVOCACOES_MOTORISTAS_ANEXOS", "CODIGO", Empresa + 8, "CODIGO_CONVOCACAO", Empresa + 8, "APAGADO", "F",
+                "DATA_INCLUSAO", DateTime.Today, "NOME_ARQUIVO", "conv_" + (Empresa + 8) + "_ANEXO.PDF");
+
+            Assert.Contains("\"Sucesso\":true", Telas.Controller<Area.QuadroConvocacoes.Controllers.QuadroConvocacoesController>().DeletaAnexoConvocacao(Empresa + 8, Path.GetFileName(outro)));
+
+            Assert.True(File.Exists(outro));
         }
 
         [Fact]
