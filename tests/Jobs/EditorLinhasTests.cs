@@ -1,7 +1,9 @@
 using System;
 using System.Linq;
+using Enterprise.Tests.ServidorDados;
 using Enterprise.Tests.Site;
 using Newtonsoft.Json.Linq;
+using Unity;
 using Xunit;
 using static Enterprise.Tests.Jobs.Dados;
 
@@ -100,6 +102,20 @@ namespace Enterprise.Tests.Jobs
             Assert.True((bool)Telas.Json(Telas.Controller<Area.EditorLinhas.Controllers.EditorLinhasController>().ExcluirLinha(Base + 8))["Sucesso"]);
 
             Assert.Equal("T", (string)CarregarLinha(Base + 8)["Apagado"]);
+        }
+
+        [Fact]
+        public void Linhas_ApiSemEmpresa_NaoDaAsLinhasDeOutraEmpresa()
+        {
+            Linha(Base + 9, empresa: 2);
+            Telas.Controller<Area.EditorLinhas.Controllers.EditorLinhasController>();
+            // the signed-in user (Telas) with no company set
+            var api = ServidorDadosTeste.Container.Value.Resolve<Area.EditorLinhas.Controllers.Api.EditorLinhasConsultaController>();
+            var usuario = (global::InfraEstrutura.Acesso.UsuarioMembership)System.Web.Security.Membership.GetUser();
+            var empresa = usuario.Empresa;
+            usuario.Empresa = null;
+            try { Assert.Null(api.Get()); }
+            finally { usuario.Empresa = empresa; }
         }
 
         [Fact]

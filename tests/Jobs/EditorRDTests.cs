@@ -37,15 +37,34 @@ namespace Enterprise.Tests.Jobs
             Assert.Equal(0, ModelosDaMacro());
         }
 
+        /// <summary>A model of the operation Macro, whose company is the one given.</summary>
+        private static void ModeloDaEmpresa(int empresa)
+        {
+            SiteTeste.Sql("delete from \"MODELOS_RD\" where \"CODIGO_MACRO\" = @p0", Macro);
+            Dados.Linha("OPERACOES", "CODIGO", Macro, "DESCRICAO", "OPERACAO H8", "CODIGOEMPRESA", empresa, "APAGADO", "F",
+                "HORARIOVERAO_SERVIDOR_INICIO", DateTime.Today, "HORARIOVERAO_SERVIDOR_FIM", DateTime.Today);
+            Dados.Linha("MODELOS_RD", "CODIGO", Macro, "DESCRICAO", "MODELO H8 TELA", "CODIGO_OPERACAO", Macro, "CODIGO_MACRO", Macro, "DATAHORA", DateTime.Today);
+        }
+
         [Fact]
         public void ModelosRD_TelaExcluir_RemovePeloServidorDeDados()
         {
-            SiteTeste.Sql("delete from \"MODELOS_RD\" where \"CODIGO_MACRO\" = @p0", Macro);
-            Dados.Linha("MODELOS_RD", "CODIGO", Macro, "DESCRICAO", "MODELO H8 TELA", "CODIGO_OPERACAO", Macro, "CODIGO_MACRO", Macro, "DATAHORA", DateTime.Today);
+            // a model of the signed-in company (2)
+            ModeloDaEmpresa(2);
 
             Assert.True((bool)Telas.Json(Telas.Controller<Area.EditorRD.Controllers.EditorRDController>().ExcluirModelo(Macro))["IsSucesso"]);
 
             Assert.Equal(0, ModelosDaMacro());
+        }
+
+        [Fact]
+        public void ModelosRD_TelaExcluir_NaoRemoveOModeloDeOutraEmpresa()
+        {
+            ModeloDaEmpresa(Macro);
+
+            Assert.Equal(string.Empty, Telas.Controller<Area.EditorRD.Controllers.EditorRDController>().ExcluirModelo(Macro));
+
+            Assert.Equal(1, ModelosDaMacro());
         }
 
         /// <summary>A daily report (manual sector) of the company Macro, executed today.</summary>

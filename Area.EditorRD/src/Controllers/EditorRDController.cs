@@ -327,9 +327,13 @@ namespace Area.EditorRD.Controllers
         /// <summary>
         ///  Excluir Modelo RD
         /// </summary>
-        [HttpGet]
+        [HttpPost]
         public string ExcluirModelo(int codigoSetorManual)
         {
+            var usuario = Membership.GetUser() as UsuarioMembership;
+            if (_servico.CarregarModelosItemGrid(usuario.CodigoEmpresa, 0, 0, false)?.Grid?.Any(x => x.Codigo == codigoSetorManual) != true)
+                return string.Empty;
+
             return _servicoComando.RemoverModeloRD(codigoSetorManual)?.ToJson() ?? string.Empty;
         }
 

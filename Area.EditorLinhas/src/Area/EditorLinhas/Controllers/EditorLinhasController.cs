@@ -640,7 +640,7 @@ namespace Area.EditorLinhas.Controllers
             if (usuario != null && usuario.Empresa != null)
                 codigoEmpresa = usuario.CodigoEmpresa;
 
-            var result = _consulta.CarregarLinhas(codigoEmpresa > 0 ? codigoEmpresa : 2);
+            var result = codigoEmpresa > 0 ? _consulta.CarregarLinhas(codigoEmpresa) : null;
 
             if (result != null && result.Count() > 0)
                 result = result.OrderBy(x => x.Identificador).ThenBy(x => x.Descricao);

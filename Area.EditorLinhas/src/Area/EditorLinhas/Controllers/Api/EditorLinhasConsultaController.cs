@@ -302,8 +302,9 @@ namespace Area.EditorLinhas.Controllers.Api
 
         private IEnumerable<LinhaOV> GetLinhas()
         {
-            if (Usuario != null && Usuario.Empresa != null)
-                codigoEmpresa = Usuario.CodigoEmpresa;
+            if (Usuario == null || Usuario.Empresa == null)
+                return null;
+            codigoEmpresa = Usuario.CodigoEmpresa;
 
             IEnumerable<LinhaOV> retorno = _consulta.CarregarLinhas(codigoEmpresa);
 
@@ -318,8 +319,9 @@ namespace Area.EditorLinhas.Controllers.Api
 
         private LinhaOV GetLinha(int codigoLinha)
         {
-            if (Usuario != null && Usuario.Empresa != null)
-                codigoEmpresa = Usuario.CodigoEmpresa;
+            if (Usuario == null || Usuario.Empresa == null)
+                return null;
+            codigoEmpresa = Usuario.CodigoEmpresa;
 
             LinhaOV retorno = _consulta.CarregarLinhaPorCodigo(codigoEmpresa, codigoLinha);
 
@@ -340,15 +342,17 @@ namespace Area.EditorLinhas.Controllers.Api
 
         private IEnumerable<TerminalOV> GetTodosTerminais()
         {
-            if (Usuario != null && Usuario.Empresa != null)
-                codigoEmpresa = Usuario.CodigoEmpresa;
+            if (Usuario == null || Usuario.Empresa == null)
+                return null;
+            codigoEmpresa = Usuario.CodigoEmpresa;
             return _consulta.CarregarTerminais(codigoEmpresa);
         }
 
         private IEnumerable<PontoOnibusCoordenadasOV> GetTodosPontos(int codigoPonto)
         {
-            if (Usuario != null && Usuario.Empresa != null)
-                codigoEmpresa = Usuario.CodigoEmpresa;
+            if (Usuario == null || Usuario.Empresa == null)
+                return null;
+            codigoEmpresa = Usuario.CodigoEmpresa;
 
             return _consulta.CarregarPontos(codigoEmpresa, codigoPonto);
         }
