@@ -4,6 +4,7 @@ using System.Web.Http;
 using System.Web.Optimization;
 using System.Web.Http.WebHost;
 using InfraEstrutura.Ioc;
+using Newtonsoft.Json.Serialization;
 
 namespace Area.Autenticador
 {
@@ -17,6 +18,8 @@ namespace Area.Autenticador
 		{
 			AreaRegistration.RegisterAllAreas();
 			WebApiConfig.Register(GlobalConfiguration.Configuration);
+			// As entidades do servidor de dados são [Serializable]: lidas pelas propriedades, como ele as escreve.
+			GlobalConfiguration.Configuration.Formatters.JsonFormatter.SerializerSettings.ContractResolver = new DefaultContractResolver { IgnoreSerializableAttribute = true };
 
 			FilterConfig.RegisterGlobalFilters(GlobalFilters.Filters);
 			RouteConfig.RegisterRoutes(RouteTable.Routes);
