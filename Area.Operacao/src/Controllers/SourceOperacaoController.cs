@@ -1,3 +1,4 @@
+using InfraEstrutura.Utils;
 using System;
 using System.Linq;
 using System.Web;
@@ -12,7 +13,6 @@ using System.Web.UI;
 
 using System.Net;
 using System.Net.Security;
-using System.Net.Sockets;
 using System.Web.Security;
 using System.Web.Script.Serialization;
 
@@ -204,7 +204,7 @@ namespace Area.Operacao.Controllers
             }
 
             Uri destino;
-            if (!Uri.TryCreate(url, UriKind.Absolute, out destino) || !EnderecoPermitido(destino))
+            if (!Uri.TryCreate(url, UriKind.Absolute, out destino) || !Ferramentas.EnderecoPermitido(destino))
             {
                 response.StatusCode = (int)HttpStatusCode.Forbidden;
                 response.End();
@@ -276,40 +276,6 @@ namespace Area.Operacao.Controllers
 
             string baseStr64 = System.Convert.ToBase64String(ret);
             return callback + "(" + js.Serialize("data:" + type + ";base64," + baseStr64) + ")";
-        }
-
-        private static bool EnderecoPermitido(Uri uri)
-        {
-            if (uri.Scheme != Uri.UriSchemeHttp && uri.Scheme != Uri.UriSchemeHttps)
-                return false;
-            IPAddress[] enderecos;
-            try
-            {
-                enderecos = Dns.GetHostAddresses(uri.DnsSafeHost);
-            }
-            catch (Exception)
-            {
-                return false;
-            }
-            if (enderecos.Length == 0)
-                return false;
-            foreach (IPAddress ip in enderecos)
-            {
-                IPAddress end = ip.IsIPv4MappedToIPv6 ? ip.MapToIPv4() : ip;
-                if (IPAddress.IsLoopback(end) || end.IsIPv6LinkLocal || end.IsIPv6SiteLocal || end.Equals(IPAddress.Any) || end.Equals(IPAddress.IPv6Any))
-                    return false;
-                byte[] b = end.GetAddressBytes();
-                if (end.AddressFamily == AddressFamily.InterNetwork)
-                {
-                    if (b[0] == 0 || b[0] == 10 || b[0] == 127 || (b[0] == 169 && b[1] == 254) || (b[0] == 172 && b[1] >= 16 && b[1] <= 31) || (b[0] == 192 && b[1] == 168) || (b[0] == 100 && b[1] >= 64 && b[1] <= 127))
-                        return false;
-                }
-                else if (end.AddressFamily == AddressFamily.InterNetworkV6 && (b[0] & 0xFE) == 0xFC)
-                {
-                    return false;
-                }
-            }
-            return true;
         }
     }
 }

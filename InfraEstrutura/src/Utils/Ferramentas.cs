@@ -4,6 +4,8 @@ using InfraEstrutura.Util.EntityCode;
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.Net;
+using System.Net.Sockets;
 using System.Security.Cryptography;
 using System.Text;
 using static InfraEstrutura.Util.Geo;
@@ -58,6 +60,44 @@ namespace InfraEstrutura.Utils
             // limite must be positive, since zero throws DivideByZeroException. The result lies in
             // 0..limite-1.
             return (int)(BitConverter.ToUInt32(bytes, 0) % (uint)limite);
+        }
+
+        /// <summary>
+        /// Whether a proxy may fetch the address: http or https, and a host that resolves only to public
+        /// addresses (no loopback, private, link-local, carrier-grade NAT or unspecified one).
+        /// </summary>
+        public static bool EnderecoPermitido(Uri uri)
+        {
+            if (uri.Scheme != Uri.UriSchemeHttp && uri.Scheme != Uri.UriSchemeHttps)
+                return false;
+            IPAddress[] enderecos;
+            try
+            {
+                enderecos = Dns.GetHostAddresses(uri.DnsSafeHost);
+            }
+            catch (Exception)
+            {
+                return false;
+            }
+            if (enderecos.Length == 0)
+                return false;
+            foreach (IPAddress ip in enderecos)
+            {
+                IPAddress end = ip.IsIPv4MappedToIPv6 ? ip.MapToIPv4() : ip;
+                if (IPAddress.IsLoopback(end) || end.IsIPv6LinkLocal || end.IsIPv6SiteLocal || end.Equals(IPAddress.Any) || end.Equals(IPAddress.IPv6Any))
+                    return false;
+                byte[] b = end.GetAddressBytes();
+                if (end.AddressFamily == AddressFamily.InterNetwork)
+                {
+                    if (b[0] == 0 || b[0] == 10 || b[0] == 127 || (b[0] == 169 && b[1] == 254) || (b[0] == 172 && b[1] >= 16 && b[1] <= 31) || (b[0] == 192 && b[1] == 168) || (b[0] == 100 && b[1] >= 64 && b[1] <= 127))
+                        return false;
+                }
+                else if (end.AddressFamily == AddressFamily.InterNetworkV6 && (b[0] & 0xFE) == 0xFC)
+                {
+                    return false;
+                }
+            }
+            return true;
         }
     }
 

@@ -1,8 +1,8 @@
+using InfraEstrutura.Utils;
 using System;
 using System.Drawing;
 using System.IO;
 using System.Net;
-using System.Net.Sockets;
 using System.Runtime.Caching;
 using System.Text.RegularExpressions;
 using System.Web;
@@ -151,7 +151,7 @@ namespace Area.Veiculos.Controllers
             }
 
             Uri destino;
-            if (!Uri.TryCreate(url, UriKind.Absolute, out destino) || !EnderecoPermitido(destino))
+            if (!Uri.TryCreate(url, UriKind.Absolute, out destino) || !Ferramentas.EnderecoPermitido(destino))
             {
                 outResponse.StatusCode = 403;
                 outResponse.End();
@@ -221,40 +221,6 @@ namespace Area.Veiculos.Controllers
             var jss = new JavaScriptSerializer();
             var val = Convert.ToBase64String(data);
             return callback + "(" + jss.Serialize("data:" + contentType + ";base64," + val) + ")";
-        }
-
-        private static bool EnderecoPermitido(Uri uri)
-        {
-            if (uri.Scheme != Uri.UriSchemeHttp && uri.Scheme != Uri.UriSchemeHttps)
-                return false;
-            IPAddress[] enderecos;
-            try
-            {
-                enderecos = Dns.GetHostAddresses(uri.DnsSafeHost);
-            }
-            catch (Exception)
-            {
-                return false;
-            }
-            if (enderecos.Length == 0)
-                return false;
-            foreach (IPAddress ip in enderecos)
-            {
-                IPAddress end = ip.IsIPv4MappedToIPv6 ? ip.MapToIPv4() : ip;
-                if (IPAddress.IsLoopback(end) || end.IsIPv6LinkLocal || end.IsIPv6SiteLocal || end.Equals(IPAddress.Any) || end.Equals(IPAddress.IPv6Any))
-                    return false;
-                byte[] b = end.GetAddressBytes();
-                if (end.AddressFamily == AddressFamily.InterNetwork)
-                {
-                    if (b[0] == 0 || b[0] == 10 || b[0] == 127 || (b[0] == 169 && b[1] == 254) || (b[0] == 172 && b[1] >= 16 && b[1] <= 31) || (b[0] == 192 && b[1] == 168) || (b[0] == 100 && b[1] >= 64 && b[1] <= 127))
-                        return false;
-                }
-                else if (end.AddressFamily == AddressFamily.InterNetworkV6 && (b[0] & 0xFE) == 0xFC)
-                {
-                    return false;
-                }
-            }
-            return true;
         }
 
         [OutputCache(Duration = 1200)]
