@@ -223,30 +223,16 @@ namespace InfraEstrutura.Geral
 
 
         /// <summary>
-        /// Applies $top, $filter, $skip and $orderby in this order; when no $orderby is given, the
+        /// Applies $filter, $orderby, $skip and $top in this order; when no $orderby is given, the
         /// ordenacaoPadrao name is used as the sort.
         /// </summary>
         public IQueryable MontaQueryComOData(IQueryable odata, ODataQueryOptions queryOptions, string ordenacaoPadrao) {
             ODataQuerySettings settings = new ODataQuerySettings();
-            //Aplica regras de Pagine
-            if (queryOptions.Top != null)
-            {
-                // Each option is rebuilt from its raw text against the same query context, so it
-                // binds to the query passed in.
-                TopQueryOption topOption = new TopQueryOption(queryOptions.Top.RawValue, queryOptions.Context);
-                odata = topOption.ApplyTo(odata, settings);
-            }
             //Aplica regras do Filter
             if (queryOptions.Filter != null)
             {
                 FilterQueryOption filterOption = new FilterQueryOption(queryOptions.Filter.RawValue, queryOptions.Context);
                 odata = filterOption.ApplyTo(odata, settings);
-            }
-            //Aplica regras do Skip
-            if (queryOptions.Skip != null)
-            {
-                SkipQueryOption skipQuery = new SkipQueryOption(queryOptions.Skip.RawValue, queryOptions.Context);
-                odata = skipQuery.ApplyTo(odata, settings);
             }
             //Aplica regras de Order By
             if (queryOptions.OrderBy != null)
@@ -258,6 +244,20 @@ namespace InfraEstrutura.Geral
             {
                 OrderByQueryOption orderBy = new OrderByQueryOption(ordenacaoPadrao, queryOptions.Context);
                 odata = orderBy.ApplyTo(odata);
+            }
+            //Aplica regras do Skip
+            if (queryOptions.Skip != null)
+            {
+                SkipQueryOption skipQuery = new SkipQueryOption(queryOptions.Skip.RawValue, queryOptions.Context);
+                odata = skipQuery.ApplyTo(odata, settings);
+            }
+            //Aplica regras de Pagine
+            if (queryOptions.Top != null)
+            {
+                // Each option is rebuilt from its raw text against the same query context, so it
+                // binds to the query passed in.
+                TopQueryOption topOption = new TopQueryOption(queryOptions.Top.RawValue, queryOptions.Context);
+                odata = topOption.ApplyTo(odata, settings);
             }
                     
 

@@ -180,37 +180,23 @@ namespace InfraEstrutura.Geral
         }
 
         /// <summary>
-        /// Each option is rebuilt from its raw value and applied in a fixed order: top, filter,
-        /// skip, then orderby.
+        /// Each option is rebuilt from its raw value and applied in a fixed order: filter, orderby,
+        /// skip, then top.
         /// </summary>
         public IQueryable MontaQueryComOData(IQueryable odata, ODataQueryOptions queryOptions, string ordenacaoPadrao)
         {
             var querySettings = new ODataQuerySettings();
-            // $top is applied before $filter and $skip, so it limits the rows seen before
-            // filtering, not the size of the returned page.
-            if (queryOptions.Top != null)
-            {
-                TopQueryOption top = new TopQueryOption(queryOptions.Top.RawValue, queryOptions.Context);
-                odata = top.ApplyTo(odata, querySettings);
-            }
-
             if (queryOptions.Filter != null)
             {
                 FilterQueryOption filtra = new FilterQueryOption(queryOptions.Filter.RawValue, queryOptions.Context);
                 odata = filtra.ApplyTo(odata, querySettings);
             }
 
-            if (queryOptions.Skip != null)
-            {
-                SkipQueryOption skip = new SkipQueryOption(queryOptions.Skip.RawValue, queryOptions.Context);
-                odata = skip.ApplyTo(odata, querySettings);
-            }
-
             if (queryOptions.OrderBy != null)
             {
                 OrderByQueryOption orderBy = new OrderByQueryOption(queryOptions.OrderBy.RawValue, queryOptions.Context);
-                // Ordering is applied last, after top and skip, so it sorts only the rows those
-                // steps have already selected.
+                // Ordering is applied after the filter and before skip and top, so the page is
+                // taken from the ordered rows.
                 odata = orderBy.ApplyTo(odata);
             }
             else
@@ -220,6 +206,20 @@ namespace InfraEstrutura.Geral
                     var orderByPadrao = new OrderByQueryOption(ordenacaoPadrao, queryOptions.Context);
                     odata = orderByPadrao.ApplyTo(odata);
                 }
+            }
+
+            if (queryOptions.Skip != null)
+            {
+                SkipQueryOption skip = new SkipQueryOption(queryOptions.Skip.RawValue, queryOptions.Context);
+                odata = skip.ApplyTo(odata, querySettings);
+            }
+
+            // $top is applied last, so it limits the size of the returned page, not the rows
+            // seen before filtering.
+            if (queryOptions.Top != null)
+            {
+                TopQueryOption top = new TopQueryOption(queryOptions.Top.RawValue, queryOptions.Context);
+                odata = top.ApplyTo(odata, querySettings);
             }
             return odata;
         }

@@ -1,4 +1,5 @@
 using InfraEstrutura.Geral;
+using InfraEstrutura.Geral.CQRS.Dominio;
 using System.Collections.Generic;
 using System.Linq;
 using System.Net.Http;
@@ -42,6 +43,21 @@ namespace Enterprise.Tests.InfraEstruturaGeral
         public void MontaQueryComOData_SemOrderByOrdenaPelaPropriedadePadrao()
         {
             Assert.Equal(new[] { 1, 3, 4 }, Consultar("$filter=Codigo ne 2"));
+        }
+
+        [Fact]
+        public void MontaQueryComOData_FiltraEOrdenaAntesDePaginar()
+        {
+            var requisicao = new HttpRequestMessage(HttpMethod.Get, "http://127.0.0.1/api/Linha?$filter=Codigo gt 1&$skip=1&$top=1");
+            var opcoes = new ODataQueryOptions(new ODataQueryContext(typeof(Linha)), requisicao);
+            var resultados = new[]
+            {
+                new Repositorio<Linha>(null).MontaQueryComOData(Linhas.AsQueryable(), opcoes, "Codigo"),
+                new RepositorioLeitura<Linha>(null).MontaQueryComOData(Linhas.AsQueryable(), opcoes, "Codigo"),
+                new RepositorioLeituraDominio<Linha, object>(null).MontaQueryComOData(Linhas.AsQueryable(), opcoes, "Codigo")
+            };
+            foreach (var resultado in resultados)
+                Assert.Equal(new[] { 3 }, resultado.Cast<Linha>().Select(l => l.Codigo).ToList());
         }
     }
 }

@@ -154,7 +154,7 @@ namespace InfraEstrutura.Geral.CQRS.Dominio
             return MontaQueryComOData(query, queryOptions, nomePropriedade) as IQueryable<TEntidade>;
         }
         /// <summary>
-        /// Options are applied in a fixed order: top, filter, skip, then orderby; each is rebuilt
+        /// Options are applied in a fixed order: filter, orderby, skip, then top; each is rebuilt
         /// from its raw text against the request context.
         /// </summary>
         public IQueryable MontaQueryComOData(IQueryable odata, ODataQueryOptions queryOptions, string ordenacaoPadrao)
@@ -166,20 +166,10 @@ namespace InfraEstrutura.Geral.CQRS.Dominio
 
             };
 
-            if (queryOptions.Top != null)
-            {
-                var topQueryOption = new TopQueryOption(queryOptions.Top.RawValue, queryOptions.Context);
-                odata = topQueryOption.ApplyTo(odata, settings);
-            }
             if (queryOptions.Filter != null)
             {
                 var filterOption = new FilterQueryOption(queryOptions.Filter.RawValue, queryOptions.Context);
                 odata = filterOption.ApplyTo(odata, settings);
-            }
-            if (queryOptions.Skip != null)
-            {
-                var skipQueryOption = new SkipQueryOption(queryOptions.Skip.RawValue, queryOptions.Context);
-                odata = skipQueryOption.ApplyTo(odata, settings);
             }
             if (queryOptions.OrderBy != null)
             {
@@ -190,6 +180,16 @@ namespace InfraEstrutura.Geral.CQRS.Dominio
             {
                 var orderByQueryOption = new OrderByQueryOption(ordenacaoPadrao, queryOptions.Context);
                 odata = orderByQueryOption.ApplyTo(odata);
+            }
+            if (queryOptions.Skip != null)
+            {
+                var skipQueryOption = new SkipQueryOption(queryOptions.Skip.RawValue, queryOptions.Context);
+                odata = skipQueryOption.ApplyTo(odata, settings);
+            }
+            if (queryOptions.Top != null)
+            {
+                var topQueryOption = new TopQueryOption(queryOptions.Top.RawValue, queryOptions.Context);
+                odata = topQueryOption.ApplyTo(odata, settings);
             }
             return odata;
         }
