@@ -241,9 +241,7 @@ private IEnumerable<Contexto.Operacao.Entidades.VeiculoAlarmeInfDin> ConverterAd
     // as a null Informacao.
     if (informacoes == null)
     {
-        // When the alarm carries no extra details, the list holds one null element rather than
-        // being empty, so consumers of VeiculosAlarmesInfDin must skip null entries.
-        yield return null;
+        // When the alarm carries no extra details, the list is empty.
         yield break;
     }
 

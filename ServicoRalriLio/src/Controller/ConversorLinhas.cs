@@ -32,8 +32,7 @@ namespace ServicoRalriLio.Controller
                 {
                     FcvOP saida = new FcvOP();
                     // The child lists are materialised with ToList here, so each FcvOP holds its
-                    // own lists. When the source array is null, these lists hold a single null
-                    // element rather than being empty.
+                    // own lists. When the source array is null, these lists are empty.
                     saida.TerminaisTR = ConverterEnlaces(bus.linhasTerminais).ToList();
                     saida.LinhasTabelasVeiculos = ConverterVeiculos(bus.ListaVeiculos).ToList();
                     saida.LinhasCobradores = ConverterCobradores(bus.cobradores).ToList();
@@ -71,14 +70,12 @@ namespace ServicoRalriLio.Controller
         }
 
         /// <summary>
-        /// A null source yields exactly one null element and then stops. Callers doing ToList
-        /// therefore get a one-element list containing null, not an empty list.
+        /// A null source yields nothing, so callers doing ToList get an empty list.
         /// </summary>
         IEnumerable<LinhaMotorista> ConverterMotoristas(linhasMotorista[] linhasMotorista)
         {
             if (linhasMotorista == null)
             {
-                yield return null;
                 yield break;
             }
             else
@@ -97,14 +94,13 @@ namespace ServicoRalriLio.Controller
         }
 
         /// <summary>
-        /// Null input yields a single null, as in the other converters. Each flag is turned into
+        /// Null input yields nothing, as in the other converters. Each flag is turned into
         /// "T" or "F" by ToBString.
         /// </summary>
         IEnumerable<LinhaTerminalOP> ConverterEnlaces(linhasTerminais[] linhasTerminais)
         {
             if (linhasTerminais == null)
             {
-                yield return null;
                 yield break;
             }
             else
@@ -126,17 +122,15 @@ namespace ServicoRalriLio.Controller
                     terminal.ChegadaAdiantada = terminalAtual.chegadaAdiantada.ToBString();
                     terminal.ChegadaAnulada = terminalAtual.ChegadaAnulada.ToBString();
                     terminal.ChegadaAtrasada = terminalAtual.chegadaAtrasada.ToBString();
-                    // Both the operational-delay flag and the planning-break flag are taken from
-                    // ChegadaQuebraPlanejamento.
-                    terminal.ChegadaAtrasoOperacao = terminalAtual.ChegadaQuebraPlanejamento.ToBString();
+                    // The bus sends no operational-delay flag, so it is always "F" here, on arrival
+                    // and departure.
+                    terminal.ChegadaAtrasoOperacao = "F";
                     terminal.ChegadaQuebraPlanejamento = terminalAtual.ChegadaQuebraPlanejamento.ToBString();
                     terminal.ChegadaSuprimida = terminalAtual.ChegadaSuprimida.ToBString();
                     terminal.SaidaAdiantada = terminalAtual.saidaAdiantada.ToBString();
                     terminal.SaidaAnulada = terminalAtual.SaidaAnulada.ToBString();
                     terminal.SaidaAtrasada = terminalAtual.saidaAtrasada.ToBString();
-                    // Both the operational-delay flag and the planning-break flag are taken from
-                    // SaidaQuebraPlanejamento.
-                    terminal.SaidaAtrasoOperacao = terminalAtual.SaidaQuebraPlanejamento.ToBString();
+                    terminal.SaidaAtrasoOperacao = "F";
                     terminal.SaidaQuebraPlanejamento = terminalAtual.SaidaQuebraPlanejamento.ToBString();
                     terminal.SaidaSuprimida = terminalAtual.SaidaSuprimida.ToBString();
 
@@ -176,8 +170,7 @@ namespace ServicoRalriLio.Controller
         }
 
         /// <summary>
-        /// Unlike the other converters, a null or empty array yields an empty sequence here, not a
-        /// single null.
+        /// As in the other converters, a null or empty array yields an empty sequence.
         /// </summary>
         IEnumerable<PontoOnibusOP> ConverterPontos(linhasEnlacesItinerariosPontosOnibus[] linhasPontosOnibus)
         {
@@ -232,13 +225,12 @@ namespace ServicoRalriLio.Controller
 
         }
         /// <summary>
-        /// A null source yields exactly one null element, the same as for drivers.
+        /// A null source yields nothing, the same as for drivers.
         /// </summary>
         IEnumerable<LinhaCobrador> ConverterCobradores(linhasCobradores[] linhasCobradores)
         {
             if (linhasCobradores == null)
             {
-                yield return null;
                 yield break;
             }
             else
@@ -258,13 +250,12 @@ namespace ServicoRalriLio.Controller
         }
 
         /// <summary>
-        /// A null source yields exactly one null element, the same as for drivers.
+        /// A null source yields nothing, the same as for drivers.
         /// </summary>
         IEnumerable<LinhaTabelaVeiculo> ConverterVeiculos(veiculosLinhasTabelas[] veiculos)
         {
             if (veiculos == null)
             {
-                yield return null;
                 yield break;
             }
             else

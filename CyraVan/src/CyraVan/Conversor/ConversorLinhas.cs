@@ -178,8 +178,8 @@ namespace CyraVan.Conversor
 
 			foreach (var term in terminais)
 			{
-				// ChegadaAtrasoOperacao and SaidaAtrasoOperacao are filled from the planning-break
-				// flags, so each holds the same value as its QuebraPlanejamento counterpart.
+				// The service sends no operational-delay flag, so ChegadaAtrasoOperacao and
+				// SaidaAtrasoOperacao are always "F" here.
 				var terminal = new LinhaTerminalOP
 				{
 					ChegadaPrevista = term.HoraPrevistaChegada.Value,
@@ -194,13 +194,13 @@ namespace CyraVan.Conversor
 					ChegadaAdiantada = term.ChegadaAdiantada.ToBString(),
 					ChegadaAnulada = term.ChegadaAnulada.ToBString(),
 					ChegadaAtrasada = term.ChegadaAtrasada.ToBString(),
-					ChegadaAtrasoOperacao = term.ChegadaQuebraPlanejamento.ToBString(),
+					ChegadaAtrasoOperacao = "F",
 					ChegadaQuebraPlanejamento = term.ChegadaQuebraPlanejamento.ToBString(),
 					ChegadaSuprimida = term.ChegadaSuprimida.ToBString(),
 					SaidaAdiantada = term.SaidaAdiantada.ToBString(),
 					SaidaAnulada = term.SaidaAnulada.ToBString(),
 					SaidaAtrasada = term.SaidaAtrasada.ToBString(),
-					SaidaAtrasoOperacao = term.SaidaQuebraPlanejamento.ToBString(),
+					SaidaAtrasoOperacao = "F",
 					SaidaQuebraPlanejamento = term.SaidaQuebraPlanejamento.ToBString(),
 					SaidaSuprimida = term.SaidaSuprimida.ToBString(),
 					CodigoOperacao = term.CodigoOperacao,
