@@ -192,7 +192,8 @@ namespace Dominio.CadastroFormas.Servicos.Dados
                         AND (TVR.VALORSTRING IS NOT NULL OR @referenciaDefinida = 0)
                         AND (F.CODIGOEXTERNO IS NOT NULL OR @formaDefinida = 0)
 						AND (@codigoEmpresa = O.CODIGOEMPRESA)
-						AND (@codigoEmpresa = F.CODIGOEMPRESA)";
+						AND (@codigoEmpresa = F.CODIGOEMPRESA)
+                        AND ((@descricao IS NULL AND @entidade = 0) OR F.CODIGOEXTERNO IN (SELECT CTE2.VALORSTRING FROM CTE2))";
 
             #endregion
 
@@ -218,15 +219,16 @@ namespace Dominio.CadastroFormas.Servicos.Dados
 
             #region With CTE2
 
-            // When @descricao is null, the LIKE concatenation yields null, so CTE2 matches
-            // nothing. The main SELECT shown does not reference the CTEs.
+            // When @descricao is null, the description condition is skipped, so CTE2 keeps the
+            // values of every entity (or of @entidade). The main SELECT filters by CTE2 only when
+            // a description or an entity is given.
             var sqlCTE2 = @"CTE2 AS(
                                       SELECT CTE1.VALORSTRING,
                                              CTE1.DESCRICAO,
                                              CTE1.TABELA
                                       FROM CTE1
                                              INNER JOIN CODIGOS_ENTIDADES_VW AS REL ON REL.CODIGOGRUPO = CTE1.VALORSTRING
-                                      WHERE TABELA IN (SELECT TABELA FROM CTE1 C WHERE C.VALORSTRING LIKE '%' + @descricao + '%')
+                                      WHERE (@descricao IS NULL OR TABELA IN (SELECT TABELA FROM CTE1 C WHERE C.VALORSTRING LIKE '%' || @descricao || '%'))
                                       and (@entidade = 0 OR REL.ENTIDADE = @entidade))";
 
             #endregion
