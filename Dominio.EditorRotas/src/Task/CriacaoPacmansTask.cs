@@ -8,6 +8,7 @@ using InfraEstrutura.ActiveMQ;
 using InfraEstrutura.Geral.CQRS.Comando;
 using InfraEstrutura.Tasks;
 using System;
+using System.Collections.Generic;
 using System.Configuration;
 using System.Linq;
 
@@ -131,16 +132,16 @@ namespace Dominio.EditorRotas.Task
                 var codigoNovaRota = pontosRota.FirstOrDefault()?.CodigoNovaRota;
                 if (codigoNovaRota != null)
                 {
-                    // Existing markers for the new route are deleted and committed before any are
-                    // rebuilt. A rerun therefore replaces the markers instead of duplicating them.
+                    // Existing markers for the new route are deleted here and committed with the new
+                    // ones below. A rerun therefore replaces the markers instead of duplicating them.
                     var pacmans = _consulta.CarregarPacmans(codigoNovaRota.Value);
                     if (pacmans != null && pacmans.Any())
                     {
                         pacmans.ToList().ForEach(x => _servicoBD.Remover(x));
-                        _servicoBD.SaveChanges();
                     }
 
                     var pacmansCriados = 1;
+                    var pacmansNovos = new List<SetorRotaPacman>();
                     foreach (var trecho in trechos)
                     {
                         var tipoColeta = trecho.Tipo == "m" ? TipoColeta.Manual.Descricao() : TipoColeta.Coleta.Descricao();
@@ -176,14 +177,17 @@ namespace Dominio.EditorRotas.Task
                                     TransversalFim = trecho.TransversalFim,
                                     TransversalInicio = trecho.TransversalInicio
                                 };
-                                _servicoBD.Adicionar(pacman);
+                                pacmansNovos.Add(_servicoBD.Adicionar(pacman));
                             }
                             else
                             {
                                 // A missing middle point on an even segment aborts the whole
-                                // route. Markers added so far are never saved, the route is not
-                                // flagged, and nothing is queued, so the route stays eligible on
-                                // the next run. The older markers removed earlier remain deleted.
+                                // route. The removals and the markers added so far are undone in
+                                // the long-lived context, so no later SaveChanges commits them: the
+                                // route keeps its older markers, is not flagged, nothing is queued,
+                                // and it stays eligible on the next run.
+                                pacmans?.ToList().ForEach(x => _servicoBD.NaoModificado(x));
+                                _servicoBD.RemoverRange(pacmansNovos);
                                 throw new Exception(string.Format("Não esperado. Rota: {0}. Sequencia: {1}", codigoRota, pontoMedio));
                             }
 
@@ -212,7 +216,7 @@ namespace Dominio.EditorRotas.Task
                                     TransversalFim = trecho.TransversalFim,
                                     TransversalInicio = trecho.TransversalInicio
                                 };
-                                _servicoBD.Adicionar(pacman);
+                                pacmansNovos.Add(_servicoBD.Adicionar(pacman));
                             }
                             else
                             {
@@ -236,7 +240,7 @@ namespace Dominio.EditorRotas.Task
 
                 // This runs even when codigoNovaRota is null and no marker was created, so such a
                 // route is still flagged and sent to geocoding. SaveChanges here also commits the
-                // markers added above.
+                // markers removed and added above.
                 var rotaTemp = _servicoBD.CarregarPorCodigo<SetorRotaTemp>(codigoRota);
                 rotaTemp.PacmansCriados = "T";
                 _servicoBD.Atualizar(rotaTemp);
