@@ -1,7 +1,9 @@
 using System;
+using System.Collections.Generic;
 using System.Linq;
 using System.Net;
 using Enterprise.Tests.Site;
+using InfraEstrutura;
 using Xunit;
 using static Enterprise.Tests.Jobs.Dados;
 
@@ -169,6 +171,25 @@ namespace Enterprise.Tests.Jobs
             var apontamentos = ServidorDadosApi.Get("Setores/Consulta/CarregarApontamentosSetor?codigo=440391").Json();
 
             Assert.Equal(new[] { 440391, 440392 }, apontamentos.Select(a => (int)a["Codigo"]));
+        }
+
+        /// <summary>A connection released after its lock expired and another connection locked the alarm leaves that other connection's lock.</summary>
+        [Fact]
+        public void TravaAlarme_LiberarConexaoComTravaExpirada_MantemATravaDaOutra()
+        {
+            var cache = new CacheGenerico();
+            var travas = new Dominio.Setores.Servicos.Aplicacao.SetoresComandoServicoCache(cache);
+            var chave = Dominio.Setores.Especificacao.GerarChaveCache.ChaveTravaAlarme(440411);
+            cache.RemoverCache(chave);
+
+            Assert.True(travas.TravarAlarmesUsuario("CONEXAO H41 A", new List<int> { 440411 }));
+            cache.RemoverCache(chave);
+            Assert.True(travas.TravarAlarmesUsuario("CONEXAO H41 B", new List<int> { 440411 }));
+            travas.RemoverTravaAlarmesUsuario("CONEXAO H41 A");
+
+            Assert.True(cache.Validar(chave));
+            travas.RemoverTravaAlarmesUsuario("CONEXAO H41 B");
+            Assert.False(cache.Validar(chave));
         }
 
         [Fact]

@@ -2,6 +2,8 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Runtime.Caching;
+using Dalnolia.Infra.RabbitMQ;
+using Dalnolia.Infra.RabbitMQ.interfaces;
 using Dominio.Comum.Especificacao;
 using Dominio.Veiculos.Contratos.Aplicacao;
 using Dominio.Veiculos.ObjetoValor;
@@ -142,6 +144,50 @@ namespace Enterprise.Tests.Jobs
             TarefaSemTimer.Criar<TaskRecycleCacheVeiculosGrid>(consulta).run(null);
 
             Assert.Contains(consulta.CarregarVeiculosPeriodicosGrid(), v => v.CodigoVeiculo == 310046);
+        }
+
+        /// <summary>A connection that disconnects after its lock expired and another connection locked the alarm leaves that other connection's lock.</summary>
+        [Fact]
+        public void TravaAlarme_DesconectarComTravaExpirada_MantemATravaDaOutra()
+        {
+            var cache = new CacheGenerico();
+            var travas = new Dominio.Veiculos.Servicos.Aplicacao.VeiculosComandoServicoCache(cache);
+            var chave = GerarChaveCache.ChaveTravaAlarmeVeiculo(440421);
+
+            Assert.True(travas.TravarAlarmeVeiculoUsuario("CONEXAO H41 A", new List<int> { 440421 }));
+            cache.RemoverCache(chave);
+            Assert.True(travas.TravarAlarmeVeiculoUsuario("CONEXAO H41 B", new List<int> { 440421 }));
+            travas.RemoverTravaAlarmeVeiculoUsuario("CONEXAO H41 A");
+
+            Assert.True(cache.Validar(chave));
+        }
+
+        /// <summary>An alarm's status change heard by two users' listeners moves the vehicle's shared counters once.</summary>
+        [Fact]
+        public void QuantidadeAlarmesOperacao_DoisUsuariosConectados_ContaUmaVez()
+        {
+            var escopo = ServidorDadosTeste.Container.Value.CreateChildContainer();
+            escopo.RegisterType<IClienteGenerico, ClienteGenerico>(new InjectionConstructor(SiteTeste.Endereco + "api/"));
+            var consulta = escopo.Resolve<IVeiculosConsultaServico>();
+            var veiculo = new VeiculoItemGrid { Codigo = 440421, CodigoVeiculo = 440421, InfoOperacao = new Dominio.Operacao.ObjetoValor.LinhaTabelaAtualInfo { QtdAlarmesPendentes = 3, QtdAlarmesValidos = 5 } };
+            MemoryCache.Default.Set(GerarChaveCache.GetKeyVeiculosGridSinVeiculos(), new List<VeiculoItemGrid> { veiculo }, new CacheItemPolicy());
+            var observavel = Dominio.Veiculos.Eventos.DBClientMQObservable.Instance(consulta, escopo.Resolve<Dominio.VeiculosGenerico.Contratos.Aplicacao.IVeiculosGenericoConsultaServico>(),
+                escopo.Resolve<IConnectionRabbitMQ>());
+            var usuarios = new[] { 440421, 440422 }.Select(u => new Dominio.Veiculos.Infra.UsuarioVeiculo(u, new List<int>(), null, "CONEXAO H42 " + u, false, consulta,
+                escopo.Resolve<Dominio.Comum.Contratos.Aplicacao.IComumConsultaServico>(), 0, new List<int>())).ToList();
+
+            observavel.ProcessarMensagemRecebida(new MessageRabbitMQ(new PacoteVeiculo
+            {
+                TipoEvento = TipoEventoVeiculo.QuantidadeAlarmesOperacao.ToString(),
+                Mensagem = new Dominio.Comum.ObjetoValor.QuantidadeAlarmesOperacao { CodigoVeiculo = 440421, StatusAntigo = "P", StatusNovo = "A" }.ToJson()
+            }.ToJson()));
+            for (var i = 0; i < 100 && veiculo.InfoOperacao.QtdAlarmesValidos == 5; i++)
+                System.Threading.Thread.Sleep(100);
+            System.Threading.Thread.Sleep(1000);
+            usuarios.ForEach(u => u.UsuarioDesconectado());
+
+            Assert.Equal(2, veiculo.InfoOperacao.QtdAlarmesPendentes);
+            Assert.Equal(6, veiculo.InfoOperacao.QtdAlarmesValidos);
         }
     }
 }

@@ -25,6 +25,7 @@ namespace Dominio.Veiculos.Infra
         private readonly List<int> _listaOperacoes;
         private readonly List<int> _listaVeiculos;
         private readonly QueueTasksPeriodicos queue;
+        private static readonly object travaQuantidadeAlarmesOperacao = new object();
 
         public IComumConsultaServico _comumConsulta { get; set; }
         public bool SemFiltro { get; set; }
@@ -760,6 +761,8 @@ namespace Dominio.Veiculos.Infra
 
         private void ValidarQuantidadeAlarmesOperacao(QuantidadeAlarmesOperacao quantidadeAlarmesOperacao)
         {
+            // Every listener gets the same event object, and the listeners handle it one at a time.
+            lock (travaQuantidadeAlarmesOperacao)
             try
             {
                 // FirstOrDefault can return null when the vehicle is not in the grid cache. The
@@ -815,9 +818,11 @@ namespace Dominio.Veiculos.Infra
                         break;
                 }
 
-                // The cache is written before the permission check. Every user's listener
-                // therefore changes the same shared counters, and the cached counts depend on how
-                // many listeners handle the event.
+                // The first listener moves the shared counters; the event's old status then becomes
+                // the new one, so the next listeners leave them as they are and only send them.
+                quantidadeAlarmesOperacao.StatusAntigo = quantidadeAlarmesOperacao.StatusNovo;
+
+                // The cache is written before the permission check, by every user's listener.
                 _veiculosConsulta.AtualizarCacheVeiculoItemGrid(veiculoItemGrid);
 
                 if (_listaVeiculos.Contains(veiculoItemGrid.CodigoVeiculo))

@@ -7,8 +7,8 @@ namespace Dominio.Setores.Servicos.Aplicacao
 {
     /// <summary>
     /// Keeps alarm locks in the shared cache with two kinds of entry: one key per locked alarm that
-    /// expires after 10 minutes, and one key per connection that holds a dictionary mapping that
-    /// connection id to the alarms it locked.
+    /// holds the locking connection id and expires after 10 minutes, and one key per connection
+    /// that holds a dictionary mapping that connection id to the alarms it locked.
     /// </summary>
     public sealed class SetoresComandoServicoCache : IDisposable
     {
@@ -32,8 +32,8 @@ namespace Dominio.Setores.Servicos.Aplicacao
         }
 
         /// <summary>
-        /// Releases every alarm recorded for the connection, then deletes the connection entry
-        /// itself.
+        /// Releases every alarm recorded for the connection whose lock it still holds, then deletes
+        /// the connection entry itself.
         /// </summary>
         public bool RemoverTravaAlarmesUsuario(string connectionId)
         {
@@ -44,19 +44,20 @@ namespace Dominio.Setores.Servicos.Aplicacao
                 // Assumes the stored dictionary is keyed by this same connection id; a missing key
                 // would throw here.
                 if (alarmes.Count > 0)
-                    RemoverTravaAlarme(alarmes[connectionId]);
+                    RemoverTravaAlarme(alarmes[connectionId], connectionId);
 
                 _cache.RemoverCache(chaveTravaAlarmeConnectionID);
             }
             return true;
         }
 
-        private void RemoverTravaAlarme(List<int> alarmes)
+        private void RemoverTravaAlarme(List<int> alarmes, string connectionId)
         {
             foreach (var alarme in alarmes)
             {
                 var chaveAlarme = GerarChaveCache.ChaveTravaAlarme(alarme);
-                _cache.RemoverCache(chaveAlarme);
+                if (connectionId.Equals(_cache.Carregar<object>(chaveAlarme)))
+                    _cache.RemoverCache(chaveAlarme);
             }
         }
 
@@ -170,7 +171,7 @@ namespace Dominio.Setores.Servicos.Aplicacao
             }
             // The alarm lock is written after the connection entry, so the connection records the
             // alarm before the lock can be seen.
-            _cache.AdicionarComExpiracao(chaveTravaAlarme, codigoAlarme, DateTimeOffset.Now.AddMinutes(10));
+            _cache.AdicionarComExpiracao(chaveTravaAlarme, connectionId, DateTimeOffset.Now.AddMinutes(10));
         }
 
         /// <summary>

@@ -103,7 +103,7 @@ namespace Dominio.Veiculos.Servicos.Aplicacao {
                             codigosTrava.Add(connectionId, ret);
                             _cache.Adicionar(chaveConnectionID, codigosTrava);
                         }
-                        _cache.AdicionarComExpiracao(chave, codigoAlarme, DateTimeOffset.Now.AddMinutes(10));
+                        _cache.AdicionarComExpiracao(chave, connectionId, DateTimeOffset.Now.AddMinutes(10));
                     } else
                     {
                         retorno = false;
@@ -115,8 +115,8 @@ namespace Dominio.Veiculos.Servicos.Aplicacao {
         }
 
         /// <summary>
-        /// Releases every alarm recorded for the connection, then the connection entry itself;
-        /// always returns true.
+        /// Releases every alarm recorded for the connection whose lock it still holds, then the
+        /// connection entry itself; always returns true.
         /// </summary>
         public bool RemoverTravaAlarmeVeiculoUsuario(string connectionId) {
             string chaveConnectionID = GerarChaveCache.ChaveTravaAlarmeVeiculoConnectionID(connectionId);
@@ -130,7 +130,8 @@ namespace Dominio.Veiculos.Servicos.Aplicacao {
                     foreach (var codigoAlarme in carChaveConnectionID[connectionId])
                     {
                         string chave = GerarChaveCache.ChaveTravaAlarmeVeiculo(codigoAlarme);
-                        _cache.RemoverCache(chave);
+                        if (connectionId.Equals(_cache.Carregar<object>(chave)))
+                            _cache.RemoverCache(chave);
                     }
                 }
                 _cache.RemoverCache(chaveConnectionID);

@@ -138,7 +138,7 @@ namespace Dominio.VeiculosGenerico.Servicos.Aplicacao
 
                         // The alarm key is written only after the connection entry is updated, so
                         // a tracked code always has a matching lock attempt.
-                        _cache.AdicionarComExpiracao(chave, codigo, DateTimeOffset.Now.AddMinutes(10));
+                        _cache.AdicionarComExpiracao(chave, connectionId, DateTimeOffset.Now.AddMinutes(10));
                     }
                     else {
                         retorno = false;
@@ -150,8 +150,8 @@ namespace Dominio.VeiculosGenerico.Servicos.Aplicacao
         }
 
         /// <summary>
-        /// Releases every lock held by one connection, for example on disconnect, then drops the
-        /// connection entry. It always returns true.
+        /// Releases every lock that one connection still holds, for example on disconnect, then
+        /// drops the connection entry. It always returns true.
         /// </summary>
         public bool RemoverTravaAlarmeVeiculoUsuario(string connectionId) {
             var chave = GerarChaveCache.ChaveTravaAlarmeVeiculoConnectionID(connectionId);
@@ -167,7 +167,8 @@ namespace Dominio.VeiculosGenerico.Servicos.Aplicacao
                     foreach (var codigo in dictionary[connectionId]) 
                     {
                         var chaveTrava = GerarChaveCache.ChaveTravaAlarmeVeiculo(codigo);
-                        _cache.RemoverCache(chaveTrava);
+                        if (connectionId.Equals(_cache.Carregar<object>(chaveTrava)))
+                            _cache.RemoverCache(chaveTrava);
                     }
                 }
                 _cache.RemoverCache(chave);
