@@ -102,5 +102,48 @@ namespace Enterprise.Tests.Jobs
             var campos = Assert.Single(Assert.Single(Aplicacoes(Empresa + 2))["ConfiguracaoAppTabela"])["ConfiguracaoAppTabelaCampo"];
             Assert.Equal(Empresa + 11, (int)Assert.Single(campos, c => (int)c["TipoCampoChaveRetorno"] == 2)["CodigoCampoTabelaVertical"]);
         }
+
+        /// <summary>An operation-assistant configuration of the company, under an operation of its own.</summary>
+        private static void ConfiguracaoAssistente(int codigo, int empresa, string operacao)
+        {
+            Dados.Linha("OPERACOES", "CODIGO", codigo, "DESCRICAO", operacao, "CODIGOEMPRESA", empresa, "APAGADO", "F",
+                "HORARIOVERAO_SERVIDOR_INICIO", System.DateTime.Today, "HORARIOVERAO_SERVIDOR_FIM", System.DateTime.Today);
+            Dados.Linha("OP_ASSIST_CONFIG", "CODIGO", codigo, "CODIGO_OPERACAO", codigo, "CODIGO_APP_INICIAL", 0, "CODIGO_EMPRESA", empresa,
+                "DATA_INSERCAO", System.DateTime.Today, "DATA_ALTERACAO", System.DateTime.Today, "APAGADO", "F");
+        }
+
+        [Fact]
+        public void AssistenteOperacao_ExcluirConfiguracao_HistoricoDizRemocao()
+        {
+            ConfiguracaoAssistente(Empresa + 20, Empresa, "OPERACAO H8 ASSISTENTE");
+            SiteTeste.Sql("delete from \"OP_ASSIST_CONFIG_HISTORICO\" where \"CODIGO_OP_ASSIST_CONFIG\" = @p0", Empresa + 20);
+
+            Assert.True((bool)ServidorDadosApi.Post("Controle/Comando/ExcluirConfiguracao", new { Codigo = Empresa + 20, CodigoUsuario = 1 }).Json()["IsSucesso"]);
+
+            Assert.Equal("Remoção da configuração", SiteTeste.Sql("select \"ALTERACAO\" from \"OP_ASSIST_CONFIG_HISTORICO\" where \"CODIGO_OP_ASSIST_CONFIG\" = @p0", Empresa + 20));
+        }
+
+        [Fact]
+        public void AssistenteOperacao_TelaConfiguracoesComFiltroSalvo_SoAsDoFiltro()
+        {
+            ConfiguracaoAssistente(Empresa + 21, 2, "OPERACAO H8 FILTRADA");
+            ConfiguracaoAssistente(Empresa + 22, 2, "OPERACAO H8 OUTRA");
+            try
+            {
+                var resposta = SiteTeste.Post("Configuracoes/AplicarFiltro", new System.Net.Http.StringContent(
+                    "{\"Take\":100,\"TypeOrder\":\"Codigo\",\"ItensFiltro\":[{\"Nome\":\"DescricaoOperacao\",\"Pesquisa\":[\"OPERACAO H8 FILTRADA\"]}]}",
+                    System.Text.Encoding.UTF8, "application/json"));
+                Assert.Equal(System.Net.HttpStatusCode.OK, resposta.StatusCode);
+
+                var lista = SiteTeste.Get("Configuracoes/CarregarConfiguracoes?take=100&skip=0&typeOrder=Codigo");
+                Assert.Equal(System.Net.HttpStatusCode.OK, lista.StatusCode);
+                var configuracoes = Newtonsoft.Json.Linq.JToken.Parse(lista.Texto())["Config"]["Data"];
+                Assert.Equal(Empresa + 21, (int)Assert.Single(configuracoes)["Codigo"]);
+            }
+            finally
+            {
+                SiteTeste.Get("Configuracoes/LimparFiltro?typeOrder=Codigo");
+            }
+        }
     }
 }

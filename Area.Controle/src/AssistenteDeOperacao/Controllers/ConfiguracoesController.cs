@@ -50,6 +50,7 @@ namespace AssistenteDeOperacao.Controllers
             if (obj != null && obj.ItensFiltro.Any())
             {
                 var dictGenerico = new Dictionary<string, List<object>>();
+                obj.ItensFiltro.Select(x => { dictGenerico.Add(x.Nome, x.Pesquisa); return x; }).ToList();
                 var predicate = ExpressionBuilder.GenerateFilterPredicate<Config>(dictGenerico);
                 lista = lista.AsQueryable().Where(predicate).ToList();
             }

@@ -35,7 +35,7 @@ namespace Dominio.Controle.Comandos.ManipuladorComando
                     CodigoOpAssistConfig = configuracao.Codigo,
                     CodigoUsuario = comando.CodigoUsuario,
                     Data = DateTime.Now,
-                    Alteracao = TipoAlteracao.Adicionar.GetEnumDescription()
+                    Alteracao = TipoAlteracao.Exluir.GetEnumDescription()
                 };
 
                 // The handler runs in a transaction, so the flag update and the history row are
