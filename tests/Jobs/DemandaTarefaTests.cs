@@ -170,6 +170,33 @@ namespace Enterprise.Tests.Jobs
         }
 
         [Fact]
+        public void Tarefas_Grid_SoAsAbertasDaEmpresa()
+        {
+            TabelasVerticais();
+            foreach (var (codigo, empresa) in new[] { (Grupo + 20, Grupo), (Grupo + 21, Base + 1) })
+                Linha("TAREFAS", "CODIGO", codigo, "CODIGO_BAIRRO", Grupo, "CODIGO_MACRO_SETOR", Grupo, "CODIGO_SETOR", Grupo, "CODIGO_REGIAO", Grupo, "CODIGO_EQUIPE", Grupo,
+                    "CODIGO_EMPRESA", empresa, "CODIGO_FISCAL", 0, "STATUS", 3, "NOME_STATUS", "AGENDADA", "DATA_HORA_INICIO", DateTime.Today, "STATUS_AGENDAMENTO", "F", "QTD_APONTAMENTOS", 0);
+
+            var codigos = ServidorDadosApi.Get("DemandaTarefa/Consulta/CarregarTarefas?codigoEmpresa=" + Grupo).Json().Select(t => (int)t["Codigo"]).ToList();
+
+            Assert.Contains(Grupo + 20, codigos);
+            Assert.DoesNotContain(Grupo + 21, codigos);
+        }
+
+        [Fact]
+        public void Tarefas_Historico_BairroQueNaoExisteMaisNaoDerrubaOHistorico()
+        {
+            TabelasVerticais();
+            Linha("USUARIOS", "CODIGO", Grupo, "NOME", "RESPONSAVEL H8", "CODIGOEMPRESA", Grupo, "NIVEL_ACESSO", 0, "APAGADO", "F");
+            Linha("DEMANDA_TAREFA_LOG", "CODIGO", Grupo, "CODIGO_TAREFA", Grupo, "DATAHORA", DateTime.Today, "CODIGO_USUARIO", Grupo);
+            Linha("DEMANDA_TAREFA_LOG_ALTERACOES", "CODIGO", Grupo, "CODIGO_DEMANDA_TAREFA_LOG", Grupo, "CAMPO", "CodigoBairro", "VALOR_ANTERIOR", (Grupo + 99).ToString(), "VALOR_ATUAL", Grupo.ToString());
+
+            var historico = ServidorDadosApi.Get("DemandaTarefa/Consulta/CarregarHistoricoAlteracoesTarefa?codigoTarefa=" + Grupo + "&codigoEmpresa=" + Grupo).Json();
+
+            Assert.Equal("TBL_BAI H8", (string)Assert.Single(Assert.Single(historico)["Alteracoes"])["ValorAtual"]);
+        }
+
+        [Fact]
         public void Tarefas_Salvar_AlteraAObservacao()
         {
             Tarefa(Base + 2);

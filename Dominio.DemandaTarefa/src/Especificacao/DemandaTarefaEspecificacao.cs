@@ -152,21 +152,21 @@ namespace Dominio.DemandaTarefa.Especificacao
         }
 
         /// <summary>
-        /// Open tasks are Pausada, EmCampo or Pendente. The filter does not use codigoEmpresa, so
-        /// tasks from every company match.
+        /// Open tasks of the company are Pausada, EmCampo or Pendente.
         /// </summary>
         public static IEspecificacao<Tarefa> CarregarTarefasAbertas(int codigoEmpresa)
         {
-            return new EspecificacaoDireta<Tarefa>(s => s.Status == StatusTarefa.Pausada || s.Status == StatusTarefa.EmCampo || s.Status == StatusTarefa.Pendente);
+            return new EspecificacaoDireta<Tarefa>(s => (s.Status == StatusTarefa.Pausada || s.Status == StatusTarefa.EmCampo || s.Status == StatusTarefa.Pendente)
+            && s.CodigoEmpresa == codigoEmpresa);
         }
 
         /// <summary>
-        /// Uses an inclusive range on DataHoraInicio and excludes cancelled tasks. codigoEmpresa is
-        /// not part of the filter.
+        /// Uses an inclusive range on DataHoraInicio, excludes cancelled tasks and keeps only the
+        /// company's.
         /// </summary>
         public static IEspecificacao<Tarefa> CarregarTarefasPorPeriodo(int codigoEmpresa, DateTime dataInicial, DateTime dataFinal)
         {
-            return new EspecificacaoDireta<Tarefa>(s => s.DataHoraInicio >= dataInicial && s.DataHoraInicio <= dataFinal && s.Status != StatusTarefa.Cancelada);
+            return new EspecificacaoDireta<Tarefa>(s => s.DataHoraInicio >= dataInicial && s.DataHoraInicio <= dataFinal && s.Status != StatusTarefa.Cancelada && s.CodigoEmpresa == codigoEmpresa);
         }
 
         /// <summary>
@@ -174,7 +174,7 @@ namespace Dominio.DemandaTarefa.Especificacao
         /// </summary>
         public static IEspecificacao<Tarefa> CarregarTarefasPorPeriodoFim(int codigoEmpresa, DateTime dataInicial, DateTime dataFinal)
         {
-            return new EspecificacaoDireta<Tarefa>(s => s.DataHoraFim >= dataInicial && s.DataHoraFim <= dataFinal && s.Status != StatusTarefa.Cancelada);
+            return new EspecificacaoDireta<Tarefa>(s => s.DataHoraFim >= dataInicial && s.DataHoraFim <= dataFinal && s.Status != StatusTarefa.Cancelada && s.CodigoEmpresa == codigoEmpresa);
         }
 
         /// <summary>

@@ -147,11 +147,10 @@ namespace Dominio.DemandaTarefa.Servicos.Dados
 
             if (lConfiguracaoApp != null)
             {
-                // This table search does not filter by company or app; it takes the first table
-                // whose identifier matches.
+                // The app's own table whose identifier matches.
                 var lconfig = _servicoBD.CarregarTodos<ConfiguracaoAppTabela>(x => x.ConfiguracaoAppTabelaCampo)
                     .AsQueryable()
-                    .Where(cc => cc.Identificador.Equals(lNomeTabVert))
+                    .Where(cc => cc.Identificador.Equals(lNomeTabVert) && cc.CodigoConfiguracaoApp == lConfiguracaoApp.Codigo)
                     .FirstOrDefault();
 
                 if (lconfig != null)

@@ -192,7 +192,7 @@ namespace Dominio.DemandaTarefa.Servicos.Dados
 		/// <summary>
 		/// The stored value is read as an integer code and matched against CodigoGrupo in the
 		/// cached list for the company. A value that is not numeric makes Convert.ToInt32 throw. A
-		/// code with no match returns null from FirstOrDefault, and reading Descricao then throws.
+		/// code with no match, such as a removed type, reads as null.
 		/// An empty or null value becomes an empty string.
 		/// </summary>
 		private void CarregarDadosTipoServico(DemandaTarefaLogAlteracoesDetalhes item, int codigoEmpresa)
@@ -203,7 +203,7 @@ namespace Dominio.DemandaTarefa.Servicos.Dados
 			if (!string.IsNullOrEmpty(item.ValorAnteriorTraduzido))
 			{
 				var dadosTipoServico = this.CarregarTiposServicosEmCache(codigoEmpresa);
-				item.ValorAnterior = dadosTipoServico.FirstOrDefault(y => y.CodigoGrupo == Convert.ToInt32(item.ValorAnteriorTraduzido)).Descricao;
+				item.ValorAnterior = dadosTipoServico.FirstOrDefault(y => y.CodigoGrupo == Convert.ToInt32(item.ValorAnteriorTraduzido))?.Descricao;
 			}
 			else
 				item.ValorAnterior = string.Empty;
@@ -211,7 +211,7 @@ namespace Dominio.DemandaTarefa.Servicos.Dados
 			if (!string.IsNullOrEmpty(item.ValorAtualTraduzido))
 			{
 				var dadosTipoServico = this.CarregarTiposServicosEmCache(codigoEmpresa);
-				item.ValorAtual = dadosTipoServico.FirstOrDefault(y => y.CodigoGrupo == Convert.ToInt32(item.ValorAtualTraduzido)).Descricao;
+				item.ValorAtual = dadosTipoServico.FirstOrDefault(y => y.CodigoGrupo == Convert.ToInt32(item.ValorAtualTraduzido))?.Descricao;
 			}
 			else
 				item.ValorAtual = string.Empty;
@@ -222,7 +222,7 @@ namespace Dominio.DemandaTarefa.Servicos.Dados
 			if (!string.IsNullOrEmpty(item.ValorAnteriorTraduzido))
 			{
 				var dadosSubTipoServico = this.CarregarSubTiposServicosEmCache(codigoEmpresa);
-				item.ValorAnterior = dadosSubTipoServico.FirstOrDefault(y => y.CodigoGrupo == Convert.ToInt32(item.ValorAnteriorTraduzido)).Descricao;
+				item.ValorAnterior = dadosSubTipoServico.FirstOrDefault(y => y.CodigoGrupo == Convert.ToInt32(item.ValorAnteriorTraduzido))?.Descricao;
 			}
 			else
 				item.ValorAnterior = string.Empty;
@@ -230,7 +230,7 @@ namespace Dominio.DemandaTarefa.Servicos.Dados
 			if (!string.IsNullOrEmpty(item.ValorAtualTraduzido))
 			{
 				var dadosSubTipoServico = this.CarregarSubTiposServicosEmCache(codigoEmpresa);
-				item.ValorAtual = dadosSubTipoServico.FirstOrDefault(y => y.CodigoGrupo == Convert.ToInt32(item.ValorAtualTraduzido)).Descricao;
+				item.ValorAtual = dadosSubTipoServico.FirstOrDefault(y => y.CodigoGrupo == Convert.ToInt32(item.ValorAtualTraduzido))?.Descricao;
 			}
 			else
 				item.ValorAtual = string.Empty;
@@ -241,7 +241,7 @@ namespace Dominio.DemandaTarefa.Servicos.Dados
 			if (!string.IsNullOrEmpty(item.ValorAnteriorTraduzido))
 			{
 				var dadosSetor = this.CarregarSetoresEmCache(codigoEmpresa);
-				item.ValorAnterior = dadosSetor.FirstOrDefault(y => y.CodigoGrupo == Convert.ToInt32(item.ValorAnteriorTraduzido)).Descricao;
+				item.ValorAnterior = dadosSetor.FirstOrDefault(y => y.CodigoGrupo == Convert.ToInt32(item.ValorAnteriorTraduzido))?.Descricao;
 			}
 			else
 				item.ValorAnterior = string.Empty;
@@ -249,7 +249,7 @@ namespace Dominio.DemandaTarefa.Servicos.Dados
 			if (!string.IsNullOrEmpty(item.ValorAtualTraduzido))
 			{
 				var dadosSetor = this.CarregarSetoresEmCache(codigoEmpresa);
-				item.ValorAtual = dadosSetor.FirstOrDefault(y => y.CodigoGrupo == Convert.ToInt32(item.ValorAtualTraduzido)).Descricao;
+				item.ValorAtual = dadosSetor.FirstOrDefault(y => y.CodigoGrupo == Convert.ToInt32(item.ValorAtualTraduzido))?.Descricao;
 			}
 			else
 				item.ValorAtual = string.Empty;
@@ -260,7 +260,7 @@ namespace Dominio.DemandaTarefa.Servicos.Dados
 			if (!string.IsNullOrEmpty(item.ValorAnteriorTraduzido))
 			{
 				var dadosMacroSetor = this.CarregarMacroSetoresEmCache(codigoEmpresa);
-				item.ValorAnterior = dadosMacroSetor.FirstOrDefault(y => y.CodigoGrupo == Convert.ToInt32(item.ValorAnteriorTraduzido)).Descricao;
+				item.ValorAnterior = dadosMacroSetor.FirstOrDefault(y => y.CodigoGrupo == Convert.ToInt32(item.ValorAnteriorTraduzido))?.Descricao;
 			}
 			else
 				item.ValorAnterior = string.Empty;
@@ -268,7 +268,7 @@ namespace Dominio.DemandaTarefa.Servicos.Dados
 			if (!string.IsNullOrEmpty(item.ValorAtualTraduzido))
 			{
 				var dadosMacroSetor = this.CarregarMacroSetoresEmCache(codigoEmpresa);
-				item.ValorAtual = dadosMacroSetor.FirstOrDefault(y => y.CodigoGrupo == Convert.ToInt32(item.ValorAtualTraduzido)).Descricao;
+				item.ValorAtual = dadosMacroSetor.FirstOrDefault(y => y.CodigoGrupo == Convert.ToInt32(item.ValorAtualTraduzido))?.Descricao;
 			}
 			else
 				item.ValorAtual = string.Empty;
@@ -279,7 +279,7 @@ namespace Dominio.DemandaTarefa.Servicos.Dados
 			if (!string.IsNullOrEmpty(item.ValorAnteriorTraduzido))
 			{
 				var dadosRegiao = this.CarregarRegioesEmCache(codigoEmpresa);
-				item.ValorAnterior = dadosRegiao.FirstOrDefault(y => y.CodigoGrupo == Convert.ToInt32(item.ValorAnteriorTraduzido)).Descricao;
+				item.ValorAnterior = dadosRegiao.FirstOrDefault(y => y.CodigoGrupo == Convert.ToInt32(item.ValorAnteriorTraduzido))?.Descricao;
 			}
 			else
 				item.ValorAnterior = string.Empty;
@@ -287,7 +287,7 @@ namespace Dominio.DemandaTarefa.Servicos.Dados
 			if (!string.IsNullOrEmpty(item.ValorAtualTraduzido))
 			{
 				var dadosRegiao = this.CarregarRegioesEmCache(codigoEmpresa);
-				item.ValorAtual = dadosRegiao.FirstOrDefault(y => y.CodigoGrupo == Convert.ToInt32(item.ValorAtualTraduzido)).Descricao;
+				item.ValorAtual = dadosRegiao.FirstOrDefault(y => y.CodigoGrupo == Convert.ToInt32(item.ValorAtualTraduzido))?.Descricao;
 			}
 			else
 				item.ValorAtual = string.Empty;
@@ -298,7 +298,7 @@ namespace Dominio.DemandaTarefa.Servicos.Dados
 			if (!string.IsNullOrEmpty(item.ValorAnteriorTraduzido))
 			{
 				var dadosBairro = this.CarregarBairrosEmCache(codigoEmpresa);
-				item.ValorAnterior = dadosBairro.FirstOrDefault(y => y.CodigoGrupo == Convert.ToInt32(item.ValorAnteriorTraduzido)).Descricao;
+				item.ValorAnterior = dadosBairro.FirstOrDefault(y => y.CodigoGrupo == Convert.ToInt32(item.ValorAnteriorTraduzido))?.Descricao;
 			}
 			else
 				item.ValorAnterior = string.Empty;
@@ -306,7 +306,7 @@ namespace Dominio.DemandaTarefa.Servicos.Dados
 			if (!string.IsNullOrEmpty(item.ValorAtualTraduzido))
 			{
 				var dadosBairro = this.CarregarBairrosEmCache(codigoEmpresa);
-				item.ValorAtual = dadosBairro.FirstOrDefault(y => y.CodigoGrupo == Convert.ToInt32(item.ValorAtualTraduzido)).Descricao;
+				item.ValorAtual = dadosBairro.FirstOrDefault(y => y.CodigoGrupo == Convert.ToInt32(item.ValorAtualTraduzido))?.Descricao;
 			}
 			else
 				item.ValorAtual = string.Empty;
@@ -321,12 +321,12 @@ namespace Dominio.DemandaTarefa.Servicos.Dados
 			var dadosMedida = this.CarregarMedidasEmCache(codigoEmpresa);
 
 			if (!string.IsNullOrEmpty(item.ValorAnteriorTraduzido))
-				item.ValorAnterior = dadosMedida.FirstOrDefault(y => y.CodigoGrupo == Convert.ToInt32(item.ValorAnteriorTraduzido)).Descricao;
+				item.ValorAnterior = dadosMedida.FirstOrDefault(y => y.CodigoGrupo == Convert.ToInt32(item.ValorAnteriorTraduzido))?.Descricao;
 			else
 				item.ValorAnterior = "(sem valor)";
 
 			if (!string.IsNullOrEmpty(item.ValorAtualTraduzido))
-				item.ValorAtual = dadosMedida.FirstOrDefault(y => y.CodigoGrupo == Convert.ToInt32(item.ValorAtualTraduzido)).Descricao;
+				item.ValorAtual = dadosMedida.FirstOrDefault(y => y.CodigoGrupo == Convert.ToInt32(item.ValorAtualTraduzido))?.Descricao;
 			else
 				item.ValorAtual = "(sem valor)";
 		}
