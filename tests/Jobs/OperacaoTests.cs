@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Linq;
 using System.Threading;
 using System.Web;
 using System.Web.Mvc;
@@ -241,6 +242,26 @@ namespace Enterprise.Tests.Jobs
             var enlaces = SiteTeste.Get("Operacao/DetalhesEnlaces/EnlacesTerminaisList?fcv=310095&codigosLinhas=310095&data=2026-01-10&horarioDe=10:00&horarioAte=10:30");
 
             Assert.Equal(string.Empty, enlaces.Texto());
+        }
+
+        [Fact]
+        public void TempoReal_FiltroDeUmUsuario_NaoCortaOsAlarmesDaFcvEmCacheDosOutros()
+        {
+            var alarmes = new[] { 1, 2 }.Select(operacao => new global::Contexto.Operacao.Entidades.VeiculoAlarme
+                { Codigo = 310200 + operacao, TerminalOcorrencia = new global::Contexto.Operacao.Entidades.LinhaTerminal { CodigoOperacao = operacao } }).ToList();
+            var cache = new global::InfraEstrutura.CacheGenerico();
+            cache.Adicionar(global::Dominio.Comum.Especificacao.GerarChaveCache.ChaveFcvOP(310201), new global::Dominio.Operacao.ObjetoValor.FcvOP
+            {
+                Codigo = 310201, ListaOperacoes = new System.Collections.Generic.List<global::Contexto.Operacao.Entidades.Operacoes>(),
+                EnlaceAtual = new global::Dominio.Operacao.ObjetoValor.LinhaTerminalOP { CodigoOperacao = 0 }, VeiculosAlarmes = alarmes
+            });
+            var servico = new global::Dominio.Operacao.Servicos.Aplicacao.OperacaoCache(cache);
+            System.Collections.Generic.Dictionary<int, System.Collections.Generic.List<global::Contexto.Comum.Entidades.Veiculo>> Operacoes(params int[] codigos) =>
+                codigos.ToDictionary(c => c, c => new System.Collections.Generic.List<global::Contexto.Comum.Entidades.Veiculo>());
+
+            Assert.Single(Assert.Single(servico.FiltrarFCVs("H3-A", new global::Contexto.Comum.Entidades.FiltroUsuario(), Operacoes(1), 0)).VeiculosAlarmes);
+
+            Assert.Equal(2, Assert.Single(servico.FiltrarFCVs("H3-B", new global::Contexto.Comum.Entidades.FiltroUsuario(), Operacoes(1, 2), 0)).VeiculosAlarmes.Count);
         }
     }
 }

@@ -129,7 +129,7 @@ namespace Area.Operacao.ViewModels.Detalhes
                 {
                     // Any failure, including an empty list or a first item that does not convert,
                     // gives 0.
-                    linha = Convert.ToInt32(_alarme.InformacoesAlarmes.OrderBy(a => a.Codigo).First());
+                    linha = Convert.ToInt32(_alarme.InformacoesAlarmes.OrderBy(a => a.Codigo).First().Informacao);
                 }
                 catch
                 {

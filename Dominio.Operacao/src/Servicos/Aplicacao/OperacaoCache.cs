@@ -78,7 +78,7 @@ namespace Dominio.Operacao.Servicos.Aplicacao
                 // trip.
                 var delegateFiltroUsuario = especificacaoFiltroUsuario.Satisfeita().Compile();
 
-                foreach (FcvOP fcv in fcvs)
+                foreach (FcvOP fcv in fcvs.Select(f => f?.Clone()))
                 {
                     if (fcv != null && delegateFiltroUsuario(fcv))
                     {

@@ -78,8 +78,8 @@ namespace Dominio.Operacao.Servicos.Dados
             keysFCVs = keysFCVs ?? new List<int>();
             m_KeysFcv = keysFCVs;
             var cache = _cacheRedis.Carregar<string>(AllKeys())?.ToList();
-            // Returns null if the multi-get returns null; entries for keys that are missing may
-            // come back null.
+            // Returns null if the multi-get returns null; the multi-get skips keys that are
+            // missing, so no entry is null.
             return cache?.Select(x => x.FromJson<FcvOP>()).ToList();
         }
 
