@@ -258,9 +258,9 @@ namespace Area.Terminais.Controllers
 
         // Carregamento das Plataformas Cadastradas no Banco
         [AllowAnonymous]
-        public List<Dominio.Terminais.ObjetoValor.LinhaPlataforma> CarregarPlataformas()
+        public string CarregarPlataformas()
         {
-            return _servico.CarregarPlataformas();
+            return _servico.CarregarPlataformas().ToJson(false);
         }
 
         [AllowAnonymous]

@@ -141,6 +141,16 @@ namespace Enterprise.Tests.Jobs
         }
 
         [Fact]
+        public void PainelFinal_Plataformas_DaAsPlataformasDosEnlacesAtivos()
+        {
+            Dados.Linha("LINHAS_ENLACES", "CODIGO", Painel + 20, "CODIGOLINHA", Painel + 20, "CODIGOGRUPOENTIDADEINI", Painel + 20, "CODIGOGRUPOENTIDADEFIM", Painel + 21, "DISTANCIATOTAL", 0, "ATIVO", "T", "APAGADO", "F", "PLATAFORMA", "PLATAFORMA H8");
+
+            var plataformas = Newtonsoft.Json.Linq.JToken.Parse(Enterprise.Tests.Site.SiteTeste.Texto(Enterprise.Tests.Site.SiteTeste.Get("Terminais/PainelFinal/CarregarPlataformas")));
+
+            Assert.Contains(plataformas, p => (string)p["IdentificacaoPlataforma"] == "PLATAFORMA H8");
+        }
+
+        [Fact]
         public void Servico_PaineisAtivos_DaOTerminalDoPainel()
         {
             PainelConfigurado();

@@ -121,7 +121,7 @@ namespace Area.Comum.Helpers
             using (var ms = new MemoryStream())
             {
                 ms.Write(image, 0, image.Length);
-                foto = new Bitmap(ms);
+                foto = new Bitmap(new Bitmap(ms));
                 fotoBack = new Bitmap((int)(foto.Width * 0.48), (int)(foto.Height * 0.48));
             }
 
@@ -295,7 +295,7 @@ namespace Area.Comum.Helpers
                 using (var ms = new MemoryStream())
                 {
                     ms.Write(image, 0, image.Length);
-                    foto = new Bitmap(ms);
+                    foto = new Bitmap(new Bitmap(ms));
                     fotoBack = new Bitmap((int)(foto.Width * porcentagem), (int)(foto.Height * porcentagem));
                 }
 

@@ -57,7 +57,7 @@ namespace Dominio.VeiculosGenerico.Servicos.Dados
             var historicosEncontrados = default(List<HistoricoPassagem>);
             // The cached branch filters on the whole query period, not on the reference instant.
             if (historicoDatabaseVeiculo != null)
-                historicosEncontrados = historicoDatabaseVeiculo.Where(h => h.DataHora >= consultaPassagem.DataInicio && h.DataHora <= consultaPassagem.DataFim && h.Latitude >= latPosRaio && h.Latitude <= latNegRaio && h.Longitude >= lngPosRaio && h.Longitude <= lngNegRaio).ToList();
+                historicosEncontrados = historicoDatabaseVeiculo.Where(h => h.DataHora >= consultaPassagem.DataInicio && h.DataHora <= consultaPassagem.DataFim && h.Latitude >= latNegRaio && h.Latitude <= latPosRaio && h.Longitude >= lngNegRaio && h.Longitude <= lngPosRaio).ToList();
             else
                 historicosEncontrados = _servicoBD.CarregarPorEspecificacoes<HistoricoPassagem>(VeiculosGenericoEspecificacao.CarregarHistoricoPassagemPorCodigoVeiculoMaxDataPrevista(codigoVeiculo, dtInicio, dtFim), new Expression<Func<HistoricoPassagem, object>>[] { }).ToList();
 
@@ -130,7 +130,7 @@ namespace Dominio.VeiculosGenerico.Servicos.Dados
             // The cached branch again filters on the whole query period, not on the reference
             // instant.
             if (historicoDatabaseVeiculo != null)
-                historicosEncontrados = historicoDatabaseVeiculo.Where(h => h.DataHora >= consultaPassagem.DataInicio && h.DataHora <= consultaPassagem.DataFim && h.Latitude >= latPosRaio && h.Latitude <= latNegRaio && h.Longitude >= lngPosRaio && h.Longitude <= lngNegRaio).ToList();
+                historicosEncontrados = historicoDatabaseVeiculo.Where(h => h.DataHora >= consultaPassagem.DataInicio && h.DataHora <= consultaPassagem.DataFim && h.Latitude >= latNegRaio && h.Latitude <= latPosRaio && h.Longitude >= lngNegRaio && h.Longitude <= lngPosRaio).ToList();
             else
                 historicosEncontrados = _servicoBD.CarregarPorEspecificacoes<HistoricoPassagem>(VeiculosGenericoEspecificacao.CarregarHistoricoPassagemPorCodigoVeiculoMinDataPrevista(codigoVeiculo, dtInicio, dtFim), new Expression<Func<HistoricoPassagem, object>>[] { }).ToList();
 
@@ -196,7 +196,7 @@ namespace Dominio.VeiculosGenerico.Servicos.Dados
             // Coarse pass: keeps the points inside the query period and the scaled bounding box.
             List<HistoricoPassagem> historicosEncontrados = (from h in historicos
                                                             where h.DataHora >= consultaPassagem.DataInicio && h.DataHora <= consultaPassagem.DataFim
-                                                            && h.Latitude >= latPosRaio && h.Latitude <= latNegRaio && h.Longitude >= lngPosRaio && h.Longitude <= lngNegRaio
+                                                            && h.Latitude >= latNegRaio && h.Latitude <= latPosRaio && h.Longitude >= lngNegRaio && h.Longitude <= lngPosRaio
                                                             select h).ToList();
 
 
