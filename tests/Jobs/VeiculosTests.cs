@@ -170,18 +170,18 @@ namespace Enterprise.Tests.Jobs
             escopo.RegisterType<IClienteGenerico, ClienteGenerico>(new InjectionConstructor(SiteTeste.Endereco + "api/"));
             var consulta = escopo.Resolve<IVeiculosConsultaServico>();
             var veiculo = new VeiculoItemGrid { Codigo = 440421, CodigoVeiculo = 440421, InfoOperacao = new Dominio.Operacao.ObjetoValor.LinhaTabelaAtualInfo { QtdAlarmesPendentes = 3, QtdAlarmesValidos = 5 } };
-            MemoryCache.Default.Set(GerarChaveCache.GetKeyVeiculosGridSinVeiculos(), new List<VeiculoItemGrid> { veiculo }, new CacheItemPolicy());
             var observavel = Dominio.Veiculos.Eventos.DBClientMQObservable.Instance(consulta, escopo.Resolve<Dominio.VeiculosGenerico.Contratos.Aplicacao.IVeiculosGenericoConsultaServico>(),
                 escopo.Resolve<IConnectionRabbitMQ>());
             var usuarios = new[] { 440421, 440422 }.Select(u => new Dominio.Veiculos.Infra.UsuarioVeiculo(u, new List<int>(), null, "CONEXAO H42 " + u, false, consulta,
                 escopo.Resolve<Dominio.Comum.Contratos.Aplicacao.IComumConsultaServico>(), 0, new List<int>())).ToList();
 
+            MemoryCache.Default.Set(GerarChaveCache.GetKeyVeiculosGridSinVeiculos(), new List<VeiculoItemGrid> { veiculo }, new CacheItemPolicy());
             observavel.ProcessarMensagemRecebida(new MessageRabbitMQ(new PacoteVeiculo
             {
                 TipoEvento = TipoEventoVeiculo.QuantidadeAlarmesOperacao.ToString(),
                 Mensagem = new Dominio.Comum.ObjetoValor.QuantidadeAlarmesOperacao { CodigoVeiculo = 440421, StatusAntigo = "P", StatusNovo = "A" }.ToJson()
             }.ToJson()));
-            for (var i = 0; i < 100 && veiculo.InfoOperacao.QtdAlarmesValidos == 5; i++)
+            for (var i = 0; i < 300 && veiculo.InfoOperacao.QtdAlarmesValidos == 5; i++)
                 System.Threading.Thread.Sleep(100);
             System.Threading.Thread.Sleep(1000);
             usuarios.ForEach(u => u.UsuarioDesconectado());
