@@ -249,19 +249,24 @@ namespace Enterprise.Tests.Jobs
         {
             var alarmes = new[] { 1, 2 }.Select(operacao => new global::Contexto.Operacao.Entidades.VeiculoAlarme
                 { Codigo = 310200 + operacao, TerminalOcorrencia = new global::Contexto.Operacao.Entidades.LinhaTerminal { CodigoOperacao = operacao } }).ToList();
-            var cache = new global::InfraEstrutura.CacheGenerico();
-            cache.Adicionar(global::Dominio.Comum.Especificacao.GerarChaveCache.ChaveFcvOP(310201), new global::Dominio.Operacao.ObjetoValor.FcvOP
+            var fcv = new global::Dominio.Operacao.ObjetoValor.FcvOP
             {
                 Codigo = 310201, ListaOperacoes = new System.Collections.Generic.List<global::Contexto.Operacao.Entidades.Operacoes>(),
                 EnlaceAtual = new global::Dominio.Operacao.ObjetoValor.LinhaTerminalOP { CodigoOperacao = 0 }, VeiculosAlarmes = alarmes
-            });
+            };
+            var cache = new global::InfraEstrutura.CacheGenerico();
             var servico = new global::Dominio.Operacao.Servicos.Aplicacao.OperacaoCache(cache);
-            System.Collections.Generic.Dictionary<int, System.Collections.Generic.List<global::Contexto.Comum.Entidades.Veiculo>> Operacoes(params int[] codigos) =>
-                codigos.ToDictionary(c => c, c => new System.Collections.Generic.List<global::Contexto.Comum.Entidades.Veiculo>());
+            // the trip is put back before each user's filter, as the cache's own reloads of the memory cache may drop it in between
+            global::Dominio.Operacao.ObjetoValor.FcvOP Filtrar(string conexao, params int[] operacoes)
+            {
+                cache.Adicionar(global::Dominio.Comum.Especificacao.GerarChaveCache.ChaveFcvOP(310201), fcv);
+                return servico.FiltrarFCVs(conexao, new global::Contexto.Comum.Entidades.FiltroUsuario(),
+                    operacoes.ToDictionary(c => c, c => new System.Collections.Generic.List<global::Contexto.Comum.Entidades.Veiculo>()), 0).Single(f => f.Codigo == 310201);
+            }
 
-            Assert.Single(Assert.Single(servico.FiltrarFCVs("H3-A", new global::Contexto.Comum.Entidades.FiltroUsuario(), Operacoes(1), 0)).VeiculosAlarmes);
+            Assert.Single(Filtrar("H3-A", 1).VeiculosAlarmes);
 
-            Assert.Equal(2, Assert.Single(servico.FiltrarFCVs("H3-B", new global::Contexto.Comum.Entidades.FiltroUsuario(), Operacoes(1, 2), 0)).VeiculosAlarmes.Count);
+            Assert.Equal(2, Filtrar("H3-B", 1, 2).VeiculosAlarmes.Count);
         }
     }
 }

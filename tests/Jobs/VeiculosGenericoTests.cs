@@ -20,6 +20,7 @@ using static Enterprise.Tests.Jobs.Dados;
 namespace Enterprise.Tests.Jobs
 {
     /// <summary>VeiculosGenerico: the vehicles panel (grid, user filters) a vehicle's details (latest positions, alarm treatment, references, measuring tool) and the grid's cache task.</summary>
+    [Collection("GradeDeVeiculos")]
     public class VeiculosGenericoTests
     {
         [Fact]

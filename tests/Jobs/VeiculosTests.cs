@@ -21,6 +21,7 @@ using static Enterprise.Tests.Jobs.Dados;
 namespace Enterprise.Tests.Jobs
 {
     /// <summary>Veiculos: the vehicles panel (lines, user filters, pass control) a vehicle's details (history, statistics) and the grid's cache task.</summary>
+    [Collection("GradeDeVeiculos")]
     public class VeiculosTests
     {
         [Fact]
