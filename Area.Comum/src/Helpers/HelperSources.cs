@@ -121,7 +121,8 @@ namespace Area.Comum.Helpers
             using (var ms = new MemoryStream())
             {
                 ms.Write(image, 0, image.Length);
-                foto = new Bitmap(new Bitmap(ms));
+                using (var lida = new Bitmap(ms))
+                    foto = new Bitmap(lida);
                 fotoBack = new Bitmap((int)(foto.Width * 0.48), (int)(foto.Height * 0.48));
             }
 
@@ -295,7 +296,8 @@ namespace Area.Comum.Helpers
                 using (var ms = new MemoryStream())
                 {
                     ms.Write(image, 0, image.Length);
-                    foto = new Bitmap(new Bitmap(ms));
+                    using (var lida = new Bitmap(ms))
+                    foto = new Bitmap(lida);
                     fotoBack = new Bitmap((int)(foto.Width * porcentagem), (int)(foto.Height * porcentagem));
                 }
 
