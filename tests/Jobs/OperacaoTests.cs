@@ -254,15 +254,14 @@ namespace Enterprise.Tests.Jobs
                 Codigo = 310201, ListaOperacoes = new System.Collections.Generic.List<global::Contexto.Operacao.Entidades.Operacoes>(),
                 EnlaceAtual = new global::Dominio.Operacao.ObjetoValor.LinhaTerminalOP { CodigoOperacao = 0 }, VeiculosAlarmes = alarmes
             };
+            // a memory cache of its own: the trip bus of this process reloads the trips of the default one
             var cache = new global::InfraEstrutura.CacheGenerico();
+            typeof(global::InfraEstrutura.CacheGenerico).GetProperty("_cache").SetValue(cache, new System.Runtime.Caching.MemoryCache("H3"));
+            cache.Adicionar(global::Dominio.Comum.Especificacao.GerarChaveCache.ChaveFcvOP(310201), fcv);
             var servico = new global::Dominio.Operacao.Servicos.Aplicacao.OperacaoCache(cache);
-            // the trip is put back before each user's filter, as the cache's own reloads of the memory cache may drop it in between
-            global::Dominio.Operacao.ObjetoValor.FcvOP Filtrar(string conexao, params int[] operacoes)
-            {
-                cache.Adicionar(global::Dominio.Comum.Especificacao.GerarChaveCache.ChaveFcvOP(310201), fcv);
-                return servico.FiltrarFCVs(conexao, new global::Contexto.Comum.Entidades.FiltroUsuario(),
-                    operacoes.ToDictionary(c => c, c => new System.Collections.Generic.List<global::Contexto.Comum.Entidades.Veiculo>()), 0).Single(f => f.Codigo == 310201);
-            }
+            global::Dominio.Operacao.ObjetoValor.FcvOP Filtrar(string conexao, params int[] operacoes) =>
+                Assert.Single(servico.FiltrarFCVs(conexao, new global::Contexto.Comum.Entidades.FiltroUsuario(),
+                    operacoes.ToDictionary(c => c, c => new System.Collections.Generic.List<global::Contexto.Comum.Entidades.Veiculo>()), 0));
 
             Assert.Single(Filtrar("H3-A", 1).VeiculosAlarmes);
 
