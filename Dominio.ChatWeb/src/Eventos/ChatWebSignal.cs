@@ -17,7 +17,7 @@ namespace Dominio.ChatWeb.Eventos
             : base(signalController, connectionId, codigoUsuario)
         {
          
-            ChatWebMQObserver.Instance().AdicionarUsuario(new Eventos.ConsumidorChatWeb(codigoUsuario, connectionId,signalController));
+            ChatWebMQObserver.Instance().AdicionarUsuario(new Eventos.ConsumidorChatWeb(codigoUsuario, connectionId,signalController) { usuarioSignal = this });
         }
 
 
