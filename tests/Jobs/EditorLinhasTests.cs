@@ -29,13 +29,16 @@ namespace Enterprise.Tests.Jobs
         }
 
         [Fact]
-        public void Linhas_Excluir_ApagaALinha()
+        public void Linhas_Excluir_ApagaALinhaESuasTabelasVerticais()
         {
             Linha(Base + 2);
+            Dados.Linha("TAB_VERT_REPOSITORIO", "CODIGO", Base + 2, "APAGADO", "F");
+            Dados.Linha("TAB_VERT_REP_LINHAS", "CODIGO", Base + 2, "CODIGO_LINHA", Base + 2, "CODIGO_GRUPO", Base + 2, "APAGADO", "F");
 
             Assert.True((bool)ServidorDadosApi.Post("EditorLinhas/Comando/ExcluirLinha", new { CodigoLinha = Base + 2 }).Json()["Sucesso"]);
 
             Assert.Equal("T", (string)CarregarLinha(Base + 2)["Apagado"]);
+            Assert.Equal("T", SiteTeste.Sql("select APAGADO from TAB_VERT_REP_LINHAS where CODIGO = @p0", Base + 2));
         }
 
         [Theory]

@@ -2208,6 +2208,7 @@ namespace Dominio.EditorLinhas.Servicos.Dados
                         tab.Apagado = "T";
                         repositorioTabVert.Atualizar(tab);
                     }
+                    repositorioTabVert.SaveChanges();
                 }
 
             }
