@@ -128,6 +128,17 @@ namespace Enterprise.Tests.Jobs
         }
 
         [Fact]
+        public void Contestacoes_Carregar_ColetadaNoUltimoMinutoDoDia()
+        {
+            ContestacaoComHistorico(310005, 1);
+            SiteTeste.Sql("update \"CONTESTACAO\" set \"DATA_COLETA\" = @p0 where \"CODIGO\" = @p1", Coleta.AddSeconds(86390), 310005);
+
+            var contestacoes = ServidorDadosApi.Get("Setores/Consulta/CarregarContestacao?codigoSetor=310005&data=" + Coleta.ToString("yyyy-MM-dd")).Json();
+
+            Assert.Contains("ABERTA H3", Assert.Single(contestacoes).ToString());
+        }
+
+        [Fact]
         public void Contestacoes_Responder_FicaRespondidaComOHistorico()
         {
             ContestacaoComHistorico(310003, 1);

@@ -331,11 +331,10 @@ namespace Dominio.Setores.Especificacao
         internal static IEspecificacao<Contestacao> CarregarContestacaoPorDataECodigoSetor(int codigoSetor, DateTime data)
         {
             var dtDe = data.Date;
-            // The window runs from midnight to 23:59 of the same day. For 2020-03-10 14:30 it is
-            // 2020-03-10 00:00 to 2020-03-10 23:59, so records time-stamped in the last minute of
-            // the day fall outside it.
-            var dtAte = data.Date.AddDays(1).AddMinutes(-1);
-            return new EspecificacaoDireta<Contestacao>(x => x.CodigoSetor == codigoSetor && x.DataColeta <= dtAte && x.DataColeta >= dtDe);
+            // The window runs from midnight up to, but not including, the next midnight. For
+            // 2020-03-10 14:30 it is 2020-03-10 00:00 to before 2020-03-11 00:00.
+            var dtAte = data.Date.AddDays(1);
+            return new EspecificacaoDireta<Contestacao>(x => x.CodigoSetor == codigoSetor && x.DataColeta < dtAte && x.DataColeta >= dtDe);
         }
 
         /// <summary>
@@ -352,12 +351,12 @@ namespace Dominio.Setores.Especificacao
         }
         internal static IEspecificacao<ContestacaoJustificativa> CarregarJustificativaContestacaoSetor(int codigoSetor, DateTime dataColeta)
         {
-            // Same day window as the dispute filters: midnight to 23:59. Only justifications that
-            // are not deleted are kept.
+            // Same day window as the dispute filters: midnight up to the next midnight. Only
+            // justifications that are not deleted are kept.
             var dataInicial = dataColeta.Date;
-            var dataFinal = dataColeta.Date.AddDays(1).AddMinutes(-1);
+            var dataFinal = dataColeta.Date.AddDays(1);
 
-            return new EspecificacaoDireta<ContestacaoJustificativa>(j => j.Apagado == Contexto.Setores.Tipos.TiposLogicos.False && j.CodigoSetor == codigoSetor && j.DataColeta >= dataInicial && j.DataColeta <= dataFinal);
+            return new EspecificacaoDireta<ContestacaoJustificativa>(j => j.Apagado == Contexto.Setores.Tipos.TiposLogicos.False && j.CodigoSetor == codigoSetor && j.DataColeta >= dataInicial && j.DataColeta < dataFinal);
         }
         internal static IEspecificacao<SetorCumprimento> CarregarSetoresCumprimentos(int codigoSetor, DateTime data)
         {
