@@ -51,6 +51,18 @@ namespace Enterprise.Tests.Jobs
             Assert.Equal(new[] { 10, 20 }, posicoes.Select(p => (int)p["Velocidade"]));
         }
 
+        [Fact]
+        public void DetalhesVeiculo_TelaUltimasPosicoes_PontoSemCoordenadasVemSemPosicao()
+        {
+            Linha("VEICULOS", "CODIGO", Base + 14, "IDENTIFICADOR", "H8V" + (Base + 14), "CODIGOEMPRESA", Base + 1, "APAGADO", "F");
+            Linha("RASTREAMENTO_HISTORICO", "CODIGO", Base + 14, "CODIGOVEICULO", Base + 14, "DATAHORA", new DateTime(2026, 1, 1, 10, 0, 0),
+                "DATAHORA_GMT", new DateTime(2026, 1, 1, 13, 0, 0), "VELOCIDADE", 30, "PARADO", "F", "CODIGO_PENDENCIA", 0, "CODIGODISPOSITIVO", 0);
+
+            var historico = Newtonsoft.Json.Linq.JToken.Parse(SiteTeste.Get("VeiculosGenerico/VeiculoGenericoDetalhes/BuscarUltimosHistoricosPorQuantidade?codigoVeiculo=" + (Base + 14) + "&quantidade=1").Texto());
+
+            Assert.Equal(30, (int)Assert.Single(historico["Lista"])["Velocidade"]);
+        }
+
         /// <summary>The extra history after a date gives the points right after it, oldest first, even when the rows were stored out of time order.</summary>
         [Fact]
         public void DetalhesVeiculo_HistoricoAdicionalPosterior_OsPontosLogoAposAData()

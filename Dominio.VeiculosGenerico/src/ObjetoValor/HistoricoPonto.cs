@@ -58,10 +58,10 @@ namespace Dominio.VeiculosGenerico.ObjetoValor
         {
             get
             {
-                if (_posicao == null)
+                if (_posicao == null && this.Latitude.HasValue && this.Longitude.HasValue)
                 {
-                    // Throws if either coordinate is null; 1000000 turns microdegrees into
-                    // degrees.
+                    // A point without either coordinate has no position; 1000000 turns
+                    // microdegrees into degrees.
                     _posicao = new Posicao(this.Latitude.Value / 1000000.00, this.Longitude.Value / 1000000.00);
                 }
                 return _posicao;
