@@ -210,6 +210,20 @@ namespace Enterprise.Tests.Jobs
         }
 
         [Fact]
+        public void Tarefas_TelaAprovar_TerminadaSemApontamentos_Aprova()
+        {
+            Tarefa(Base + 9, status: (int)global::Contexto.DemandaTarefa.Tipos.StatusTarefa.TerminadaNormalmente, empresa: 2);
+            var tarefa = TarefaDoBairro(Base + 9).ToObject<Dominio.DemandaTarefa.ObjetoValor.TarefaOV>();
+            tarefa.CodigoFiscal = Base + 1;
+            tarefa.ApontamentoTarefas = null;
+
+            var resposta = Telas.Json(Telas.Controller<Area.DemandaTarefa.Controllers.TarefaController>().AprovarTarefa(tarefa));
+
+            Assert.True((bool)resposta["Sucesso"], resposta.ToString());
+            Assert.Equal((int)global::Contexto.DemandaTarefa.Tipos.StatusTarefa.Aprovada, (int)TarefaDoBairro(Base + 9)["Status"]);
+        }
+
+        [Fact]
         public void Tarefas_Enviar_AgendaComOFimInformado()
         {
             Tarefa(Base + 4);

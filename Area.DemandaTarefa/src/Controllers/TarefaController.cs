@@ -521,7 +521,7 @@ namespace Area.DemandaTarefa.Controllers
             {
                 tarefa.Status = StatusTarefa.Aprovada;
                 var listUnidadeMedida = _servico.CarregarUnidadesMedidaEmCache(usuario.CodigoEmpresa);
-                tarefa.ApontamentoTarefas.ForEach(x =>
+                tarefa.ApontamentoTarefas?.ForEach(x =>
                 {
                     if (x.CodigoMedida.HasValue)
                         x.DescricaoMedida = listUnidadeMedida.SingleOrDefault(y => y.CodigoGrupo == x.CodigoMedida)?.Descricao;
