@@ -34,9 +34,9 @@ namespace Dominio.Controle.Comandos.ManipuladorComando
 
         public override IRespostaComando ExecutarComando(SalvarConfiguracaoComando comando)
         {
-            // The producer is opened before any branching. Only the success paths dispose it; the
-            // early duplicate-operation return leaves it undisposed.
-            var produtor = Produtor.CreateInstance(TipoMQ.AssistenteOpConfig);
+            // The producer is opened before any branching and disposed when the method ends, on
+            // every path.
+            using var produtor = Produtor.CreateInstance(TipoMQ.AssistenteOpConfig);
 
 
             // Se tiver o código e não for 0, será uma edição

@@ -515,9 +515,9 @@ namespace Dominio.CadastroFormas.Especificacao.Comandos.ManipulacaoComando
 			try
 			{
 				Pacote<AtualizarCacheForma> pacoteComando = AtualizarCacheForma.GetPacoteEvento(codigoForma);
-				// A producer is created on every call and replaces the previous one. Dispose
-				// releases only the last.
-				_produtor = Produtor.CreateInstance(TipoMQ.RotogramaImportarCacheFormas);
+				// The producer is created on the first call and reused by the next ones; Dispose
+				// releases it.
+				_produtor = _produtor ?? Produtor.CreateInstance(TipoMQ.RotogramaImportarCacheFormas);
 				_produtor.SendMessage(pacoteComando.ToJson());
 				return true;
 			}
