@@ -127,7 +127,9 @@ namespace Dominio.EditorRD.Especificacao.Comandos.Manipuladores
                 }
                 catch (Exception error)
                 {
-                    transaction.Rollback();
+                    // A transaction already committed has no connection left and cannot be rolled back.
+                    if (transaction.Connection != null)
+                        transaction.Rollback();
                     Logger.LogError(error);
 
                     return new RespostaComandoGenerico<string>()
