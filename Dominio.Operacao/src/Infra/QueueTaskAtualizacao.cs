@@ -52,10 +52,12 @@ namespace Dominio.Operacao.Infra
         /// </summary>
         public void Add(ExecuteAction action)
         {
-            if (this.lista.ContainsKey(action.PosicaoAtualizacao.CodigoFCV))
+            ExecuteAction atual;
+            if (this.lista.TryGetValue(action.PosicaoAtualizacao.CodigoFCV, out atual))
             {
-                //adiciona o mais atualizado
-                lista[action.PosicaoAtualizacao.CodigoFCV] = action;
+                //adiciona o mais atualizado; se um worker já tirou a viagem, ela entra de novo na fila
+                if (!lista.TryUpdate(action.PosicaoAtualizacao.CodigoFCV, action, atual))
+                    Add(action);
             }
             else
             {
