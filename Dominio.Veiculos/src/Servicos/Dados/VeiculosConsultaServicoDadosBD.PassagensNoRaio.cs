@@ -54,9 +54,9 @@ namespace Dominio.Veiculos.Servicos.Dados
                     listAsc, (key, value) => listAsc);
             }
             HelperControlePassagem helper = new HelperControlePassagem();
-            // Points are processed in parallel, so the order of the returned passages is not
-            // deterministic.
-            historicosEncontrados.AsParallel().ForAll(h =>
+            // Points are processed one at a time, so each point sees the passages the points before
+            // it registered with the helper.
+            historicosEncontrados.ForEach(h =>
             {
                 bool jaRegistrada = helper.JaRegistrada(h.Latitude.Value, h.Longitude.Value, h.CodigoVeiculo, h.DataHora.Value);
                 if (!jaRegistrada)
@@ -77,8 +77,6 @@ namespace Dominio.Veiculos.Servicos.Dados
                     catch (Exception e)
                     {
                         Logger.Error(e);
-                        // Inside ForAll the rethrown exception reaches the caller wrapped in an
-                        // AggregateException.
                         throw;
                     }
                 }

@@ -251,13 +251,11 @@ namespace Dominio.VeiculosGenerico.Servicos.Dados
                 });
             });
 
-            // Runs in parallel over the full input, not only the points that survived the filters.
-            // Because of this, the helper and DATABASE_VEICULO are used from several threads at
-            // once.
-            historicos.ToList().AsParallel().ForAll(h =>
+            // Runs over the points that survived the filters, one at a time, so each point sees the
+            // passages the points before it registered with the helper.
+            historicosEncontrados.ForEach(h =>
             {
-                // Calls .Value directly, so any point with a null Latitude, Longitude or DataHora
-                // throws here.
+                // The filters above keep only points with Latitude, Longitude and DataHora.
                 bool jaRegistrada = helper.JaRegistrada(h.Latitude.Value, h.Longitude.Value, h.CodigoVeiculo, h.DataHora.Value);
                 if (jaRegistrada == false)
                 {
