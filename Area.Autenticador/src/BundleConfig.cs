@@ -55,7 +55,7 @@ namespace Area.Autenticador {
 			// The debug copies, under a path of their own so that they do not replace the bundle above.
 			bundles.Add(new ScriptBundle("~/bundles/Autenticador/knockoutdebug")
 					   .Include(
-						"~/Scripts" + diretorio + "/knockout-2.1.0",
+						"~/Scripts" + diretorio + "/knockout-2.1.0.js",
 						"~/Scripts/Autenticador/knockout-2.1.0.debug.js",
 						"~/Scripts" + diretorio + "/knockout.mapping-latest.js",
 						"~/Scripts/Autenticador/knockout.mapping-latest.debug.js",
