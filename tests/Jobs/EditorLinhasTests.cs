@@ -16,6 +16,13 @@ namespace Enterprise.Tests.Jobs
             Dados.Linha("LINHAS", "CODIGO", codigo, "CODIGOEMPRESA", empresa, "DESCRICAO", "LINHA H8 " + codigo, "IDENTIFICADOR", "H8-" + codigo,
                 "APAGADO", "F", "ATIVO", ativo, "TIPOCOMBOIO", "N", "ATUALIZADO", "F");
 
+        private static JToken Atualizar(int codigo, string ativo, object entidades, object enlaces) =>
+            ServidorDadosApi.Post("EditorLinhas/Comando/AtualizarLinha", new
+            {
+                Linha = new { Codigo = codigo, Codigoempresa = codigo, Identificador = "H8-" + codigo, Descricao = "LINHA H8 " + codigo, Apagado = "F", Ativo = ativo,
+                    TipoComboio = "N", Atualizado = "F", LinhasEntidades = entidades, Enlaces = enlaces }
+            }).Json();
+
         private static JToken CarregarLinha(int codigo) =>
             ServidorDadosApi.Get("EditorLinhas/Consulta/CarregarLinhaPorCodigo?$filter=Codigo eq " + codigo).Json().Single();
 
@@ -130,6 +137,31 @@ namespace Enterprise.Tests.Jobs
 
             Assert.StartsWith("[", texto);
             Assert.Contains("\"Identificador\":\"L700001\"", texto);
+        }
+
+        [Fact]
+        public void Linhas_Atualizar_EntidadeMandadaComOutroGrupo_PassaAoNovoGrupo()
+        {
+            Linha(Base + 11, empresa: Base + 11);
+            Dados.Linha("LINHAS_ENTIDADES", "CODIGO", Base + 11, "CODIGOLINHA", Base + 11, "CODIGOGRUPOENTIDADE", Base + 11, "APAGADO", "F", "TIPO", 1, "POSSUI_PONTO_CONTROLE", "F");
+
+            var resposta = Atualizar(Base + 11, "F", new[] { new { Codigo = Base + 11, CodigoGrupoEntidade = Base + 12, Apagado = "F", Tipo = 1, PossuiPontoControle = "F", PossuiRegraSentido = "F" } }, null);
+
+            Assert.Equal(JTokenType.Object, resposta.Type);
+            Assert.Equal(Base + 12, SiteTeste.Sql("select CODIGOGRUPOENTIDADE from LINHAS_ENTIDADES where CODIGO = @p0", Base + 11));
+        }
+
+        [Fact]
+        public void Linhas_AtualizarAtiva_EnlaceNovo_Grava()
+        {
+            Linha(Base + 12, "T", empresa: Base + 12);
+            Apagar("LINHAS_ENLACES", "CODIGOLINHA", Base + 12);
+
+            var resposta = Atualizar(Base + 12, "T", new object[0],
+                new[] { new { Codigo = 0, EnlaceAlterado = true, CodigoGrupoEntidadeIni = Base + 11, CodigoGrupoEntidadeFim = Base + 12, DistanciaTotal = 0 } });
+
+            Assert.Equal(JTokenType.Object, resposta.Type);
+            Assert.Equal("T", SiteTeste.Sql("select ATIVO from LINHAS_ENLACES where CODIGOLINHA = @p0", Base + 12));
         }
     }
 }

@@ -409,8 +409,12 @@ namespace Dominio.EditorLinhas.Servicos.Dados
             {
                 foreach (LinhaEnlaceOV enlaceOV in comando.Linha.Enlaces)
                 {
+                    // A new link has no stored version to close, so it is inserted as on a line
+                    // not yet active.
+                    if (enlaceOV.Codigo <= 0)
+                        InsereEnlaceNovo(enlaceOV, linhaBanco);
                     //se o enlace foi alterado inserir o anterior como inativo e inserir o novo enlace
-                    if (enlaceOV.EnlaceAlterado)
+                    else if (enlaceOV.EnlaceAlterado)
                     {
                         LinhaEnlace linhaEnlaceBanco = linhaBanco.LinhasEnlaces.First(e => e.Codigo == enlaceOV.Codigo);
                         linhaEnlaceBanco.Ativo = "F";
@@ -1156,9 +1160,10 @@ namespace Dominio.EditorLinhas.Servicos.Dados
             {
                 foreach (LinhaEntidade entidade in linhaAtualizar.LinhasEntidades)
                 {
-                    // Entities are matched by group code, not by their own code, so a group that
-                    // was deleted before is revived instead of duplicated.
-                    LinhaEntidade linhaEntidade = linhaBanco.LinhasEntidades.FirstOrDefault(c => c.CodigoGrupoEntidade == entidade.CodigoGrupoEntidade);
+                    // A stored entity is matched by its own code, so its group can change. A new one
+                    // is matched by group code, so a group that was deleted before is revived
+                    // instead of duplicated.
+                    LinhaEntidade linhaEntidade = linhaBanco.LinhasEntidades.FirstOrDefault(c => entidade.Codigo > 0 ? c.Codigo == entidade.Codigo : c.CodigoGrupoEntidade == entidade.CodigoGrupoEntidade);
                     // This branch expects linhaEntidade to be found. A positive code or a deleted
                     // match means an update, not an insert.
                     if (entidade.Codigo > 0 || (linhaEntidade != null && linhaEntidade.Apagado == "T"))

@@ -9,6 +9,8 @@ namespace Area.EditorLinhas.Controllers
     using Dominio.Comum.Contratos.Aplicacao;
     using InfraEstrutura;
     using System.Net;
+    using System.Web.Security;
+    using InfraEstrutura.Acesso;
     #endregion
 
     public class SourceController : Controller
@@ -59,7 +61,7 @@ namespace Area.EditorLinhas.Controllers
         [OutputCacheAttribute(Duration = 2400)]
         public ActionResult ScreenshotLinha(int codigo)
         {
-            var linha = _editorLinhasConsulta.CarregarLinhaPorCodigo(2, codigo);
+            var linha = _editorLinhasConsulta.CarregarLinhaPorCodigo(((UsuarioMembership)Membership.GetUser()).CodigoEmpresa, codigo);
 
             if (linha != null)
             {
