@@ -36,6 +36,8 @@ namespace Dominio.DemandaTarefa.Comandos.ManipuladorComando
         {
             try
             {
+                // The helpers' saves, the task's and the log's commit together, or none does.
+                using var transacao = BeginTransaction();
                 var repositorioTarefa = new RepositorioComandoDominio<Tarefa, ContextoDemandaTarefa>(_contexto);
                 var repositorioFiscolAppLastModified = new RepositorioComandoDominio<FiscolAppLastModified, ContextoDemandaTarefa>(_contexto);
                 var repositorioLog = new RepositorioComandoDominio<DemandaTarefaLog, ContextoDemandaTarefa>(_contexto);
@@ -136,8 +138,9 @@ namespace Dominio.DemandaTarefa.Comandos.ManipuladorComando
                     GestaoEventosGCMFiscolApp.Instance.EnviarMensagemFiscolAppPorFiscal<AvisoConteudoAtualizado>(new AvisoConteudoAtualizado(TiposEventosFiscolAppGcm.Tarefa.Descricao()), resultado.CodigoFiscal, TiposAtualizacoesFiscolApp.Tarefa.Descricao());
                 }
                 // Measurement and collaborator changes are saved inside their own helpers before
-                // this call, so a failure here can leave them saved without the task or the log.
+                // this call; they stay in the transaction, which a failure here rolls back.
                 repositorioTarefa.SaveChanges();
+                transacao.Commit();
                 return new RespostaComando { Objeto = resultado, MensagemSucesso = "Tarefa salva com sucesso", Sucesso = true };
             }
             catch (DbEntityValidationException ex)
@@ -279,7 +282,7 @@ namespace Dominio.DemandaTarefa.Comandos.ManipuladorComando
         }
 
         /// <summary>
-        /// Transação sobre o contexto deste manipulador, aberta por quem o executa.
+        /// Transação sobre o contexto deste manipulador, aberta por Executar.
         /// </summary>
         private InfraEstrutura.Geral.IContextoTransacao _transacao;
 
