@@ -110,5 +110,22 @@ namespace Enterprise.Tests.Jobs
             Assert.Contains("\"Validado\":true", SiteTeste.Get("EditorRD/ValidarRD?codigo=" + (Macro + 3) + "&origem=3").Texto());
             Assert.Contains("\"Validado\":false", SiteTeste.Get("EditorRD/ValidarRD?codigo=" + (Macro + 3) + "&origem=1").Texto());
         }
+
+        [Fact]
+        public void RD_SalvarNovaSemControleNemData_GravaComOControleDeHoje()
+        {
+            SiteTeste.Sql("delete from \"SETORES_MANUAIS\" where \"CODIGO_VEICULO\" = @p0", Macro + 6);
+            SiteTeste.Sql("delete from \"SETORES_REALIZADOS\" where \"CODIGOVEICULO\" = @p0", Macro + 6);
+            var apontamento = new { DataHoraApontamento = DateTime.Today.AddHours(8), CodigoMacroArvore = 0, MacroStatusCampo = 1, Valor = "H8", Agrupamento = 0 };
+
+            var comando = new { CodigoEmpresa = Macro + 6, CodigoUsuario = Macro, NomeUsuario = "H8", Apontamento = new { CodigoVeiculo = Macro + 6, ListaApontamentos = new[] { apontamento } } };
+
+            var resposta = Newtonsoft.Json.Linq.JToken.Parse(SiteTeste.Post("api/EditorRD/Comando/SalvarApontamento",
+                new System.Net.Http.StringContent(Newtonsoft.Json.JsonConvert.SerializeObject(comando), System.Text.Encoding.UTF8, "application/json")).Texto());
+
+            Assert.True((bool)resposta["IsSucesso"], (string)resposta["Resposta"]);
+            Assert.Equal(DateTime.Today.ToString("yyMMdd") + "M01",
+                SiteTeste.Sql("select \"CONTROLE\" from \"SETORES_MANUAIS\" where \"CODIGO_VEICULO\" = @p0", Macro + 6));
+        }
     }
 }

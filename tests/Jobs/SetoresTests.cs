@@ -184,6 +184,24 @@ namespace Enterprise.Tests.Jobs
             Assert.Equal(new[] { 440391, 440392 }, apontamentos.Select(a => (int)a["Codigo"]));
         }
 
+        /// <summary>The activities screen gives each entry the time to the next one, in hours when it is a day or more.</summary>
+        [Fact]
+        public void Apontamentos_TelaAtividades_IntervaloDeMaisDeUmDia()
+        {
+            Linha("SETORES_REALIZADOS", "CODIGO", 440395, "CODIGOSETOR", 440395, "DATA_EXECUCAO", Coleta, "DATAHORA_INSERCAO", Coleta);
+            Linha("SETORES_MANUAIS", "CODIGO", 440395, "CODIGO_SETOR", 440395, "CODIGO_SETOR_REALIZADO", 440395, "CODIGO_VEICULO", 0, "CODIGO_EMPRESA", 310001,
+                "CODIGO_MACRO", 0, "DATA_EXECUCAO", Coleta, "DATAHORA_INSERCAO", Coleta, "APAGADO", 0, "HOMOLOGADO", 0, "VERSAO_RECUPERACAO", 0,
+                "RECUPERAR_RD_ORIGINAL", 0, "CODIGO_OPERACAO", 0);
+            foreach (var (codigo, horas) in new[] { (440395, 8), (440396, 33) })
+                Linha("SETORES_MANUAIS_APONTAMENTOS", "CODIGO", codigo, "CODIGO_SETOR_MANUAL", 440395, "CODIGO_MACRO_ARVORE", 0, "TIPO_VALOR", 1, "VALOR", "VALOR H44",
+                    "DATAHORA_APONTAMENTO", Coleta.AddHours(horas), "APAGADO", 0, "MACRO_STATUS_CAMPO", 0, "VEICULO_HODOMETRO", 0, "VEICULO_HODOMETRO_PULSO_ACUM", 0,
+                    "VERSAO_RECUPERACAO", 0, "AGRUPAMENTO", 0, "LATITUDE", -23550000, "LONGITUDE", -46630000);
+
+            var apontamentos = Newtonsoft.Json.Linq.JToken.Parse(SiteTeste.Get("Setores/Setores/CarregarAtividadesSetor?codigo=440395").Texto());
+
+            Assert.Equal("25:00:00", (string)apontamentos[0]["DiferencaTempo"]);
+        }
+
         /// <summary>A connection released after its lock expired and another connection locked the alarm leaves that other connection's lock.</summary>
         [Fact]
         public void TravaAlarme_LiberarConexaoComTravaExpirada_MantemATravaDaOutra()

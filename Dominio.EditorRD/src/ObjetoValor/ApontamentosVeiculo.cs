@@ -97,7 +97,7 @@ namespace Dominio.EditorRD.ObjetoValor
             var apontamentoAnterior = (ApontamentosVeiculo)anterior;
 
             if (DataHora.HasValue && apontamentoAnterior.DataHora.HasValue && DataHora.Value >= apontamentoAnterior.DataHora.Value)
-                DiferencaTempo = new DateTime((DataHora.Value - apontamentoAnterior.DataHora.Value).Ticks).ToString("HH:mm:ss");
+                DiferencaTempo = string.Format("{0:00}:{1:mm\\:ss}", (int)(DataHora.Value - apontamentoAnterior.DataHora.Value).TotalHours, DataHora.Value - apontamentoAnterior.DataHora.Value);
 
             DiferencaHodometro = Math.Round(HodometroFormatado.Value - apontamentoAnterior.HodometroFormatado.Value, 3);
         }
@@ -110,7 +110,7 @@ namespace Dominio.EditorRD.ObjetoValor
             {
                 // Um próximo apontamento anterior a este recebe "-", pois não há tempo negativo.
                 if (proximoApontamento.DataHora.Value >= DataHora.Value)
-                    DiferencaTempo = new DateTime((proximoApontamento.DataHora.Value - DataHora.Value).Ticks).ToString("HH:mm:ss");
+                    DiferencaTempo = string.Format("{0:00}:{1:mm\\:ss}", (int)(proximoApontamento.DataHora.Value - DataHora.Value).TotalHours, proximoApontamento.DataHora.Value - DataHora.Value);
                 else
                     DiferencaTempo = "-";
             }

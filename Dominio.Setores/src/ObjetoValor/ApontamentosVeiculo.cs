@@ -91,9 +91,12 @@ namespace Dominio.Setores.ObjetoValor
 
             if (this.DataHora.HasValue && apontamentoAnterior.DataHora.HasValue)
             {
-                // The elapsed ticks are read as a time of day, so a gap of 25 hours shows as
-                // "01:00:00". A negative gap throws here, unlike in PassarReferenciaProximo.
-                DiferencaTempo = new DateTime((this.DataHora.Value - apontamentoAnterior.DataHora.Value).Ticks).ToString("HH:mm:ss");
+                // The hours count past a day, so a gap of 25 hours shows as "25:00:00". An
+                // earlier previous entry gets "-", as in PassarReferenciaProximo.
+                if (this.DataHora.Value - apontamentoAnterior.DataHora.Value >= TimeSpan.Zero)
+                    DiferencaTempo = string.Format("{0:00}:{1:mm\\:ss}", (int)(this.DataHora.Value - apontamentoAnterior.DataHora.Value).TotalHours, this.DataHora.Value - apontamentoAnterior.DataHora.Value);
+                else
+                    DiferencaTempo = "-";
             }
 
             if (this.Hodometro.HasValue && apontamentoAnterior.Hodometro.HasValue)
@@ -110,10 +113,9 @@ namespace Dominio.Setores.ObjetoValor
 
             if (this.DataHora.HasValue && proximoApontamento.DataHora.HasValue)
             {
-                // A next entry earlier than this one gets "-" instead, because a DateTime built
-                // from negative ticks would throw.
+                // A next entry earlier than this one gets "-" instead, as there is no negative time.
                 if (proximoApontamento.DataHora.Value - this.DataHora.Value >= TimeSpan.Zero)
-                    DiferencaTempo = new DateTime((proximoApontamento.DataHora.Value - this.DataHora.Value).Ticks).ToString("HH:mm:ss");
+                    DiferencaTempo = string.Format("{0:00}:{1:mm\\:ss}", (int)(proximoApontamento.DataHora.Value - this.DataHora.Value).TotalHours, proximoApontamento.DataHora.Value - this.DataHora.Value);
                 else
                     DiferencaTempo = "-";
             }

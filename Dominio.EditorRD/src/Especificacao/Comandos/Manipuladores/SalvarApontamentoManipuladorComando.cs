@@ -71,6 +71,8 @@ namespace Dominio.EditorRD.Especificacao.Comandos.Manipuladores
 
                     setorManual.CodigoSetorRealizado = comando.Apontamento.CodigoSetorRealizado;
                     setorManual.CodigoVeiculo = comando.Apontamento.CodigoVeiculo;
+                    // The generated control is named after the execution date, so it is defaulted first.
+                    comando.Apontamento.DataExecucao ??= DateTime.Now;
                     setorManual.Controle = string.IsNullOrEmpty(comando.Apontamento.Controle) ? GerarControle(comando.Apontamento) : comando.Apontamento.Controle;
                     var dtExecucao = comando.Apontamento.DataExecucao ?? DateTime.Now;
                     // This is compared before DataExecucao is overwritten on the next line, so it
