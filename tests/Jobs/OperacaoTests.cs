@@ -267,5 +267,35 @@ namespace Enterprise.Tests.Jobs
 
             Assert.Equal(2, Filtrar("H3-B", 1, 2).VeiculosAlarmes.Count);
         }
+
+        [Fact]
+        public void Historico_TerminalAindaNaoAlcancado_NaoDerrubaABusca()
+        {
+            var quando = new DateTime(2026, 1, 10, 10, 0, 0);
+            for (var i = 0; i < 2; i++)
+                Linha("LINHAS_TERMINAIS", "CODIGO", 310110 + i, "CODIGO_LINHAS_TABELAS", 310110, "CODIGO_LINHA", 310110, "CODIGO_OPERACAO", 310110,
+                    "CODIGO_GRUPO_ENTIDADE", 310110 + i, "HORA_PREVISTA_CHEGADA", quando.AddMinutes(30 * i), "HORA_PREVISTA_SAIDA", quando.AddMinutes(30 * i));
+
+            var resposta = SiteTeste.Get("Operacao/Historico/BuscarHistoricoTerminal?codigoVeiculo=310011&codigoFcv=310110&codigoTerminal=310111");
+
+            Assert.Equal(System.Net.HttpStatusCode.OK, resposta.StatusCode);
+        }
+
+        /// <summary>Two processes share the trip sheets' code list: each one's store and removal keeps the sheets the other one stored.</summary>
+        [Fact]
+        public void RalriLioCache_ArmazenarERemover_MantemAsFichasDoOutroProcesso()
+        {
+            var cache = (global::Dominio.Operacao.Servicos.Dados.OperacaoRalriLioCache)ServidorDadosTeste.Container.Value.Resolve<IOperacaoRalriLioCache>();
+            var outroProcesso = new global::Dominio.Operacao.Servicos.Dados.OperacaoRalriLioCache();
+            global::Dominio.Operacao.ObjetoValor.FcvOP Ficha(int codigo) => new global::Dominio.Operacao.ObjetoValor.FcvOP { Codigo = codigo };
+
+            outroProcesso.ArmazenarFCV(Ficha(310301));
+            cache.ArmazenarFCV(Ficha(310302));
+            Assert.Contains(310301, cache.CarregarFCVs().Select(f => f.Codigo));
+
+            outroProcesso.ArmazenarFCV(Ficha(310303));
+            cache.RemoverFCV(310302);
+            Assert.Equal(new[] { 310301, 310303 }, cache.CarregarFCVs().Select(f => f.Codigo).OrderBy(c => c));
+        }
     }
 }

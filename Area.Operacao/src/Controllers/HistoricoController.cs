@@ -443,7 +443,9 @@ namespace Area.Operacao.Controllers
             {
                 var terminalAtual = listaTerminaisFcv.FirstOrDefault(r => r.Codigo.Equals(codigoTerminal));
 
-                if (terminalAtual != null)
+                // A terminal not reached yet has no realized time to start from, and is treated as one
+                // not found.
+                if (terminalAtual != null && (terminalAtual.ChegadaRealizada ?? terminalAtual.SaidaRealizada).HasValue)
                 {
                     dataInicio = terminalAtual.ChegadaRealizada ?? terminalAtual.SaidaRealizada.Value;
 

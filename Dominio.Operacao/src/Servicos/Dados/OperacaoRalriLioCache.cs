@@ -138,7 +138,9 @@ namespace Dominio.Operacao.Servicos.Dados
                     if (fcv.ProximoEnlace != null) fcv.PosicaoAtual.EfetuarCalculoPrevicaoChegada(fcv.ProximoEnlace.ChegadaPrevista, dataReferencia);
                 }
                 
-                // The code list is rewritten in Redis only when a new code is added.
+                // The code list is reloaded from Redis, so other processes' codes are kept, and
+                // rewritten only when a new code is added.
+                m_KeysFcv = _cacheRedis.Carregar<List<int>>(CHAVE_FCVS) ?? new List<int>();
                 if (!m_KeysFcv.Any(x => x == fcv.Codigo))
                 {
                     m_KeysFcv.Add(fcv.Codigo);
@@ -161,8 +163,9 @@ namespace Dominio.Operacao.Servicos.Dados
         {
             try
             {
-                // The whole code list is rewritten after removal, so concurrent writers from other
-                // processes can be overwritten.
+                // The code list is reloaded from Redis before the removal, so codes other processes
+                // added since are kept.
+                m_KeysFcv = _cacheRedis.Carregar<List<int>>(CHAVE_FCVS) ?? new List<int>();
                 m_KeysFcv.Remove(codigoFCV);
                 _cacheRedis.RemoverCache(CHAVE_FCVS);
                 _cacheRedis.Adicionar<List<int>>(CHAVE_FCVS, m_KeysFcv);
