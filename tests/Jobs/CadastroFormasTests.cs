@@ -1,4 +1,7 @@
+using System;
+using System.IO;
 using System.Linq;
+using Enterprise.Tests.Site;
 using Newtonsoft.Json.Linq;
 using Xunit;
 using static Enterprise.Tests.Jobs.Dados;
@@ -14,6 +17,17 @@ namespace Enterprise.Tests.Jobs
 
         private static JToken CarregarForma(int codigo) =>
             ServidorDadosApi.Get("CadastroFormas/Consulta/ConsultarFormas?$filter=Codigo eq " + codigo).Json().Single();
+
+        /// <summary>Imports a shapes file for the company and entity type tipo, whose entity table has the fields given.</summary>
+        private static JToken Importar(int tipo, string csv, params string[] campos)
+        {
+            for (var i = 0; i < campos.Length; i++)
+                Linha("TAB_VERT_CAMPOS", "CODIGO", tipo + i, "CODIGO_TABELA", tipo, "APAGADO", "F", "DESCRICAO", campos[i]);
+            var arquivo = Path.Combine(Path.GetTempPath(), "h8-formas-" + Guid.NewGuid() + ".csv");
+            File.WriteAllText(arquivo, csv);
+            try { return ServidorDadosApi.Post("CadastroFormas/Comando/ImportarForma", new { NomeArquivo = arquivo, CodigoEmpresa = tipo, CodigoTipoEntidade = tipo }).Json(); }
+            finally { File.Delete(arquivo); }
+        }
 
         [Fact]
         public void Formas_Criar_FicaEmEdicaoNaEmpresa()
@@ -60,6 +74,26 @@ namespace Enterprise.Tests.Jobs
                 new { CodigoForma = Base + 13, CodigoGrupoEntidade = Base + 13 }).Json()["Sucesso"]);
 
             Assert.Equal(0, (int)CarregarForma(Base + 13)["StatusForma"]);
+        }
+
+        [Fact]
+        public void Formas_Importar_LinhaComUmaSoColuna_RespondeFalha()
+        {
+            var resposta = Importar(Base + 3, "CODIGO\nH8-UMA\n", "CODIGO", "DESCRICAO");
+
+            Assert.Equal(JTokenType.Object, resposta.Type);
+            Assert.False((bool)resposta["Sucesso"]);
+        }
+
+        [Fact]
+        public void Formas_Importar_TipoSemCampoDeCodigo_RecusaSemGravarAForma()
+        {
+            Apagar("FORMAS", "CODIGOEMPRESA", Base + 5);
+
+            var resposta = Importar(Base + 5, "CODIGO,DESCRICAO\nH8-SEM,FORMA H8 SEM CODIGO\n", "DESCRICAO");
+
+            Assert.False((bool)resposta["Sucesso"]);
+            Assert.Equal(0, Convert.ToInt32(SiteTeste.Sql("select count(*) from FORMAS where CODIGOEMPRESA = @p0", Base + 5)));
         }
     }
 }

@@ -66,9 +66,8 @@ namespace Dominio.CadastroFormas.Especificacao.Comandos.ManipulacaoComando
 					if (_contextoAtual != null) _contextoAtual.Dispose();
 					Logger.Error(e);
 
-					// resposta still holds the last result assigned, or null when reading the rows
-					// or validation threw first.
-					return resposta;
+					// The caller gets a failure with the error's message, as for a row that fails to save.
+					return new RespostaComando { Sucesso = false, MensagemErro = "Erro ao salvar forma: " + e.Message };
 				}
 				return resposta;
 			}
@@ -88,7 +87,7 @@ namespace Dominio.CadastroFormas.Especificacao.Comandos.ManipulacaoComando
 			IEnumerable<TabelaVerticalCampo> tabCampoDescricao = tabCampos.Where(c => c.Descricao.Contains("DESCRICAO") || c.Descricao.Contains("APELIDO"));
 
 			//Verifica se existe vinculo para os campos salvos
-			if (tabCampoDescricao.Count() == 0 && (tabCampoCodigo.Count() == 0))
+			if (tabCampoDescricao.Count() == 0 || (tabCampoCodigo.Count() == 0))
 				return new RespostaComando { Sucesso = false, MensagemErro = "Erro ao salvar forma: campos não cadastrados." };
 
 			foreach (var linha in planilha)
