@@ -29,8 +29,7 @@ namespace Dominio.VeiculosGenerico.Servicos.Dados
         /// </summary>
         public List<HistoricoPassagem> ConsultaPontosDepois(int codigoVeiculo, DateTime date, ConsultaPassagem consultaPassagem, ConcurrentBag<HistoricoPassagem> historicoDatabaseVeiculo)
         {
-            // The lower bound is the reference instant, not the query's start date. This bound
-            // applies only to the database branch below.
+            // The lower bound is the reference instant, not the query's start date.
             var dtInicio = date;
             var dtFim = consultaPassagem.DataFim;
 
@@ -55,9 +54,8 @@ namespace Dominio.VeiculosGenerico.Servicos.Dados
             // Null means this vehicle has no cached history, so its points are loaded from the
             // database instead.
             var historicosEncontrados = default(List<HistoricoPassagem>);
-            // The cached branch filters on the whole query period, not on the reference instant.
             if (historicoDatabaseVeiculo != null)
-                historicosEncontrados = historicoDatabaseVeiculo.Where(h => h.DataHora >= consultaPassagem.DataInicio && h.DataHora <= consultaPassagem.DataFim && h.Latitude >= latNegRaio && h.Latitude <= latPosRaio && h.Longitude >= lngNegRaio && h.Longitude <= lngPosRaio).ToList();
+                historicosEncontrados = historicoDatabaseVeiculo.Where(h => h.DataHora >= dtInicio && h.DataHora <= dtFim && h.Latitude >= latNegRaio && h.Latitude <= latPosRaio && h.Longitude >= lngNegRaio && h.Longitude <= lngPosRaio).ToList();
             else
                 historicosEncontrados = _servicoBD.CarregarPorEspecificacoes<HistoricoPassagem>(VeiculosGenericoEspecificacao.CarregarHistoricoPassagemPorCodigoVeiculoMaxDataPrevista(codigoVeiculo, dtInicio, dtFim), new Expression<Func<HistoricoPassagem, object>>[] { }).ToList();
 
@@ -107,8 +105,7 @@ namespace Dominio.VeiculosGenerico.Servicos.Dados
         public List<HistoricoPassagem> ConsultaPontosAntes(int codigoVeiculo, DateTime date, ConsultaPassagem consultaPassagem, ConcurrentBag<HistoricoPassagem> historicoDatabaseVeiculo)
         {
             var dtInicio = consultaPassagem.DataInicio;
-            // The upper bound is the reference instant. This bound applies only to the database
-            // branch.
+            // The upper bound is the reference instant.
             var dtFim = date;
 
             Area.Comum.Util.Posicao PosicaoOrigialRaio = new Area.Comum.Util.Posicao(consultaPassagem.Latitude, consultaPassagem.Longitude);
@@ -127,10 +124,8 @@ namespace Dominio.VeiculosGenerico.Servicos.Dados
             var lngNegRaio = limiteRaio.southwest.longitude * 1000000;
 
             var historicosEncontrados = default(List<HistoricoPassagem>);
-            // The cached branch again filters on the whole query period, not on the reference
-            // instant.
             if (historicoDatabaseVeiculo != null)
-                historicosEncontrados = historicoDatabaseVeiculo.Where(h => h.DataHora >= consultaPassagem.DataInicio && h.DataHora <= consultaPassagem.DataFim && h.Latitude >= latNegRaio && h.Latitude <= latPosRaio && h.Longitude >= lngNegRaio && h.Longitude <= lngPosRaio).ToList();
+                historicosEncontrados = historicoDatabaseVeiculo.Where(h => h.DataHora >= dtInicio && h.DataHora <= dtFim && h.Latitude >= latNegRaio && h.Latitude <= latPosRaio && h.Longitude >= lngNegRaio && h.Longitude <= lngPosRaio).ToList();
             else
                 historicosEncontrados = _servicoBD.CarregarPorEspecificacoes<HistoricoPassagem>(VeiculosGenericoEspecificacao.CarregarHistoricoPassagemPorCodigoVeiculoMinDataPrevista(codigoVeiculo, dtInicio, dtFim), new Expression<Func<HistoricoPassagem, object>>[] { }).ToList();
 
@@ -259,10 +254,10 @@ namespace Dominio.VeiculosGenerico.Servicos.Dados
                 bool jaRegistrada = helper.JaRegistrada(h.Latitude.Value, h.Longitude.Value, h.CodigoVeiculo, h.DataHora.Value);
                 if (jaRegistrada == false)
                 {
-                    // Looks up the first cache entry for the vehicle whatever its Asc flag. Which
-                    // bag it finds depends on how the dictionary enumerates.
-                    var historicosDepois = ConsultaPontosDepois(h.CodigoVeiculo, h.DataHora.Value, consultaPassagem, DATABASE_VEICULO.FirstOrDefault(x => x.Key.CodigoVeiculo == h.CodigoVeiculo).Value);
-                    var historicosAntes = ConsultaPontosAntes(h.CodigoVeiculo, h.DataHora.Value, consultaPassagem, DATABASE_VEICULO.FirstOrDefault(x => x.Key.CodigoVeiculo == h.CodigoVeiculo).Value);
+                    // Looks up the vehicle's ascending entry, which holds all its filtered points;
+                    // the descending entries hold only one side of an earlier point.
+                    var historicosDepois = ConsultaPontosDepois(h.CodigoVeiculo, h.DataHora.Value, consultaPassagem, DATABASE_VEICULO.FirstOrDefault(x => x.Key.CodigoVeiculo == h.CodigoVeiculo && x.Key.Asc).Value);
+                    var historicosAntes = ConsultaPontosAntes(h.CodigoVeiculo, h.DataHora.Value, consultaPassagem, DATABASE_VEICULO.FirstOrDefault(x => x.Key.CodigoVeiculo == h.CodigoVeiculo && x.Key.Asc).Value);
 
                     historicosAntes.AddRange(historicosDepois);
 
@@ -336,8 +331,8 @@ namespace Dominio.VeiculosGenerico.Servicos.Dados
                             Numero = string.Empty,
                             Bairro = string.Empty,
                             Cep = string.Empty,
-                            Latitude = r.Coordenada != null ? r.Coordenada.FirstOrDefault().Latitude : null,
-                            Longitude = r.Coordenada != null ? r.Coordenada.FirstOrDefault().Longitude : null,
+                            Latitude = r.Coordenada?.FirstOrDefault()?.Latitude,
+                            Longitude = r.Coordenada?.FirstOrDefault()?.Longitude,
                             Raio = r.Raio,
                             Observacao = r.Observacao,
                             TempoLimiteSemAlarme = r.TempoLimiteSemAlarme,
@@ -440,8 +435,8 @@ namespace Dominio.VeiculosGenerico.Servicos.Dados
                             Numero = string.Empty,
                             Bairro = string.Empty,
                             Cep = string.Empty,
-                            Latitude = r.Coordenada != null ? r.Coordenada.FirstOrDefault().Latitude : null,
-                            Longitude = r.Coordenada != null ? r.Coordenada.FirstOrDefault().Longitude : null,
+                            Latitude = r.Coordenada?.FirstOrDefault()?.Latitude,
+                            Longitude = r.Coordenada?.FirstOrDefault()?.Longitude,
                             Raio = r.Raio,
                             Observacao = r.Observacao,
                             TempoLimiteSemAlarme = r.TempoLimiteSemAlarme,
