@@ -324,9 +324,8 @@ namespace InfraEstrutura
         /// </summary>
         public T DeleteObject<T>(string action, Int32 id)
         {
-            // Parameters are null, so Request adds nothing and the address is action plus
-            // "?&accessToken=...".
-            var request = Request(action + GetToken(true), null);
+            // The record is named by its id, e.g. "action?id=7&accessToken=...".
+            var request = Request(action, new Dictionary<string, string> { { "id", id.ToString() } });
             var response = DeleteAsync(request);
             return response.IsSuccessStatusCode ? response.Content.ReadAsAsync<T>(jsonArray).Result : default(T);
         }
