@@ -209,6 +209,27 @@ namespace Enterprise.Tests.Jobs
             Assert.Equal("TAREFA H8 ALTERADA", (string)TarefaDoBairro(Base + 2)["Observacao"]);
         }
 
+        /// <summary>A save that fails after the measurements were written leaves the task and its measurements as they were.</summary>
+        [Fact]
+        public void Tarefas_SalvarQueFalhaDepoisDosApontamentos_NaoGravaNada()
+        {
+            Tarefa(Base + 13);
+            Linha("TAREFAS_APONTAMENTOS", "CODIGO", Base + 13, "CODIGO_TAREFA", Base + 13, "CODIGO_MACRO_SETOR", 0, "CODIGO_SETOR", 0, "CODIGO_REGIAO", 0, "CODIGO_BAIRRO", Base + 2,
+                "DATA", DateTime.Today, "STATUS", 3, "CODIGO_TIPO_SERVICO", 0, "CODIGO_SUB_TIPO_SERVICO", 0, "GUID", "H8A" + (Base + 13), "ENDERECO_PROSPECTADO", 0, "OBSERVACAO", "APONTAMENTO H8");
+            Linha("TAREFAS_COLABORADORES", "CODIGO", Base + 13, "CODIGO_TAREFA", Base + 13, "MATRICULA_COLABORADOR", "M13", "NOME_COLABORADOR", "COLABORADOR H8",
+                "DATA_HORA", DateTime.Today, "TIPO", 1, "GUID", "H8C" + (Base + 13));
+            var tarefa = (JObject)TarefaDoBairro(Base + 13);
+            tarefa["Observacao"] = "TAREFA H8 ALTERADA";
+            tarefa["ApontamentoTarefas"] = new JArray(new JObject { ["Codigo"] = Base + 13, ["Observacao"] = "APONTAMENTO H8 ALTERADO" });
+            // a collaborator without registration number: the collaborators' step throws after the measurements' save
+            tarefa["Colaboradores"] = new JArray(new JObject { ["Nome"] = "SEM MATRICULA H8", ["DataHora"] = DateTime.Today });
+
+            Assert.False((bool)ServidorDadosApi.Post("DemandaTarefa/Comando/SalvarTarefa", new { CodigoUsuario = Base + 1, Tarefa = tarefa }).Json()["Sucesso"]);
+
+            Assert.Equal("TAREFA H8", (string)TarefaDoBairro(Base + 13)["Observacao"]);
+            Assert.Equal("APONTAMENTO H8", SiteTeste.Sql("select OBSERVACAO from TAREFAS_APONTAMENTOS where CODIGO = @p0", Base + 13));
+        }
+
         [Fact]
         public void Tarefas_TelaAprovar_TerminadaSemApontamentos_Aprova()
         {
