@@ -45,6 +45,13 @@ namespace InfraEstrutura {
         }
 
         /// <summary>
+        /// "HH:mm:ss" with the hours counted past a day: 25 hours give "25:00:00".
+        /// </summary>
+        public static string ToHorasMinutosSegundos(this TimeSpan intervalo) {
+            return string.Format("{0:00}:{1:mm\\:ss}", (int)intervalo.TotalHours, intervalo);
+        }
+
+        /// <summary>
         /// Lazily yields chunks of size items, and the last chunk may be shorter: 10 items with
         /// size 4 give 4, 4 and 2. size must be positive. With zero and a non-empty list the
         /// ceiling is infinite and the loop never ends.

@@ -1,5 +1,6 @@
 using System;
 using System.Globalization;
+using InfraEstrutura;
 using InfraEstrutura.Json;
 
 namespace Dominio.EditorRD.ObjetoValor
@@ -97,7 +98,7 @@ namespace Dominio.EditorRD.ObjetoValor
             var apontamentoAnterior = (ApontamentosVeiculo)anterior;
 
             if (DataHora.HasValue && apontamentoAnterior.DataHora.HasValue && DataHora.Value >= apontamentoAnterior.DataHora.Value)
-                DiferencaTempo = string.Format("{0:00}:{1:mm\\:ss}", (int)(DataHora.Value - apontamentoAnterior.DataHora.Value).TotalHours, DataHora.Value - apontamentoAnterior.DataHora.Value);
+                DiferencaTempo = (DataHora.Value - apontamentoAnterior.DataHora.Value).ToHorasMinutosSegundos();
 
             DiferencaHodometro = Math.Round(HodometroFormatado.Value - apontamentoAnterior.HodometroFormatado.Value, 3);
         }
@@ -110,7 +111,7 @@ namespace Dominio.EditorRD.ObjetoValor
             {
                 // Um próximo apontamento anterior a este recebe "-", pois não há tempo negativo.
                 if (proximoApontamento.DataHora.Value >= DataHora.Value)
-                    DiferencaTempo = string.Format("{0:00}:{1:mm\\:ss}", (int)(proximoApontamento.DataHora.Value - DataHora.Value).TotalHours, proximoApontamento.DataHora.Value - DataHora.Value);
+                    DiferencaTempo = (proximoApontamento.DataHora.Value - DataHora.Value).ToHorasMinutosSegundos();
                 else
                     DiferencaTempo = "-";
             }

@@ -94,7 +94,7 @@ namespace Dominio.Setores.ObjetoValor
                 // The hours count past a day, so a gap of 25 hours shows as "25:00:00". An
                 // earlier previous entry gets "-", as in PassarReferenciaProximo.
                 if (this.DataHora.Value - apontamentoAnterior.DataHora.Value >= TimeSpan.Zero)
-                    DiferencaTempo = string.Format("{0:00}:{1:mm\\:ss}", (int)(this.DataHora.Value - apontamentoAnterior.DataHora.Value).TotalHours, this.DataHora.Value - apontamentoAnterior.DataHora.Value);
+                    DiferencaTempo = (this.DataHora.Value - apontamentoAnterior.DataHora.Value).ToHorasMinutosSegundos();
                 else
                     DiferencaTempo = "-";
             }
@@ -115,7 +115,7 @@ namespace Dominio.Setores.ObjetoValor
             {
                 // A next entry earlier than this one gets "-" instead, as there is no negative time.
                 if (proximoApontamento.DataHora.Value - this.DataHora.Value >= TimeSpan.Zero)
-                    DiferencaTempo = string.Format("{0:00}:{1:mm\\:ss}", (int)(proximoApontamento.DataHora.Value - this.DataHora.Value).TotalHours, proximoApontamento.DataHora.Value - this.DataHora.Value);
+                    DiferencaTempo = (proximoApontamento.DataHora.Value - this.DataHora.Value).ToHorasMinutosSegundos();
                 else
                     DiferencaTempo = "-";
             }

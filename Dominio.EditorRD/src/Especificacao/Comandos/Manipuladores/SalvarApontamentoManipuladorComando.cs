@@ -74,7 +74,7 @@ namespace Dominio.EditorRD.Especificacao.Comandos.Manipuladores
                     // The generated control is named after the execution date, so it is defaulted first.
                     comando.Apontamento.DataExecucao ??= DateTime.Now;
                     setorManual.Controle = string.IsNullOrEmpty(comando.Apontamento.Controle) ? GerarControle(comando.Apontamento) : comando.Apontamento.Controle;
-                    var dtExecucao = comando.Apontamento.DataExecucao ?? DateTime.Now;
+                    var dtExecucao = comando.Apontamento.DataExecucao.Value;
                     // This is compared before DataExecucao is overwritten on the next line, so it
                     // reflects a change against the stored date. A new record still has the
                     // default date, so it is always seen as changed.
